@@ -1,0 +1,19 @@
+using System.Text.Json.Serialization;
+
+namespace Aura.Model.Compat
+{
+    /// <summary>
+    /// Ranged wrapper that marks every value it builds as enabled.
+    /// </summary>
+    public class ValueMaxMin<T> : Aura2.SettingsDB.ValueGeneric.ValueMaxMin<T>
+    {
+        /// <summary>
+        /// Note the argument order: max before min, then default.
+        /// </summary>
+        public ValueMaxMin(T baseValue, object overrideValue, T maxValue, T minValue, T defaultValue) : 
+            base(baseValue, overrideValue, maxValue, minValue, defaultValue)
+        {
+            IsEnabled = true;
+        }
+    }
+}

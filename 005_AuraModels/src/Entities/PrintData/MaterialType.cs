@@ -1,0 +1,10 @@
+namespace Aura.Models.Entities.PrintData;
+
+/// <summary>
+/// Distinguishes ordinary plastic from continuous fibre material.
+/// </summary>
+public enum MaterialType
+{
+    PLASTIC,
+    FIBER,
+}

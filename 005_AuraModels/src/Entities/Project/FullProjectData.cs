@@ -1,0 +1,21 @@
+using Aura.Models.Entities.ExtruderCNS;
+using Aura.Models.Entities.ExtruderTypeNS;
+using Aura.Models.Entities.LayupRuleNS;
+using Aura.Models.Entities.MaskPartNS;
+using Aura.Models.Entities.PartNS;
+using Aura.Models.Entities.PrinterNs;
+using Aura.Models.Entities.ProfileNS;
+using Aura.Models.Entities.ProfilesMaterialsNS;
+using Aura.Models.Entities.SlotNS;
+using Aura.Models.Entities.SlotsExtrudersMaterialsNS;
+using Aura.Models.Entities.SpoolTypeFiber;
+using Aura.Models.Entities.SpoolTypePlastic;
+
+namespace Aura.Models.Entities.Project;
+
+/// <summary>
+/// Aggregate of everything one project needs; the lists hold the rows the SettingsSet and
+/// SlotExtruderMaterials refer to by id, so they are expected to travel together.
+/// </summary>
+public record FullProjectData(List<Part> Parts, ProjectMeta Project, List<MaskPart> MaskParts, List<LayupRule> LayupRules, List<SlotExtruderMaterial> SlotExtruderMaterials, SettingsSet SettingsSet, List<Plastic> Plastics, List<Composite> Composites, List<ExtruderP> ExtruderPs, List<ExtruderC> ExtruderCs,
+    List<Slot> Slots, Printer Printer, Profile Profile, List<ProfileMaterial> ProfileMaterials, bool CompatAllowGenerateFiber);

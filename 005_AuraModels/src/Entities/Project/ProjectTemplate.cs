@@ -1,0 +1,5 @@
+using Aura.Models.Entities.SlotsExtrudersMaterialsNS;
+
+namespace Aura.Models.Entities.Project;
+
+public record ProjectTemplate(IEnumerable<SlotExtruderMaterial> SlotExtruderMaterials, SettingsSet SettingsSet);

@@ -1,0 +1,11 @@
+using Aura.Util.Hubs;
+
+namespace Aura.Monolith.Infrastructure.Hub;
+
+public class MonolithHubConnectionStorage: BaseHubConnectionStorage
+{
+    public MonolithHubConnectionStorage()
+    {
+        Timer.Start();
+    }
+}

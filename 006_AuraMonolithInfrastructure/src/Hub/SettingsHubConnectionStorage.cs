@@ -1,0 +1,11 @@
+using Aura.Util.Hubs;
+
+namespace Aura.Monolith.Infrastructure.Hub;
+
+public class SettingsHubConnectionStorage : BaseHubConnectionStorage
+{
+    public SettingsHubConnectionStorage()
+    {
+        Timer.Start();
+    }
+}

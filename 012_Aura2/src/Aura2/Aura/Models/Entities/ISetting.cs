@@ -1,0 +1,15 @@
+using Aura2.Aura.Models.Enums;
+using Aura2.Aura.Models.MachineData;
+using Aura2.Aura.Models.PrintData;
+using System;
+
+namespace Aura2.Aura.Models.Entities
+{
+    /// <summary>
+    /// Settings are told apart by Id, not by their other values.
+    /// </summary>
+    public interface ISetting
+    {
+        Guid Id { get; }
+    }
+}

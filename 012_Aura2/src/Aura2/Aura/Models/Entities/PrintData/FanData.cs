@@ -1,0 +1,36 @@
+namespace Aura2.Aura.Models.Entities.PrintData;
+
+/// <summary>
+/// Fan state by index. PowerPercent changes only through UpdateFanPercent or a subclass.
+/// </summary>
+public class FanData
+{
+    private readonly int axrg;
+    private int axrh;
+
+    public FanData() { }
+
+    public virtual int Index
+    {
+        get { return axrg; }
+    }
+
+    public virtual int PowerPercent
+    {
+        get { return axrh; }
+        protected set { axrh = value; }
+    }
+
+    public FanData(int index)
+    {
+        axrg = index;
+    }
+
+    /// <summary>
+    /// The percent is stored as given, with no range check.
+    /// </summary>
+    public void UpdateFanPercent(int percent)
+    {
+        PowerPercent = percent;
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Aura2.Aura.Factory;
+using Aura2.Aura.Models.Entities.Project;
+using Aura2.Aura.Models.Enums;
+using Aura2.Aura.Models.Types.Foundation;
+using Aura2.Aura.Models.Types.LayoutGenerator;
+
+namespace Aura2.Aura.Models.Entities.Project;
+
+/// <summary>
+/// Record equality compares these collections by reference, so separately built lists with
+/// identical contents make two jobs unequal.
+/// </summary>
+public record ProjectData(
+    IEnumerable<Part> Parts,
+    IEnumerable<MaskPart> MaskParts,
+    IEnumerable<LayupRule> LayupRules,
+    IEnumerable<SlotExtruderMaterial> SlotExtruderMaterials,
+    SettingsSet SettingsSet)
+{
+}

@@ -1,0 +1,12 @@
+namespace Aura2.Aura.Models.Enums
+{
+    /// <summary>
+    /// Choice between absolute and relative coordinates.
+    /// </summary>
+    public enum CoordinateMode
+    {
+        ABSOLUTE,
+        RELATIVE
+    }
+
+}

@@ -1,0 +1,49 @@
+using System;
+
+namespace Aura2.Aura.Models.Enums
+{
+    /// <summary>
+    /// Bit flags, so a path may carry several kinds, e.g. INSET0 | SEAM = 0x10001.
+    /// </summary>
+    [Flags]
+    public enum EntityType
+    {
+        NONE = 0,
+        INSET0 = 1 << 0,     // 0x0001
+        MICRO_INFILL_P = 1 << 1,     // 0x0002
+        INSET_XP = 1 << 2,     // 0x0004
+        INFILL_SOLID_P = 1 << 3,     // 0x0008
+        INFILL_CELLULAR_P = 1 << 4,     // 0x0010
+        INSET_XF = 1 << 5,     // 0x0020
+        INFILL_FIBER = 1 << 6,     // 0x0040
+        SUPPORT_THIN = 1 << 7,     // 0x0080
+        SUPPORT_THICK = 1 << 8,     // 0x0100
+        SUPPORT_INTERFACE = 1 << 9,     // 0x0200
+        SKIRT = 1 << 10,    // 0x0400
+        BRIM = 1 << 11,    // 0x0800
+        WIPE_TOWER = 1 << 12,    // 0x1000
+        OVERHANG_MICRO_INFILL = 1 << 13,    // 0x2000
+        OVERHANG_SOLID_INFILL = 1 << 14,    // 0x4000
+        FIBER_PREPARATION = 1 << 15,    // 0x8000
+
+        // Расширенная маркировка для солидных слоёв
+        SEAM = 1 << 16,    // 0x10000
+
+        // Основные типы сплошных слоёв (направления)
+        INFILL_SOLID_P_TOP = 1 << 17,    // 0x20000
+        INFILL_SOLID_P_TOP_MOST = 1 << 18,    // 0x40000
+        INFILL_SOLID_P_TOP_INTERMEDIATE = 1 << 19,    // 0x80000
+        INFILL_SOLID_P_BOTTOM = 1 << 20,    // 0x100000
+        INFILL_SOLID_P_BOTTOM_MOST = 1 << 21,    // 0x200000
+        INFILL_SOLID_P_BOTTOM_INTERMEDIATE = 1 << 22,    // 0x400000
+        BRIDGE_SOLID_INFILL = 1 << 23,    // 0x800000
+        OVERHANG_INFILL = 1 << 24,    // 0x1000000
+        GAP_INFILL = 1 << 25,    // 0x2000000
+        /// <summary>
+        /// Bit 26 is the highest used; an int allows new bits up to 30 before the sign bit.
+        /// </summary>
+        SUPPORT_TRANSITION = 1 << 26    // 0x4000000
+    }
+
+
+}

@@ -1,0 +1,11 @@
+namespace Aura2.Aura.Models.Enums
+{
+    /// <summary>
+    /// Order gives the stored values, PLASTIC 0 and FIBER 1.
+    /// </summary>
+    public enum FeederType
+    {
+        PLASTIC,    // 0 - стандартный экструдер
+        FIBER       // 1 - экструдер для непрерывного волокна
+    }
+}

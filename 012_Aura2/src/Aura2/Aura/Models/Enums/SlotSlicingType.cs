@@ -1,0 +1,11 @@
+namespace Aura2.Aura.Models.Enums
+{
+    /// <summary>
+    /// Order gives the stored values, PLASTIC 0 and COMPOSITE 1.
+    /// </summary>
+    public enum SlotSlicingType
+    {
+        PLASTIC,    // 0 - стандартный экструдер
+        COMPOSITE       // 1 - экструдер для непрерывного волокна
+    }
+}

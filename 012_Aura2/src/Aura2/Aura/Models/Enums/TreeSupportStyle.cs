@@ -1,0 +1,46 @@
+namespace Aura2.Aura.Models.Enums
+{
+    /// <summary>
+    /// Interface pattern for tree support.
+    /// </summary>
+    public enum TreeInterfaceSupportInfillType
+    {
+        ZIGZAG,       // Зигзаг
+        GRID,         // Сетка
+        LINE,         // Линия
+        CONCENTRIC    // Концентрическая
+    }
+
+    /// <summary>
+    /// HOLLOW means no body infill.
+    /// </summary>
+    public enum TreeSupportBodyInfillType
+    {
+        HOLLOW,      //Полая
+        LINE,        //Линия
+        GRID,        //Сетка
+        ZIGZAG,       //Зигзаг
+        HONEYCOMB    //Соты
+    }
+
+    /// <summary>
+    /// Starts at 1 like ClassicSupportGenerationMode, so a default zero matches no mode.
+    /// </summary>
+    public enum TreeSupportGenerationMode
+    {
+        AUTO = 1,
+        MANUAL = 2,
+        HYBRID = 3
+    }
+
+    /// <summary>
+    /// Overall tree support shape.
+    /// </summary>
+    public enum TreeSupportStyle
+    {
+        SLIM,
+        STRONG,
+        HYBRID,
+        ORGANIC
+    }
+}

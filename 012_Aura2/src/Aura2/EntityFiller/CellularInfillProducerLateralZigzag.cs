@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using Aura2.Aura.Engine.Util.GeometryBasics;
+using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
+using Aura2.Geometry;
+
+namespace Aura2.EntityFiller;
+
+/// <summary>
+/// Lateral zigzag infill with no extra parameters; density, angle and layer position come from each
+/// call.
+/// </summary>
+[ExcludeFromCodeCoverage]
+public class CellularInfillProducerLateralZigZag : CellularInfillProducerLateral, ICellularInfillProducer
+{
+    private readonly InfillHelperPlastic _infillHelper;
+
+    public CellularInfillProducerLateralZigZag(InfillHelperPlastic infillHelper)
+        : base(infillHelper)
+    {
+        _infillHelper = infillHelper;            
+    }
+
+    protected override List<List<Segment>> GenerateSparseBasePattern(SparseInfillGenerationRequest request,
+        long flowSpacingUM, double patternDensityPercent)
+    {
+        return _infillHelper.GetLateralZigzagInfill(GetCellularInfillPolygons(request),
+            GetCellularInfillBoundingBox(request),
+            flowSpacingUM,
+            patternDensityPercent,
+            GetCellularInfillLineContinuityAngle(request),
+            0,
+            GetCellularInfillLayerIndex(request),
+            GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)),
+            GetCellularInfillAbsoluteZUM(request));
+    }
+
+    public List<List<Segment>> GetInfills(List<List<List<ScaledPoint>>> area, BoundingBox partBoundingBox,
+        int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter, int layerIndex,
+        double infillLayerHeight, long absoluteZUM)
+    {
+        var infill = _infillHelper.GetLateralZigzagInfill(area, partBoundingBox, ewUM,
+            infillPercent, startingAngle, extendIntoPerimeter, layerIndex,
+            GetSparsePatternLayerHeight(infillLayerHeight), absoluteZUM);
+
+        return infill;
+    }
+}

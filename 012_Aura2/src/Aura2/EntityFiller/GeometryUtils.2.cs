@@ -1,0 +1,427 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Aura2.Geometry;
+
+namespace Aura2.EntityFiller
+{
+	public static partial class SupportHelper
+	{
+		public static partial class GeometryUtils
+		{
+			/// <summary>
+			/// Treats the path as closed: the modulo joins the last vertex back to the first, so
+			/// the closing edge is also checked. An empty or null path returns the query point
+			/// unchanged.
+			/// </summary>
+			public static Point2D ProjectionOntoPath(List<ScaledPoint> path, Point2D point)
+			{
+				if (path == null || path.Count == 0) return point;
+				// The first vertex is the starting best match, so any segment projection must be
+				// strictly closer to replace it.
+				Point2D point2D = new Point2D(path[0].X, path[0].Y);
+				double num = DistanceSquared(point, point2D);
+				for (int i = 0; i < path.Count; i++)
+				{
+					Point2D point3D = new Point2D(path[i].X, path[i].Y);
+					Point2D q = new Point2D(path[(i + 1) % path.Count].X, path[(i + 1) % path.Count].Y);
+					Point2D point2D2 = ProjectPointOntoSegment(point, point3D, q);
+					// Squared distances are enough for comparison and avoid a square root per
+					// segment.
+					double num2 = DistanceSquared(point, point2D2);
+					if (num2 < num)
+					{
+						num = num2;
+						point2D = point2D2;
+					}
+				}
+				return point2D;
+			}
+
+			public static Point2D ProjectPointOntoSegment(Point2D point, Point2D lineStart, Point2D lineEnd)
+			{
+				long num = lineEnd.X - lineStart.X;
+				long num2 = lineEnd.Y - lineStart.Y;
+				// A zero-length segment has no direction and would divide by zero below, so its
+				// start point is the projection.
+				if (num == 0L && num2 == 0L)
+				{
+					return lineStart;
+				}
+				// The parameter t is the position along the segment, with 0 at lineStart and 1 at
+				// lineEnd. For segment (0,0)-(10,0) and point (4,5), t = 40/100 = 0.4.
+				double num3 = ((point.X - lineStart.X) * num + (point.Y - lineStart.Y) * num2) / (double)(num * num + num2 * num2);
+				// Clamping keeps the result on the segment rather than on the infinite line. For
+				// point (15,3) on the same segment, t = 1.5 becomes 1 and the result is (10,0).
+				num3 = Math.Max(0.0, Math.Min(1.0, num3));
+				// The long casts truncate toward zero, so the result can sit up to one unit short
+				// of the exact foot point.
+				return new Point2D(lineStart.X + (long)(num3 * num), lineStart.Y + (long)(num3 * num2));
+			}
+
+			public static double DistanceSquared(Point2D p1, Point2D p2)
+			{
+				long num = p2.X - p1.X;
+				long num2 = p2.Y - p1.Y;
+				// For (0,0) and (3,4) this gives 25.
+				return num * num + num2 * num2;
+			}
+
+			public static List<List<ScaledPoint>> DifferenceInternal(List<List<ScaledPoint>> subject, List<List<ScaledPoint>> clip)
+			{
+				PolygonClipper polygonClipper = new PolygonClipper();
+				List<List<ScaledPoint>> list = new List<List<ScaledPoint>>();
+				// Both sets are added as closed paths, so they are clipped as filled regions, not
+				// as polylines.
+				polygonClipper.AddPaths(subject, GeometryPathRole.Subject, isOpen: false);
+				polygonClipper.AddPaths(clip, GeometryPathRole.Clip, isOpen: false);
+				polygonClipper.Execute(GeometryClipType.Difference, list);
+				return list;
+			}
+
+			public static List<List<ScaledPoint>> DoDifference(List<List<ScaledPoint>> subject, List<List<ScaledPoint>> clip)
+			{
+				return Aura2.Geometry.PolygonClipper.DoDifference(subject, clip);
+			}
+
+			public static long CalculateAreaMicrons(List<Point2D> polygon)
+			{
+				if (polygon == null || polygon.Count < 3)
+				{
+					return 0L;
+				}
+				long num = 0L;
+				try
+				{
+					for (int i = 0; i < polygon.Count; i++)
+					{
+						// The modulo wraps to vertex 0 so the closing edge is part of the shoelace
+						// sum. For the square (0,0),(10,0),(10,10),(0,10) the sum is 200, giving
+						// an area of 100.
+						int index = (i + 1) % polygon.Count;
+						num += polygon[i].X * polygon[index].Y;
+						num -= polygon[index].X * polygon[i].Y;
+					}
+					// Taking the absolute value makes the result independent of winding direction.
+					return Math.Abs(num) / 2L;
+				}
+				catch (Exception)
+				{
+					return 0L;
+				}
+			}
+
+			public static double CalculateAreaMM(List<Point2D> polygon)
+			{
+				if (polygon == null || polygon.Count < 3)
+				{
+					return 0.0;
+				}
+				return Math.Abs(PolygonClipper.Area(PolygonClipper.FromPoint2D(polygon)));
+			}
+
+			public static double CalculatePolygonArea(List<ScaledPoint> polygon)
+			{
+				if (polygon == null || polygon.Count < 3)
+				{
+					return 0.0;
+				}
+				return Math.Abs(PolygonClipper.Area(polygon));
+			}
+
+			public static double CalculateSignedPolygonArea(List<ScaledPoint> polygon)
+			{
+				if (polygon == null || polygon.Count < 3)
+				{
+					return 0.0;
+				}
+				return PolygonClipper.Area(polygon);
+			}
+
+			public static double CalculateSignedPolygonArea(List<Clipper2Lib.PointD> polygon)
+			{
+				if (polygon == null || polygon.Count < 3)
+				{
+					return 0.0;
+				}
+				return Aura2.Geometry.PolygonClipper.ToSignedArea(Aura2.Geometry.PolygonClipper.FromPointD(polygon));
+			}
+
+			public static double CalculateSignedPolygonAreaUM(List<ScaledPoint> polygon)
+			{
+				if (polygon == null || polygon.Count < 3)
+				{
+					return 0.0;
+				}
+				return PolygonClipper.Area(polygon);
+			}
+
+			public static double CalculateAreaWithHoles(List<ScaledPoint> shape, List<List<ScaledPoint>> holes)
+			{
+				double num = PolygonClipper.Area(shape);
+				if (holes != null)
+				{
+					foreach (List<ScaledPoint> hole in holes)
+					{
+						double num2 = PolygonClipper.Area(hole);
+						// Hole areas are subtracted with their sign, so the result depends on
+						// holes winding opposite to the shape. Only the final total is made
+						// positive.
+						num -= num2;
+					}
+				}
+				return Math.Abs(num);
+			}
+
+			public static double CalculateAreaWithHoles(List<List<ScaledPoint>> shape, List<List<List<ScaledPoint>>> holes)
+			{
+				double num = CalculateFilledAreaMicrons(shape);
+				if (holes != null)
+				{
+					foreach (List<List<ScaledPoint>> hole in holes)
+					{
+						double num2 = CalculateFilledAreaMicrons(hole);
+						num -= num2;
+					}
+				}
+				return num;
+			}
+
+			public static double CalculateAreaWithHoles(List<List<List<ScaledPoint>>> polygons)
+			{
+				if (polygons == null || polygons.Count == 0)
+				{
+					return 0.0;
+				}
+				// Entry 0 is the outer region and every later entry is subtracted. The result is
+				// not clamped at zero.
+				double num = CalculateFilledAreaMicrons(polygons[0]);
+				for (int i = 1; i < polygons.Count; i++)
+				{
+					double num2 = CalculateFilledAreaMicrons(polygons[i]);
+					num -= num2;
+				}
+				return num;
+			}
+
+			public static double CalculateAreaWithHoles(List<ScaledPoint> outerContour, List<List<List<ScaledPoint>>> holes)
+			{
+				double num = PolygonClipper.Area(outerContour);
+				if (holes != null)
+				{
+					foreach (List<List<ScaledPoint>> hole in holes)
+					{
+						double num2 = CalculateFilledAreaMicrons(hole);
+						num -= num2;
+					}
+				}
+				return Math.Abs(num);
+			}
+
+			public static double CalculateAreaMM(List<List<ScaledPoint>> island)
+			{
+				if (island == null || !island.Any())
+				{
+					return 0.0;
+				}
+				double num = 0.0;
+				for (int i = 0; i < island.Count; i++)
+				{
+					List<ScaledPoint> list = island[i];
+					if (list != null && list.Count >= 3)
+					{
+						double num2 = PolygonClipper.Area(list);
+						// Here the first contour always adds and the rest subtract, whatever their
+						// winding. A skipped short contour at index 0 still holds the outer slot,
+						// so no hole is promoted to outer.
+						num = ((i != 0) ? (num - Math.Abs(num2)) : (num + Math.Abs(num2)));
+					}
+				}
+				// Floors the result at zero when the holes add up to more than the outer contour.
+				return Math.Max(0.0, num);
+			}
+
+			public static double CalculateSignedArea(List<ScaledPoint> polygon)
+			{
+				if (polygon == null || polygon.Count < 3)
+				{
+					return 0.0;
+				}
+				return Math.Abs(PolygonClipper.Area(polygon));
+			}
+
+			public static double CalculateIslandArea1(List<List<ScaledPoint>> island)
+			{
+				if (island == null || island.Count == 0)
+				{
+					return 0.0;
+				}
+				double num = 0.0;
+				for (int i = 0; i < island.Count; i++)
+				{
+					List<ScaledPoint> list = island[i];
+					if (list == null || list.Count < 3)
+					{
+						continue;
+					}
+					double num2 = PolygonClipper.Area(list);
+					bool flag = PolygonClipper.IsPositive(list);
+					if (i == 0)
+					{
+						if (flag)
+						{
+							num += Math.Abs(num2);
+						}
+						else
+						{
+							num += Math.Abs(num2);
+						}
+					}
+					else
+					{
+						num -= Math.Abs(num2);
+					}
+				}
+				return num;
+			}
+
+			public static double CalculateFilledAreaMicrons(List<List<ScaledPoint>> paths)
+			{
+				if (paths == null || paths.Count == 0)
+				{
+					return 0.0;
+				}
+				List<List<ScaledPoint>> input = (from path in paths
+					where path?.Count >= 3
+					select path).ToList();
+				if (input.Count == 0)
+				{
+					return 0.0;
+				}
+				try
+				{
+					PolygonClipper polygonClipper = new PolygonClipper();
+					// The union merges overlapping contours so shared area is counted once.
+					// Nesting then comes from the tree and not from list order.
+					polygonClipper.AddPaths(input, GeometryPathRole.Subject);
+					PolygonTree polygonTree = new PolygonTree();
+					if (polygonClipper.Execute(GeometryClipType.Union, polygonTree))
+					{
+						return SumPolygonNodeAreas(polygonTree);
+					}
+					// This fallback is used when the union fails or throws. It sums signed areas
+					// as given, so overlaps are counted twice.
+					return Math.Abs(input.Sum(PolygonClipper.Area));
+				}
+				catch
+				{
+					return Math.Abs(input.Sum(PolygonClipper.Area));
+				}
+			}
+
+			private static double SumPolygonNodeAreas(PolygonNode node)
+			{
+				double num = 0.0;
+				foreach (PolygonNode item in node.children())
+				{
+					double num2 = ((item.polygon != null) ? Math.Abs(PolygonClipper.Area(item.polygon)) : 0.0);
+					// Holes subtract and outer contours add. The recursion then adds islands
+					// nested inside holes back at the next depth.
+					num += (item.isHole ? (0.0 - num2) : num2);
+					num += SumPolygonNodeAreas(item);
+				}
+				return num;
+			}
+
+			public static double CalculateIslandAreaUM(List<List<ScaledPoint>> island)
+			{
+				if (island == null || island.Count == 0 || island[0].Count < 3)
+				{
+					return 0.0;
+				}
+				double num = PolygonClipper.Area(island[0]);
+				for (int i = 1; i < island.Count; i++)
+				{
+					double num2 = PolygonClipper.Area(island[i]);
+					num -= num2;
+				}
+				return num;
+			}
+
+			public static double CalculateIslandArea2(List<List<ScaledPoint>> island)
+			{
+				if (island == null || !island.Any())
+				{
+					return 0.0;
+				}
+				double num = 0.0;
+				foreach (List<ScaledPoint> item in island)
+				{
+					if (item != null && item.Count >= 3)
+					{
+						// Every contour adds its absolute area, so holes increase this total
+						// rather than reduce it.
+						num += Math.Abs(PolygonClipper.Area(item));
+					}
+				}
+				return num;
+			}
+
+			public static List<List<ScaledPoint>> FlattenPolygonLists(List<List<List<ScaledPoint>>> islands, string typeName)
+			{
+				List<List<ScaledPoint>> list = new List<List<ScaledPoint>>();
+				if (islands == null || islands.Count == 0)
+				{
+					return list;
+				}
+				foreach (List<List<ScaledPoint>> island in islands)
+				{
+					if (island != null)
+					{
+						if (island.Count > 0)
+						{
+							// This adds the same inner contour lists, not copies, so changes to
+							// them show through in both places.
+							list.AddRange(island);
+						}
+					}
+				}
+				return list;
+			}
+
+			public static BoundingBox2D CalculateBoundingBox(List<List<ScaledPoint>> island)
+			{
+				if (island == null || !island.Any())
+				{
+					return null;
+				}
+				long num = long.MaxValue;
+				long num2 = long.MaxValue;
+				long num3 = long.MinValue;
+				long num4 = long.MinValue;
+				foreach (List<ScaledPoint> item in island)
+				{
+					if (item == null)
+					{
+						continue;
+					}
+					foreach (ScaledPoint item2 in item)
+					{
+						num = Math.Min(num, item2.X);
+						num2 = Math.Min(num2, item2.Y);
+						num3 = Math.Max(num3, item2.X);
+						num4 = Math.Max(num4, item2.Y);
+					}
+				}
+				// The minimum can only exceed the maximum when no point was seen at all, for
+				// example when every contour is null or empty. Such an island yields null, just as
+				// an empty one does.
+				if (num > num3 || num2 > num4)
+				{
+					return null;
+				}
+				return new BoundingBox2D(new Point2D(num, num2), new Point2D(num3, num4));
+			}
+		}
+	}
+}

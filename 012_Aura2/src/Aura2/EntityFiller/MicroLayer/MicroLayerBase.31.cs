@@ -1,0 +1,8 @@
+using Aura2.LayersStruct;
+
+namespace Aura2.EntityFiller.MicroLayer
+{
+  public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExtrusionPathProvider
+  {
+  }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using Aura2.Mesh;
+using static System.Math;
+using Aura2.Print.Instructions;
+using Aura2.EntityPrinterExtensions.PrintSettings;
+using Newtonsoft.Json;
+using Aura2.EntityPrinterExtensions.PrintInstruction;
+using Aura2.Print.MicroLayer;
+using Paths = System.Collections.Generic.List<System.Collections.Generic.List<g3.Vector2d>>;
+using engineering;
+using System.Numerics;
+
+namespace Aura2.EntityFiller.MicroLayer
+{
+    public partial class MicroLayerMacro : MicroLayerBase
+    {
+        /// <summary>
+        /// Plain mutable holder with no checks; callers must keep Cursor consistent with Ranges
+        /// themselves.
+        /// </summary>
+        internal sealed class PointKeyState
+        {
+            /// <summary>
+            /// Starts null until a caller assigns a list, so readers must assign or check it first.
+            /// </summary>
+            public List<(long, long)> Ranges;
+            /// <summary>
+            /// Defaults to zero, the first position in Ranges.
+            /// </summary>
+            public int Cursor;
+        }
+    }
+}

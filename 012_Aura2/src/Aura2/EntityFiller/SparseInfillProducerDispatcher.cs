@@ -1,0 +1,61 @@
+using System;
+using System.Threading;
+using Aura2.Aura.Engine.CellularInfill;
+using Aura2.Aura.Engine.Util.GeometryBasics;
+using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
+
+namespace Aura2.EntityFiller;
+
+/// <summary>
+/// cellular producer 本体と sparse 後段処理の入口を分ける補助クラス。
+/// </summary>
+public static class SparseInfillProducerDispatcher
+{
+    /// <summary>
+    /// sparse 充填 path を生成する共通入口。
+    /// </summary>
+    public static SparseInfillPatternResult Generate(
+        ICellularInfillProducer producer,
+        SparseInfillGenerationRequest request)
+    {
+        // A producer that builds its own sparse paths bypasses the cached base pattern entirely,
+        // and its result is returned unchanged.
+        if (producer is ISparseInfillProducer sparseInfillProducer)
+        {
+            var customResult = sparseInfillProducer.GenerateSparseInfills(request);
+            // Cancellation is checked after each long step so a cancelled layer is never returned
+            // as a finished result.
+            request.CancellationToken.ThrowIfCancellationRequested();
+            return customResult;
+        }
+
+        // Density is rounded half away from zero to an integer percent, so 12.5 becomes 13 and
+        // 12.4 becomes 12.
+        var basePaths = SparseBasePatternCachedGenerator.GenerateCachedMarked(
+            producer,
+            request.Room,
+            request.SafeCLD,
+            request.SafeOW,
+            (int)Math.Round(request.InfillDensityPercent, MidpointRounding.AwayFromZero),
+            request.SafeBR,
+            request.SafePf,
+            request.SafePfi,
+            request.OutlineWidthOffset,
+            request.ReferencePoint,
+            request.BedDimensions);
+        request.CancellationToken.ThrowIfCancellationRequested();
+
+        // The cached fallback has no multi-line step, so the flow spacing also serves as the
+        // effective pattern spacing.
+        var basePatternSpacingUM = InfillHelperPlastic.PathSpacingToPatternSpacing(
+            request.SafeOW,
+            request.OutlineWidthOffset);
+
+        return new SparseInfillPatternResult(
+            basePaths,
+            basePatternSpacingUM,
+            basePatternSpacingUM,
+            appliedMultiLineCount: 1,
+            supportsAnchors: true);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Aura2.LM.Enums
+{
+    /// <summary>
+    /// Plain ordinal values, unlike the bit values in Edition. Converting between the two needs a
+    /// mapping.
+    /// </summary>
+    public enum DemonstrationEdition
+    {
+        NEAT,
+        EXT,
+        OPEN
+    }
+}

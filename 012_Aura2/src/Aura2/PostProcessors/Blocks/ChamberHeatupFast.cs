@@ -1,0 +1,19 @@
+namespace Aura2.PostProcessors.Blocks;
+
+/// <summary>
+/// Code block for commanding the new chamber temperature to the printer with max speed.
+/// </summary>
+public class ChamberHeatupFast : PPBlock
+{
+    /// <summary>
+    /// Target temperature for the chamber picked by ChamberIndex, used at full heating rate.
+    /// </summary>
+    public int Temperature { get; }
+    public int ChamberIndex { get; }
+
+    public ChamberHeatupFast(int temperature, int index)
+    {
+        Temperature = temperature;
+        ChamberIndex = index;
+    }
+}

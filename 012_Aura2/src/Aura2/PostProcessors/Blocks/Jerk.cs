@@ -1,0 +1,16 @@
+namespace Aura2.PostProcessors.Blocks
+{
+  /// <summary>
+  /// Carries a jerk value as given.
+  /// </summary>
+  public class Jerk : PPBlock
+  {
+    private readonly int _value;
+    public int Value => _value;
+
+    public Jerk(int value)
+    {
+      _value = value;
+    }
+  }
+}

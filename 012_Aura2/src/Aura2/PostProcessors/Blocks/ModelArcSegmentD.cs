@@ -1,0 +1,32 @@
+using Aura2.Aura.Engine.Util.GeometryBasics;
+
+namespace Aura2.PostProcessors.Blocks
+{
+  /// <summary>
+  /// Describes one fitted arc with its center, its endpoints, its radius, length and sweep angle,
+  /// and its polar start and end angles.
+  /// </summary>
+  public sealed class ModelArcSegmentD
+  {
+    /// <summary>
+    /// All properties are init-only, so an arc is fixed once it is built.
+    /// </summary>
+    public ModelPathPointD Center { get; init; }
+
+    public ModelPathPointD StartPoint { get; init; }
+
+    public ModelPathPointD EndPoint { get; init; }
+
+    public double RadiusMM { get; init; }
+
+    public double LengthMM { get; init; }
+
+    public double AngleRadians { get; init; }
+
+    public double PolarStartTheta { get; init; }
+
+    public double PolarEndTheta { get; init; }
+
+    public ArcDirection Direction { get; init; }
+  }
+}

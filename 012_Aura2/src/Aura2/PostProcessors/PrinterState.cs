@@ -1,0 +1,209 @@
+using Aura2.Aura.Models.Entities.PrintData;
+using Aura2.Aura.Models.Entities.Total;
+using Aura2.Aura.Models.Enums;
+using Aura2.Geometry;
+
+namespace Aura2.PostProcessors;
+
+/// <summary>
+/// Mutable snapshot of the printer while print code is generated; setters on motion and temperature
+/// values are protected, so callers change them through the Update methods.
+/// </summary>
+public class PrinterState
+{
+    private EntityType _currentEntityType;
+
+    public virtual double Speed
+    {
+        get;
+        protected set;
+    }
+
+    public int CurrentSlot { get; set; }
+
+    public EntityType PreviousEntityType { get; private set; }
+
+    /// <summary>
+    /// Setting this always shifts the old value into PreviousEntityType, even when the new value
+    /// equals the old one, so assigning the same type twice makes both equal.
+    /// </summary>
+    public EntityType CurrentEntityType
+    {
+        get { return _currentEntityType; }
+        set
+        {
+            PreviousEntityType = _currentEntityType;
+            _currentEntityType = value;
+        }
+    }
+
+    public virtual ScaledPoint Position { get; protected set; }
+
+
+    public CoordinateMode ExtruderCoordinateMode { get; set; }
+
+    public virtual int? ActiveFanIndex { get; protected set; }
+
+    public virtual int BedTemperature { get; protected set; }
+    public virtual int ChamberTemperature { get; protected set; }
+
+    public virtual int Acceleration { get; protected set; }
+
+    public virtual int Jerk { get; protected set; }
+
+    public virtual List<SlotData> Slots { get; protected set; } = new List<SlotData>();
+
+    public virtual List<FanData> Fans { get; protected set; }
+    protected PrinterState()
+    {
+    }
+
+    /// <summary>
+    /// Slots are built from plastic totals first, then composite totals, so list order follows that
+    /// grouping.
+    /// </summary>
+    public PrinterState(IEnumerable<SEMPlasticTotal> semsP, IEnumerable<SEMCompositeTotal> semsC)
+    {
+        Slots = MapToSlotData(semsP, semsC);
+        Fans = MapToFanData(semsP, semsC);
+    }
+    
+    public PrinterState(List<SlotData> slots, List<FanData> fans)
+    {
+        Slots = slots;
+        Fans = fans;
+    }
+
+    /// <summary>
+    /// Throws if no slot or more than one slot has this id; slot ids are expected to be unique.
+    /// </summary>
+    public virtual SlotData GetSlotById(int id)
+    {
+        try
+        {
+            return Slots.Single(x => x.Id == id);
+        }
+        catch (Exception)
+        {
+            throw;
+        }
+    }
+
+    /// <summary>
+    /// Unlike GetSlotById, duplicate fan ids are tolerated and the first match wins; a missing id
+    /// still throws.
+    /// </summary>
+    public FanData GetFanById(int id)
+    {
+        return Fans.First(x => x.Id == id);
+    }
+
+    /// <summary>
+    /// Moves both plastic and fibre amounts of every slot into their running totals, resetting the
+    /// current amounts.
+    /// </summary>
+    public virtual void ResetAmountConsumptionAndAddToTotal()
+    {
+        foreach (var slot in Slots)
+        {
+            // Each call looks the slot up again by id, so a duplicate slot id throws here.
+            ResetAmountPlasticAndAddToTotalBySlotId(slot.Id);
+            ResetAmountFiberAndAddToTotalBySlotId(slot.Id);
+        }
+    }
+
+    public virtual void ResetAmountPlasticAndAddToTotalBySlotId(int slotId)
+    {
+        GetSlotById(slotId).Consumption.ResetAmountPlasticAndAddToTotal();
+    }
+
+    public virtual void ResetAmountFiberAndAddToTotalBySlotId(int slotId)
+    {
+        GetSlotById(slotId).Consumption.ResetAmountFiberAndAddToTotal();
+    }
+
+    private List<SlotData> MapToSlotData(IEnumerable<SEMPlasticTotal> semsP, IEnumerable<SEMCompositeTotal> semsC)
+    {
+        var slotsData = new List<SlotData>();
+        foreach (var semP in semsP)
+        {
+            slotsData.Add(MapSEMPlasticToSlotData(semP));
+        }
+
+        foreach (var semC in semsC)
+        {
+            slotsData.Add(MapSEMCompositeToSlotData(semC));
+        }
+
+        return slotsData;
+    }
+
+    /// <summary>
+    /// Only materials whose test data reports a fan contribute, so there can be fewer fans than
+    /// slots.
+    /// </summary>
+    private List<FanData> MapToFanData(IEnumerable<SEMPlasticTotal> semsP, IEnumerable<SEMCompositeTotal> semsC)
+    {
+        var fansData = new List<FanData>();
+        foreach (var semP in semsP)
+        {
+            if (semP.MyTestSEMPlastic.HasFan)
+            {
+                fansData.Add(MapFanDataToFanDataModel(semP.MyTestSEMPlastic.Fan));
+            }
+        }
+
+        foreach (var semC in semsC)
+        {
+            if (semC.MyTestSEMComposite.HasFan)
+            {
+                fansData.Add(MapFanDataToFanDataModel(semC.MyTestSEMComposite.Fan));
+            }
+        }
+
+        return fansData;
+    }
+
+    public void UpdateSpeed(double speed)
+    {
+        Speed = speed;
+    }
+
+    public virtual void UpdatePosition(ScaledPoint newPoint)
+    {
+        Position = newPoint;
+    }
+
+    public virtual void UpdateFanIndex(int? fanIndex)
+    {
+        ActiveFanIndex = fanIndex;
+    }
+
+    public virtual void UpdateBedTemperature(int bedTemperature)
+    {
+        BedTemperature = bedTemperature;
+    }
+
+    public virtual void UpdateChamberTemperature(int chamberTemperature)
+    {
+        ChamberTemperature = chamberTemperature;
+    }
+
+    public virtual void UpdateAcceleration(int acceleration)
+    {
+        Acceleration = acceleration;
+    }
+
+    public virtual void UpdateJerk(int jerk)
+    {
+        Jerk = jerk;
+    }
+
+    /// <summary>
+    /// Exposes the class name as a constant string without reflection.
+    /// </summary>
+    public static class PrivateNames
+    {
+        public static string PrinterState => nameof(PrinterState);
+    }
+}

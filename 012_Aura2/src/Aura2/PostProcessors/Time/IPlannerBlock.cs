@@ -1,0 +1,16 @@
+using Aura2.PostProcessors.Utils;
+using Aura2.SettingsDB.Settings.PrintSettings;
+using Aura2.PostProcessors.Blocks;
+
+namespace Aura2.PostProcessors.Time
+{
+    /// <summary>
+    /// One motion step for time planning: axis deltas, extrusion deltas and speed.
+    /// </summary>
+    public interface IPlannerBlock
+    {
+        (double x, double y, double z) GetMoveDelta();
+        (double extruder, double filament) GetExtrusionDelta();
+        double GetSpeed();
+    }
+}

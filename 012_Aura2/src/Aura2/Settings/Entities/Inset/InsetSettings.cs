@@ -1,0 +1,13 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace Aura2.Settings.Entities.Inset
+{
+    /// <summary>
+    /// Holds only a flag, with nothing derived.
+    /// </summary>
+    [ExcludeFromCodeCoverage]
+    public class InsetSettings : IInsetSettings
+    {
+        public bool ExpandThinWalls { get; set; }
+    }
+}

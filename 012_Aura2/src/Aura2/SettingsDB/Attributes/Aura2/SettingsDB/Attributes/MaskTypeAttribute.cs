@@ -1,0 +1,19 @@
+using Aura2.SettingsDB.Enums;
+
+namespace Aura2.SettingsDB.Attributes.Aura2.SettingsDB.Attributes;
+
+/// <summary>
+/// Allowed only on properties; this type sits in a nested namespace that repeats the outer
+/// namespace name.
+/// </summary>
+[AttributeUsage(AttributeTargets.Property)]
+public class MaskTypeAttribute : Attribute
+{
+    public MaskTypeAttribute(MaskType valueType)
+    {
+        ValueMaskType = valueType;
+    }
+
+    // ReSharper disable once MemberCanBePrivate.Global
+    public MaskType ValueMaskType { get; set; }
+}

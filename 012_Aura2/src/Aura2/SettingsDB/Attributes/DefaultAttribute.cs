@@ -1,0 +1,12 @@
+namespace Aura2.SettingsDB.Attributes;
+
+/// <summary>
+/// Object value attribute, limited to properties by the base class usage.
+/// </summary>
+public class DefaultAttribute : ValueAttributeObject
+{
+    public DefaultAttribute(object value) : base(value)
+    {
+        
+    }
+}

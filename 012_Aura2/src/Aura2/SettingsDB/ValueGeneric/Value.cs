@@ -1,0 +1,162 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Aura2.SettingsDB.Properties;
+using Newtonsoft.Json;
+
+namespace Aura2.SettingsDB.ValueGeneric
+{
+	/// <summary>
+	/// Holds a stored base value and an optional override; Total yields the override when one is
+	/// set and the value is not enabled, otherwise the base.
+	/// </summary>
+	public abstract class Value<T> : IValue, ICloneable, INotifyPropertyChanged, IValueDB
+	{
+		private bool _isEnabled;
+
+		private T _baseValue;
+
+		private object _overrideValue;
+
+		[JsonIgnore]
+		public bool IsEnabled => _isEnabled;
+
+		[JsonIgnore]
+		public T BaseValue
+		{
+			get
+			{
+				return _baseValue;
+			}
+			protected set
+			{
+				_baseValue = value;
+			}
+		}
+
+		[JsonIgnore]
+		public object BaseValueObject => BaseValue;
+
+		[JsonIgnore]
+		public object OverrideValue
+		{
+			get
+			{
+				return _overrideValue;
+			}
+			protected set
+			{
+				// Reference comparison on boxed objects, so an equal but separately boxed value
+				// still counts as a change and raises both notifications.
+				if (_overrideValue == value)
+				{
+					return;
+				}
+				_overrideValue = value;
+				OnPropertyChanged("OverrideValue");
+				OnPropertyChanged("Total");
+			}
+		}
+
+		public T Total
+		{
+			get
+			{
+				if (OverrideValue != null && !IsEnabled)
+				{
+					return (T)OverrideValue;
+				}
+				return BaseValue;
+			}
+			set
+			{
+				// Setting Total equal to the base clears the override instead of storing a copy,
+				// so HasOverride stays false for unchanged values. Total is raised again after the
+				// setter already raised it.
+				OverrideValue = ((!BaseValue.Equals(value)) ? ((object)value) : null);
+				OnPropertyChanged("Total");
+			}
+		}
+
+		[JsonIgnore]
+		public bool HasOverride => OverrideValue != null;
+
+		[JsonIgnore]
+		public bool IsOverrideValue
+		{
+			get
+			{
+				if (OverrideValue != null)
+				{
+					return !IsEnabled;
+				}
+				return false;
+			}
+		}
+
+		public void SetTotalValue(IValueDB newValue)
+		{
+			Total = ((Value<T>)newValue).Total;
+		}
+
+		public void ResetToBase()
+		{
+			Total = BaseValue;
+		}
+
+		/// <summary>
+		/// Clears the override through the setter, so OverrideValue and Total notifications still
+		/// fire if an override was present.
+		/// </summary>
+		public void SilentResetToBase()
+		{
+			OverrideValue = null;
+		}
+
+		/// <summary>
+		/// Promotes the override to the new base; without an override the base is left unchanged.
+		/// </summary>
+		public void FixChanges()
+		{
+			if (OverrideValue != null)
+			{
+				BaseValue = (T)OverrideValue;
+				OverrideValue = null;
+			}
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (obj == null)
+			{
+				return false;
+			}
+			if (this == obj)
+			{
+				return true;
+			}
+			if (obj.GetType() != GetType())
+			{
+				return false;
+			}
+			Value<T> value = (Value<T>)obj;
+			if (!BaseValue.Equals(value.BaseValue))
+			{
+				return false;
+			}
+			// Static Equals treats two null overrides as equal.
+			return object.Equals(OverrideValue, value.OverrideValue);
+		}
+
+		public abstract object Clone();
+
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		[NotifyPropertyChangedInvocator]
+		private void OnPropertyChanged([CallerMemberName] string propertyName = null)
+		{
+			PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+			propertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+	}
+}

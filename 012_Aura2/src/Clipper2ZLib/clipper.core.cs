@@ -1,0 +1,16 @@
+using System;
+
+namespace Clipper2ZLib
+{
+    public enum ClipType { NoClip, Intersection, Union, Difference, Xor }
+    public enum PathType { Subject, Clip }
+    public enum JoinType { Miter, Square, Bevel, Round }
+    public enum EndType { Polygon, Joined, Butt, Square, Round }
+    public enum FillRule { EvenOdd, NonZero, Positive, Negative }
+    /// <summary>
+    /// Marked Flags, yet IsOn is zero, so HasFlag(IsOn) is true for every value.
+    /// </summary>
+    [Flags]
+    public enum PointInPolygonResult { IsOn = 0, IsInside = 1, IsOutside = 2 }
+    public enum TriangulateResult { success, fail, noPolygons, pathsIntersect }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Helper class with no members in this file.
+/// </summary>
+internal static class StringHelpers
+{
+}

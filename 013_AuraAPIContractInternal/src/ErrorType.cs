@@ -1,0 +1,12 @@
+namespace Aura.API.Contract.Internal
+{
+   /// <summary>
+   /// Severity levels, ordered from least to most severe.
+   /// </summary>
+   public enum ErrorType
+   {
+      Info,
+      Warning,
+      Error
+   }
+}

@@ -1,0 +1,11 @@
+namespace Aura.API.Contract.Internal
+{
+   /// <summary>
+   /// FAIL is declared first, so it is the default value.
+   /// </summary>
+   public enum FileTransferStatus
+   {
+      FAIL,
+      SUCCESS
+   }
+}

@@ -1,0 +1,13 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Responses;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.GlobalNotifications;
+
+/// <summary>
+/// Контракт на чтение всех актуальных глобальных уведомлений
+/// </summary>
+public class RequestReadAllRelevantGlobalNotifications
+    : IRequest<BaseResponse<ResponseGlobalNotifications>>
+{
+}

@@ -1,0 +1,10 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Composite.RequestsUpdateComposite;
+
+/// <summary>
+/// Sets retraction speed as a nullable integer, not fractional.
+/// </summary>
+public record RequestUpdateCompositeRetractionSpeed(ScopedId Id, int? Value) : IRequest<BaseResponse>;

@@ -1,0 +1,10 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.ExtruderC.RequestsCommitExtruderC;
+
+/// <summary>
+/// MediatR request committing the Z offset setting of the ExtruderC identified by Id.
+/// </summary>
+public record RequestCommitExtruderCOffsetZ(ScopedId Id) : IRequest<BaseResponse>;

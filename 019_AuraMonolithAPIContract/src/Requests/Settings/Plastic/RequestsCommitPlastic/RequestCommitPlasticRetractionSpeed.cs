@@ -1,0 +1,11 @@
+using MediatR;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsCommitPlastic;
+
+/// <summary>
+/// Запрос на фиксацию изменения скорости ретракта
+/// </summary>
+/// <param name="Id">Уникальный идентификатор</param>
+public record RequestCommitPlasticRetractionSpeed(ScopedId Id) : IRequest<BaseResponse>;

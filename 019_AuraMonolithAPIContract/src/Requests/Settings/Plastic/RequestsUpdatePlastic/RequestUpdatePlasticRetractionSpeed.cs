@@ -1,0 +1,13 @@
+using MediatR;
+using Aura.API.Contract.Internal.BaseResponse;
+using Microsoft.AspNetCore.Mvc;
+using Aura.API.Contract;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsUpdatePlastic;
+
+/// <summary>
+/// Запрос обновление скорости отвода филамента
+/// </summary>
+/// <param name="Id">Уникальный идентификатор</param>
+/// <param name="Value">Значение</param>
+public record RequestUpdatePlasticRetractionSpeed(ScopedId Id, int? Value) : IRequest<BaseResponse>;

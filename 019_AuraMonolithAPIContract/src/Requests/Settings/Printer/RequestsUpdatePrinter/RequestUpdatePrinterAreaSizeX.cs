@@ -1,0 +1,14 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Printer.RequestsUpdatePrinter;
+
+/// <summary>
+/// Print area width on X, kept as double; a null Value is permitted by the type.
+/// </summary>
+public record RequestUpdatePrinterAreaSizeX
+(
+    ScopedId Id,
+    double? Value
+) : IRequest<BaseResponse>;

@@ -1,0 +1,15 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+using Aura.API.Contract;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsCommitProfile;
+
+/// <summary>
+/// Represents a request to commit the generate support bottom interface setting of a profile.
+/// </summary>
+/// <remarks>
+/// The result is returned as a <see cref="BaseResponse"/>.
+/// </remarks>
+public record RequestCommitProfileGenerateSupportBottomInterface(ScopedId Id) : IRequest<BaseResponse>
+{
+}

@@ -1,0 +1,9 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+namespace Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsUpdateProfile;
+
+/// <summary>
+/// Value is a nullable bool, so null passes the contract unchecked.
+/// </summary>
+public record RequestUpdateProfileOverrideCorrectionSegmentSpeed(ScopedId Id, bool? Value) : IRequest<BaseResponse>;

@@ -1,0 +1,13 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsUpdateProfile;
+
+/// <summary>
+/// Sets the profile's InfillFRhombicFirstRibAngle to Value; Value is a nullable int, so only
+/// whole-number angles fit.
+/// </summary>
+public record RequestUpdateProfileInfillFRhombicFirstRibAngle(ScopedId Id, int? Value) :
+    IRequest<BaseResponse>;

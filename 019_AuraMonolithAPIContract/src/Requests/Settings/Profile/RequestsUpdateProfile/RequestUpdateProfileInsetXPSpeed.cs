@@ -1,0 +1,7 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+namespace Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsUpdateProfile;
+
+public record RequestUpdateProfileInsetXPSpeed(ScopedId Id, int? Value)
+    : IRequest<BaseResponse>;

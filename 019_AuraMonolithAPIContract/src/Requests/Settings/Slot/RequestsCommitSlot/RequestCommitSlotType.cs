@@ -1,0 +1,10 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Slot.RequestsCommitSlot;
+
+/// <summary>
+/// Carries only the id; the type to commit is not sent here.
+/// </summary>
+public record RequestCommitSlotType(ScopedId Id) : IRequest<BaseResponse>;

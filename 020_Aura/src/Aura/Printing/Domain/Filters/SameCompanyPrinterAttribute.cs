@@ -1,0 +1,63 @@
+using System.Reflection;
+using System.Security.Claims;
+using Aura.Printing.Domain.Repositories;
+using Aura.Util;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Filters;
+
+namespace Aura.Printing.Domain.Filters;
+
+public class SameCompanyPrinterAttribute : TypeFilterAttribute
+{
+    public SameCompanyPrinterAttribute(params string[] args) : base(typeof(SameCompanyPrinterAttributeImpl))
+    {
+        Arguments = new object[] { args };
+    }
+    
+    private sealed class SameCompanyPrinterAttributeImpl(string[] args, IPrinterRepository printerRepository, ICancellationService cancellationService): IAsyncActionFilter
+    {
+        private readonly string _fieldName = args[0];
+        private readonly IPrinterRepository _printerRepository = printerRepository;
+        private readonly ICancellationService _cancellationService = cancellationService;
+        public async Task OnActionExecutionAsync(ActionExecutingContext context, ActionExecutionDelegate next)
+        {
+
+            if (!context.HttpContext.User.IsInRole("AuraAdmin"))
+            {
+                // 1) First we need to extract argument value by key
+                var requestValue = context.ActionArguments["request"];
+                var printerId = new Guid(requestValue!.GetType().GetProperty(_fieldName)!.GetValue(requestValue)!
+                    .ToString()!);
+                
+                var printerRes = await _printerRepository.ReadByIdAsync(printerId, _cancellationService.CancellationToken);
+
+                if (!printerRes.IsOk() || printerRes.Payload == null)
+                {
+                    context.Result = new BadRequestResult();
+                    return;
+                }
+
+                Guid printerCompanyIdClaim = printerRes.Payload.CompanyId;
+
+                //2) Now we need to check if CompanyId from db equals one from Company field
+                var companyClaim = context.HttpContext.User.FindFirst("Company");
+                if (companyClaim == null)
+                {
+                    context.Result = new BadRequestResult();
+                    return;
+                }
+                if (companyClaim != null)
+                {
+                    Guid guidCompanyIdClaim = new Guid(companyClaim.Value);
+                    if (printerCompanyIdClaim != guidCompanyIdClaim)
+                    {
+                        context.Result = new BadRequestResult();
+                        return;
+                    }
+                }
+            }
+
+            await next.Invoke();
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using Torverex.API.Contract.Internal.BaseResponse;
+using Torverex.Identity.API.Contract.Responses;
+using Torverex.Monolith.API.Contract.Requests.Job;
+using Torverex.Printing.Domain.Mappers;
+using Torverex.Printing.Domain.Repositories;
+using MediatR;
+
+namespace Torverex.Printing.Domain.Handlers.Job
+{
+    /// <summary>
+    /// Handles the request to read users by job count for a company, with paging and a sort mode.
+    /// </summary>
+    public class HandlerReadUsersByJobCountPaged
+        : IRequestHandler<RequestReadUsersByJobCountPaged, BaseResponse<ResponseUsers>>
+    {
+        private readonly IJobRepository _jobRepository;
+        private readonly IJobMapper _jobMapper;
+        private readonly Util.ICancellationService _cancellationService;
+
+        public HandlerReadUsersByJobCountPaged(
+            IJobRepository jobRepository,
+            IJobMapper jobMapper,
+            Util.ICancellationService cancellationService)
+        {
+            _jobRepository = jobRepository;
+            _jobMapper = jobMapper;
+            _cancellationService = cancellationService;
+        }
+
+        public async Task<BaseResponse<ResponseUsers>> Handle(
+            RequestReadUsersByJobCountPaged request,
+            CancellationToken cancellationToken)
+        {
+            // CompanyId, PageSize, Page and SortMode are passed in that order. The handler's
+            // cancellation token is not passed.
+            await _jobRepository.ReadUsersByJobCountPaged(
+                request.CompanyId,
+                request.PageSize,
+                request.Page,
+                request.SortMode);
+
+            return null!;
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using Torverex.API.Contract.Internal.BaseResponse;
+using Torverex.Monolith.API.Contract.Requests.Job;
+using Torverex.Monolith.API.Contract.Responses;
+using Torverex.Printing.Domain.Mappers;
+using Torverex.Printing.Domain.Repositories;
+using Torverex.Printing.Domain.Services.Entities;
+using MediatR;
+
+namespace Torverex.Printing.Domain.Handlers.Job
+{
+    /// <summary>
+    /// Changes a job's state through the job service and returns the mapped job.
+    /// </summary>
+    public class HandlerUpdateJobStatus
+        : IRequestHandler<RequestChangeJobState, BaseResponse<ResponseJob>>
+    {
+        private readonly IJobMapper _jobMapper;
+        private readonly IJobServiceM _jobService;
+        private readonly ISourceRepository _sourceRepository;
+        private readonly ISourceServiceM _sourceService;
+
+        public HandlerUpdateJobStatus(
+            IJobMapper jobMapper,
+            IJobServiceM jobService,
+            ISourceRepository sourceRepository,
+            ISourceServiceM sourceService)
+        {
+            _jobMapper = jobMapper;
+            _jobService = jobService;
+            _sourceRepository = sourceRepository;
+            _sourceService = sourceService;
+        }
+
+        public async Task<BaseResponse<ResponseJob>> Handle(
+            RequestChangeJobState request,
+            CancellationToken cancellationToken)
+        {
+            var job = await _jobService.UpdateJobStateAsync(
+                request.JobId,
+                request.JobState);
+
+            // A failed update or a null payload returns failure with a null payload, so mapping
+            // never runs on a null job.
+            if (!job.IsOk() || job.Payload == null)
+            {
+                return new BaseResponse<ResponseJob>(false, null!);
+            }
+
+            return DBRequestWorker.GR(
+                job,
+                () => _jobMapper.Map(job.Payload!));
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using Torverex.API.Contract.Internal.BaseResponse;
+using Torverex.API.Contract;
+using Torverex.Monolith.API.Contract.Requests.Source;
+using Torverex.Monolith.API.Contract.Responses;
+using MediatR;
+using Torverex.Printing.Domain.Mappers;
+using Torverex.Printing.Domain.Repositories;
+
+namespace Torverex.Printing.Domain.Handlers.Source;
+
+/// <summary>
+/// Reads a single source, limited to the requested fields, and maps it.
+/// </summary>
+public class HandlerReadSourceById : IRequestHandler<RequestReadSourceByIdInner, BaseResponse<ResponseSource>>
+{
+    private readonly ISourceRepository _sourceRepository;
+    private readonly ISourceMapper _sourceMapper;
+
+    public HandlerReadSourceById(ISourceRepository sourceRepository, ISourceMapper sourceMapper)
+    {
+        _sourceRepository = sourceRepository;
+        _sourceMapper = sourceMapper;
+    }
+
+    public async Task<BaseResponse<ResponseSource>> Handle(RequestReadSourceByIdInner request, CancellationToken cancellationToken)
+    {
+        var readlRes = await _sourceRepository.ReadAsync(request.Outer.Id, cancellationToken, request.NeedFields);
+        var res = readlRes;
+        return DBRequestWorker.GR(res, () =>
+        {
+            // Only reached on success, where the payload is taken as present.
+            return _sourceMapper.Map(res.Payload!);
+        });
+    }
+}

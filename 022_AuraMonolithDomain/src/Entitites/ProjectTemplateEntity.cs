@@ -1,0 +1,4 @@
+namespace Aura.Monolith.Domain.Entitites
+{
+	public record ProjectTemplateEntity(System.Collections.Generic.IEnumerable<SlotExtruderMaterialEntity> SlotExtruderMaterials, SettingSet SettingsSet);
+}

@@ -1,0 +1,49 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsCommitPlastic;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Plastic.CommitPlasticHandlers;
+
+/// <summary>
+/// Commits the pending nozzle wipe length change for the profile with the request's Id. Exceptions
+/// thrown by the service are returned as an unsuccessful response with the message.
+/// </summary>
+public class CommitPlasticWipeNozzleLengthHandler :
+    IRequestHandler<RequestCommitPlasticWipeNozzleLength, BaseResponse>
+{
+    protected virtual PlasticService _plasticService { get; }
+    
+    /// <summary>
+    /// Only for subclasses; the service stays unset unless the property is overridden.
+    /// </summary>
+    protected CommitPlasticWipeNozzleLengthHandler()
+    {
+    }
+    
+    public CommitPlasticWipeNozzleLengthHandler(PlasticService plasticService)
+    {
+        _plasticService = plasticService;
+    }
+
+    public async Task<BaseResponse> Handle(
+        RequestCommitPlasticWipeNozzleLength request,
+        CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _plasticService.CommitWipeNozzleLengthAsync(request.Id);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+    
+    
+    public static class PrivateNames
+    {
+        public static string _plasticService => "_plasticService";
+    }
+}

@@ -1,0 +1,57 @@
+// path: Aura.Monolith.Domain/Handlers/Settings/Plastic/UpdatePlasticHandlers/UpdatePlasticEnableSlowDownAtShortPrintTimeLayerHandler.cs
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Plastic.UpdatePlasticHandlers
+{
+    using System;
+    using System.Threading;
+    using System.Threading.Tasks;
+    using MediatR;
+    using Aura.API.Contract.Internal.BaseResponse;
+    using Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsUpdatePlastic;
+    using Aura.Monolith.Domain.Services.SettingServices;
+
+    /// <summary>
+    /// Sets the flag for slowing down on short-print-time layers for the plastic identified by
+    /// request.Id, passing request.Value unchanged to the service.
+    /// </summary>
+    public class UpdatePlasticEnableSlowDownAtShortPrintTimeLayerHandler :
+        IRequestHandler<RequestUpdatePlasticEnableSlowDownAtShortPrintTimeLayer, BaseResponse>
+    {
+        protected virtual PlasticService _plasticService { get; }
+
+        /// <summary>
+        /// Leaves the service null, so Handle only works if a subclass overrides the virtual
+        /// property.
+        /// </summary>
+        protected UpdatePlasticEnableSlowDownAtShortPrintTimeLayerHandler()
+        { }
+        public UpdatePlasticEnableSlowDownAtShortPrintTimeLayerHandler(PlasticService plasticService)
+        {
+            _plasticService = plasticService;
+        }
+
+        public async Task<BaseResponse> Handle(RequestUpdatePlasticEnableSlowDownAtShortPrintTimeLayer request, CancellationToken cancellationToken)
+        {
+            try
+            {
+                await _plasticService.UpdateEnableSlowDownAtShortPrintTimeLayerAsync(request.Id, request.Value);
+
+                return new BaseResponse(true);
+            }
+            catch (Exception ex)
+            {
+                // Any exception becomes a failure with its message and is never rethrown, so
+                // callers must check the success flag.
+                return new BaseResponse(false, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The string equals the property name and follows any rename.
+        /// </summary>
+        public static class PrivateNames
+        {
+            public static string _plasticService => nameof(_plasticService);
+        }
+    }
+}

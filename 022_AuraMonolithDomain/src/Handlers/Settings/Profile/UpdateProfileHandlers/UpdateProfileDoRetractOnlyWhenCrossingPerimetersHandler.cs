@@ -1,0 +1,51 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsUpdateProfile;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Profile.UpdateProfileHandlers
+{
+    /// <summary>
+    /// Sets whether retraction happens only when travel crosses perimeters, for the profile with
+    /// request.Id.
+    /// </summary>
+    public class UpdateProfileDoRetractOnlyWhenCrossingPerimetersHandler : IRequestHandler<RequestUpdateProfileDoRetractOnlyWhenCrossingPerimeters, BaseResponse>
+    {
+        protected virtual ProfileService _profileService { get; }
+
+        /// <summary>
+        /// Leaves _profileService null; this is only usable when a subclass overrides the virtual
+        /// property.
+        /// </summary>
+        protected UpdateProfileDoRetractOnlyWhenCrossingPerimetersHandler()
+        {
+        }
+
+        public UpdateProfileDoRetractOnlyWhenCrossingPerimetersHandler(ProfileService profileService)
+        {
+            _profileService = profileService;
+        }
+
+        public async Task<BaseResponse> Handle(RequestUpdateProfileDoRetractOnlyWhenCrossingPerimeters request,
+            CancellationToken cancellationToken)
+        {
+            // Any exception becomes a failed response carrying its message, so the caller only has
+            // to check the flag.
+            try
+            {
+                await _profileService.UpdateDoRetractOnlyWhenCrossingPerimetersAsync(request.Id, request.Value);
+
+                return new BaseResponse(true);
+            }
+            catch (Exception e)
+            {
+                return new BaseResponse(false, e.Message);
+            }
+        }
+
+        public static class PrivateNames
+        {
+            public static string _profileService { get { return nameof(_profileService); } }
+        }
+    }
+}

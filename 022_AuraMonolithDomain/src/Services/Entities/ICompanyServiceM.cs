@@ -1,0 +1,19 @@
+using Aura.Monolith.Domain.Entities;
+
+namespace Aura.Monolith.Domain.Services.Entities;
+
+/// <summary>
+/// Creates, updates and deletes company records.
+/// </summary>
+public interface ICompanyServiceM
+{
+    /// <summary>
+    /// Each operation has a single and a batch form.
+    /// </summary>
+    Task CreateAsync(CreateCompanyData data);
+    Task CreateAsync(IEnumerable<CreateCompanyData> datas);
+    Task UpdateAsync(UpdateCompanyData data);
+    Task DeleteAsync(Guid companyId);
+
+    Task DeleteAsync(IEnumerable<Guid> companyIds);
+}
