@@ -1,12 +1,12 @@
-using Torverex.Models.Settings;
+using Aura.Models.Settings;
 
-using Torverex2.Torverex.Models.Enums;
+using Aura2.Aura.Models.Enums;
 using System;
 using System.Linq;
 
-namespace Torverex.Models.Limits
+namespace Aura.Models.Limits
 {
-    using Enums = Torverex2.Torverex.Models.Enums;
+    using Enums = Aura2.Aura.Models.Enums;
 
     public class PrinterLimits
     {

@@ -1,13 +1,13 @@
-namespace Torverex.Identity.Infrastructure;
+namespace Aura.Identity.Infrastructure;
 
-using Torverex.Identity.Domain.Repositories;
-using Torverex.Identity.Domain.Services;
-using Torverex.Identity.Infrastructure.Data;
-using Torverex.Identity.Infrastructure.Repositories;
-using Torverex.Identity.Infrastructure.Services;
-using Torverex.Util;
-using Torverex.Util.Services;
-using Torverex.Util.Services.Email;
+using Aura.Identity.Domain.Repositories;
+using Aura.Identity.Domain.Services;
+using Aura.Identity.Infrastructure.Data;
+using Aura.Identity.Infrastructure.Repositories;
+using Aura.Identity.Infrastructure.Services;
+using Aura.Util;
+using Aura.Util.Services;
+using Aura.Util.Services.Email;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;

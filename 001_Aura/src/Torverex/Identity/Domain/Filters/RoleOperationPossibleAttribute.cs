@@ -1,13 +1,13 @@
 using global::System.Linq;
 using global::System.Security.Claims;
 using global::System.Threading.Tasks;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.Domain.Repositories;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.Domain.Repositories;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using System;
 
-namespace Torverex.Identity.Domain.Filters
+namespace Aura.Identity.Domain.Filters
 {
 /// <summary>
 /// Lets an action run only when the caller's roles allow operating on the role whose id is in the
@@ -75,7 +75,7 @@ public class RoleOperationPossibleAttribute : TypeFilterAttribute
             // some user (without any role) can't do any operation
             if (role == "BillingAccountOwner") return null;
             // torverex admin can do any operation
-            if (userRoles.FirstOrDefault(a => a == "TorverexAdmin") != null) return true;
+            if (userRoles.FirstOrDefault(a => a == "AuraAdmin") != null) return true;
             // if operation is welcome user & user is company adin then true other wise false
             if (role == "CompanyAdmin") return userRoles.FirstOrDefault(a => a == "CompanyAdmin") != null;
             // if operation is revoke company admin & user is billing account admin then true

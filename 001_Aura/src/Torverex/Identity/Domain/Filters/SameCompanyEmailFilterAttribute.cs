@@ -2,15 +2,15 @@ using global::System;
 using global::System.Linq;
 using global::System.Security.Claims;
 using global::System.Threading.Tasks;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.Domain.Repositories;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.Domain.Repositories;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 
-namespace Torverex.Identity.Domain.Filters
+namespace Aura.Identity.Domain.Filters
 {
 /// <summary>
-/// Unless the caller is TorverexAdmin, allows the action only when the user with the e-mail in the
+/// Unless the caller is AuraAdmin, allows the action only when the user with the e-mail in the
 /// named request field belongs to the caller's company.
 /// </summary>
 public class SameCompanyEmailFilterAttribute : TypeFilterAttribute
@@ -34,7 +34,7 @@ public class SameCompanyEmailFilterAttribute : TypeFilterAttribute
 
         public async Task OnActionExecutionAsync(ActionExecutingContext context, ActionExecutionDelegate next)
         {
-            if (!context.HttpContext.User.IsInRole("TorverexAdmin"))
+            if (!context.HttpContext.User.IsInRole("AuraAdmin"))
             {
                 var request =  context.ActionArguments["request"];
                 // The named property must exist and be non-null on the "request" argument.

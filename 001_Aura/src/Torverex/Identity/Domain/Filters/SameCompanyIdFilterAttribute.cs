@@ -2,12 +2,12 @@ using global::System;
 using global::System.Linq;
 using global::System.Security.Claims;
 using global::System.Threading.Tasks;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.Domain.Repositories;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.Domain.Repositories;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 
-namespace Torverex.Identity.Domain.Filters
+namespace Aura.Identity.Domain.Filters
 {
 /// <summary>
 /// Same company check as the e-mail filter, but looks the user up by the Guid id in the named
@@ -34,7 +34,7 @@ public class SameCompanyIdFilterAttribute : TypeFilterAttribute
 
         public async Task OnActionExecutionAsync(ActionExecutingContext context, ActionExecutionDelegate next)
         {
-            if (!context.HttpContext.User.IsInRole("TorverexAdmin"))
+            if (!context.HttpContext.User.IsInRole("AuraAdmin"))
             {
                 var request =  context.ActionArguments["request"];
                 // The field value is turned into text and parsed, so it may be a Guid or a Guid

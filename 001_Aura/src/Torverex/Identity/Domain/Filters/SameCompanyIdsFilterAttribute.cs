@@ -2,17 +2,17 @@ using global::System;
 using global::System.Linq;
 using global::System.Security.Claims;
 using global::System.Threading.Tasks;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.Domain.Repositories;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.Domain.Repositories;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using System.Collections.Generic;
 
-namespace Torverex.Identity.Domain.Filters
+namespace Aura.Identity.Domain.Filters
 {
 /// <summary>
 /// All users listed in the named field must share one company and it must be the caller's; unlike
-/// the single-user filters, TorverexAdmin is not exempt.
+/// the single-user filters, AuraAdmin is not exempt.
 /// </summary>
 public class SameCompanyIdsFilterAttribute : TypeFilterAttribute
 {

@@ -1,8 +1,8 @@
-using Torverex.Identity.API.Contract.Responses;
-using Torverex.Identity.Domain.Entities;
+using Aura.Identity.API.Contract.Responses;
+using Aura.Identity.Domain.Entities;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
-namespace Torverex.Identity.Domain.Mappers;
+namespace Aura.Identity.Domain.Mappers;
 
 /// <summary>
 /// Turns domain entities into response objects without touching storage.

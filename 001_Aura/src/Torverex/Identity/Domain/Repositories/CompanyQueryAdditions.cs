@@ -1,7 +1,7 @@
-using Torverex.API.Contract;
-using Torverex.Identity.API.Contract.Requests.Company;
+using Aura.API.Contract;
+using Aura.Identity.API.Contract.Requests.Company;
 
-namespace Torverex.Identity.Domain.Repositories;
+namespace Aura.Identity.Domain.Repositories;
 
 /// <summary>
 /// Paging and sorting options for company queries; null means the option is not set.

@@ -1,10 +1,10 @@
-using Torverex2.Torverex.Models.Enums;
+using Aura2.Aura.Models.Enums;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
-using Torverex.Models.Limits;
+using Aura.Models.Limits;
 
-namespace Torverex.Models.Entities.Project
+namespace Aura.Models.Entities.Project
 {
     /// <summary>
     /// A layer-range rule for one part. It holds perimeter counts, fibre perimeter and infill

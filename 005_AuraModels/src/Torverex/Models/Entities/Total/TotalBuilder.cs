@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torverex.Models.Entities.Project;
+using Aura.Models.Entities.Project;
 
-namespace Torverex.Models.Entities.Total
+namespace Aura.Models.Entities.Total
 {
     public class TotalBuilder
     {

@@ -2,7 +2,7 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace Torverex.Monolith.Infrastructure.Services;
+namespace Aura.Monolith.Infrastructure.Services;
 
 public class GenerateHashKey
 {

@@ -1,15 +1,15 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Torverex.Monolith.Domain.Hub;
-using Torverex.Monolith.Domain.Repositories;
-using Torverex.Monolith.Domain.Services.Entities;
-using Torverex.Util;
-using Torverex.Util.Services;
+using Aura.Monolith.Domain.Hub;
+using Aura.Monolith.Domain.Repositories;
+using Aura.Monolith.Domain.Services.Entities;
+using Aura.Util;
+using Aura.Util.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 
-namespace Torverex.Monolith.Infrastructure.Services;
+namespace Aura.Monolith.Infrastructure.Services;
 
 public class GlobalNotificationCheckerService : IHostedService, IDisposable
 {

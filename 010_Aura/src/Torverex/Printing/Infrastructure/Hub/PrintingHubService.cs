@@ -1,13 +1,13 @@
-using Torverex.Monolith.API.Contract.HubClients;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Entities;
-using Torverex.Printing.Domain.Hub;
-using Torverex.Printing.Domain.Mappers;
-using Torverex.Util.Hubs;
+using Aura.Monolith.API.Contract.HubClients;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Entities;
+using Aura.Printing.Domain.Hub;
+using Aura.Printing.Domain.Mappers;
+using Aura.Util.Hubs;
 using Microsoft.AspNetCore.SignalR;
 using System.Security.Claims;
 
-namespace Torverex.Printing.Infrastructure.Hub;
+namespace Aura.Printing.Infrastructure.Hub;
     public class PrintingHubService : BaseHubService<PrintingHub, IPrintingHubClient>, IPrintingHubService
     {
         private readonly IPrinterMapper _printerMapper;
@@ -533,7 +533,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveCreateCompanyStat(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveCreateCompanyStat(response);
         }
 
@@ -546,7 +546,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveUpdateCompanyStat(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveUpdateCompanyStat(response);
         }
 
@@ -559,7 +559,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveDeleteCompanyStat(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveDeleteCompanyStat(response);
         }
         #endregion
@@ -603,7 +603,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveMaterialConsumptionCompanyStatCreate(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveMaterialConsumptionCompanyStatCreate(response);
         }
 
@@ -616,7 +616,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveMaterialConsumptionCompanyStatUpdate(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveMaterialConsumptionCompanyStatUpdate(response);
         }
 
@@ -629,7 +629,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveMaterialConsumptionCompanyStatDelete(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveMaterialConsumptionCompanyStatDelete(response);
         }
 
@@ -675,7 +675,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveTotalPrintTimeByWeekDayCompanyStatCreate(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveTotalPrintTimeByWeekDayCompanyStatCreate(response);
         }
 
@@ -688,7 +688,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveTotalPrintTimeByWeekDayCompanyStatUpdate(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveTotalPrintTimeByWeekDayCompanyStatUpdate(response);
         }
 
@@ -701,7 +701,7 @@ namespace Torverex.Printing.Infrastructure.Hub;
                 .ReceiveTotalPrintTimeByWeekDayCompanyStatDelete(response);
 
             await HubContext.Clients
-                .Group(HubData.GetTorverexAdminGroupName())
+                .Group(HubData.GetAuraAdminGroupName())
                 .ReceiveTotalPrintTimeByWeekDayCompanyStatDelete(response);
         }
         #endregion

@@ -1,10 +1,10 @@
-using Torverex.Printing.Domain.Entities;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Printing.Infrastructure.Data;
+using Aura.Printing.Domain.Entities;
+using Aura.Printing.Domain.Repositories;
+using Aura.Printing.Infrastructure.Data;
 using Microsoft.EntityFrameworkCore;
-using Torverex.Util;
+using Aura.Util;
 
-namespace Torverex.Printing.Infrastructure.Repositories
+namespace Aura.Printing.Infrastructure.Repositories
 {
     public class MonolithUserRepository : IMonolithUserRepository
     {

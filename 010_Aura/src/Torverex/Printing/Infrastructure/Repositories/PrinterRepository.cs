@@ -1,13 +1,13 @@
 using System.Linq.Expressions;
-using Torverex.API.Contract;
-using Torverex.Monolith.API.Contract.Requests.Printer;
-using Torverex.Printing.Domain.Entities;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Printing.Infrastructure.Data;
-using Torverex.Util;
+using Aura.API.Contract;
+using Aura.Monolith.API.Contract.Requests.Printer;
+using Aura.Printing.Domain.Entities;
+using Aura.Printing.Domain.Repositories;
+using Aura.Printing.Infrastructure.Data;
+using Aura.Util;
 using Microsoft.EntityFrameworkCore;
 
-namespace Torverex.Printing.Infrastructure.Repositories;
+namespace Aura.Printing.Infrastructure.Repositories;
 
 /// <summary>
 /// All methods share one context, so their changes and tracked entities belong to the same unit of

@@ -1,7 +1,7 @@
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.Domain.Entities;
-using Torverex.Identity.Domain.Repositories;
-using Torverex.Util;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.Domain.Entities;
+using Aura.Identity.Domain.Repositories;
+using Aura.Util;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 using System;
@@ -11,7 +11,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Torverex.Identity.Infrastructure.Repositories
+namespace Aura.Identity.Infrastructure.Repositories
 {
     /// <summary>
     /// Repository over the Identity user and role managers. Every method checks cancellation only
@@ -152,7 +152,7 @@ namespace Torverex.Identity.Infrastructure.Repositories
         public async Task<RequestResult<IEnumerable<User>>> ReadByCompanyIdPaged(
             Guid companyId,
             UserSortBy? sortBy,
-            Torverex.API.Contract.SortMode? sortMode,
+            Aura.API.Contract.SortMode? sortMode,
             int pageSize, int page, IEnumerable<Guid> includeRoles, IEnumerable<Guid> excludeRoles)
         {
             if (_cancellationToken.IsCancellationRequested)
@@ -179,20 +179,20 @@ namespace Torverex.Identity.Infrastructure.Repositories
                     case UserSortBy.Email:
                         // ThenBy Id gives a total order, so users with equal keys do not move
                         // between pages.
-                        sourceQuery = sortMode.Value == Torverex.API.Contract.SortMode.Ascending
+                        sourceQuery = sortMode.Value == Aura.API.Contract.SortMode.Ascending
                             ? sourceQuery.OrderBy(a => a.Email).ThenBy(a => a.Id)
                             : sourceQuery.OrderByDescending(a => a.Email).ThenBy(a => a.Id);
                         break;
                     case UserSortBy.FullName:
                         // FirstName and SecondName are joined with no separator, so the order
                         // follows the joined string.
-                        sourceQuery = sortMode.Value == Torverex.API.Contract.SortMode.Ascending
+                        sourceQuery = sortMode.Value == Aura.API.Contract.SortMode.Ascending
                             ? sourceQuery.OrderBy(a => a.FirstName + a.SecondName).ThenBy(a => a.Id)
                             : sourceQuery.OrderByDescending(a => a.FirstName + a.SecondName).ThenBy(a => a.Id);
                         break;
                     case UserSortBy.LastSeen:
                         sourceQuery =
-                            sortMode.Value == Torverex.API.Contract.SortMode.Ascending
+                            sortMode.Value == Aura.API.Contract.SortMode.Ascending
                             ? sourceQuery.OrderByDescending(a => a.LoginSessions.Max(a => a.LastSeen)).ThenBy(a => a.Id)
                             : sourceQuery.OrderBy(a => a.LoginSessions.Max(a => a.LastSeen)).ThenBy(a => a.Id);
                         break;

@@ -1,15 +1,15 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.API.Contract.Responses;
-using Torverex.Identity.Domain.Configurations;
-using Torverex.Identity.Domain.Services;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.API.Contract.Responses;
+using Aura.Identity.Domain.Configurations;
+using Aura.Identity.Domain.Services;
 using MediatR;
 using Microsoft.Extensions.Configuration;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json;
 
-namespace Torverex.Identity.Domain.Handlers.User
+namespace Aura.Identity.Domain.Handlers.User
 {
     /// <summary>
     /// Checks the e-mail code first and only then signs the user up, so a wrong or expired code

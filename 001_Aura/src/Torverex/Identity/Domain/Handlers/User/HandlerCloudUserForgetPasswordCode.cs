@@ -1,14 +1,14 @@
-using Torverex.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract.Internal.BaseResponse;
 using MediatR;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.API.Contract.Responses;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.API.Contract.Responses;
 using System.Text.Json;
-using Torverex.Identity.Domain.Configurations;
+using Aura.Identity.Domain.Configurations;
 using Microsoft.Extensions.Configuration;
 using System.Net.Http;
-using Torverex.Identity.Domain.Services;
+using Aura.Identity.Domain.Services;
 
-namespace Torverex.Identity.Domain.Handlers.User;
+namespace Aura.Identity.Domain.Handlers.User;
 
 /// <summary>
 /// Forwards a password-reset code request for an email to the cloud identity service.

@@ -1,16 +1,16 @@
-using Torverex.API.Contract.Internal;
-using Torverex.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract.Internal;
+using Aura.API.Contract.Internal.BaseResponse;
 using MediatR;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.API.Contract.Responses;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.API.Contract.Responses;
 using System.Text.Json;
-using Torverex.Identity.Domain.Configurations;
+using Aura.Identity.Domain.Configurations;
 using Microsoft.Extensions.Configuration;
-using Torverex.Identity.Domain.Services.Entities;
+using Aura.Identity.Domain.Services.Entities;
 using System.Net.Http;
-using Torverex.Identity.Domain.Services;
+using Aura.Identity.Domain.Services;
 
-namespace Torverex.Identity.Domain.Handlers.User;
+namespace Aura.Identity.Domain.Handlers.User;
 
 /// <summary>
 /// Logs the local user out of the cloud service and then clears that user's stored tokens.

@@ -1,15 +1,15 @@
 using Microsoft.Extensions.Configuration;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.API.Contract.Responses;
-using Torverex.Identity.Domain.Configurations;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.API.Contract.Responses;
+using Aura.Identity.Domain.Configurations;
 using MediatR;
-using Torverex.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract.Internal.BaseResponse;
 using System.Text.Json;
-using Torverex.Identity.Domain.Services;
+using Aura.Identity.Domain.Services;
 using System.Net.Http;
 using System.Text;
 
-namespace Torverex.Identity.Domain.Handlers.User
+namespace Aura.Identity.Domain.Handlers.User
 {
     /// <summary>
     /// Asks the cloud account service to send a sign-up code to an e-mail address and passes its

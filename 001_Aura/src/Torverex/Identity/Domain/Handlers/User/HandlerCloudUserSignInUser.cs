@@ -1,18 +1,18 @@
 using Microsoft.Extensions.Configuration;
-using Torverex.Identity.API.Contract.Requests.User;
-using Torverex.Identity.Domain.Repositories;
-using Torverex.Identity.Domain.Services.Entities;
-using Torverex.Identity.Domain.Configurations;
+using Aura.Identity.API.Contract.Requests.User;
+using Aura.Identity.Domain.Repositories;
+using Aura.Identity.Domain.Services.Entities;
+using Aura.Identity.Domain.Configurations;
 using MediatR;
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.Identity.API.Contract.Responses;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Identity.API.Contract.Responses;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
-using Torverex.Identity.Domain.Services;
+using Aura.Identity.Domain.Services;
 using System.Net.Http;
 
-namespace Torverex.Identity.Domain.Handlers.User
+namespace Aura.Identity.Domain.Handlers.User
 {
     /// <summary>
     /// Signs in against the cloud service and, on success, stores the returned tokens on the first

@@ -1,7 +1,7 @@
-using Torverex.Identity.Domain.Entities;
-using Torverex.Identity.Domain.Repositories;
-using Torverex.Util;
-namespace Torverex.Identity.Domain.Services.Entities;
+using Aura.Identity.Domain.Entities;
+using Aura.Identity.Domain.Repositories;
+using Aura.Util;
+namespace Aura.Identity.Domain.Services.Entities;
 
 public record UpdateUserTokenData(Guid UserId, Guid CompanyId, string Email,
 	string FirstName, string SecondName, string Token,

@@ -1,11 +1,11 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.Monolith.API.Contract.Requests.Job;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Mappers;
-using Torverex.Printing.Domain.Repositories;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Job;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Mappers;
+using Aura.Printing.Domain.Repositories;
 using MediatR;
 
-namespace Torverex.Printing.Domain.Handlers.Job
+namespace Aura.Printing.Domain.Handlers.Job
 {
     /// <summary>
     /// Reads every job for a source id. There is no paging here, unlike the printer, company and

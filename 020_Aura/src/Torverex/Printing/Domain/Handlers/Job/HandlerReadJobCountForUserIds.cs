@@ -1,10 +1,10 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.Monolith.API.Contract.Requests.Job;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Repositories;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Job;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Repositories;
 using MediatR;
 
-namespace Torverex.Printing.Domain.Handlers.Job
+namespace Aura.Printing.Domain.Handlers.Job
 {
     /// <summary>
     /// Returns one count per user id that the repository reports back.

@@ -1,19 +1,19 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.Monolith.API.Contract.Requests.Job;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Entities;
-using Torverex.Printing.Domain.Mappers;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Printing.Domain.Services;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Job;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Entities;
+using Aura.Printing.Domain.Mappers;
+using Aura.Printing.Domain.Repositories;
+using Aura.Printing.Domain.Services;
 
-using Torverex.Util;
+using Aura.Util;
 
 using MediatR;
 
 
 using System.Diagnostics.CodeAnalysis;
 
-namespace Torverex.Printing.Domain.Handlers.Job
+namespace Aura.Printing.Domain.Handlers.Job
 {
     /// <summary>
     /// Two jobs count as equal only by Id. A null on either side is never equal, not even null

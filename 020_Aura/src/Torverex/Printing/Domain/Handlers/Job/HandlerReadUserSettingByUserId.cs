@@ -1,10 +1,10 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.Monolith.API.Contract.Requests.User;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Repositories;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.User;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Repositories;
 using MediatR;
 
-namespace Torverex.Printing.Domain.Handlers.Job
+namespace Aura.Printing.Domain.Handlers.Job
 {
     /// <summary>
     /// Maps a user's stored setting onto the response contract.

@@ -1,11 +1,11 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.Identity.API.Contract.Responses;
-using Torverex.Monolith.API.Contract.Requests.Job;
-using Torverex.Printing.Domain.Mappers;
-using Torverex.Printing.Domain.Repositories;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Identity.API.Contract.Responses;
+using Aura.Monolith.API.Contract.Requests.Job;
+using Aura.Printing.Domain.Mappers;
+using Aura.Printing.Domain.Repositories;
 using MediatR;
 
-namespace Torverex.Printing.Domain.Handlers.Job
+namespace Aura.Printing.Domain.Handlers.Job
 {
     /// <summary>
     /// Handles the request to read users by job count for a company, with paging and a sort mode.

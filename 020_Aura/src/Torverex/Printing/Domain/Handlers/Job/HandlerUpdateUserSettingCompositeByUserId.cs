@@ -1,9 +1,9 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.Monolith.API.Contract.Requests.User;
-using Torverex.Printing.Domain.Repositories;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.User;
+using Aura.Printing.Domain.Repositories;
 using MediatR;
 
-namespace Torverex.Printing.Domain.Handlers.Job
+namespace Aura.Printing.Domain.Handlers.Job
 {
     /// <summary>
     /// Sets the composite id on a user's existing setting.

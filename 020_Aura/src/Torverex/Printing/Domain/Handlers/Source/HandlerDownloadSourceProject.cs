@@ -1,15 +1,15 @@
-using Torverex.API.Contract.Internal;
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.API.Contract.Requests;
-using Torverex.API.Contract.Responses;
-using Torverex.Monolith.API.Contract.Requests.Source;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Util;
-using Torverex.Util.Services.Files;
+using Aura.API.Contract.Internal;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract.Requests;
+using Aura.API.Contract.Responses;
+using Aura.Monolith.API.Contract.Requests.Source;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Repositories;
+using Aura.Util;
+using Aura.Util.Services.Files;
 using MediatR;
 
-namespace Torverex.Printing.Domain.Handlers.Source;
+namespace Aura.Printing.Domain.Handlers.Source;
 
 /// <summary>
 /// Returns a source's optional project file; a source without one fails with its own message rather

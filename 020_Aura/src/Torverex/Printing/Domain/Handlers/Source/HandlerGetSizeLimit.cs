@@ -1,15 +1,15 @@
-using Torverex.API.Contract.Internal;
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.API.Contract.Responses;
-using Torverex.API.Contract;
-using Torverex.Monolith.API.Contract.Requests.Source;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Configurations;
-using Torverex.Printing.Domain.Services;
+using Aura.API.Contract.Internal;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract.Responses;
+using Aura.API.Contract;
+using Aura.Monolith.API.Contract.Requests.Source;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Configurations;
+using Aura.Printing.Domain.Services;
 using MediatR;
 using Microsoft.Extensions.Configuration;
 
-namespace Torverex.Printing.Domain.Handlers.Source;
+namespace Aura.Printing.Domain.Handlers.Source;
 
 /// <summary>
 /// Reports the configured per-company storage cap; the value is read once at construction, so

@@ -1,14 +1,14 @@
-using Torverex.API.Contract.Internal;
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.API.Contract;
-using Torverex.Monolith.API.Contract.Requests.Source;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Mappers;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Util;
+using Aura.API.Contract.Internal;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract;
+using Aura.Monolith.API.Contract.Requests.Source;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Mappers;
+using Aura.Printing.Domain.Repositories;
+using Aura.Util;
 using MediatR;
 
-namespace Torverex.Printing.Domain.Handlers.Source
+namespace Aura.Printing.Domain.Handlers.Source
 {
     /// <summary>
     /// Returns one page of a company's sources, sorted and filtered by the outer request's

@@ -1,13 +1,13 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.API.Contract;
-using Torverex.Monolith.API.Contract.Requests.Source;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Mappers;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Util;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract;
+using Aura.Monolith.API.Contract.Requests.Source;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Mappers;
+using Aura.Printing.Domain.Repositories;
+using Aura.Util;
 using MediatR;
 
-namespace Torverex.Printing.Domain.Handlers.Source
+namespace Aura.Printing.Domain.Handlers.Source
 {
     /// <summary>
     /// Pages through the sources of a single group, with the same sorting and search options as the

@@ -1,13 +1,13 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.API.Contract;
-using Torverex.API.Contract.Internal;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract;
+using Aura.API.Contract.Internal;
 using MediatR;
-using Torverex.Monolith.API.Contract.Requests.Source;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Printing.Domain.Mappers;
+using Aura.Monolith.API.Contract.Requests.Source;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Repositories;
+using Aura.Printing.Domain.Mappers;
 
-namespace Torverex.Printing.Domain.Handlers.Source;
+namespace Aura.Printing.Domain.Handlers.Source;
 
 /// <summary>
 /// Returns every source of a company without paging, so the result grows with the company's file

@@ -1,12 +1,12 @@
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.API.Contract;
-using Torverex.Monolith.API.Contract.Requests.Source;
-using Torverex.Monolith.API.Contract.Responses;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract;
+using Aura.Monolith.API.Contract.Requests.Source;
+using Aura.Monolith.API.Contract.Responses;
 using MediatR;
-using Torverex.Printing.Domain.Mappers;
-using Torverex.Printing.Domain.Repositories;
+using Aura.Printing.Domain.Mappers;
+using Aura.Printing.Domain.Repositories;
 
-namespace Torverex.Printing.Domain.Handlers.Source;
+namespace Aura.Printing.Domain.Handlers.Source;
 
 /// <summary>
 /// Reads a single source, limited to the requested fields, and maps it.

@@ -1,15 +1,15 @@
-using Torverex.API.Contract.Internal;
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.API.Contract;
-using Torverex.Monolith.API.Contract.Requests.Source;
-using Torverex.Monolith.API.Contract.Responses;
+using Aura.API.Contract.Internal;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract;
+using Aura.Monolith.API.Contract.Requests.Source;
+using Aura.Monolith.API.Contract.Responses;
 using MediatR;
-using Torverex.Printing.Domain.Entities;
-using Torverex.Printing.Domain.Mappers;
-using Torverex.Printing.Domain.Services.Entities;
-using Torverex.Printing.Domain.Repositories;
+using Aura.Printing.Domain.Entities;
+using Aura.Printing.Domain.Mappers;
+using Aura.Printing.Domain.Services.Entities;
+using Aura.Printing.Domain.Repositories;
 
-namespace Torverex.Printing.Domain.Handlers.Source;
+namespace Aura.Printing.Domain.Handlers.Source;
 
 /// <summary>
 /// Moves a source to another group, or out of any group when GroupId is null, keeping FileCount on

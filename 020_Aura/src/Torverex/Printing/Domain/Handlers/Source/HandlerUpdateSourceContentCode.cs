@@ -1,18 +1,18 @@
-using Torverex.API.Contract.Internal;
-using Torverex.API.Contract.Internal.BaseResponse;
-using Torverex.API.Contract;
+using Aura.API.Contract.Internal;
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.API.Contract;
 using MediatR;
-using Torverex.Monolith.API.Contract.Requests.Source;
-using Torverex.Monolith.API.Contract.Responses;
-using Torverex.Printing.Domain.Mappers;
+using Aura.Monolith.API.Contract.Requests.Source;
+using Aura.Monolith.API.Contract.Responses;
+using Aura.Printing.Domain.Mappers;
 using Microsoft.Extensions.Configuration;
-using Torverex.Printing.Domain.Configurations;
-using Torverex.Printing.Domain.Services;
-using Torverex.Printing.Domain.Services.Entities;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Util;
+using Aura.Printing.Domain.Configurations;
+using Aura.Printing.Domain.Services;
+using Aura.Printing.Domain.Services.Entities;
+using Aura.Printing.Domain.Repositories;
+using Aura.Util;
 
-namespace Torverex.Printing.Domain.Handlers.Source;
+namespace Aura.Printing.Domain.Handlers.Source;
 
 /// <summary>
 /// Replaces a source's machine code only if the company stays within its storage limit.

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Torverex.API.Contract;
-using Torverex.Printing.Domain.Entities;
+using Aura.API.Contract;
+using Aura.Printing.Domain.Entities;
 
-namespace Torverex.Printing.Domain.Services.Entities;
+namespace Aura.Printing.Domain.Services.Entities;
 
 /// <summary>
 /// Remote jobs carry only identifiers; the file and progress come from the source.

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using Torverex.API.Contract;
-using Torverex.Printing.Domain.Entities;
-using Torverex.Printing.Domain.Hub;
-using Torverex.Printing.Domain.Repositories;
-using Torverex.Util;
+using Aura.API.Contract;
+using Aura.Printing.Domain.Entities;
+using Aura.Printing.Domain.Hub;
+using Aura.Printing.Domain.Repositories;
+using Aura.Util;
 
-namespace Torverex.Printing.Domain.Services.Entities;
+namespace Aura.Printing.Domain.Services.Entities;
 
 /// <summary>
 /// Archive service: writes go to the repository, and only successful creates are pushed to live

@@ -1,0 +1,41 @@
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+
+namespace Aura.Tests;
+
+/// <summary>
+/// Starts the real host once on a fresh copy of the shipped data folder
+/// (015_AuraMonolithAPI/UserData) named by ELECTRON_USER_DATA, as the desktop front end does.
+/// </summary>
+public class HostFixture : WebApplicationFactory<Program>
+{
+    public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "aura-tests-" + Guid.NewGuid().ToString("N"));
+
+    public HostFixture()
+    {
+        var shipped = Path.Combine(AppContext.BaseDirectory, "UserData");
+        CopyFolder(shipped, DataFolder);
+        Environment.SetEnvironmentVariable("ELECTRON_USER_DATA", DataFolder);
+    }
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder) => builder.UseEnvironment("Development");
+
+    private static void CopyFolder(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        if (!Directory.Exists(from)) return;
+        foreach (var dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+            Directory.CreateDirectory(dir.Replace(from, to));
+        foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            File.Copy(file, file.Replace(from, to), true);
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        base.Dispose(disposing);
+        try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+    }
+}
+
+[CollectionDefinition("host")]
+public class HostCollection : ICollectionFixture<HostFixture>;
