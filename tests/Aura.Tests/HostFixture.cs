@@ -1,6 +1,9 @@
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 
+// One host at a time: the data folder is named by a process-wide variable.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Aura.Tests;
 
 /// <summary>
@@ -13,12 +16,15 @@ public class HostFixture : WebApplicationFactory<Program>
 
     public HostFixture()
     {
-        var shipped = Path.Combine(AppContext.BaseDirectory, "UserData");
-        CopyFolder(shipped, DataFolder);
-        Environment.SetEnvironmentVariable("ELECTRON_USER_DATA", DataFolder);
+        CopyFolder(Path.Combine(AppContext.BaseDirectory, "UserData"), DataFolder);
     }
 
-    protected override void ConfigureWebHost(IWebHostBuilder builder) => builder.UseEnvironment("Development");
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+    {
+        // The parts read the variable directly, so it is set as the host is built.
+        Environment.SetEnvironmentVariable("ELECTRON_USER_DATA", DataFolder);
+        builder.UseEnvironment("Development");
+    }
 
     private static void CopyFolder(string from, string to)
     {
