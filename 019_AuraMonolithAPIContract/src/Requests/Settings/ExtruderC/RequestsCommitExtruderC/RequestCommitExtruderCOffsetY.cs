@@ -1,6 +1,4 @@
-using Aura.Api.Contract;
 using Aura.API.Contract;
-using Aura.API.Contract.Internal.BaseRequest;
 using Aura.API.Contract.Internal.BaseResponse;
 using MediatR;
 

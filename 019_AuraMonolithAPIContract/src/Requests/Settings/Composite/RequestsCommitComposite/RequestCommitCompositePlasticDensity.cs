@@ -1,0 +1,10 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Composite.RequestsCommitComposite;
+
+/// <summary>
+/// MediatR request committing the PlasticDensity setting of the Composite identified by Id.
+/// </summary>
+public record RequestCommitCompositePlasticDensity(ScopedId Id) : IRequest<BaseResponse>;

@@ -1,0 +1,10 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsCommitPlastic;
+
+/// <summary>
+/// MediatR request committing the ExtrusionMultiplierP setting of the Plastic identified by Id.
+/// </summary>
+public record RequestCommitPlasticExtrusionMultiplierP(ScopedId Id) : IRequest<BaseResponse>;

@@ -1,0 +1,10 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Printer.RequestsCommitPrinter;
+
+/// <summary>
+/// MediatR request committing the Inset0Jerk setting of the Printer identified by Id.
+/// </summary>
+public record RequestCommitPrinterInset0Jerk(ScopedId Id) : IRequest<BaseResponse>;

@@ -1,0 +1,10 @@
+using Aura.API.Contract;
+using Aura.API.Contract.Internal.BaseResponse;
+using MediatR;
+
+namespace Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsCommitProfile;
+
+/// <summary>
+/// MediatR request committing the InfillFRhombicFillDensity setting of the Profile identified by Id.
+/// </summary>
+public record RequestCommitProfileInfillFRhombicFillDensity(ScopedId Id) : IRequest<BaseResponse>;
