@@ -8,5 +8,7 @@ public class StartTests(HostFixture host)
     {
         var response = await host.CreateClient().GetAsync("api/health/check");
         Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode}");
+        var swagger = await host.CreateClient().GetAsync("swagger/v1/swagger.json");
+        Assert.True(swagger.IsSuccessStatusCode, $"{(int)swagger.StatusCode}");
     }
 }
