@@ -7,7 +7,6 @@ namespace Aura.Monolith.Infrastructure.Data;
 
 public partial class MonolithDbContext : DbContext
 {
-    public DbSet<Composite> Composites { get; set; }
     /// <summary>
     /// Maps the Composite entity to its table; the method has to be applied to the Composites
     /// entity type for this mapping to take effect.

@@ -7,8 +7,6 @@ namespace Aura.Monolith.Infrastructure.Data
 {
     public partial class MonolithDbContext : DbContext
     {
-        public DbSet<PrinterProperties> PrinterProperties { get; set; }
-
         /// <summary>
         /// Maps the PrinterProperties entity: each setting pairs a required default column with a
         /// nullable "Over" column that holds an optional per-project override. Keep new settings in

@@ -10,34 +10,6 @@ namespace Aura.Monolith.Infrastructure.Data
 {
     public partial class MonolithDbContext : DbContext
     {
-        #region Properties
-
-        /// <summary>
-        /// Gets or sets the DbSet for persistence of PrinterProperties domain entity
-        /// </summary>
-        public DbSet<PrinterProperties> PrinterProperties { get; set; }
-
-        /// <summary>
-        /// Gets or sets the DbSet for persistence of ProfileMaterial domain entity
-        /// </summary>
-        public DbSet<ProfileMaterial> ProfileMaterials { get; set; }
-
-        /// <summary>
-        /// Gets or sets the DbSet for persistence of ProfileGroup domain entity
-        /// </summary>
-        public DbSet<ProfileGroup> ProfileGroups { get; set; }
-
-        /// <summary>
-        /// Gets or sets the DbSet for persistence of SlotExtruderMaterialEntity domain entity
-        /// </summary>
-        public DbSet<SlotExtruderMaterialEntity> SlotExtruderMaterials { get; set; }
-
-        /// <summary>
-        /// Gets or sets the DbSet for persistence of SettingSet domain entity
-        /// </summary>
-        public DbSet<SettingSet> SettingsSets { get; set; }
-
-        #endregion
         /// <summary>
         ///     Configures the entity type used to create a table in the database, along with all it's properties and
         ///     relationships, including foreign keys

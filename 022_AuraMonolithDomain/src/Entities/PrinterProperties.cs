@@ -2,7 +2,6 @@ using Aura.API.Contract;
 using Aura.Monolith.Domain.Entitites;
 using Aura2.Aura.Models.Enums;
 using PlasticModel = Aura.Models.Entities.Plastic;
-using Aura.Models.Entities.Abstract;
 using Aura.Models.Entities;
 
 namespace Aura.Monolith.Domain.Entities

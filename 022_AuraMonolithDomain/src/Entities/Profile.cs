@@ -1,13 +1,8 @@
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Aura.API.Common.Extensions;
 using Aura.API.Contract;
 using Aura.API.Contract.Internal;
 using Aura.DB;
-using Aura.Monolith.Domain.Entities.Common;
-using Aura.Monolith.Domain.Entities.Interfaces;
-using Aura.Monolith.Domain.Extensions;
-using Aura.Monolith.Domain.Models;
 using Aura2.Aura.Models.Enums;
 using Aura2.SettingsDB.Enums;
 using System.Text.Json;

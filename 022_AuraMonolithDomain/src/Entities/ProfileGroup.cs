@@ -1,5 +1,4 @@
 using Aura.API.Contract;
-using Aura.Monolith.Domain.Entities.Stl;
 
 namespace Aura.Monolith.Domain.Entities;
 

@@ -3,12 +3,16 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
 using System.Collections.Concurrent;
+using Microsoft.Extensions.Configuration;
 
 namespace Aura.Monolith.Domain.Services;
 
 public class DeviceDiscoveryService : IDeviceDiscoveryService
 {
-    private static readonly IPEndPoint SsdpEndpoint = new IPEndPoint(IPAddress.Parse("239.255.255.250"), 1900);
+    private readonly IPEndPoint SsdpEndpoint = new IPEndPoint(IPAddress.Parse("239.255.255.250"), 1900);
+    // Set from NetworkDiscovery:SsdpEndpoint (e.g. 127.0.0.1:1900): the search then goes to that
+    // address alone, from the loopback interface, with no multicast and no broadcast.
+    private readonly IPEndPoint? _configuredEndpoint;
     private const int SsdpPort = 1900;
     private static readonly TimeSpan MulticastRetryDelay = TimeSpan.FromMilliseconds(350);
     private const int MulticastRetryCount = 3;
@@ -29,9 +33,12 @@ public class DeviceDiscoveryService : IDeviceDiscoveryService
     public DateTime? LastDiscoveryTime => _lastDiscoveryTime;
 
     public DeviceDiscoveryService(
-        IHttpClientFactory httpClientFactory)
+        IHttpClientFactory httpClientFactory,
+        IConfiguration configuration)
     {
         _httpClientFactory = httpClientFactory;
+        if (IPEndPoint.TryParse(configuration["NetworkDiscovery:SsdpEndpoint"] ?? "", out var endpoint))
+            SsdpEndpoint = _configuredEndpoint = endpoint;
     }
 
     public async Task StartDiscoveryAsync(int port = DefaultPort, int timeoutSeconds = 3)
@@ -105,6 +112,8 @@ public class DeviceDiscoveryService : IDeviceDiscoveryService
         // adapter.
         using var udpClient = CreateBoundUdpClient(networkInterface.Address);
 
+        if (_configuredEndpoint == null)
+        {
         udpClient.Client.SetSocketOption(
             SocketOptionLevel.IP,
             SocketOptionName.AddMembership,
@@ -118,6 +127,7 @@ public class DeviceDiscoveryService : IDeviceDiscoveryService
             SocketOptionLevel.IP,
             SocketOptionName.MulticastTimeToLive,
             1);
+        }
 
         // Receiving starts before the first send so early replies are not missed; it runs until
         // the token fires.
@@ -234,6 +244,9 @@ public class DeviceDiscoveryService : IDeviceDiscoveryService
 
     private List<DiscoveryNetworkInterface> GetDiscoveryNetworkInterfaces()
     {
+        // A /32 mask gives no broadcast address, so only the configured endpoint is searched.
+        if (_configuredEndpoint != null)
+            return [new DiscoveryNetworkInterface("loopback", IPAddress.Loopback, IPAddress.Broadcast)];
         // Only adapters that are up and of Ethernet or Wi-Fi type, with non-loopback IPv4
         // addresses that have a mask; an address on two adapters is listed once.
         return NetworkInterface.GetAllNetworkInterfaces()

@@ -1,6 +1,4 @@
-using Aura.Models.Entities.Global;
 using Aura.Models.Entities.Project;
-using Aura.Monolith.API.Contract.Models;
 using Aura.Monolith.Domain.Entities;
 using Aura.Util;
 using System.Collections.Generic;

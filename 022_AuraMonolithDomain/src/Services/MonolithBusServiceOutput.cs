@@ -1,8 +1,6 @@
 using MassTransit;
 using System.Linq;
-using Aura.API.Contract.Internal.Engine;
 using Aura.API.Contract.Internal.Identity;
-using Aura.Monolith.API.Contract.Services;
 using Aura.Util;
 
 namespace Aura.Monolith.Domain.Services;

@@ -1,15 +1,12 @@
 using Aura.API.Contract;
 using Aura.API.Contract.Internal;
-using Aura.API.Contract.Internal.ClientModels.Requests;
 using Aura.Identity.API.Contract;
 using Aura.Identity.API.Contract.Responses;
 using Aura.Monolith.API.Contract.Requests;
 using Aura.Monolith.API.Contract.Responses;
-using Aura.Monolith.Domain.Additive.API;
 using Aura.Monolith.Domain.Entities;
 using Aura.Monolith.Domain.Entitites;
 using Aura.Monolith.Domain.Repositories;
-using Aura.Monolith.Domain.Validators;
 using Aura.Printing.Domain.Repositories;
 using MassTransit;
 using System;

@@ -1,7 +1,5 @@
 using Aura.API.Contract.Internal;
 using Aura.Models.Entities.Project;
-using Aura.Monolith.API.Contract.Interfaces;
-using Aura.Monolith.Domain.Helpers;
 using Aura.Monolith.Domain.Repositories;
 using Aura.Util;
 using AutoMapper;

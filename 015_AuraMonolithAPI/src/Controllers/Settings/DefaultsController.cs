@@ -5,6 +5,7 @@ using Aura.Monolith.API.Contract.Requests.Settings.CompanyDefaults;
 
 namespace Aura.Monolith.API.Controllers.Settings;
 
+[ApiController]
 [Route("api/settings/[controller]")]
 public class DefaultsController : ControllerBase {
 

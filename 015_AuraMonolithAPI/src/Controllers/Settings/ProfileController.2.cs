@@ -1,20 +1,7 @@
 using Aura.API.Contract.Internal.BaseResponse;
-using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsCreate;
-using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsDelete;
 using MediatR;
 using Microsoft.AspNetCore.Mvc;
 using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsUpdateProfile;
-using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsGetAllProfileShortcuts;
-using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsGetProfileNames;
-using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsGetProfileByNameAndVersion;
-using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsGetAllProfileNames;
-using Aura.Monolith.API.Contract.Responses.Settings.Profile.ResponsesCreate;
-using Aura.Monolith.API.Contract.Responses.Settings.Profile.ResponsesDelete;
-using Aura.Monolith.API.Contract.Responses.Settings.Profile.ResponsesUpdateProfile;
-using Aura.Monolith.API.Contract.Responses.Settings.Profile.ResponsesGetAllProfileShortcuts;
-using Aura.Monolith.API.Contract.Responses.Settings.Profile.ResponsesGetProfileNames;
-using Aura.Monolith.API.Contract.Responses.Settings.Profile.ResponsesGetProfileByNameAndVersion;
-using Aura.Monolith.API.Contract.Responses.Settings.Profile.ResponsesGetAllProfileNames;
 
 namespace Aura.Monolith.API.Controllers.Settings
 {

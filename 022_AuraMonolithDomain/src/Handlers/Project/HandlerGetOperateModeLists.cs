@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Aura.API.Contract.Internal.BaseResponse;
-using Aura.API.Contract.Internal.Errors.BaseResponse;
 using Aura.Models.DTO.Engine;
 using Aura.Models.Entities.Project;
 using Aura.Monolith.API.Contract.Requests.Project;

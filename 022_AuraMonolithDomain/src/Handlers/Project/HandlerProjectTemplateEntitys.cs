@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Aura.API.Contract.Internal.BaseResponse;
-using Aura.API.Contract.Internal.Errors.BaseResponse;
 using Aura.Models.DTO.Engine;
 using Aura.Models.Entities.Project;
 using Aura.Monolith.API.Contract.Requests.Project;

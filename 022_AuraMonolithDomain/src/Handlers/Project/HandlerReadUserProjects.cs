@@ -1,12 +1,10 @@
 using Aura.Models.Entities;
 using Aura.Monolith.Domain.Repositories;
 using Aura.Monolith.API.Contract.Responses.Project;
-using Aura.Monolith.Domain.Extensions;
 using MediatR;
 using Microsoft.EntityFrameworkCore;
 using RequestProjects = Aura.Monolith.API.Contract.Requests.Project.RequestReadUserProjects;
 using Aura.API.Contract.Internal.BaseResponse;
-using Aura.API.Contract.Internal.Errors.BaseResponse;
 using Aura.Models.DTO.Engine;
 using Aura.Monolith.Domain.Mappers;
 using Microsoft.AspNetCore.Http;

@@ -6,8 +6,6 @@ using Aura.Monolith.API.Contract.Requests.Project;
 using Aura.Monolith.API.Contract.Responses.Project;
 using Aura.Monolith.Domain.Entities;
 using Aura.Monolith.Domain.Entitites;
-using Aura.Monolith.Domain.Services.Printing;
-using Aura.Monolith.Domain.Validators.Entitites;
 using Aura.Util;
 using MediatR;
 using Microsoft.AspNetCore.SignalR;

@@ -1,12 +1,9 @@
 using Aura.API.Contract.Internal.BaseResponse;
 using Aura.Engine.ThreeMF;
-using Aura.Models.DB;
 using Aura.Models.DTO;
-using Aura.Models.DTO.Adapter;
 using Aura.Models.DTO.Project;
 using Aura.Models.DTO.Settings;
 using Aura.Models.DTO.Settings.TypedProfiles;
-using Aura.Models.Enums;
 using Aura.Models.Limits;
 using Aura.Monolith.API.Contract.Requests.Project;
 using Aura.Monolith.API.Contract.Responses.Project;

@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using Models.Entities.Company;
 using Aura.Util;
 using Models.Entities.Identity;
-using Aura.Models.Entities.Settings;
 using Util.Services.Files;
 using System.Text;
 using Aura.Monolith.Domain.Services.SettingServices;

@@ -1,7 +1,5 @@
-using Aura.Monolith.API.Contract.Models;
 using Aura.Printing.Domain.Entities;
 using Aura.Printing.Domain.Services.Entities;
-using Aura.Printing.Domain.Utils;
 using Aura.Util;
 
 namespace Aura.Monolith.Domain.Services.Entities;

@@ -1,4 +1,3 @@
-using Aura.Models.Enums;
 using Aura.Monolith.Domain.Entities;
 using Aura.Monolith.Domain.Repositories;
 using System.Linq;

@@ -2,14 +2,11 @@ using System;
 using System.Threading.Tasks;
 using Aura2.Aura.Models.Enums;
 using Aura.API.Contract;
-using Aura.Identity.API.Contract.Internal;
-using Aura.Identity.Domain.MediatR;
 using Aura.Models;
 using Aura.Monolith.Domain.Entities;
 using Aura.Monolith.Domain.Hub;
 using Aura.Monolith.Domain.Mappers;
 using Aura.Monolith.Domain.Repositories;
-using Aura.Monolith.Domain.Services.InstanceService;
 
 namespace Aura.Monolith.Domain.Services.SettingServices
 {

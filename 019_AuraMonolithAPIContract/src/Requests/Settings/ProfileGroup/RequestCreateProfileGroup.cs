@@ -7,8 +7,6 @@ using Aura.API.Contract;
 using Aura.Monolith.API.Contract.Responses;
 using Aura.Models.DTO.Settings;
 
-using Aura.Models.Types.ProfileGroup;
-using Aura.Monolith.API.Contract.Models.ProfileGroup;
 
 namespace Aura.Monolith.API.Contract.Requests.Settings.ProfileGroup;
 

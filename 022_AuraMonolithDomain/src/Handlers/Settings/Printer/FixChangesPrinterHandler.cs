@@ -1,5 +1,3 @@
-using Aura.API.Contract.ApiDef.Shared;
-using Aura.API.Contract.ApiDef.Settings;
 using Aura.API.Contract.Internal.BaseResponse;
 using Aura.API.Contract;
 using Aura.Monolith.API.Contract.Requests.Settings.Printer;

@@ -1,5 +1,3 @@
-using Aura.API.Contract.ApiDef.Shared;
-using Aura.API.Contract.ApiDef.Settings;
 using Aura.API.Contract.Internal.BaseResponse;
 using Aura.API.Contract;
 using Aura.Models.DTO.Settings;
@@ -7,8 +5,6 @@ using Aura.Models;
 using Aura.Models.Limits;
 using Aura.Monolith.API.Contract.Requests.Settings.Printer;
 using MediatR;
-using Aura.Printing.Domain.Settings;
-using Aura.Printing.Domain.Settings.Limits;
 using Aura.Monolith.Domain.Entities;
 using Aura.Monolith.Domain.Services.SettingServices;
 using System.Threading;

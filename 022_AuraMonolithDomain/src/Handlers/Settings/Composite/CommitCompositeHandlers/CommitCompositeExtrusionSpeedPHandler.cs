@@ -1,0 +1,32 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Composite.RequestsCommitComposite;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Composite.CommitCompositeHandlers;
+
+/// <summary>
+/// Commits the pending change of the ExtrusionSpeedP setting of the Composite with the request's Id, through the service.
+/// </summary>
+public class CommitCompositeExtrusionSpeedPHandler : IRequestHandler<RequestCommitCompositeExtrusionSpeedP, BaseResponse>
+{
+    private readonly CompositeService _compositeService;
+
+    public CommitCompositeExtrusionSpeedPHandler(CompositeService compositeService)
+    {
+        _compositeService = compositeService;
+    }
+
+    public async Task<BaseResponse> Handle(RequestCommitCompositeExtrusionSpeedP request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _compositeService.CommitExtrusionSpeedPAsync(request.Id);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+}

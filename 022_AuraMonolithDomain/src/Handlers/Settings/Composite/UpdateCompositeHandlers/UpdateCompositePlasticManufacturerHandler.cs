@@ -1,0 +1,32 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Composite.RequestsUpdateComposite;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Composite.UpdateCompositeHandlers;
+
+/// <summary>
+/// Sets the PlasticManufacturer setting of the Composite with the request's Id, through the service.
+/// </summary>
+public class UpdateCompositePlasticManufacturerHandler : IRequestHandler<RequestUpdateCompositePlasticManufacturer, BaseResponse>
+{
+    private readonly CompositeService _compositeService;
+
+    public UpdateCompositePlasticManufacturerHandler(CompositeService compositeService)
+    {
+        _compositeService = compositeService;
+    }
+
+    public async Task<BaseResponse> Handle(RequestUpdateCompositePlasticManufacturer request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _compositeService.UpdatePlasticManufacturerAsync(request.Id, request.Value);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Composite.RequestsUpdateComposite;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Composite.UpdateCompositeHandlers;
+
+/// <summary>
+/// Sets the TemperatureWait setting of the Composite with the request's Id, through the service.
+/// </summary>
+public class UpdateCompositeTemperatureWaitHandler : IRequestHandler<RequestUpdateCompositeTemperatureWait, BaseResponse>
+{
+    private readonly CompositeService _compositeService;
+
+    public UpdateCompositeTemperatureWaitHandler(CompositeService compositeService)
+    {
+        _compositeService = compositeService;
+    }
+
+    public async Task<BaseResponse> Handle(RequestUpdateCompositeTemperatureWait request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _compositeService.UpdateTemperatureWaitAsync(request.Id, request.Value);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+}

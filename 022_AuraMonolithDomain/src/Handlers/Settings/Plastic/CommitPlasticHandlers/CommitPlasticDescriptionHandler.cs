@@ -1,0 +1,32 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsCommitPlastic;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Plastic.CommitPlasticHandlers;
+
+/// <summary>
+/// Commits the pending change of the Description setting of the Plastic with the request's Id, through the service.
+/// </summary>
+public class CommitPlasticDescriptionHandler : IRequestHandler<RequestCommitPlasticDescription, BaseResponse>
+{
+    private readonly PlasticService _plasticService;
+
+    public CommitPlasticDescriptionHandler(PlasticService plasticService)
+    {
+        _plasticService = plasticService;
+    }
+
+    public async Task<BaseResponse> Handle(RequestCommitPlasticDescription request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _plasticService.CommitDescriptionAsync(request.Id);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Printer.RequestsUpdatePrinter;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Printer.UpdatePrinterHandlers;
+
+/// <summary>
+/// Sets the Name setting of the Printer with the request's Id, through the service.
+/// </summary>
+public class UpdatePrinterNameHandler : IRequestHandler<RequestUpdatePrinterName, BaseResponse>
+{
+    private readonly PrinterPropertiesService _printerPropertiesService;
+
+    public UpdatePrinterNameHandler(PrinterPropertiesService printerPropertiesService)
+    {
+        _printerPropertiesService = printerPropertiesService;
+    }
+
+    public async Task<BaseResponse> Handle(RequestUpdatePrinterName request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _printerPropertiesService.UpdateNameAsync(request.Id, request.Value);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsCommitProfile;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Profile.CommitProfileHandlers;
+
+/// <summary>
+/// Commits the pending change of the InfillFCellularExtrusionFPercent setting of the Profile with the request's Id, through the service.
+/// </summary>
+public class CommitProfileInfillFCellularExtrusionFPercentHandler : IRequestHandler<RequestCommitProfileInfillFCellularExtrusionFPercent, BaseResponse>
+{
+    private readonly ProfileService _profileService;
+
+    public CommitProfileInfillFCellularExtrusionFPercentHandler(ProfileService profileService)
+    {
+        _profileService = profileService;
+    }
+
+    public async Task<BaseResponse> Handle(RequestCommitProfileInfillFCellularExtrusionFPercent request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _profileService.CommitInfillFCellularExtrusionFPercentAsync(request.Id);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+}

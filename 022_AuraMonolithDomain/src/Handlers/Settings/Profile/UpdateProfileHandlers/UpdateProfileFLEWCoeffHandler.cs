@@ -1,0 +1,32 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsUpdateProfile;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Profile.UpdateProfileHandlers;
+
+/// <summary>
+/// Sets the FLEWCoeff setting of the Profile with the request's Id, through the service.
+/// </summary>
+public class UpdateProfileFLEWCoeffHandler : IRequestHandler<RequestUpdateProfileFLEWCoeff, BaseResponse>
+{
+    private readonly ProfileService _profileService;
+
+    public UpdateProfileFLEWCoeffHandler(ProfileService profileService)
+    {
+        _profileService = profileService;
+    }
+
+    public async Task<BaseResponse> Handle(RequestUpdateProfileFLEWCoeff request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _profileService.UpdateFLEWCoeffAsync(request.Id, request.Value);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+}

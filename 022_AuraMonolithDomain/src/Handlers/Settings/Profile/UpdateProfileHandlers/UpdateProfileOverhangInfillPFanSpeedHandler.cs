@@ -1,0 +1,32 @@
+using Aura.API.Contract.Internal.BaseResponse;
+using Aura.Monolith.API.Contract.Requests.Settings.Profile.RequestsUpdateProfile;
+using Aura.Monolith.Domain.Services.SettingServices;
+using MediatR;
+
+namespace Aura.Monolith.Domain.Handlers.Settings.Profile.UpdateProfileHandlers;
+
+/// <summary>
+/// Sets the OverhangInfillPFanSpeed setting of the Profile with the request's Id, through the service.
+/// </summary>
+public class UpdateProfileOverhangInfillPFanSpeedHandler : IRequestHandler<RequestUpdateProfileOverhangInfillPFanSpeed, BaseResponse>
+{
+    private readonly ProfileService _profileService;
+
+    public UpdateProfileOverhangInfillPFanSpeedHandler(ProfileService profileService)
+    {
+        _profileService = profileService;
+    }
+
+    public async Task<BaseResponse> Handle(RequestUpdateProfileOverhangInfillPFanSpeed request, CancellationToken cancellationToken)
+    {
+        try
+        {
+            await _profileService.UpdateOverhangInfillPFanSpeedAsync(request.Id, request.Value);
+            return new BaseResponse(true);
+        }
+        catch (Exception exception)
+        {
+            return new BaseResponse(false, exception.Message);
+        }
+    }
+}
