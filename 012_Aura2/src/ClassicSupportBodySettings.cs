@@ -1,5 +1,6 @@
 using System.Text;
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
 
 /// <summary>
 /// Value-equality record: two settings compare equal only when all four counts, the ratio and the

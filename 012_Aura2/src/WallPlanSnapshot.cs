@@ -1,15 +1,13 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Geometry.Surface;
-using Aura2.EntityFiller.MicroLayer.WallGenerator;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
-using geometry3Sharp;
+using g3;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Aura2.Aura.Engine.Util.GeometryBasics;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Aura2.Aura.Engine.CellularInfill;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 

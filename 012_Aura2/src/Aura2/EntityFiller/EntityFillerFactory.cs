@@ -1,5 +1,3 @@
-using Aura2.Configuration.Help;
-using Aura2.EntityFiller.Infill;
 using Aura2.EntityFiller.MicroLayer;
 using Aura2.Geometry;
 using Aura2.LayersStruct;

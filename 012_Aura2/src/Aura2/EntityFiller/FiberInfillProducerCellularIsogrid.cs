@@ -2,13 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Extensions;
 using Aura2.Geometry;
-using Aura2.Geometry.Extensions;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
-using GCodePostProcessor.Common;
 using static Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 namespace Aura2.EntityFiller;
 

@@ -1,7 +1,5 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
-using Aura2.EntityFiller.Fiber;
-using Aura2.EntityFiller.Infill;
 using Aura2.EntityFiller.MicroLayer;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Enums;

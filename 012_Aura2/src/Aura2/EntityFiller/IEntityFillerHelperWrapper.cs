@@ -6,7 +6,6 @@ using Aura2.LayersStruct.PrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
 using Aura2.LayersStruct.PrintLayerFirst;
-using Aura2.Printing.Entities;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
 

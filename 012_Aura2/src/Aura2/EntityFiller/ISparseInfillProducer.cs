@@ -1,4 +1,3 @@
-using Aura2.EntityFiller.ShellSolidInfill;
 using Aura2.Geometry;
 using Aura2.Slicer;
 

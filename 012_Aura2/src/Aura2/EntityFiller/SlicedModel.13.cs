@@ -4,8 +4,6 @@ using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.EntityFiller.MicroLayer;
 using Aura2.EntityFiller.Mask;
-using Aura2.FillPattern;
-using Aura2.FillPattern.CellularInfill;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;

@@ -1,28 +1,8 @@
-using Aura2.Aura.Engine.SlicingEngine;
-using Aura2.Aura.Engine.Util.Algorithms;
-using Aura2.Aura.Engine.Util.Analysis;
-using Aura2.Aura.Engine.Util.Generators.HoleFillers;
-using Aura2.Aura.Engine.Util.Generators.PerimeterMakers;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.BuildPlate;
-using Aura2.BuildPlate.ObjectDB;
 using Aura2.EntityFiller.MicroLayer;
-using Aura2.EntityFiller.SubregionInfo;
-using Aura2.FileIO.AuraProjectFile;
-using Aura2.FileIO.AuraProjectFile.FlowPoints.Data.ProfilePointValueMappers.RootDataExtractors;
-using Aura2.FileIO.FileConversion;
 using Aura2.Geometry;
-using Aura2.Geometry.PixelConverter;
-using Aura2.Geometry.VectorMath;
-using Aura2.ObjectDB.MachineModels;
-using Aura2.ObjectDB.MachineParameters.Materials.PrintApproachTypes;
-using Aura2.PostProcessors.Analyzing;
 using Aura2.SlicingEngine;
-using Aura2.SlicingEngine.TemplateGenerators.HoleAndBossGenerators;
-using Aura2.ThreeDimensions.Analysis.Shapes.CrossSections;
-using Aura2.ThreeDimensions.Entities.Models;
-using Aura2.Utility;
 
 namespace Aura2.EntityFiller;
 

@@ -1,15 +1,10 @@
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Aura2.Aura.Engine.Util.GeometryArguments;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Engine.Util.ObjectsManager;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.EntityFiller;
 using Aura2.EntityFiller.MicroLayer;
-using Aura2.EntityFiller.Postprocess.Block;
-using Aura2.EntityFiller.Postprocess.PostprocessArguments;
-using Aura2.UnityInterface;
 using Newtonsoft.Json;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -17,13 +12,8 @@ using System.Collections.Immutable;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Aura2.Aura.Engine.Settings.Setting;
-using Aura2.EntityFiller.Postprocess.SlicerDebug;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
-using Aura2.LayerType;
-using Aura2.Utils.Text;
-using Aura2.PostProcessors.Context;
 using Unity;
 
 namespace Aura2.EntityFiller

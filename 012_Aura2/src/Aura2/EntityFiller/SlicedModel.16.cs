@@ -4,17 +4,12 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Aura2.Logger.LogWorkers;
 using System.Collections.Concurrent;
-using Aura2.Exceptions.ExceptionItems;
-using Aura2.Aura.Engine.Util.DTO;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.Geometry;
 using Aura2.Aura.Engine;
 using Aura2.SettingsDB.Settings;
-using geometry3Sharp;
-using Aura2.Aura.Managers.Other;
-using Aura2.Aura.Engine.Util.Collections;
+using g3;
 using Aura2.EntityFiller.MicroLayer;
 using Aura2.Slicer;
 

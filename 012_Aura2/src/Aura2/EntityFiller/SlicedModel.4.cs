@@ -1,9 +1,7 @@
-using Aura2.Api;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.EntityFiller.MicroLayer;
 using Aura2.Geometry;
-using Aura2.Models.Polyshape;
 using Aura2.SettingsDB.Models;
 
 namespace Aura2.EntityFiller;

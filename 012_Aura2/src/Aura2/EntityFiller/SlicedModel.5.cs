@@ -6,10 +6,8 @@ using Aura2.EntityFiller.MicroLayer;
 using Aura2.Geometry;
 using System.Threading;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Engine.Util.String;
 using Aura2.Aura.Engine.Util;
 using Aura2.SettingsDB.Models;
-using Aura2.EntityFiller.Layer;
 using ComplexPolygonScaled = System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>>;
 
 namespace Aura2.EntityFiller

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using Aura2.Geometry;
 using Aura2.Aura.Engine.Util;
-using Aura2.EntityFiller.Interface;
 
 namespace Aura2.EntityFiller
 {

@@ -4,24 +4,10 @@ using System.Linq;
 using Aura2.Aura.Engine;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.BTE.Enums;
-using Aura2.EntityFiller.Caches;
-using Aura2.EntityFiller.Macros.ZOffsetter;
-using Aura2.EntityFiller.Macros.ZOffsetter.GenerationCaches;
 using Aura2.EntityFiller.MicroLayer;
-using Aura2.EntityFiller.Monitoring;
 using Aura2.Geometry;
-using Aura2.Internal;
-using Aura2.Tools.RegionsDetection;
 using Clipper2Lib;
-using LocalizationLib;
-using geometry3Sharp;
-using Aura2.Lex.Exceptions;
-using Aura2.PostProcessors.Registry;
-using Aura2.PostProcessors.Supports;
-using Aura2.SettingsDB.Exceptions;
-using Aura2.Tools.Geometry;
-using Aura2.Utils.IDGetter;
+using g3;
 using int_t = System.Int64;
 
 namespace Aura2.EntityFiller

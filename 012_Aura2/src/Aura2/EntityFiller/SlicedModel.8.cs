@@ -1,12 +1,6 @@
-using Aura.Slicer.Enums.BaseHelpers;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.ClipperHelpers;
-using Aura2.EntityFiller.Layers.InfillHandling;
 using Aura2.EntityFiller.MicroLayer;
-using Aura2.SettingsDB.Archive.ProfileOneOfThemImported;
-using Aura2.Slicer.Enums.BaseHelpers;
-using Aura2.Slicer.Tools;
 using Aura2.Slicer;
 using Clipper2Lib;
 using System;

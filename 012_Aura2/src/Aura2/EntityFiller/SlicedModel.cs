@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using Aura2.EntityFiller.MicroLayer;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Models.AdditionalData;
 using Aura2.Aura.Engine.Util.Services;
 using g3;
 

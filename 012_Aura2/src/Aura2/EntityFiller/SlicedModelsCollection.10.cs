@@ -5,13 +5,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.Materials;
 using Aura2.PostProcessors.Blocks;
 using Aura2.Slicer;
-using geometry3Sharp;
+using g3;
 using Unity;
 using System.Linq;
-using Aura2.PartInerface;
 using Aura2.Settings;
 
 namespace Aura2.EntityFiller;

@@ -1,25 +1,13 @@
 using Aura2;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Extensions;
-using Aura2.Aura.Engine.Util.Geometry;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.Configuration;
-using Aura2.Core.Configuration;
-using Aura2.Core.Notifications;
-using Aura2.EntityFiller.ContourBuilder;
 using Aura2.EntityFiller.MicroLayer;
-using Aura2.EntityFiller.SliceScheduling;
-using Aura2.EntityFiller.SliceScheduling.TaperedGap;
-using Aura2.EntityFiller.SliceScheduling.Z;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
 using Aura2.LayersStruct.PrintLayerFirst;
-using Aura2.Math;
 using Aura2.SettingsDB.Models;
-using Aura2.Shiny;
-using Aura2.Trees.Intersections;
 
 namespace Aura2.EntityFiller;
 

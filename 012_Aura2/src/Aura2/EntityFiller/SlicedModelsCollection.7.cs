@@ -5,15 +5,10 @@ using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
 using Aura2.PostProcessors.Blocks;
-using Aura2.SceneMap;
 using Aura2.Slicer;
-using Aura2.Supports;
-using Aura2.Timelapse;
 using ClipperLib;
 using Newtonsoft.Json;
-using geometry3Sharp;
-using Aura2.SceneMap.MeshData;
-using Aura2.SceneMap.MeshData.Structs;
+using g3;
 using Aura2.EntityFiller.MicroLayer;
 using System.Linq;
 

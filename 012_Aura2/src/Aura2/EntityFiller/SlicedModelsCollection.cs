@@ -7,28 +7,17 @@ namespace Aura2.EntityFiller
     using System.Runtime.CompilerServices;
     using System.Threading;
     using System.Threading.Tasks;
-    using Aura2.Aura.Engine.FileLogger;
     using Aura2.Aura.Engine.Util;
-    using Aura2.Aura.Engine.Util.Extensions;
-    using Aura2.Aura.Engine.Util.Geometry;
     using Aura2.Aura.Engine.Util.GeometryBasics;
-    using Aura2.Aura.Engine.Util.Logging;
     using Aura2.Aura.Engine.Util.Services;
     using Aura2.EntityFiller.MicroLayer;
-    using Aura2.EntityFiller.MicroLayer.Art;
-    using Aura2.EntityFiller.MicroLayer.Pillar;
-    using Aura2.EntityFiller.MicroLayer.Slow;
-    using Aura2.EntityFiller.MicroLayer.Writer.Cotton;
     using Aura2.Geometry;
     using Aura2.LayersStruct;
     using Aura2.LayersStruct.PPBlocksCollection;
     using Aura2.LayersStruct.PrintLayer;
     using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
-    using Aura2.PostProcessors.Blocks.PathOptimizing.MicroLayerBlocks;
     using Aura2.Slicer;
     using Aura2.SettingsDB.Models;
-    using Aura2.SettingsDB.Models.Utils;
-    using Aura2.Support;
 
     public partial class SlicedModelsCollection
     {

@@ -1,33 +1,11 @@
-using Aura2.Aura.Core.Extensions;
-using Aura2.Aura.Core.Geometry;
-using Aura2.Aura.Core.Logging.Interfaces;
-using Aura2.Aura.Core.Models;
-using Aura2.Aura.Core.Utils;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
-using Aura2.PostProcessors.Options.BuiltAppBase;
 using Aura2.SettingsDB.Models;
-using Aura2.Slicer.Injectibles;
-using Aura2.SlicingEngine.EntityFiller;
-using Aura2.SlicingEngine.EntityFiller.GeomEntity;
-using Aura2.SlicingEngine.EntityFiller.Organic.Enums;
-using Aura2.SlicingEngine.Exceptions;
-using Aura2.SlicingEngine.Geometry.Models;
-using Aura2.SlicingEngine.PostProcessors.DataContracts;
-using Aura2.SlicingEngine.Utils;
-using Aura2.SlicingEngine.Utils.Helpers;
-using Aura2.SlicingEngine.Utils.Helpers.ExPolytree.Provider;
-using Aura2.SlicingEngine.Utils.Helpers.ExPolytree.Structures;
-using Aura2.SlicingEngine.Utils.Models;
-using Aura2.SlicingEngine.Utils.Models.Intersection;
 using Clipper2Lib;
 using Newtonsoft.Json;
 using Path = Clipper2Lib.Path;
 using ScaledPoint = Aura2.Geometry.ScaledPoint;
-using Aura2.Aura.Core.Enums;
-using Aura2.Aura.Core.Logging;
-using Aura2.SlicingEngine.Utils.Geometry;
 
 namespace Aura2.EntityFiller;
 

@@ -1,21 +1,12 @@
 #pragma warning disable CS0219 // Variable is assigned but its value is never used
 
 using Aura2.EntityFiller;
-using Aura2.Entities;
 using Aura2.Geometry;
-using Aura2.Helpers;
-using Aura2.Models;
-using Aura2.Models.Preferences;
-using Aura2.Models.Projects;
 using Aura2.PostProcessors;
 using Aura2.PostProcessors.Blocks;
-using Aura2.SettingsDB.Domains;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Repositories;
-using Aura2.SettingsDB.Services;
-using Aura2.SlicingEngine.Helpers;
-using geometry3Sharp;
+using g3;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

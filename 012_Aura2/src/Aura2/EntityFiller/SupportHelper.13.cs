@@ -5,7 +5,6 @@ using System.Numerics;
 using System.Threading;
 using Aura2;
 using Aura2.Aura.Engine.Util;
-using Aura2.Dataset;
 using Aura2.Geometry;
 
 namespace Aura2.EntityFiller

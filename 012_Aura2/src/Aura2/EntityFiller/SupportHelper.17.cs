@@ -5,14 +5,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Aura2.Aura.AuraEngineInterface;
-using Aura2.Aura.DataController.Extension;
 using Aura2.Aura.Engine;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.ExceptionHandling;
 using Aura2.Geometry;
-using Aura2.Logs;
-using Aura2.Supports;
 using Newtonsoft.Json;
 namespace Aura2.EntityFiller {
 	/// <summary>

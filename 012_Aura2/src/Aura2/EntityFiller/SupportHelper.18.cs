@@ -2,7 +2,6 @@ using Aura2;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
-using Aura2.Core.Classic;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;

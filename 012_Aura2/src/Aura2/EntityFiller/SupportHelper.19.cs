@@ -1,15 +1,9 @@
-using Aura2.Aura.Engine.Support;
-using Aura2.Aura.Engine.Util.ExPolyDefinition;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura2.Geometry;
-using Aura2.EntityFiller.PolySectionLibrary.Units;
-using Aura2.EntityFiller.SupportHelpers;
-using Aura2.Logs;
 using Aura2.PostProcessors.Blocks;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
-using Aura2.Stock;
 
 namespace Aura2.EntityFiller;
 

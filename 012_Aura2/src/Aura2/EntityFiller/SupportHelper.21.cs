@@ -6,10 +6,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Aura2.EntityFiller;
 using Aura2.Geometry;
-using Aura2.Services;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Repository;
 using Aura2.EntityFiller.TreeGeometry;
 
 namespace Aura2.EntityFiller

@@ -1,12 +1,9 @@
-using Aura2.Constants.Printers;
 using Aura2.EntityFiller.TreeGeometry;
 using Aura2.Geometry;
-using Aura2.Geometry.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Aura2.Converters;
 
 namespace Aura2.EntityFiller
 {

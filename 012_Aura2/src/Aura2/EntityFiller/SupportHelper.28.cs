@@ -1,16 +1,8 @@
-using Aura2.HASP;
 using Aura2.Geometry;
-using Aura2.Models.Common;
-using Aura2.Models.Entities;
-using Aura2.Models.Slice;
 using Aura2.SettingsDB.Settings;
-using Aura2.Utils;
 using MappingsLayer = Aura2.Slice.Mappings.LayerEntityLocationMapping;
 using ScaledPoint = Aura2.Geometry.ScaledPoint;
 using Clipper2Lib;
-using Geometry.Common.ModelParameters;
-using Geometry.Common.TempModels;
-using Geometry.Common.Voxelization;
 using Newtonsoft.Json;
 using static Aura2.EntityFiller.Support;
 

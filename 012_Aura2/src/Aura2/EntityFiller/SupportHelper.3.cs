@@ -1,10 +1,8 @@
 using Aura2.Aura;
 using Aura2.Aura.Engine.Util;
-using Aura2.EntityFiller.SnappingFixes;
 using Aura2.Geometry;
-using Aura2.ToolPath;
 using Clipper2Lib;
-using geometry3Sharp;
+using g3;
 
 namespace Aura2.EntityFiller;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using Aura2.Geometry;
 using Aura2.EntityFiller.TreeGeometry;
-using Aura2.SettingsDB.Data;
 
 namespace Aura2.EntityFiller;
 

@@ -1,26 +1,10 @@
 using System.Text.Json;
 using Aura2.Aura;
-using Aura2.Aura.Engine.Config;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Engine.Util.Profiling;
-using Aura2.Aura.Engine_II;
-using Aura2.Aura.Engine_II.Slices;
-using Aura2.Aura.Managers;
-using Aura2.Aura.Managers.Entities;
-using Aura2.Aura.Managers.Help;
-using Aura2.Aura.Printer.Macro.MacroTokenMappers;
 using Aura2.EntityFiller;
-using Aura2.EntityFiller.Models;
-using Aura2.EntityFiller.ModelSlicer;
 using Aura2.EntityFiller.TreeGeometry;
-using Aura2.Extensions;
-using Aura2.External.GeometryManagerLib;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Repos;
-using Aura2.SettingsDB.Repos.Rules;
-using Aura2SlicingEngine.Engine.Configs;
-using Aura2SlicingEngine.Extensions;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 

@@ -1,14 +1,6 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.CachedProperties;
-using Aura2.Controllers;
 using Aura2.EntityFiller.TreeGeometry;
 using Aura2.Geometry;
-using Aura2.Lang;
-using Aura2.Optimisation;
-using Aura2.SettingsManagers;
-using Aura2.SettingsManagers.Handler;
-using Aura2.SupportGeneration;
-using Aura2.Util;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;

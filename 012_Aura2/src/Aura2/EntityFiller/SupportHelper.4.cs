@@ -8,9 +8,6 @@ using System.Threading;
 using System.Runtime.CompilerServices;
 using Aura2.SettingsDB.Models;
 using Aura2.PostProcessors.Blocks;
-using Aura2.SettingsDB.Services;
-using Aura2.Profile;
-using Aura2.Profile.Models;
 
 namespace Aura2.EntityFiller
 {

@@ -1,4 +1,3 @@
-using Aura2.Aura.Engine.Geometry;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 using System;

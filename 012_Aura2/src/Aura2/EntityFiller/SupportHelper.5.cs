@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Aura2.Aura.Engine.Settings;
 using Aura2.Aura.Engine.Util;
 using Aura2.EntityFiller;
 using Aura2.Geometry;
@@ -10,7 +9,6 @@ using Aura2.PostProcessors.Blocks;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
-using Aura2.SlicingStack.ComponentManagers;
 using Clipper2Lib;
 
 namespace Aura2.EntityFiller {

@@ -1,12 +1,6 @@
 using Aura2;
-using Aura2.Aura.Engine.Controllers;
-using Aura2.Aura.Engine.Core.EntityAPI;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Configs;
-using Aura2.Entities;
 using Aura2.Geometry;
-using Aura2.Settings.Frames;
-using Aura2.Settings.Frames.SliceArgGroups;
 
 using Cryptlex;
 

@@ -1,8 +1,6 @@
 using Geom = Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 using Aura2.PostProcessors.Blocks;
-using Aura2.PostProcessors.Supports;
-using Aura2.Geometry.TreeSupport.Settings;
 using System;
 using System.Collections.Generic;
 using System.Linq;

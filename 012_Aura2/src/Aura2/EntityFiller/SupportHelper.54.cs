@@ -1,11 +1,7 @@
 using Aura2.Geometry;
-using Aura2.Log;
-using Aura2.Support;
 using Aura2.SettingsDB.Enums;
 using Aura2.Slicer;
-using Aura2.GraphicsDisplay.Mesh;
-using Aura2.GCode;
-using geometry3Sharp;
+using g3;
 
 namespace Aura2.EntityFiller
 {

@@ -1,5 +1,4 @@
 using Aura2.Slicer;
-using Aura2.SlicingEngine.Core;
 using ClipperLib;
 using System;
 using System.Collections.Concurrent;
@@ -8,7 +7,6 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.Versioning;
 using System.Text;
-using Aura2.CommonData;
 using Color = Ergo.Foundation.Graphics.Color;
 
 namespace Aura2.EntityFiller

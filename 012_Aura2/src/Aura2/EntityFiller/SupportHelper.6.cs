@@ -1,8 +1,6 @@
 using Aura2.Geometry;
-using Aura2.Serialization.Models;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
-using Aura2.Shared.Types;
 using Clipper2Lib;
 
 namespace Aura2.EntityFiller;

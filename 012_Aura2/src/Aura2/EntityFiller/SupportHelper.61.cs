@@ -4,7 +4,6 @@ using System.Collections.Concurrent;
 using System.Linq;
 using Aura2.Geometry;
 using Aura2.SettingsDB;
-using Aura2.SettingsDB.Settings.Printer;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 
 namespace Aura2.EntityFiller

@@ -4,15 +4,12 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Aura2.Aura.Engine.Util;
-using Aura2.AuraEngine;
-using Aura2.Data;
 using Aura2.Geometry;
-using Aura2.PostProcessors.Entities;
 using Aura2.SettingsDB;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Clipper2Lib;
-using geometry3Sharp;
+using g3;
 
 namespace Aura2.EntityFiller;
 
@@ -20,7 +17,7 @@ public static partial class SupportHelper
 {
 	private static async Task<List<PathLayout>> SPLIT_MAIN_SUPPORT_OL(List<(SupportLayerData, SupportMicroLayerAreas)> layerAreasByNozzle, IReadOnlyList<PathLayout> layerBossHoles, CancellationToken Token, long ProtectionMarginGapMicrons, long SideSupportGapMicrons, double SupportDensity, bool alternatingInterfaceDirection, long InterfaceLayerGap, int totalNozzles, long AlternateSupportNozzleBlock, int AlternateSupportSkippedLayers, bool useStencilExposures)
 	{
-		return await InstanceHolder3752.czfk(layerAreasByNozzle, layerBossHoles, Token, ProtectionMarginGapMicrons, SideSupportGapMicrons, SupportDensity, (global::Aura2.SettingsDB.Enums.NormalSupportStyle)ConstantProvider.GetConstant(0), alternatingInterfaceDirection, InterfaceLayerGap, totalNozzles, AlternateSupportNozzleBlock, AlternateSupportSkippedLayers, useStencilExposures);
+		return await InstanceHolder3752.czfk(layerAreasByNozzle, layerBossHoles, Token, ProtectionMarginGapMicrons, SideSupportGapMicrons, SupportDensity, (global::Aura2.Aura.Models.Enums.NormalSupportStyle)ConstantProvider.GetConstant(0), alternatingInterfaceDirection, InterfaceLayerGap, totalNozzles, AlternateSupportNozzleBlock, AlternateSupportSkippedLayers, useStencilExposures);
 	}
 
 	/// <summary>
@@ -29,7 +26,7 @@ public static partial class SupportHelper
 	/// own layer count. Returns the culled entries sorted by island order, not in the order they
 	/// were found.
 	/// </summary>
-	private static async Task<List<PathLayout>> VALIDATE_SUPPORT_AGAINST_BOSSES_AND_CULL_IN_PARALLEL(List<(SupportLayerData, SupportMicroLayerAreas)> layerAreasByNozzle, IReadOnlyList<PathLayout> layerBossHoles, int totalNozzles, long PortableMIllingToolTraceWidth, CancellationToken Token, bool multilayerCenteredProtection, long multilayerCenteredOverlap, int count, bool fast, long ProtectionMarginGapMicrons, long SideSupportGapMicrons, double SupportDensity, global::Aura2.SettingsDB.Enums.NormalSupportStyle Style)
+	private static async Task<List<PathLayout>> VALIDATE_SUPPORT_AGAINST_BOSSES_AND_CULL_IN_PARALLEL(List<(SupportLayerData, SupportMicroLayerAreas)> layerAreasByNozzle, IReadOnlyList<PathLayout> layerBossHoles, int totalNozzles, long PortableMIllingToolTraceWidth, CancellationToken Token, bool multilayerCenteredProtection, long multilayerCenteredOverlap, int count, bool fast, long ProtectionMarginGapMicrons, long SideSupportGapMicrons, double SupportDensity, global::Aura2.Aura.Models.Enums.NormalSupportStyle Style)
 	{
 		ArgumentNullException.ThrowIfNull(layerAreasByNozzle, "layerAreasByNozzle");
 		ArgumentNullException.ThrowIfNull(layerBossHoles, "layerBossHoles");

@@ -1,13 +1,9 @@
-using Aura2.Aura.Engine.DataTypeExtensions;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Engine.Util.Plugin;
-using Aura2.Aura.Generated;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Clipper2Lib;
 using Newtonsoft.Json;
-using SingleApp;
 using System;
 using System.Buffers;
 using System.Collections.Concurrent;

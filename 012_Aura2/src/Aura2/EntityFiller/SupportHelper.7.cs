@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading;
 using Aura2.Geometry;
 using Aura2.Slicer;
-using Aura2.Toolpath;
-using Aura2.Toolpath.Inset;
 using Clipper2Lib;
 
 // ReSharper disable once CheckNamespace

@@ -5,19 +5,13 @@ using System.Reflection.PortableExecutable;
 using KdTree;
 using KdTree.Math;
 using Aura2.Geometry;
-using Aura2.Exceptions;
-using Aura2.Process.TreeSupport;
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
 using Aura2.SettingsDB;
-using Aura2.SettingsDB.DBDefs;
-using Aura2.SettingsDB.Constants;
-using Aura2.EntityFiller.TreeSupport;
 using Aura2.SettingsDB.Models;
-using Aura2.Core.Math;
 
 #nullable enable
 

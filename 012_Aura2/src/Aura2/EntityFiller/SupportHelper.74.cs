@@ -1,11 +1,7 @@
 using Aura2.Aura.Engine.Util;
-using Aura2.Base.Items.Support;
-using Aura2.Extension;
-using Aura2.Extension.Parallel;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Models;
-using Aura2.UI.Setting.UIBinding;
 
 namespace Aura2.EntityFiller;
 

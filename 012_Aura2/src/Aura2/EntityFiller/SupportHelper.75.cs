@@ -1,6 +1,5 @@
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.EntityFiller.AuraModifier.SupportEntityFiller;
 using Aura2.EntityFiller.TreeGeometry;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;

@@ -1,6 +1,4 @@
 using System.Reflection;
-using Aura2.Aura.OpenGL.Data;
-using Aura2.Common;
 using Aura2.Geometry;
 using Aura2.PostProcessors;
 using Aura2.PostProcessors.Blocks;
@@ -11,23 +9,14 @@ using Clipper2Lib;
 using Aura2.Aura.Util.Extensions;
 using System.Numerics;
 using Aura2.Aura;
-using Aura2.Aura.New;
 using Aura2.SettingsDB;
-using Aura2.SettingsDB.Services;
 using Aura2.EntityFiller;
 using Newtonsoft.Json;
 using Microsoft.Extensions.Logging;
-using Aura2.Aura.New.Utilities;
-using Aura2.Aura.Ardu.Compress.Parms;
 using System.Collections;
-using Aura2.API;
 using Newtonsoft.Json.Linq;
 using g3;
-using Aura2.EntityFiller.Extensions;
 using System.IO.Compression;
-using Aura2.SettingsDB.Data;
-using Aura2.Common.Helpers;
-using Aura2.SettingsDB.EventArg;
 
 
 namespace Aura2.EntityFiller;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using Aura2.Geometry;
-using Aura2.PostProcessors.SupportPlaner.Solid;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
 using System.Threading;

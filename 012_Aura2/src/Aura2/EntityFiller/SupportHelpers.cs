@@ -4,16 +4,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Engine;
 using Aura2.Geometry;
-using Aura2.Slicing;
-using geometry3Sharp;
-using Aura2.Aura.Engine.Toolpath;
-using Aura2.SlicingEngine.Aura.Engine.PostProcessor.Machine;
-using Aura2.Aura.Engine.Print.Support.Tree;
-using Aura2.Aura.Engine.Print.Support;
-using Aura2.Aura.Engine.Print.Support.Normal.Strategies;
-using Aura2.Aura.Engine.Print.Support.Normal;
+using g3;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 
 namespace Aura2.EntityFiller

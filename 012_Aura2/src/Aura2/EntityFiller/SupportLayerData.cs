@@ -1,22 +1,11 @@
-using Aura2.API;
-using Aura2.API.DBClasses;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
-using Aura2.NestedRegionBuilder;
-using Aura2.Reporters.Entities.Splitting.Micro.MicroEntity;
-using Aura2.SettingsDB.Entities;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Factory;
-using Aura2.SlicerStructure;
-using Aura2.SlicerStructure.Extensions;
-using Aura2.Utilities;
 using System.Collections.Generic;
-using Aura2.SlicingDB.Entities;
-using Aura2.SettingsDB.Entities.SlicerProfile;
-using Aura2.Reporters.Entities;
 using LayerEntity = Aura2.Slicer.LayerEntity;
 
 namespace Aura2.EntityFiller

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Enums;
 using Aura2.Geometry;
 
 namespace Aura2.LayersStruct

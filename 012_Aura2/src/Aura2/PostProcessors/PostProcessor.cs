@@ -9,13 +9,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using Aura2.PostProcessors.Components;
 using Aura2.Aura.Models.Entities.PrintData;
 using Aura2.Aura.Models.Enums;
-using Aura2.Common.Enums;
-using Aura2.Common.Helpers;
-using Aura2.Common.Models;
-using Aura2.PostProcessors.Optimization;
 
 namespace Aura2.PostProcessors;
 

@@ -1,7 +1,6 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Models.Entities.PrintData;
 using Aura2.Aura.Models.Enums;
-using Aura2.Blocks.Blocks;
 using Aura2.Geometry;
 using Aura2.PostProcessors.Blocks;
 using System;

@@ -1,10 +1,7 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Models.Configurations;
 using Aura2.Aura.Models.Entities.PrintData;
 using Aura2.Aura.Models.Enums;
 using Aura2.PostProcessors.Blocks;
-using Aura2.Util;
-using Aura2.Util.Enums;
 using Aura2.Geometry;
 using System;
 using System.Text;

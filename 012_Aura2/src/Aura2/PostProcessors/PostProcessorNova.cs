@@ -1,20 +1,7 @@
-using Aura2.Aura.Configs;
-using Aura2.Aura.Enums;
-using Aura2.Aura.Extensions;
 using Aura2.Aura.Models.Entities.PrintData;
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.Structs;
-using Aura2.Aura.Settings;
-using Aura2.Aura.Structs.GCode;
-using Aura2.Aura.Structs.GCode.GCodeEnums;
-using Aura2.SlicingEngine.Actions;
-using Aura2.SlicingEngine.Structs.GCode.ParameterValues;
 using Aura2.PostProcessors.Blocks;
-using Aura2.PostProcessors.Structs.Params;
-using Aura2.SlicingEngine.Extensions;
-using Aura2.SlicingEngine.Services;
 using System;
-using Aura2.Aura.Models.Entities.PrintData.LayerData;
 
 namespace Aura2.PostProcessors
 {

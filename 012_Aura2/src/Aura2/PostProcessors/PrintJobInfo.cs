@@ -1,5 +1,4 @@
 using Aura2.Aura.Models.Entities;
-using Aura2.PostProcessors.Interfaces;
 using Newtonsoft.Json;
 
 namespace Aura2.PostProcessors;

@@ -1,4 +1,3 @@
-using Aura2.PostProcessors.Interfaces;
 using Newtonsoft.Json;
 
 namespace Aura2.PostProcessors;

@@ -8,7 +8,6 @@ using Aura2.Settings.Entities.Inset;
 using Aura2.Settings.Entities.Overhang;
 using Aura2.Settings.Entities.Skirt;
 using Aura2.Settings.Entities.Support;
-using Aura2.Settings.Factories;
 using Aura2.Settings.Material;
 using Aura2.Settings.Memento;
 using Aura2.Settings.Printer;

@@ -1,11 +1,10 @@
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.ExtensionMethods;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
-using geometry3Sharp;
+using g3;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Aura2.Slicer;
-using Aura2.SettingsDB.ExtentionMethod;
 using System.Linq;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using Aura2.Aura.Engine.Util.Services;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Reference;
 using Aura2.SettingsDB.Settings;
 using Aura2.Geometry;
 using Enum = System.Enum;

@@ -1,5 +1,3 @@
-using Aura2.Aura.Engine.CNCs.Drivers;
-using Aura2.Aura.Engine.CNCs.PrinterResolution;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Models;

@@ -2,12 +2,9 @@ namespace Aura2.SlicingEngine
 {
 	using System.Collections.Generic;
 	using System.Linq;
-	using Aura.Engine.Production.Process.Object.Model;
-	using Aura.Engine.Util.Extensions;
 	using Aura.Engine.Util.GeometryBasics;
 	using Aura.Models;
 	using Aura.Models.Entities;
-	using Aura.Repositories.Db;
 	using Aura2.Aura.Engine.Util.GeometryBasics;
 	using Aura2.EntityFiller;
 	using Aura2.EntityFiller.Mask;

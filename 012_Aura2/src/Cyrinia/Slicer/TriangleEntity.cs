@@ -1,5 +1,3 @@
-using Cyrinia.Aura.Models.Entities;
-using Cyrinia.Geometry;
 using System;
 using System.Collections.Generic;
 using System.IO;

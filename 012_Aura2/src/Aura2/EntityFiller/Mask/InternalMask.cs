@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using Aura2.Aura.Engine.Helpers;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.EntityFiller.Enums;
-using Aura2.EntityFiller.Infill.Cellular;
-using Aura2.EntityFiller.Infill.Fiber;
 using Aura2.EntityFiller.MicroLayer;
 using Aura2.Geometry;
 using Aura2.LayersStruct;

@@ -9,7 +9,6 @@ namespace Aura2.EntityFiller.MicroLayer
     using Aura2.Aura.Engine.Util.GeometryBasics;
     using Aura2.Geometry;
     using Aura2.LayersStruct;
-    using Aura2.LayersStruct.IntermediateLayers;
 
     using static Aura2.Aura.Engine.Util.SafeListExtension;
 

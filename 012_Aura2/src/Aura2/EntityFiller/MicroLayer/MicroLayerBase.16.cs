@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Aura.Engine.Data;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Collections;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.EntityFiller.Mask;
-using Aura2.EntityFiller.Process;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
-using Aura2.PostProcessors.GCodeReader.GcodeServer;
 using Aura2.Slicer;
-using Aura2.Support.NoSupportAreaHelper;
 
 namespace Aura2.EntityFiller.MicroLayer
 {

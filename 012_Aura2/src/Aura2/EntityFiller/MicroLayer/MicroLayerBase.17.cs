@@ -1,13 +1,7 @@
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Extension;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.ClipperOperations;
-using Aura2.EntityFiller.MacroLayer;
-using Aura2.EntityFiller.MicroLayer.InfillPattern;
 using Aura2.Geometry;
-using Aura2.InOutFilling;
 using Aura2.LayersStruct;
-using Aura2.LayersStruct.PathExtrusion;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
 using Aura2.SettingsDB.Enums;
 using Aura2.Slicer;

@@ -1,9 +1,7 @@
-using Aura2.Aura.Grid;
 using Aura2.LayersStruct;
 using Aura2.Aura.Engine;
 using Aura2.Geometry;
 using Aura2.Aura.Engine.Util;
-using Aura2.FillInfCalculator;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -11,10 +9,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
-using Aura2.Extension;
-using Aura2.Kernel;
-using Aura2.Util;
-using Aura2.Path;
 using static Aura2.FillInfCalculator.FillInfCalculatorHelper;
 using static Aura2.Path.RetractionRamHelper;
 

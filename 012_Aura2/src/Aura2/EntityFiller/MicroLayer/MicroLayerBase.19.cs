@@ -1,8 +1,6 @@
-using Aura2.Aura.Engine.Geometry;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
-using Aura2.Json;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;

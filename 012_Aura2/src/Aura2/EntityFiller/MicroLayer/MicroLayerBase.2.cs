@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Aura2.EntityFiller.Mask;
-using Aura2.CrossSectionHandles;
 
 namespace Aura2.EntityFiller.MicroLayer
 {

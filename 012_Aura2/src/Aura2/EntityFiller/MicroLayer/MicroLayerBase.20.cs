@@ -7,7 +7,6 @@ using System.Text;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
-using Aura2.ItemBases;
 using Aura2.LayersStruct;
 
 namespace Aura2.EntityFiller.MicroLayer

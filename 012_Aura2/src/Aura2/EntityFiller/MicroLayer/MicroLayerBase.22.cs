@@ -4,7 +4,6 @@ using System.Linq;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
-using Aura2.Data;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Enums;

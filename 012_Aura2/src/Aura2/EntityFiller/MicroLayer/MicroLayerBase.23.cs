@@ -1,27 +1,14 @@
-using Anchor.Core;
-using Aura2.Aura.Engine.Data;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Feature.Domain.SnapThroughCutPath.Util;
-using Aura2.CommonEnums.Enums;
-using Aura2.Enums;
-using Aura2.EntityFiller.CalibrationCubePrinting.Excels.Models;
 using Aura2.SettingsDB.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
-using Aura2.EntityFiller.VoidSafety.Domain;
-using Aura2.EntityBase;
 using Aura2.LayersStruct;
-using Aura2.Aura.Feature.Domain.SnapThroughCutPath;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;
-using Aura2.LayersStruct.PrintLayer.UnmodelPrintLayer.SequentialCustomCodeChangeArea;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
-using Aura2.EntityFiller.MacroLayer.MinimumThicknessSurfaceShell;
-using Aura2.EntityFiller.WorkflowsProcessPostProcessing.Domain.LayerBasedPrintJobProgressEstimationModification.Util;
-using Aura2.LayersStruct.StructureBlock;
 using Newtonsoft.Json;
 using Aura2.PostProcessors.Blocks;
 
@@ -101,7 +88,7 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, Aura
             }
             else if (SolidInfillChecks.IsPathBased(selectFillingMethod))
             {
-                infillD = SkinPathBuilder.Build(this, skin, largePoly, spliterN, layerHeight, 0, sessionSet, Holder2763.GetValue(sessionSet), config.ShellDirection, StringTable.GetFormatString(62256), Aura2.SettingsDB.Enums.EntityType.TopIntermediateSolidInfill, true, skin, n != null ? RegionOrigin.GetOrigin(n) : null).Item1;
+                infillD = SkinPathBuilder.Build(this, skin, largePoly, spliterN, layerHeight, 0, sessionSet, Holder2763.GetValue(sessionSet), config.ShellDirection, StringTable.GetFormatString(62256), Aura2.Aura.Models.Enums.EntityType.TopIntermediateSolidInfill, true, skin, n != null ? RegionOrigin.GetOrigin(n) : null).Item1;
             }
             else if (selectFillingMethod == SolidInfillType.InfAnglesLinear)
             {
@@ -181,7 +168,7 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, Aura
             {
                 // Unlike the top pass, the last area argument here is the original printableArea,
                 // not the skin.
-                infillDs = SkinPathBuilder.Build(this, skin, largePoly, spliterN, layerHeight, 0, sessionSet, Holder2763.GetValue(sessionSet), config.ShellDirection, StringTable.GetFormatString(62064), Aura2.SettingsDB.Enums.EntityType.BottomSolidInfill, true, printableArea, n != null ? RegionOrigin.GetOrigin(n) : null).Item1;
+                infillDs = SkinPathBuilder.Build(this, skin, largePoly, spliterN, layerHeight, 0, sessionSet, Holder2763.GetValue(sessionSet), config.ShellDirection, StringTable.GetFormatString(62064), Aura2.Aura.Models.Enums.EntityType.BottomSolidInfill, true, printableArea, n != null ? RegionOrigin.GetOrigin(n) : null).Item1;
             }
             else if (selectFillingMethod == SolidInfillType.InfAnglesLinear)
             {

@@ -7,8 +7,6 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
-using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Perimeter.Inset;
-using Aura2.SettingsDB.Constants;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Threading;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.EntityFiller.MicroLayer.CellularInfill;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
-using Aura2.Slicer.Core.Enums;
 
 namespace Aura2.EntityFiller.MicroLayer
 {

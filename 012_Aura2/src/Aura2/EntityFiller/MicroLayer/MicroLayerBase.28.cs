@@ -1,13 +1,8 @@
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.EntityFiller.Aggregate.Helpers;
-using Aura2.EntityFiller.Aggregate.Helpers.CachedInfillPattern;
-using Aura2.EntityFiller.Aggregate.Helpers.CachedInfillPattern.Veneer;
-using Aura2.EntityFiller.Interpolate;
 using Aura2.EntityFiller.Mask;
 using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
-using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.PointStructure;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
 using Aura2.Geometry;

@@ -1,5 +1,4 @@
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Factories;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
 using Aura2.Geometry;

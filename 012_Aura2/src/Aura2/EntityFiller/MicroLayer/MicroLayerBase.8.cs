@@ -1,16 +1,8 @@
 #nullable enable
-using Aura2.Aura.Engine.Cache;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Engine.Util.GiftWrap;
-using Aura2.Enums;
-using Aura2.Extensions.PathExtensions;
 using Aura2.Geometry;
-using Aura2.Helper;
 using Aura2.LayersStruct;
-using Aura2.PostProcessors.GCodePostProcessor;
-using Aura2.PostProcessors.ImageDrawer;
-using Aura2.SessionStruct;
 using Aura2.SettingsDB.Models;
 
 namespace Aura2.EntityFiller.MicroLayer;

@@ -1,13 +1,8 @@
-using Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Extensions.IslandGenerator;
-using Aura2.Decorations;
 using Aura2.Geometry;
-using Aura2.Gradients;
 using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
-using Aura2.PrintJob;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings.PrintSettings;
 using ClipperLib;

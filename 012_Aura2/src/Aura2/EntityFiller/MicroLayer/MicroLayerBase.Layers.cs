@@ -1,6 +1,5 @@
 #region
 
-using Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.EntityFiller;
@@ -10,10 +9,8 @@ using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Inset;
-using Aura2.ObjectModel;
 using Aura2.SettingsDB;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Sets;
 using System;
 using System.Collections.Generic;
 using System.Linq;

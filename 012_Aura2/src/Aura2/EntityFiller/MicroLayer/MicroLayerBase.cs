@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Unity;
-using Aura2.Aura.Services;
 
 namespace Aura2.EntityFiller.MicroLayer
 {

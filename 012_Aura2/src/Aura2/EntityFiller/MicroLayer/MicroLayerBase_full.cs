@@ -1,7 +1,6 @@
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.EntityFiller;
-using Aura2.EntityFiller.MicroLayer.InfillProducers;
 using Aura2.EntityFiller.Mask;
 using Aura2.Geometry;
 using Aura2.LayersStruct;

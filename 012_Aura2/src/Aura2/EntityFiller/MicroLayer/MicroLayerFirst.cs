@@ -2,17 +2,13 @@ using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Engine.Util.Utils;
-using Aura2.EntityFiller.Macro;
-using Aura2.EntityFiller.MicroLayer.WallGenerator;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.PostProcessors.Blocks;
-using Aura2.PrintProfile;
 using Aura2.SettingsDB;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
-using geometry3Sharp;
+using g3;
 using Microsoft.Extensions.Logging;
 
 namespace Aura2.EntityFiller.MicroLayer

@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using geometry3Sharp;
+using g3;
 
 namespace Aura2.EntityFiller.MicroLayer;
 

@@ -1,14 +1,8 @@
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
-using Aura2.EntityFiller.CamEntity;
-using Aura2.EntityFiller.CamEntity.MicroStepDown;
-using Aura2.EntityFiller.MicroLayer.Profile.Lead.Fillet;
-using Aura2.EntityFiller.MicroLayer.Inset;
-using Aura2.Feed;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Models.Enums;
 using Aura2.Slicer;
 
 namespace Aura2.EntityFiller.MicroLayer;

@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Aura2.Mesh;
 using static System.Math;
-using Aura2.Print.Instructions;
-using Aura2.EntityPrinterExtensions.PrintSettings;
 using Newtonsoft.Json;
-using Aura2.EntityPrinterExtensions.PrintInstruction;
-using Aura2.Print.MicroLayer;
 using Paths = System.Collections.Generic.List<System.Collections.Generic.List<g3.Vector2d>>;
-using engineering;
 using System.Numerics;
 
 namespace Aura2.EntityFiller.MicroLayer

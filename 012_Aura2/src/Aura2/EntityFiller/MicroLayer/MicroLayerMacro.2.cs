@@ -1,18 +1,11 @@
-using Aura2.Aura.Engine.Slicing;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
-using Aura2.EntityFiller.Engine.Base;
-using Aura2.EntityFiller.Engine.Base.InternalClasses;
 using Aura2.Geometry;
-using Aura2.Log;
 using Aura2.PostProcessors.Blocks;
-using Aura2.SettingsDB.Enum;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Util;
 using Aura2.Slicer;
-using Aura2.Slicer.Entity.InnerEntity;
 using Polygon = System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>;
 using MultiPolygon = System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>>;
 namespace Aura2.EntityFiller.MicroLayer;

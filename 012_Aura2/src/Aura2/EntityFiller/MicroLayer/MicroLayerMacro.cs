@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using Aura2.Aura.Engine.Surface;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
@@ -8,13 +7,9 @@ using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Inset;
-using Aura2.LayersStruct.PrimegProject;
-using Aura2.LayersStruct.SliceLayer;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
-using Aura2.Utils;
-using geometry3Sharp;
-using JetBrains.Annotations;
+using g3;
 using Newtonsoft.Json;
 using Utils = Aura2.Geometry.Utils;
 

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-using Aura2.Aura.Engine.Controllers.PostNozzleTemperControl;
-using Aura2.Aura.Engine.Packing.PlaneModelPath.ModelPathType;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 using Aura2.LayersStruct.BlockFactory;
-using Aura2.LayersStruct.BlocksOptimizer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland;
 using Aura2.PostProcessors.Blocks;

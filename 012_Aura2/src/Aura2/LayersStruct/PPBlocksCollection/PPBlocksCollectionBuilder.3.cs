@@ -1,24 +1,14 @@
 using Aura2.Aura.Models;
 using Aura2.Aura.Models.Enums;
-using Aura2.Models;
 using Aura2.LayersStruct.BlockFactory;
-using Aura2.LayersStruct.Observers;
-using Aura2.LayersStruct.PostProcessor.PathProcessors.ExtrusionPath;
-using Aura2.LayersStruct.PostProcessors.HeplersProccessors.PostPrefixGCodeProcessors;
 using Aura2.PostProcessors.Blocks;
-using Aura2.PostProcessors.Extensions;
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Aura2.Interfaces.Post;
 using Aura2.LayersStruct.PrintLayer;
 using Aura2.Geometry;
-using Aura2.LayersStruct.PostProcessors.Helpers;
-using Aura2.PostProcessor.Blocks;
-using Aura2.PostProcessors.ExtrusionAlgorithms;
 using Aura2.LayersStruct.PPBlocksCollection;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Factory;
-using Aura2.SettingsDB.Settings.Service;
 using Aura2.SettingsDB.Settings.PrintSettings;
 
 namespace Aura2.LayersStruct.PPBlocksCollection

@@ -11,7 +11,6 @@ using Aura2.PostProcessors.Blocks;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.PrintSettings;
-using Aura2.Support.Logging;
 
 namespace Aura2.LayersStruct.PPBlocksCollection;
 

@@ -1,18 +1,9 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.CoreModule;
-using Aura2.Drawing;
 using Aura2.Geometry;
 using Aura2.LayersStruct.BlockFactory;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
-using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.ModelMachineEntity;
 using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland;
-using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.InfillIslandEntity.IslandSurface.Finishing.Combing;
-using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.OutlineEntity.Segment.Processors;
 using Aura2.PostProcessors.Blocks;
-using Aura2.SEMLogTranslations.ExtrusionRatioCalculator;
-using Aura2.SEMPolygon.Entities;
-using Aura2.SEMPolygon.Entities.Segment.Processor;
-using Aura2.SettingsDB.Converters;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Models;
@@ -23,7 +14,6 @@ using ClipperExtensions = Aura2.Drawing.ClipperExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.PostProcessors.Blocks.ExtrusionCommands.TwoSpeedExtruder;
 
 namespace Aura2.LayersStruct.PPBlocksCollection
 {

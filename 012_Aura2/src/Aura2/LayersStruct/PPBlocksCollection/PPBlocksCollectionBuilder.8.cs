@@ -1,7 +1,6 @@
 #nullable disable
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Common;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PrintLayer;
 using Aura2.SettingsDB.Enums;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Aura2.Geometry;
-using geometry3Sharp;
+using g3;
 
 namespace Aura2.PostProcessors.Blocks;
 

@@ -1,6 +1,5 @@
 using Aura2.Geometry;
-using Aura2.Utils;
-using geometry3Sharp;
+using g3;
 using System;
 using System.Collections.Generic;
 

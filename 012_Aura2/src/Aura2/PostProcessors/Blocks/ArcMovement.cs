@@ -1,4 +1,3 @@
-using Aura2.PostProcessors.Utils;
 
 namespace Aura2.PostProcessors.Blocks
 {

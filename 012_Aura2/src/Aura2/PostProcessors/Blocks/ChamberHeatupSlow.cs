@@ -1,7 +1,4 @@
 using Aura2.Slicer;
-using Aura2.PPUtils;
-using Aura2.Aura.Removed;
-using Aura2.Slicer.Removed;
 using Aura2.Aura.Models;
 using Aura2.SettingsDB;
 

@@ -1,7 +1,5 @@
 using Aura2.Aura.Models;
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Removed;
-using Aura2.PPUtils;
 //This is an unprocessed block--one direct from the slicing engine
 namespace Aura2.PostProcessors.Blocks
 {

@@ -1,4 +1,3 @@
-using Aura2.Utils;
 
 namespace Aura2.PostProcessors.Blocks;
 

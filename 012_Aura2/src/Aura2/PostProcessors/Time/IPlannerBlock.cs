@@ -1,4 +1,3 @@
-using Aura2.PostProcessors.Utils;
 using Aura2.SettingsDB.Settings.PrintSettings;
 using Aura2.PostProcessors.Blocks;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Aura2.Settings.Migrations.Models;
 using Newtonsoft.Json;
 using System.Diagnostics.CodeAnalysis;
 using System;

@@ -3,11 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
-using Aura2.API_models;
-using Aura2.Extruders;
-using Aura2.Fans;
-using Aura2.Interfaces;
-using Aura2.SettingsDB.Memento;
 using Newtonsoft.Json;
 
 namespace Aura2.Settings.Memento;

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Newtonsoft.Json;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Settings.Memento;
 

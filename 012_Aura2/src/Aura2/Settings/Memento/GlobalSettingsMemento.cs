@@ -1,7 +1,4 @@
-using Aura2.Localization;
 using System;
-using Aura2.Logger;
-using Aura2.SlicerSettings.Validators;
 using Aura2.Settings;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;

@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
-using Aura2.LexLicensing.Managers.Interface;
 using Aura2.SettingsDB.Factory;
-using Aura2.SettingsDB.Factory.Interface;
 using Newtonsoft.Json;
 
 namespace Aura2.Settings.Memento;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Aura2.Settings.Entities.Infill;
 using Newtonsoft.Json;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Settings.Memento;
 

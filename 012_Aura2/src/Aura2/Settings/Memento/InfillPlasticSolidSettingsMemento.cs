@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
-using SharedEnums.Polymer;
 
 namespace Aura2.Settings.Memento
 {

@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Settings.Memento
 {

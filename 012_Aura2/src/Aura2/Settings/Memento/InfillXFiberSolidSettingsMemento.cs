@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 
-using Aura2.PostProcessManager;
 
 using Newtonsoft.Json;
 

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Aura2.Settings.Entities.Infill;
-using Aura2.Settings.Repository.Rules;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Settings.Memento
 {

@@ -12,6 +12,7 @@ using Aura2.Settings.Memento;
 using Aura2.Settings.Printer;
 using System.Collections.Generic;
 using System.Linq;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Settings.Session
 {

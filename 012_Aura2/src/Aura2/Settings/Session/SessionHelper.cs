@@ -2,12 +2,8 @@ using System;
 using System.Linq;
 using Aura2.PostProcessors.Blocks;
 using Aura2.Settings.Memento;
-using Aura2.Settings.Stores;
-using Aura2.Settings.Validators;
 using Aura2.SettingsDB.Factory;
-using Aura2.SettingsDB.Memento;
 using Aura2.SettingsDB.Stores;
-using Aura2.SettingsDB.Utils;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Aura2.Settings.Session

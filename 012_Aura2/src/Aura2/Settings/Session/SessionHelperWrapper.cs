@@ -1,5 +1,5 @@
 using Aura2.Settings.Memento;
-using Aura2.Settings.Stores;
+using Aura2.SettingsDB.Stores;
 
 namespace Aura2.Settings.Session
 {

@@ -5,7 +5,7 @@ namespace Aura2.SettingsDB.Attributes;
 /// </summary>
 public class DefaultAttribute : ValueAttributeObject
 {
-    public DefaultAttribute(object value) : base(value)
+    public DefaultAttribute(object defValue) : base(defValue)
     {
         
     }

@@ -5,7 +5,7 @@ namespace Aura2.SettingsDB.Attributes;
 /// </summary>
 public class MaxValueAttribute : ValueAttributeObject
 {
-    public MaxValueAttribute(object value) : base(value)
+    public MaxValueAttribute(object maxValue) : base(maxValue)
     {
         
     }

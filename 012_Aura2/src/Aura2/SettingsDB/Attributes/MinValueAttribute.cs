@@ -5,7 +5,7 @@ namespace Aura2.SettingsDB.Attributes;
 /// </summary>
 public class MinValueAttribute : ValueAttributeObject
 {
-    public MinValueAttribute(object value) : base(value)
+    public MinValueAttribute(object minValue) : base(minValue)
     {
         
     }

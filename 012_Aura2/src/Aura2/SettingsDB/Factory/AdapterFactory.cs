@@ -3,8 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Aura2.SettingsDB.DataBase;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.Profile;
-using Aura2.SettingsDB.Adapters;
-using Aura2.SettingsDB.DataBase.XML;
 using Aura2.SettingsDB.Settings.ProjectSettings;
 using ExtruderCSettings = Aura2.SettingsDB.Settings.ExtruderCSettings;
 

@@ -1,4 +1,4 @@
-using Aura2.SettingsDB.Calibration;
+using IExtrusionCalculator = Aura2.Settings.IExtrusionCalculator;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Aura2.SettingsDB.Helpers

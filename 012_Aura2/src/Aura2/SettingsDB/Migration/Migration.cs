@@ -1,5 +1,4 @@
 using System.Data.SQLite;
-using Aura2.Utilities;
 
 namespace Aura2.SettingsDB.Migration;
 

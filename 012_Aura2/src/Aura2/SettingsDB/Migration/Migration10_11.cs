@@ -1,6 +1,5 @@
 using System;
 using System.Data.SQLite;
-using Aura2.Utilities;
 
 namespace Aura2.SettingsDB.Migration;
 

@@ -1,4 +1,5 @@
 using System;
+using IExtrusionCalculator = Aura2.Settings.IExtrusionCalculator;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Helpers;
 using Aura2.SettingsDB.Settings;

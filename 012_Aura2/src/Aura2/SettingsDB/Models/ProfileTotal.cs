@@ -9,11 +9,10 @@ using Newtonsoft.Json;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings;
-using Aura2.SettingsDB.Settings.Data;
-using Aura2.SettingsDB.Settings.Object;
 using Aura2.SettingsDB.Settings.Profile;
 using Aura2.SettingsDB.ValueGeneric;
 using Newtonsoft.Json.Converters;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Models;
 

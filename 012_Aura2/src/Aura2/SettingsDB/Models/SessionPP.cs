@@ -5,6 +5,7 @@ using Aura2.Aura.Models.Enums;
 using Aura2.LM.Enums;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.PrintSettings;
+using Edition = Aura2.LM.Enums.Edition;
 
 namespace Aura2.SettingsDB.Models
 {

@@ -3,12 +3,12 @@
 using System.Collections.Generic;
 using Aura2.Aura.Models.Entities.PrintData;
 using Aura2.Aura.Models.Enums;
-using Aura2.Interfaces.Aura.Models;
 using Aura2.LM.Enums;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.PrintSettings;
+using Edition = Aura2.LM.Enums.Edition;
 
 namespace Aura2.SettingsDB.Models
 {

@@ -1,11 +1,6 @@
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Factory;
-using Aura2.SettingsDB.Settings.Config.Printer;
-using Aura2.SettingsDB.Settings.Config.Printer.FallBack;
 using Aura2.SettingsDB.Settings.Profile;
-using Aura2.SettingsDB.Structures;
-using Aura2.SettingsDB.Tools;
-using Aura2.SettingsDB.ValueBase;
 using Aura2.SettingsDB.ValueGeneric;
 using Newtonsoft.Json;
 using System;

@@ -1,6 +1,6 @@
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.ValueGeneric;
-using geometry3Sharp;
+using g3;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data;
 using System.Numerics;
-using Aura2.CadExchange;
 using Aura2.LM.Enums;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.ValueGeneric;

@@ -1,4 +1,3 @@
-using Aura2.CadExchange;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data;

@@ -7,13 +7,14 @@ using System.Globalization;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings.Profile;
-using Aura2.SettingsDB.Utils;
 using Newtonsoft.Json;
 using System.Reflection;
 using System.Linq;
 using Aura2.SettingsDB.Settings.ProjectSettings;
 using Aura2.SettingsDB.ValueGeneric;
 using Aura2.LM.Enums;
+using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
 
 namespace Aura2.SettingsDB.Settings
 {

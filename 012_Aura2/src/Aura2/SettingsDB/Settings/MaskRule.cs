@@ -8,18 +8,14 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using Aura2.SettingsDB.Attributes;
-using Aura2.SettingsDB.Attributes.Advanced;
 using Aura2.SettingsDB.Attributes.Aura2.SettingsDB.Attributes;
-using Aura2.SettingsDB.CatalogTypes;
-using Aura2.SettingsDB.DataBassTypes;
 using Aura2.SettingsDB.Enums;
-using Aura2.SettingsDB.PresetStructure;
 using Aura2.SettingsDB.Settings.Profile;
 using Aura2.SettingsDB.Settings.ProjectSettings;
 using Aura2.SettingsDB.ValueGeneric;
 using static Aura2.LM.Enums.Edition;
-using Entity = Aura2.SettingsDB.Settings.ProjectSettings.Entity;
 using EntityWithLayupData = Aura2.SettingsDB.Settings.ProjectSettings.EntityWithLayupData;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Settings
 {
@@ -116,7 +112,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(10000)]
 	[Edition(EXT|OPEN)]
-	[MaskType(Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillSTopLayerCount
 	{
@@ -131,7 +127,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(10000)]
 	[Edition(EXT|OPEN)]
-	[MaskType(Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillSBottomLayerCount
 	{
@@ -150,7 +146,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(10000)]
 	[Edition(OPEN)]
-	[MaskType(Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> Inset0Count
 	{
@@ -165,7 +161,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(10000)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InsetXPCount
 	{
@@ -178,7 +174,7 @@ namespace Aura2.SettingsDB.Settings
 	[DataNameOver("GenerateFiberPerimetersOver")]
 	[Default(false)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueSimple<bool> GenerateFiberPerimeters
 	{
@@ -193,7 +189,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(10000)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InsetFOuterCount
 	{
@@ -208,7 +204,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(10000)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InsetFInnerCount
 	{
@@ -223,7 +219,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(10000)]
 	[Edition(EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InsetXPOuterWithFiberCount
 	{
@@ -238,7 +234,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(10000)]
 	[Edition(EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InsetXPInnerWithFiberCount
 	{
@@ -251,7 +247,7 @@ namespace Aura2.SettingsDB.Settings
 	[DataNameOver("GenerateFiberInfillOver")]
 	[Default(false)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueSimple<bool> GenerateFiberInfill
 	{
@@ -264,7 +260,7 @@ namespace Aura2.SettingsDB.Settings
 	[DataNameOver("InfillFTypeOver")]
 	[Default(FiberInfillType.CELLULAR_ISOGRID)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueSimple<FiberInfillType> InfillFType
 	{
@@ -279,7 +275,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(100)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillFRhombicFillDensity
 	{
@@ -294,7 +290,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(180)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillFRhombicFirstRibAngle
 	{
@@ -309,7 +305,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(180)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillFRhombicSecondRibAngle
 	{
@@ -324,7 +320,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(100)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillFAnisogridFillDensity
 	{
@@ -339,7 +335,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(180)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillFAnisogridFillAngle
 	{
@@ -358,7 +354,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(5)]
 	[MaxValue(170)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillFAnisogridRibsAngle
 	{
@@ -373,7 +369,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(100)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillFIsogridFillDensity
 	{
@@ -388,7 +384,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(180)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillFIsogridFillAngle
 	{
@@ -468,7 +464,7 @@ namespace Aura2.SettingsDB.Settings
 	[DataNameOver("InfillFSolidAngleListOver")]
 	[Default("0/60/-60")]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueSimple<string> InfillFSolidAngleList
 	{
@@ -483,7 +479,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0)]
 	[MaxValue(100)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillPCellularFillDensity
 	{
@@ -501,7 +497,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(1)]
 	[MaxValue(10)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<int> InfillPCellularMultiLineCount
 	{
@@ -516,7 +512,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0d)]
 	[MaxValue(1000d)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<double> InfillPCellularAnchorLengthMM
 	{
@@ -531,7 +527,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0d)]
 	[MaxValue(1000d)]
 	[Edition(NEAT|EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<double> InfillPCellularAnchorMaximumLengthMM
 	{
@@ -544,7 +540,7 @@ namespace Aura2.SettingsDB.Settings
 	[DataNameOver("InfillPCellularFillTypeOver")]
 	[Default(InfillType.GRID)]
 	[Edition(EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueSimple<InfillType> InfillPCellularFillType
 	{
@@ -559,7 +555,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(0d)]
 	[MaxValue(360d)]
 	[Edition(EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<double> InfillPCellularFillAngle
 	{
@@ -578,7 +574,7 @@ namespace Aura2.SettingsDB.Settings
 	[MinValue(-360d)]
 	[MaxValue(360d)]
 	[Edition(EXT|OPEN)]
-	[MaskType(Enums.MaskType.INTERNAL_MASK|Enums.MaskType.FULL_MASK)]
+	[MaskType(Aura2.Aura.Models.Enums.MaskType.INTERNAL_MASK|Aura2.Aura.Models.Enums.MaskType.FULL_MASK)]
 	[JsonProperty]
 	public ValueMaxMin<double> InfillPCellularFillAngleStep
 	{

@@ -5,6 +5,8 @@ using Aura2.SettingsDB.ValueGeneric;
 using Aura2.SettingsDB.Enums;
 using Aura2.LM.Enums;
 using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
+using EditionPackage = Aura2.LM.Enums.EditionPackage;
 
 namespace Aura2.SettingsDB.Settings
 {
@@ -47,13 +49,13 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(Name))]
-        [DataNameOver(nameof(NameOver))]
+        [DataNameOver("NameOver")]
         [Default("3D Printer")]
         [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         public ValueSimple<string> Name { get; protected set; }
         [JsonProperty]
         [DataName(nameof(TravelSpeedXY))]
-        [DataNameOver(nameof(TravelSpeedXYOver))]
+        [DataNameOver("TravelSpeedXYOver")]
         [Default(100)]
         [MinValue(1)]
         [MaxValue(1000)]
@@ -61,7 +63,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> TravelSpeedXY { get; protected set; }
         [JsonProperty]
         [DataName(nameof(TravelSpeedZ))]
-        [DataNameOver(nameof(TravelSpeedZOver))]
+        [DataNameOver("TravelSpeedZOver")]
         [Default(20)]
         [MinValue(1)]
         [MaxValue(1000)]
@@ -73,7 +75,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(AreaSizeX))]
-        [DataNameOver(nameof(AreaSizeXOver))]
+        [DataNameOver("AreaSizeXOver")]
         [Default(200d)]
         [MinValue(10d)]
         [MaxValue(1000000d)]
@@ -81,7 +83,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> AreaSizeX { get; protected set; }
         [JsonProperty]
         [DataName(nameof(AreaSizeY))]
-        [DataNameOver(nameof(AreaSizeYOver))]
+        [DataNameOver("AreaSizeYOver")]
         [Default(200d)]
         [MinValue(10d)]
         [MaxValue(1000000d)]
@@ -89,7 +91,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> AreaSizeY { get; protected set; }
         [JsonProperty]
         [DataName(nameof(AreaSizeZ))]
-        [DataNameOver(nameof(AreaSizeZOver))]
+        [DataNameOver("AreaSizeZOver")]
         [Default(200d)]
         [MinValue(10d)]
         [MaxValue(1000000d)]
@@ -101,7 +103,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(HomeXPosition))]
-        [DataNameOver(nameof(HomeXPositionOver))]
+        [DataNameOver("HomeXPositionOver")]
         [Default(0d)]
         [MinValue(-1000d)]
         [MaxValue(1000000d)]
@@ -109,7 +111,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> HomeXPosition { get; protected set; }
         [JsonProperty]
         [DataName(nameof(HomeYPosition))]
-        [DataNameOver(nameof(HomeYPositionOver))]
+        [DataNameOver("HomeYPositionOver")]
         [Default(0d)]
         [MinValue(-1000d)]
         [MaxValue(1000000d)]
@@ -117,7 +119,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> HomeYPosition { get; protected set; }
         [JsonProperty]
         [DataName(nameof(HomeZPosition))]
-        [DataNameOver(nameof(HomeZPositionOver))]
+        [DataNameOver("HomeZPositionOver")]
         [Default(0d)]
         [MinValue(-1000d)]
         [MaxValue(1000000d)]
@@ -125,7 +127,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> HomeZPosition { get; protected set; }
         [JsonProperty]
         [DataName(nameof(HasHeatedChamber))]
-        [DataNameOver(nameof(HasHeatedChamberOver))]
+        [DataNameOver("HasHeatedChamberOver")]
         [Default(false)]
         [Edition(Edition.OPEN)]
         public ValueSimple<bool> HasHeatedChamber { get; protected set; }
@@ -135,7 +137,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(HeatedChamberIndex))]
-        [DataNameOver(nameof(HeatedChamberIndexOver))]
+        [DataNameOver("HeatedChamberIndexOver")]
         [Default(0)]
         [MinValue(0)]
         [MaxValue(999)]
@@ -147,7 +149,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(ChamberHeatupSpeed))]
-        [DataNameOver(nameof(ChamberHeatupSpeedOver))]
+        [DataNameOver("ChamberHeatupSpeedOver")]
         [Default(1d)]
         [MinValue(0.1)]
         [MaxValue(100d)]
@@ -155,7 +157,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> ChamberHeatupSpeed { get; protected set; }
         [JsonProperty]
         [DataName(nameof(HasHeatedTable))]
-        [DataNameOver(nameof(HasHeatedTableOver))]
+        [DataNameOver("HasHeatedTableOver")]
         [Default(false)]
         [Edition(Edition.OPEN)]
         public ValueSimple<bool> HasHeatedTable { get; protected set; }
@@ -164,7 +166,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(TableHeatupSpeed))]
-        [DataNameOver(nameof(TableHeatupSpeedOver))]
+        [DataNameOver("TableHeatupSpeedOver")]
         [Default(0.68)]
         [MinValue(0.1)]
         [MaxValue(100d)]
@@ -172,7 +174,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> TableHeatupSpeed { get; protected set; }
         [JsonProperty]
         [DataName(nameof(AdditionalRetract))]
-        [DataNameOver(nameof(AdditionalRetractOver))]
+        [DataNameOver("AdditionalRetractOver")]
         [Default(0d)]
         [MinValue(0d)]
         [MaxValue(1000d)]
@@ -180,13 +182,13 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> AdditionalRetract { get; protected set; }
         [JsonProperty]
         [DataName(nameof(DoUnretractBeforeToolChange))]
-        [DataNameOver(nameof(DoUnretractBeforeToolChangeOver))]
+        [DataNameOver("DoUnretractBeforeToolChangeOver")]
         [Default(false)]
         [Edition(Edition.OPEN)]
         public ValueSimple<bool> DoUnretractBeforeToolChange { get; protected set; }
         [JsonProperty]
         [DataName(nameof(ZLiftOnToolchange))]
-        [DataNameOver(nameof(ZLiftOnToolchangeOver))]
+        [DataNameOver("ZLiftOnToolchangeOver")]
         [Default(10d)]
         [MinValue(0d)]
         [MaxValue(1000d)]
@@ -194,7 +196,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> ZLiftOnToolchange { get; protected set; }
         [JsonProperty]
         [DataName(nameof(UseAccelerations))]
-        [DataNameOver(nameof(UseAccelerationsOver))]
+        [DataNameOver("UseAccelerationsOver")]
         [Default(true)]
         [Edition(Edition.OPEN)]
         public ValueSimple<bool> UseAccelerations { get; protected set; }
@@ -203,7 +205,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(Inset0Acceleration))]
-        [DataNameOver(nameof(Inset0AccelerationOver))]
+        [DataNameOver("Inset0AccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -211,7 +213,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> Inset0Acceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(OverhangSolidInfillAcceleration))]
-        [DataNameOver(nameof(OverhangSolidInfillAccelerationOver))]
+        [DataNameOver("OverhangSolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -219,7 +221,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> OverhangSolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(InsetXPAcceleration))]
-        [DataNameOver(nameof(InsetXPAccelerationOver))]
+        [DataNameOver("InsetXPAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -227,7 +229,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> InsetXPAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(SolidInfillAcceleration))]
-        [DataNameOver(nameof(SolidInfillAccelerationOver))]
+        [DataNameOver("SolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -235,7 +237,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> SolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(TopSolidInfillAcceleration))]
-        [DataNameOver(nameof(TopSolidInfillAccelerationOver))]
+        [DataNameOver("TopSolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -243,7 +245,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> TopSolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(TopMostSolidInfillAcceleration))]
-        [DataNameOver(nameof(TopMostSolidInfillAccelerationOver))]
+        [DataNameOver("TopMostSolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -251,7 +253,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> TopMostSolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(TopIntermediateSolidInfillAcceleration))]
-        [DataNameOver(nameof(TopIntermediateSolidInfillAccelerationOver))]
+        [DataNameOver("TopIntermediateSolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -259,7 +261,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> TopIntermediateSolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(BottomSolidInfillAcceleration))]
-        [DataNameOver(nameof(BottomSolidInfillAccelerationOver))]
+        [DataNameOver("BottomSolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -267,7 +269,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> BottomSolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(BottomMostSolidInfillAcceleration))]
-        [DataNameOver(nameof(BottomMostSolidInfillAccelerationOver))]
+        [DataNameOver("BottomMostSolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -275,7 +277,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> BottomMostSolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(BottomIntermediateSolidInfillAcceleration))]
-        [DataNameOver(nameof(BottomIntermediateSolidInfillAccelerationOver))]
+        [DataNameOver("BottomIntermediateSolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -283,7 +285,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> BottomIntermediateSolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(BridgeSolidInfillAcceleration))]
-        [DataNameOver(nameof(BridgeSolidInfillAccelerationOver))]
+        [DataNameOver("BridgeSolidInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -291,7 +293,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> BridgeSolidInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(CellularInfillAcceleration))]
-        [DataNameOver(nameof(CellularInfillAccelerationOver))]
+        [DataNameOver("CellularInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -299,7 +301,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> CellularInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(InsetXFAcceleration))]
-        [DataNameOver(nameof(InsetXFAccelerationOver))]
+        [DataNameOver("InsetXFAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -307,7 +309,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> InsetXFAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(FiberInfillAcceleration))]
-        [DataNameOver(nameof(FiberInfillAccelerationOver))]
+        [DataNameOver("FiberInfillAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -315,7 +317,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> FiberInfillAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(WipeTowerAcceleration))]
-        [DataNameOver(nameof(WipeTowerAccelerationOver))]
+        [DataNameOver("WipeTowerAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -323,7 +325,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> WipeTowerAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(FiberPreparationAcceleration))]
-        [DataNameOver(nameof(FiberPreparationAccelerationOver))]
+        [DataNameOver("FiberPreparationAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -331,7 +333,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> FiberPreparationAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(SkirtAcceleration))]
-        [DataNameOver(nameof(SkirtAccelerationOver))]
+        [DataNameOver("SkirtAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -339,7 +341,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> SkirtAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(BrimAcceleration))]
-        [DataNameOver(nameof(BrimAccelerationOver))]
+        [DataNameOver("BrimAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -347,7 +349,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> BrimAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(SupportIslandAcceleration))]
-        [DataNameOver(nameof(SupportIslandAccelerationOver))]
+        [DataNameOver("SupportIslandAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -355,7 +357,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> SupportIslandAcceleration { get; protected set; }
         [JsonProperty]
         [DataName(nameof(SupportIslandInterfaceAcceleration))]
-        [DataNameOver(nameof(SupportIslandInterfaceAccelerationOver))]
+        [DataNameOver("SupportIslandInterfaceAccelerationOver")]
         [Default(5000)]
         [MinValue(50)]
         [MaxValue(10000)]
@@ -368,7 +370,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(RegularAcceleration))]
-        [DataNameOver(nameof(RegularAccelerationOver))]
+        [DataNameOver("RegularAccelerationOver")]
         [Default(3000)]
         [MinValue(50)]
         [MaxValue(100000)]
@@ -379,7 +381,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(UseJerks))]
-        [DataNameOver(nameof(UseJerksOver))]
+        [DataNameOver("UseJerksOver")]
         [Default(false)]
         [Edition(Edition.OPEN)]
         public ValueSimple<bool> UseJerks { get; protected set; }
@@ -389,7 +391,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(Inset0Jerk))]
-        [DataNameOver(nameof(Inset0JerkOver))]
+        [DataNameOver("Inset0JerkOver")]
         [Default(5)]
         [MinValue(1)]
         [MaxValue(100)]
@@ -397,7 +399,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> Inset0Jerk { get; protected set; }
         [JsonProperty]
         [DataName(nameof(RegularJerk))]
-        [DataNameOver(nameof(RegularJerkOver))]
+        [DataNameOver("RegularJerkOver")]
         [Default(20)]
         [MinValue(1)]
         [MaxValue(100)]
@@ -405,8 +407,8 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<int> RegularJerk { get; protected set; }
         [JsonProperty]
         [DataName(nameof(KinematicsType))]
-        [DataNameOver(nameof(KinematicsTypeOver))]
-        [Default(KinematicsType.CoreXY)]
+        [DataNameOver("KinematicsTypeOver")]
+        [Default(Aura2.Aura.Models.Enums.KinematicsType.CoreXY)]
         [Edition(Edition.OPEN)]
         public ValueSimple<KinematicsType> KinematicsType { get; protected set; }
         /// <summary>
@@ -414,7 +416,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(BlocksBufferSize))]
-        [DataNameOver(nameof(BlocksBufferSizeOver))]
+        [DataNameOver("BlocksBufferSizeOver")]
         [Default(16)]
         [MinValue(1)]
         [MaxValue(50000)]
@@ -426,7 +428,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(DefaultAccelerationRetract))]
-        [DataNameOver(nameof(DefaultAccelerationRetractOver))]
+        [DataNameOver("DefaultAccelerationRetractOver")]
         [Default(10000d)]
         [MinValue(1d)]
         [MaxValue(500000d)]
@@ -434,7 +436,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> DefaultAccelerationRetract { get; protected set; }
         [JsonProperty]
         [DataName(nameof(DefaultAccelerationX))]
-        [DataNameOver(nameof(DefaultAccelerationXOver))]
+        [DataNameOver("DefaultAccelerationXOver")]
         [Default(1000d)]
         [MinValue(1d)]
         [MaxValue(500000d)]
@@ -442,7 +444,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> DefaultAccelerationX { get; protected set; }
         [JsonProperty]
         [DataName(nameof(DefaultAccelerationY))]
-        [DataNameOver(nameof(DefaultAccelerationYOver))]
+        [DataNameOver("DefaultAccelerationYOver")]
         [Default(1000d)]
         [MinValue(1d)]
         [MaxValue(500000d)]
@@ -450,7 +452,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> DefaultAccelerationY { get; protected set; }
         [JsonProperty]
         [DataName(nameof(DefaultAccelerationZ))]
-        [DataNameOver(nameof(DefaultAccelerationZOver))]
+        [DataNameOver("DefaultAccelerationZOver")]
         [Default(45d)]
         [MinValue(1d)]
         [MaxValue(500000d)]
@@ -458,7 +460,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> DefaultAccelerationZ { get; protected set; }
         [JsonProperty]
         [DataName(nameof(DefaultAccelerationE))]
-        [DataNameOver(nameof(DefaultAccelerationEOver))]
+        [DataNameOver("DefaultAccelerationEOver")]
         [Default(800d)]
         [MinValue(1d)]
         [MaxValue(500000d)]
@@ -470,7 +472,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(DefaultJerkX))]
-        [DataNameOver(nameof(DefaultJerkXOver))]
+        [DataNameOver("DefaultJerkXOver")]
         [Default(10d)]
         [MinValue(0.01)]
         [MaxValue(5000d)]
@@ -478,7 +480,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> DefaultJerkX { get; protected set; }
         [JsonProperty]
         [DataName(nameof(DefaultJerkY))]
-        [DataNameOver(nameof(DefaultJerkYOver))]
+        [DataNameOver("DefaultJerkYOver")]
         [Default(10d)]
         [MinValue(0.01)]
         [MaxValue(5000d)]
@@ -486,7 +488,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> DefaultJerkY { get; protected set; }
         [JsonProperty]
         [DataName(nameof(DefaultJerkZ))]
-        [DataNameOver(nameof(DefaultJerkZOver))]
+        [DataNameOver("DefaultJerkZOver")]
         [Default(0.4)]
         [MinValue(0.01)]
         [MaxValue(5000d)]
@@ -494,7 +496,7 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> DefaultJerkZ { get; protected set; }
         [JsonProperty]
         [DataName(nameof(DefaultJerkE))]
-        [DataNameOver(nameof(DefaultJerkEOver))]
+        [DataNameOver("DefaultJerkEOver")]
         [Default(5d)]
         [MinValue(1d)]
         [MaxValue(5000d)]
@@ -502,13 +504,13 @@ namespace Aura2.SettingsDB.Settings
         public ValueMaxMin<double> DefaultJerkE { get; protected set; }
         [JsonProperty]
         [DataName(nameof(PostprocessorType))]
-        [DataNameOver(nameof(PostprocessorTypeOver))]
-        [Default(PostprocessorType.MARLIN)]
+        [DataNameOver("PostprocessorTypeOver")]
+        [Default(Aura2.Aura.Models.Enums.PostprocessorType.MARLIN)]
         [Edition(Edition.OPEN)]
         public ValueSimple<PostprocessorType> PostprocessorType { get; protected set; }
         [JsonProperty]
         [DataName(nameof(UseRelativeExtrusionDistances))]
-        [DataNameOver(nameof(UseRelativeExtrusionDistancesOver))]
+        [DataNameOver("UseRelativeExtrusionDistancesOver")]
         [Default(false)]
         [Edition(Edition.OPEN)]
         public ValueSimple<bool> UseRelativeExtrusionDistances { get; protected set; }
@@ -518,7 +520,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(StartGCode))]
-        [DataNameOver(nameof(StartGCodeOver))]
+        [DataNameOver("StartGCodeOver")]
         [Default("G1 Z10 F900\n")]
         [Edition(Edition.EXT | Edition.OPEN)]
         public ValueSimple<string> StartGCode { get; protected set; }
@@ -529,13 +531,13 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(EndGCode))]
-        [DataNameOver(nameof(EndGCodeOver))]
+        [DataNameOver("EndGCodeOver")]
         [Default("G91\nG1 Z10 F900\nG90\nG28\n")]
         [Edition(Edition.EXT | Edition.OPEN)]
         public ValueSimple<string> EndGCode { get; protected set; }
         [JsonProperty]
         [DataName(nameof(Description))]
-        [DataNameOver(nameof(DescriptionOver))]
+        [DataNameOver("DescriptionOver")]
         [Default("")]
         [Edition(Edition.NEAT | Edition.EXT | Edition.OPEN)]
         public ValueSimple<string> Description { get; protected set; }
@@ -545,7 +547,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(IsBelmetoApproved))]
-        [DataNameOver(nameof(IsBelmetoApprovedOver))]
+        [DataNameOver("IsBelmetoApprovedOver")]
         [Default(false)]
         [CantBeFilledFrom]
         public ValueSimple<bool> IsBelmetoApproved { get; protected set; }
@@ -554,7 +556,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(Version))]
-        [DataNameOver(nameof(VersionOver))]
+        [DataNameOver("VersionOver")]
         [Default(1)]
         [MinValue(0)]
         [MaxValue(214748364)]
@@ -574,13 +576,13 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         [JsonProperty]
         [DataName(nameof(GCodeBeforeExtruderChange))]
-        [DataNameOver(nameof(GCodeBeforeExtruderChangeOver))]
+        [DataNameOver("GCodeBeforeExtruderChangeOver")]
         [Default("")]
         [Edition(Edition.EXT | Edition.OPEN)]
         public ValueSimple<string> GCodeBeforeExtruderChange { get; protected set; }
         [JsonProperty]
         [DataName(nameof(GCodeAfterExtruderChange))]
-        [DataNameOver(nameof(GCodeAfterExtruderChangeOver))]
+        [DataNameOver("GCodeAfterExtruderChangeOver")]
         [Default("")]
         [Edition(Edition.EXT | Edition.OPEN)]
         public ValueSimple<string> GCodeAfterExtruderChange { get; protected set; }

@@ -7,9 +7,10 @@ using Aura2.SettingsDB.ValueGeneric;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Enums;
 using Aura2.LM.Enums;
-using Aura2.SettingsDB.Settings.ComponentSettings;
 using System.Collections.Immutable;
 using System.ComponentModel.DataAnnotations.Schema;
+using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
 namespace Aura2.SettingsDB.Settings;
 using System.ComponentModel.DataAnnotations.Schema;
 

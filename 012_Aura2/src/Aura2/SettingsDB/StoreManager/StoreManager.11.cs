@@ -1,13 +1,9 @@
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
-using Aura2.SettingsDB.Settings.Base;
-using Aura2.SettingsDB.Settings.Project;
 using Aura2.SettingsDB.Settings.Profile;
 using Aura2.SettingsDB.Settings.ProjectSettings;
-using Aura2.SettingsDB.Settings.Version;
 using Aura2.SettingsDB.Stores;
-using Aura2.SettingsDB.Wrappers;
 using System.Collections.ObjectModel;
 using Aura2.SettingsDB.Helpers;
 using SData = Aura2.SettingsDB.Settings;

@@ -7,21 +7,12 @@ using Newtonsoft.Json;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.Profile;
-using Aura2.SettingsDB.Settings.Wipe;
-using Aura2.SettingsDB.Settings.Purge;
 using Aura2.Aura.Util.Extensions;
-using Aura2.SettingsDB.Settings.Constraints;
-using Aura2.SettingsDB.Settings.Constraints.Printer;
-using Aura2.SettingsDB.Settings.Constraints.Tray;
-using Aura2.SettingsDB.Constraints;
 using Aura2.SettingsDB.Stores;
 using System.Diagnostics.CodeAnalysis;
-using Aura2.Common.FileStringManager;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB;
 using Aura2.SettingsDB.ValueGeneric;
-using Aura2.Generic;
-using Unity.Interception.Utilities;
 
 namespace Aura2.SettingsDB.StoreManager
 {

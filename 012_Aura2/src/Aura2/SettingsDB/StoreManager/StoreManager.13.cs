@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Unity;
-using Unity.Interception.Utilities;
 
 namespace Aura2.SettingsDB.StoreManager
 {

@@ -1,16 +1,8 @@
-using Aura2.Aura.Logger;
 using Aura2.Aura.Util.Extensions;
-using Aura2.SettingsDB.Commands;
-using Aura2.SettingsDB.Exceptions;
 using Aura2.SettingsDB.Factory;
-using Aura2.SettingsDB.Keys;
-using Aura2.SettingsDB.MdlInfoStore;
 using Aura2.SettingsDB.Settings;
-using Aura2.SettingsDB.Settings.Password;
 using Aura2.SettingsDB.Settings.Profile;
-using Aura2.SettingsDB.StorageLocations;
 using Aura2.SettingsDB.Stores;
-using Aura2.SettingsDB.Util.Settings;
 using Newtonsoft.Json;
 using System;
 using System.Collections;
@@ -20,8 +12,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO.Compression;
 using System.Linq;
-using Unity.Interception.Utilities;
-using SettingsException = System.Configuration.SettingsException;
 
 namespace Aura2.SettingsDB.StoreManager
 {

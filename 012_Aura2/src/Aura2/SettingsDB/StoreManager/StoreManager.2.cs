@@ -5,7 +5,6 @@ using Aura2.SettingsDB.Settings.ProjectSettings;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Unity.Interception.Utilities;
 
 namespace Aura2.SettingsDB.StoreManager
 {

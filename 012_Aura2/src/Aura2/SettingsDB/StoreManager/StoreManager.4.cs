@@ -7,14 +7,12 @@ using Aura2.LM.Enums;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Helpers;
-using Aura2.SettingsDB.Licensing;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.Profile;
 using Aura2.SettingsDB.Stores;
 using Unity;
-using Unity.Interception.Utilities;
-using Log = Aura2.SettingsDB.Logging.Log;
+using ProjectSettings = Aura2.SettingsDB.Settings.ProjectSettings;
 
 namespace Aura2.SettingsDB.StoreManager;
 

@@ -3,17 +3,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.SettingsDB.Repositories;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Stores;
-using Aura2.SettingsDB.Exceptions;
 using Aura2.SettingsDB.Settings.Profile;
-using Aura2.SettingsDB.Settings.Alarms;
 using System.IO.Compression;
 using Newtonsoft.Json.Linq;
 using System.Data.Common;
 using System.Data.SQLite;
-using Aura2.SettingsDB.Settings.Migrate._0._0._0;
 using Aura2.SettingsDB.Enums;
 
 namespace Aura2.SettingsDB.StoreManager

@@ -4,8 +4,6 @@ using System.Linq;
 using Aura2.Aura.Util.Extensions;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings;
-using Aura2.SettingsDB.Settings.Template;
-using Unity.Interception.Utilities;
 using System.Diagnostics.CodeAnalysis;
 using Aura2.SettingsDB.Settings.Profile;
 using Aura2.SettingsDB.Stores;

@@ -1,5 +1,4 @@
 using Unity;
-using Unity.Interception.Utilities;
 using Aura2.SettingsDB.Stores;
 using System.Collections.Generic;
 using System.Linq;

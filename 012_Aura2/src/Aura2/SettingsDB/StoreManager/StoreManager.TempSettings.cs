@@ -1,7 +1,6 @@
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
 using System.Linq;
-using Unity.Interception.Utilities;
 
 namespace Aura2.SettingsDB.StoreManager
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.Profile;
-using Unity.Interception.Utilities;
 
 namespace Aura2.SettingsDB.StoreManager;
 

@@ -8,7 +8,6 @@ using Aura2.LM.Enums;
 using Aura2.SettingsDB.DataBase;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Settings;
-using Unity.Interception.Utilities;
 
 namespace Aura2.SettingsDB.Stores;
 

@@ -1,6 +1,4 @@
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.MachineData;
-using Aura2.Aura.Models.PrintData;
 using System;
 
 namespace Aura2.Aura.Models.Entities

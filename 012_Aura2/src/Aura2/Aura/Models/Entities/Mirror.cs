@@ -1,4 +1,3 @@
-using Aura2.Aura.Tools;
 using g3;
 using Newtonsoft.Json;
 using System.Diagnostics.CodeAnalysis;

@@ -3,7 +3,6 @@ using Aura2.Aura.Models.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Aura.Models.Interfaces;
 
 namespace Aura2.Aura.Models.Entities;
 

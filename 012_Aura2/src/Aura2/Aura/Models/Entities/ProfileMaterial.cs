@@ -1,5 +1,4 @@
 using System;
-using Aura2.Aura.Models.Entities.Properties;
 
 namespace Aura2.Aura.Models.Entities;
 

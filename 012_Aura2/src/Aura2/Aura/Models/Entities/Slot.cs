@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Aura2.Aura.Models.Entities.Properties;
 using Aura2.Aura.Models.Enums;
 using Aura2.Aura.Models.Limits;
 

@@ -2,19 +2,13 @@ using System;
 using System.Linq;
 using System.IO.Compression;
 using System.Drawing.Drawing2D;
-using Aura2.Formats;
-using Aura2.Aura.Base;
 using Aura2.Aura.Models;
 using Aura2.Aura.Models.Enums;
 using Aura2.Aura.Models.Limits;
-using Aura2.Aura.Models.Slicing;
 using Newtonsoft.Json;
 using g3;
-using Aura2.Aura.Base.Interfaces;
-using Aura2.Aura.Models.Print;
 using System.Collections.Concurrent;
 using static System.Math;
-using Aura2.Aura.Fillers;
 using System.IO;
 
 namespace Aura2.Aura.Models.Limits

@@ -1,5 +1,4 @@
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.Values;
 
 namespace Aura2.Aura.Models.Limits;
 

@@ -1,4 +1,3 @@
-using Aura2.Aura.Common.Extensions;
 using Aura2.Aura.Models.Enums;
 using System;
 

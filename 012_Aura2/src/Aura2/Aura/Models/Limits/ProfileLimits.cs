@@ -1,5 +1,4 @@
 using System;
-using Aura2.Aura.Managers;
 using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Aura.Models.Limits

@@ -1,6 +1,7 @@
 using Aura2.Settings.Entities.Infill;
 using Aura2.Settings.Memento;
 using Aura2.Settings.Printer;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Settings.Entities.Infill;
 

@@ -3,6 +3,7 @@ using Aura2.Settings.Memento;
 using Aura2.Settings.Printer;
 using System;
 using System.Linq;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Settings.Entities.Infill
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Aura.Slicer.Fnc.Extruder.Calculator;
 using Aura2.Settings.Memento;
 using Aura2.Settings.Printer;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Aura.Slicer.Fnc.Extruder.Interfaces;
 using Aura2.Settings.Memento;
 using Aura2.Settings.Printer;
 using Aura2.Settings.Entities;

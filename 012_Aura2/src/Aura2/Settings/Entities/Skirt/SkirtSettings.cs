@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Aura2.Settings.Memento;
 using Aura2.Settings.Printer;
-using ExtrusionCalculator;
 
 namespace Aura2.Settings.Entities.Skirt
 {

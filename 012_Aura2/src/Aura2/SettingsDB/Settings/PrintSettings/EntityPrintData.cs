@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Aura2.Aura.Models.Entities.PrintData;
-using Aura2.Aura.Models.Interfaces;
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Settings.PrintSettings;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Aura2.Aura.Models.Entities.PrintData;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Settings.PrintSettings;
 

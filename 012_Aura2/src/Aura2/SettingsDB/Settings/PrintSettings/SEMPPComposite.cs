@@ -1,7 +1,5 @@
-using Aura2.SettingsDB.Extensions;
 using Aura2.SettingsDB.Interfaces;
 using Aura2.SettingsDB.Models;
-using LibraryExtensions;
 using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;

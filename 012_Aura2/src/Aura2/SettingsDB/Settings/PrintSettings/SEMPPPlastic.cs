@@ -6,11 +6,9 @@ using System.ComponentModel.DataAnnotations;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Diagnostics.CodeAnalysis;
-using LibraryExtensions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
-using Aura2.SettingsDB.Extensions;
 
 namespace Aura2.SettingsDB.Settings.PrintSettings
 {

@@ -1,11 +1,9 @@
 using Aura2.Aura.Models.Entities.PrintData;
-using Aura2.Aura.Services;
-using Aura2.Lantalia.Extensions;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Interfaces;
-using Aura2.SettingsDB.Services;
 using AuraEntityType = Aura2.Aura.Models.Enums.EntityType;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Settings.PrintSettings
 {

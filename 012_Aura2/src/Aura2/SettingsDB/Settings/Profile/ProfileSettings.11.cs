@@ -1,12 +1,12 @@
 using Newtonsoft.Json;
 using Aura2.SettingsDB.Enums;
-using Aura2.SettingsDB.Functions;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Interfaces;
 using Aura2.SettingsDB.ValueGeneric;
 using Aura2.SettingsDB.Helpers;
 
 using System.Security.AccessControl;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Settings.Profile
 {
@@ -268,7 +268,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [DataName("CurrentSupportType")]
         [DataNameOver("CurrentSupportTypeOver")]
-        [Default(SupportType.TREE)]
+        [Default(Aura2.Aura.Models.Enums.SupportType.TREE)]
         [Edition(LM.Enums.Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<SupportType>))]
@@ -277,7 +277,7 @@ namespace Aura2.SettingsDB.Settings.Profile
 
         [DataName("CurrentNormalSupportStyle")]
         [DataNameOver("CurrentNormalSupportStyleOver")]
-        [Default(NormalSupportStyle.GRID)]
+        [Default(Aura2.Aura.Models.Enums.NormalSupportStyle.GRID)]
         [Edition(LM.Enums.Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<NormalSupportStyle>))]
@@ -291,7 +291,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [DataName("ClassicSupportBodyInfillType")]
         [DataNameOver("ClassicSupportBodyInfillTypeOver")]
-        [Default(Aura2.SettingsDB.Enums.ClassicSupportBodyInfillType.LINE)]
+        [Default(Aura2.Aura.Models.Enums.ClassicSupportBodyInfillType.LINE)]
         [Edition(LM.Enums.Edition.EXT | LM.Enums.Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<ClassicSupportBodyInfillType>))]

@@ -250,10 +250,10 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [DataName("CurrentTreeSupportStyle")]
         [DataNameOver("CurrentTreeSupportStyleOver")]
-        [Default(Aura2.SettingsDB.Enums.TreeSupportStyle.SLIM)]
+        [Default(Aura2.Aura.Models.Enums.TreeSupportStyle.SLIM)]
         [Edition(Edition.OPEN | Edition.EXT)]
         [JsonProperty]
-        public ValueSimple<Aura2.SettingsDB.Enums.TreeSupportStyle> CurrentTreeSupportStyle { get => TreeSupportStyle; protected set => TreeSupportStyle = value;  }
+        public ValueSimple<Aura2.Aura.Models.Enums.TreeSupportStyle> CurrentTreeSupportStyle { get => TreeSupportStyle; protected set => TreeSupportStyle = value;  }
         /// <summary>
         /// The tree auto brim defaults to true, while ClassicSupportAutoBrim defaults to false.
         /// Changing either default changes behaviour for new profiles.

@@ -1,11 +1,11 @@
 using Aura2.LM.Enums;
-using Aura2.LM.Model;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Helpers;
-using Aura2.SettingsDB.Valumetadata;
 using Newtonsoft.Json;
 using static System.Net.Mime.MediaTypeNames;
+using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
 
 
 namespace Aura2.SettingsDB.Settings.Profile
@@ -100,7 +100,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         [DataName("OrganicTreeSupportBodyInfillType")]
         [DataNameOver("OrganicTreeSupportBodyInfillTypeOver")]
         [JsonConverter(typeof(ValueSimpleJsonConverter<TreeSupportBodyInfillType>))]
-        [Default(Enums.TreeSupportBodyInfillType.HOLLOW)]
+        [Default(Aura2.Aura.Models.Enums.TreeSupportBodyInfillType.HOLLOW)]
         [Edition((Edition.EXT | Edition.OPEN))]
         public ValueGeneric.ValueSimple<TreeSupportBodyInfillType> OrganicTreeSupportBodyInfillType { get; protected set; }
 
@@ -151,7 +151,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         [DataName("OrganicTreeSupportMode")]
         [DataNameOver("OrganicTreeSupportModeOver")]
         [JsonConverter(typeof(ValueSimpleJsonConverter<TreeSupportGenerationMode>))]
-        [Default(Enums.TreeSupportGenerationMode.HYBRID)]
+        [Default(Aura2.Aura.Models.Enums.TreeSupportGenerationMode.HYBRID)]
         [Edition((Edition.EXT | Edition.OPEN))]
         public ValueGeneric.ValueSimple<TreeSupportGenerationMode> OrganicTreeSupportMode { get; protected set; }
 
@@ -298,7 +298,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         [DataName("OrganicTreeInterfaceSupportInfillType")]
         [DataNameOver("OrganicTreeInterfaceSupportInfillTypeOver")]
 
-        [Default(TreeInterfaceSupportInfillType.ZIGZAG)]
+        [Default(Aura2.Aura.Models.Enums.TreeInterfaceSupportInfillType.ZIGZAG)]
         [Edition((Edition.EXT | Edition.OPEN))]
         public ValueGeneric.ValueSimple<TreeInterfaceSupportInfillType> OrganicTreeInterfaceSupportInfillType { get; protected set; }
 

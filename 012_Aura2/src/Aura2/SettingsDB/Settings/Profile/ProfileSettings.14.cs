@@ -4,6 +4,8 @@ using Newtonsoft.Json;
 using Aura2.SettingsDB.Helpers;
 using Aura2.SettingsDB.ValueGeneric;
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
 
 namespace Aura2.SettingsDB.Settings.Profile
 {
@@ -84,11 +86,11 @@ namespace Aura2.SettingsDB.Settings.Profile
         // Tree Support Body Infill Type
         [DataName("TreeSupportBodyInfillType")]
         [DataNameOver("TreeSupportBodyInfillTypeOver")]
-        [Default(Aura2.SettingsDB.Enums.TreeSupportBodyInfillType.HOLLOW)]
+        [Default(Aura2.Aura.Models.Enums.TreeSupportBodyInfillType.HOLLOW)]
         [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
-        [JsonConverter(typeof(ValueSimpleJsonConverter<Aura2.SettingsDB.Enums.TreeSupportBodyInfillType>))]
-        public ValueSimple<Aura2.SettingsDB.Enums.TreeSupportBodyInfillType> TreeSupportBodyInfillType { get => bosh; protected set => bosh = value; }
+        [JsonConverter(typeof(ValueSimpleJsonConverter<Aura2.Aura.Models.Enums.TreeSupportBodyInfillType>))]
+        public ValueSimple<Aura2.Aura.Models.Enums.TreeSupportBodyInfillType> TreeSupportBodyInfillType { get => bosh; protected set => bosh = value; }
 
         // Hybrid Support Normal Fill Type
         [DataName("TreeSupportHybridNormalFillType")]
@@ -146,7 +148,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         // Tree Support Mode
         [DataName("TreeSupportMode")]
         [DataNameOver("TreeSupportModeOver")]
-        [Default(TreeSupportGenerationMode.HYBRID)]
+        [Default(Aura2.Aura.Models.Enums.TreeSupportGenerationMode.HYBRID)]
         [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<TreeSupportGenerationMode>))]
@@ -155,7 +157,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         // Classic Support Mode
         [DataName("ClassicSupportMode")]
         [DataNameOver("ClassicSupportModeOver")]
-        [Default(ClassicSupportGenerationMode.HYBRID)]
+        [Default(Aura2.Aura.Models.Enums.ClassicSupportGenerationMode.HYBRID)]
         [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(ValueSimpleJsonConverter<ClassicSupportGenerationMode>))]
@@ -182,7 +184,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         // Hybrid Support Mode
         [DataName("HybridSupportMode")]
         [DataNameOver("HybridSupportModeOver")]
-        [Default(TreeSupportGenerationMode.HYBRID)]
+        [Default(Aura2.Aura.Models.Enums.TreeSupportGenerationMode.HYBRID)]
         [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<TreeSupportGenerationMode>))]

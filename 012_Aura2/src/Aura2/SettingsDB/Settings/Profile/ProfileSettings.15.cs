@@ -4,6 +4,8 @@ using Aura2.LM.Enums;
 using Newtonsoft.Json;
 using Aura2.SettingsDB.Helpers;
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
 
 namespace Aura2.SettingsDB.Settings.Profile {
 	public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSettingsWithName, ILicensedSettings {
@@ -113,7 +115,7 @@ namespace Aura2.SettingsDB.Settings.Profile {
         /// </summary>
         [DataName("HybridTreeSupportBodyInfillType")]
         [DataNameOver("HybridTreeSupportBodyInfillTypeOver")]
-        [Default(TreeSupportBodyInfillType.HOLLOW)]
+        [Default(Aura2.Aura.Models.Enums.TreeSupportBodyInfillType.HOLLOW)]
         [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<TreeSupportBodyInfillType>))]
@@ -176,7 +178,7 @@ namespace Aura2.SettingsDB.Settings.Profile {
         /// </summary>
         [DataName("HybridClassicSupportBodyInfillType")]
         [DataNameOver("HybridClassicSupportBodyInfillTypeOver")]
-        [Default(ClassicSupportBodyInfillType.LINE)]
+        [Default(Aura2.Aura.Models.Enums.ClassicSupportBodyInfillType.LINE)]
         [Edition(Edition.EXT | Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<ClassicSupportBodyInfillType>))]
@@ -227,7 +229,7 @@ namespace Aura2.SettingsDB.Settings.Profile {
         /// </summary>
         [DataName("HybridTreeInterfaceSupportInfillType")]
         [DataNameOver("HybridTreeInterfaceSupportInfillTypeOver")]
-        [Default(TreeInterfaceSupportInfillType.ZIGZAG)]
+        [Default(Aura2.Aura.Models.Enums.TreeInterfaceSupportInfillType.ZIGZAG)]
         [Edition(Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<TreeInterfaceSupportInfillType>))]
@@ -290,7 +292,7 @@ namespace Aura2.SettingsDB.Settings.Profile {
 		/// </summary>
 		[DataName("HybridClassicInterfaceSupportInfillType")]
         [DataNameOver("HybridClassicInterfaceSupportInfillTypeOver")]
-        [Default(ClassicInterfaceSupportInfillType.CROSS_LINE)]
+        [Default(Aura2.Aura.Models.Enums.ClassicInterfaceSupportInfillType.CROSS_LINE)]
         [Edition(Edition.OPEN)]
         [JsonProperty]
         [JsonConverter(typeof(ValueSimpleJsonConverter<ClassicInterfaceSupportInfillType>))]

@@ -1,14 +1,9 @@
-using Aura2.Common;
-using Aura2.Common.Interfaces;
 using Aura2.LM;
-using Aura2.LM.DATA;
 using Aura2.LM.Enums;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
-using Aura2.SettingsDB.Exceptions;
 using Aura2.SettingsDB.Helpers;
 using Aura2.SettingsDB.Interfaces;
-using Aura2.SettingsDB.Repository.Base;
 using Aura2.SettingsDB.ValueGeneric;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -28,7 +23,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         [JsonProperty]
         [JsonConverter(typeof(ValueMaxMinJsonConverter<double>))]
         [DataName(nameof(HybridClassicSupportBrimWidth))]
-        [DataNameOver(nameof(HybridClassicSupportBrimWidthOver))]
+        [DataNameOver("HybridClassicSupportBrimWidthOver")]
         [Default(2d)]
         [MinValue(0d)]
         [MaxValue(10d)]
@@ -41,7 +36,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [JsonProperty]
         [DataName(nameof(GenerateWipeTower))]
-        [DataNameOver(nameof(GenerateWipeTowerOver))]
+        [DataNameOver("GenerateWipeTowerOver")]
         [Default(false)]
         [Edition(Edition.OPEN)]
         public ValueSimple<bool> GenerateWipeTower { get; protected set; }
@@ -51,7 +46,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [JsonProperty]
         [DataName(nameof(WipeTowerPrintSpeed))]
-        [DataNameOver(nameof(WipeTowerPrintSpeedOver))]
+        [DataNameOver("WipeTowerPrintSpeedOver")]
         [Default(70)]
         [MinValue(10)]
         [MaxValue(500)]
@@ -64,7 +59,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [JsonProperty]
         [DataName(nameof(WipeTowerPosX))]
-        [DataNameOver(nameof(WipeTowerPosXOver))]
+        [DataNameOver("WipeTowerPosXOver")]
         [Default(0d)]
         [MinValue(0d)]
         [MaxValue(500d)]
@@ -73,7 +68,7 @@ namespace Aura2.SettingsDB.Settings.Profile
 
         [JsonProperty]
         [DataName(nameof(WipeTowerPosY))]
-        [DataNameOver(nameof(WipeTowerPosYOver))]
+        [DataNameOver("WipeTowerPosYOver")]
         [Default(0d)]
         [MinValue(0d)]
         [MaxValue(500d)]
@@ -85,7 +80,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [JsonProperty]
         [DataName(nameof(WipeTowerWidth))]
-        [DataNameOver(nameof(WipeTowerWidthOver))]
+        [DataNameOver("WipeTowerWidthOver")]
         [Default(10d)]
         [MinValue(1d)]
         [MaxValue(100_000d)]
@@ -94,7 +89,7 @@ namespace Aura2.SettingsDB.Settings.Profile
 
         [JsonProperty]
         [DataName(nameof(WipeTowerLength))]
-        [DataNameOver(nameof(WipeTowerLengthOver))]
+        [DataNameOver("WipeTowerLengthOver")]
         [Default(10d)]
         [MinValue(1d)]
         [MaxValue(100_000d)]
@@ -106,7 +101,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [JsonProperty]
         [DataName(nameof(WipeTowerLoopsCount))]
-        [DataNameOver(nameof(WipeTowerLoopsCountOver))]
+        [DataNameOver("WipeTowerLoopsCountOver")]
         [Default(4)]
         [MinValue(1)]
         [MaxValue(100)]
@@ -118,7 +113,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [JsonProperty]
         [DataName(nameof(WipeTowerBrimLoopsCount))]
-        [DataNameOver(nameof(WipeTowerBrimLoopsCountOver))]
+        [DataNameOver("WipeTowerBrimLoopsCountOver")]
         [Default(24)]
         [MinValue(5)]
         [MaxValue(100)]

@@ -4,6 +4,8 @@ using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.ValueGeneric;
 using System.Diagnostics.CodeAnalysis;
+using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
 
 namespace Aura2.SettingsDB.Settings.Profile
 {

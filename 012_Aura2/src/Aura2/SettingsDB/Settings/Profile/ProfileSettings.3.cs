@@ -1,5 +1,4 @@
 using Aura2.LM.Enums;
-using Aura2.Resources;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.ValueGeneric;
 
@@ -40,7 +39,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     }
 
     [DataName(nameof(InfillPCellularFillAngle))]
-    [DataNameOver(nameof(InfillPCellularFillAngleOver))]
+    [DataNameOver("InfillPCellularFillAngleOver")]
     [Default(0d)]
     [MinValue(0d)]
     [MaxValue(360d)]
@@ -57,7 +56,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     /// step can turn either way. The base fill angle itself is held to 0..360.
     /// </summary>
     [DataName(nameof(InfillPCellularFillAngleStep))]
-    [DataNameOver(nameof(InfillPCellularFillAngleStepOver))]
+    [DataNameOver("InfillPCellularFillAngleStepOver")]
     [Default(0d)]
     [MinValue(-360d)]
     [MaxValue(360d)]
@@ -71,7 +70,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //Infill - LateralSplit - Grid
     [DataName(nameof(InfillPLateralGridAngle1Degree))]
-    [DataNameOver(nameof(InfillPLateralGridAngle1DegreeOver))]
+    [DataNameOver("InfillPLateralGridAngle1DegreeOver")]
     [Default(-45d)]
     [MinValue(-75d)]
     [MaxValue(75d)]
@@ -84,7 +83,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     }
 
     [DataName(nameof(InfillPLateralGridAngle2Degree))]
-    [DataNameOver(nameof(InfillPLateralGridAngle2DegreeOver))]
+    [DataNameOver("InfillPLateralGridAngle2DegreeOver")]
     [Default(45d)]
     [MinValue(-75d)]
     [MaxValue(75d)]
@@ -98,7 +97,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //Infill - LateralSplit - TrianglesSide
     [DataName(nameof(InfillPLateralTrianglesSideAngleDegree))]
-    [DataNameOver(nameof(InfillPLateralTrianglesSideAngleDegreeOver))]
+    [DataNameOver("InfillPLateralTrianglesSideAngleDegreeOver")]
     [Default(30d)]
     [MinValue(15d)]
     [MaxValue(60d)]
@@ -112,7 +111,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //Infill - LateralSplit - HoneycombOverhang
     [DataName(nameof(InfillPLateralHoneycombOverhangAngleDegree))]
-    [DataNameOver(nameof(InfillPLateralHoneycombOverhangAngleDegreeOver))]
+    [DataNameOver("InfillPLateralHoneycombOverhangAngleDegreeOver")]
     [Default(60d)]
     [MinValue(15d)]
     [MaxValue(75d)]
@@ -127,7 +126,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     //Infill - LateralSplit - Geometrical- Octahedral
     
     [DataName(nameof(InfillPOctahedralCellsSideAngleDegree))]
-    [DataNameOver(nameof(InfillPOctahedralCellsSideAngleDegreeOver))]
+    [DataNameOver("InfillPOctahedralCellsSideAngleDegreeOver")]
     [Default( 35.26438968)]
     [MinValue(15d)]
     [MaxValue(60d)]
@@ -143,7 +142,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     /// The minimum equals the default of 60, so this setting can only be raised up to 85.
     /// </summary>
     [DataName(nameof(InfillPOctahedralCellsMinLayerOverlapPercent))]
-    [DataNameOver(nameof(InfillPOctahedralCellsMinLayerOverlapPercentOver))]
+    [DataNameOver("InfillPOctahedralCellsMinLayerOverlapPercentOver")]
     [Default( 60d)]
     [MinValue(60d)]
     [MaxValue(85d)]
@@ -158,7 +157,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     //Infill - LateralSplit - Geometrical- Cuboidal
     
     [DataName(nameof(InfillPCuboidalCellsHeightRatio))]
-    [DataNameOver(nameof(InfillPCuboidalCellsHeightRatioOver))]
+    [DataNameOver("InfillPCuboidalCellsHeightRatioOver")]
     [Default( 1d)]
     [MinValue(0.75)]
     [MaxValue(3d)]
@@ -213,7 +212,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     /// edition.
     /// </summary>
     [DataName(nameof(InfillPCellularSpeed))]
-    [DataNameOver(nameof(InfillPCellularSpeedOver))]
+    [DataNameOver("InfillPCellularSpeedOver")]
     [Default(50)]
     [MinValue(1)]
     [MaxValue(1000)]
@@ -230,7 +229,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     /// cellular lengths and speeds.
     /// </summary>
     [DataName(nameof(InfillExtendIntoPerimeterRatioPlasticCellular))]
-    [DataNameOver(nameof(InfillExtendIntoPerimeterRatioPlasticCellularOver))]
+    [DataNameOver("InfillExtendIntoPerimeterRatioPlasticCellularOver")]
     [Default(0.25)]
     [MinValue(-1d)]
     [MaxValue(1d)]
@@ -256,7 +255,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     
     //print in beginning (0) or in layer end (1)
     [DataName(nameof(Inset0PrintOrder))]
-    [DataNameOver(nameof(Inset0PrintOrderOver))]
+    [DataNameOver("Inset0PrintOrderOver")]
     [Default(0)]
     [MinValue(0)]
     [MaxValue(1)]
@@ -270,7 +269,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //extrusion multiplier percent
     [DataName(nameof(Inset0ExtrusionMultP))]
-    [DataNameOver(nameof(Inset0ExtrusionMultPOver))]
+    [DataNameOver("Inset0ExtrusionMultPOver")]
     [Default(1d)]
     [MinValue(0.1d)]
     [MaxValue(10d)]
@@ -284,7 +283,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //Inset0EWCoeff
     [DataName(nameof(Inset0EWCoeff))]
-    [DataNameOver(nameof(Inset0EWCoeffOver))]
+    [DataNameOver("Inset0EWCoeffOver")]
     [Default(1.05)]
     [MinValue(0.1d)]
     [MaxValue(10d)]
@@ -312,7 +311,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     
     //Inset0Count
     [DataName(nameof(Inset0Count))]
-    [DataNameOver(nameof(Inset0CountOver))]
+    [DataNameOver("Inset0CountOver")]
     [Default(1)]
     [MinValue(0)]
     [MaxValue(10000)]
@@ -326,7 +325,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //Inset0Speed
     [DataName(nameof(Inset0Speed))]
-    [DataNameOver(nameof(Inset0SpeedOver))]
+    [DataNameOver("Inset0SpeedOver")]
     [Default(40)]
     [MinValue(1)]
     [MaxValue(1000)]
@@ -343,7 +342,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     /// so negative values shrink.
     /// </summary>
     [DataName(nameof(OuterContourExpansion))]
-    [DataNameOver(nameof(OuterContourExpansionOver))]
+    [DataNameOver("OuterContourExpansionOver")]
     [Default(0d)]
     [MinValue(-100d)]
     [MaxValue(100d)]
@@ -356,7 +355,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
     }
 
     [DataName(nameof(HolesExpansion))]
-    [DataNameOver(nameof(HolesExpansionOver))]
+    [DataNameOver("HolesExpansionOver")]
     [Default(0d)]
     [MinValue(-100d)]
     [MaxValue(100d)]
@@ -370,7 +369,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //extrusion multiplier percent
     [DataName(nameof(FLExtrusionMultP))]
-    [DataNameOver(nameof(FLExtrusionMultPOver))]
+    [DataNameOver("FLExtrusionMultPOver")]
     [Default(1d)]
     [MinValue(0.1d)]
     [MaxValue(10d)]
@@ -384,7 +383,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //FLEWCoeff
     [DataName("FLEWCoeff")]
-    [DataNameOver(nameof(FLEWCoeffOver))]
+    [DataNameOver("FLEWCoeffOver")]
     [Default(1.2)]
     [MinValue(0.1)]
     [MaxValue(10d)]
@@ -411,7 +410,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //FLThickness
     [DataName(nameof(FLThickness))]
-    [DataNameOver(nameof(FLThicknessOver))]
+    [DataNameOver("FLThicknessOver")]
     [Default(0.15)]
     [MinValue(0.1)]
     [MaxValue(4d)]
@@ -425,7 +424,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //FLSpeed
     [DataName(nameof(FLSpeed))]
-    [DataNameOver(nameof(FLSpeedOver))]
+    [DataNameOver("FLSpeedOver")]
     [Default(20)]
     [MinValue(1)]
     [MaxValue(1000)]
@@ -439,7 +438,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //extrusion multiplier fiber percent
     [DataName(nameof(FiberFLExtrusionMultP))]
-    [DataNameOver(nameof(FiberFLExtrusionMultPOver))]
+    [DataNameOver("FiberFLExtrusionMultPOver")]
     [Default(1d)]
     [MinValue(0.1d)]
     [MaxValue(10d)]
@@ -453,7 +452,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //FiberFLEWCoeff
     [DataName("FiberFLEWCoeff")]
-    [DataNameOver(nameof(FiberFLEWCoeffOver))]
+    [DataNameOver("FiberFLEWCoeffOver")]
     [Default(1.2)]
     [MinValue(0.1)]
     [MaxValue(10d)]
@@ -480,7 +479,7 @@ public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSett
 
     //FiberFLThickness
     [DataName(nameof(FiberFLThickness))]
-    [DataNameOver(nameof(FiberFLThicknessOver))]
+    [DataNameOver("FiberFLThicknessOver")]
     [Default(0.3)]
     [MinValue(0.1)]
     [MaxValue(4d)]

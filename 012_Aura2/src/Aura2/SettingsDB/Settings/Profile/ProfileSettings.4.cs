@@ -374,10 +374,10 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [DataName("SupportInterfaceFillType")]
         [DataNameOver("SupportInterfaceFillTypeOver")]
-        [Default(Aura2.SettingsDB.Enums.TreeInterfaceSupportInfillType.ZIGZAG)]
+        [Default(Aura2.Aura.Models.Enums.TreeInterfaceSupportInfillType.ZIGZAG)]
         [Edition(Edition.OPEN)]
         [JsonProperty]
-        public ValueSimple<Aura2.SettingsDB.Enums.TreeInterfaceSupportInfillType> SupportInterfaceFillType
+        public ValueSimple<Aura2.Aura.Models.Enums.TreeInterfaceSupportInfillType> SupportInterfaceFillType
         {
             get => this.bofg;
             protected set => this.bofg = value;
@@ -385,10 +385,10 @@ namespace Aura2.SettingsDB.Settings.Profile
 
         [DataName("TreeInterfaceSupportInfillType")]
         [DataNameOver("TreeInterfaceSupportInfillTypeOver")]
-        [Default(Aura2.SettingsDB.Enums.TreeInterfaceSupportInfillType.ZIGZAG)]
+        [Default(Aura2.Aura.Models.Enums.TreeInterfaceSupportInfillType.ZIGZAG)]
         [Edition(Edition.OPEN)]
         [JsonProperty]
-        public ValueSimple<Aura2.SettingsDB.Enums.TreeInterfaceSupportInfillType> TreeInterfaceSupportInfillType
+        public ValueSimple<Aura2.Aura.Models.Enums.TreeInterfaceSupportInfillType> TreeInterfaceSupportInfillType
         {
             get => this.TreeInterfaceInfillPatternSecondary;
             protected set => this.TreeInterfaceInfillPatternSecondary = value;
@@ -432,10 +432,10 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [DataName("ClassicInterfaceSupportInfillType")]
         [DataNameOver("ClassicInterfaceSupportInfillTypeOver")]
-        [Default(Aura2.SettingsDB.Enums.ClassicInterfaceSupportInfillType.CROSS_LINE)]
+        [Default(Aura2.Aura.Models.Enums.ClassicInterfaceSupportInfillType.CROSS_LINE)]
         [Edition(Edition.OPEN)]
         [JsonProperty]
-        public ValueSimple<Aura2.SettingsDB.Enums.ClassicInterfaceSupportInfillType> ClassicInterfaceSupportInfillType
+        public ValueSimple<Aura2.Aura.Models.Enums.ClassicInterfaceSupportInfillType> ClassicInterfaceSupportInfillType
         {
             get => this.ClassicInterfaceInfillPattern;
             protected set => this.ClassicInterfaceInfillPattern = value;

@@ -5,14 +5,7 @@ using Aura2.SettingsDB.ValueGeneric;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
 using Aura2.LM.Enums;
-using Aura2.License.Extensions;
-using Aura2.MVM.Machine;
-using Aura2.MVM;
-using Aura2.SettingsDB.Base;
 using Newtonsoft.Json;
-using Aura2SlicingEngine.h;
-using Aura2SlicingEngine.m.Functions;
-using Aura2SlicingEngine.p;
 
 namespace Aura2.SettingsDB.Settings.Profile
 {

@@ -1,10 +1,10 @@
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.ValueGeneric;
 using Newtonsoft.Json;
-using LM = Aura2.LM.Enums;
 using SDB_Enums = Aura2.SettingsDB.Enums;
 
 namespace Aura2.SettingsDB.Settings.Profile;
+using LM = Aura2.LM.Enums;
 
 public partial class ProfileSettings : BaseSettings, IBelmetoApproved, IBaseSettingsWithName, ILicensedSettings
 {

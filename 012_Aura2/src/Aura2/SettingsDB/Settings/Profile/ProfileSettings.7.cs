@@ -5,6 +5,9 @@ using Aura2.SettingsDB.ValueGeneric;
 using Newtonsoft.Json;
 using System;
 using System.Data;
+using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
+using EditionPackage = Aura2.LM.Enums.EditionPackage;
 
 namespace Aura2.SettingsDB.Settings.Profile
 {
@@ -212,7 +215,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         #region FiberPrintOrder
         [DataName("FiberPrintOrder")]
         [DataNameOver("FiberPrintOrderOver")]
-        [Default(FiberPrintOrder.FiberFirst)]
+        [Default(Aura2.Aura.Models.Enums.FiberPrintOrder.FiberFirst)]
         [Edition(Edition.OPEN)]
         [JsonProperty]
         public ValueSimple<FiberPrintOrder> FiberPrintOrder

@@ -9,6 +9,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using Newtonsoft.Json;
 using static Aura2.LM.Enums.Edition;
+using Aura2.Aura.Models.Enums;
+using Edition = Aura2.LM.Enums.Edition;
 
 namespace Aura2.SettingsDB.Settings.Profile
 {
@@ -225,7 +227,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         /// </summary>
         [DataName("InfillFAnisogridRibPlacement")]
         [DataNameOver("InfillFAnisogridRibPlacementOver")]
-        [Default(AnisogridRibPlacement.NEAR_APEX)]
+        [Default(Aura2.Aura.Models.Enums.AnisogridRibPlacement.NEAR_APEX)]
         [Edition(EXT | OPEN)]
         [JsonProperty]
         public ValueSimple<AnisogridRibPlacement> InfillFAnisogridRibPlacement { get; protected set; }

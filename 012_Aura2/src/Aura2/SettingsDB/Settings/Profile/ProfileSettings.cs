@@ -2,6 +2,8 @@ using Aura2.LM.Enums;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.ValueGeneric;
+using Aura2.Aura.Models.Enums;
+using EditionPackage = Aura2.LM.Enums.EditionPackage;
 
 namespace Aura2.SettingsDB.Settings.Profile
 {
@@ -214,8 +216,6 @@ namespace Aura2.SettingsDB.Settings.Profile
 
         private ValueMaxMin<int> SkirtLoopCountMax;
 
-        private ValueMaxMin<double> SkirtDistance;
-
         private ValueMaxMin<int> SkirtLayerCountMin;
 
         private ValueMaxMin<double> SkirtSpeedMin;
@@ -425,11 +425,6 @@ namespace Aura2.SettingsDB.Settings.Profile
 
         private ValueSimple<bool> PrintOrderEnabledE;
 
-        /// <summary>
-        /// This field has the same name as its enum type FiberPrintOrder. Inside this class, a bare
-        /// FiberPrintOrder name resolves to the field wherever a value is expected.
-        /// </summary>
-        private ValueSimple<FiberPrintOrder> FiberPrintOrder;
 
         private ValueMaxMin<int> FiberLayerCountMin;
 

@@ -1,6 +1,5 @@
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
-using AXRLib.CollectionExtensions;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,8 +1,6 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Services.Geometry;
 using Aura2.Geometry;
-using Aura2.Geometry.Primitives;
 using System.Collections.Generic;
 
 using FastBoolean = Aura2.Geometry.FastBoolean;

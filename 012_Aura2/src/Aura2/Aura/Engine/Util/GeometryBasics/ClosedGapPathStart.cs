@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Aura.EngineUtil;
-using Aura2.PropertyEditorDefinitions.Model;
-using Aura2.SlicingCore.Sync2.Toolpath;
-using Aura2.TheProject.Model.Utilities.List;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;
 

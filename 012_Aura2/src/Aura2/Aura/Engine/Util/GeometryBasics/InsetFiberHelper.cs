@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Aura2.Aura.Engine.Devices.Interfaces;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
-using Aura2.Aura.Engine.Util.ProgressReport;
 using Aura2.Aura.Engine.Util.TreeBuilder;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Models;
 using System.Diagnostics;
-using Aura2.Aura.Engine.Util.TreeBuilder.Model;
-using geometry3Sharp;
+using g3;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {

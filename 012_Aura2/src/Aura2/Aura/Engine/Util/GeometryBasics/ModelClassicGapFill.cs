@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Aura2.Aura.Engine.Util.Geometry;
 using Aura2.Geometry;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;

@@ -1,6 +1,5 @@
 using System;
 using Aura2.Geometry;
-using Aura2.universal;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {

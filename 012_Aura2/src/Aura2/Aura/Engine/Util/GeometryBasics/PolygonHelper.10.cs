@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Aura2.Aura.Engine.Util.CustomCollections;
-using Aura2.Aura.Engine.Util.Debug;
 using Aura2.Geometry;
-using clipperLibWrapper;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;
 

@@ -1,9 +1,6 @@
 using Aura2.Aura.Engine.Util.GeometryBasics.BoostVoronoiLib;
-using Aura2.Aura.Engine.Util.GeometryBasics.BoostVoronoiLib.Builder;
 using Aura2.Geometry;
 using System.Numerics;
-using WinFormsApp1;
-using WinFormsApp1.Aura.Engine.Primitives;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Aura2.Geometry;
-using geometry3Sharp;
+using g3;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;
 

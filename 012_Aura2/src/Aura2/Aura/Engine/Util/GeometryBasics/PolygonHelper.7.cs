@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Aura2.Geometry;
-using Aura2.Aura.Engine.Geometry;
 using Aura2.Aura.Engine.Util.GeometryBasics.BoostVoronoiLib;
-using Aura2.Aura.Engine.Util.GeometryBasics.BoostVoronoiLib.CellData;
-using Aura2.Model.SlicesData;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;
 

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Aura.Engine.AuraEngine.AuraEngineModels;
-using Aura2.Aura.Engine.Util.External;
-using Aura2.EquipmentEng.AuraListing;
 using Aura2.Geometry;
 using Aura2.PostProcessors.Blocks;
-using Aura2.Rebel.Services;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {

@@ -1,8 +1,4 @@
-using Aura2.Aura.Engine.Configs.SlicerConfigs;
-using Aura2.Aura.Engine.Helpers;
-using Aura2.Aura.Engine.Util.GeometryUtility;
 using Aura2.Geometry;
-using Aura2.Math.Geometry;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {

@@ -1,4 +1,3 @@
-using Aura2.PostProcessors.CommandModel;
 
 // =====================================================================
 // File:    SurfaceGenerationDomain.cs

@@ -3,7 +3,6 @@ using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 using System.Collections.Generic;
 using System.Linq;
 using Clipper2Lib;
-using Aura2.Aura.Engine.Geometry;
 using Aura2.Geometry;
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {

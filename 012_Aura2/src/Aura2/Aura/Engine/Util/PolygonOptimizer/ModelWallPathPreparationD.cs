@@ -1,4 +1,3 @@
-using Aura2.Aura.Engine.Infras.Configuration;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 
 namespace Aura2.Aura.Engine.Util.PolygonOptimizer;

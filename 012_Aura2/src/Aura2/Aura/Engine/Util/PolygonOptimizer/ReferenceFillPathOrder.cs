@@ -2,7 +2,6 @@ using Clipper2Lib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Aura.Engine.Util.BedSplitter;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 

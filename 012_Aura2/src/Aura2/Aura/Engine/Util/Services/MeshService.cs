@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Aura2.Aura.Models.Entities;
 using Aura2.Aura.Models.Enums;
-using Aura2.Extensions;
 using g3;
 
 namespace Aura2.Aura.Engine.Util.Services

@@ -1,4 +1,3 @@
-using Aura2.SettingsDB.Models.Entities;
 
 namespace Aura2.Aura.Models.Entities.Project;
 

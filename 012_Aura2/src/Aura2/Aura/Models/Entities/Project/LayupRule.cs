@@ -1,6 +1,5 @@
 using Aura2.Aura.Models.Enums;
 using Aura2.Aura.Models.Limits;
-using Aura2.Aura.Properties;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using Aura2.Aura.Factory;
 using Aura2.Aura.Models.Entities.Project;
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.Types.Foundation;
-using Aura2.Aura.Models.Types.LayoutGenerator;
 
 namespace Aura2.Aura.Models.Entities.Project;
 

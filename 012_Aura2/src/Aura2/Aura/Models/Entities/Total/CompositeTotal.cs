@@ -1,4 +1,3 @@
-using Aura2.Aura.Models.ValueObjects;
 using System;
 using System.Drawing;
 

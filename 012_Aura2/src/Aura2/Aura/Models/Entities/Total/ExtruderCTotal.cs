@@ -1,4 +1,3 @@
-using Aura2.Aura.Models.ValueObjects;
 
 namespace Aura2.Aura.Models.Entities.Total;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Aura2.Aura.Models.Entities.Project;
-using Aura2.Aura.Models.Entities.SEM;
 
 namespace Aura2.Aura.Models.Entities.Total {
 	/// <summary>

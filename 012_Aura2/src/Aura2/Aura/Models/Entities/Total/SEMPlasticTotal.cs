@@ -1,7 +1,4 @@
-using Aura2.Models.Entities.GUI;
 using Newtonsoft.Json;
-using Aura2.Core.Models.Reporter;
-using Aura2.GUITotals.SliceResult;
 using System.Text.Json.Serialization;
 using System.Text.Json;
 

@@ -1,11 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
-using Aura2.Aura.Engine.Util.DataStructure;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
-using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland.SupportPrepareStrategies;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;

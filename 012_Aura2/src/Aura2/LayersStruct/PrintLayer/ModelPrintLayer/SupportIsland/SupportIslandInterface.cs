@@ -1,4 +1,3 @@
-using Aura2.Aura.Engine.Util.DataStructure;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Geometry;

@@ -2,7 +2,6 @@ using System;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
-using Aura2.SettingsDB.Settings.Machine;
 
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyrinia.Export;
-using Cyrinia.Geometry;
 using System.Runtime.CompilerServices;
 
 namespace Cyrinia.Aura.Engine.Util.GeometryBasics;

@@ -1,4 +1,3 @@
-using Cyrinia.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;

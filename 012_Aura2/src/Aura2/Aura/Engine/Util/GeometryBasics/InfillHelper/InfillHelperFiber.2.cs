@@ -3,18 +3,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Extensions;
 using Aura2.PostProcessors;
-using Aura2.ReusableClasses;
-using Aura2.Util.Ex.Slicer;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Aura.Engine.Util.GeometryBasics.Fibers;
-using Aura2.Aura.Engine.Util.GeometryBasics.GeometryUtil;
 using Aura2.Geometry;
 using Aura2.Slicer;
 using Aura2.SettingsDB.Factory;
-using Aura2.SettingsDB.Entities;
-using Aura2.Util.Ex.SettingsDB.Extensions;
 
 #endregion
 

@@ -1,5 +1,4 @@
 using Aura2.Geometry;
-using Aura2.Primitives;
 using System.Collections.Generic;
 using System.Linq;
 

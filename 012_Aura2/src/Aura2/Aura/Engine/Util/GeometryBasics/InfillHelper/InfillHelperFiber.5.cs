@@ -1,14 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using StudioTwo.Plastic.PlasticContentModel;
-using StudioTwo.Plastic.PlasticContentModel.Common;
-using Aura2.Aura.Engine.Model.Fiber.InfillHelper;
-using Aura2.Aura.Engine.Model.Plastic;
-using Aura2.Aura.Engine.PostProcessor.Plastic;
-using Aura2.Aura.Engine.Slicer;
-using Aura2.Aura.Engine.Slicer.Slice.OutlineGenerator;
-using Aura2.Shared.Common;
 using static Aura2.Shared.Common.Common_Components;
 using System.Threading;
 using Aura2.Geometry;

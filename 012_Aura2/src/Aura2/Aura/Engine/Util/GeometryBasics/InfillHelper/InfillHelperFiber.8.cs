@@ -1,6 +1,4 @@
-using Aura2.Aura.Engine.Geometry;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
-using Aura2.Framework;
 using Aura2.Geometry;
 using g3;
 using Newtonsoft.Json;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Aura2.Geometry;
-using Aura2.Paths.StandardPath;
 
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper

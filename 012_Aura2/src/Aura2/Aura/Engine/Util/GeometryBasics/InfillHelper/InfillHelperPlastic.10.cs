@@ -1,15 +1,11 @@
-using Aura2.Aura.Engine.Dto;
-using Aura2.Extensions;
 using Aura2.Geometry;
-using Aura2.SettingsDB.Accessor;
 using Aura2.SettingsDB.Factory;
-using geometry3Sharp;
+using g3;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using static Aura2.Aura.Engine.Util.GeometryBasics.DiffClipper;
-using InfillExHelper;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {

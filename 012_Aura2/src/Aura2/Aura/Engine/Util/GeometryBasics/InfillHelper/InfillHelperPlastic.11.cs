@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 
 using Aura2.Geometry;
-using geometry3Sharp;
+using g3;
 
 
 

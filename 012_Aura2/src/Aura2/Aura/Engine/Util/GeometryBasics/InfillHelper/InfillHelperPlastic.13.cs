@@ -1,12 +1,6 @@
-using Aura2.Diagnostics;
 using Aura2.Geometry;
-using Aura2.PostProcessors.Blocks.InfillCollector;
-using Aura2.Util.NunitGenerator;
-using AuraNEXUS;
-using AuraNEXUS.Geometry.Models;
-using AuraNEXUS.Util;
 using Clipper2Lib;
-using geometry3Sharp;
+using g3;
 #nullable enable
 using System;
 using System.Collections.Generic;

@@ -4,8 +4,6 @@ using System.Linq;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
 using Clipper2Lib;
 using Aura2.Geometry;
-using ClipperClip;
-using Wintellisense.Contracts.Models;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {

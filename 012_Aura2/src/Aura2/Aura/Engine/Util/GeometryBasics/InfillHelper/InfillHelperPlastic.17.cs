@@ -4,9 +4,6 @@ using System.Linq;
 using Aura2.Geometry;
 using static Clipper2Lib.Clipper;
 using Clipper2Lib;
-using Aura2.Model.ModelBasics;
-using Aura2.Util;
-using Aura2.Util.Extensions;
 using System.Xml.Linq;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper

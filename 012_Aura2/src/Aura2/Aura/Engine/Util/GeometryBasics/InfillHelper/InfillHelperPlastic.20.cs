@@ -1,14 +1,8 @@
 using System;
-using Aura2.Configurations.Factory;
 using Aura2.Geometry;
-using Aura2FFF2;
 using System.Collections.Generic;
-using Aura2.Aura.Engine.Util.MaterialNS;
-using Validation.Global;
 using Clipper2Lib;
 using clipper = Clipper2Lib.Clipper;
-using Aura.Engine.Util;
-using Aura2.Geometry.Generics;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {

@@ -1,7 +1,4 @@
-using Aura2.Clipping;
 using Aura2.Geometry;
-using Aura2.Geometry.Providers.Clipper2;
-using Aura2.Math.FloatingPoint.Geometry;
 using sysmath = System.Math;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;

@@ -1,5 +1,5 @@
 using Aura2.Geometry;
-using geometry3Sharp;
+using g3;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,4 @@
-using Aura2.Aura.Engine.Contours;
 using Aura2.Geometry;
-using Aura2.Geometry.SingleTypeClipper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

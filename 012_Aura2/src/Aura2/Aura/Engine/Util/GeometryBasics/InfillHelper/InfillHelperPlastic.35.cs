@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Aura2.Aura.Engine.Extensions;
-using Aura2.Common.Core.Util;
 using Aura2.Geometry;
-using Aura2.Geometry.Paths;
-using Aura2.Toolpaths.Paths;
 using System.Collections.Concurrent;
-using Aura2.Aura.Engine.Path;
-using Aura2.Interfaces.Geometry;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {

@@ -1,5 +1,3 @@
-using Aura2.Engine.Geometry_Basics;
-using Aura2.gs3Sharp.Core;
 using g3;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,7 @@
 using Aura2;
 using Aura2.Aura.Util;
 using Aura2.Geometry;
-using Aura2.Models.Settings;
-using geometry3Sharp;
+using g3;
 using System.Collections.Generic;
 using System.Linq;
 using System;

@@ -1,5 +1,5 @@
 using Aura2.Geometry;
-using geometry3Sharp;
+using g3;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,8 +7,6 @@ using System.Threading;
 using System.Collections.Concurrent;
 using Aura2.PostProcessors.Blocks;
 using Newtonsoft.Json;
-using Aura2.Serialisation;
-using Aura2.Debug;
 using Clipper2Lib;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper

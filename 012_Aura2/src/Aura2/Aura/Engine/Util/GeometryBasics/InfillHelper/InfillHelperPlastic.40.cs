@@ -3,23 +3,12 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Numerics;
-using Aura2.Aura.Engine.Models;
-using Aura2.Aura.Engine.Util.GeometryBasics.SupportGeneration;
 using Aura2.Geometry;
-using Aura2.Logging;
 using Clipper2Lib;
 using Aura2.PostProcessors.Blocks;
 using Aura2.PostProcessors;
-using Aura2.Aura.Engine.StubTypes;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Clipper;
-using Aura2.Aura.Engine.Util.GeometryBasics.Models;
-using Aura2.Aura.Engine.Util.GeometryBasics.StyleGeneration;
-using Aura2.Aura.Engine.Util.GeometryBasics.StyleGeneration.Models;
-using Aura2.Aura.Engine.Util.GeometryBasics.SupportGeneration.Models;
-using Aura2.FunctionalTest;
 using g3;
-using Unity.Interception.Utilities;
 
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper

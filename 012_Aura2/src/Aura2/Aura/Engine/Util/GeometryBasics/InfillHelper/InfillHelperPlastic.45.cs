@@ -1,24 +1,13 @@
 using Aura2.Aura;
-using Aura2.Aura.Engine.Extensions;
-using Aura2.Aura.Engine.GCode.GCodeWriter;
-using Aura2.Aura.Engine.Models.SliceModel;
-using Aura2.Aura.Engine.Optimization;
-using Aura2.Aura.Engine.Util.Geometry;
-using Aura2.Aura.Engine.Util.GeometryBasics.FromGeometryWorks;
-using Aura2.ClipperEx;
 using Aura2.Geometry;
 using Clipper2Lib;
-using ClipperEx;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using static System.Math;
-using ClipperEx.MachineX;
 using g3;
-using Aura2.Aura.Base;
 using Point = Clipper2ZLib.PointD;
-using ExtensionsDB;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.Numerics;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
-using Aura2.Aura.Engine.Util.GeometryBasics.FilletPrinting;
-using Aura2.Aura.Engine.Util.GeometryBasics.Plane;
-using Aura2.Aura.Engine.Util.GeometryBasics.PolygonExpand;
 using Aura2.Geometry;
 using Clipper2Lib;
 

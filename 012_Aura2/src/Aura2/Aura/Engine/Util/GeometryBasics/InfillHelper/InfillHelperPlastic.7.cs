@@ -1,5 +1,4 @@
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
-using Aura2.Aura.Engine.Util.GeometryBasics.Pathfinding;
 using Aura2.Geometry;
 using System;
 using System.Collections.Generic;

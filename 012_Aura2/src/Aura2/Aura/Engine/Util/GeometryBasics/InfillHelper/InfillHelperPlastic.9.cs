@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Numerics;
-using Aura2.Aura.Engine.Aura3PostProcessor.G_Code;
 using Aura2.PostProcessors.Blocks;
 using Clipper2Lib;
-using Geometry.Meshing;
 using g3;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Aura2.Geometry;
-using Aura2.Util;
 #nullable enable
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {

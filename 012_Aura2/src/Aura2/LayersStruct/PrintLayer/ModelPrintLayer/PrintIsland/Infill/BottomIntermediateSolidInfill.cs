@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Extension;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Aura.Engine.Util.Services;

@@ -1,10 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Aura2.Enums.Generation;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
-using Aura2.Models.std;
 using Aura2.PostProcessors.Blocks;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;

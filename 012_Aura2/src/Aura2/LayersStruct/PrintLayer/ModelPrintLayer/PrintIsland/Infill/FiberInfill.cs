@@ -10,7 +10,6 @@ using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
 using Aura2.SettingsDB.Models;
-using Aura2.SettingsDB.Profile.PrintSettings;
 using Aura2.SettingsDB.Settings.PrintSettings;
 
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;

@@ -6,7 +6,6 @@ using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.Core;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
 using Aura2.SettingsDB.Enums;

@@ -1,20 +1,14 @@
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
 
 using System.Diagnostics.CodeAnalysis;
-using Aura.Engine.PrintIslands.HullGenerators;
-using Aura.Engine.Util.Extensions;
 using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.PolygonOptimizer;
-using Aura.PostProcessors.Blocks;
-using Aura2.Aura.Engine.Structs;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
-using Aura2.Services;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;
-using Models.Primitives;
 
 /// <summary>
 /// Per-layer fine filler paths. Prepare orders and reverses the loops and returns the time;

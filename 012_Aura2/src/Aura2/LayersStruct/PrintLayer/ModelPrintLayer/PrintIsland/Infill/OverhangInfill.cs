@@ -4,21 +4,13 @@ using Aura2.PostProcessors.Blocks;
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
 
 using System.Diagnostics.CodeAnalysis;
-using Aura.Engine.PrintIslands.HullGenerators;
-using Aura.Engine.Util.Extensions;
 using Aura.Engine.Util.GeometryBasics;
 using Aura.Engine.Util.PolygonOptimizer;
-using Aura.Models.Interfaces.Settings;
-using Aura.Models.Interfaces.Settings.PrintSettings.ModeOption;
-using Aura.PostProcessors.Blocks;
-using Aura2.Aura.Engine.Structs;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
-using Aura2.Services;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;
-using Models.Primitives;
 
 /// <summary>
 /// Per-layer overhang paths. They follow the same prepare-then-generate order as the fine filler,

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Aura2.Aura.Engine.Floats;
 
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
 
@@ -14,13 +13,8 @@ using Aura.Engine.Util.Services;
 using Geometry;
 
 using LayersStruct.PPBlocksCollection;
-using LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.PPBlock;
 
-using Logger.LogEventIds;
 
-using Slicing;
-using Slicing.Paths;
-using Slicing.PPBlocksWriters;
 
 using SettingsDB.Models;
 using SettingsDB.Settings.PrintSettings;

@@ -7,9 +7,7 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.Geometry;
-using Aura2.Geometry.Common;
 using Aura2.LayersStruct.PPBlocksCollection;
-using Aura2.LayersStruct.PrintLayer.BlockCostCalculator;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 

@@ -8,7 +8,6 @@ using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
-using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.Block;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;
 

@@ -1,12 +1,8 @@
-using Aura2.Aura.API.Model.PostProcessorCommand;
-using Aura2.Aura.Engine.Util.Time;
 using Aura2.LayersStruct.PPBlocksCollection;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Buffer;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.Config;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;

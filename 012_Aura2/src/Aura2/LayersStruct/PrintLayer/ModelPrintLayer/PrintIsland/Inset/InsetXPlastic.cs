@@ -5,21 +5,15 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
 using Aura2.Aura.Engine.Util;
-using Aura2.Aura.Engine.Util.Core.Math;
-using Aura2.Aura.Engine.Util.Core.Services;
-using Aura2.Aura.Engine.Util.Core.Types;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Aura.Engine.Util.Services;
-using Aura2.ExceptionsSystem;
 using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
 using Aura2.PostProcessors.Blocks;
-using Aura2.SettingsDB.Common;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;
-using Aura2.SettingsDB.SettingsWrappers.PrintSettings;
 using Clipper2Lib;
 
 // ReSharper disable once CheckNamespace

@@ -1,4 +1,5 @@
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Attributes.Aura2.SettingsDB.Attributes;
 

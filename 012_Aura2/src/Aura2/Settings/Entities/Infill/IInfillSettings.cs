@@ -1,0 +1,5 @@
+namespace Aura2.Settings.Entities.Infill;
+
+public interface IInfillSettings
+{
+}

@@ -1,0 +1,5 @@
+namespace Aura2.Settings.Entities.Overhang;
+
+public interface IOverhangInfillSettings
+{
+}

@@ -1,0 +1,5 @@
+namespace Aura2.Settings.LayupData;
+
+public interface IRegionData
+{
+}

@@ -1,0 +1,5 @@
+namespace Aura2.Settings.Memento;
+
+public interface IOverhangInfillSettingsMemento
+{
+}

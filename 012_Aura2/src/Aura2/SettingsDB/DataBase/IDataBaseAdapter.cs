@@ -1,0 +1,5 @@
+namespace Aura2.SettingsDB.DataBase;
+
+public interface IDataBaseAdapter<T>
+{
+}

@@ -1,0 +1,5 @@
+namespace Aura2.SettingsDB.Factory;
+
+public interface IStoreFactory
+{
+}

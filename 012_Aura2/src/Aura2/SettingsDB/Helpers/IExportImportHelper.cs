@@ -1,0 +1,5 @@
+namespace Aura2.SettingsDB.Helpers;
+
+public interface IExportImportHelper
+{
+}

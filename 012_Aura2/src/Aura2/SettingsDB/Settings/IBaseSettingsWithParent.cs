@@ -1,0 +1,5 @@
+namespace Aura2.SettingsDB.Settings;
+
+public interface IBaseSettingsWithParent : IBaseSettings
+{
+}

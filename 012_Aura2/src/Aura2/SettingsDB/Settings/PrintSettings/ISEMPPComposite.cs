@@ -1,0 +1,7 @@
+using Aura2.SettingsDB.Interfaces;
+
+namespace Aura2.SettingsDB.Settings.PrintSettings;
+
+public interface ISEMPPComposite : ISEMPP
+{
+}

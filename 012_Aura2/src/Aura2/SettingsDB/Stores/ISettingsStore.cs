@@ -1,0 +1,5 @@
+namespace Aura2.SettingsDB.Stores;
+
+public interface ISettingsStore<T>
+{
+}

@@ -1,0 +1,32 @@
+using System;
+
+/// <summary>
+/// Labelled stand-in for the engine's hidden constant table. The table itself is not part of this
+/// repository, so every lookup throws <see cref="NotSupportedException"/> naming the id asked for.
+/// </summary>
+internal static class ConstantProvider
+{
+    private static NotSupportedException Hidden(string member, int id) =>
+        new NotSupportedException($"ConstantProvider.{member}({id}): hidden constant, its table is not in this repository.");
+
+    public static int GetConstant(int id) => throw Hidden(nameof(GetConstant), id);
+    public static int GetInt32(int id) => throw Hidden(nameof(GetInt32), id);
+    public static long LongConstants(int id) => throw Hidden(nameof(LongConstants), id);
+    public static double NumericConstants(int id) => throw Hidden(nameof(NumericConstants), id);
+    public static double DoubleConstants(int id) => throw Hidden(nameof(DoubleConstants), id);
+    public static double GetDouble(int id) => throw Hidden(nameof(GetDouble), id);
+    public static double GetDoubleConstant(int id) => throw Hidden(nameof(GetDoubleConstant), id);
+    public static float FloatConstants(int id) => throw Hidden(nameof(FloatConstants), id);
+    public static float SingleConstants(int id) => throw Hidden(nameof(SingleConstants), id);
+    public static float evqn(int id) => throw Hidden(nameof(evqn), id);
+}
+
+/// <summary>
+/// Labelled stand-in for the engine's hidden string table. The strings are not part of this
+/// repository, so every lookup throws <see cref="NotSupportedException"/> naming the id asked for.
+/// </summary>
+internal static class StringTable
+{
+    public static string GetFormatString(int id) =>
+        throw new NotSupportedException($"StringTable.GetFormatString({id}): hidden string, its table is not in this repository.");
+}
