@@ -10,7 +10,7 @@ public interface IGeometryLoadService
     /// <summary>
     /// Failures come back in the returned tuple rather than being thrown.
     /// </summary>
-    Task<(JsonElement[] jsonObjects, Exception exception)> OpenModels(string[] filePaths, int accuracy,
+    Task<(JsonElement[]? geoData, Exception? exception)> OpenModels(string[] filePaths, int accuracy,
         CancellationToken cancellationToken);
 
     event EventHandler<int> LoadingPartsProgressChanged;

@@ -58,6 +58,8 @@ public class GeometryLoadService : IGeometryLoadService
         _lastProgress = -1;
         
         List<JsonElement> result = [];
+        try
+        {
         for (int i = 0; i < filePaths.Length; i++)
         {
             switch (Path.GetExtension(filePaths[i]).ToLower())
@@ -72,6 +74,11 @@ public class GeometryLoadService : IGeometryLoadService
                     result.AddRange(TranslateObj(filePaths[i], i));
                     break;
             }
+        }
+        }
+        catch (Exception e)
+        {
+            return (null, e);
         }
         return (result.ToArray(), null);
     }

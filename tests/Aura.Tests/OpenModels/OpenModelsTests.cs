@@ -1,0 +1,81 @@
+using System.Net.Http.Json;
+using System.Text;
+using System.Text.Json;
+
+namespace Aura.Tests.OpenModels;
+
+[Collection("gui-host")]
+public class OpenModelsTests(GuiHostFixture host)
+{
+    private async Task<JsonElement> OpenModels(params string[] filePaths)
+    {
+        var response = await host.CreateClient().PostAsJsonAsync("api/eyeshot/open-models",
+            new { projectId = Guid.NewGuid(), companyId = Guid.NewGuid(), filePaths, currentAccuracy = 1 });
+        Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode}");
+        return await response.Content.ReadFromJsonAsync<JsonElement>();
+    }
+
+    private string WriteFile(string name, byte[] bytes)
+    {
+        var path = Path.Combine(host.DataFolder, name);
+        File.WriteAllBytes(path, bytes);
+        return path;
+    }
+
+    private static int TriangleCount(JsonElement geometry) => geometry.GetProperty("Indices").GetArrayLength() / 3;
+
+    [Fact]
+    public async Task Ascii_and_binary_stl_come_back_as_geometry_with_their_triangles()
+    {
+        // A tetrahedron (4 facets) in ASCII and two facets in binary.
+        var ascii = new StringBuilder("solid tetra\n");
+        foreach (var facet in new[] { "0 0 0|1 0 0|0 1 0", "0 0 0|0 0 1|1 0 0", "0 0 0|0 1 0|0 0 1", "1 0 0|0 0 1|0 1 0" })
+        {
+            ascii.Append(" facet normal 0 0 0\n  outer loop\n");
+            foreach (var vertex in facet.Split('|')) ascii.Append($"   vertex {vertex}\n");
+            ascii.Append("  endloop\n endfacet\n");
+        }
+        ascii.Append("endsolid tetra\n");
+
+        var binary = new MemoryStream();
+        using (var writer = new BinaryWriter(binary))
+        {
+            writer.Write(new byte[80]);
+            writer.Write(2u);
+            foreach (var z in new[] { 0f, 5f })
+            {
+                foreach (var value in new[] { 0f, 0, 1, 0, 0, z, 10, 0, z, 0, 10, z }) writer.Write(value);
+                writer.Write((ushort)0);
+            }
+        }
+
+        var result = await OpenModels(WriteFile("tetra.stl", Encoding.ASCII.GetBytes(ascii.ToString())),
+            WriteFile("two.stl", binary.ToArray()));
+
+        Assert.True(result.GetProperty("success").GetBoolean());
+        var data = result.GetProperty("data");
+        Assert.Equal(2, data.GetArrayLength());
+        Assert.Equal(4, TriangleCount(data[0]));
+        Assert.Equal(2, TriangleCount(data[1]));
+    }
+
+    [Fact]
+    public async Task Missing_file_comes_back_as_a_failure_with_its_message()
+    {
+        var path = Path.Combine(host.DataFolder, "absent.stl");
+
+        var result = await OpenModels(path);
+
+        Assert.False(result.GetProperty("success").GetBoolean());
+        Assert.Contains("absent.stl", result.GetProperty("error").GetString());
+    }
+
+    [Fact]
+    public async Task Step_file_that_cannot_be_read_comes_back_without_geometry()
+    {
+        var result = await OpenModels(WriteFile("part.step", Encoding.ASCII.GetBytes("ISO-10303-21;\nEND-ISO-10303-21;\n")));
+
+        Assert.True(result.GetProperty("success").GetBoolean());
+        Assert.Equal(0, result.GetProperty("data").GetArrayLength());
+    }
+}
