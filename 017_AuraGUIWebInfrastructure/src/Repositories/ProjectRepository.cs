@@ -29,14 +29,14 @@ public class ProjectRepository : IProjectRepository
     public async Task<RequestResult<bool>> UpdateLastSlicingDateTimeAsync(Guid projectId, string printMode,
         DateTime lastSlicingDateTime, CancellationToken cancellationToken)
     {
-        var result = new RequestResult<bool>();
+        var result = new RequestResult<bool>(DbRequestStatus.OK, true);
         try
         {
             var project = await _monolithDbContext.Projects.FirstOrDefaultAsync(p => p.Id == projectId, cancellationToken);
 
             if (project != null)
             {
-                project.LastSlicingDateTime = lastSlicingDateTime;
+                project.SetLastSlicingDateTime(lastSlicingDateTime);
                 project.PrintMode = printMode;
                 // The time and print mode are written together in one save, so either both change
                 // or neither does.
@@ -44,12 +44,12 @@ public class ProjectRepository : IProjectRepository
             }
             else
             {
-                result.Errors.Add($"Project with the {projectId} doesn't exists.");
+                result = new RequestResult<bool>(DbRequestStatus.OPERATION_STOPPED, false, $"Project with the {projectId} doesn't exists.");
             }
         }
         catch (Exception e)
         {
-            result.Errors.Add(e.Message);
+            result = new RequestResult<bool>(DbRequestStatus.OPERATION_STOPPED, false, e.Message);
         }
 
         return result;

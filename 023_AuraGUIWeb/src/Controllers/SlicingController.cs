@@ -99,7 +99,7 @@ public class SlicingController : ControllerBase
         using var writer = new SlicingSseWriter(cancellation.Token);
         var taskId = Guid.NewGuid().ToString("N");
         var timing = System.Diagnostics.Stopwatch.StartNew();
-        Task<BaseResponse.SlicingResponse>? producer = null;
+        Task<SlicingResponse>? producer = null;
         var json = new JsonSerializerOptions(JsonSerializerDefaults.Web);
         // Monotonic across G-code events. byteOffset is the exact UTF-8 offset of the data.
         long seq = 0;
@@ -115,7 +115,7 @@ public class SlicingController : ControllerBase
 
             await WriteEventAsync("start", new { version = 1, taskId, format = "rs", encoding = "utf-8" });
 
-            async Task<BaseResponse.SlicingResponse> Produce()
+            async Task<SlicingResponse> Produce()
             {
                 try
                 {

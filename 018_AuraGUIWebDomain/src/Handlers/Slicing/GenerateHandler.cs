@@ -27,7 +27,6 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
-using Aura.GUI.Web.Domain.Handlers.Common;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.SettingsDB.Models;
 using Aura2.SlicingEngine;
@@ -43,9 +42,10 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
         IGUIHubService guiHubService,
         IFileService fileService,
         ProjectDataMapper projectDataMapper,
-        SettingsSetTotalMapper settingsSetMapper) :
-        IRequestHandler<RequestGenerate, BaseResponse.SlicingResponse>,
-        IRequestHandler<RequestGenerateStream, BaseResponse.SlicingResponse>
+        SettingsSetTotalMapper settingsSetMapper,
+        IAuraBusService auraBusService) :
+        IRequestHandler<RequestGenerate, SlicingResponse>,
+        IRequestHandler<RequestGenerateStream, SlicingResponse>
     {
         protected virtual SlicingService _slicingService { get; } = slicingService;
         protected virtual GenerationService _generationService { get; } = generationService;
@@ -53,6 +53,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
         protected virtual ProjectDataMapper _projectDataMapper { get; } = projectDataMapper;
         protected virtual SettingsSetTotalMapper _settingsSetMapper { get; } = settingsSetMapper;
         protected virtual IFileService _fileService { get; } = fileService;
+        protected virtual IAuraBusService _auraBusService { get; } = auraBusService;
 
         private static readonly NLog.Logger
             _logger = LogManager.GetLogger("Slice.Generate");
@@ -69,7 +70,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
 
 
 
-        public async Task<BaseResponse.SlicingResponse> Handle(RequestGenerate request, CancellationToken cancellationToken)
+        public async Task<SlicingResponse> Handle(RequestGenerate request, CancellationToken cancellationToken)
         {
             var logger = CreateSliceLogger(request);
             EventHandler<GenerationProgressChangedEventArgs>? progressChangedHandler = null;
@@ -274,6 +275,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                 await ReportProgress(95, "Running", "正在完成切片结果");
 
                 await output.CommitAsync(cancellationToken);
+                await _auraBusService.SendSaveSlicingResultAsync(request.ProjectPath, request.PrintMode, DateTime.UtcNow, cancellationToken);
 
                 total.Stop();
                 logger.Info($"GenerateHandler: total executions time {total.ElapsedMilliseconds}ms");
@@ -284,15 +286,14 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                 // the response is returned. This way the UI never sees a late progress message
                 // after the result.
                 await WaitForProgressDeliveryAsync();
-                return new BaseResponse.SlicingResponse(
-                   IsSuccess: true,
-                   SlicingResult: slicingResultPath,
-                    PrintMode: request.PrintMode,
-                   ErrorMessage: null,
-                   ErrorCode: null,
-                   ErrorTime: null,
-                   PartMass: generationSummary.PartMass,
-                   PrintingTime: generationSummary.Time);
+                return new SlicingResponse(
+                   success: true,
+                   slicingResultPath: slicingResultPath,
+                    slicingType: request.PrintMode,
+                   errorMessage: null,
+                   errorCode: null,
+                   partMass: generationSummary.PartMass,
+                   time: generationSummary.Time);
             }
             catch (OperationCanceledException e)
             {
@@ -301,15 +302,14 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                 await ReportProgress(lastOverallPercent, "Cancelled", "切片已取消");
                 await WaitForProgressDeliveryAsync();
                 logger.Warn(e, "GenerateHandler: Slicing cancelled");
-                return new BaseResponse.SlicingResponse(
-                    IsSuccess: false,
-                    SlicingResult: null,
-                    PrintMode: request.PrintMode,
-                    ErrorMessage: "切片已取消",
-                    ErrorCode: "OPERATION_CANCELLED",
-                    ErrorTime: null,
-                    PartMass: null,
-                    PrintingTime: null);
+                return new SlicingResponse(
+                    success: false,
+                    slicingResultPath: null,
+                    slicingType: request.PrintMode,
+                    errorMessage: "切片已取消",
+                    errorCode: "OPERATION_CANCELLED",
+                    partMass: null,
+                    time: null);
             }
             catch (Exception e)
             {
@@ -318,15 +318,14 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                 await ReportProgress(lastOverallPercent, "Failed", e.Message);
                 await WaitForProgressDeliveryAsync();
                 logger.Error(e, "GenerateHandler: Slicing FAILED");
-                return new BaseResponse.SlicingResponse(
-                    IsSuccess: false,
-                    SlicingResult: null,
-                    PrintMode: request.PrintMode,
-                    ErrorMessage: e.Message,
-                    ErrorCode: null,
-                    ErrorTime: null,
-                    PartMass: null,
-                    PrintingTime: null);
+                return new SlicingResponse(
+                    success: false,
+                    slicingResultPath: null,
+                    slicingType: request.PrintMode,
+                    errorMessage: e.Message,
+                    errorCode: null,
+                    partMass: null,
+                    time: null);
             }
             finally
             {
@@ -344,7 +343,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
         /// without the 95% scaling or the clamp, and exceptions are not caught here, so they reach
         /// the caller.
         /// </summary>
-        public async Task<BaseResponse.SlicingResponse> Handle(
+        public async Task<SlicingResponse> Handle(
             RequestGenerateStream request,
             CancellationToken cancellationToken)
         {
@@ -408,15 +407,14 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
 
                 await request.Output.FlushAsync(cancellationToken);
 
-                return new BaseResponse.SlicingResponse(
-                    IsSuccess: true,
-                    SlicingResult: null,
-                    PrintMode: request.Input.PrintMode,
-                    ErrorMessage: null,
-                    ErrorCode: null,
-                    ErrorTime: null,
-                    PartMass: generationSummary.PartMass,
-                    PrintingTime: generationSummary.Time);
+                return new SlicingResponse(
+                    success: true,
+                    slicingResultPath: null,
+                    slicingType: request.Input.PrintMode,
+                    errorMessage: null,
+                    errorCode: null,
+                    partMass: generationSummary.PartMass,
+                    time: generationSummary.Time);
             }
             finally
             {
@@ -485,7 +483,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
             List<Aura2.SlicingEngine.Part> slicedParts;
             try
             {
-                inputProgress?.Invoke(GenerationStageCode.ValidatingInput, 0, 1);
+                inputProgress?.Invoke(GenerationStageCode.PreparingSliceInputs, 0, 1);
 
                 foreach (PlasticDTO plastic in request.Plastics)
                 {
@@ -522,7 +520,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                     request.ExtruderCs);
 
                 cancellationToken.ThrowIfCancellationRequested();
-                inputProgress?.Invoke(GenerationStageCode.ValidatingInput, 1, 1);
+                inputProgress?.Invoke(GenerationStageCode.PreparingSliceInputs, 1, 1);
 
                 // Each part counts as one mesh plus one mesh per mask part. Example: two parts
                 // with 0 and 3 masks give 5 meshes to decode.
@@ -532,7 +530,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                 // progress message is never sent.
                 if (meshCount > 0)
                 {
-                    inputProgress?.Invoke(GenerationStageCode.DecodingMeshes, decodedMeshCount, meshCount);
+                    inputProgress?.Invoke(GenerationStageCode.DecodingSliceMeshes, decodedMeshCount, meshCount);
                 }
                 slicedParts = new List<Aura2.SlicingEngine.Part>(parts.Count);
                 foreach (var part in parts)
@@ -542,7 +540,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                     // rising from part to part toward meshCount.
                     var mapper = new PartMapper(sessionModel.Profile, part, cancellationToken, () =>
                     {
-                        inputProgress?.Invoke(GenerationStageCode.DecodingMeshes, ++decodedMeshCount, meshCount);
+                        inputProgress?.Invoke(GenerationStageCode.DecodingSliceMeshes, ++decodedMeshCount, meshCount);
                     });
                     slicedParts.Add(mapper);
                 }
