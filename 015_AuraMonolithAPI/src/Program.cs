@@ -1,5 +1,9 @@
 using Aura.Monolith.API;
 using Aura.Util.Auth;
+using Aura.GUI.Web.Domain.Hub;
+using Aura.GUI.Web.Infrastructure.Hub;
+using Eyeshot.Utils;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 
 var builder = WebApplication.CreateBuilder(args);
 
@@ -14,6 +18,14 @@ builder.Services.AddSwaggerGen(options =>
     // Several parts name their request classes alike (ServiceUrlRequest in 014 and 015).
     options.CustomSchemaIds(type => type.FullName);
 });
+
+// GUI parts: open models (Eyeshot.Utils) and the GUI hub that carries its progress.
+builder.Services.AddSignalR();
+builder.Services.AddMediatR(cfg => cfg.RegisterServicesFromAssembly(typeof(Eyeshot.Utils.DependencyRegistration).Assembly));
+builder.Services.TryAddSingleton<GUIHubConnectionStorage>();
+builder.Services.TryAddSingleton<IGUIHubService, GUIHubService>();
+builder.Services.AddEyeshotUtilControllers();
+builder.Services.AddEyeshotServices();
 
 var app = builder.Build();
 
