@@ -33,7 +33,7 @@ public static class DependencyRegistration
         services.AddMonolithDbContext(configuration);
 
         // Add the cancellation service
-        services.TryAddSingleton<CancellationService>();
+        services.TryAddSingleton<Aura.Util.CancellationService>();
 
         // Add the identity cloud settings configuration service
         services.TryAddSingleton<IIdentityCloudSettingsConfigurationService, IdentityCloudSettingsConfigurationService>();

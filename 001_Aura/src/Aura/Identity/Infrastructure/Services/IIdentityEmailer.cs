@@ -1,5 +1,4 @@
 using Aura.API.Contract;
-using Aura.Identity.API.Contract.Services.Email;
 
 namespace Aura.Identity.Infrastructure.Services;
 

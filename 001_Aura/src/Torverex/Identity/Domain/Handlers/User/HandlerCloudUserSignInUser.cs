@@ -61,7 +61,7 @@ namespace Aura.Identity.Domain.Handlers.User
             {
                 // Local identity fields are kept, while the tokens, cloud user id and role level
                 // come from the cloud reply.
-                var updateResult = await _userService.UpdateTokenAsync(
+                await _userService.UpdateTokenAsync(
                     new UpdateUserTokenData(
                         readResult.Payload.Id
                         , readResult.Payload.CompanyId

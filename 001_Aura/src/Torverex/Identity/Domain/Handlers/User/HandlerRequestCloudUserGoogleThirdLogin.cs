@@ -67,7 +67,7 @@ namespace Aura.Identity.Domain.Handlers.User
             // cloud reported success.
             if (readResult.IsOk() && responseToken.Success)
             {
-                var updateResult = await _userService.UpdateTokenAsync(
+                await _userService.UpdateTokenAsync(
                     new UpdateUserTokenData(
                         readResult.Payload.Id
                         , readResult.Payload.CompanyId
