@@ -1,5 +1,4 @@
 using Aura.API.Contract;
-using Aura.Identity.API.Contract.Resources;
 using Aura.Printing.Domain.Services;
 using Aura.Printing.Domain.Services.Entities;
 using Microsoft.Extensions.DependencyInjection;

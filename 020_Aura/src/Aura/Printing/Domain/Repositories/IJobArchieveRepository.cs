@@ -9,15 +9,15 @@ namespace Aura.Printing.Domain.Repositories;
 public interface IJobArchieveRepository
 {
     Task<RequestResult<JobArchieve>> CreateAsync(JobArchieveData data);
-    Task<RequestResult<JobArchieve>> ReadAsync(Guid id, bool isDeep);
+    Task<RequestResult<JobArchieve>> ReadAsync(Guid id, bool isDeep = false);
     /// <summary>
     /// Unlike the other reads, this returns the archive directly without a RequestResult wrapper.
     /// </summary>
     Task<JobArchieve> ReadLastByPrinterIdAsync(Guid printerId);
     Task<RequestResult<IEnumerable<JobArchieve>>> ReadByCompanyIdAsync(Guid companyId,ArchieveJobQueryAdditions additions, bool isDeep);
     Task<RequestResult<IEnumerable<JobArchieve>>> ReadByUserIdAsync(Guid userId, ArchieveJobQueryAdditions additions, bool isDeep);
-    Task<RequestResult<IEnumerable<JobArchieve>>> ReadByPrinterIdAsync(Guid printerId, ArchieveJobQueryAdditions additions, bool isDeep);
-    Task<RequestResult<IEnumerable<JobArchieve>>> ReadBySourceIdAsync(Guid sourceId, ArchieveJobQueryAdditions additions, bool isDeep);
+    Task<RequestResult<IEnumerable<JobArchieve>>> ReadByPrinterIdAsync(Guid printerId, ArchieveJobQueryAdditions additions = default, bool isDeep = false);
+    Task<RequestResult<IEnumerable<JobArchieve>>> ReadBySourceIdAsync(Guid sourceId, ArchieveJobQueryAdditions additions = default, bool isDeep = false);
     /// <summary>
     /// Returns one archive count per requested id, as id and count pairs.
     /// </summary>

@@ -18,7 +18,7 @@ public interface IPrinterRepository
     /// <summary>
     /// The isDeep flag selects whether related data is loaded along with the printer.
     /// </summary>
-    Task<RequestResult<Printer>> ReadByIdAsync(Guid id, CancellationToken cancellationToken, bool isDeep);
+    Task<RequestResult<Printer>> ReadByIdAsync(Guid id, CancellationToken cancellationToken, bool isDeep = false);
 
     Task<RequestResult<IEnumerable<Printer>>> ReadByUserIdAsync(Guid userId, CancellationToken cancellationToken,
         bool isDeep);
@@ -27,7 +27,7 @@ public interface IPrinterRepository
         CancellationToken cancellationToken, bool isDeep);
 
     Task<RequestResult<IEnumerable<Printer>>> ReadByIdsAsync(IEnumerable<Guid> ids, CancellationToken cancellationToken,
-        bool isDeep);
+        bool isDeep = false);
 
     Task<RequestResult<Printer>> DeleteAsync(Guid id, CancellationToken cancellationToken);
 

@@ -27,9 +27,9 @@ public interface ISourceGroupRepository
     /// companies.
     /// </summary>
     Task<RequestResult<SourceGroup>> ReadSourceGroupByNameAsync(string name, Guid idCompany,
-        CancellationToken cancellationToken, bool isDeep);
+        CancellationToken cancellationToken, bool isDeep = false);
 
-    Task<RequestResult<SourceGroup>> ReadByIdAsync(Guid id, CancellationToken cancellationToken, bool isDeep);
+    Task<RequestResult<SourceGroup>> ReadByIdAsync(Guid id, CancellationToken cancellationToken, bool isDeep = false);
     Task<RequestResult<IEnumerable<SourceGroup>>> ReadByIdsAsync(IEnumerable<Guid> ids, CancellationToken cancellationToken, bool isDeep);
 
     Task<RequestResult<IEnumerable<SourceGroup>>> ReadPrintJobSourceGroupAllAsync(Guid idCompany,

@@ -47,7 +47,7 @@ public interface ISourceRepository
     /// </summary>
     Task<RequestResult<IEnumerable<Source>>> ReadMoreByGroupIdAsync(Guid? groupId, int page, int pageSize,
         SourceSortBy? sortBy, SortMode? sortMode, string? search, CancellationToken cancellationToken);
-    Task<RequestResult<Source>> ReadAsync(Guid id, CancellationToken cancellationToken, bool isDeep);
+    Task<RequestResult<Source>> ReadAsync(Guid id, CancellationToken cancellationToken, bool isDeep = false);
     Task<RequestResult<IEnumerable<Source>>> ReadByIdsAsync(IEnumerable<Guid> ids, CancellationToken cancellationToken, bool isDeep);
     Task<RequestResult<Source>> UpdateAsync(Source source, CancellationToken cancellationToken);
     Task<RequestResult<IEnumerable<Source>>> UpdateAsync(IEnumerable<Source> sources, CancellationToken cancellationToken);

@@ -16,7 +16,7 @@ public class PrintDataExtractor : IPrintDataExtractor
         _baseFileService = baseFileService;
     }
 
-    public async Task<(TimeSpan? PrintTime, IEnumerable<MCData>? Consumptions, string?  SourceModel)> GetPrintData(
+    public async Task<(TimeSpan? estimatedPrintTime, IEnumerable<MCData>? printedCoordonates, string? PrinterModel)> GetPrintData(
         IFormFile formFile)
     {
         // 解压文件流

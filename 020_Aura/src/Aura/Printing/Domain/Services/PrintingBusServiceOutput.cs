@@ -41,15 +41,17 @@ namespace Aura.Printing.Domain.Services
 
         public async Task InvokeJobAsync(Job job, Source source)
         {
-            InvokeJob message = new InvokeJob(job.Id, job.PrinterId, source.CodeFileName);
-            message.Duration = source.PrintDuration;
-            // Consumptions are grouped per extruder; ExtruderIndex must be a numeric string or
-            // int.Parse throws, e.g. "0" and "1" give keys 0 and 1 with that extruder's materials.
-            message.Consumptions = source.MaterialConsumptions.GroupBy(a => a.ExtruderIndex).Select(a => new
+            InvokeJob message = new InvokeJob(job.Id, job.PrinterId, source.CodeFileName)
             {
-                key=int.Parse(a.Key),
-                value= a.Select(b => new ConsumptionData(b.MaterialName, b.Count, b.MaterialType)).ToList()
-            }).ToDictionary(a => a.key, a => a.value);
+                Duration = source.PrintDuration,
+                // Consumptions are grouped per extruder; ExtruderIndex must be a numeric string or
+                // int.Parse throws, e.g. "0" and "1" give keys 0 and 1 with that extruder's materials.
+                Consumptions = source.MaterialConsumptions.GroupBy(a => a.ExtruderIndex).Select(a => new
+                {
+                    key=int.Parse(a.Key),
+                    value= a.Select(b => new ConsumptionData(b.MaterialName, b.Count, b.MaterialType)).ToList()
+                }).ToDictionary(a => a.key, a => a.value)
+            };
 
             // Job commands go point-to-point to a named queue rather than being published.
             var providerId = Queues.GetUriMassTransit(Queues.MJobInvokeC);
@@ -82,11 +84,13 @@ namespace Aura.Printing.Domain.Services
         public async Task OnCreatePrinterAsync(Printer printer)
         {
             PrinterCreated message = new PrinterCreated(printer.Id, printer.CompanyId, printer.UserId,
-                printer.PrinterModelId, printer.Name, printer.CreationDate);
-            message.SerialNumber = printer.SerialNumber;
-            message.HardwareVersion = printer.HardwareVersion;
-            message.FirmwareVersion = printer.FirmwareVersion;
-            message.FirmwareType = printer.FirmwareType;
+                printer.PrinterModelId, printer.Name, printer.CreationDate)
+            {
+                SerialNumber = printer.SerialNumber,
+                HardwareVersion = printer.HardwareVersion,
+                FirmwareVersion = printer.FirmwareVersion,
+                FirmwareType = printer.FirmwareType
+            };
 
             // Published, not sent, so every consumer of printer events receives it.
             await (_publishEndpoint.Publish(message, _cancellationToken));
@@ -95,11 +99,13 @@ namespace Aura.Printing.Domain.Services
         public async Task OnUpdatePrinterAsync(Printer printer)
         {
             PrinterUpdated message = new PrinterUpdated(printer.Id, printer.CompanyId, printer.UserId,
-                printer.PrinterModelId, printer.Name);
-            message.SerialNumber = printer.SerialNumber;
-            message.HardwareVersion = printer.HardwareVersion;
-            message.FirmwareVersion = printer.FirmwareVersion;
-            message.FirmwareType = printer.FirmwareType;
+                printer.PrinterModelId, printer.Name)
+            {
+                SerialNumber = printer.SerialNumber,
+                HardwareVersion = printer.HardwareVersion,
+                FirmwareVersion = printer.FirmwareVersion,
+                FirmwareType = printer.FirmwareType
+            };
 
             await (_publishEndpoint.Publish(message, _cancellationToken));
         }

@@ -43,7 +43,7 @@ public class HandlerDeleteJob(
         // message.
         if (!readRes.Payload!.Order.HasValue)
         {
-            return new BaseResponse<ResponseJob>(false);
+            return new BaseResponse<ResponseJob>(false, null);
         }
 
         // Deletion goes through the job service, not the repository, with the entity already read.

@@ -47,7 +47,7 @@ public class HandlerReadAdjacentJobs(IJobRepository jobRepository, IJobMapper jo
             // The error goes only to the console, and the response carries no message, unlike the
             // handlers that return ex.Message.
             Console.WriteLine($"Read adjacent jobs failed: {ex.Message}");
-            return new BaseResponse<ResponseJobs>(false);
+            return new BaseResponse<ResponseJobs>(false, null);
         }
     }
 

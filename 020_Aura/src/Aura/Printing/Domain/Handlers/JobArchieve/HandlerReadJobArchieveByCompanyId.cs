@@ -51,7 +51,7 @@ public class HandlerReadJobArchieveByCompanyId
                 SortBy = request.Outer.Outer?.SortBy,
                 SortMode = request.Outer.Outer?.SortMode
             },
-            needFields: request.NeedFields);
+            isDeep: request.NeedFields);
 
         // GR builds the mapped payload only when the repository result allows it; otherwise the
         // repository status passes through, so Payload is not touched on failure.

@@ -50,7 +50,7 @@ public class HandlerReadJobArchievesByPrinterId
                 SortBy = request.Outer.Outer?.SortBy,
                 SortMode = request.Outer.Outer?.SortMode
             },
-            needFields: request.NeedFields);
+            isDeep: request.NeedFields);
 
         // The mapping lambda runs through GR, so a failed repository result is returned as is and
         // its Payload is never mapped.

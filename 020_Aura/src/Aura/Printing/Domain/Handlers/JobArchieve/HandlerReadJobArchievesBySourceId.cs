@@ -49,7 +49,7 @@ public class HandlerReadJobArchievesBySourceId
             SortBy = request.Outer.SortBy,
             SortMode = request.Outer.SortMode
         },
-        needFields: false);
+        isDeep: false);
 
         // GR evaluates the mapping only for a result it accepts, so a failed read passes through
         // without touching Payload.

@@ -50,7 +50,7 @@ public class HandlerReadJobArchievesByUserId
                 SortBy = request.Outer.Outer.SortBy,
                 SortMode = request.Outer.Outer.SortMode
             },
-            needFields: request.NeedFields);
+            isDeep: request.NeedFields);
 
         // On a failed read GR returns the repository status and the mapping lambda is skipped.
         return res.GR(() => new ResponseJobArchieves(res.Payload.Select(a => _jobArchieveMapper.Map(a))));

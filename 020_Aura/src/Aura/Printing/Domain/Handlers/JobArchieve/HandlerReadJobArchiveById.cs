@@ -42,7 +42,7 @@ public class HandlerReadJobArchiveById
     {
         // The needFields flag from the request controls how much of the archive record the
         // repository loads.
-        var res = await _jobArchieveRepository.ReadAsync(request.Outer.Id, needFields: request.NeedFields);
+        var res = await _jobArchieveRepository.ReadAsync(request.Outer.Id, isDeep: request.NeedFields);
 
         // Map receives Payload only inside GR, so a missing record reaches the caller as the
         // repository failure, not as a mapper exception.

@@ -1,7 +1,6 @@
 using Aura.API.Contract.Internal.BaseResponse;
 using Aura.Monolith.API.Contract.Requests.Printer;
 using Aura.Monolith.API.Contract.Responses;
-using Aura.Printing.Domain.AuthorizationHandling.Authorization;
 using Aura.Printing.Domain.Mappers;
 using Aura.Printing.Domain.Repositories;
 using Aura.Util;

@@ -1,6 +1,4 @@
-using Aura.API.Contract.Enums;
 using Aura.API.Contract.Internal.BaseResponse;
-using Aura.API.Contract.Internal.Exceptions;
 using Aura.Monolith.API.Contract.Requests.SourceGroup;
 using Aura.Monolith.API.Contract.Responses;
 using Aura.Printing.Domain.Mappers;

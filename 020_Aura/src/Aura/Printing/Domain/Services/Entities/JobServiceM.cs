@@ -97,10 +97,10 @@ public class JobServiceM : IJobServiceM
     
     public async Task<RequestResult<Job>> CreateRemoteJobAsync(CreateRemoteJobData data)
     {
-        // Tracked read (useNoTracking false). A failed or empty read still returns OK with no
+        // Tracked read (isDeep false). A failed or empty read still returns OK with no
         // payload, so callers must check Payload rather than the status alone.
         var printerJobs = await _jobRepository.ReadByPrinterIdAsync(data.PrinterId, additions: default,
-            useNoTracking: false, _cancellationService.CancellationToken);
+            isDeep: false, _cancellationService.CancellationToken);
 
         if (!printerJobs.IsOk() || printerJobs.Payload == null)
             return new RequestResult<Job>(DbRequestStatus.OK);
@@ -146,8 +146,8 @@ public class JobServiceM : IJobServiceM
             {
                 // The end time is unknown, and an empty consumption list means the archived job
                 // adds zero material and energy to the statistics.
-                var archieve = new PushToArchieveData(currentJob.Payload, actualEndTime: UNKNOWN_ACTUAL_END_TIME,
-                    endStatus: EndStatus.ValidatorChange, Enumerable.Empty<CalculatedMaterialConsumption>());
+                var archieve = new PushToArchieveData(currentJob.Payload, EndTime: UNKNOWN_ACTUAL_END_TIME,
+                    EndStatus: EndStatus.ValidatorChange, Enumerable.Empty<CalculatedMaterialConsumption>());
                 await PushToArchieveAsync(archieve);
             }
 
@@ -207,7 +207,7 @@ public class JobServiceM : IJobServiceM
             return job;
 
         var printerJobs = await _jobRepository.ReadByPrinterIdAsync(job.Payload.PrinterId, default,
-            useNoTracking: false, _cancellationService.CancellationToken);
+            isDeep: false, _cancellationService.CancellationToken);
         if (!printerJobs.IsOk() || printerJobs.Payload == null || !printerJobs.Payload.Any())
             return new RequestResult<Job>(DbRequestStatus.OK);
 
@@ -280,7 +280,7 @@ public class JobServiceM : IJobServiceM
     public virtual async Task UpdateRemoteJobStartAsync(UpdateJobStartData data)
     {
         // Deep read, so Printer is loaded for the hub messages below.
-        var job  = await _jobRepository.ReadAsync(data.JobId, _cancellationService.CancellationToken, deep: true);
+        var job  = await _jobRepository.ReadAsync(data.JobId, _cancellationService.CancellationToken, isDeep: true);
         if (job.IsOk() && job.Payload != null)
         {
             var printerInMemory = _printerInMemoryService.Read(job.Payload.PrinterId);
@@ -549,7 +549,7 @@ public class JobServiceM : IJobServiceM
         List<double> plasticMConsumptions, List<double> fiberMConsumptions)
     {
 
-        var jobResult = await _jobRepository.ReadAsync(jobId, _cancellationToken, deep: IS_DEEP);
+        var jobResult = await _jobRepository.ReadAsync(jobId, _cancellationToken, isDeep: IS_DEEP);
         if (jobResult.IsOk() && jobResult.Payload != null)
         {
             var consumptions = await CalcConsumptions(printerId, plasticMConsumptions, fiberMConsumptions,
@@ -618,7 +618,7 @@ public class JobServiceM : IJobServiceM
     {
         // The in-memory cancel runs before the job read, so it happens even if the job is missing.
         _printerInMemoryService.OnCancelJob(printerId, jobId, filename);
-        var job = await _jobRepository.ReadAsync(jobId, _cancellationToken, deep: IS_DEEP);
+        var job = await _jobRepository.ReadAsync(jobId, _cancellationToken, isDeep: IS_DEEP);
         if (job.IsOk() && job.Payload != null)
         {
             var consumptions = await CalcConsumptions(printerId, plasticMConsumptions, fiberMConsumptions, job.Payload);

@@ -144,7 +144,7 @@ public class SourceGroupServiceM : ISourceGroupServiceM
         if (hasGroupSources)
         {
             // The result of this update is not checked; the group delete runs regardless.
-            await _sourceService.UpdateGroupAsync(groupSourcesRes.Payload!);
+            await _sourceService.UpdateGroupAsync(groupSourcesRes.Payload!, null);
         }
         
         var res = await _sourceGroupRepository.DeleteAsync(sourseGroupId, CancellationToken);

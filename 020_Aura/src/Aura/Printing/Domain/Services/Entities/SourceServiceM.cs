@@ -1,4 +1,3 @@
-using Aura.API.Contract.Const;
 using Aura.Printing.Domain.Entities;
 using Aura.Printing.Domain.Hub;
 using Aura.Printing.Domain.Repositories;

@@ -68,7 +68,7 @@ namespace Aura.Printing.Domain.Handlers.Job
         {
             // In this branch SortMode must have a value, because it is unwrapped with !.Value.
             if (request.Outer.Outer.SortBy != null
-                && request.Outer.Outer.SortBy == JobSortBy.Progress)
+                && request.Outer.Outer.SortBy == JobSortBy.BY_PROGRESS)
             {
                 var byProgress = await _printerInMemoryService.ReadByProgressAsync(request.Outer.Outer.SortMode!.Value, request.Outer.UserId);
 

@@ -1,7 +1,5 @@
 using Aura.API.Contract.Internal;
 using Aura.API.Contract.Internal.BaseResponse;
-using Aura.API.Contract.Requests;
-using Aura.API.Contract.Responses;
 using Aura.Monolith.API.Contract.Requests.Source;
 using Aura.Monolith.API.Contract.Responses;
 using Aura.Printing.Domain.Repositories;

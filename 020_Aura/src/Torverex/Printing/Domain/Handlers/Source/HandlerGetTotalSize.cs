@@ -1,6 +1,5 @@
 using Aura.API.Contract.Internal;
 using Aura.API.Contract.Internal.BaseResponse;
-using Aura.API.Contract.Responses;
 using Aura.API.Contract;
 using Aura.Monolith.API.Contract.Requests.Source;
 using Aura.Monolith.API.Contract.Responses;
