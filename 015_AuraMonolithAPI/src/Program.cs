@@ -46,6 +46,12 @@ builder.Services.AddScoped<IMonolithCompanyRepository, MonolithCompanyRepository
 builder.Services.AddIdentityDomainDI();
 builder.Services.AddMediatR(cfg => cfg.RegisterServicesFromAssemblyContaining<IIdentityCloudSettingsConfigurationService>());
 
+// Monolith parts (004, 006, 019, 022): settings routes, network discovery.
+builder.Services.Configure<Microsoft.AspNetCore.Mvc.MvcOptions>(options =>
+    options.Conventions.Add(new Aura.Monolith.API.Controllers.Settings.SettingsRouteConvention()));
+builder.Services.AddHttpClient("MoonrakerProbe", client => { client.Timeout = TimeSpan.FromSeconds(3); });
+builder.Services.TryAddSingleton<IDeviceDiscoveryService, DeviceDiscoveryService>();
+
 var app = builder.Build();
 
 app.UseMiddleware<ResponseTimeMiddleware>();
