@@ -7,10 +7,11 @@ namespace Aura.Util;
 /// </summary>
 public class DateTimeUtcToTicksConverter : ValueConverter<DateTime, long>
 {
-    public DateTimeUtcToTicksConverter()
+    public DateTimeUtcToTicksConverter(ConverterMappingHints? mappingHints = null)
         : base(
             v => v.Ticks,
-            v => new DateTime(v, DateTimeKind.Utc))
+            v => new DateTime(v, DateTimeKind.Utc),
+            mappingHints)
     {
     }
 }

@@ -30,7 +30,7 @@ public enum JobType
 /// <summary>
 /// Values are explicit and may be stored or sent between services; keep each number fixed.
 /// </summary>
-public enum JobState
+public enum PrintJobState
 {
     /// <summary>
     /// Состояние не определено
@@ -475,7 +475,42 @@ public enum DbRequestStatus
     FileCashBrocken,
 
     /// <summary> Недостаточный уровень доступа</summary>
-    AccessIsDenied
+    AccessIsDenied,
+
+    /// <summary> Request stopped before its end without an exception </summary>
+    OPERATION_STOPPED,
+
+    /// <summary> Request cancelled </summary>
+    CANCELLED,
+
+    /// <summary> Request failed with an error </summary>
+    FAIL,
+
+    // Names the callers use for the same outcomes; each shares the value of the status above it.
+    Ok = OK,
+    Success = OK,
+    BREAK = OPERATION_STOPPED,
+    Break = OPERATION_STOPPED,
+    Aborted = OPERATION_STOPPED,
+    Invalid = OPERATION_STOPPED,
+    BadRequest = OPERATION_STOPPED,
+    BadParameters = OPERATION_STOPPED,
+    ErrDifferentUsers = OPERATION_STOPPED,
+    Conflict = OPERATION_STOPPED,
+    NotFound = OPERATION_STOPPED,
+    NoRecordFound = OPERATION_STOPPED,
+    NoEntry = OPERATION_STOPPED,
+    NoContent = OPERATION_STOPPED,
+    Missing = OPERATION_STOPPED,
+    ValueIsMissing = OPERATION_STOPPED,
+    Cancelled = CANCELLED,
+    Canceled = CANCELLED,
+    OperationCanceled = CANCELLED,
+    CancelledByUser = CANCELLED,
+    Error = FAIL,
+    HardError = FAIL,
+    DbError = FAIL,
+    InternalServerError = FAIL
 }
 
 /// <summary>

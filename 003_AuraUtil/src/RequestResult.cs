@@ -28,7 +28,7 @@ public class RequestResult<T> : RequestResult
 {
     public T? Payload { get; }
 
-    public RequestResult(DbRequestStatus status, T? payload, string? additionalMessage = null)
+    public RequestResult(DbRequestStatus status, T? payload = default, string? additionalMessage = null)
         : base(status, additionalMessage)
     {
         Payload = payload;

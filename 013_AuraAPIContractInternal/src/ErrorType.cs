@@ -7,6 +7,10 @@ namespace Aura.API.Contract.Internal
    {
       Info,
       Warning,
-      Error
+      Error,
+      /// <summary>
+      /// An error reported by the printer.
+      /// </summary>
+      Printer = Error
    }
 }

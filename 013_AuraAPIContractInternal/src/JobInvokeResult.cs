@@ -6,6 +6,8 @@ namespace Aura.API.Contract.Internal
    public enum JobInvokeResult
    {
       Accept,
-      Decline
+      Decline,
+      Success = Accept,
+      Fail = Decline
    }
 }

@@ -11,17 +11,51 @@ namespace Aura.API.Contract
         Pause,
         Cancel,
         Resume,
-        Finish
+        Finish,
+        /// <summary>
+        /// The job is running on the printer.
+        /// </summary>
+        Printing,
+        /// <summary>
+        /// Paused by the printer on a cold pause and not yet halted.
+        /// </summary>
+        PausingAfterColdPause,
+
+        // Names the callers use for the same states; each shares the value of the state it names.
+        Created = NotStarted,
+        Started = Start,
+        Paused = Pause,
+        Cancelled = Cancel,
+        Resumed = Resume,
+        Finished = Finish,
+        JobDone = Finish,
+        Running = Printing,
+        Printed = Printing
     }
     public enum EndStatus
     {
         SUCCESS,
         CANCELLED,
-        UNKNOWN
+        UNKNOWN,
+        /// <summary>
+        /// The job did not end in a print.
+        /// </summary>
+        Failed,
+
+        // Names the callers use for the same end states.
+        Successful = SUCCESS,
+        Finished = SUCCESS,
+        Cancelled = CANCELLED,
+        /// <summary>
+        /// The job was ended by what the printer reported, so how it ended is not known.
+        /// </summary>
+        ValidatorChange = UNKNOWN
     }
     public enum MaterialType
     {
         PLASTIC,
-        FIBER
+        FIBER,
+        Plastic = PLASTIC,
+        Fiber = FIBER
     }
 }

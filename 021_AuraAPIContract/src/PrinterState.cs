@@ -15,6 +15,10 @@ namespace Aura.API.Contract
         PrintFinished,
         Halted,
         UpdatingFirmware,
-        Disconnected
+        Disconnected,
+
+        // Names the callers use for the idle printer that can take a job.
+        Waiting = Idle,
+        Ready = Idle
     }
 }

@@ -6,6 +6,11 @@ namespace Aura.API.Contract
     public enum SortMode
     {
         ASC,
-        DESC
+        DESC,
+        Ascending = ASC,
+        ASCENDING = ASC,
+        LessToGreat = ASC,
+        Descending = DESC,
+        GreatToLess = DESC
     }
 }

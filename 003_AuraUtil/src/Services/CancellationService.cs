@@ -6,7 +6,7 @@ namespace Aura.Util.Services;
 /// Holds one replaceable token source, so callers can cancel the current round of work and then
 /// start a new one.
 /// </summary>
-public class CancellationService
+public class CancellationService : ICancellationService
 {
     private CancellationTokenSource _source;
     
@@ -15,6 +15,8 @@ public class CancellationService
     /// sees later cancels.
     /// </summary>
     public virtual CancellationToken Token => _source.Token;
+
+    public CancellationToken CancellationToken => Token;
 
     public CancellationService()
     {

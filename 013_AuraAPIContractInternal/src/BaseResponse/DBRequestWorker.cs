@@ -10,32 +10,32 @@ namespace Aura.API.Contract.Internal.BaseResponse
    /// </summary>
    public static class DBRequestWorker
    {
-      public static API.Contract.BaseResponse.BaseResponse GetBaseResponse(this RequestResult source)
+      public static API.Contract.Internal.BaseResponse.BaseResponse GetBaseResponse(this RequestResult source)
       {
          switch (source.Status)
          {
             // A cancelled request still reports success = true, yet it carries the cancelled
             // message and code, so callers must check ErrorCode as well as Success.
             case DbRequestStatus.CANCELLED:
-               return new API.Contract.BaseResponse.BaseResponse(
+               return new API.Contract.Internal.BaseResponse.BaseResponse(
                   true,
                   Errors.Cancelled,
                   ApiErrorCodes.CommonCancelled
                );
             case DbRequestStatus.BREAK:
-               return new API.Contract.BaseResponse.BaseResponse(
+               return new API.Contract.Internal.BaseResponse.BaseResponse(
                   false,
                   Errors.OperationTerminated,
                   ApiErrorCodes.CommonOperationStopped
                );
             case DbRequestStatus.FAIL:
-               return new API.Contract.BaseResponse.BaseResponse(
+               return new API.Contract.Internal.BaseResponse.BaseResponse(
                   false,
                   Errors.InternalServerError,
                   ApiErrorCodes.CommonInternalError
                );
             case DbRequestStatus.OK:
-               return new API.Contract.BaseResponse.BaseResponse(true);
+               return new API.Contract.Internal.BaseResponse.BaseResponse(true);
             default:
                // Any status outside the four handled values throws, so a new DbRequestStatus
                // member needs a case here.
@@ -47,20 +47,20 @@ namespace Aura.API.Contract.Internal.BaseResponse
       /// Same mapping as the non-generic overload, except that OK with a null Payload is reported
       /// as stopped, not as success.
       /// </summary>
-      public static API.Contract.BaseResponse.BaseResponse GetBaseResponse<T>(this RequestResult<T> source)
+      public static API.Contract.Internal.BaseResponse.BaseResponse GetBaseResponse<T>(this RequestResult<T> source)
          where T : class
       {
          switch (source.Status)
          {
             case DbRequestStatus.CANCELLED:
-               return new API.Contract.BaseResponse.BaseResponse(
+               return new API.Contract.Internal.BaseResponse.BaseResponse(
                   true,
                   Errors.Cancelled,
                   ApiErrorCodes.CommonCancelled
                );
             case DbRequestStatus.OK:
                if (source.Payload == null)
-                  return new API.Contract.BaseResponse.BaseResponse(
+                  return new API.Contract.Internal.BaseResponse.BaseResponse(
                      false,
                      Errors.OperationTerminated,
                      ApiErrorCodes.CommonOperationStopped
@@ -69,16 +69,16 @@ namespace Aura.API.Contract.Internal.BaseResponse
                // Only reached with a non-null Payload; success here carries an empty error
                // message.
                if (source.Payload != null)
-                  return new API.Contract.BaseResponse.BaseResponse(true, "");
+                  return new API.Contract.Internal.BaseResponse.BaseResponse(true, "");
                break;
             case DbRequestStatus.BREAK:
-               return new API.Contract.BaseResponse.BaseResponse(
+               return new API.Contract.Internal.BaseResponse.BaseResponse(
                   false,
                   Errors.OperationTerminated,
                   ApiErrorCodes.CommonOperationStopped
                );
             case DbRequestStatus.FAIL:
-               return new API.Contract.BaseResponse.BaseResponse(
+               return new API.Contract.Internal.BaseResponse.BaseResponse(
                   false,
                   Errors.InternalServerError,
                   ApiErrorCodes.CommonInternalError
@@ -93,17 +93,17 @@ namespace Aura.API.Contract.Internal.BaseResponse
       /// Copies Success, ErrorMessage, ErrorCode and TraceId unchanged, so the payload never alters
       /// the outcome.
       /// </summary>
-      public static API.Contract.BaseResponse.BaseResponse<T> Fill<T>(
-         this API.Contract.BaseResponse.BaseResponse response,
+      public static API.Contract.Internal.BaseResponse.BaseResponse<T> Fill<T>(
+         this API.Contract.Internal.BaseResponse.BaseResponse response,
          T payload
       )
          where T : class
       {
-         return new API.Contract.BaseResponse.BaseResponse<T>(response.Success, payload, response.ErrorMessage, response.ErrorCode, response.TraceId);
+         return new API.Contract.Internal.BaseResponse.BaseResponse<T>(response.Success, payload, response.ErrorMessage, response.ErrorCode, response.TraceId);
       }
 
-      public static API.Contract.BaseResponse.BaseResponse<T1> FillNew<T, T1>(
-         this API.Contract.BaseResponse.BaseResponse response,
+      public static API.Contract.Internal.BaseResponse.BaseResponse<T1> FillNew<T, T1>(
+         this API.Contract.Internal.BaseResponse.BaseResponse response,
          RequestResult<T> result,
          Func<T1> getPayload
       )
@@ -112,16 +112,16 @@ namespace Aura.API.Contract.Internal.BaseResponse
          // getPayload runs only when the request is OK and has a payload; otherwise the payload is
          // default(T1), which is null because T1 is a class.
          if (result.IsOk() && result.Payload != null)
-            return new API.Contract.BaseResponse.BaseResponse<T1>(response.Success, getPayload(), response.ErrorMessage, response.ErrorCode, response.TraceId);
+            return new API.Contract.Internal.BaseResponse.BaseResponse<T1>(response.Success, getPayload(), response.ErrorMessage, response.ErrorCode, response.TraceId);
 
-         return new API.Contract.BaseResponse.BaseResponse<T1>(response.Success, default(T1)!, response.ErrorMessage, response.ErrorCode, response.TraceId);
+         return new API.Contract.Internal.BaseResponse.BaseResponse<T1>(response.Success, default(T1)!, response.ErrorMessage, response.ErrorCode, response.TraceId);
       }
 
       /// <summary>
       /// Builds the status response and then the typed payload in one step; getPayload runs only on
       /// OK with a non-null Payload.
       /// </summary>
-      public static API.Contract.BaseResponse.BaseResponse<T1> GR<T, T1>(
+      public static API.Contract.Internal.BaseResponse.BaseResponse<T1> GR<T, T1>(
          this RequestResult<T> source,
          Func<T1> getPayload
       )
@@ -131,26 +131,26 @@ namespace Aura.API.Contract.Internal.BaseResponse
          // success, where it replaces the empty text.
          var response = source.Status switch
          {
-            DbRequestStatus.CANCELLED => new API.Contract.BaseResponse.BaseResponse(
+            DbRequestStatus.CANCELLED => new API.Contract.Internal.BaseResponse.BaseResponse(
                true,
                getErrorMessage(Errors.Cancelled),
                ApiErrorCodes.CommonCancelled
             ),
             DbRequestStatus.OK => source.Payload == null
-               ? new API.Contract.BaseResponse.BaseResponse(
+               ? new API.Contract.Internal.BaseResponse.BaseResponse(
                   false,
                   getErrorMessage(Errors.OperationTerminated),
                   ApiErrorCodes.CommonOperationStopped
                )
                : source.Payload != null
-                  ? new API.Contract.BaseResponse.BaseResponse(true, getErrorMessage(""))
+                  ? new API.Contract.Internal.BaseResponse.BaseResponse(true, getErrorMessage(""))
                   : throw new ArgumentOutOfRangeException(),
-            DbRequestStatus.BREAK => new API.Contract.BaseResponse.BaseResponse(
+            DbRequestStatus.BREAK => new API.Contract.Internal.BaseResponse.BaseResponse(
                false,
                getErrorMessage(Errors.OperationTerminated),
                ApiErrorCodes.CommonOperationStopped
             ),
-            DbRequestStatus.FAIL => new API.Contract.BaseResponse.BaseResponse(
+            DbRequestStatus.FAIL => new API.Contract.Internal.BaseResponse.BaseResponse(
                false,
                getErrorMessage(Errors.InternalServerError),
                ApiErrorCodes.CommonInternalError

@@ -7,5 +7,6 @@ public enum EmailSenderType
 {
     SMTP,
     Sendgrid,
+    SendGrid = Sendgrid,
     Azure
 }

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Options;
-using MimeTypes;
 using Azure.Storage.Blobs;
 using Azure.Storage.Sas;
 
@@ -76,7 +75,7 @@ public class AzureFileService : FileService
 		{
 			BlobContainerName = _containerName,
 			BlobName = GetDestinationName(path),
-			ContentType = MimeTypeMap.GetMimeType(path),
+			ContentType = MimeTypes.GetMimeType(path),
 			Resource = "b",
 			StartsOn = DateTimeOffset.UtcNow,
 			ExpiresOn = DateTimeOffset.UtcNow.AddDays(1)
@@ -239,7 +238,7 @@ public class AzureFileService : FileService
         try
         {
 	        List<Task> tasks = [];
-	        var blobs = blobContainerClient.GetBlobsAsync(prefix: dirPath);
+	        var blobs = blobContainerClient.GetBlobsAsync(Azure.Storage.Blobs.Models.BlobTraits.None, Azure.Storage.Blobs.Models.BlobStates.None, dirPath, default);
 	        await foreach (var item in blobs)
 	        {
 		        tasks.Add(blobContainerClient.DeleteBlobIfExistsAsync(item.Name));

@@ -5,5 +5,6 @@ namespace Aura.Identity.API.Contract.Requests.Company;
 /// </summary>
 public enum CompanySortBy
 {
-    BY_NAME
+    BY_NAME,
+    Name = BY_NAME
 }

@@ -5,7 +5,10 @@ public enum UserSortBy
     BY_EMAIL,
     BY_FULL_NAME,
     BY_PRINTS,
-    BY_LAST_SEEN
+    BY_LAST_SEEN,
+    Email = BY_EMAIL,
+    FullName = BY_FULL_NAME,
+    LastSeen = BY_LAST_SEEN
 }
 
 /// <summary>
@@ -13,5 +16,6 @@ public enum UserSortBy
 /// </summary>
 public enum ActionCaller
 {
-    Me, Admin
+    Me, Admin,
+    Client = Me
 }
