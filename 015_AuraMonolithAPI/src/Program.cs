@@ -10,6 +10,7 @@ using Aura.Identity.Infrastructure.Data;
 using Aura.Identity.Infrastructure.Repositories;
 using Aura.Monolith.Domain.Services;
 using Aura.Util;
+using Aura.Util.Services;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 
