@@ -1,7 +1,5 @@
 using Aura.Models.Limits;
-using Aura2.Aura.Models.Calculations;
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.Profiles;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Aura.Models.Entities

@@ -19,7 +19,6 @@ namespace Aura.Models.Entities
         /// means no override is set. Keep the pair's types in step: the override must stay the
         /// nullable form of the base type.
         /// </summary>
-        public virtual double? BottomMostSkinInfillExtendIntoPerimeterRatioOver { get; set; }
 
         public virtual SolidInfillType BottomIntermediateSkinInfillPattern { get; set; }
         public virtual SolidInfillType? BottomIntermediateSkinInfillPatternOver { get; set; }
@@ -39,8 +38,6 @@ namespace Aura.Models.Entities
         public virtual double BottomIntermediateSkinInfillAngle { get; set; }
         public virtual double? BottomIntermediateSkinInfillAngleOver { get; set; }
         public virtual double? BottomIntermediateSkinInfillAngleStepOver { get; set; }
-        public virtual double BottomIntermediateSkinInfillExtendIntoPerimeterRatio { get; set; }
-        public virtual double? BottomIntermediateSkinInfillExtendIntoPerimeterRatioOver { get; set; }
         public virtual SolidInfillType BridgeInfillPattern { get; set; }
         public virtual SolidInfillType? BridgeInfillPatternOver { get; set; }
         public virtual double BridgeExtrusionMultP { get; set; }
@@ -52,8 +49,6 @@ namespace Aura.Models.Entities
         public virtual int? BridgeSpeedOver { get; set; }
         public virtual double BridgeInfillAngle { get; set; }
         public virtual double? BridgeInfillAngleOver { get; set; }
-        public virtual double BridgeInfillExtendIntoPerimeterRatio { get; set; }
-        public virtual double? BridgeInfillExtendIntoPerimeterRatioOver { get; set; }
         public virtual SolidInfillType OverhangInfillPattern { get; set; }
         public virtual SolidInfillType? OverhangInfillPatternOver { get; set; }
         public virtual double OverhangExtrusionMultP { get; set; }
@@ -116,8 +111,6 @@ namespace Aura.Models.Entities
 
         public virtual double OverhangInfillAngle { get; set; }
         public virtual double? OverhangInfillAngleOver { get; set; }
-        public virtual double OverhangInfillExtendIntoPerimeterRatio { get; set; }
-        public virtual double? OverhangInfillExtendIntoPerimeterRatioOver { get; set; }
 
         public virtual SolidInfillType ReplaceFiberPlasticSolidInfillPattern { get; set; }
         public virtual SolidInfillType? ReplaceFiberPlasticSolidInfillPatternOver { get; set; }
@@ -131,8 +124,6 @@ namespace Aura.Models.Entities
         public virtual double ReplaceFiberPlasticSolidInfillAngle { get; set; }
         public virtual double? ReplaceFiberPlasticSolidInfillAngleOver { get; set; }
         public virtual double? ReplaceFiberPlasticSolidInfillAngleStepOver { get; set; }
-        public virtual double ReplaceFiberPlasticSolidInfillExtendIntoPerimeterRatio { get; set; }
-        public virtual double? ReplaceFiberPlasticSolidInfillExtendIntoPerimeterRatioOver { get; set; }
         /// <summary>
         /// TopUseMicroInfill and PutFiberSeamOnLongestEdgeEnd have no "Over" twin. Unlike their
         /// neighbours, they cannot be overridden per profile.

@@ -1,7 +1,5 @@
 using System.Text.Json.Serialization;
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.Helpers;
-using Aura2.SlicingProfile;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Aura.Models.Entities

@@ -1,9 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;
-using Aura2.Aura.Environment.Interface;
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.Interface;
-using Aura2.Extensions;
 using Aura2.SettingsDB.Enums;
 
 namespace Aura.Models.Entities

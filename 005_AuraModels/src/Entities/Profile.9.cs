@@ -1,26 +1,4 @@
-using Aura.Models.Converters;
 using Aura2.Aura.Models.Enums;
-using Aura2SlicingEngine;
-using Aura2SlicingEngine.Enums;
-using Aura2SlicingEngine.FillPatterns;
-using Aura2SlicingEngine.FillPatterns.ClassicFillEngine.SqCell;
-using Aura2SlicingEngine.LayerParts.UnexpandedInfillPasses.Paths;
-using Aura2SlicingEngine.NW.AutomatedPrintStarts;
-using Aura2SlicingEngine.NW.Extruder;
-using Aura2SlicingEngine.NW.Extruder.ExtruderFlow;
-using Aura2SlicingEngine.NW.Fiber;
-using Aura2SlicingEngine.NW.Fiber.PrintOrder;
-using Aura2SlicingEngine.NW.Fiber.Scarf;
-using Aura2SlicingEngine.NW.Fiber.Unit;
-using Aura2SlicingEngine.NW.Nozzle;
-using Aura2SlicingEngine.NW.PrintMode;
-using Aura2SlicingEngine.PrintTimeCalculator;
-using Aura2SlicingEngine.Support;
-using Aura2SlicingEngine.SupportPowerfill;
-using Aura2SlicingEngine.Walls;
-using Aura2SlicingEngine.Walls.Refillers;
-using Aura2SlicingEngine.WipeTowerGeneration;
-using FillPatternType = Aura2SlicingEngine.WipeTowerGeneration.FillPatternType;
 
 namespace Aura.Models.Entities;
 

@@ -1,6 +1,4 @@
-using Aura.Models.Cloning;
 using Aura2.SettingsDB.Enums;
-using Aura2.SettingsDB.MaterialsDB;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -484,12 +482,6 @@ namespace Aura.Models.Entities
         /// </summary>
         [Range(double.MinValue, double.MaxValue)]
         public virtual double? BottomMostSkinInfillAngleOver { get; set; }
-
-        /// <summary>
-        /// BottomMostSkinInfillExtendIntoPerimeterRatio
-        /// </summary>
-        [Range(double.MinValue, double.MaxValue)]
-        public virtual double BottomMostSkinInfillExtendIntoPerimeterRatio { get; set; } = 5.0;
 
         #endregion
     }

@@ -563,8 +563,6 @@ public partial class Profile : ISetting
     public virtual double TopMostSkinInfillAngle { get; set; }
     public virtual double? TopMostSkinInfillAngleOver { get; set; }
     
-    public virtual double TopMostSkinInfillExtendIntoPerimeterRatio { get; set; }
-    public virtual double? TopMostSkinInfillExtendIntoPerimeterRatioOver { get; set; }
     
     public virtual SolidInfillType TopIntermediateSkinInfillPattern { get; set; }
     public virtual SolidInfillType? TopIntermediateSkinInfillPatternOver { get; set; }
@@ -581,8 +579,6 @@ public partial class Profile : ISetting
     public virtual double TopIntermediateSkinInfillAngle { get; set; }
     public virtual double? TopIntermediateSkinInfillAngleOver { get; set; }
     
-    public virtual double TopIntermediateSkinInfillExtendIntoPerimeterRatio { get; set; }
-    public virtual double? TopIntermediateSkinInfillExtendIntoPerimeterRatioOver { get; set; }
     
     public virtual SolidInfillType BottomSkinInfillPattern { get; set; }
     public virtual SolidInfillType? BottomSkinInfillPatternOver { get; set; }
@@ -599,8 +595,6 @@ public partial class Profile : ISetting
     public virtual double BottomSkinInfillAngle { get; set; }
     public virtual double? BottomSkinInfillAngleOver { get; set; }
     
-    public virtual double BottomSkinInfillExtendIntoPerimeterRatio { get; set; }
-    public virtual double? BottomSkinInfillExtendIntoPerimeterRatioOver { get; set; }
     
     public virtual MicroInfillType InfillPMicroFillPattern { get; set; }
     public virtual MicroInfillType? InfillPMicroFillPatternOver { get; set; }

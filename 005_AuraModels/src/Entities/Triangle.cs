@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using Aura.Models.Converters;
 
 namespace Aura.Models.Entities;
 

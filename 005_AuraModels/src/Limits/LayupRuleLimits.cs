@@ -17,7 +17,7 @@ namespace Aura.Models.Limits
 		public ValueInfoLimit<int> InsetXPOuterWithFiberCount { get; set; } = new(Edition.MultiMaterial, 1, 0, 10000);
 		public ValueInfoLimit<int> InsetXPInnerWithFiberCount { get; set; } = new(Edition.MultiMaterial, 1, 0, 10000);
 		public ValueInfo<bool> GenerateFiberInfill { get; set; } = new(Edition.MultiMaterial, false);
-		public ValueInfo<FiberInfillType> InfillFType { get; set; } = new(Edition.MultiMaterial, FiberInfillType.Rhombic);
+		public ValueInfo<FiberInfillType> InfillFType { get; set; } = new(Edition.MultiMaterial, FiberInfillType.CELLULAR_RHOMBIC);
 		/// <summary>
 		/// Fibre fill densities are capped at 80 here, while the mask rule copy allows up to 100
 		/// for rhombic, anisogrid and isogrid.
@@ -49,7 +49,7 @@ namespace Aura.Models.Limits
 		public ValueInfoLimit<int> InfillPCellularMultiLineCount { get; set; } = new(Edition.MultiMaterial, 1, 1, 10);
 		public ValueInfoLimit<double> InfillPCellularAnchorLengthMM { get; set; } = new(Edition.MultiMaterial, 2, 0, 1000d);
 		public ValueInfoLimit<double> InfillPCellularAnchorMaximumLengthMM { get; set; } = new(Edition.MultiMaterial, 20, 0, 1000d);
-		public ValueInfo<InfillType> InfillPCellularFillType { get; set; } = new(Edition.MultiMaterial, InfillType.Linear);
+		public ValueInfo<InfillType> InfillPCellularFillType { get; set; } = new(Edition.MultiMaterial, InfillType.LINE);
 		public ValueInfoLimit<double> InfillPCellularFillAngle { get; set; } = new(Edition.MultiMaterial, 0, 0, 360d);
 		/// <summary>
 		/// The step may be negative, so its range runs from -360 to 360 while the base angle stays

@@ -30,7 +30,7 @@ namespace Aura.Models.Limits
 		public ValueInfoLimit<int> InsetXPOuterWithFiberCount { get; set; } = new(Edition.Professional, 1, 0, 10000);
 		public ValueInfoLimit<int> InsetXPInnerWithFiberCount { get; set; } = new(Edition.Professional, 1, 0, 10000);
 		public ValueInfo<bool> GenerateFiberInfill { get; set; } = new(Edition.Professional, false);
-		public ValueInfo<FiberInfillType> InfillFType { get; set; } = new(Edition.MultiMaterial, FiberInfillType.Rhombic);
+		public ValueInfo<FiberInfillType> InfillFType { get; set; } = new(Edition.MultiMaterial, FiberInfillType.CELLULAR_RHOMBIC);
 		/// <summary>
 		/// Density caps are not uniform: rhombic, anisogrid and isogrid allow 100, tetragrid keeps
 		/// 80.
@@ -56,7 +56,7 @@ namespace Aura.Models.Limits
 		/// The cellular fill type, angle and step require Professional here, where the layup rule
 		/// versions require MultiMaterial.
 		/// </summary>
-		public ValueInfo<InfillType> InfillPCellularFillType { get; set; } = new(Edition.Professional, InfillType.Linear);
+		public ValueInfo<InfillType> InfillPCellularFillType { get; set; } = new(Edition.Professional, InfillType.LINE);
 		public ValueInfoLimit<double> InfillPCellularFillAngle { get; set; } = new(Edition.Professional, 0, 0, 360d);
 		public ValueInfoLimit<double> InfillPCellularFillAngleStep { get; set; } = new(Edition.Professional, 0, -360d, 360d);
 		public ValueInfoLimit<int> InfillSTopLayerCount { get; set; } = new(Edition.Professional, 3, 0, 10000);

@@ -45,7 +45,7 @@ namespace Aura.Models.Limits
         {
             ClassicSupportFlowValidator.Validate(
                 generateSupport,
-                (SupportType)(supportType ?? (int)SupportType.Tree),
+                (SupportType)(supportType ?? (int)SupportType.TREE),
                 referenceLayerHeight,supportWidth,
                 interfaceWidth,            generateTopInterface, topInterfaceLayers,
                 generateBottomInterface,       bottomInterfaceLayers);
@@ -418,12 +418,12 @@ namespace Aura.Models.Limits
             bool roundHeight;
             // Normal support converts heights without rounding. Tree and hybrid styles use the
             // rounding conversion (roundHeight below).
-            if (supportType == SupportType.Normal)
+            if (supportType == SupportType.NORMAL)
             {
                 modeName = "ClassicSupport";
                 roundHeight = false;
             }
-            else if (supportType == SupportType.Tree)
+            else if (supportType == SupportType.TREE)
             {
                 var style = (TreeSupportStyle)(int)Value(
                     "CurrentTreeSupportStyle");
@@ -431,8 +431,8 @@ namespace Aura.Models.Limits
                 // its own HybridSupport settings, and any other style produces an empty name and
                 // skips validation.
                 modeName = style is TreeSupportStyle.Normal or
-                    TreeSupportStyle.Organic ? "TreeSupport" :
-                    (style == TreeSupportStyle.Hybrid ? "HybridSupport" :
+                    TreeSupportStyle.ORGANIC ? "TreeSupport" :
+                    (style == TreeSupportStyle.HYBRID ? "HybridSupport" :
                     string.Empty);
                 if (modeName.Length == 0) return;
                 roundHeight = true;
@@ -739,7 +739,7 @@ namespace Aura.Models.Limits
         /// <summary>Pattern family for the plastic cellular print state.</summary>
         public ValueInfo<InfillType> InfillPCellularFillType { get; set; } =
             new(ProfileEdition.Diagnostic,
-                InfillType.Honeycomb);
+                InfillType.HONEYCOMB);
 
         /// <summary>Infill density percentage for the plastic cellular pattern.
         /// Range [0, 100].</summary>
@@ -1100,7 +1100,7 @@ namespace Aura.Models.Limits
         public ValueInfo<bool> GenerateFiberInfill { get; set; } = new ValueInfo<bool>(ProfileEdition.All, false);
 
         /// <summary>Selects the fiber infill pattern type.</summary>
-        public ValueInfo<FiberInfillType> InfillFType { get; set; } = new ValueInfo<FiberInfillType>(ProfileEdition.All, Aura2.Aura.Models.Enums.FiberInfillType.Rhombical);
+        public ValueInfo<FiberInfillType> InfillFType { get; set; } = new ValueInfo<FiberInfillType>(ProfileEdition.All, Aura2.Aura.Models.Enums.FiberInfillType.CELLULAR_RHOMBIC);
 
         /// <summary>Fiber fill density in percent for the rhombic pattern. Range [0, 80].</summary>
         public ValueInfoLimit<int> InfillFRhombicFillDensity { get; set; } = new ValueInfoLimit<int>(ProfileEdition.All, 30, 0, 80);

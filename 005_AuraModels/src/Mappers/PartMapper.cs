@@ -29,7 +29,7 @@ namespace Aura.Models.Mappers
             Toolpath toolpath = null;
             var type = dto.Type.GetValueOrDefault();
 
-            if (type == ModelType.Toolpath)
+            if (type == ModelType.TOOLPATH)
             {
                 toolpath = LoadToolpath(dto.Model);
             }

@@ -1,8 +1,4 @@
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.Logic;
-using Aura2.Aura.Models.Logic.JsonConverters;
-using Aura2.JsonConverters;
-using Aura2.SettingsDB.Entities;
 using Aura2.SettingsDB.Enums;
 using System.Text.Json;
 using System.Text.Json.Serialization;

@@ -1,4 +1,3 @@
-using Aura.Models.DTO.SettingsDB;
 using Aura2.Aura.Models.Enums;
 using Aura2.SettingsDB.Enums;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using Aura.Models.Entities;
-using Aura2SlicingEngine.Settings.Enums;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;
 

@@ -1,15 +1,3 @@
-using Aura.Models.Entities.ExtruderCNS;
-using Aura.Models.Entities.ExtruderTypeNS;
-using Aura.Models.Entities.LayupRuleNS;
-using Aura.Models.Entities.MaskPartNS;
-using Aura.Models.Entities.PartNS;
-using Aura.Models.Entities.PrinterNs;
-using Aura.Models.Entities.ProfileNS;
-using Aura.Models.Entities.ProfilesMaterialsNS;
-using Aura.Models.Entities.SlotNS;
-using Aura.Models.Entities.SlotsExtrudersMaterialsNS;
-using Aura.Models.Entities.SpoolTypeFiber;
-using Aura.Models.Entities.SpoolTypePlastic;
 
 namespace Aura.Models.Entities.Project;
 

@@ -1,4 +1,3 @@
-using Aura.Models.Entities.SlotsExtrudersMaterialsNS;
 
 namespace Aura.Models.Entities.Project;
 

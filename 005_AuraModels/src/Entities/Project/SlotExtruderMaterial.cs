@@ -1,6 +1,4 @@
 using System.Text.Json.Serialization;
-using Aura.Models.Entities.LayupRuleNS;
-using Aura.Models.Entities.SlotNS;
 
 namespace Aura.Models.Entities.Project;
 

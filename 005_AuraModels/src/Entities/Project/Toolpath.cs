@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using geometry3Sharp;
 
 namespace Aura.Models.Entities.Project;
 

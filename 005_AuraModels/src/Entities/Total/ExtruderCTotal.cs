@@ -1,4 +1,3 @@
-using Aura.Models.Entities.Summary;
 
 namespace Aura.Models.Entities.Total;
 

@@ -1,6 +1,3 @@
-using Aura.Services.Models;
-using Aura2SlicingEngine.Geometry;
-using geometry3Sharp;
 
 namespace Aura.Models.Entities.Total;
 

@@ -1,4 +1,3 @@
-using Aura.Models.DTOs.JsonBody.SlicingOptions;
 
 namespace Aura.Models.Entities.Total;
 

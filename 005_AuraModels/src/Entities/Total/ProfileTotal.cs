@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.CompilerServices;
 using Aura2.Aura.Engine.Util;
-using Gcode2.BaseFlowElements;
 using Aura.Models.Entities.Project;
 
 namespace Aura.Models.Entities.Total

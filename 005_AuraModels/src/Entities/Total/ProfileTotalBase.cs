@@ -493,13 +493,13 @@ public class ProfileTotalBase
         SetProfileTotal(profile);
         // A global modifier also sets Inset0Count and the solid bottom/top layer count; an inside
         // modifier changes only the perimeter and infill structure.
-        if (mask.MaskType == MaskType.GlobalModifierPart)
+        if (mask.MaskType == MaskType.FULL_MASK)
         {
             SetFullMask(mask);
             return;
         }
 
-        if (mask.MaskType == MaskType.InsideModifierPart)
+        if (mask.MaskType == MaskType.INTERNAL_MASK)
         {
             SetInternalMask(mask);
             return;
@@ -549,23 +549,23 @@ public class ProfileTotalBase
             InfillFType = layupRule.InfillFType;
             // InfillFAnisogridRibPlacement is never taken from the rule, so it always stays as in
             // the source set.
-            if (layupRule.InfillFType == FiberInfillType.Solid)
+            if (layupRule.InfillFType == FiberInfillType.SOLID)
                 InfillFSolidAngleList = layupRule.InfillFSolidAngleList;
-            if (layupRule.InfillFType == FiberInfillType.Rhombic)
+            if (layupRule.InfillFType == FiberInfillType.CELLULAR_RHOMBIC)
                 InfillFRhombicFillDensity = layupRule.InfillFRhombicFillDensity;
-            if (layupRule.InfillFType == FiberInfillType.Rhombic)
+            if (layupRule.InfillFType == FiberInfillType.CELLULAR_RHOMBIC)
                 InfillFRhombicFirstRibAngle = layupRule.InfillFRhombicFirstRibAngle;
-            if (layupRule.InfillFType == FiberInfillType.Rhombic)
+            if (layupRule.InfillFType == FiberInfillType.CELLULAR_RHOMBIC)
                 InfillFRhombicSecondRibAngle = layupRule.InfillFRhombicSecondRibAngle;
-            if (layupRule.InfillFType == FiberInfillType.Isogrid)
+            if (layupRule.InfillFType == FiberInfillType.CELLULAR_ISOGRID)
                 InfillFIsogridFillDensity = layupRule.InfillFIsogridFillDensity;
-            if (layupRule.InfillFType == FiberInfillType.Isogrid)
+            if (layupRule.InfillFType == FiberInfillType.CELLULAR_ISOGRID)
                 InfillFIsogridFillAngle = layupRule.InfillFIsogridFillAngle;
-            if (layupRule.InfillFType == FiberInfillType.Anisogrid)
+            if (layupRule.InfillFType == FiberInfillType.CELLULAR_ANISOGRID)
                 InfillFAnisogridFillDensity = layupRule.InfillFAnisogridFillDensity;
-            if (layupRule.InfillFType == FiberInfillType.Anisogrid)
+            if (layupRule.InfillFType == FiberInfillType.CELLULAR_ANISOGRID)
                 InfillFAnisogridFillAngle = layupRule.InfillFAnisogridFillAngle;
-            if (layupRule.InfillFType == FiberInfillType.Anisogrid)
+            if (layupRule.InfillFType == FiberInfillType.CELLULAR_ANISOGRID)
                 InfillFAnisogridRibsAngle = layupRule.InfillFAnisogridRibsAngle;
         }
         else
@@ -614,23 +614,23 @@ public class ProfileTotalBase
             // keep the source values.
             switch (mask.InfillFType)
             {
-                case FiberInfillType.Solid:
+                case FiberInfillType.SOLID:
                     InfillFSolidAngleList = mask.InfillFSolidAngleList;
                     break;
-                case FiberInfillType.Rhombic:
+                case FiberInfillType.CELLULAR_RHOMBIC:
                     InfillFRhombicFillDensity = mask.InfillFRhombicFillDensity;
                     InfillFRhombicFirstRibAngle = mask.InfillFRhombicFirstRibAngle;
                     InfillFRhombicSecondRibAngle = mask.InfillFRhombicSecondRibAngle;
                     break;
-                case FiberInfillType.Isogrid:
+                case FiberInfillType.CELLULAR_ISOGRID:
                     InfillFIsogridFillDensity = mask.InfillFIsogridFillDensity;
                     InfillFIsogridFillAngle = mask.InfillFIsogridFillAngle;
                     break;
-                case FiberInfillType.Anisogrid:
+                case FiberInfillType.CELLULAR_ANISOGRID:
                     InfillFAnisogridFillDensity = mask.InfillFAnisogridFillDensity;
                     InfillFAnisogridFillAngle = mask.InfillFAnisogridFillAngle;
                     break;
-                case FiberInfillType.Tetragrid:
+                case FiberInfillType.CELLULAR_TETRAGRID:
                     InfillFTetragridFillDensity = mask.InfillFTetragridFillDensity;
                     InfillFTetragridFillAngle = mask.InfillFTetragridFillAngle;
                     InfillFTetragridRibsAngle = mask.InfillFTetragridRibsAngle;

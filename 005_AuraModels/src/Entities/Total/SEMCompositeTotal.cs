@@ -1,4 +1,3 @@
-using Aura.Models.Entities.Printer;
 using Aura.Models.Entities.Project;
 using System.Text.Json.Serialization;
 

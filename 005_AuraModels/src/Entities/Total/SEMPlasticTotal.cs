@@ -1,5 +1,4 @@
 using Aura.Models.Entities.Project;
-using Aura.Models.Entities.Printer;
 using System.Text.Json.Serialization;
 
 namespace Aura.Models.Entities.Total

@@ -204,7 +204,7 @@ namespace Aura.Models.Entities.Total
         /// <summary>
         /// Gets a dictionary of sizes by entity type keys <see cref="EntityType"/>
         /// </summary>
-        public virtual Dictionary<EntityType, PrintData.EntityTypeSize> GetSizesByEntityTypes()
+        public virtual Dictionary<EntityType, Aura2.Aura.Models.Entities.PrintData.EntityTypeSize> GetSizesByEntityTypes()
         {
             // Each entry is built as (first-layer height, first-layer width, regular height,
             // regular width). Widths are converted from EWUM by dividing by 1000, for example 450
@@ -214,91 +214,91 @@ namespace Aura.Models.Entities.Total
             // the full MacroLayerHeight. InsetXFPrime is all zeros when InsetXFSEM is null.
             // Otherwise its first-layer height comes from the material's PrimingLineHeight, not
             // from FLThickness.
-            return new Dictionary<EntityType, PrintData.EntityTypeSize>() {
+            return new Dictionary<EntityType, Aura2.Aura.Models.Entities.PrintData.EntityTypeSize>() {
                 {EntityType.Inset0PSolid
-                ,new PrintData.EntityTypeSize(
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(
                   Profile.FLThickness
                   ,Profile.Inset0EWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.Inset0EWUM/1000d)}
                 ,{EntityType.Inset0PCellular
-                ,new PrintData.EntityTypeSize(
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(
                   Profile.FLThickness
                   ,Profile.Inset0EWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.Inset0EWUM/1000d)}
                 ,{EntityType.Inset0PSupport
-                ,new PrintData.EntityTypeSize(
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(
                   Profile.FLThickness
                   ,Profile.Inset0EWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.Inset0EWUM/1000d)}
                 ,{EntityType.Inset0PGeneric
-                ,new PrintData.EntityTypeSize(
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(
                   Profile.FLThickness
                   ,Profile.Inset0EWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.Inset0EWUM/1000d)}
                 ,{EntityType.InsetXP
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.InsetXPEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.InsetXPRatioToMacro
                   ,Profile.InsetXPEWUM/1000d)}
                 ,{EntityType.InfillPSolid
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.InfillPSolidEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.InfillRatioToMacro
                   ,Profile.InfillPSolidEWUM/1000d)}
                 ,{EntityType.InfillPCellular
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.InfillPSolidEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.InfillRatioToMacro
                   ,Profile.InfillPSolidEWUM/1000d)}
                 ,{EntityType.SupportP
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.InfillPCellularEWUM/1000d
                   ,(Profile.MacroLayerHeight)/Profile.InfillRatioToMacro
                   ,Profile.InfillPCellularEWUM/1000d)}
                 ,{EntityType.SupportFS
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.SupportEWUMFL/1000d,
                   (Profile.MacroLayerHeight)/Profile.SupportThickRatioToMacro
                   ,Profile.SupportEWUMRegular/1000d)}
                 ,{EntityType.SupportFW
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.SupportEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.SupportEWUMRegular/1000d)}
                 ,{EntityType.SupportI
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.SupportEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.SupportEWUMInterface/1000d)}
                 ,{EntityType.Brim
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.BrimEWUM/1000d
                   ,0
                   ,0)}
                 ,{EntityType.Skirt
-                ,new PrintData.EntityTypeSize(Profile.FLThickness
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.SkirtEWUM/1000d
                   ,0
                   ,0)}
                 ,{EntityType.InsetXF
-                ,new PrintData.EntityTypeSize(Profile.FLThickness,
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness,
                  Profile.InsetXFEWUM/1000d,
                 (Profile.MacroLayerHeight)
                 ,Profile.InsetXFEWUM/1000d)}
                 ,{EntityType.InsetXFPrime 
-                ,InsetXFSEM != null ? new PrintData.EntityTypeSize(InsetXFSEM.Material.PrimingLineHeight
+                ,InsetXFSEM != null ? new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(InsetXFSEM.Material.PrimingLineHeight
                   ,Profile.InsetXFEWUM/1000d
                   ,0
-                  ,0) : new PrintData.EntityTypeSize(0
+                  ,0) : new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(0
                   ,0
                   ,0
                   ,0)}
                 ,{EntityType.InfillF
-                ,new PrintData.EntityTypeSize(
+                ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(
                   Profile.FLThickness
                   ,Profile.InfillFSolidEWUM/1000d
                   ,(Profile.MacroLayerHeight)

@@ -2,7 +2,6 @@ using System;
 using Aura.Models.DTO.Settings;
 using Aura2.Aura.Models.Entities;
 using Aura2.Aura.Models.Entities.Total;
-using Aura2.SettingsDB.Database;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.ValueGeneric;
 

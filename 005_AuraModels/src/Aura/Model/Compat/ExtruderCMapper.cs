@@ -1,5 +1,4 @@
 using Aura.Models.DTO.Settings;
-using Aura2.SettingsDB.Database;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.ValueGeneric;
 

@@ -1,4 +1,3 @@
-using Aura2.SettingsDB.Database;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.Profile;

@@ -1,4 +1,3 @@
-using Aura.Models.DTO.Entities;
 using Aura.Models.DTO.Settings.TypedProfiles;
 using System.ComponentModel.DataAnnotations;
 using Aura2.Aura.Models.Enums;

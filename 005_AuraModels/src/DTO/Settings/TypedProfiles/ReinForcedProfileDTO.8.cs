@@ -1,6 +1,4 @@
-using Aura.Models.DTO.Settings.PresetProfiles;
 using Aura2.Aura.Models.Enums;
-using Aura2.Aura.Models.Utilities;
 using Aura2.SettingsDB.Enums;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;

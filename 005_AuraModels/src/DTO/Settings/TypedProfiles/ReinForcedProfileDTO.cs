@@ -8,7 +8,7 @@ namespace Aura.Models.DTO.Settings.TypedProfiles;
 /// properties and Deconstruct from this exact order, and all three change whenever a parameter is
 /// added, removed or moved.
 /// </summary>
-public record ReinForcedProfileDTO(
+public partial record ReinForcedProfileDTO(
         bool EnableFiberUpFacingDepthMaps,
         bool? ModifierForFiberUpFacingDepthMaps,
         double FiberUpFacingDepthMaps_DepthMillimeters,

@@ -112,7 +112,7 @@ public partial record ReinForcedProfileDTO : ProfileBaseDTO
     public double? InfillPCellularExtrusionMultPOver { get; init; }
     public double InfillPCellularEWCoeff { get; init; } = 1f;
     public double? InfillPCellularEWCoeffOver { get; init; }
-    public InfillType InfillPCellularFillType { get; init; } = InfillType.OctahedralCells;
+    public InfillType InfillPCellularFillType { get; init; } = InfillType.OCTAHEDRALCELLS;
     public InfillType? InfillPCellularFillTypeOver { get; init; }
     public int InfillPCellularFillDensity { get; init; } = 20;
     public int? InfillPCellularFillDensityOver { get; init; }

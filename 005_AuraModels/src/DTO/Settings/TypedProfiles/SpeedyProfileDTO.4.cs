@@ -1,4 +1,3 @@
-using Aura.Models.DTO.Settings.TypedProfiles.BaseTypes;
 using System;
 using System.Text.Json.Serialization;
 

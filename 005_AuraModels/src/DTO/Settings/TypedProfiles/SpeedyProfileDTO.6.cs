@@ -1,4 +1,3 @@
-using Aura.Models.Interfaces;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;
 

@@ -1,4 +1,3 @@
-using Aura.Models.Settings;
 
 using Aura2.Aura.Models.Enums;
 using System;
@@ -113,7 +112,7 @@ namespace Aura.Models.Limits
         public ValueInfoLimit<double> DefaultJerkZ { get; set; } = new ValueInfoLimit<double>(Enums.Edition.Common, 0.4, 0.01, 5000);
         public ValueInfoLimit<double> DefaultJerkE { get; set; } = new ValueInfoLimit<double>(Enums.Edition.Common, 5, 1, 5000);
 
-        public ValueInfo<PostprocessorType> PostprocessorType { get; set; } = new ValueInfo<PostprocessorType>(Enums.Edition.Common, Enums.PostprocessorType.Marlin) { };
+        public ValueInfo<PostprocessorType> PostprocessorType { get; set; } = new ValueInfo<PostprocessorType>(Enums.Edition.Common, Enums.PostprocessorType.MARLIN) { };
         public ValueInfo<bool> UseRelativeExtrusionDistances { get; set; } = new ValueInfo<bool>(Enums.Edition.Common, false) { };
         /// <summary>
         /// Default start sequence moves Z to the absolute height 10 at feed 900. Lines are

@@ -6,5 +6,6 @@ namespace Aura2.Aura.Models.Enums;
 public enum AnisogridRibPlacement
 {
     NEAR_APEX,
-    MIDDLE
+    MIDDLE,
+    Automatic
 }

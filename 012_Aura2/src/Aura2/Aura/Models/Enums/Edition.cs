@@ -9,6 +9,19 @@ namespace Aura2.Aura.Models.Enums
         NONE = 0,
         NEAT = 1 << 0,
         EXT = 1 << 1,
-        OPEN = 1 << 2
+        OPEN = 1 << 2,
+        Universal = 1 << 3,
+        Diagnostic = 1 << 4,
+        All = 1 << 5,
+        Common = 1 << 6,
+        Advanced = 1 << 7,
+        P = 1 << 8,
+        C = 1 << 9,
+        F = 1 << 10,
+        Experimental = 1 << 11,
+        MultiMaterial = 1 << 12,
+        Professional = 1 << 13,
+        AP4845 = 1 << 14,
+        HF50 = 1 << 15
     }
 }

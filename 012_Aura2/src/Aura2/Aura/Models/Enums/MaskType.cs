@@ -9,5 +9,6 @@ public enum MaskType
     SUPPORT_BLOCKER = 0b0001,  // 1
     SUPPORT_ENFORCER = 0b0010,  // 2
     INTERNAL_MASK = 0b0100,  // 4
-    FULL_MASK = 0b1000   // 8
+    FULL_MASK = 0b1000, // 8
+    Sparkle = 0b10000
 }

@@ -7,6 +7,7 @@ namespace Aura2.Aura.Models.Enums
     {
         GRID,  //Сетка 
         ZIGZAG,  //Зигзаг 
-        TREE   //Дерево 
+        TREE, //Дерево
+        Hexagon
     }
 }

@@ -8,7 +8,8 @@ namespace Aura2.Aura.Models.Enums
         ZIGZAG,       // Зигзаг
         GRID,         // Сетка
         LINE,         // Линия
-        CONCENTRIC    // Концентрическая
+        CONCENTRIC, // Концентрическая
+        None
     }
 
     /// <summary>
@@ -41,6 +42,7 @@ namespace Aura2.Aura.Models.Enums
         SLIM,
         STRONG,
         HYBRID,
-        ORGANIC
+        ORGANIC,
+        Normal
     }
 }
