@@ -9,4 +9,8 @@ public class DefaultAttribute : ValueAttributeObject
     {
         
     }
+
+    public object Default => Value;
+
+    public object DefaultObject() => Value;
 }

@@ -13,4 +13,8 @@ public class EditionAttribute : Attribute
 
     // ReSharper disable once MemberCanBePrivate.Global
     public LM.Enums.Edition ValueEdition { get;  set; }
+
+    public LM.Enums.Edition? Edition => ValueEdition;
+
+    public LM.Enums.Edition? Editions => ValueEdition;
 }

@@ -13,4 +13,6 @@ public abstract class ValueAttributeString : Attribute
 
     // ReSharper disable once MemberCanBePrivate.Global
     public string Value { get; set; }
+
+    public string Name => Value;
 }

@@ -5,6 +5,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Reflection;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Helpers
 {
@@ -19,7 +20,7 @@ namespace Aura2.SettingsDB.Helpers
         /// override is treated as no override.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public static void SetValue(PropertyInfo property, object entity, object valueObject, object overValueObject)
+        public static void SetValue(this PropertyInfo property, object entity, object valueObject, object overValueObject)
         {
             var nullableValue = (overValueObject == DBNull.Value) ? null : overValueObject;
 

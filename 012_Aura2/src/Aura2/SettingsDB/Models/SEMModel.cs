@@ -8,6 +8,7 @@ using Aura2.SettingsDB.ValueGeneric;
 using Newtonsoft.Json;
 using Unity;
 using static Aura2.SettingsDB.Settings.ISlotContainer;
+using Aura2.Aura.Models.Enums;
 
 
 namespace Aura2.SettingsDB.Models;

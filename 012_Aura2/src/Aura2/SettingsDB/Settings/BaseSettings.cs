@@ -11,6 +11,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Aura2.SettingsDB.Helpers;
 
 namespace Aura2.SettingsDB.Settings
 {
@@ -39,6 +40,9 @@ namespace Aura2.SettingsDB.Settings
             // protected setter.
             mGuid = guid;
         }
+
+        [JsonIgnore]
+        public Guid Guid => GUID;
 
         private bool mIsTemp;
         [JsonIgnore]
@@ -169,7 +173,7 @@ namespace Aura2.SettingsDB.Settings
             SetValues();
         }
 
-        protected virtual void SetValues(DataRow? row)
+        protected virtual void SetValues(DataRow? row = null)
         {
             if (row == null)
             {

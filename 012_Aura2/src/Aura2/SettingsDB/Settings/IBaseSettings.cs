@@ -1,5 +1,13 @@
+using System.ComponentModel;
+
 namespace Aura2.SettingsDB.Settings;
 
-public interface IBaseSettings
+public interface IBaseSettings : INotifyPropertyChanged
 {
+    Guid GUID { get; }
+    bool IsTemp { get; }
+    void SetGuid(Guid guid);
+    void FillFrom(IBaseSettings settings);
+    void SyncEdition();
+    bool EqualsWithoutTemp(object obj);
 }

@@ -2,4 +2,5 @@ namespace Aura2.SettingsDB.Settings;
 
 public interface IExtruder : IBaseSettingsWithName
 {
+    bool IsTempExtruderSettings => IsTemp;
 }

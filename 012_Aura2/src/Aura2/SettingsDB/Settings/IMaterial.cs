@@ -2,4 +2,6 @@ namespace Aura2.SettingsDB.Settings;
 
 public interface IMaterial : IBaseSettingsWithName
 {
+    Guid Guid => GUID;
+    bool IsTempMatlSettings => IsTemp;
 }

@@ -35,6 +35,24 @@ public class SlotExtruderMaterialSetting : BaseSettingsContainer
     [DataName("PlasticGuid")][ForeignKey("Plastic")] public Guid? PlasticGuid { get => _plasticGuid;  }
     [DataName("CompositeGuid")][ForeignKey("Composite")] public Guid? CompositeGuid { get => _compositeGuid;  }
     
+    /// <summary>
+    /// The plastic extruder of the link; setting it writes ExtruderPGuid.
+    /// </summary>
+    [JsonIgnore] public Guid? Extruder { get => _extruderPGuid; set => _extruderPGuid = value; }
+    /// <summary>
+    /// The composite extruder of the link; setting it writes ExtruderCGuid.
+    /// </summary>
+    [JsonIgnore] public Guid? ExtruderC { get => _extruderCGuid; set => _extruderCGuid = value; }
+    /// <summary>
+    /// The plastic material of the link; setting it writes PlasticGuid.
+    /// </summary>
+    [JsonIgnore] public Guid? Material { get => _plasticGuid; set => _plasticGuid = value; }
+    /// <summary>
+    /// The composite material of the link; setting it writes CompositeGuid.
+    /// </summary>
+    [JsonIgnore] public Guid? MaterialM { get => _compositeGuid; set => _compositeGuid = value; }
+    [JsonIgnore] public bool IsTempSemSettings => IsTemp;
+
     public SlotExtruderMaterialSetting(DataRow row) : base(row) 
     { 
 

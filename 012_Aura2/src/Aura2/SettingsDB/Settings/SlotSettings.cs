@@ -38,6 +38,16 @@ public class SlotSettings : BaseSettingsWithParent<PrinterSettings>
     /// </summary>
     [DataNameOver("SlotIndexOver")][JsonProperty()][Default(0)][MinValue(0)][MaxValue(256)][DataName("SlotIndex")] public ValueMaxMin<int> SlotIndex{get => _slotIndex; protected set => _slotIndex = value;}
     [DataNameOver("SlotTypeOver")][JsonProperty()][Default(0)][Edition(Edition.OPEN)][DataName("SlotType")] public ValueSimple<SlotType> SlotType{get => _slotType; protected set => _slotType = value;}
+    [JsonIgnore] public ValueSimple<SlotType> Type => SlotType;
+    [JsonIgnore] public ValueMaxMin<int> SlotNumber => SlotIndex;
+    [JsonIgnore] public SlotType Total => SlotType.Total;
+    [JsonIgnore] public bool IsTempSlotSettings => IsTemp;
+    /// <summary>
+    /// The extruders loaded in this slot, matched against the slot-extruder-material links.
+    /// </summary>
+    [JsonIgnore] public Guid? ExtruderCGuid { get; set; }
+    [JsonIgnore] public Guid? ExtruderPGuid { get; set; }
+
     public SlotSettings(Guid parentGuid, bool isTemp) : base(parentGuid, isTemp) 
     {
     }

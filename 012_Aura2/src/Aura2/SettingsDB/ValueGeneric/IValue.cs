@@ -1,5 +1,13 @@
+using System.ComponentModel;
+
 namespace Aura2.SettingsDB.ValueGeneric;
 
-public interface IValue
+public interface IValue : INotifyPropertyChanged
 {
+    bool Edition { get; set; }
+    bool Exists { get; }
+    bool IsOverriden { get; }
+    void ResetToBase();
+    void Fix();
+    void OnEditionUpdate(bool isEnabled);
 }

@@ -19,7 +19,7 @@ namespace Aura2.SettingsDB.ValueGeneric
 		private object _overrideValue;
 
 		[JsonIgnore]
-		public bool IsEnabled => _isEnabled;
+		public bool IsEnabled { get => _isEnabled; protected set => _isEnabled = value; }
 
 		[JsonIgnore]
 		public T BaseValue
@@ -149,6 +149,42 @@ namespace Aura2.SettingsDB.ValueGeneric
 		}
 
 		public abstract object Clone();
+
+		/// <summary>
+		/// The value in effect, as read by callers that build a new value from this one.
+		/// </summary>
+		[JsonIgnore]
+		public T Nominal => Total;
+
+		[JsonIgnore]
+		public bool IsReadOnly { get; set; }
+
+		/// <summary>
+		/// Whether the current edition shows this setting.
+		/// </summary>
+		[JsonIgnore]
+		public bool Edition { get; set; }
+
+		[JsonIgnore]
+		public bool IsOverriden => HasOverride;
+
+		[JsonIgnore]
+		public bool Exists => BaseValue != null || OverrideValue != null;
+
+		public void Fix() => FixChanges();
+
+		/// <summary>
+		/// Sets the value in effect; Apply then makes it the stored base.
+		/// </summary>
+		public void TryFlipFlapFlop(T value) => Total = value;
+
+		public void Apply() => FixChanges();
+
+		public void OnEditionUpdate(bool isEnabled)
+		{
+			IsEnabled = isEnabled;
+			OnPropertyChanged(nameof(Total));
+		}
 
 		public event PropertyChangedEventHandler PropertyChanged;
 

@@ -62,11 +62,11 @@ namespace Aura2.SettingsDB.ValueGeneric
 			DefaultValue = defaultValue;
 			// The base is corrected before the override is compared against it, so an override
 			// that corrects to the same value as the base is dropped.
-			baseValue = (T)SettingsFactory.GetCorrectValue(baseValue, minValue, maxValue, defaultValue);
+			baseValue = (T)PropertyParserHelper.CheckValue(baseValue, minValue, maxValue, defaultValue);
 			BaseValue = baseValue;
 			if (overrideValue != null)
 			{
-				overrideValue = (T)SettingsFactory.GetCorrectValue(overrideValue, minValue, maxValue, defaultValue);
+				overrideValue = (T)PropertyParserHelper.CheckValue(overrideValue, minValue, maxValue, defaultValue);
 			}
 			if (overrideValue == null || BaseValue.Equals(overrideValue))
 			{
@@ -83,11 +83,17 @@ namespace Aura2.SettingsDB.ValueGeneric
 		/// and, being equal to the base, leaves no override.
 		/// </summary>
 		[JsonConstructor]
-		protected ValueMaxMin(T total)
+		public ValueMaxMin(T total)
 		{
 			BaseValue = total;
 			Total = total;
 		}
+
+		/// <summary>
+		/// The stored base value, without the override.
+		/// </summary>
+		[JsonIgnore]
+		public T Value => BaseValue;
 
 		/// <summary>
 		/// Passing the stored range makes the clone re-run the same correction.

@@ -24,6 +24,16 @@ namespace Aura2.SettingsDB.ValueGeneric
 			}
 		}
 
+		public ValueSimple(T value) : this(value, null)
+		{
+		}
+
+		/// <summary>
+		/// The stored base value, without the override.
+		/// </summary>
+		[JsonIgnore]
+		public T Value => BaseValue;
+
 		public override object Clone()
 		{
 			return new ValueSimple<T>(base.BaseValue, base.OverrideValue);

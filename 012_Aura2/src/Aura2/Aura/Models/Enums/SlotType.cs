@@ -7,6 +7,7 @@ namespace Aura2.Aura.Models.Enums
     {
         Plastic,    // 0 - стандартный экструдер
         Composite,       // 1 - экструдер для непрерывного волокна
-        Any       // 2 - любой экструдер
+        Any,       // 2 - любой экструдер
+        None
     }
 }

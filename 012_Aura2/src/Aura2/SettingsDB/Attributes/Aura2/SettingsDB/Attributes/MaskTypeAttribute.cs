@@ -17,4 +17,6 @@ public class MaskTypeAttribute : Attribute
 
     // ReSharper disable once MemberCanBePrivate.Global
     public MaskType ValueMaskType { get; set; }
+
+    public MaskType? MaskTypes => ValueMaskType;
 }
