@@ -25,7 +25,7 @@ namespace Aura.Printing.API.Controllers
         [SameCompanyJobArchieve(nameof(RequestReadJobArchieveById.Id))]
         public async Task<IActionResult> ReadById(RequestReadJobArchieveById request)
         {
-            var winnerRequest = new RequestReadJobArchieveByIdInner(request);
+            var winnerRequest = new RequestReadJobArchieveByIdInner(request, needFields: false);
             var response = await _mediator.Send(winnerRequest);
 
             return Ok(response);
@@ -44,7 +44,7 @@ namespace Aura.Printing.API.Controllers
         [SameCompanyUser(nameof(RequestReadJobArchievesByUserId.UserId))]
         public async Task<IActionResult> ReadByUserId(RequestReadJobArchievesByUserId request)
         {
-            var winnerRequest = new RequestReadJobArchievesByUserIdInner(request);
+            var winnerRequest = new RequestReadJobArchievesByUserIdInner(request, needFields: false);
             var response = await _mediator.Send(winnerRequest);
 
             return Ok(response);
@@ -54,7 +54,7 @@ namespace Aura.Printing.API.Controllers
         [SameCompanyPrinter(nameof(RequestReadJobArchievesByPrinterId.PrinterId))]
         public async Task<IActionResult> ReadByPrinterId(RequestReadJobArchievesByPrinterId request)
         {
-            var winnerRequest = new RequestReadJobArchievesByPrinterIdInner(request);
+            var winnerRequest = new RequestReadJobArchievesByPrinterIdInner(request, needFields: false);
             var response = await _mediator.Send(winnerRequest);
 
             return Ok(response);
@@ -75,7 +75,7 @@ namespace Aura.Printing.API.Controllers
             var newRequest =
             new RequestReadJobArchivesByCompanyId(new Guid(HttpContext.User.FindFirst("Company")!.Value), request);
 
-            var innerRequest= new RequestReadJobArchivesByCompanyIdInner(newRequest);
+            var innerRequest= new RequestReadJobArchivesByCompanyIdInner(newRequest, needFields: false);
             var response = await _mediator.Send(innerRequest);
             return Ok(response);
         }

@@ -55,7 +55,7 @@ namespace Aura.Printing.API.Controllers
         [SameCompanyJob(nameof(RequestReadJobById.Id))]
         public async Task<IActionResult> ReadById(RequestReadJobById request)
         {
-            var winnerRequest = new RequestReadJobByIdInner(request);
+            var winnerRequest = new RequestReadJobByIdInner(request, needFields: false);
             var response = await _mediator.Send(winnerRequest);
 
             return Ok(response);
@@ -65,7 +65,7 @@ namespace Aura.Printing.API.Controllers
         [SameCompanyPrinter(nameof(RequestReadMoreForPrinter.PrinterId))]
         public async Task<IActionResult> ReadById(RequestReadMoreForPrinter request)
         {
-            var winnerRequest = new RequestReadMoreForPrinterInner(request);
+            var winnerRequest = new RequestReadMoreForPrinterInner(request, needFields: false);
             var response = await _mediator.Send(winnerRequest);
 
             return Ok(response);
@@ -83,7 +83,7 @@ namespace Aura.Printing.API.Controllers
         [SameCompanySource(nameof(RequestReadByIdSource.SourceId))]
         public async Task<IActionResult> ReadByIdSource(RequestReadByIdSource request)
         {
-            var winnerRequest = new RequestReadByIdSourceInner(request);
+            var winnerRequest = new RequestReadByIdSourceInner(request, needFields: false);
             var response = await _mediator.Send(winnerRequest);
 
             return Ok(response);
@@ -127,7 +127,7 @@ namespace Aura.Printing.API.Controllers
                 throw new NullReferenceException("User claim doesn't exist in HttpContext");
             }
 
-            var winnerRequest = new RequestReadMoreJobsForUserInner(new RequestReadMoreJobsForUser(new Guid(usr.Value), request));
+            var winnerRequest = new RequestReadMoreJobsForUserInner(new RequestReadMoreJobsForUser(new Guid(usr.Value), request), needFields: false);
             var response = await _mediator.Send(winnerRequest);
 
             return Ok(response);
@@ -137,7 +137,7 @@ namespace Aura.Printing.API.Controllers
         [SameCompanyUser(nameof(RequestReadMoreJobsForUser.UserId))]
         public async Task<IActionResult> ReadByUserId(RequestReadMoreJobsForUser request)
         {
-            var winnerRequest = new RequestReadMoreJobsForUserInner(request);
+            var winnerRequest = new RequestReadMoreJobsForUserInner(request, needFields: false);
             var response = await _mediator.Send(winnerRequest);
 
             return Ok(response);
@@ -149,7 +149,7 @@ namespace Aura.Printing.API.Controllers
             var newRequest =
             new RequestReadMoreForCompany(new Guid(HttpContext.User.FindFirst("Company")!.Value), request);
 
-            var innerRequest= new RequestReadMoreForCompanyInner(newRequest);
+            var innerRequest= new RequestReadMoreForCompanyInner(newRequest, needFields: false);
             var response = await _mediator.Send(innerRequest);
             return Ok(response);
         }

@@ -43,9 +43,9 @@ public class PrinterController : ControllerBase
         }
         
         RequestCreatePrinterInner requestInner = new RequestCreatePrinterInner(
-            RequestCreatePrinter: request, 
-            UserId: new Guid(userClaim.Value), 
-            CompanyId: new Guid(companyClaim.Value));
+            outer: request, 
+            userId: new Guid(userClaim.Value), 
+            companyId: new Guid(companyClaim.Value));
 
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponsePrinter> response = await _mediator.Send(requestInner);
         
@@ -74,7 +74,7 @@ public class PrinterController : ControllerBase
         
         RequestReadPrinterAllInner request = new RequestReadPrinterAllInner(
             Guid.Parse(companyClaim.Value), 
-            IncludeNavigationalProperties: false);
+            needFields: false);
         
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponsePrinters>  response = await _mediator.Send(request);
         
@@ -86,7 +86,7 @@ public class PrinterController : ControllerBase
     public async Task<IActionResult> GetById(RequestReadPrinterById request)
     {
         RequestReadPrinterByIdInner requestInner =
-            new RequestReadPrinterByIdInner(request, IncludeNavigationalProperties: false);
+            new RequestReadPrinterByIdInner(request, needFields: false);
 
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponsePrinter> response = await _mediator.Send(requestInner);
         
@@ -98,7 +98,7 @@ public class PrinterController : ControllerBase
     public async Task<IActionResult> Read(RequestReadPrintersByIds request)
     {
         RequestReadPrintersByIdsInner requestInner =
-            new RequestReadPrintersByIdsInner(request, IncludeNavigationalProperties: false);
+            new RequestReadPrintersByIdsInner(request, needFields: false);
         
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponsePrinters> response = await _mediator.Send(requestInner);
         

@@ -30,7 +30,7 @@ public class SourceGroupController : ControllerBase
         }
 
         RequestReadSourceGroupAllInner request =
-            new RequestReadSourceGroupAllInner(new Guid(companyClaim.Value), IncludeNavigationalProperties: false);
+            new RequestReadSourceGroupAllInner(new Guid(companyClaim.Value), needFields: false);
 
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponseSourceGroups> response = await _mediator.Send(request);
 
@@ -70,7 +70,7 @@ public class SourceGroupController : ControllerBase
     public async Task<IActionResult> ReadById(RequestReadSourceGroupById request)
     {
         RequestReadSourceGroupByIdInner requestInner =
-            new RequestReadSourceGroupByIdInner(request, IncludeNavigationalProperties: false);
+            new RequestReadSourceGroupByIdInner(request, needFields: false);
 
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponseSourceGroup> response = await _mediator.Send(requestInner);
 
@@ -82,7 +82,7 @@ public class SourceGroupController : ControllerBase
     public async Task<IActionResult> ReadByIds(RequestReadSourceGroupByIds request)
     {
         RequestReadSourceGroupByIdsInner requestInner =
-            new RequestReadSourceGroupByIdsInner(request, IncludeNavigationalProperties: false);
+            new RequestReadSourceGroupByIdsInner(request, needFields: false);
 
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponseSourceGroups> response = await _mediator.Send(requestInner);
 
@@ -99,7 +99,7 @@ public class SourceGroupController : ControllerBase
             throw new NullReferenceException("Company claim doesn't exist in HttpContext");
         }
 
-        RequestReadSourceGroupByNameInner requestInner = new RequestReadSourceGroupByNameInner(request, CompanyId: new Guid(companyClaim.Value), IncludeNavigationalProperties: false);
+        RequestReadSourceGroupByNameInner requestInner = new RequestReadSourceGroupByNameInner(request, companyId: new Guid(companyClaim.Value), needFields: false);
 
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponseSourceGroup> response = await _mediator.Send(requestInner);
         

@@ -1,4 +1,3 @@
-using Aura.API.Contract.Internal.BaseResponse.Extensions;
 using Aura.Monolith.API.Contract.Requests.User;
 using MediatR;
 using Microsoft.AspNetCore.Mvc;

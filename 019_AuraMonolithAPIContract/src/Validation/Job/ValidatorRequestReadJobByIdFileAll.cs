@@ -1,5 +1,4 @@
 using Aura.Monolith.API.Contract.Requests.Job;
-using Aura.Monolith.API.Contract.Responses.Job;
 using FluentValidation;
 
 namespace Aura.Monolith.API.Contract.Validation.Job;

@@ -26,11 +26,13 @@ public static class DependencyRegistration
         // TryAdd leaves any earlier registration of these types in place, so a host that registers
         // its own version first keeps it; the scoped repositories below use AddScoped and are
         // added every time.
-        services.TryAddSingleton<CancellationService>();
+        services.TryAddSingleton<Aura.Util.Services.CancellationService>();
         // A singleton here means one shared in-memory printer table for the whole process, and any
         // state kept in it is lost on restart.
         services.TryAddSingleton<IPrinterInMemoryService, PrinterInMemoryService>();
         services.TryAddSingleton<PrintQueueService>();
+        services.AddHostedService(sp => sp.GetRequiredService<PrintQueueService>());
+        services.AddHostedService(sp => (PrinterInMemoryService)sp.GetRequiredService<IPrinterInMemoryService>());
         services.TryAddSingleton<PrintingHubConnectionStorage>();
 
         services.AddScoped<ITotalPrintTimeByWeekDayCompanyStatRepository, TotalPrintTimeByWeekDayCompanyStatRepository>();

@@ -1,4 +1,5 @@
 using Aura.API.Contract;
+using Aura.Monolith.API.Contract.Requests.JobArchieve;
 using Aura.Printing.Domain.Entities;
 using Aura.Printing.Domain.Repositories;
 using Aura.Printing.Infrastructure.Data;
@@ -94,6 +95,25 @@ public partial class JobArchieveRepository : IJobArchieveRepository
     }
 
     /// <summary>
+    /// Sorting applies only when both SortBy and SortMode are given; Id keeps equal keys in a fixed order.
+    /// </summary>
+    protected virtual IQueryable<JobArchieve> SpecifyQuerySortBy(IQueryable<JobArchieve> query, ArchieveJobQueryAdditions additions)
+    {
+        if (!additions.SortBy.HasValue || !additions.SortMode.HasValue)
+            return query;
+
+        var asc = additions.SortMode.Value == SortMode.Ascending;
+        return additions.SortBy.Value switch
+        {
+            ArchieveJobSortBy.BY_FILE => asc ? query.OrderBy(a => a.LocalFilename).ThenBy(a => a.Id) : query.OrderByDescending(a => a.LocalFilename).ThenBy(a => a.Id),
+            ArchieveJobSortBy.BY_PRINTER => asc ? query.OrderBy(a => a.Printer.Name).ThenBy(a => a.Id) : query.OrderByDescending(a => a.Printer.Name).ThenBy(a => a.Id),
+            ArchieveJobSortBy.BY_DATE_END => asc ? query.OrderBy(a => a.EndTime).ThenBy(a => a.Id) : query.OrderByDescending(a => a.EndTime).ThenBy(a => a.Id),
+            ArchieveJobSortBy.BY_STATUS => asc ? query.OrderBy(a => a.EndStatus).ThenBy(a => a.Id) : query.OrderByDescending(a => a.EndStatus).ThenBy(a => a.Id),
+            _ => query
+        };
+    }
+
+    /// <summary>
     /// Looks up a record by id. Deep reads also load Printer and Source.
     /// </summary>
     public async Task<RequestResult<JobArchieve>> ReadAsync(Guid id, bool isDeep)
@@ -181,7 +201,7 @@ public partial class JobArchieveRepository : IJobArchieveRepository
         return new RequestResult<IEnumerable<JobArchieve>>(DbRequestStatus.OK, query.ToList());
     }
 
-    public async Task<RequestResult<IEnumerable<(Guid userId, int count)>>> ReadCountsAsync(IEnumerable<Guid> ids)
+    public async Task<RequestResult<IEnumerable<(Guid id, int count)>>> ReadCountsAsync(IEnumerable<Guid> ids)
     {
         // Counts successful jobs per user with a left join. Every given id appears in the result,
         // even with no jobs: the placeholder row gets Guid.Empty as its job id and Failed as its

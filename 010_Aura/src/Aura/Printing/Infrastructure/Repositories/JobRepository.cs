@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 
 using Aura.API.Contract;
+using Aura.Monolith.API.Contract.Requests.Job;
 using Aura.Printing.Domain.Entities;
 using Aura.Printing.Domain.Repositories;
 using Aura.Printing.Domain.Services;
@@ -176,6 +177,25 @@ public partial class JobRepository : IJobRepository
         }
             
         return query;
+    }
+
+    // Добавить в запрос сортировку; по прогрессу сортирует вызывающий (в памяти)
+    protected virtual IQueryable<Job> SpecifyQuerySortBy(IQueryable<Job> query, JobQueryAdditions additions)
+    {
+        if (!additions.SortBy.HasValue || !additions.SortMode.HasValue)
+            return query;
+
+        var asc = additions.SortMode.Value == SortMode.Ascending;
+        return additions.SortBy.Value switch
+        {
+            JobSortBy.BY_AUTHOR => asc ? query.OrderBy(a => a.UserId).ThenBy(a => a.Id) : query.OrderByDescending(a => a.UserId).ThenBy(a => a.Id),
+            JobSortBy.BY_ORDER => asc ? query.OrderBy(a => a.Order).ThenBy(a => a.Id) : query.OrderByDescending(a => a.Order).ThenBy(a => a.Id),
+            JobSortBy.BY_DATE => asc ? query.OrderBy(a => a.CreationDateTime).ThenBy(a => a.Id) : query.OrderByDescending(a => a.CreationDateTime).ThenBy(a => a.Id),
+            JobSortBy.BY_CREATION_DATE => asc ? query.OrderBy(a => a.Source!.CreationDateTime).ThenBy(a => a.Id) : query.OrderByDescending(a => a.Source!.CreationDateTime).ThenBy(a => a.Id),
+            JobSortBy.BY_FILE => asc ? query.OrderBy(a => a.LocalFilename).ThenBy(a => a.Id) : query.OrderByDescending(a => a.LocalFilename).ThenBy(a => a.Id),
+            JobSortBy.BY_PRINTER => asc ? query.OrderBy(a => a.Printer.Name).ThenBy(a => a.Id) : query.OrderByDescending(a => a.Printer.Name).ThenBy(a => a.Id),
+            _ => query
+        };
     }
 
     /// <summary> Прочитать задания печати из монолита по id принтера. </summary>

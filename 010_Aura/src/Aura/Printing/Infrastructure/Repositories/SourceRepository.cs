@@ -39,7 +39,7 @@ public partial class SourceRepository : ISourceRepository
         var id = Guid.NewGuid();
         // The creation time is taken in UTC on this server, not from the caller.
         var now = DateTime.UtcNow;
-        var source = new Source(id, companyId, userId, now, codePath, codeFileName, codeSizeInBytes);
+        var source = new Source(id, companyId, userId, now, codePath, codeFileName, codeSizeInBytes, null, 0);
         if (projectPath is not null) source.ProjectPath = projectPath;
         if (projectFilename is not null) source.ProjectFileName = projectFilename;
         if (printDuration is not null) source.PrintDuration = printDuration;
@@ -141,7 +141,7 @@ public partial class SourceRepository : ISourceRepository
     /// Users with no jobs are absent from the result rather than listed with a count of 0, because
     /// the grouping only sees existing rows.
     /// </summary>
-    public async Task<RequestResult<IEnumerable<(Guid userId, int count)>?>> ReadCountsForUserAsync(
+    public async Task<RequestResult<IEnumerable<(Guid odUser, int count)>?>> ReadCountsForUserAsync(
         IEnumerable<Guid> userIds,
         CancellationToken cancellationToken)
     {
@@ -179,9 +179,9 @@ public partial class SourceRepository : ISourceRepository
         if (cancellationToken.IsCancellationRequested) return new RequestResult<IEnumerable<Source>?>(DbRequestStatus.CancelledByUser);
         var sources = _monolithDbContext.Sources.Where(a => a.CompanyId.Equals(companyId));
         if (isDeep) sources = sources.Include(a => a.MaterialConsumptions);
-        // Sorting by Project needs SourceGroup loaded even for a shallow read, so the group is
+        // Sorting by group needs SourceGroup loaded even for a shallow read, so the group is
         // included whenever isDeep is set or that sort is chosen.
-        if (isDeep || sortBy.HasValue && sortBy.Value == SourceSortBy.Project) sources = sources.Include(a => a.SourceGroup);
+        if (isDeep || sortBy.HasValue && sortBy.Value == SourceSortBy.BY_GROUP) sources = sources.Include(a => a.SourceGroup);
 
         sources = ApplySourceQuery(page, pageSize, sortBy, sortMode, search, sources);
 
@@ -260,5 +260,37 @@ public partial class SourceRepository : ISourceRepository
         sources = ApplySourceQuery(page, pageSize, sortBy, sortMode, search, sources);
 
         return new RequestResult<IEnumerable<Source>?>(DbRequestStatus.OK, sources.ToList());
+    }
+
+    /// <summary>
+    /// Keeps the sources whose code file name holds the search text, sorts them when both sortBy and
+    /// sortMode are given (Id keeps equal keys in a fixed order), then takes the page.
+    /// </summary>
+    private static IQueryable<Source> ApplySourceQuery(int page, int pageSize, SourceSortBy? sortBy, SortMode? sortMode,
+        string? search, IQueryable<Source> sources)
+    {
+        if (!string.IsNullOrEmpty(search))
+            sources = sources.Where(a => a.CodeFileName.Contains(search));
+
+        if (sortBy.HasValue && sortMode.HasValue)
+        {
+            var asc = sortMode.Value == SortMode.Ascending;
+            sources = sortBy.Value switch
+            {
+                SourceSortBy.BY_FILENAME => asc ? sources.OrderBy(a => a.CodeFileName).ThenBy(a => a.Id) : sources.OrderByDescending(a => a.CodeFileName).ThenBy(a => a.Id),
+                SourceSortBy.BY_AUTHOR => asc ? sources.OrderBy(a => a.UserId).ThenBy(a => a.Id) : sources.OrderByDescending(a => a.UserId).ThenBy(a => a.Id),
+                SourceSortBy.BY_GROUP => asc ? sources.OrderBy(a => a.SourceGroup!.Name).ThenBy(a => a.Id) : sources.OrderByDescending(a => a.SourceGroup!.Name).ThenBy(a => a.Id),
+                SourceSortBy.BY_DATE => asc ? sources.OrderBy(a => a.LastPrint).ThenBy(a => a.Id) : sources.OrderByDescending(a => a.LastPrint).ThenBy(a => a.Id),
+                SourceSortBy.BY_CODE_SIZE => asc ? sources.OrderBy(a => a.CodeFileSize).ThenBy(a => a.Id) : sources.OrderByDescending(a => a.CodeFileSize).ThenBy(a => a.Id),
+                SourceSortBy.BY_PRINT_COUNT => asc ? sources.OrderBy(a => a.PrintCount).ThenBy(a => a.Id) : sources.OrderByDescending(a => a.PrintCount).ThenBy(a => a.Id),
+                SourceSortBy.BY_CREATED_DATE => asc ? sources.OrderBy(a => a.CreationDateTime).ThenBy(a => a.Id) : sources.OrderByDescending(a => a.CreationDateTime).ThenBy(a => a.Id),
+                _ => sources
+            };
+        }
+
+        if (pageSize > 0)
+            sources = sources.Skip(pageSize * page).Take(pageSize);
+
+        return sources;
     }
 }

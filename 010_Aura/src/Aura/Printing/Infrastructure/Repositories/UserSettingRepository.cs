@@ -31,7 +31,7 @@ public class UserSettingRepository : IUserSettingRepository
         Guid id = Guid.NewGuid();
 
         UserSetting userSetting = new UserSetting(id, data.UserId, data.CompanyId, data.IsGuide,
-            data.OperateMode, data.MachineId);
+            data.OperateMode, data.MachineId, null, null, string.Empty, string.Empty, string.Empty);
 
         await _monolithDbContext.UserSettings.AddAsync(userSetting, _cancellationToken);
         await _monolithDbContext.SaveChangesAsync(_cancellationToken);

@@ -122,7 +122,7 @@ public class UserStatArchieveRepository : IUserStatArchieveRepository
         return new RequestResult<IEnumerable<UserStatArchieve>>(DbRequestStatus.Ok, userStatArchieves);
     }
 
-    public async Task<RequestResult<IEnumerable<(IEnumerable<UserStatArchieve> userStatArchieves, Guid companyId )>>>
+    public async Task<RequestResult<IEnumerable<(IEnumerable<UserStatArchieve> userStats, Guid companyId)>>>
         ReadByCompanyIdsAsync(IEnumerable<Guid> companyIds)
     {
         if (_cancellationToken.IsCancellationRequested)

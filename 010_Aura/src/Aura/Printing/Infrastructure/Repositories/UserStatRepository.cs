@@ -155,7 +155,7 @@ public class UserStatRepository : IUserStatRepository
     /// of its stats twice in its group. The query is deferred, so it runs when the caller
     /// enumerates the result, after the cancellation check here.
     /// </summary>
-    public async Task<RequestResult<IEnumerable<(IEnumerable<UserStat> stats, Guid companyId)>>> ReadByCompanyIdsAsync(IEnumerable<Guid> companyIds)
+    public async Task<RequestResult<IEnumerable<(IEnumerable<UserStat> userStats, Guid companyId)>>> ReadByCompanyIdsAsync(IEnumerable<Guid> companyIds)
     {
         if (_cancellationToken.IsCancellationRequested)
             return new RequestResult<IEnumerable<(IEnumerable<UserStat> stats, Guid companyId)>>(DbRequestStatus.HardError);

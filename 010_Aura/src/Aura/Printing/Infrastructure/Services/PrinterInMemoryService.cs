@@ -6,7 +6,6 @@ using Aura.Printing.Domain.Repositories;
 using Aura.Printing.Domain.Services;
 using Aura.Util;
 using Aura.Util.Services;
-using EasyNetQ.Internals;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 
@@ -113,7 +112,7 @@ public class PrinterInMemoryService : IPrinterInMemoryService, IHostedService
     }
 
     ///<inheritdoc/>
-    public IEnumerable<(Guid printerId, PrinterData printerData)> ReadAll()
+    public IEnumerable<(Guid printerId, PrinterData data)> ReadAll()
     {
         return _printerDatas.Select(a => (a.Key, a.Value));
     }
@@ -254,7 +253,7 @@ public class PrinterInMemoryService : IPrinterInMemoryService, IHostedService
     /// <param name="printerId"></param>
     public void DeleteItem(Guid printerId)
     {
-        _ = _printerDatas.Remove(printerId);
+        _ = _printerDatas.TryRemove(printerId, out _);
     }
 
     /// <summary>

@@ -305,17 +305,17 @@ public class PrinterRepository : IPrinterRepository
         if (sortBy.HasValue && sortMode.HasValue)
             query = sortBy switch
             {
-                PrinterSortBy.Name => sortMode.Value == SortMode.Ascending
+                PrinterSortBy.BY_PRINTER_NAME => sortMode.Value == SortMode.Ascending
                     ? query.OrderBy(a => a.Name).ThenBy(a => a.Id)
                     : query.OrderByDescending(a => a.Name).ThenBy(a => a.Id),
-                PrinterSortBy.JobCount => sortMode.Value == SortMode.Ascending
+                PrinterSortBy.BY_JOB_COUNT => sortMode.Value == SortMode.Ascending
                     ? query.OrderBy(a => a.PrintJobs.Count()).ThenBy(a => a.Id)
                     : query.OrderByDescending(a => a.PrintJobs.Count()).ThenBy(a => a.Id),
-                PrinterSortBy.HasMaintenance => sortMode.Value == SortMode.Ascending
+                PrinterSortBy.BY_QUEUED_JOB_COUNT => sortMode.Value == SortMode.Ascending
                     ? query.OrderBy(a => a.PrintJobs.Where(a => a.Order != null).Count()).ThenBy(a => a.Id)
                     : query.OrderByDescending(a => a.PrintJobs.Where(a => a.Order != null).Count())
                         .ThenBy(a => a.Id),
-                PrinterSortBy.PrinterModelName => sortMode.Value == SortMode.Ascending
+                PrinterSortBy.BY_PRINTER_MODEL => sortMode.Value == SortMode.Ascending
                     ? query.OrderBy(a => a.PrinterModel.Name).ThenBy(a => a.Id)
                     : query.OrderByDescending(a => a.PrinterModel.Name).ThenBy(a => a.Id),
                 _ => query

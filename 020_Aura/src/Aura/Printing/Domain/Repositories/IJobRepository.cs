@@ -10,7 +10,7 @@ public interface IJobRepository
     /// With isDeep set, related data is loaded along with the job.
     /// </summary>
     Task<RequestResult<Job>> ReadAsync(Guid id, CancellationToken cancellationToken, bool isDeep = false);
-    Task<RequestResult<IEnumerable<Job>>> ReadByIdsAsync(IEnumerable<Guid> ids, CancellationToken cancellationToken, bool isDeep);
+    Task<RequestResult<IEnumerable<Job>>> ReadByIdsAsync(IEnumerable<Guid> ids, CancellationToken cancellationToken, bool isDeep = false);
     Task<RequestResult<IEnumerable<Job>>> ReadByIdSourceAsync(Guid idPrintJobSource, CancellationToken cancellationToken, bool isDeep = false);
     Task<RequestResult<IEnumerable<Job>>> ReadByPrinterIdAsync(Guid printerId, JobQueryAdditions additions, bool isDeep, CancellationToken cancellationToken);
     Task<RequestResult<IEnumerable<Job>>> ReadByUserIdAsync(Guid userId, JobQueryAdditions? additions, bool isDeep, CancellationToken cancellationToken);

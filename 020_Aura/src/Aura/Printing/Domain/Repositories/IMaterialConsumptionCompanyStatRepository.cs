@@ -16,7 +16,7 @@ public interface IMaterialConsumptionCompanyStatRepository
     /// <summary>
     /// Matches statistics on material name and type pairs.
     /// </summary>
-    Task<IEnumerable<MaterialConsumptionCompanyStat>> ReadByNameAndMaterialTypeAsync(IEnumerable<(string name, API.Contract.MaterialType materialType)> namesAndTypes);
+    Task<IEnumerable<MaterialConsumptionCompanyStat>> ReadByNameAndMaterialTypeAsync(IEnumerable<(string MaterialName, API.Contract.MaterialType MateralType)> namesAndTypes);
 
     Task UpdateAsync(MaterialConsumptionCompanyStat stat);
     Task UpdateAsync(IEnumerable<MaterialConsumptionCompanyStat> stats);

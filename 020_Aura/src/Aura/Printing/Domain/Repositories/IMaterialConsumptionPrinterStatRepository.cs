@@ -17,7 +17,7 @@ public interface IMaterialConsumptionPrinterStatRepository
     /// <summary>
     /// Matches statistics on material name and type pairs.
     /// </summary>
-    Task<IEnumerable<MaterialConsumptionPrinterStat>> ReadByNameAndMaterialTypeAsync(IEnumerable<(string name, MaterialType materialType)> namesAndTypes);
+    Task<IEnumerable<MaterialConsumptionPrinterStat>> ReadByNameAndMaterialTypeAsync(IEnumerable<(string MaterialName, MaterialType MateralType)> namesAndTypes);
 
     Task UpdateAsync(MaterialConsumptionPrinterStat stat);
     Task UpdateAsync(IEnumerable<MaterialConsumptionPrinterStat> stats);

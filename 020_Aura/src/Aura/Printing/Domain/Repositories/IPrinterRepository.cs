@@ -34,7 +34,7 @@ public interface IPrinterRepository
     Task<RequestResult<IEnumerable<Printer>>> ReadAllByIdCompanyAsync(Guid companyId, CancellationToken cancellationToken,
         bool isDeep);
 
-    Task<RequestResult<IEnumerable<Printer>>> ReadAllAsync(CancellationToken cancellationToken, bool isDeep);
+    Task<RequestResult<IEnumerable<Printer>>> ReadAllAsync(CancellationToken cancellationToken, bool isDeep = false);
 
     Task<RequestResult<Printer>> UpdateAsync(Printer printer, CancellationToken cancellationToken);
 
