@@ -49,7 +49,7 @@ public class ProjectRepository : IProjectRepository
         }
         catch (Exception e)
         {
-            result = new RequestResult<bool>(DbRequestStatus.OPERATION_STOPPED, false, e.Message);
+            result = new RequestResult<bool>(DbRequestStatus.FAIL, false, e.Message);
         }
 
         return result;
