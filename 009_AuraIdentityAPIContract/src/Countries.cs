@@ -1,7 +1,8 @@
 namespace Aura.Identity.API.Contract;
 
 /// <summary>
-/// The countries of the ISO3166 table, in its order; a member's name is its ISO3166 Name.
+/// Countries by the names of the ISO3166 table, in its order; ISO3166.FromCountry finds an entry by
+/// the member name.
 /// </summary>
 public enum Countries
 {
