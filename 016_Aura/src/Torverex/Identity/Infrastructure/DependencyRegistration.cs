@@ -33,7 +33,7 @@ public static class DependencyRegistration
         services.AddMonolithDbContext(configuration);
 
         // Add the cancellation service
-        services.TryAddSingleton<Aura.Util.CancellationService>();
+        services.TryAddSingleton<CancellationService>();
 
         // Add the identity cloud settings configuration service
         services.TryAddSingleton<IIdentityCloudSettingsConfigurationService, IdentityCloudSettingsConfigurationService>();

@@ -3,6 +3,7 @@ using Aura.Identity.Domain.Repositories;
 using Aura.Util;
 using Aura.Util.Hubs;
 using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.SignalR;
 
 namespace Aura.Identity.Infrastructure.Hub
