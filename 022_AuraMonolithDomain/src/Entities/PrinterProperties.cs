@@ -1,5 +1,6 @@
 using Aura.API.Contract;
 using Aura.Monolith.Domain.Entitites;
+using SettingSet = Aura.Monolith.Domain.Entitites.SettingSet;
 using Aura2.Aura.Models.Enums;
 using PlasticModel = Aura.Models.Entities.Plastic;
 using Aura.Models.Entities;

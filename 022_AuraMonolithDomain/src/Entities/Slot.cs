@@ -6,6 +6,7 @@ using System.Linq;
 using Aura.API.Contract;
 using Aura.Models.Entities;
 using Aura.Monolith.Domain.Entitites;
+using SlotExtruderMaterialEntity = Aura.Monolith.Domain.Entitites.SlotExtruderMaterialEntity;
 
 namespace Aura.Monolith.Domain.Entities;
 

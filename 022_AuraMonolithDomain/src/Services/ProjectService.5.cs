@@ -23,9 +23,9 @@ public partial class ProjectService : IProjectService
     /// settings set and empty lists. Returns Error without saving when the printer, its profile
     /// group or any typed profile is missing.
     /// </summary>
-    public async Task<RequestResult<Entities.Project>> CreateProjectAsync(Guid companyId, Guid userId, string? projectName, ScopedId? printerId)
+    public async Task<RequestResult<Domain.Entities.Project>> CreateProjectAsync(Guid companyId, Guid userId, string? projectName, ScopedId? printerId)
     {
-        var project = new Entities.Project(Guid.NewGuid(), userId, companyId, projectName);
+        var project = new Domain.Entities.Project(Guid.NewGuid(), userId, companyId, projectName);
         var logger = LogManager.GetCurrentClassLogger().WithProperty("projectId", project.Id);
         
         logger.Info($"Creating new project: {project.Name}");
@@ -41,7 +41,7 @@ public partial class ProjectService : IProjectService
                 if (printer is null)
                 {
                     logger.Error($"Can't find printer to copy into project: {printerId}");
-                    return new RequestResult<Entities.Project>(DbRequestStatus.Error, null);
+                    return new RequestResult<Domain.Entities.Project>(DbRequestStatus.Error, null);
                 }
                 
                 // Copies carry the project id in their ScopedId, so the project's records stay
@@ -124,7 +124,7 @@ public partial class ProjectService : IProjectService
                     if (profileGroup == null)
                     {
                         logger.Error($"Can't find profileGroup to copy into project: {settingSet.ProfileGroupId}");
-                         return new RequestResult<Entities.Project>(DbRequestStatus.Error, null);
+                         return new RequestResult<Domain.Entities.Project>(DbRequestStatus.Error, null);
                     }
 
                     // The copy keeps the source profile group id, scoped to the new project.
@@ -145,7 +145,7 @@ public partial class ProjectService : IProjectService
                         !project.FortifiedProfiles.Any())
                     {
                         logger.Error($"Can't find profiles to copy into project by profile group: {settingSet.ProfileGroupId}");
-                        return new RequestResult<Entities.Project>(DbRequestStatus.Error, null);
+                        return new RequestResult<Domain.Entities.Project>(DbRequestStatus.Error, null);
                     }
 
                     // Profile materials are rebuilt from their scalar ids rather than deep copied.
@@ -165,7 +165,7 @@ public partial class ProjectService : IProjectService
         
         if (!response.IsOk() || response.Payload == null)
         {
-            return new RequestResult<Entities.Project>(DbRequestStatus.Error, null);
+            return new RequestResult<Domain.Entities.Project>(DbRequestStatus.Error, null);
         }
 
         // This runs on the saved payload, after the project has been persisted.
@@ -178,6 +178,6 @@ public partial class ProjectService : IProjectService
         _hubService.OnCreateProjectAsync(project);
         
         // This returns the local project, not response.Payload.
-        return new RequestResult<Entities.Project>(DbRequestStatus.Ok, project);
+        return new RequestResult<Domain.Entities.Project>(DbRequestStatus.Ok, project);
     }
 }

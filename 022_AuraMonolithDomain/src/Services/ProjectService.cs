@@ -147,7 +147,7 @@ namespace Aura.Monolith.Domain.Services
 
                 try
                 {
-                    var auraProject = Entities.Project.ToAuraModel(project);
+                    var auraProject = Domain.Entities.Project.ToAuraModel(project);
 
                     // The JSON is taken after the downloads, so it also carries the Model text
                     // filled in for each part and mask.
@@ -192,7 +192,7 @@ namespace Aura.Monolith.Domain.Services
 
                     if (project.Profiles.Any())
                     {
-                        context.Profiles.AddRange(project.Profiles.Select(a => Entities.Profile.ToAuraModel(a.Id, a)));
+                        context.Profiles.AddRange(project.Profiles.Select(a => Domain.Entities.Profile.ToAuraModel(a.Id, a)));
                     }
 
                     await context.SaveChangesAsync();

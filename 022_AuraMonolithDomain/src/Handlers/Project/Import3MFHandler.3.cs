@@ -12,7 +12,6 @@ using System.IO.Compression;
 using Aura.Engine.ThreeMF;
 using System.Buffers;
 using System.Text;
-using DbPrinter = Aura.Monolith.Domain.Entities.Printer;
 using Aura.Monolith.Domain.Entitites;
 using Microsoft.EntityFrameworkCore;
 using Aura.Models.DTO.Project;

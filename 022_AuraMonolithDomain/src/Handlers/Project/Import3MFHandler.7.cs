@@ -11,7 +11,7 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
     /// Each property returns its own name via nameof, so lookups by field name stay in step with a
     /// rename of the property rather than relying on a hand-typed string.
     /// </summary>
-    public static class PrivateNames
+    public static partial class PrivateNames
     {
         public static string _compositeRepository => nameof(_compositeRepository);
         public static string _printerPropertiesRepository => nameof(_printerPropertiesRepository);

@@ -5,6 +5,7 @@ using Aura.Models.Mappers;
 using Aura.Monolith.API.Contract.Requests.Project;
 using Aura.Monolith.API.Contract.Responses.Project;
 using Aura.Monolith.Domain.Mappers;
+using ProfileMaterialMapper = Aura.Monolith.Domain.Mappers.ProfileMaterialMapper;
 using Aura.Monolith.Domain.Repositories;
 using Aura.Monolith.Domain.Services;
 using Aura.Monolith.Domain.Services.ProjectStorage;

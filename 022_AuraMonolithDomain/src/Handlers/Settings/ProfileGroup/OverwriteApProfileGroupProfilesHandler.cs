@@ -7,6 +7,7 @@ using Aura.Models.DTO.Settings;
 using Aura.Models.Mappers;
 using Aura.Monolith.Domain.Entities;
 using Aura.Monolith.Domain.Mappers;
+using ProfileMaterialMapper = Aura.Monolith.Domain.Mappers.ProfileMaterialMapper;
 using Aura.Monolith.Domain.Repositories;
 using MediatR;
 using Microsoft.Extensions.Logging;
@@ -182,7 +183,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
 
         private async Task AddTypedProfilesForTargetAsync(TypedProfileDtos sourceTypedProfiles,
             Entities.ProfileGroup profileGroup,
-            IEnumerable<Profile> targetProfiles,
+            IEnumerable<Entities.Profile> targetProfiles,
             bool isBelmetoApproved)
         {
             var targetByPrintMode = targetProfiles
@@ -223,7 +224,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
         private static SpeedyProfileDTO MapForTarget(
             SpeedyProfileDTO profile,
             Entities.ProfileGroup profileGroup,
-            IReadOnlyDictionary<string, Profile> targetByPrintMode,
+            IReadOnlyDictionary<string, Entities.Profile> targetByPrintMode,
             bool isBelmetoApproved)
         {
             var targetProfile = ResolveTargetProfile(profile.PrintMode, targetByPrintMode);
@@ -245,7 +246,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
         private static ReinForcedProfileDTO MapForTarget(
             ReinForcedProfileDTO profile,
             Entities.ProfileGroup profileGroup,
-            IReadOnlyDictionary<string, Profile> targetByPrintMode,
+            IReadOnlyDictionary<string, Entities.Profile> targetByPrintMode,
             bool isBelmetoApproved)
         {
             var targetProfile = ResolveTargetProfile(profile.PrintMode, targetByPrintMode);
@@ -267,7 +268,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
         private static FortifiedProfileDTO MapForTarget(
             FortifiedProfileDTO profile,
             Entities.ProfileGroup profileGroup,
-            IReadOnlyDictionary<string, Profile> targetByPrintMode,
+            IReadOnlyDictionary<string, Entities.Profile> targetByPrintMode,
             bool isBelmetoApproved)
         {
             var targetProfile = ResolveTargetProfile(profile.PrintMode, targetByPrintMode);
@@ -286,7 +287,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
             };
         }
 
-        private static Profile? ResolveTargetProfile(string? printMode, IReadOnlyDictionary<string, Profile> targetByPrintMode)
+        private static Entities.Profile? ResolveTargetProfile(string? printMode, IReadOnlyDictionary<string, Entities.Profile> targetByPrintMode)
         {
             return targetByPrintMode.TryGetValue(printMode ?? string.Empty, out var target) ? target : null;
         }
