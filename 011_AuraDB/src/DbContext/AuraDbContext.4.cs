@@ -8,8 +8,6 @@ namespace Aura.DB.DbContext
 	
     public partial class AuraDbContext : Microsoft.EntityFrameworkCore.DbContext
     {
-        // Define your database tables
-        public DbSet<ExtruderP> ExtruderPs { get; set; }
         // Fluent API configuration for entities
         private void ConfigureExtruderPs(EntityTypeBuilder<ExtruderP> builder)
         {

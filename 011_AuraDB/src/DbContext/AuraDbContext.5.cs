@@ -4,16 +4,12 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Aura.Models.Entities;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using Microsoft.Data.Sqlite;
-using Aura2SlicingEngine.HelperContainers;
-using Aura.Models.Entities.Enums;
-using Aura.General.Helpers;
 using System.Numerics;
 
 namespace Aura.DB.DbContext;
 
 public partial class AuraDbContext : Microsoft.EntityFrameworkCore.DbContext
 {
-	public DbSet<ExtruderC> ExtruderCs { get; set; }
 	private void ConfigureExtruderCs(EntityTypeBuilder<ExtruderC> builder)
 	{
 		// The table name follows the DbSet property name, so renaming ExtruderCs also renames the

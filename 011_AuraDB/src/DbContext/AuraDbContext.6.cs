@@ -7,8 +7,6 @@ namespace Aura.DB.DbContext;
 public partial class AuraDbContext : Microsoft.EntityFrameworkCore.DbContext
 {
 
-    // DbSets (табеллуудыг дүрслэн)
-    public DbSet<Slot> Slots { get; set; }
 
     private void ConfigureSlots(Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<Slot> builder)
     {

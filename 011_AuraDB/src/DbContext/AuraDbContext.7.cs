@@ -1,7 +1,4 @@
 using Aura.Models.Entities;
-using Aura.Shared;
-using Aura2SlicingEngine;
-using Aura2SlicingEngine.Service;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage;

@@ -176,5 +176,7 @@ namespace Aura.DB.Migrations
                 type: "INTEGER",
                 nullable: true);
         }
+
+        protected override void Up(MigrationBuilder migrationBuilder) => AddColumns(migrationBuilder);
     }
 }

@@ -43,5 +43,7 @@ namespace Aura.DB.Migrations
             migrationBuilder.AddColumn<double>(name: "InfillPCuboidalCellsHeightRatio", table: "Profiles", type: "REAL", nullable: false, defaultValue: 1.0);
             migrationBuilder.AddColumn<double>(name: "InfillPCuboidalCellsHeightRatioOver", table: "Profiles", type: "REAL", nullable: true);
         }
+
+        protected override void Up(MigrationBuilder migrationBuilder) => AddColumns(migrationBuilder);
     }
 }

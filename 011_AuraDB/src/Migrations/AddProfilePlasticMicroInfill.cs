@@ -32,5 +32,7 @@ namespace Aura.DB.Migrations
             migrationBuilder.AddColumn<double>(name: "InfillPMicroInfillExtension", table: "Profiles", type: "REAL", nullable: false, defaultValue: 0.0);
             migrationBuilder.AddColumn<double>(name: "InfillPMicroInfillExtensionOver", table: "Profiles", type: "REAL", nullable: true);
         }
+
+        protected override void Up(MigrationBuilder migrationBuilder) => AddMicroInfillColumns(migrationBuilder);
     }
 }

@@ -69,5 +69,7 @@ namespace Aura.DB.Migrations
             migrationBuilder.AddColumn<double>(name: "TopMostSkinInfillExtension", table: "Profiles", type: "REAL", nullable: false, defaultValue: 0.0);
             migrationBuilder.AddColumn<double>(name: "TopMostSkinInfillExtensionOver", table: "Profiles", type: "REAL", nullable: true);
         }
+
+        protected override void Up(MigrationBuilder migrationBuilder) => AddSkinColumns(migrationBuilder);
     }
 }

@@ -2,8 +2,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Aura.DB.Migrations
 {
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(Aura.DB.DbContext.AuraDbContext))]
-    [Migration("20220218113524_Init")]
     public partial class Init : Migration
     {
         protected override void Up(MigrationBuilder migrationBuilder)

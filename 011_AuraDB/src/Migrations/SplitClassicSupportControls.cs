@@ -125,5 +125,7 @@ namespace Aura.DB.Migrations
                 + "ClassicSupportInterfaceFillAngleStep = InterfaceSupportFillAngleStep, "
                 + "ClassicSupportInterfaceFillAngleStepOver = InterfaceSupportFillAngleStepOver;");
         }
+
+        protected override void Up(MigrationBuilder migrationBuilder) => AddColumns(migrationBuilder);
     }
 }

@@ -9,7 +9,7 @@ namespace Aura.DB.OldMigrations
     /// keys, and the history row that marks this schema as the applied initial migration. The class
     /// keeps no state; everything it does goes through the command passed in.
     /// </summary>
-    internal class Migration100
+    internal partial class Migration100
     {
         /// <summary>
         /// Creates the whole initial schema on the connection of the command it is given, in one

@@ -14,7 +14,7 @@ namespace Aura.DB.OldMigrations
     /// newer schema to read. RENAME COLUMN needs SQLite 3.25 or later and DROP COLUMN needs 3.35 or
     /// later.
     /// </summary>
-    internal class Migration100
+    internal partial class Migration100
     {
         /// <summary>
         /// Each block below runs only while the table still has its legacy name. The final step of

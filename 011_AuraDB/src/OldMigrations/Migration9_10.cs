@@ -1,4 +1,5 @@
-using Aura2SlicingEngine.Rules;
+using Aura.Models.Entities;
+using Aura2.SettingsDB.Settings;
 using Microsoft.Data.Sqlite;
 using System;
 using System.Data.Common;
