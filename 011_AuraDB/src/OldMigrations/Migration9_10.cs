@@ -1,5 +1,8 @@
 using Aura.Models.Entities;
-using Aura2.SettingsDB.Settings;
+// The legacy MaskRule and LayupRule settings (Aura2.SettingsDB.Settings) carry the same eight
+// tetragrid members as Profile; only their names reach the SQL below.
+using MaskRule = Aura.Models.Entities.Profile;
+using LayupRule = Aura.Models.Entities.Profile;
 using Microsoft.Data.Sqlite;
 using System;
 using System.Data.Common;
