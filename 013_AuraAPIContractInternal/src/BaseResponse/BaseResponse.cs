@@ -54,7 +54,7 @@ public class BaseResponse<T> : BaseResponse where T : class
 {
     public T? Response { get; }
 
-    public BaseResponse(bool success, T? response, string? errorMessage = null, string? errorCode = null,
+    public BaseResponse(bool success, T? response = null, string? errorMessage = null, string? errorCode = null,
         string? traceId = null)
         : base(success, errorMessage, errorCode, traceId)
     {
