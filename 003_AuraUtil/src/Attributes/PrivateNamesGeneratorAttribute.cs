@@ -1,11 +1,10 @@
 namespace Aura.Util.Attributes;
 
 /// <summary>
-/// Marks a class's nested PrivateNames class, naming the class whose private member names it
-/// holds.
+/// Marks a partial PrivateNames class that holds the names of the private members of the named class.
 /// </summary>
 [AttributeUsage(AttributeTargets.Class)]
-public sealed class PrivateNamesGeneratorAttribute : Attribute
+public class PrivateNamesGeneratorAttribute : Attribute
 {
     public string ClassName { get; }
 
