@@ -30,3 +30,43 @@ internal static class StringTable
     public static string GetFormatString(int id) =>
         throw new NotSupportedException($"StringTable.GetFormatString({id}): hidden string, its table is not in this repository.");
 }
+
+/// <summary>
+/// Labelled stand-ins for helper classes whose member names are scrambled: what they compute is
+/// not shown by any caller, so each call throws <see cref="NotSupportedException"/> naming it.
+/// </summary>
+internal static class HiddenMember
+{
+    public static NotSupportedException Of(string member) =>
+        new NotSupportedException($"{member}: scrambled helper, its behaviour is not in this repository.");
+}
+
+internal static class DoubleValueConfigurer
+{
+    public static void edds(Aura2.SettingsDB.ValueGeneric.ValueSimple<double> value, bool flag) => throw HiddenMember.Of("DoubleValueConfigurer.edds");
+}
+
+internal static class BoolValueConfigurer
+{
+    public static void eduv(Aura2.SettingsDB.ValueGeneric.ValueSimple<bool> value, bool flag) => throw HiddenMember.Of("BoolValueConfigurer.eduv");
+}
+
+internal static class agde
+{
+    public static Aura2.SettingsDB.ValueGeneric.ValueMaxMin<double> edux(object settings) => throw HiddenMember.Of("agde.edux");
+}
+
+internal static class SkirtLengthMeter
+{
+    public static Aura2.SettingsDB.ValueGeneric.ValueMaxMin<double> edxb(object settings) => throw HiddenMember.Of("SkirtLengthMeter.edxb");
+}
+
+internal static class InfillSegmentMeter
+{
+    public static Aura2.SettingsDB.ValueGeneric.ValueMaxMin<double> edxd(object settings) => throw HiddenMember.Of("InfillSegmentMeter.edxd");
+}
+
+internal static class InfillExtendMeter
+{
+    public static Aura2.SettingsDB.ValueGeneric.ValueMaxMin<double> edxf(object settings) => throw HiddenMember.Of("InfillExtendMeter.edxf");
+}

@@ -8,6 +8,9 @@ namespace Aura2.LM.Enums
     {
         NEAT,
         EXT,
-        OPEN
+        OPEN,
+        None,
+        FormForging,
+        Client
     }
 }

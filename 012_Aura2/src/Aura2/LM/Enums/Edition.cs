@@ -11,6 +11,13 @@ namespace Aura2.LM.Enums
         NONE = 0,
         NEAT = 1,
         EXT = 2,
-        OPEN = 4
+        OPEN = 4,
+        // Licence names of the same editions, as the licence manager sets them.
+        None = NONE,
+        Basic = NEAT,
+        WorkplaceBased = EXT,
+        MachineBased = OPEN,
+        MachineAndWorkplace = WorkplaceBased | MachineBased,
+        FormForging = 8
     }
 }

@@ -11,6 +11,12 @@ namespace Aura2.LM.Enums
         DEVELOPER = 2,
         DISTRIBUTOR = 4,
         LEGACY = 8,
-        TRIAL = 16
+        TRIAL = 16,
+        None = NONE,
+        Trial = TRIAL,
+        PrintPreview = 32,
+        NoWatermark = 64,
+        SmokeRings = 128,
+        Xhwm = 256
     }
 }

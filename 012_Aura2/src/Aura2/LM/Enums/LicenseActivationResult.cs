@@ -9,6 +9,11 @@ namespace Aura2.LM.Enums
         LICENSE_EXPIRED,
         LICENSE_SUSPENDED,
         FAIL,
-        TRIAL_EXPIRED
+        TRIAL_EXPIRED,
+        GracePeriodOver,
+        OperationSuccess = OK,
+        OperationError = FAIL,
+        LicenseExpired = LICENSE_EXPIRED,
+        TrialExpired = TRIAL_EXPIRED
     }
 }

@@ -10,6 +10,12 @@ namespace Aura2.LM.Enums
         EXPIRED,
         SUSPENDED,
         TRIAL,
-        TRIAL_EXPIRED
+        TRIAL_EXPIRED,
+        GracePeriodOver,
+        LicenseError,
+        Valid = ACTIVATED,
+        LicenseExpired = EXPIRED,
+        TrialMode = TRIAL,
+        TrialExpired = TRIAL_EXPIRED
     }
 }

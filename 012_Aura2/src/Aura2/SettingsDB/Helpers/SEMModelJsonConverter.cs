@@ -35,14 +35,14 @@ namespace Aura2.SettingsDB.Helpers
 
             // A missing combinedSettings key makes this lookup throw NullReferenceException
             // instead of returning false.
-            var isCombined = jo["combinedSettings"][nameof(SEMModel.CompositeFilament)] != null;
+            var isCombined = jo["combinedSettings"]["CompositeFilament"] != null;
 
             if (isCombined)
             {
                 slotType = serializer.Deserialize<SlotSettings>(jo[nameof(SEMModel.Slot)].CreateReader());
 
                 combinedSettings = serializer.Deserialize<ExtruderCSettings>(jo["combinedSettings"].CreateReader());
-                compositeSettings = serializer.Deserialize<CompositeSettings>(jo[nameof(SEMModel.CompositeSettings)].CreateReader());
+                compositeSettings = serializer.Deserialize<CompositeSettings>(jo["CompositeSettings"].CreateReader());
 
                 return new SEMModel(null, slotType, combinedSettings, compositeSettings);
             }
@@ -53,7 +53,7 @@ namespace Aura2.SettingsDB.Helpers
                 // In the plastic layout the same JSON keys hold ExtruderPSettings and
                 // PlasticSettings instead of the combined and composite types.
                 var plasticSettings = serializer.Deserialize<ExtruderPSettings>(jo["combinedSettings"].CreateReader());
-                var cSettings2 = serializer.Deserialize<PlasticSettings>(jo[nameof(SEMModel.CompositeSettings)].CreateReader());
+                var cSettings2 = serializer.Deserialize<PlasticSettings>(jo["CompositeSettings"].CreateReader());
 
                 return new SEMModel(null, slotType, plasticSettings, cSettings2);
             }

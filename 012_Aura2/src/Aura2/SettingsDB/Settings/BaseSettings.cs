@@ -42,7 +42,7 @@ namespace Aura2.SettingsDB.Settings
         }
 
         [JsonIgnore]
-        public Guid Guid => GUID;
+        public Guid Guid { get => GUID; protected set => GUID = value; }
 
         private bool mIsTemp;
         [JsonIgnore]
@@ -304,6 +304,27 @@ namespace Aura2.SettingsDB.Settings
             }
         }
 
+        /// <summary>
+        /// Marks a stored property as changed, so it is saved.
+        /// </summary>
+        protected void Dirty(string propertyName) => OnPropertyChanged(propertyName);
+
+        public void SetBaseGuid(Guid guid) => SetGuid(guid);
+
+        /// <summary>
+        /// A hash of every stored value in effect, in property order.
+        /// </summary>
+        public ValueSimple<int> GetSettingsHash()
+        {
+            var hash = new HashCode();
+            foreach (var property in GetType().GetProperties().Where(p => p.GetCustomAttributes(typeof(DataNameAttribute), false).Any()))
+            {
+                var value = property.GetValue(this);
+                hash.Add(value?.GetType().GetProperty("Total")?.GetValue(value) ?? value);
+            }
+            return new ValueSimple<int>(hash.ToHashCode());
+        }
+
         public virtual void ResetAllToBase()
         {
             var values = GetType().GetProperties().Where(p => p.GetCustomAttributes(typeof(DataNameOverAttribute), false).Any()).ToList();
@@ -487,7 +508,7 @@ namespace Aura2.SettingsDB.Settings
 
                     // The value is told whether the current edition is covered by the flags in the
                     // property's Edition attribute.
-                    editionValue.OnEditionUpdate(editionEnum.HasFlag(LM.LicenseManager.CurrentEdition));
+                    editionValue.OnEditionUpdate(editionEnum.HasFlag(LM.License.Edition));
                     continue;
                 }
 

@@ -94,8 +94,25 @@ public abstract class BaseSettingsContainer : IBaseSettings, INotifyPropertyChan
         }
     }
 
+    /// <summary>
+    /// The row these settings were loaded from, if any.
+    /// </summary>
+    [JsonIgnore]
+    public DataRow? Row { get; private set; }
+
+    public DataRow? GetDataRow() => Row;
+
+    [JsonIgnore]
+    public Guid Guid { get => GUID; protected set => GUID = value; }
+
+    /// <summary>
+    /// Marks a stored property as changed, so it is saved.
+    /// </summary>
+    protected void Dirty(string propertyName) => OnPropertyChanged(propertyName);
+
     public BaseSettingsContainer(DataRow row)
     {
+        Row = row;
         SetDataFromRow(row);
     }
 

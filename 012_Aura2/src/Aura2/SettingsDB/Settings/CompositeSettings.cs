@@ -15,6 +15,8 @@ namespace Aura2.SettingsDB.Settings
     [TableName("Composite")]
     public class CompositeSettings : BaseSettings, IMaterial, IBelmetoApproved
     {
+    [JsonIgnore] public IMaterial Material => this;
+
         /// <summary>
         /// Excluded from JSON, so the edition package is never written to or read from a JSON file
         /// and keeps whatever value the database load or default gives it.

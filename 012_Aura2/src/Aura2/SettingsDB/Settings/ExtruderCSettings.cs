@@ -16,6 +16,8 @@ namespace Aura2.SettingsDB.Settings;
 [TableName("ExtruderC")]
 public class ExtruderCSettings : BaseSettingsWithParent<PrinterSettings>, IExtruder
 {
+    [JsonIgnore] public IExtruder Extruder => this;
+
   /// <summary>
   /// ParentGUID raises a change notification whenever it is set, including from the copy
   /// constructor.

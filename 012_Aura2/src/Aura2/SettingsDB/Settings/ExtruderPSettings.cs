@@ -15,6 +15,8 @@ namespace Aura2.SettingsDB.Settings;
 [TableName("ExtruderP")]
 public class ExtruderPSettings : BaseSettingsWithParent<PrinterSettings>, IExtruder
 {
+    [JsonIgnore] public IExtruder Extruder => this;
+
 
   [DataName("ParentGUID")]
   [ForeignKey("Printer")]

@@ -1,5 +1,8 @@
+using Aura2.SettingsDB.ValueGeneric;
+
 namespace Aura2.SettingsDB.Settings;
 
 public interface IBaseSettingsWithName : IBaseSettings
 {
+    ValueSimple<string> Name { get; }
 }

@@ -712,12 +712,12 @@ namespace Aura2.SettingsDB.Settings
 				// even in OPEN.
 				if (maskType != null)
 				{
-					((IValue)pv.GetValue(this)).Edition = e.Value.HasFlag(AuraD.Edition) &
+					((IValue)pv.GetValue(this)).Edition = e.Value.HasFlag(LM.License.Edition) &
 					                                       maskType.Value.HasFlag(MaskType.Total);
 				}
 				else
 				{
-					((IValue)pv.GetValue(this)).Edition = e.Value.HasFlag(AuraD.Edition);
+					((IValue)pv.GetValue(this)).Edition = e.Value.HasFlag(LM.License.Edition);
 				}
 			}
 			else

@@ -54,6 +54,13 @@ public class PMSettings : BaseSettingsContainer
     /// Composite is checked first, so if both ids were set the composite one wins. Throws when
     /// neither is set.
     /// </summary>
+    /// <summary>
+    /// The profile these settings belong to.
+    /// </summary>
+    private Guid ParentGuid { get => ProfileGuid; set => ProfileGuid = value; }
+
+    private Guid MaterialGuid => GetMaterialGuid();
+
     public Guid GetMaterialGuid()
     {
         if (CompositeGuid is not null)

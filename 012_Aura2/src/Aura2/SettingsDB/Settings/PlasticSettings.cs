@@ -18,6 +18,8 @@ namespace Aura2.SettingsDB.Settings
         BaseSettings,
         IMaterial, IBelmetoApproved
     {
+    [JsonIgnore] public IMaterial Material => this;
+
         #region Plastic Properties
 
         /// <summary>

@@ -99,6 +99,24 @@ namespace Aura2.SettingsDB.ValueGeneric
 			Total = ((Value<T>)newValue).Total;
 		}
 
+		/// <summary>
+		/// Takes both layers, base and override, from the source value.
+		/// </summary>
+		public void Fill(IValueDB source)
+		{
+			Value<T> value = (Value<T>)source;
+			BaseValue = value.BaseValue;
+			OverrideValue = value.OverrideValue;
+		}
+
+		/// <summary>
+		/// Makes the source's value in effect the override of this one.
+		/// </summary>
+		public void FillFromAndSetToOverride(IValueDB source)
+		{
+			Total = ((Value<T>)source).Total;
+		}
+
 		public void ResetToBase()
 		{
 			Total = BaseValue;
@@ -158,6 +176,12 @@ namespace Aura2.SettingsDB.ValueGeneric
 
 		[JsonIgnore]
 		public bool IsReadOnly { get; set; }
+
+		/// <summary>
+		/// When set, a fill from another record leaves this value alone.
+		/// </summary>
+		[JsonIgnore]
+		public bool CantBeFilledFrom { get; set; }
 
 		/// <summary>
 		/// Whether the current edition shows this setting.

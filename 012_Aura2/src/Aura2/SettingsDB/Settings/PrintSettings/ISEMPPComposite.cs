@@ -4,4 +4,8 @@ namespace Aura2.SettingsDB.Settings.PrintSettings;
 
 public interface ISEMPPComposite : ISEMPP
 {
+    CompositeSettings Composite { get; }
+    IExtruder Extruder { get; }
+    ExtruderCSettings ExtruderC { get; }
+    int SlotIndex { get; }
 }

@@ -4,4 +4,7 @@ namespace Aura2.SettingsDB.Settings.PrintSettings;
 
 public interface ISEMPPPlastic : ISEMPP
 {
+    IExtruder Extruder { get; }
+    PlasticSettings Plastic { get; }
+    int SlotIndex { get; }
 }

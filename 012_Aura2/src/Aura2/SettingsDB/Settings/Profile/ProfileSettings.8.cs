@@ -243,7 +243,7 @@ namespace Aura2.SettingsDB.Settings.Profile
             var temp = SettingsSummarizer.GetCalculatedParameters(this);
             // The null culture argument makes the check parse with the invariant culture,
             // independent of the user's locale.
-            var check = AngleListValidator.CheckAngles(temp.Total, null);
+            var check = CheckAngles(temp.Total, null);
             return check.Item1;
         }
 
@@ -255,7 +255,7 @@ namespace Aura2.SettingsDB.Settings.Profile
         public List<int> GetTrueAngles()
         {
             var temp = SettingsSummarizer.GetCalculatedParameters(this);
-            var check = AngleListValidator.CheckAngles(temp.Total, null);
+            var check = CheckAngles(temp.Total, null);
             if (!check.Item1)
             {
                 return new List<int>

@@ -206,5 +206,25 @@ namespace Aura2.SettingsDB.Settings.Profile
         private ValueSimple<bool> bolv;
         private ValueMaxMin<int> bolw;
         private ValueMaxMin<double> bokr;
+        private bool boel;
+        private double boem;
+        private double boen;
+        private double boep;
+        private ValueMaxMin<double> boer;
+        private ValueMaxMin<double> boes;
+        private ValueMaxMin<double> boet;
+        private ValueSimple<bool> boex;
+        private ValueMaxMin<int> boey;
+        private ValueMaxMin<double> boef;
+        private ValueMaxMin<double> bofa;
+        private ValueMaxMin<double> bofd;
+        private ValueMaxMin<int> bofe;
+        private ValueMaxMin<int> boff;
+        private ValueSimple<Aura2.Aura.Models.Enums.TreeInterfaceSupportInfillType> bofg;
+        private ValueSimple<bool> boeg;
+        private ValueMaxMin<double> bofi;
+        private ValueMaxMin<double> bofl;
+        private ValueMaxMin<double> bofm;
+        private ValueMaxMin<int> bofo;
     }
 }

@@ -6,6 +6,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using Aura2.SettingsDB.Helpers;
 
 namespace Aura2.SettingsDB.Settings.ProjectSettings
 {
