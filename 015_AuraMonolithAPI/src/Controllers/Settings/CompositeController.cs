@@ -6,6 +6,8 @@ using Aura.Models.DTO.Settings;
 using Aura.Models.Limits;
 using Aura.Monolith.API.Contract.Requests.Settings;
 using Aura.Monolith.API.Contract.Requests.Settings.Composite;
+using RequestsUpdateComposite = Aura.Monolith.API.Contract.Requests.Settings.Composite.RequestsUpdateComposite;
+using RequestsCommitComposite = Aura.Monolith.API.Contract.Requests.Settings.Composite.RequestsCommitComposite;
 using Aura.Monolith.API.Contract.Responses;
 using MediatR;
 using Microsoft.AspNetCore.Http;

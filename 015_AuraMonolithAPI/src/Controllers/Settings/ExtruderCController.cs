@@ -2,6 +2,8 @@ using MediatR;
 using Microsoft.AspNetCore.Mvc;
 using System.Threading.Tasks;
 using Aura.Monolith.API.Contract.Requests.Settings.ExtruderC;
+using RequestsUpdateExtruderC = Aura.Monolith.API.Contract.Requests.Settings.ExtruderC.RequestsUpdateExtruderC;
+using RequestsCommitExtruderC = Aura.Monolith.API.Contract.Requests.Settings.ExtruderC.RequestsCommitExtruderC;
 using Aura.Monolith.API.Contract.Requests.Settings;
 
 namespace Aura.Monolith.API.Controllers.Settings;

@@ -7,6 +7,7 @@ using Aura.Monolith.API.Contract.Requests.Settings;
 using Aura.Monolith.API.Contract.Requests.Settings.Plastic;
 using Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsCommitPlastic;
 using Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsUpdatePlastic;
+using RequestsUpdatePlastic = Aura.Monolith.API.Contract.Requests.Settings.Plastic.RequestsUpdatePlastic;
 using Aura.Monolith.API.Contract.Responses;
 
 namespace Aura.Monolith.API.Controllers.Settings;
