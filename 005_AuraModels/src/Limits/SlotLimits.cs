@@ -8,6 +8,6 @@ namespace Aura.Models.Limits
         /// Slot index defaults to 0 and is bounded by 0 and 256 for this edition.
         /// </summary>
         public ValueInfoLimit<int> Index { get; set; } = new(Edition.AP4845, 0, 0, 256);
-        public ValueInfo<SlotType> Type { get; set; } = new(Edition.HF50, SlotType.NotUsed);
+        public ValueInfo<SlotType> Type { get; set; } = new(Edition.HF50, SlotType.None);
     }
 }

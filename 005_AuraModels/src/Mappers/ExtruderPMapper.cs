@@ -15,27 +15,27 @@ public class ExtruderPMapper
     {
         // Ownership ids other than the printer are always null in the produced DTO.
         return new(
-            id: extruderP.Id,
-            projectId: null,
-            customSettingProfileId: null,
-            customSettingProfileOverId: null,
-            printerId: extruderP.PrinterId,
-            name: extruderP.Name,
-            nameOver: extruderP.NameOver,
-            offsetX: extruderP.OffsetX,
-            offsetXOver: extruderP.OffsetXOver,
-            offsetY: extruderP.OffsetY,
-            offsetYOver: extruderP.OffsetYOver,
-            offsetZ: extruderP.OffsetZ,
-            offsetZOver: extruderP.OffsetZOver,
-            nozzleDiameter: extruderP.NozzleDiameter,
-            nozzleDiameterOver: extruderP.NozzleDiameterOver,
-            heatupSpeed: extruderP.HeatupSpeed,
-            heatupSpeedOver: extruderP.HeatupSpeedOver,
-            hasFan: extruderP.HasFan,
-            hasFanOver: extruderP.HasFanOver,
-            fanIndex: extruderP.FanIndex,
-            fanIndexOver: extruderP.FanIndexOver
+            Id: extruderP.Id,
+            ProjectId: null,
+            CompanyId: null,
+            UserId: null,
+            PrinterId: extruderP.PrinterId,
+            Name: extruderP.Name,
+            NameOver: extruderP.NameOver,
+            OffsetX: extruderP.OffsetX,
+            OffsetXOver: extruderP.OffsetXOver,
+            OffsetY: extruderP.OffsetY,
+            OffsetYOver: extruderP.OffsetYOver,
+            OffsetZ: extruderP.OffsetZ,
+            OffsetZOver: extruderP.OffsetZOver,
+            NozzleDiameter: extruderP.NozzleDiameter,
+            NozzleDiameterOver: extruderP.NozzleDiameterOver,
+            HeatupSpeed: extruderP.HeatupSpeed,
+            HeatupSpeedOver: extruderP.HeatupSpeedOver,
+            HasFan: extruderP.HasFan,
+            HasFanOver: extruderP.HasFanOver,
+            FanIndex: extruderP.FanIndex,
+            FanIndexOver: extruderP.FanIndexOver
         )
         { RetractBeforeWipePercent = extruderP.RetractBeforeWipePercent };
     }

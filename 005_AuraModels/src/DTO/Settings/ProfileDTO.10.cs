@@ -763,7 +763,7 @@ namespace Aura.Models.DTO.Settings
 
         public System.Nullable<double> ClassicSupportExpansionOver { get; set; }
 
-        public double TreeSupportExpansion { get; set; }
+        public double? TreeSupportExpansion { get; set; }
 
         public System.Nullable<double> TreeSupportExpansionOver { get; set; }
 
@@ -815,30 +815,30 @@ namespace Aura.Models.DTO.Settings
         /// Unlike most pairs, this override is a non-nullable int. It always holds a value, 0 on a
         /// new record, so "no override" cannot be shown by null here.
         /// </summary>
-        public int CurrentTreeSupportStyle { get; set; }
+        public int? CurrentTreeSupportStyle { get; set; }
 
-        public int CurrentTreeSupportStyleOver { get; set; }
+        public int? CurrentTreeSupportStyleOver { get; set; }
 
         /// <summary>
         /// A non-nullable int override, so it can never be absent.
         /// </summary>
-        public int TreeSupportThresholdAngle { get; set; }
+        public int? TreeSupportThresholdAngle { get; set; }
 
-        public int TreeSupportThresholdAngleOver { get; set; }
+        public int? TreeSupportThresholdAngleOver { get; set; }
 
-        public double TreeSupportBranchDistance { get; set; }
+        public double? TreeSupportBranchDistance { get; set; }
 
         public System.Nullable<double> TreeSupportBranchDistanceOver { get; set; }
 
-        public double TreeSupportBranchDiameter { get; set; }
+        public double? TreeSupportBranchDiameter { get; set; }
 
         public System.Nullable<double> TreeSupportBranchDiameterOver { get; set; }
 
-        public double TreeSupportBranchAngle { get; set; }
+        public double? TreeSupportBranchAngle { get; set; }
 
         public System.Nullable<double> TreeSupportBranchAngleOver { get; set; }
 
-        public double TreeSupportBranchDiameterAngle { get; set; }
+        public double? TreeSupportBranchDiameterAngle { get; set; }
 
         public System.Nullable<double> TreeSupportBranchDiameterAngleOver { get; set; }
 
@@ -901,15 +901,15 @@ namespace Aura.Models.DTO.Settings
         /// </summary>
         public int TreeSupportBodyInfillType { get; set; }
 
-        public int TreeSupportBodyInfillTypeOver { get; set; }
+        public int? TreeSupportBodyInfillTypeOver { get; set; }
 
         public int TreeSupportHybridNormalFillType { get; set; }
 
-        public int TreeSupportHybridNormalFillTypeOver { get; set; }
+        public int? TreeSupportHybridNormalFillTypeOver { get; set; }
 
         public int TreeSupportBodyFillDensity { get; set; }
 
-        public int TreeSupportBodyFillDensityOver { get; set; }
+        public int? TreeSupportBodyFillDensityOver { get; set; }
 
         public double TreeSupportBodyFillAngle { get; set; }
 
@@ -921,11 +921,11 @@ namespace Aura.Models.DTO.Settings
 
         public int TreeSupportWallCount { get; set; }
 
-        public int TreeSupportWallCountOver { get; set; }
+        public int? TreeSupportWallCountOver { get; set; }
 
         public int TreeSupportMode { get; set; }
 
-        public int TreeSupportModeOver { get; set; }
+        public int? TreeSupportModeOver { get; set; }
 
         public bool TreeSupportCriticalRegionsOnly { get; set; }
 
@@ -961,15 +961,15 @@ namespace Aura.Models.DTO.Settings
         /// </summary>
         public int OrganicTreeSupportTopDensity { get; set; }
 
-        public int OrganicTreeSupportTopDensityOver { get; set; }
+        public int? OrganicTreeSupportTopDensityOver { get; set; }
 
         /// <summary>
         /// WipeTowerPrintSpeedOver is a non-nullable int, unlike the other wipe tower overrides,
         /// which are nullable.
         /// </summary>
-        public int WipeTowerPrintSpeed { get; set; }
+        public int? WipeTowerPrintSpeed { get; set; }
 
-        public int WipeTowerPrintSpeedOver { get; set; }
+        public int? WipeTowerPrintSpeedOver { get; set; }
 
         public int InsetXFCalcOrder { get; set; }
 
@@ -1027,29 +1027,29 @@ namespace Aura.Models.DTO.Settings
         /// The seam settings for plastic and fibre have no override companions. Each group is an
         /// enable flag, a position type stored as an int, and an offset.
         /// </summary>
-        public bool EnableAdjustSeamStartPositionPlastic { get; set; }
+        public bool? EnableAdjustSeamStartPositionPlastic { get; set; }
 
-        public int SeamStartPositionTypePlastic { get; set; }
+        public int? SeamStartPositionTypePlastic { get; set; }
 
-        public double SeamStartPositionOffsetPlastic { get; set; }
+        public double? SeamStartPositionOffsetPlastic { get; set; }
 
-        public bool EnableAdjustSeamDistributionPositionPlastic { get; set; }
+        public bool? EnableAdjustSeamDistributionPositionPlastic { get; set; }
 
-        public int SeamDistributionPositionTypePlastic { get; set; }
+        public int? SeamDistributionPositionTypePlastic { get; set; }
 
-        public double SeamDistributionPositionOffsetPlastic { get; set; }
+        public double? SeamDistributionPositionOffsetPlastic { get; set; }
 
-        public bool EnableAdjustSeamStartPositionFiber { get; set; }
+        public bool? EnableAdjustSeamStartPositionFiber { get; set; }
 
-        public int SeamStartPositionTypeFiber { get; set; }
+        public int? SeamStartPositionTypeFiber { get; set; }
 
-        public double SeamStartPositionOffsetFiber { get; set; }
+        public double? SeamStartPositionOffsetFiber { get; set; }
 
-        public bool EnableAdjustSeamDistributionPositionFiber { get; set; }
+        public bool? EnableAdjustSeamDistributionPositionFiber { get; set; }
 
-        public int SeamDistributionPositionTypeFiber { get; set; }
+        public int? SeamDistributionPositionTypeFiber { get; set; }
 
-        public double SeamDistributionPositionOffsetFiber { get; set; }
+        public double? SeamDistributionPositionOffsetFiber { get; set; }
 
         /// <summary>
         /// PrintMode is the only string marked nullable, and it has no override.
@@ -1462,59 +1462,59 @@ namespace Aura.Models.DTO.Settings
 
         public int SupportTypeOver { get; set; }
 
-        public int CurrentSupportType { get; set; }
+        public int? CurrentSupportType { get; set; }
 
-        public int CurrentSupportTypeOver { get; set; }
+        public int? CurrentSupportTypeOver { get; set; }
 
-        public int CurrentNormalSupportStyle { get; set; }
+        public int? CurrentNormalSupportStyle { get; set; }
 
-        public int CurrentNormalSupportStyleOver { get; set; }
+        public int? CurrentNormalSupportStyleOver { get; set; }
 
-        public int ClassicSupportMode { get; set; }
+        public int? ClassicSupportMode { get; set; }
 
-        public int ClassicSupportModeOver { get; set; }
+        public int? ClassicSupportModeOver { get; set; }
 
-        public int ClassicSupportBodyInfillType { get; set; }
+        public int? ClassicSupportBodyInfillType { get; set; }
 
-        public int ClassicSupportBodyInfillTypeOver { get; set; }
+        public int? ClassicSupportBodyInfillTypeOver { get; set; }
 
         /// <summary>
         /// SupportBasePatternSpacing and ClassicSupportBasePatternSpacing are separate fields that
         /// both exist here. Neither is derived from the other.
         /// </summary>
-        public double SupportBasePatternSpacing { get; set; }
+        public double? SupportBasePatternSpacing { get; set; }
 
         public System.Nullable<double> SupportBasePatternSpacingOver { get; set; }
 
-        public double ClassicSupportBasePatternSpacing { get; set; }
+        public double? ClassicSupportBasePatternSpacing { get; set; }
 
         public System.Nullable<double> ClassicSupportBasePatternSpacingOver { get; set; }
 
-        public double TreeSupportTopInterfaceSpacing { get; set; }
+        public double? TreeSupportTopInterfaceSpacing { get; set; }
 
         public System.Nullable<double> TreeSupportTopInterfaceSpacingOver { get; set; }
 
-        public double TreeSupportBottomInterfaceSpacing { get; set; }
+        public double? TreeSupportBottomInterfaceSpacing { get; set; }
 
         public System.Nullable<double> TreeSupportBottomInterfaceSpacingOver { get; set; }
 
-        public int ClassicInterfaceSupportInfillType { get; set; }
+        public int? ClassicInterfaceSupportInfillType { get; set; }
 
-        public int ClassicInterfaceSupportInfillTypeOver { get; set; }
+        public int? ClassicInterfaceSupportInfillTypeOver { get; set; }
 
-        public double ClassicSupportTopInterfaceSpacing { get; set; }
+        public double? ClassicSupportTopInterfaceSpacing { get; set; }
 
         public System.Nullable<double> ClassicSupportTopInterfaceSpacingOver { get; set; }
 
-        public double ClassicSupportBottomInterfaceSpacing { get; set; }
+        public double? ClassicSupportBottomInterfaceSpacing { get; set; }
 
         public System.Nullable<double> ClassicSupportBottomInterfaceSpacingOver { get; set; }
 
-        public double ClassicSupportInterfaceFillAngle { get; set; }
+        public double? ClassicSupportInterfaceFillAngle { get; set; }
 
         public System.Nullable<double> ClassicSupportInterfaceFillAngleOver { get; set; }
 
-        public double ClassicSupportInterfaceFillAngleStep { get; set; }
+        public double? ClassicSupportInterfaceFillAngleStep { get; set; }
 
         public System.Nullable<double> ClassicSupportInterfaceFillAngleStepOver { get; set; }
 
@@ -1522,203 +1522,203 @@ namespace Aura.Models.DTO.Settings
         /// Threshold angles for classic and hybrid support are ints, while the tree branch angles
         /// are doubles. Any copying between them must convert.
         /// </summary>
-        public int SupportThresholdAngleDegree { get; set; }
+        public int? SupportThresholdAngleDegree { get; set; }
 
-        public int SupportThresholdAngleDegreeOver { get; set; }
+        public int? SupportThresholdAngleDegreeOver { get; set; }
 
-        public double ClassicSupportTopZDistance { get; set; }
+        public double? ClassicSupportTopZDistance { get; set; }
 
         public System.Nullable<double> ClassicSupportTopZDistanceOver { get; set; }
 
-        public double ClassicSupportBottomZDistance { get; set; }
+        public double? ClassicSupportBottomZDistance { get; set; }
 
         public System.Nullable<double> ClassicSupportBottomZDistanceOver { get; set; }
 
-        public bool ClassicSupportUseIndependentLayerHeight { get; set; }
+        public bool? ClassicSupportUseIndependentLayerHeight { get; set; }
 
         public System.Nullable<bool> ClassicSupportUseIndependentLayerHeightOver { get; set; }
 
-        public double ClassicSupportMinLayerHeight { get; set; }
+        public double? ClassicSupportMinLayerHeight { get; set; }
 
         public System.Nullable<double> ClassicSupportMinLayerHeightOver { get; set; }
 
-        public double ClassicSupportMaxLayerHeight { get; set; }
+        public double? ClassicSupportMaxLayerHeight { get; set; }
 
         public System.Nullable<double> ClassicSupportMaxLayerHeightOver { get; set; }
 
-        public bool ClassicSupportRemoveSmallOverhang { get; set; }
+        public bool? ClassicSupportRemoveSmallOverhang { get; set; }
 
         public System.Nullable<bool> ClassicSupportRemoveSmallOverhangOver { get; set; }
 
-        public int ClassicSupportWallCount { get; set; }
+        public int? ClassicSupportWallCount { get; set; }
 
-        public int ClassicSupportWallCountOver { get; set; }
+        public int? ClassicSupportWallCountOver { get; set; }
 
         /// <summary>
         /// The hybrid-support block repeats the tree and classic settings under its own names.
         /// Changing the tree or classic fields does not affect these.
         /// </summary>
-        public int HybridSupportMode { get; set; }
+        public int? HybridSupportMode { get; set; }
 
-        public int HybridSupportModeOver { get; set; }
+        public int? HybridSupportModeOver { get; set; }
 
-        public bool HybridSupportOnBuildPlateOnly { get; set; }
+        public bool? HybridSupportOnBuildPlateOnly { get; set; }
 
         public System.Nullable<bool> HybridSupportOnBuildPlateOnlyOver { get; set; }
 
-        public int HybridSupportThresholdAngleDegree { get; set; }
+        public int? HybridSupportThresholdAngleDegree { get; set; }
 
-        public int HybridSupportThresholdAngleDegreeOver { get; set; }
+        public int? HybridSupportThresholdAngleDegreeOver { get; set; }
 
-        public bool HybridSupportCriticalRegionsOnly { get; set; }
+        public bool? HybridSupportCriticalRegionsOnly { get; set; }
 
         public System.Nullable<bool> HybridSupportCriticalRegionsOnlyOver { get; set; }
 
-        public bool HybridSupportRemoveSmallOverhangs { get; set; }
+        public bool? HybridSupportRemoveSmallOverhangs { get; set; }
 
         public System.Nullable<bool> HybridSupportRemoveSmallOverhangsOver { get; set; }
 
-        public double HybridSupportExpansion { get; set; }
+        public double? HybridSupportExpansion { get; set; }
 
         public System.Nullable<double> HybridSupportExpansionOver { get; set; }
 
-        public double HybridSupportXYDistance { get; set; }
+        public double? HybridSupportXYDistance { get; set; }
 
         public System.Nullable<double> HybridSupportXYDistanceOver { get; set; }
 
-        public double HybridSupportTopZDistance { get; set; }
+        public double? HybridSupportTopZDistance { get; set; }
 
         public System.Nullable<double> HybridSupportTopZDistanceOver { get; set; }
 
-        public double HybridSupportBottomZDistance { get; set; }
+        public double? HybridSupportBottomZDistance { get; set; }
 
         public System.Nullable<double> HybridSupportBottomZDistanceOver { get; set; }
 
-        public bool HybridSupportUseIndependentLayerHeight { get; set; }
+        public bool? HybridSupportUseIndependentLayerHeight { get; set; }
 
         public System.Nullable<bool> HybridSupportUseIndependentLayerHeightOver { get; set; }
 
-        public double HybridSupportMinLayerHeight { get; set; }
+        public double? HybridSupportMinLayerHeight { get; set; }
 
         public System.Nullable<double> HybridSupportMinLayerHeightOver { get; set; }
 
-        public double HybridSupportMaxLayerHeight { get; set; }
+        public double? HybridSupportMaxLayerHeight { get; set; }
 
         public System.Nullable<double> HybridSupportMaxLayerHeightOver { get; set; }
 
-        public bool HybridSupportGenerateTopInterface { get; set; }
+        public bool? HybridSupportGenerateTopInterface { get; set; }
 
         public System.Nullable<bool> HybridSupportGenerateTopInterfaceOver { get; set; }
 
-        public int HybridSupportTopInterfaceLayerCount { get; set; }
+        public int? HybridSupportTopInterfaceLayerCount { get; set; }
 
         public System.Nullable<int> HybridSupportTopInterfaceLayerCountOver { get; set; }
 
-        public bool HybridSupportGenerateBottomInterface { get; set; }
+        public bool? HybridSupportGenerateBottomInterface { get; set; }
 
         public System.Nullable<bool> HybridSupportGenerateBottomInterfaceOver { get; set; }
 
-        public int HybridSupportBottomInterfaceLayerCount { get; set; }
+        public int? HybridSupportBottomInterfaceLayerCount { get; set; }
 
         public System.Nullable<int> HybridSupportBottomInterfaceLayerCountOver { get; set; }
 
-        public double HybridTreeSupportBranchDistance { get; set; }
+        public double? HybridTreeSupportBranchDistance { get; set; }
 
         public System.Nullable<double> HybridTreeSupportBranchDistanceOver { get; set; }
 
-        public double HybridTreeSupportBranchDiameter { get; set; }
+        public double? HybridTreeSupportBranchDiameter { get; set; }
 
         public System.Nullable<double> HybridTreeSupportBranchDiameterOver { get; set; }
 
-        public double HybridTreeSupportBranchAngle { get; set; }
+        public double? HybridTreeSupportBranchAngle { get; set; }
 
         public System.Nullable<double> HybridTreeSupportBranchAngleOver { get; set; }
 
-        public double HybridTreeSupportBranchDiameterAngle { get; set; }
+        public double? HybridTreeSupportBranchDiameterAngle { get; set; }
 
         public System.Nullable<double> HybridTreeSupportBranchDiameterAngleOver { get; set; }
 
-        public int HybridTreeSupportBodyInfillType { get; set; }
+        public int? HybridTreeSupportBodyInfillType { get; set; }
 
-        public int HybridTreeSupportBodyInfillTypeOver { get; set; }
+        public int? HybridTreeSupportBodyInfillTypeOver { get; set; }
 
-        public int HybridTreeSupportBodyFillDensity { get; set; }
+        public int? HybridTreeSupportBodyFillDensity { get; set; }
 
-        public int HybridTreeSupportBodyFillDensityOver { get; set; }
+        public int? HybridTreeSupportBodyFillDensityOver { get; set; }
 
-        public double HybridTreeSupportBodyFillAngle { get; set; }
+        public double? HybridTreeSupportBodyFillAngle { get; set; }
 
         public System.Nullable<double> HybridTreeSupportBodyFillAngleOver { get; set; }
 
-        public double HybridTreeSupportBodyFillAngleStep { get; set; }
+        public double? HybridTreeSupportBodyFillAngleStep { get; set; }
 
         public System.Nullable<double> HybridTreeSupportBodyFillAngleStepOver { get; set; }
 
-        public int HybridTreeSupportWallCount { get; set; }
+        public int? HybridTreeSupportWallCount { get; set; }
 
-        public int HybridTreeSupportWallCountOver { get; set; }
+        public int? HybridTreeSupportWallCountOver { get; set; }
 
-        public int HybridClassicSupportBodyInfillType { get; set; }
+        public int? HybridClassicSupportBodyInfillType { get; set; }
 
-        public int HybridClassicSupportBodyInfillTypeOver { get; set; }
+        public int? HybridClassicSupportBodyInfillTypeOver { get; set; }
 
-        public double HybridClassicSupportBasePatternSpacing { get; set; }
+        public double? HybridClassicSupportBasePatternSpacing { get; set; }
 
         public System.Nullable<double> HybridClassicSupportBasePatternSpacingOver { get; set; }
 
-        public double HybridClassicSupportBaseFillAngle { get; set; }
+        public double? HybridClassicSupportBaseFillAngle { get; set; }
 
         public System.Nullable<double> HybridClassicSupportBaseFillAngleOver { get; set; }
 
-        public int HybridClassicSupportWallCount { get; set; }
+        public int? HybridClassicSupportWallCount { get; set; }
 
-        public int HybridClassicSupportWallCountOver { get; set; }
+        public int? HybridClassicSupportWallCountOver { get; set; }
 
-        public int HybridTreeInterfaceSupportInfillType { get; set; }
+        public int? HybridTreeInterfaceSupportInfillType { get; set; }
 
-        public int HybridTreeInterfaceSupportInfillTypeOver { get; set; }
+        public int? HybridTreeInterfaceSupportInfillTypeOver { get; set; }
 
-        public double HybridTreeSupportInterfaceFillAngle { get; set; }
+        public double? HybridTreeSupportInterfaceFillAngle { get; set; }
 
         public System.Nullable<double> HybridTreeSupportInterfaceFillAngleOver { get; set; }
 
-        public double HybridTreeSupportInterfaceFillAngleStep { get; set; }
+        public double? HybridTreeSupportInterfaceFillAngleStep { get; set; }
 
         public System.Nullable<double> HybridTreeSupportInterfaceFillAngleStepOver { get; set; }
 
-        public double HybridTreeSupportTopInterfaceSpacing { get; set; }
+        public double? HybridTreeSupportTopInterfaceSpacing { get; set; }
 
         public System.Nullable<double> HybridTreeSupportTopInterfaceSpacingOver { get; set; }
 
-        public double HybridTreeSupportBottomInterfaceSpacing { get; set; }
+        public double? HybridTreeSupportBottomInterfaceSpacing { get; set; }
 
         public System.Nullable<double> HybridTreeSupportBottomInterfaceSpacingOver { get; set; }
 
-        public int HybridClassicInterfaceSupportInfillType { get; set; }
+        public int? HybridClassicInterfaceSupportInfillType { get; set; }
 
-        public int HybridClassicInterfaceSupportInfillTypeOver { get; set; }
+        public int? HybridClassicInterfaceSupportInfillTypeOver { get; set; }
 
-        public double HybridClassicSupportTopInterfaceSpacing { get; set; }
+        public double? HybridClassicSupportTopInterfaceSpacing { get; set; }
 
         public System.Nullable<double> HybridClassicSupportTopInterfaceSpacingOver { get; set; }
 
-        public double HybridClassicSupportBottomInterfaceSpacing { get; set; }
+        public double? HybridClassicSupportBottomInterfaceSpacing { get; set; }
 
         public System.Nullable<double> HybridClassicSupportBottomInterfaceSpacingOver { get; set; }
 
-        public bool HybridTreeSupportAutoBrim { get; set; }
+        public bool? HybridTreeSupportAutoBrim { get; set; }
 
         public System.Nullable<bool> HybridTreeSupportAutoBrimOver { get; set; }
 
-        public double HybridTreeSupportBrimWidth { get; set; }
+        public double? HybridTreeSupportBrimWidth { get; set; }
 
         public System.Nullable<double> HybridTreeSupportBrimWidthOver { get; set; }
 
-        public bool HybridClassicSupportAutoBrim { get; set; }
+        public bool? HybridClassicSupportAutoBrim { get; set; }
 
         public System.Nullable<bool> HybridClassicSupportAutoBrimOver { get; set; }
 
-        public double HybridClassicSupportBrimWidth { get; set; }
+        public double? HybridClassicSupportBrimWidth { get; set; }
 
         public System.Nullable<double> HybridClassicSupportBrimWidthOver { get; set; }
 
@@ -1726,83 +1726,83 @@ namespace Aura.Models.DTO.Settings
         /// The organic-tree body and interface infill types, the densities and the wall counts are
         /// plain ints with non-nullable overrides.
         /// </summary>
-        public int OrganicTreeSupportBodyInfillType { get; set; }
+        public int? OrganicTreeSupportBodyInfillType { get; set; }
 
-        public int OrganicTreeSupportBodyInfillTypeOver { get; set; }
+        public int? OrganicTreeSupportBodyInfillTypeOver { get; set; }
 
-        public int OrganicTreeSupportBodyFillDensity { get; set; }
+        public int? OrganicTreeSupportBodyFillDensity { get; set; }
 
-        public int OrganicTreeSupportBodyFillDensityOver { get; set; }
+        public int? OrganicTreeSupportBodyFillDensityOver { get; set; }
 
-        public double OrganicTreeSupportBodyFillAngle { get; set; }
+        public double? OrganicTreeSupportBodyFillAngle { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportBodyFillAngleOver { get; set; }
 
-        public double OrganicTreeSupportBodyFillAngleStep { get; set; }
+        public double? OrganicTreeSupportBodyFillAngleStep { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportBodyFillAngleStepOver { get; set; }
 
-        public int OrganicTreeSupportMode { get; set; }
+        public int? OrganicTreeSupportMode { get; set; }
 
-        public int OrganicTreeSupportModeOver { get; set; }
+        public int? OrganicTreeSupportModeOver { get; set; }
 
-        public double OrganicTreeSupportExpansion { get; set; }
+        public double? OrganicTreeSupportExpansion { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportExpansionOver { get; set; }
 
-        public bool OrganicTreeSupportAutoBrim { get; set; }
+        public bool? OrganicTreeSupportAutoBrim { get; set; }
 
         public System.Nullable<bool> OrganicTreeSupportAutoBrimOver { get; set; }
 
-        public double OrganicTreeSupportBrimWidth { get; set; }
+        public double? OrganicTreeSupportBrimWidth { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportBrimWidthOver { get; set; }
 
-        public double OrganicTreeSupportInterfaceFillAngle { get; set; }
+        public double? OrganicTreeSupportInterfaceFillAngle { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportInterfaceFillAngleOver { get; set; }
 
-        public double OrganicTreeSupportInterfaceFillAngleStep { get; set; }
+        public double? OrganicTreeSupportInterfaceFillAngleStep { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportInterfaceFillAngleStepOver { get; set; }
 
-        public double OrganicTreeSupportBranchDiameterAngle { get; set; }
+        public double? OrganicTreeSupportBranchDiameterAngle { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportBranchDiameterAngleOver { get; set; }
 
-        public int OrganicTreeSupportWallCount { get; set; }
+        public int? OrganicTreeSupportWallCount { get; set; }
 
-        public int OrganicTreeSupportWallCountOver { get; set; }
+        public int? OrganicTreeSupportWallCountOver { get; set; }
 
-        public double OrganicTreeSupportXYDistance { get; set; }
+        public double? OrganicTreeSupportXYDistance { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportXYDistanceOver { get; set; }
 
-        public double OrganicTreeSupportTopZDistance { get; set; }
+        public double? OrganicTreeSupportTopZDistance { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportTopZDistanceOver { get; set; }
 
-        public double OrganicTreeSupportBottomZDistance { get; set; }
+        public double? OrganicTreeSupportBottomZDistance { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportBottomZDistanceOver { get; set; }
 
-        public int OrganicTreeInterfaceSupportInfillType { get; set; }
+        public int? OrganicTreeInterfaceSupportInfillType { get; set; }
 
-        public int OrganicTreeInterfaceSupportInfillTypeOver { get; set; }
+        public int? OrganicTreeInterfaceSupportInfillTypeOver { get; set; }
 
-        public double OrganicTreeSupportTopInterfaceSpacing { get; set; }
+        public double? OrganicTreeSupportTopInterfaceSpacing { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportTopInterfaceSpacingOver { get; set; }
 
-        public double OrganicTreeSupportBottomInterfaceSpacing { get; set; }
+        public double? OrganicTreeSupportBottomInterfaceSpacing { get; set; }
 
         public System.Nullable<double> OrganicTreeSupportBottomInterfaceSpacingOver { get; set; }
 
-        public int OrganicTreeSupportTopInterfaceLayerCount { get; set; }
+        public int? OrganicTreeSupportTopInterfaceLayerCount { get; set; }
 
         public System.Nullable<int> OrganicTreeSupportTopInterfaceLayerCountOver { get; set; }
 
-        public int OrganicTreeSupportBottomInterfaceLayerCount { get; set; }
+        public int? OrganicTreeSupportBottomInterfaceLayerCount { get; set; }
 
         public System.Nullable<int> OrganicTreeSupportBottomInterfaceLayerCountOver { get; set; }
 
@@ -1810,7 +1810,7 @@ namespace Aura.Models.DTO.Settings
         /// The generic support settings from here to the end exist next to the classic, tree,
         /// hybrid and organic variants. Each variant keeps its own separate value.
         /// </summary>
-        public double SupportObjectFirstLayerGap { get; set; }
+        public double? SupportObjectFirstLayerGap { get; set; }
 
         public System.Nullable<double> SupportObjectFirstLayerGapOver { get; set; }
 

@@ -233,23 +233,23 @@ namespace Aura.Models.Entities.Total
                   ,Profile.Inset0EWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.Inset0EWUM/1000d)}
-                ,{EntityType.Inset0PGeneric
+                ,{EntityType.INSET0
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(
                   Profile.FLThickness
                   ,Profile.Inset0EWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.Inset0EWUM/1000d)}
-                ,{EntityType.InsetXP
+                ,{EntityType.INSET_XP
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.InsetXPEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.InsetXPRatioToMacro
                   ,Profile.InsetXPEWUM/1000d)}
-                ,{EntityType.InfillPSolid
+                ,{EntityType.INFILL_SOLID_P
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.InfillPSolidEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.InfillRatioToMacro
                   ,Profile.InfillPSolidEWUM/1000d)}
-                ,{EntityType.InfillPCellular
+                ,{EntityType.INFILL_CELLULAR_P
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.InfillPSolidEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.InfillRatioToMacro
@@ -259,37 +259,37 @@ namespace Aura.Models.Entities.Total
                   ,Profile.InfillPCellularEWUM/1000d
                   ,(Profile.MacroLayerHeight)/Profile.InfillRatioToMacro
                   ,Profile.InfillPCellularEWUM/1000d)}
-                ,{EntityType.SupportFS
+                ,{EntityType.SUPPORT_THICK
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.SupportEWUMFL/1000d,
                   (Profile.MacroLayerHeight)/Profile.SupportThickRatioToMacro
                   ,Profile.SupportEWUMRegular/1000d)}
-                ,{EntityType.SupportFW
+                ,{EntityType.SUPPORT_THIN
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.SupportEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.SupportEWUMRegular/1000d)}
-                ,{EntityType.SupportI
+                ,{EntityType.SUPPORT_INTERFACE
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.SupportEWUMFL/1000d
                   ,(Profile.MacroLayerHeight)/Profile.Inset0RatioToMacro
                   ,Profile.SupportEWUMInterface/1000d)}
-                ,{EntityType.Brim
+                ,{EntityType.BRIM
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.BrimEWUM/1000d
                   ,0
                   ,0)}
-                ,{EntityType.Skirt
+                ,{EntityType.SKIRT
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness
                   ,Profile.SkirtEWUM/1000d
                   ,0
                   ,0)}
-                ,{EntityType.InsetXF
+                ,{EntityType.INSET_XF
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(Profile.FLThickness,
                  Profile.InsetXFEWUM/1000d,
                 (Profile.MacroLayerHeight)
                 ,Profile.InsetXFEWUM/1000d)}
-                ,{EntityType.InsetXFPrime 
+                ,{EntityType.FIBER_PREPARATION 
                 ,InsetXFSEM != null ? new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(InsetXFSEM.Material.PrimingLineHeight
                   ,Profile.InsetXFEWUM/1000d
                   ,0
@@ -297,7 +297,7 @@ namespace Aura.Models.Entities.Total
                   ,0
                   ,0
                   ,0)}
-                ,{EntityType.InfillF
+                ,{EntityType.INFILL_FIBER
                 ,new Aura2.Aura.Models.Entities.PrintData.EntityTypeSize(
                   Profile.FLThickness
                   ,Profile.InfillFSolidEWUM/1000d

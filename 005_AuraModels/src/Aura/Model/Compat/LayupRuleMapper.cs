@@ -1,3 +1,4 @@
+using Aura2.Aura.Models.Enums;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.Profile;

@@ -15,7 +15,7 @@ public class MaskRuleMapper : MaskRule
         : base(dto.Priority, dto.LayerIndex, profileSettings, dto.PartId, true)
     {
         ModelName = dto.Name;
-        MaskType = new ValueSimple<Aura2.SettingsDB.Enums.MaskType>(dto.MaskType);
+        MaskType = new ValueSimple<Aura2.Aura.Models.Enums.MaskType>(dto.MaskType);
         // Bottom and top solid layer counts both read the same saved field, so a mask always gets
         // equal bottom and top counts.
         InfillSBottomLayerCount = new ValueMaxMin<int>(dto.InfillPSolidBottomTopLayerCount, max: 10000, min: 0, defaultValue: 3);
@@ -30,7 +30,7 @@ public class MaskRuleMapper : MaskRule
         InsetXPInnerWithFiberCount = new ValueMaxMin<int>(dto.InsetXPInnerWithFiberCount, max: 10000, min: 0, defaultValue: 1);
 
         GenerateFiberInfill = new ValueSimple<bool>(dto.GenerateFiberInfill);
-        InfillFType = new ValueSimple<Aura2.SettingsDB.Enums.FiberInfillType>(dto.InfillFType);
+        InfillFType = new ValueSimple<Aura2.Aura.Models.Enums.FiberInfillType>(dto.InfillFType);
 
         InfillFRhombicFillDensity = new ValueMaxMin<int>(dto.InfillFRhombicFillDensity, min: 0, max: 100, defaultValue: 30);
         InfillFRhombicFirstRibAngle = new ValueMaxMin<int>(dto.InfillFRhombicFirstRibAngle, min: 0, max: 180, defaultValue: 0);
@@ -62,7 +62,7 @@ public class MaskRuleMapper : MaskRule
         InfillPCellularAnchorLengthMM = new ValueMaxMin<double>(dto.InfillPCellularAnchorLengthMM, min: 0, max: 1000, defaultValue: 2);
         InfillPCellularAnchorMaximumLengthMM = new ValueMaxMin<double>(dto.InfillPCellularAnchorMaximumLengthMM, min: 0, max: 1000, defaultValue: 20);
 
-        InfillPCellularFillType = new ValueSimple<Aura2.SettingsDB.Enums.InfillType>(dto.InfillPCellularFillType);
+        InfillPCellularFillType = new ValueSimple<Aura2.Aura.Models.Enums.InfillType>(dto.InfillPCellularFillType);
         InfillPCellularFillAngle = new ValueMaxMin<double>(dto.InfillPCellularFillAngle, min: 0, max: 360, defaultValue: 0);
         // The step may be negative, from -360 to 360, while the base angle only allows 0..360.
         InfillPCellularFillAngleStep = new ValueMaxMin<double>(dto.InfillPCellularFillAngleStep, min: -360, max: 360, defaultValue: 0);

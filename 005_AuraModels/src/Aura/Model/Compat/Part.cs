@@ -3,6 +3,7 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.Aura.Models.Entities;
 using Aura2.Slicer;
+using Aura2.Aura.Models.Enums;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.Profile;

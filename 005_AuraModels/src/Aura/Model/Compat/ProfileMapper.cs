@@ -3,6 +3,7 @@ using System.Linq;
 namespace Aura.Model.Compat
 {
     using System.Linq.Expressions;
+    using Aura2.Aura.Models.Enums;
     using Aura2.SettingsDB.Enums;
     using Aura2.SettingsDB.Settings.Profile;
     using Aura2.SettingsDB.ValueGeneric;

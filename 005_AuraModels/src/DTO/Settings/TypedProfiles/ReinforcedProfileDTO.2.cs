@@ -223,7 +223,7 @@ public partial record ReinForcedProfileDTO : ProfileBaseDTO
     public int SupportInterfaceSpeed { get; init; } = 30;
     public int? SupportInterfaceSpeedOver { get; init; }
 
-    public TreeInterfaceSupportInfillType TreeInterfaceSupportInfillType { get; init; } = TreeInterfaceSupportInfillType.Lines;
+    public TreeInterfaceSupportInfillType TreeInterfaceSupportInfillType { get; init; } = TreeInterfaceSupportInfillType.LINE;
     public TreeInterfaceSupportInfillType? TreeInterfaceSupportInfillTypeOver { get; init; }
 
     public bool DoZHop { get; init; } = true;

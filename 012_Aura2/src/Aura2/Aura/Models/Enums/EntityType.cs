@@ -40,9 +40,13 @@ namespace Aura2.Aura.Models.Enums
         OVERHANG_INFILL = 1 << 24,    // 0x1000000
         GAP_INFILL = 1 << 25,    // 0x2000000
         /// <summary>
-        /// Bit 26 is the highest used; an int allows new bits up to 30 before the sign bit.
+        /// Bit 30 is the highest used; the next bit would be the sign bit of the int.
         /// </summary>
-        SUPPORT_TRANSITION = 1 << 26    // 0x4000000
+        SUPPORT_TRANSITION = 1 << 26,   // 0x4000000
+        Inset0PSolid = 1 << 27,
+        Inset0PCellular = 1 << 28,
+        Inset0PSupport = 1 << 29,
+        SupportP = 1 << 30
     }
 
 

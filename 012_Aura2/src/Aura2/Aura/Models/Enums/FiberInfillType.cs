@@ -20,7 +20,8 @@ namespace Aura2.Aura.Models.Enums
     {
         FiberFirst, //Печать часть № 2
         FiberLast, //Печать часть № 1 
-        FiberBeforeInset0 //Печать часть № 4
+        FiberBeforeInset0, //Печать часть № 4
+        Outside
     }
 
 }
