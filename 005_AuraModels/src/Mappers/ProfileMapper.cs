@@ -32,14 +32,15 @@ namespace Aura.Models.Mappers
         /// </summary>
         public virtual ProfileDTO Map(Profile profile)
         {
-            // ProfileGroupId and PrintMode are passed as null here. The initializer then sets them
-            // from the profile. The five EWMM pairs are passed as 0 and are replaced by
-            // CopyEWMMFields. Any line that moves after that call would overwrite the real values.
+            // The owner ids and PrintMode are passed as null here; the initializer then sets
+            // ProfileGroupId and PrintMode from the profile. The EWMM widths are not constructor
+            // parameters: CopyEWMMFields fills them. The priming-line settings, which the entity
+            // does not hold, are passed as 0 with no override.
             var profileDto = new ProfileDTO(
                 Id: profile.Id,
-                ProfileGroupId: null,
-                PrinterId: null,
-                PrinterToolheadId: null,
+                CompanyId: null,
+                UserId: null,
+                ProjectId: null,
                 Edition: profile.Edition,
                 Version: profile.Version,
                 IsBelmetoApproved: profile.IsBelmetoApproved,
@@ -98,8 +99,8 @@ namespace Aura.Models.Mappers
                 HolesExpansionOver: profile.HolesExpansionOver,
                 FLExtrusionMultP: profile.FLExtrusionMultP,
                 FLExtrusionMultPOver: profile.FLExtrusionMultPOver,
-                FLEWCoeff: profile.FLEWCoeff,
-                FLEWCoeffOver: profile.FLEWCoeffOver,
+                FlewCoeff: profile.FLEWCoeff,
+                FlewCoeffOver: profile.FLEWCoeffOver,
                 FLThickness: profile.FLThickness,
                 FLThicknessOver: profile.FLThicknessOver,
                 FLSpeed: profile.FLSpeed,
@@ -156,8 +157,8 @@ namespace Aura.Models.Mappers
                 MinLayerTimeForSlowingOver: profile.MinLayerTimeForSlowingOver,
                 TrimGapRatio: profile.TrimGapRatio,
                 TrimGapRatioOver: profile.TrimGapRatioOver,
-                StartGCode: profile.StartGCode,
-                StartGCodeOver: profile.StartGCodeOver,
+                StartGcode: profile.StartGCode,
+                StartGcodeOver: profile.StartGCodeOver,
                 EndGCode: profile.EndGCode,
                 EndGCodeOver: profile.EndGCodeOver,
                 Description: profile.Description,
@@ -301,8 +302,8 @@ namespace Aura.Models.Mappers
                 InfillFSolidMinSegmentLengthOver: profile.InfillFSolidMinSegmentLengthOver,
                 InfillFSolidExtendIntoPerimeters: profile.InfillFSolidExtendIntoPerimeters,
                 InfillFSolidExtendIntoPerimetersOver: profile.InfillFSolidExtendIntoPerimetersOver,
-                InfillSBottomTopLayerCount: profile.InfillSBottomTopLayerCount,
-                InfillSBottomTopLayerCountOver: profile.InfillSBottomTopLayerCountOver,
+                InfillPSolidBottomTopLayerCount: profile.InfillSBottomTopLayerCount,
+                InfillPSolidBottomTopLayerCountOver: profile.InfillSBottomTopLayerCountOver,
                 InfillPSolidDoThinLayersOnTop: profile.InfillPSolidDoThinLayersOnTop,
                 InfillPSolidDoThinLayersOnTopOver: profile.InfillPSolidDoThinLayersOnTopOver,
                 TopMostSkinInfillPattern: profile.TopMostSkinInfillPattern,
@@ -479,16 +480,16 @@ namespace Aura.Models.Mappers
                 EnableArcFittingOver: profile.EnableArcFittingOver,
                 IsSpiralVase: profile.IsSpiralVase,
                 IsSpiralVaseOver: profile.IsSpiralVaseOver,
-                BrimEWMM: 0,
-                BrimEWMMOver: 0,
-                InfillPCellularEWMM: 0,
-                InfillPCellularEWMMOver: 0,
-                Inset0EWMM: 0,
-                Inset0EWMMOver: 0,
-                SupportInterfaceEWMM: 0,
-                SupportInterfaceEWMMOver: 0,
-                InsetXPEWMM: 0,
-                InsetXPEWMMOver: 0,
+                PrimingLineLength: 0,
+                PrimingLineLengthOver: null,
+                PrimingLineCenterPosX: 0,
+                PrimingLineCenterPosXOver: null,
+                PrimingLineCenterPosY: 0,
+                PrimingLineCenterPosYOver: null,
+                PrimingLineWidth: 0,
+                PrimingLineWidthOver: null,
+                PrimingLineHeight: 0,
+                PrimingLineHeightOver: null,
                 InfillExtendIntoPerimeterRatioPlasticSolid: profile.InfillExtendIntoPerimeterRatioPlasticSolid,
                 InfillExtendIntoPerimeterRatioPlasticSolidOver: profile.InfillExtendIntoPerimeterRatioPlasticSolidOver,
                 InfillExtendIntoPerimeterRatioPlasticCellular: profile.InfillExtendIntoPerimeterRatioPlasticCellular,

@@ -1108,10 +1108,10 @@ namespace Aura.Models.DTO.Settings
         public System.Nullable<System.Guid> ProfileGroupId { get; set; }
 
         /// <summary>
-        /// Layer and fan-speed pairs are packed into one string. Their format is not checked by
-        /// this record.
+        /// Layer and fan-speed pairs, one entry each. Their values are not checked by this
+        /// record.
         /// </summary>
-        public string LayersAndFanSpeedsArray { get; set; }
+        public Aura.Models.Entities.LayersAndFanSpeedsModel[] LayersAndFanSpeedsArray { get; set; }
 
         public bool ProfileEnable { get; set; }
 
