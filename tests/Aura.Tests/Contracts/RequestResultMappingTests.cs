@@ -1,3 +1,4 @@
+using System.Text.Json;
 using Aura.API.Contract.Internal.BaseResponse;
 using Aura.Util;
 
@@ -56,5 +57,21 @@ public class RequestResultMappingTests
         var response = new RequestResult(DbRequestStatus.Canceled).GetBaseResponse();
         Assert.True(response.Success);
         Assert.Equal(ApiErrorCodes.CommonCancelled, response.ErrorCode);
+    }
+
+    [Fact]
+    public void A_cloud_reply_is_read_back_through_the_response_constructors()
+    {
+        var options = new JsonSerializerOptions(JsonSerializerDefaults.Web);
+
+        var typed = JsonSerializer.Deserialize<BaseResponse<Payload>>(
+            """{"success":true,"response":{"name":"p"},"errorMessage":null,"errorCode":null}""", options)!;
+        var plain = JsonSerializer.Deserialize<BaseResponse>(
+            """{"success":false,"errorMessage":"refused","errorCode":"USER_LOGIN_FAILED","traceId":"t"}""", options)!;
+
+        Assert.True(typed.Success);
+        Assert.Equal("p", typed.Response!.Name);
+        Assert.False(plain.Success);
+        Assert.Equal(("refused", "USER_LOGIN_FAILED", "t"), (plain.ErrorMessage, plain.ErrorCode, plain.TraceId));
     }
 }
