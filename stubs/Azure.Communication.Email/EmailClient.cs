@@ -35,7 +35,7 @@ public class EmailClient
             recipients = new { to = new[] { new { address = recipientAddress } } },
             content = new { subject, html = htmlContent, plainText = plainTextContent }
         };
-        using var request = new HttpRequestMessage(HttpMethod.Post, new Uri(_endpoint, "emails:send"))
+        using var request = new HttpRequestMessage(HttpMethod.Post, _endpoint.ToString().TrimEnd('/') + "/emails:send")
         {
             Content = JsonContent.Create(message)
         };
