@@ -1,5 +1,6 @@
 -- Monolith.db: the tables of MonolithDbContext (006, 017) and PrintingDbContext (010, 016), which share
--- User.db, as EF maps them; a table two contexts share has the columns of both. Remade by:
+-- User.db, as EF maps them; a table two contexts share has the columns of both. Project-scoped rows keep
+-- their ProjectId without a key to Projects, since the project entity maps no navigation to them. Remade by:
 --   sqlite3 Monolith.db < Monolith.sql
 PRAGMA user_version = 29;
 CREATE TABLE "Projects" (
@@ -35,8 +36,7 @@ CREATE TABLE "Composites" (
   NULL, "CostPerSpoolOver" REAL, "FiberSpoolLength" REAL NOT NULL, "FiberSpoolLengthOver" REAL, "PrimingLineHeight"
   REAL NOT NULL, "PrimingLineHeightOver" REAL, "PlasticDensity" REAL NOT NULL, "PlasticDensityOver" REAL,
   "PlasticCostPerSpool" REAL NOT NULL, "PlasticCostPerSpoolOver" REAL, "PlasticSpoolWeight" REAL NOT NULL,
-  "PlasticSpoolWeightOver" REAL, "Description" TEXT NOT NULL, "DescriptionOver" TEXT, "Id" TEXT NOT NULL, CONSTRAINT
-  "FK_Composites_Projects_ProjectId" FOREIGN KEY ("ProjectId") REFERENCES "Projects" ("Id")
+  "PlasticSpoolWeightOver" REAL, "Description" TEXT NOT NULL, "DescriptionOver" TEXT, "Id" TEXT NOT NULL
 );
 CREATE TABLE "Plastics" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_Plastics" PRIMARY KEY AUTOINCREMENT, "CompanyId" TEXT NOT NULL, "UserId" TEXT,
@@ -65,8 +65,7 @@ CREATE TABLE "Plastics" (
   "EnableSlowDownAtShortPrintTimeLayer" INTEGER NOT NULL, "EnableSlowDownAtShortPrintTimeLayerOver" INTEGER,
   "MinPrintSpeedForSlowDownAtShortPrintTimeLayer" REAL NOT NULL, "MinPrintSpeedForSlowDownAtShortPrintTimeLayerOver"
   REAL, "Density" REAL NOT NULL, "DensityOver" REAL, "CostPerSpool" REAL NOT NULL, "CostPerSpoolOver" REAL,
-  "SpoolWeight" REAL NOT NULL, "SpoolWeightOver" REAL, "Description" TEXT NOT NULL, "DescriptionOver" TEXT, CONSTRAINT
-  "FK_Plastics_Projects_ProjectId" FOREIGN KEY ("ProjectId") REFERENCES "Projects" ("Id")
+  "SpoolWeight" REAL NOT NULL, "SpoolWeightOver" REAL, "Description" TEXT NOT NULL, "DescriptionOver" TEXT
 );
 CREATE TABLE "PrinterProperties" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_PrinterProperties" PRIMARY KEY AUTOINCREMENT, "CompanyId" TEXT NOT NULL,
@@ -108,14 +107,12 @@ CREATE TABLE "PrinterProperties" (
   NULL, "UseRelativeExtrusionDistancesOver" INTEGER, "StartGCode" TEXT NOT NULL, "StartGCodeOver" TEXT, "EndGCode"
   TEXT NOT NULL, "EndGCodeOver" TEXT, "Description" TEXT NOT NULL, "DescriptionOver" TEXT, "GCodeBeforeExtruderChange"
   TEXT NOT NULL, "GCodeBeforeExtruderChangeOver" TEXT, "GCodeAfterExtruderChange" TEXT NOT NULL,
-  "GCodeAfterExtruderChangeOver" TEXT, "Id" TEXT NOT NULL, CONSTRAINT "FK_PrinterProperties_Projects_ProjectId"
-  FOREIGN KEY ("ProjectId") REFERENCES "Projects" ("Id")
+  "GCodeAfterExtruderChangeOver" TEXT, "Id" TEXT NOT NULL
 );
 CREATE TABLE "profileGroups" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_profileGroups" PRIMARY KEY AUTOINCREMENT, "Id" TEXT NOT NULL, "CompanyId" TEXT
   NOT NULL, "UserId" TEXT, "ProjectId" TEXT, "Name" TEXT NOT NULL, "PrinterType" INTEGER NOT NULL, "IsBelmetoApproved"
-  INTEGER NOT NULL, "SourceType" INTEGER NOT NULL, "SourceProjectId" TEXT, "OriginalApTemplateId" TEXT, CONSTRAINT
-  "FK_profileGroups_Projects_ProjectId" FOREIGN KEY ("ProjectId") REFERENCES "Projects" ("Id")
+  INTEGER NOT NULL, "SourceType" INTEGER NOT NULL, "SourceProjectId" TEXT, "OriginalApTemplateId" TEXT
 );
 CREATE TABLE "GlobalNotifications" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_GlobalNotifications" PRIMARY KEY, "Message" TEXT NOT NULL, "UserId" TEXT NOT NULL,
@@ -132,8 +129,7 @@ CREATE TABLE "ExtruderCs" (
   INTEGER, "CutCode" TEXT NOT NULL, "CutCodeOver" TEXT NOT NULL, "NozzleContactRadius" REAL NOT NULL,
   "NozzleContactRadiusOver" REAL, "NozzleContactRadiusExtended" REAL NOT NULL, "NozzleContactRadiusExtendedOver" REAL,
   "NozzleCDiameter" REAL, "NozzleCDiameterOver" REAL, CONSTRAINT "FK_ExtruderCs_PrinterProperties_PrinterKey" FOREIGN
-  KEY ("PrinterKey") REFERENCES "PrinterProperties" ("Key") ON DELETE CASCADE, CONSTRAINT
-  "FK_ExtruderCs_Projects_ProjectId" FOREIGN KEY ("ProjectId") REFERENCES "Projects" ("Id")
+  KEY ("PrinterKey") REFERENCES "PrinterProperties" ("Key") ON DELETE CASCADE
 );
 CREATE TABLE "ExtruderPs" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_ExtruderPs" PRIMARY KEY AUTOINCREMENT, "PrinterKey" INTEGER NOT NULL,
@@ -143,7 +139,7 @@ CREATE TABLE "ExtruderPs" (
   "NozzleDiameterOver" REAL, "HeatupSpeed" REAL NOT NULL, "HeatupSpeedOver" REAL, "HasFan" INTEGER NOT NULL,
   "HasFanOver" INTEGER, "FanIndex" INTEGER NOT NULL, "FanIndexOver" INTEGER, CONSTRAINT
   "FK_ExtruderPs_PrinterProperties_PrinterKey" FOREIGN KEY ("PrinterKey") REFERENCES "PrinterProperties" ("Key") ON
-  DELETE CASCADE, CONSTRAINT "FK_ExtruderPs_Projects_ProjectId" FOREIGN KEY ("ProjectId") REFERENCES "Projects" ("Id")
+  DELETE CASCADE
 );
 CREATE TABLE "SettingsSets" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_SettingsSets" PRIMARY KEY AUTOINCREMENT, "Id" TEXT NOT NULL, "PrinterKey"
@@ -152,21 +148,19 @@ CREATE TABLE "SettingsSets" (
   TEXT NOT NULL, "SupportInterfaceSemId" TEXT NOT NULL, "BrimSemId" TEXT NOT NULL, "SkirtSemId" TEXT NOT NULL,
   "InsetXFSemId" TEXT NOT NULL, "InfillFSemId" TEXT NOT NULL, "CompanyId" TEXT NOT NULL, "UserId" TEXT, "ProjectId"
   TEXT, CONSTRAINT "FK_SettingsSets_PrinterProperties_PrinterKey" FOREIGN KEY ("PrinterKey") REFERENCES
-  "PrinterProperties" ("Key") ON DELETE CASCADE, CONSTRAINT "FK_SettingsSets_Projects_ProjectId" FOREIGN KEY
-  ("ProjectId") REFERENCES "Projects" ("Id")
+  "PrinterProperties" ("Key") ON DELETE CASCADE
 );
 CREATE TABLE "Slots" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_Slots" PRIMARY KEY AUTOINCREMENT, "PrinterKey" INTEGER NOT NULL, "CompanyId"
   TEXT NOT NULL, "UserId" TEXT, "ProjectId" TEXT, "Id" TEXT NOT NULL, "PrinterId" TEXT NOT NULL, "Index" INTEGER NOT
   NULL, "IndexOver" INTEGER, "Type" INTEGER NOT NULL, "TypeOver" INTEGER, CONSTRAINT
   "FK_Slots_PrinterProperties_PrinterKey" FOREIGN KEY ("PrinterKey") REFERENCES "PrinterProperties" ("Key") ON DELETE
-  CASCADE, CONSTRAINT "FK_Slots_Projects_ProjectId" FOREIGN KEY ("ProjectId") REFERENCES "Projects" ("Id")
+  CASCADE
 );
 CREATE TABLE "ProfileMaterials" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_ProfileMaterials" PRIMARY KEY AUTOINCREMENT, "ProfileGroupKey" INTEGER NOT
   NULL, "CompanyId" TEXT NOT NULL, "UserId" TEXT, "ProjectId" TEXT, "ProfileId" TEXT NOT NULL, "CompositeId" TEXT,
-  "PlasticId" TEXT, "Id" TEXT NOT NULL, CONSTRAINT "FK_ProfileMaterials_Projects_ProjectId" FOREIGN KEY ("ProjectId")
-  REFERENCES "Projects" ("Id"), CONSTRAINT "FK_ProfileMaterials_profileGroups_ProfileGroupKey" FOREIGN KEY
+  "PlasticId" TEXT, "Id" TEXT NOT NULL, CONSTRAINT "FK_ProfileMaterials_profileGroups_ProfileGroupKey" FOREIGN KEY
   ("ProfileGroupKey") REFERENCES "profileGroups" ("Key") ON DELETE CASCADE
 );
 CREATE TABLE "Profiles" (
@@ -441,9 +435,8 @@ CREATE TABLE "Profiles" (
   "BottomMostSkinExtrusionMultP" REAL NOT NULL, "BottomMostSkinExtrusionMultPOver" REAL, "BottomMostSkinEWCoeff" REAL
   NOT NULL, "BottomMostSkinEWCoeffOver" REAL, "BottomMostSkinEWMMOver" REAL, "BottomMostSkinSpeed" INTEGER NOT NULL,
   "BottomMostSkinSpeedOver" INTEGER, "BottomMostSkinInfillAngle" REAL NOT NULL, "BottomMostSkinInfillAngleOver" REAL,
-  "Id" TEXT NOT NULL, CONSTRAINT "FK_Profiles_Projects_ProjectId" FOREIGN KEY ("ProjectId") REFERENCES "Projects"
-  ("Id"), CONSTRAINT "FK_Profiles_profileGroups_ProfileGroupKey" FOREIGN KEY ("ProfileGroupKey") REFERENCES
-  "profileGroups" ("Key")
+  "Id" TEXT NOT NULL, CONSTRAINT "FK_Profiles_profileGroups_ProfileGroupKey" FOREIGN KEY ("ProfileGroupKey")
+  REFERENCES "profileGroups" ("Key")
 );
 CREATE TABLE "SlotExtruderMaterialEntity" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_SlotExtruderMaterialEntity" PRIMARY KEY, "SlotId" TEXT NOT NULL, "ExtruderCId"
@@ -454,7 +447,6 @@ CREATE TABLE "SlotExtruderMaterials" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_SlotExtruderMaterials" PRIMARY KEY AUTOINCREMENT, "Id" TEXT NOT NULL,
   "SlotKey" INTEGER NOT NULL, "ExtruderCId" TEXT, "ExtruderPId" TEXT, "PlasticId" TEXT, "CompositeId" TEXT, "SlotId"
   TEXT NOT NULL, "PrinterId" TEXT, "CompanyId" TEXT NOT NULL, "UserId" TEXT, "ProjectId" TEXT, CONSTRAINT
-  "FK_SlotExtruderMaterials_Projects_ProjectId" FOREIGN KEY ("ProjectId") REFERENCES "Projects" ("Id"), CONSTRAINT
   "FK_SlotExtruderMaterials_Slots_SlotKey" FOREIGN KEY ("SlotKey") REFERENCES "Slots" ("Key") ON DELETE CASCADE
 );
 CREATE TABLE "MonolithCompanies" (
@@ -599,37 +591,25 @@ CREATE TABLE "MaterialConsumptionArchives" (
   ("Id") ON DELETE CASCADE
 );
 CREATE UNIQUE INDEX "IX_Composites_CompanyId_UserId_ProjectId_Id" ON "Composites" ("CompanyId", "UserId", "ProjectId", "Id");
-CREATE INDEX "IX_Composites_ProjectId" ON "Composites" ("ProjectId");
 CREATE INDEX "IX_ExtruderCs_Id_UserId_ProjectId_PrinterId" ON "ExtruderCs" ("Id", "UserId", "ProjectId", "PrinterId");
 CREATE INDEX "IX_ExtruderCs_PrinterKey" ON "ExtruderCs" ("PrinterKey");
-CREATE INDEX "IX_ExtruderCs_ProjectId" ON "ExtruderCs" ("ProjectId");
 CREATE INDEX "IX_ExtruderPs_Id_UserId_ProjectId_PrinterId" ON "ExtruderPs" ("Id", "UserId", "ProjectId", "PrinterId");
 CREATE INDEX "IX_ExtruderPs_PrinterKey" ON "ExtruderPs" ("PrinterKey");
-CREATE INDEX "IX_ExtruderPs_ProjectId" ON "ExtruderPs" ("ProjectId");
 CREATE INDEX "IX_GlobalNotifications_UserId" ON "GlobalNotifications" ("UserId");
 CREATE UNIQUE INDEX "IX_Plastics_CompanyId_UserId_ProjectId_Id" ON "Plastics" ("CompanyId", "UserId", "ProjectId", "Id");
-CREATE INDEX "IX_Plastics_ProjectId" ON "Plastics" ("ProjectId");
 CREATE UNIQUE INDEX "IX_PrinterProperties_CompanyId_UserId_ProjectId_Id" ON "PrinterProperties" ("CompanyId", "UserId", "ProjectId", "Id");
-CREATE INDEX "IX_PrinterProperties_ProjectId" ON "PrinterProperties" ("ProjectId");
 CREATE UNIQUE INDEX "IX_profileGroups_CompanyId_UserId_ProjectId_Id" ON "profileGroups" ("CompanyId", "UserId", "ProjectId", "Id");
-CREATE INDEX "IX_profileGroups_ProjectId" ON "profileGroups" ("ProjectId");
-CREATE INDEX "IX_ProfileMaterials_CompanyId_UserId_ProjectId" ON "ProfileMaterials" ("CompanyId", "UserId", "ProjectId");
 CREATE UNIQUE INDEX "IX_ProfileMaterials_CompanyId_UserId_ProjectId_Id" ON "ProfileMaterials" ("CompanyId", "UserId", "ProjectId", "Id");
 CREATE INDEX "IX_ProfileMaterials_ProfileGroupKey" ON "ProfileMaterials" ("ProfileGroupKey");
-CREATE INDEX "IX_ProfileMaterials_ProjectId" ON "ProfileMaterials" ("ProjectId");
 CREATE UNIQUE INDEX "IX_Profiles_CompanyId_UserId_ProjectId_Id" ON "Profiles" ("CompanyId", "UserId", "ProjectId", "Id");
 CREATE INDEX "IX_Profiles_ProfileGroupKey" ON "Profiles" ("ProfileGroupKey");
-CREATE INDEX "IX_Profiles_ProjectId" ON "Profiles" ("ProjectId");
 CREATE UNIQUE INDEX "IX_SettingsSets_CompanyId_UserId_ProjectId_Id" ON "SettingsSets" ("CompanyId", "UserId", "ProjectId", "Id");
 CREATE INDEX "IX_SettingsSets_PrinterKey" ON "SettingsSets" ("PrinterKey");
-CREATE INDEX "IX_SettingsSets_ProjectId" ON "SettingsSets" ("ProjectId");
 CREATE INDEX "IX_SlotExtruderMaterialEntity_SlotKey" ON "SlotExtruderMaterialEntity" ("SlotKey");
 CREATE INDEX "IX_SlotExtruderMaterials_Id_UserId_ProjectId_PrinterId" ON "SlotExtruderMaterials" ("Id", "UserId", "ProjectId", "PrinterId");
-CREATE INDEX "IX_SlotExtruderMaterials_ProjectId" ON "SlotExtruderMaterials" ("ProjectId");
 CREATE INDEX "IX_SlotExtruderMaterials_SlotKey" ON "SlotExtruderMaterials" ("SlotKey");
 CREATE UNIQUE INDEX "IX_Slots_CompanyId_UserId_ProjectId_Id" ON "Slots" ("CompanyId", "UserId", "ProjectId", "Id");
 CREATE INDEX "IX_Slots_PrinterKey" ON "Slots" ("PrinterKey");
-CREATE INDEX "IX_Slots_ProjectId" ON "Slots" ("ProjectId");
 CREATE INDEX "IX_CompanyStats_CompanyId" ON "CompanyStats" ("CompanyId");
 CREATE INDEX "IX_JobArchieves_CompanyId" ON "JobArchieves" ("CompanyId");
 CREATE INDEX "IX_JobArchieves_PrinterId" ON "JobArchieves" ("PrinterId");
