@@ -8,52 +8,81 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations;
 namespace Aura.DB.Migrations
 {
     /// <summary>
-    /// Start-up entry for the settings schema. settings.db follows the EF migrations of
-    /// AuraDbContext; the user database is not migrated by EF, so the lateral and cell infill
-    /// columns are added to its Profiles table here when they are missing.
+    /// Start-up entry for the settings schema. Each settings migration hands its columns out
+    /// through a static helper; a column the Profiles table lacks is added with its type,
+    /// nullability and default, and the migration's data statements run only when it added one.
+    /// Running it again changes nothing.
     /// </summary>
     public static class SettingsDatabaseMigrationEntry
     {
-        /// <summary>
-        /// Applies the AuraDbContext migrations that the history table of settings.db does not
-        /// list yet. Nothing runs when every migration is recorded.
-        /// </summary>
+        private static readonly Action<MigrationBuilder>[] SettingsMigrations =
+        {
+            AddProfilePlasticSolidSkin.AddSkinColumns,
+            AddProfilePlasticMicroInfill.AddMicroInfillColumns,
+            AddProfileLateralCellParameters.AddColumns,
+            AddClassicSupportSettings.AddColumns,
+            SplitClassicSupportControls.AddColumns,
+            SplitSupportGeometryOwnership.AddColumns,
+            AddClassicSupportBrim.AddColumns,
+        };
+
+        /// <summary>Brings settings.db up to the columns of every settings migration, in order.</summary>
         public static async Task UpgradeAsync(AuraDbContext context, CancellationToken cancellationToken)
         {
-            var pending = await context.Database.GetPendingMigrationsAsync(cancellationToken);
-            if (pending.Any())
-                await context.Database.MigrateAsync(cancellationToken);
+            var connection = context.Database.GetDbConnection();
+            foreach (var migration in SettingsMigrations)
+                await EnsureColumnsAsync(connection, migration, cancellationToken);
         }
 
-        /// <summary>
-        /// Adds each column of AddProfileLateralCellParameters that the Profiles table lacks, with
-        /// its type, nullability and default; columns already present are left as they are.
-        /// </summary>
-        public static async Task EnsureLateralCellColumnsAsync(SqliteConnection connection, CancellationToken cancellationToken)
+        /// <summary>The user database is not migrated by EF; it gets the lateral and cell infill columns here.</summary>
+        public static Task EnsureLateralCellColumnsAsync(SqliteConnection connection, CancellationToken cancellationToken)
+            => EnsureColumnsAsync(connection, AddProfileLateralCellParameters.AddColumns, cancellationToken);
+
+        private static async Task EnsureColumnsAsync(System.Data.Common.DbConnection connection, Action<MigrationBuilder> migration, CancellationToken cancellationToken)
         {
             var builder = new MigrationBuilder("Microsoft.EntityFrameworkCore.Sqlite");
-            AddProfileLateralCellParameters.AddColumns(builder);
+            migration(builder);
 
             if (connection.State != System.Data.ConnectionState.Open)
                 await connection.OpenAsync(cancellationToken);
 
+            var added = false;
             foreach (var column in builder.Operations.OfType<AddColumnOperation>())
             {
                 await using var check = connection.CreateCommand();
                 check.CommandText = "SELECT COUNT(*) FROM pragma_table_info($table) WHERE name = $column;";
-                check.Parameters.AddWithValue("$table", column.Table);
-                check.Parameters.AddWithValue("$column", column.Name);
+                AddParameter(check, "$table", column.Table);
+                AddParameter(check, "$column", column.Name);
                 if (Convert.ToInt64(await check.ExecuteScalarAsync(cancellationToken)) > 0)
                     continue;
 
                 var defaultClause = column.DefaultValue == null
                     ? string.Empty
-                    : " DEFAULT " + Convert.ToString(column.DefaultValue, CultureInfo.InvariantCulture);
+                    : " DEFAULT " + Convert.ToString(column.DefaultValue is bool flag ? (flag ? 1 : 0) : column.DefaultValue, CultureInfo.InvariantCulture);
                 await using var alter = connection.CreateCommand();
                 alter.CommandText = $"ALTER TABLE \"{column.Table}\" ADD \"{column.Name}\" {column.ColumnType}"
                                     + (column.IsNullable ? " NULL" : " NOT NULL") + defaultClause + ";";
                 await alter.ExecuteNonQueryAsync(cancellationToken);
+                added = true;
             }
+
+            if (!added)
+                return;
+
+            foreach (var statement in builder.Operations.OfType<SqlOperation>())
+            {
+                await using var command = connection.CreateCommand();
+                command.CommandText = statement.Sql;
+                await command.ExecuteNonQueryAsync(cancellationToken);
+            }
+        }
+
+        private static void AddParameter(System.Data.Common.DbCommand command, string name, object value)
+        {
+            var parameter = command.CreateParameter();
+            parameter.ParameterName = name;
+            parameter.Value = value;
+            command.Parameters.Add(parameter);
         }
     }
 }
