@@ -104,6 +104,8 @@ namespace Clipper2ZLib
         private readonly List<(PathD path, PathType type, bool open)> paths = new();
 
         public ZCallbackD? ZCallback { get; set; }
+        public bool PreserveCollinear { get; set; } = true;
+        public bool ReverseSolution { get; set; }
 
         public ClipperD(int roundingDecimalPrecision = 2) => precision = roundingDecimalPrecision;
 
@@ -164,7 +166,11 @@ namespace Clipper2ZLib
 
         private Lib.ClipperD Build()
         {
-            var clipper = new Lib.ClipperD(precision);
+            var clipper = new Lib.ClipperD(precision)
+            {
+                PreserveCollinear = PreserveCollinear,
+                ReverseSolution = ReverseSolution,
+            };
             foreach (var (path, type, open) in paths)
                 clipper.AddPath(ToLib(path), ByName<Lib.PathType>(type), open);
             return clipper;

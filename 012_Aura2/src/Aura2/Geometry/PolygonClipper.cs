@@ -87,7 +87,7 @@ public sealed partial class PolygonClipper
         var tree = new PolyTreeD();
         var open = new PathsD();
         var ok = clipper.Execute(MapOperation(operation), GetFillRule(subjectRule, clipRule), tree, open);
-        if (ok) PolygonTree.Populate(solution, tree, open);
+        if (ok) solution.BuildTree(tree, open);
         return ok;
     }
 
@@ -181,8 +181,8 @@ public sealed partial class PolygonClipper
     {
         var list = new List<List<ScaledPoint>>();
         // Only the direct children of the root are visited; nested nodes are not flattened.
-        for (var node = tree.FirstChild(); node is not null; node = node.Sibling())
-            if (node.IsOpen() == wantOpen) list.Add(new(node.Polygon()));
+        foreach (var node in tree.Childs)
+            if (node.IsOpen == wantOpen) list.Add(new(node.Contour));
         return list;
     }
 

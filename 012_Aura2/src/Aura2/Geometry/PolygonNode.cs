@@ -62,7 +62,7 @@ namespace Aura2.Geometry
                 };
                 // The points are copied out of the Clipper node, so the tree stays valid after the
                 // PolyTreeD is dropped.
-                newChild.Contour.AddRange(child.DeconstructToPathD().Select(x => new ScaledPoint(x)));
+                newChild.Contour.AddRange((child.Polygon ?? new PathD()).Select(x => new ScaledPoint(x)));
                 // Descendants are built before the node is attached, so each subtree is complete
                 // by the time it joins its parent.
                 BuildChildren(child, newChild);

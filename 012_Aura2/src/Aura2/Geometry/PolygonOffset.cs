@@ -98,7 +98,7 @@ namespace Aura2.Geometry
                 solution.Clear();
             }
 
-            solution.AddRange(solutionD.ConvertPathsDToScaledPaths());
+            solution.AddRange(PolygonClipper.ToScaledPaths(solutionD));
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace Aura2.Geometry
                 {
                     // The stored paths are copied before any reversal, so running Execute again
                     // works on the same untouched input.
-                    var pushPath = path.DeepCopy();
+                    var pushPath = new PathD(path);
                     // If the outer boundary is reversed, every closed path is flipped, which keeps
                     // holes opposite to outers. Joined paths are flipped whenever their own sign
                     // matches the flag, so they all end up with one common winding.
@@ -283,12 +283,12 @@ namespace Aura2.Geometry
                 // points. The 2 is the decimal precision that Clipper rounds to.
                 var paths2 = Clipper.InflatePaths(
                     pathsToAdd,
-                    delta / Constants.GeoScale,
+                    delta / ScaledPoint.MicronsPerMillimetre,
                     clipperJoin,
                     clipperEnd,
                     MiterLimit,
                     2,
-                    ArcTolerance / Constants.GeoScale);
+                    ArcTolerance / ScaledPoint.MicronsPerMillimetre);
                 resultPaths.AddRange(paths2);
             }
 

@@ -59,6 +59,15 @@ namespace Aura2.Geometry
         public ScaledPoint(ScaledPoint point) : this(point.X, point.Y, point.Z) { }
 
         /// <summary>
+        /// Back from a clipper point: X and Y from millimetres to the nearest micron, Z raw, as
+        /// <see cref="ToClipperPoint"/> wrote it.
+        /// </summary>
+        public ScaledPoint(Clipper2ZLib.PointD point)
+            : this((long)Math.Round(point.x * MicronsPerMillimetre), (long)Math.Round(point.y * MicronsPerMillimetre), point.z) { }
+
+        public static explicit operator Clipper2ZLib.PointD(ScaledPoint point) => point.ToClipperPoint();
+
+        /// <summary>
         /// Z is always reset to zero because a planar point carries none.
         /// </summary>
         public ScaledPoint(PlanarPoint point) : this(point.X, point.Y, 0.0) { }

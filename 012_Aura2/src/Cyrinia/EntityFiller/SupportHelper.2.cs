@@ -1,4 +1,4 @@
-namespace Cyrinia.EntityFiller;
+namespace Aura2.EntityFiller;
 
 public static partial class SupportHelper
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-namespace Cyrinia.EntityFiller;
+namespace Aura2.EntityFiller;
 
 public static partial class SupportHelper
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-namespace Cyrinia.Slicer
+namespace Aura2.Slicer
 {
     public class TriangleEntity : ITriangleEntity
     {

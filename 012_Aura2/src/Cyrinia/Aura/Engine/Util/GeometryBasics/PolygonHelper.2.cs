@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-namespace Cyrinia.Aura.Engine.Util.GeometryBasics;
+namespace Aura2.Aura.Engine.Util.GeometryBasics;
 
 public static partial class PolygonHelper
 {

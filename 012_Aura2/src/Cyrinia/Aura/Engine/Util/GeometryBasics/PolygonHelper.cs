@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Cyrinia.Aura.Engine.Util.GeometryBasics
+namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
     public static partial class PolygonHelper
     {
