@@ -23,12 +23,11 @@ public class MonolithDbContext : DbContext
 
     private void ConfigureProjects(EntityTypeBuilder<Project> builder)
     {
-        // Dates are stored as text with millisecond precision, so finer ticks and DateTimeKind are
-        // lost on a round trip, and a stored value in another format makes ParseExact throw on
-        // read.
+        // Dates are stored as the monolith's context stores the same table: ISO 8601 UTC text with
+        // seven fractional digits, read back with their kind.
         var isoConverter = new ValueConverter<DateTime, string>(
-            v => v.ToString("yyyy-MM-dd HH:mm:ss.fff"),
-            v => DateTime.ParseExact(v, "yyyy-MM-dd HH:mm:ss.fff", null));
+            v => v.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ"),
+            v => DateTime.Parse(v, null, System.Globalization.DateTimeStyles.RoundtripKind));
 
         builder.ToTable("Projects");
 
