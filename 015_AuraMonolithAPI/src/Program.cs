@@ -55,5 +55,6 @@ app.UseSwaggerUI();
 app.UseAuthentication();
 app.UseAuthorization();
 app.MapControllers();
+app.MapHub<GUIHub>("/hubs/gui");
 
 app.Run();

@@ -1,16 +1,20 @@
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
+using Microsoft.AspNetCore.Http.Connections;
+using Microsoft.AspNetCore.SignalR.Client;
 
 namespace Aura.Tests.OpenModels;
 
 [Collection("gui-host")]
 public class OpenModelsTests(GuiHostFixture host)
 {
-    private async Task<JsonElement> OpenModels(params string[] filePaths)
+    private async Task<JsonElement> OpenModels(params string[] filePaths) => await OpenModels(Guid.NewGuid(), filePaths);
+
+    private async Task<JsonElement> OpenModels(Guid companyId, params string[] filePaths)
     {
         var response = await host.CreateClient().PostAsJsonAsync("api/eyeshot/open-models",
-            new { projectId = Guid.NewGuid(), companyId = Guid.NewGuid(), filePaths, currentAccuracy = 1 });
+            new { projectId = Guid.NewGuid(), companyId, filePaths, currentAccuracy = 1 });
         Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode}");
         return await response.Content.ReadFromJsonAsync<JsonElement>();
     }
@@ -77,5 +81,31 @@ public class OpenModelsTests(GuiHostFixture host)
 
         Assert.True(result.GetProperty("success").GetBoolean());
         Assert.Equal(0, result.GetProperty("data").GetArrayLength());
+    }
+
+    [Fact]
+    public async Task Loading_progress_reaches_the_company_group_on_the_gui_hub()
+    {
+        var companyId = Guid.NewGuid();
+        var finished = new TaskCompletionSource();
+        await using var hub = new HubConnectionBuilder()
+            .WithUrl(new Uri(host.Server.BaseAddress, "hubs/gui"), options =>
+            {
+                options.HttpMessageHandlerFactory = _ => host.Server.CreateHandler();
+                options.Transports = HttpTransportType.LongPolling;
+            })
+            .Build();
+        hub.On<JsonElement>("LoadPartsProgress", progress =>
+        {
+            if (progress.GetProperty("percentProgress").GetDouble() == 100) finished.TrySetResult();
+        });
+        await hub.StartAsync();
+        await hub.InvokeAsync("AddToLoadGeometryProgressGroupAsync", companyId);
+
+        var binary = new byte[84 + 50];
+        BitConverter.GetBytes(1u).CopyTo(binary, 80);
+        await OpenModels(companyId, WriteFile("one.stl", binary));
+
+        await finished.Task.WaitAsync(TimeSpan.FromSeconds(10));
     }
 }
