@@ -4,14 +4,15 @@ using Aura.GUI.Web.Domain.Hub;
 using Aura.GUI.Web.Infrastructure.Hub;
 using Eyeshot.Utils;
 using Aura.Identity.Domain;
-using Aura.Identity.Domain.Repositories;
+using Aura.API.Contract.Internal.Identity;
 using Aura.Identity.Domain.Services;
-using Aura.Identity.Infrastructure.Data;
-using Aura.Identity.Infrastructure.Repositories;
+using Aura.Identity.Infrastructure;
+using Aura.Identity.Infrastructure.Hub;
+using Aura.Identity.Infrastructure.Services.BusConsumers;
 using Aura.Monolith.Domain.Services;
 using Aura.Util;
 using Aura.Util.Services;
-using Microsoft.EntityFrameworkCore;
+using MassTransit;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -36,16 +37,20 @@ builder.Services.TryAddSingleton<IGUIHubService, GUIHubService>();
 builder.Services.AddEyeshotUtilControllers();
 builder.Services.AddEyeshotServices();
 
-// Identity parts (001, 014, 016)
-builder.Services.TryAddSingleton<ICancellationService, CancellationService>();
-builder.Services.TryAddSingleton<IIdentityCloudSettingsConfigurationService, IdentityCloudSettingsConfigurationService>();
+// Identity parts (001, 014, 016); the bus here until the monolith's registration brings its own
+builder.Services.AddUtilDI();
+builder.Services.AddIdentityServices(builder.Configuration);
 builder.Services.TryAddSingleton<ICloudSettingsConfigurationService, CloudSettingsConfigurationService>();
-builder.Services.AddDbContext<PrintingDbContext>(options => options.UseSqlite(
-    $"Data Source={Path.Combine(Environment.GetEnvironmentVariable("ELECTRON_USER_DATA")!, "Database", "User.db")};Cache=Shared"));
-builder.Services.AddScoped<IMonolithUserRepository, MonolithUserRepository>();
-builder.Services.AddScoped<IMonolithCompanyRepository, MonolithCompanyRepository>();
 builder.Services.AddIdentityDomainDI();
 builder.Services.AddMediatR(cfg => cfg.RegisterServicesFromAssemblyContaining<IIdentityCloudSettingsConfigurationService>());
+builder.Services.AddMassTransit(x =>
+{
+    x.AddConsumer<GetNewUsersConsumer>();
+    x.AddConsumer<GetNewCompaniesConsumer>();
+    x.UsingInMemory((context, cfg) => cfg.ConfigureEndpoints(context));
+    x.AddRequestClient<GetNewUsers>();
+    x.AddRequestClient<GetNewCompanies>();
+});
 
 var app = builder.Build();
 
@@ -55,5 +60,6 @@ app.UseSwaggerUI();
 app.UseAuthentication();
 app.UseAuthorization();
 app.MapControllers();
+app.MapHub<IdentityHub>("/hubs/identity");
 
 app.Run();

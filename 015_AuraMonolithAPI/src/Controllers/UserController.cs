@@ -27,6 +27,7 @@ namespace Aura.Monolith.API.Controllers
         public async Task<IActionResult> SignIn(RequestSignIn request)
         {
             var command = new RequestSignInInner(request);
+            command.DeviceIP = HttpContext.Connection.RemoteIpAddress?.ToString() ?? "";
             var result = await _mediator.Send<BaseResponse<ResponseToken>>(command);
             // Ok is returned even when the handler reports failure; callers must read the
             // BaseResponse for the outcome.
@@ -57,6 +58,7 @@ namespace Aura.Monolith.API.Controllers
         public async Task<IActionResult> GoogleThirdLogin(RequestSignIn request)
         {
             var command = new RequestSignInInner(request);
+            command.DeviceIP = HttpContext.Connection.RemoteIpAddress?.ToString() ?? "";
             var result = await _mediator.Send<BaseResponse<ResponseToken>>(command);
             return Ok(result);
         }

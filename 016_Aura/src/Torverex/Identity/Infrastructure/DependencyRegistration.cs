@@ -1,13 +1,18 @@
 namespace Aura.Identity.Infrastructure;
 
+using Aura.Identity.Domain.Entities;
+using Aura.Identity.Domain.Hub;
+using Aura.Identity.Domain.Mappers;
 using Aura.Identity.Domain.Repositories;
 using Aura.Identity.Domain.Services;
+using Aura.Identity.Infrastructure.Hub;
 using Aura.Identity.Infrastructure.Data;
 using Aura.Identity.Infrastructure.Repositories;
 using Aura.Identity.Infrastructure.Services;
 using Aura.Util;
 using Aura.Util.Services;
 using Aura.Util.Services.Email;
+using Aura.Util.Extensions;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -43,6 +48,34 @@ public static class DependencyRegistration
 
         // Repositories are scoped to match the scoped PrintingDbContext they are expected to use.
         services.AddScoped<IMonolithCompanyRepository, MonolithCompanyRepository>();
+
+        // The identity store (PostgreSQL, connection string IdentityDBConnect) and what works on it
+        services.AddDBContext(configuration);
+        services.AddIdentityCore<User>()
+            .AddRoles<Role>()
+            .AddEntityFrameworkStores<AuthDbContext>()
+            .AddUserManager<AuthUserManager<User>>();
+        services.TryAddSingleton<IConfigurationService, ConfigurationService>();
+        services.AddMappers();
+        services.AddEmailer(configuration);
+        services.AddScoped<IUserRepository, UserRepository>();
+        services.AddScoped<ICompanyRepository, CompanyRepository>();
+        services.AddScoped<IRoleRepository, RoleRepository>();
+        services.AddScoped<ILoginSessionRepository, LoginSessionRepository>();
+        services.AddScoped<IIdentityBusService, IdentityBusService>();
+        services.AddScoped<IUserServiceI, UserServiceI>();
+        services.AddScoped<ICompanyServiceI, CompanyServiceI>();
+
+        // The identity hub
+        services.TryAddSingleton<IdentityHubConnectionStorage>();
+        services.TryAddScoped<IIdentityHubService, IdentityHubService>();
+        services.TryAddScoped<IdentityHubService>();
+
+        // Expired codes and sessions are cleaned where the identity store is configured
+        if (!string.IsNullOrEmpty(IServiceCollectionExtensions.GetConnectionString(configuration, "Identity")))
+        {
+            services.AddHostedService<IdentityEntiretyService>();
+        }
 
         // Return the services
         return services;
