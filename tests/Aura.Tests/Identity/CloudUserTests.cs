@@ -114,8 +114,14 @@ public class CloudUserTests(CloudFixture host)
         await host.PointAtCloud("http://127.0.0.1:9");
         try
         {
-            var response = await _client.PostAsJsonAsync("api/cloud-user/login", new { email = "x@example.com", password = "p" });
-            Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+            // The handler's connection error fails the request (a 500 from the server; the test
+            // server hands the error itself to the client).
+            var error = await Record.ExceptionAsync(async () =>
+            {
+                var response = await _client.PostAsJsonAsync("api/cloud-user/login", new { email = "x@example.com", password = "p" });
+                Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+            });
+            Assert.True(error is null || (error is HttpRequestException && error.Message.Contains("127.0.0.1:9")), error?.ToString());
         }
         finally
         {

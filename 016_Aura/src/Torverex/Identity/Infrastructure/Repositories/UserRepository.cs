@@ -432,12 +432,10 @@ namespace Aura.Identity.Infrastructure.Repositories
             await res.ForEachAsync(a => a.ForgotPasswordAttemptCount = 0, _cancellationToken);
             await res.ForEachAsync(a => a.ForgotPasswordAskTime = default, _cancellationToken);
 
-            // The updates are started together and all of them are awaited before Ok is returned.
-            // The results of the individual updates are not checked.
-            var upTasks = new List<Task>();
-            upTasks.AddRange(res.Select(a => _userManager.UpdateAsync(a)));
-
-            await Task.WhenAll(upTasks);
+            // The users are read first and updated one after another, as one context runs one
+            // operation at a time. The results of the individual updates are not checked.
+            foreach (var user in await res.ToListAsync(_cancellationToken))
+                await _userManager.UpdateAsync(user);
 
             return new RequestResult(DbRequestStatus.Ok);
         }

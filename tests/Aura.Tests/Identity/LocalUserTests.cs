@@ -1,0 +1,103 @@
+using System.Net.Http.Json;
+using System.Text.Json;
+using Aura.API.Contract.Internal.Identity;
+using Aura.Identity.Domain.Entities;
+using Aura.Identity.Infrastructure.Data;
+using MassTransit;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Aura.Tests.Identity;
+
+/// <summary>
+/// The local user jobs (api/user/*) and the identity bus and cleanup, on the identity store.
+/// </summary>
+[Collection("identity-store")]
+public class LocalUserTests(IdentityStoreFixture host)
+{
+    private readonly HttpClient _client = host.CreateClient();
+
+    private async Task<JsonElement> Post(string path, object body)
+    {
+        var response = await _client.PostAsJsonAsync("api/user/" + path, body);
+        response.EnsureSuccessStatusCode();
+        return await response.Content.ReadFromJsonAsync<JsonElement>();
+    }
+
+    private async Task<Guid> SignUp(string email)
+    {
+        var reply = await Post("sign-up", new { email, password = "Pass-1word", firstName = "Gil", secondName = "Ho" });
+        Assert.True(reply.GetProperty("success").GetBoolean(), reply.ToString());
+        return reply.GetProperty("response").GetProperty("id").GetGuid();
+    }
+
+    [Fact]
+    public async Task Sign_up_log_in_and_log_out_open_and_end_a_login_session()
+    {
+        var userId = await SignUp("gil@example.com");
+        // The local user mirrors the identity user, as the bus sync makes it.
+        using (var scope = host.Services.CreateScope())
+        {
+            var local = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
+            local.MonolithUsers.RemoveRange(local.MonolithUsers);
+            local.MonolithUsers.Add(new MonolithUser(userId, local.MonolithCompanies.First().Id, "gil@example.com"));
+            await local.SaveChangesAsync();
+        }
+
+        var login = await Post("login", new { email = "gil@example.com", password = "Pass-1word" });
+        Assert.True(login.GetProperty("success").GetBoolean(), login.ToString());
+        var token = login.GetProperty("response");
+        Assert.Equal(3, token.GetProperty("token").GetString()!.Split('.').Length);
+        Assert.Equal(token.GetProperty("token").GetString(), host.LocalUser().Token);
+        var sessionId = token.GetProperty("loginSessionId").GetGuid();
+        await using (var store = host.Store())
+            Assert.True(await store.LoginSessions.AnyAsync(a => a.Id == sessionId && a.UserId == userId));
+
+        Assert.True((await Post("logout", new { })).GetProperty("success").GetBoolean());
+        Assert.Null(host.LocalUser().Token);
+        await using (var store = host.Store())
+            Assert.False(await store.LoginSessions.AnyAsync(a => a.Id == sessionId));
+    }
+
+    [Fact]
+    public async Task A_wrong_password_or_a_taken_email_is_refused()
+    {
+        await SignUp("hal@example.com");
+        var login = await Post("login", new { email = "hal@example.com", password = "Wrong-1pass" });
+        Assert.False(login.GetProperty("success").GetBoolean());
+        Assert.Equal("Wrong login or password", login.GetProperty("errorMessage").GetString());
+
+        var again = await Post("sign-up", new { email = "hal@example.com", password = "Pass-1word" });
+        Assert.False(again.GetProperty("success").GetBoolean());
+        Assert.Equal("This email already exists", again.GetProperty("errorMessage").GetString());
+    }
+
+    [Fact]
+    public async Task New_users_and_companies_are_answered_from_the_identity_store()
+    {
+        var userId = await SignUp("ivy@example.com");
+        using var scope = host.Services.CreateScope();
+        var unknown = Guid.NewGuid();
+
+        var users = (await scope.ServiceProvider.GetRequiredService<IRequestClient<GetNewUsers>>()
+            .GetResponse<UserChangesResponse>(new GetNewUsers([host.ExpiredUserId, unknown]))).Message;
+        Assert.Contains(users.New!, a => a.Id == userId && a.Email == "ivy@example.com" && a.Roles!.IsAdmin);
+        Assert.DoesNotContain(users.New!, a => a.Id == host.ExpiredUserId);
+        Assert.Equal([unknown], users.Old);
+
+        var companies = (await scope.ServiceProvider.GetRequiredService<IRequestClient<GetNewCompanies>>()
+            .GetResponse<CompanyChangesResponse>(new GetNewCompanies([unknown]))).Message;
+        Assert.Contains(companies.New!, a => a.Email == "ivy@example.com");
+        Assert.Equal([unknown], companies.Old);
+    }
+
+    [Fact]
+    public async Task Expired_codes_and_sessions_are_cleaned_at_start()
+    {
+        _ = host.Services; // the host has started
+        await using var store = host.Store();
+        Assert.False(await store.LoginSessions.AnyAsync(a => a.Id == host.ExpiredSessionId));
+        var user = await store.Users.SingleAsync(a => a.Id == host.ExpiredUserId);
+        Assert.Equal("", user.ForgotPasswordCode);
+    }
+}
