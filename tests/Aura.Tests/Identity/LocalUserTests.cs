@@ -4,6 +4,8 @@ using Aura.API.Contract.Internal.Identity;
 using Aura.Identity.Domain.Entities;
 using Aura.Identity.Infrastructure.Data;
 using MassTransit;
+using Microsoft.AspNetCore.Http.Connections;
+using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -99,5 +101,25 @@ public class LocalUserTests(IdentityStoreFixture host)
         Assert.False(await store.LoginSessions.AnyAsync(a => a.Id == host.ExpiredSessionId));
         var user = await store.Users.SingleAsync(a => a.Id == host.ExpiredUserId);
         Assert.Equal("", user.ForgotPasswordCode);
+    }
+
+    [Fact]
+    public async Task The_identity_hub_pushes_a_new_company_to_the_admin_group()
+    {
+        await using var hub = new HubConnectionBuilder()
+            .WithUrl(new Uri(host.Server.BaseAddress, "hubs/identity"), o =>
+            {
+                o.HttpMessageHandlerFactory = _ => host.Server.CreateHandler();
+                o.Transports = HttpTransportType.LongPolling;
+            })
+            .Build();
+        var created = new TaskCompletionSource<JsonElement>();
+        hub.On<JsonElement>("ReceiveCreateCompany", company => created.TrySetResult(company));
+        await hub.StartAsync();
+        await hub.InvokeAsync("AddToAuraAdminUserGroup");
+
+        await SignUp("jo@example.com");
+        var pushed = await created.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        Assert.Equal("jo@example.com", pushed.GetProperty("email").GetString());
     }
 }
