@@ -3,6 +3,7 @@ using Aura.Util.Auth;
 using Aura.GUI.Web.Domain.Hub;
 using Aura.GUI.Web.Infrastructure.Hub;
 using Eyeshot.Utils;
+using Aura.Identity.API;
 using Aura.Identity.Domain;
 using Aura.API.Contract.Internal.Identity;
 using Aura.Identity.Domain.Services;
@@ -42,6 +43,7 @@ builder.Services.AddUtilDI();
 builder.Services.AddIdentityServices(builder.Configuration);
 builder.Services.TryAddSingleton<ICloudSettingsConfigurationService, CloudSettingsConfigurationService>();
 builder.Services.AddIdentityDomainDI();
+builder.Services.AddIdentityControllers();
 builder.Services.AddMediatR(cfg => cfg.RegisterServicesFromAssemblyContaining<IIdentityCloudSettingsConfigurationService>());
 builder.Services.AddMassTransit(x =>
 {

@@ -53,6 +53,8 @@ public class CloudUserTests(CloudFixture host)
         Assert.True(Success(await Post("logout", new { })));
         Assert.Null(host.LocalUser().Token);
         Assert.Null(account.Token);
+        // With no refresh token left locally, nothing is sent to refresh.
+        Assert.False(Success(await Post("update-token", new { })));
     }
 
     [Fact]
