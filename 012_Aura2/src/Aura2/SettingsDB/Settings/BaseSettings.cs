@@ -11,6 +11,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Aura2.SettingsDB.Helpers;
 
 namespace Aura2.SettingsDB.Settings
 {
@@ -39,6 +40,9 @@ namespace Aura2.SettingsDB.Settings
             // protected setter.
             mGuid = guid;
         }
+
+        [JsonIgnore]
+        public Guid Guid { get => GUID; protected set => GUID = value; }
 
         private bool mIsTemp;
         [JsonIgnore]
@@ -169,7 +173,7 @@ namespace Aura2.SettingsDB.Settings
             SetValues();
         }
 
-        protected virtual void SetValues(DataRow? row)
+        protected virtual void SetValues(DataRow? row = null)
         {
             if (row == null)
             {
@@ -298,6 +302,27 @@ namespace Aura2.SettingsDB.Settings
                 var method = Delegate.CreateDelegate(eventInfo.EventHandlerType, this, PrivateNames.OnPropertyChangedName);
                 eventInfo.AddEventHandler(valueV, method);
             }
+        }
+
+        /// <summary>
+        /// Marks a stored property as changed, so it is saved.
+        /// </summary>
+        protected void Dirty(string propertyName) => OnPropertyChanged(propertyName);
+
+        public void SetBaseGuid(Guid guid) => SetGuid(guid);
+
+        /// <summary>
+        /// A hash of every stored value in effect, in property order.
+        /// </summary>
+        public ValueSimple<int> GetSettingsHash()
+        {
+            var hash = new HashCode();
+            foreach (var property in GetType().GetProperties().Where(p => p.GetCustomAttributes(typeof(DataNameAttribute), false).Any()))
+            {
+                var value = property.GetValue(this);
+                hash.Add(value?.GetType().GetProperty("Total")?.GetValue(value) ?? value);
+            }
+            return new ValueSimple<int>(hash.ToHashCode());
         }
 
         public virtual void ResetAllToBase()
@@ -483,7 +508,7 @@ namespace Aura2.SettingsDB.Settings
 
                     // The value is told whether the current edition is covered by the flags in the
                     // property's Edition attribute.
-                    editionValue.OnEditionUpdate(editionEnum.HasFlag(LM.LicenseManager.CurrentEdition));
+                    editionValue.OnEditionUpdate(editionEnum.HasFlag(LM.License.Edition));
                     continue;
                 }
 
