@@ -486,7 +486,7 @@ public enum DbRequestStatus
     /// <summary> Request failed with an error </summary>
     FAIL,
 
-    // Names the callers use for the same outcomes; each shares the value of the status above it.
+    // Names the callers use for the same outcomes; each takes the value of the status it is set to.
     Ok = OK,
     Success = OK,
     BREAK = OPERATION_STOPPED,

@@ -17,7 +17,7 @@ namespace Aura.API.Contract
         /// </summary>
         Printing,
         /// <summary>
-        /// Paused by the printer on a cold pause and not yet halted.
+        /// Pausing after a cold pause.
         /// </summary>
         PausingAfterColdPause,
 
