@@ -1,4 +1,8 @@
-using Aura2SlicingEngine.Rules;
+using Aura.Models.Entities;
+// The legacy MaskRule and LayupRule settings (Aura2.SettingsDB.Settings) carry the same eight
+// tetragrid members as Profile; only their names reach the SQL below.
+using MaskRule = Aura.Models.Entities.Profile;
+using LayupRule = Aura.Models.Entities.Profile;
 using Microsoft.Data.Sqlite;
 using System;
 using System.Data.Common;
