@@ -68,6 +68,7 @@ app.UseSwaggerUI();
 app.UseAuthentication();
 app.UseAuthorization();
 app.MapControllers();
+app.MapHub<GUIHub>("/hubs/gui");
 app.MapHub<IdentityHub>("/hubs/identity");
 
 app.Run();
