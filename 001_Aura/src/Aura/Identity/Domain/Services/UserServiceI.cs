@@ -171,7 +171,7 @@ namespace Aura.Identity.Domain.Services
         public async Task<RequestResult> UpdatePasswordAsync(UpdatePasswordData data)
         {
             RequestResult? result = null;
-            if (data.ActionCaller == ActionCaller.Me)
+            if (data.ActionCaller == ActionCaller.Client)
             {
                 result = await _userRepository.ChangePasswordAsync(data.User, data.NewPassword, data.CurrentPassword);
             }
