@@ -57,6 +57,7 @@ public class CloudFixture : HostFixture, IAsyncLifetime
 
     public new async Task DisposeAsync()
     {
+        Environment.SetEnvironmentVariable("CONNECT_SERVICE_URL", null);
         if (_cloud != null) await _cloud.DisposeAsync();
     }
 }

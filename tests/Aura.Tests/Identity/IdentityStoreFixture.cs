@@ -12,7 +12,7 @@ namespace Aura.Tests.Identity;
 /// ConnectionStrings__IdentityDBConnect, else the local one) with its schema and one user whose
 /// reset code and login session have expired, and a signing key for the local sign-in.
 /// </summary>
-public class IdentityStoreFixture : CloudFixture
+public class IdentityStoreFixture : CloudFixture, IAsyncLifetime
 {
     public string ConnectionString { get; }
     public Guid ExpiredUserId { get; } = Guid.NewGuid();
@@ -62,6 +62,7 @@ public class IdentityStoreFixture : CloudFixture
     public new async Task DisposeAsync()
     {
         await base.DisposeAsync();
+        Dispose(); // the host first, so that no connection holds the database
         NpgsqlConnection.ClearAllPools();
         await using var db = Store();
         await db.Database.EnsureDeletedAsync();
