@@ -59,6 +59,10 @@ public class LocalUserTests(IdentityStoreFixture host)
         Assert.Null(host.LocalUser().Token);
         await using (var store = host.Store())
             Assert.False(await store.LoginSessions.AnyAsync(a => a.Id == sessionId));
+
+        // The third-party route signs in the same way.
+        var third = await Post("google-third-login", new { email = "gil@example.com", password = "Pass-1word" });
+        Assert.True(third.GetProperty("success").GetBoolean());
     }
 
     [Fact]
