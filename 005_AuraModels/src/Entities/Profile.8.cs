@@ -252,6 +252,7 @@ public partial class Profile
             InfillPMicroFillAngle = profileLimits.InfillPMicroFillAngle.DefaultValue,
             InfillPMicroFillAngleStep = profileLimits.InfillPMicroFillAngleStep.DefaultValue,
             InfillPMicroInfillExtendIntoPerimeterRatio = profileLimits.InfillPMicroInfillExtendIntoPerimeterRatio.DefaultValue,
+            InfillExtendIntoPerimeterRatioPlasticCellular = profileLimits.InfillExtendIntoPerimeterRatioPlasticCellular.DefaultValue,
             GapFillEnabled = profileLimits.GapFillEnabled.DefaultValue,
             GapFillFlowRatio = profileLimits.GapFillFlowRatio.DefaultValue,
             GapFillWidthTransitionTolerance = profileLimits.GapFillWidthTransitionTolerance.DefaultValue,

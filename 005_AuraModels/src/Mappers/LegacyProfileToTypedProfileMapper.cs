@@ -119,9 +119,10 @@ namespace Aura.Models.Mappers
         }
 
         /// <summary>
-        /// Copies by exact property name; a source property is used only if the target property is
-        /// writable and its type can take the source value. Duplicate names from hiding keep the
-        /// first one reflection returns.
+        /// Copies by exact property name, or by the JSON name the profile stores a property under
+        /// (FLEWCoeff is stored as FlewCoeff); a source property is used only if the target
+        /// property is writable and its type can take the source value. Duplicate names from hiding
+        /// keep the first one reflection returns.
         /// </summary>
         private static void CopyMatchingProperties(Profile source, ProfileBaseEntity target)
         {
@@ -131,6 +132,9 @@ namespace Aura.Models.Mappers
                 .GroupBy(property => property.Name, StringComparer.Ordinal)
                 .Select(group => group.First())
                 .ToDictionary(property => property.Name, StringComparer.Ordinal);
+            foreach (var property in sourceProperties.Values.ToList())
+                if (property.GetCustomAttribute<System.Text.Json.Serialization.JsonPropertyNameAttribute>() is { } json)
+                    sourceProperties.TryAdd(json.Name, property);
 
             foreach (var targetProperty in target.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
             {

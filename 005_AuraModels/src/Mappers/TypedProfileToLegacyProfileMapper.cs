@@ -91,14 +91,15 @@ public class TypedProfileToLegacyProfileMapper
 
 	private static void CopyMatchingProperties(object source, object target)
 	{
-		// Unlike the DTO mapper, names here must match exactly, including case.
+		// Unlike the DTO mapper, names here must match exactly, including case; a target property
+		// stored under another JSON name (FLEWCoeff as FlewCoeff) is also found by that name.
 		Dictionary<string, PropertyInfo> sourceProperties = (from property in source.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
 			where property.CanRead
 			select property).ToDictionary((PropertyInfo property) => property.Name, StringComparer.Ordinal);
 		PropertyInfo[] properties = target.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
 		foreach (PropertyInfo targetProperty in properties)
 		{
-			if (sourceProperties.TryGetValue(targetProperty.Name, out var sourceProperty) && targetProperty.PropertyType.IsAssignableFrom(sourceProperty.PropertyType) && CanWriteProperty(targetProperty))
+			if ((sourceProperties.TryGetValue(targetProperty.Name, out var sourceProperty) || (targetProperty.GetCustomAttribute<System.Text.Json.Serialization.JsonPropertyNameAttribute>() is { } json && sourceProperties.TryGetValue(json.Name, out sourceProperty))) && targetProperty.PropertyType.IsAssignableFrom(sourceProperty.PropertyType) && CanWriteProperty(targetProperty))
 			{
 				object value = sourceProperty.GetValue(source);
 				targetProperty.SetValue(target, CloneValueIfNeeded(value));
