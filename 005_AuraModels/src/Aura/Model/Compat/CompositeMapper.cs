@@ -17,7 +17,7 @@ namespace Aura.Model.Compat
             base(true)
         {
             GUID = dto.Id;
-            EditionPackage = dto.Edition;
+            EditionPackage = (Aura2.LM.Enums.EditionPackage)dto.Edition;
             IsBelmetoApproved = new ValueSimple<bool>(dto.IsBelmetoApproved);
 
             // Version has no override argument. Its upper bound of 214748364 is a tenth of

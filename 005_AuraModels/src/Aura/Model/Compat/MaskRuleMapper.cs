@@ -18,53 +18,53 @@ public class MaskRuleMapper : MaskRule
         MaskType = new ValueSimple<Aura2.Aura.Models.Enums.MaskType>(dto.MaskType);
         // Bottom and top solid layer counts both read the same saved field, so a mask always gets
         // equal bottom and top counts.
-        InfillSBottomLayerCount = new ValueMaxMin<int>(dto.InfillPSolidBottomTopLayerCount, max: 10000, min: 0, defaultValue: 3);
-        InfillSTopLayerCount = new ValueMaxMin<int>(dto.InfillPSolidBottomTopLayerCount, max: 10000, min: 0, defaultValue: 3);
-        Inset0Count = new ValueMaxMin<int>(dto.Inset0Count, max: 10000, min: 0, defaultValue: 1);
-        InsetXPCount = new ValueMaxMin<int>(dto.InsetXPCount, max: 10000, min: 0, defaultValue: 2);
+        InfillSBottomLayerCount = new ValueMaxMin<int>(dto.InfillPSolidBottomTopLayerCount, maxValue: 10000, minValue: 0, defaultValue: 3);
+        InfillSTopLayerCount = new ValueMaxMin<int>(dto.InfillPSolidBottomTopLayerCount, maxValue: 10000, minValue: 0, defaultValue: 3);
+        Inset0Count = new ValueMaxMin<int>(dto.Inset0Count, maxValue: 10000, minValue: 0, defaultValue: 1);
+        InsetXPCount = new ValueMaxMin<int>(dto.InsetXPCount, maxValue: 10000, minValue: 0, defaultValue: 2);
 
         GenerateFiberPerimeters = new ValueSimple<bool>(dto.GenerateFiberPerimeters);
-        InsetFOuterCount = new ValueMaxMin<int>(dto.InsetFOuterCount, max: 10000, min: 0, defaultValue: 2);
-        InsetFInnerCount = new ValueMaxMin<int>(dto.InsetFInnerCount, max: 10000, min: 0, defaultValue: 2);
-        InsetXPOuterWithFiberCount = new ValueMaxMin<int>(dto.InsetXPOuterWithFiberCount, max: 10000, min: 0, defaultValue: 1);
-        InsetXPInnerWithFiberCount = new ValueMaxMin<int>(dto.InsetXPInnerWithFiberCount, max: 10000, min: 0, defaultValue: 1);
+        InsetFOuterCount = new ValueMaxMin<int>(dto.InsetFOuterCount, maxValue: 10000, minValue: 0, defaultValue: 2);
+        InsetFInnerCount = new ValueMaxMin<int>(dto.InsetFInnerCount, maxValue: 10000, minValue: 0, defaultValue: 2);
+        InsetXPOuterWithFiberCount = new ValueMaxMin<int>(dto.InsetXPOuterWithFiberCount, maxValue: 10000, minValue: 0, defaultValue: 1);
+        InsetXPInnerWithFiberCount = new ValueMaxMin<int>(dto.InsetXPInnerWithFiberCount, maxValue: 10000, minValue: 0, defaultValue: 1);
 
         GenerateFiberInfill = new ValueSimple<bool>(dto.GenerateFiberInfill);
         InfillFType = new ValueSimple<Aura2.Aura.Models.Enums.FiberInfillType>(dto.InfillFType);
 
-        InfillFRhombicFillDensity = new ValueMaxMin<int>(dto.InfillFRhombicFillDensity, min: 0, max: 100, defaultValue: 30);
-        InfillFRhombicFirstRibAngle = new ValueMaxMin<int>(dto.InfillFRhombicFirstRibAngle, min: 0, max: 180, defaultValue: 0);
-        InfillFRhombicSecondRibAngle = new ValueMaxMin<int>(dto.InfillFRhombicSecondRibAngle, min: 0, max: 180, defaultValue: 90);
+        InfillFRhombicFillDensity = new ValueMaxMin<int>(dto.InfillFRhombicFillDensity, minValue: 0, maxValue: 100, defaultValue: 30);
+        InfillFRhombicFirstRibAngle = new ValueMaxMin<int>(dto.InfillFRhombicFirstRibAngle, minValue: 0, maxValue: 180, defaultValue: 0);
+        InfillFRhombicSecondRibAngle = new ValueMaxMin<int>(dto.InfillFRhombicSecondRibAngle, minValue: 0, maxValue: 180, defaultValue: 90);
 
-        InfillFAnisogridFillDensity = new ValueMaxMin<int>(dto.InfillFAnisogridFillDensity, min: 0, max: 100, defaultValue: 30);
-        InfillFAnisogridFillAngle = new ValueMaxMin<int>(dto.InfillFAnisogridFillAngle, min: 0, max: 180, defaultValue: 0);
+        InfillFAnisogridFillDensity = new ValueMaxMin<int>(dto.InfillFAnisogridFillDensity, minValue: 0, maxValue: 100, defaultValue: 30);
+        InfillFAnisogridFillAngle = new ValueMaxMin<int>(dto.InfillFAnisogridFillAngle, minValue: 0, maxValue: 180, defaultValue: 0);
         // Rib angles are limited to 5..170 rather than 0..180, unlike the fill angles on the
         // neighbouring lines.
-        InfillFAnisogridRibsAngle = new ValueMaxMin<int>(dto.InfillFAnisogridRibsAngle, min: 5, max: 170, defaultValue: 30);
+        InfillFAnisogridRibsAngle = new ValueMaxMin<int>(dto.InfillFAnisogridRibsAngle, minValue: 5, maxValue: 170, defaultValue: 30);
 
-        InfillFIsogridFillDensity = new ValueMaxMin<int>(dto.InfillFIsogridFillDensity, min: 0, max: 100, defaultValue: 30);
-        InfillFIsogridFillAngle = new ValueMaxMin<int>(dto.InfillFIsogridFillAngle, min: 0, max: 180, defaultValue: 0);
+        InfillFIsogridFillDensity = new ValueMaxMin<int>(dto.InfillFIsogridFillDensity, minValue: 0, maxValue: 100, defaultValue: 30);
+        InfillFIsogridFillAngle = new ValueMaxMin<int>(dto.InfillFIsogridFillAngle, minValue: 0, maxValue: 180, defaultValue: 0);
 
         // Tetragrid density tops out at 80, while the other fibre infill densities allow up to
         // 100.
-        InfillFTetragridFillDensity = new ValueMaxMin<int>(dto.InfillFTetragridFillDensity, min: 0, max: 80, defaultValue: 30);
-        InfillFTetragridFillAngle = new ValueMaxMin<int>(dto.InfillFTetragridFillAngle, min: 0, max: 180, defaultValue: 0);
-        InfillFTetragridRibsAngle = new ValueMaxMin<int>(dto.InfillFTetragridRibsAngle, min: 5, max: 170, defaultValue: 30);
+        InfillFTetragridFillDensity = new ValueMaxMin<int>(dto.InfillFTetragridFillDensity, minValue: 0, maxValue: 80, defaultValue: 30);
+        InfillFTetragridFillAngle = new ValueMaxMin<int>(dto.InfillFTetragridFillAngle, minValue: 0, maxValue: 180, defaultValue: 0);
+        InfillFTetragridRibsAngle = new ValueMaxMin<int>(dto.InfillFTetragridRibsAngle, minValue: 5, maxValue: 170, defaultValue: 30);
         // The side angle stays within 10..89, so it can never reach 90.
-        InfillFTetragridSideAngle = new ValueMaxMin<int>(dto.InfillFTetragridSideAngle, min: 10, max: 89, defaultValue: 60);
+        InfillFTetragridSideAngle = new ValueMaxMin<int>(dto.InfillFTetragridSideAngle, minValue: 10, maxValue: 89, defaultValue: 60);
 
         // The solid angle list is passed on as raw text, with no range or format check here.
         InfillFSolidAngleList = new ValueSimple<string>(dto.InfillFSolidAngleList);
 
-        InfillPCellularFillDensity = new ValueMaxMin<int>(dto.InfillPCellularFillDensity, min: 0, max: 100, defaultValue: 50);
+        InfillPCellularFillDensity = new ValueMaxMin<int>(dto.InfillPCellularFillDensity, minValue: 0, maxValue: 100, defaultValue: 50);
         // At least one line is always kept. The range is 1..10.
-        InfillPCellularMultiLineCount = new ValueMaxMin<int>(dto.InfillPCellularMultiLineCount, min: 1, max: 10, defaultValue: 1);
-        InfillPCellularAnchorLengthMM = new ValueMaxMin<double>(dto.InfillPCellularAnchorLengthMM, min: 0, max: 1000, defaultValue: 2);
-        InfillPCellularAnchorMaximumLengthMM = new ValueMaxMin<double>(dto.InfillPCellularAnchorMaximumLengthMM, min: 0, max: 1000, defaultValue: 20);
+        InfillPCellularMultiLineCount = new ValueMaxMin<int>(dto.InfillPCellularMultiLineCount, minValue: 1, maxValue: 10, defaultValue: 1);
+        InfillPCellularAnchorLengthMM = new ValueMaxMin<double>(dto.InfillPCellularAnchorLengthMM, minValue: 0, maxValue: 1000, defaultValue: 2);
+        InfillPCellularAnchorMaximumLengthMM = new ValueMaxMin<double>(dto.InfillPCellularAnchorMaximumLengthMM, minValue: 0, maxValue: 1000, defaultValue: 20);
 
         InfillPCellularFillType = new ValueSimple<Aura2.Aura.Models.Enums.InfillType>(dto.InfillPCellularFillType);
-        InfillPCellularFillAngle = new ValueMaxMin<double>(dto.InfillPCellularFillAngle, min: 0, max: 360, defaultValue: 0);
+        InfillPCellularFillAngle = new ValueMaxMin<double>(dto.InfillPCellularFillAngle, minValue: 0, maxValue: 360, defaultValue: 0);
         // The step may be negative, from -360 to 360, while the base angle only allows 0..360.
-        InfillPCellularFillAngleStep = new ValueMaxMin<double>(dto.InfillPCellularFillAngleStep, min: -360, max: 360, defaultValue: 0);
+        InfillPCellularFillAngleStep = new ValueMaxMin<double>(dto.InfillPCellularFillAngleStep, minValue: -360, maxValue: 360, defaultValue: 0);
     }
 }

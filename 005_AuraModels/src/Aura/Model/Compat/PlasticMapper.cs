@@ -11,13 +11,13 @@ namespace Aura.Model.Compat;
 public class PlasticMapper : PlasticSettings
 {
     public PlasticMapper(PlasticDTO dto)
-        : base(initWithDefaultValues: true)
+        : base(isTemp: true)
     {
         GUID = dto.Id;
-        EditionPackage = dto.Edition; 
+        EditionPackage = (Aura2.LM.Enums.EditionPackage)dto.Edition; 
         IsBelmetoApproved = new ValueSimple<bool>(dto.IsBelmetoApproved);
         // The upper limit is 214748364, one digit short of int.MaxValue.
-        Version = new ValueMaxMin<int>(dto.Version, min: 0, max: 214748364, defaultValue: 1);
+        Version = new ValueMaxMin<int>(dto.Version, minValue: 0, maxValue: 214748364, defaultValue: 1);
 
         //Plastic
         Name = new ValueSimple<string>(dto.Name, dto.NameOver);
@@ -52,35 +52,35 @@ public class PlasticMapper : PlasticSettings
         RetractBeforeWipePercent = new ValueSimple<double?>(dto.RetractBeforeWipePercent);  
         // The range is 1..1000 with a default of 10.
         RetractionSpeed = new ValueMaxMin<int>(dto.RetractionSpeed, dto.RetractionSpeedOver, 1000, 1, 10);
-        RetractionLengthOnTravel = new ValueMaxMin<double>(dto.RetractionLengthOnTravel, dto.RetractionLengthOnTravelOver, 1000, min: 0, defaultValue: 4.5);
-        RetractionLengthOnToolChange = new ValueMaxMin<double>(dto.RetractionLengthOnToolChange, dto.RetractionLengthOnToolChangeOver, 1000, min: 0, defaultValue: 15);
-        RetractMinimumTravelNoCrossing = new ValueMaxMin<double>(dto.RetractMinimumTravelNoCrossing, dto.RetractMinimumTravelNoCrossingOver, 1000, min: 0, defaultValue: 20);
-        RetractMinimumTravelOnCrossing = new ValueMaxMin<double>(dto.RetractMinimumTravelOnCrossing, dto.RetractMinimumTravelOnCrossingOver, 1000, min: 0, defaultValue: 3);
-        CoastAtEndLength = new ValueMaxMin<double>(dto.CoastAtEndLength, dto.CoastAtEndLengthOver, 1000, min: 0, defaultValue: 0.2);
-        WipeNozzleLength = new ValueMaxMin<double>(dto.WipeNozzleLength, dto.WipeNozzleLengthOver, 20, min: 0, defaultValue: 4);
-        ExtrusionSpeedP = new ValueMaxMin<int>(dto.ExtrusionSpeedP, dto.ExtrusionSpeedPOver, max: 1000, min: 1, defaultValue: 6);
+        RetractionLengthOnTravel = new ValueMaxMin<double>(dto.RetractionLengthOnTravel, dto.RetractionLengthOnTravelOver, 1000, minValue: 0, defaultValue: 4.5);
+        RetractionLengthOnToolChange = new ValueMaxMin<double>(dto.RetractionLengthOnToolChange, dto.RetractionLengthOnToolChangeOver, 1000, minValue: 0, defaultValue: 15);
+        RetractMinimumTravelNoCrossing = new ValueMaxMin<double>(dto.RetractMinimumTravelNoCrossing, dto.RetractMinimumTravelNoCrossingOver, 1000, minValue: 0, defaultValue: 20);
+        RetractMinimumTravelOnCrossing = new ValueMaxMin<double>(dto.RetractMinimumTravelOnCrossing, dto.RetractMinimumTravelOnCrossingOver, 1000, minValue: 0, defaultValue: 3);
+        CoastAtEndLength = new ValueMaxMin<double>(dto.CoastAtEndLength, dto.CoastAtEndLengthOver, 1000, minValue: 0, defaultValue: 0.2);
+        WipeNozzleLength = new ValueMaxMin<double>(dto.WipeNozzleLength, dto.WipeNozzleLengthOver, 20, minValue: 0, defaultValue: 4);
+        ExtrusionSpeedP = new ValueMaxMin<int>(dto.ExtrusionSpeedP, dto.ExtrusionSpeedPOver, maxValue: 1000, minValue: 1, defaultValue: 6);
         // Extra lengths may be negative, from -1000 to 1000.
-        ExtraLengthP = new ValueMaxMin<double>(dto.ExtraLengthP, dto.ExtraLengthPOver, max: 1000, min: -1000, defaultValue: 0);
-        ExtraLengthPOnToolChange = new ValueMaxMin<double>(dto.ExtraLengthPOnToolChange, dto.ExtraLengthPOnToolChangeOver, max: 1000, min: -1000, defaultValue: 0);
-        ZhopP = new ValueMaxMin<double>(dto.ZHopP, dto.ZHopPOver, max: 100, min: 0, defaultValue: 0.5);
+        ExtraLengthP = new ValueMaxMin<double>(dto.ExtraLengthP, dto.ExtraLengthPOver, maxValue: 1000, minValue: -1000, defaultValue: 0);
+        ExtraLengthPOnToolChange = new ValueMaxMin<double>(dto.ExtraLengthPOnToolChange, dto.ExtraLengthPOnToolChangeOver, maxValue: 1000, minValue: -1000, defaultValue: 0);
+        ZhopP = new ValueMaxMin<double>(dto.ZHopP, dto.ZHopPOver, maxValue: 100, minValue: 0, defaultValue: 0.5);
 
         //Cooling
         EnablePrintCooling = new ValueSimple<bool>(dto.EnablePrintCooling, dto.EnablePrintCoolingOver);
         // This value is a height, not a speed, so it uses a wide range, up to 1000000.
-        FirstLayersFanHeight = new ValueMaxMin<double>(dto.FirstLayersFanHeight, dto.FirstLayersFanHeightOver, max: 1000000, min: 0.0, defaultValue: 0.5);
-        FirstLayersFanSpeed = new ValueMaxMin<int>(dto.FirstLayersFanSpeed, dto.FirstLayersFanSpeedOver, max: 100, min: 0, defaultValue: 25);
-        RegularFanSpeed = new ValueMaxMin<int>(dto.RegularFanSpeed, dto.RegularFanSpeedOver, max: 100, min: 0, defaultValue: 50);
-        MaximumFanSpeed = new ValueMaxMin<int>(dto.MaximumFanSpeed, dto.MaximumFanSpeedOver, max: 100, min: 0, defaultValue: 100);
-        LayerTimeForMaxCooling = new ValueMaxMin<int>(dto.LayerTimeForMaxCooling, dto.LayerTimeForMaxCoolingOver, max: 1000000, min: 0, defaultValue: 50);
+        FirstLayersFanHeight = new ValueMaxMin<double>(dto.FirstLayersFanHeight, dto.FirstLayersFanHeightOver, maxValue: 1000000, minValue: 0.0, defaultValue: 0.5);
+        FirstLayersFanSpeed = new ValueMaxMin<int>(dto.FirstLayersFanSpeed, dto.FirstLayersFanSpeedOver, maxValue: 100, minValue: 0, defaultValue: 25);
+        RegularFanSpeed = new ValueMaxMin<int>(dto.RegularFanSpeed, dto.RegularFanSpeedOver, maxValue: 100, minValue: 0, defaultValue: 50);
+        MaximumFanSpeed = new ValueMaxMin<int>(dto.MaximumFanSpeed, dto.MaximumFanSpeedOver, maxValue: 100, minValue: 0, defaultValue: 100);
+        LayerTimeForMaxCooling = new ValueMaxMin<int>(dto.LayerTimeForMaxCooling, dto.LayerTimeForMaxCoolingOver, maxValue: 1000000, minValue: 0, defaultValue: 50);
         EnableSlowDownAtShortPrintTimeLayer = new ValueSimple<bool>(dto.EnableSlowDownAtShortPrintTimeLayer, dto.EnableSlowDownAtShortPrintTimeLayerOver);
-        MinPrintSpeedForSlowDownAtShortPrintTimeLayer = new ValueMaxMin<double>(dto.MinPrintSpeedForSlowDownAtShortPrintTimeLayer, dto.MinPrintSpeedForSlowDownAtShortPrintTimeLayerOver, max: 1000, min: 0, defaultValue: 10);
+        MinPrintSpeedForSlowDownAtShortPrintTimeLayer = new ValueMaxMin<double>(dto.MinPrintSpeedForSlowDownAtShortPrintTimeLayer, dto.MinPrintSpeedForSlowDownAtShortPrintTimeLayerOver, maxValue: 1000, minValue: 0, defaultValue: 10);
 
         //Others
-        Density = new ValueMaxMin<double>(dto.Density, dto.DensityOver, max: 10, min: 0.1, defaultValue: 1.23);
-        CostPerSpool = new ValueMaxMin<double>(dto.CostPerSpool, dto.CostPerSpoolOver, max: 10000000, min: 0, defaultValue: 20);
+        Density = new ValueMaxMin<double>(dto.Density, dto.DensityOver, maxValue: 10, minValue: 0.1, defaultValue: 1.23);
+        CostPerSpool = new ValueMaxMin<double>(dto.CostPerSpool, dto.CostPerSpoolOver, maxValue: 10000000, minValue: 0, defaultValue: 20);
         // The minimum of 1 means spool weight is never zero when cost per unit of weight is
         // derived from it.
-        SpoolWeight = new ValueMaxMin<double>(dto.SpoolWeight, dto.SpoolWeightOver, max: 20000, min: 1, defaultValue: 1000);
+        SpoolWeight = new ValueMaxMin<double>(dto.SpoolWeight, dto.SpoolWeightOver, maxValue: 20000, minValue: 1, defaultValue: 1000);
         Description = new ValueSimple<string>(dto.Description, dto.DescriptionOver);
     }
 }

@@ -15,10 +15,10 @@ namespace Aura.Model.Compat
         public SlotExtruderMaterialMapper(SlotExtruderMaterialDTO dto) : base(Guid.Empty, true)
         {
             PrinterSlotGuid = dto.SlotId;
-            ExtruderCGuid = dto.ExtruderCId;
-            ExtruderPGuid = dto.ExtruderPId;
-            PlasticGuid = dto.PlasticId;
-            CompositeGuid = dto.CompositeId;
+            ExtruderC = dto.ExtruderCId;
+            Extruder = dto.ExtruderPId;
+            Material = dto.PlasticId;
+            MaterialM = dto.CompositeId;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Aura.Model.Compat
     /// </summary>
     public class ValueSimple<T> : Aura2.SettingsDB.ValueGeneric.ValueSimple<T>
     {
-        public ValueSimple(T baseValue, object overrideValue) : 
+        public ValueSimple(T baseValue, object overrideValue = null) : 
             base(baseValue, overrideValue)
         {
             // Set after the base constructor, so it overrides whatever the base set.
