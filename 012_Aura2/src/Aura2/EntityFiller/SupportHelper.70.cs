@@ -2,8 +2,6 @@ using ClipperLib;
 using System.Linq;
 using System.Numerics;
 using System.Reflection.PortableExecutable;
-using KdTree;
-using KdTree.Math;
 using Aura2.Geometry;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System;
 using Aura2.SettingsDB.Enums;
-using Aura2.Aura.Models.Enums;
+using Aura2.Aura.Models.Entities.PrintData;
 
 namespace Aura2.SettingsDB.Settings.PrintSettings;
 
