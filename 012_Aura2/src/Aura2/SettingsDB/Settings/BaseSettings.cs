@@ -173,7 +173,17 @@ namespace Aura2.SettingsDB.Settings
             SetValues();
         }
 
-        protected virtual void SetValues(DataRow? row = null)
+        /// <summary>
+        /// Finishes an instance once its values are in place: binds the change events of its
+        /// values and applies the current edition to them.
+        /// </summary>
+        protected void SetValues()
+        {
+            SetPropertyChangedReference();
+            SyncEdition();
+        }
+
+        protected virtual void SetValues(DataRow? row)
         {
             if (row == null)
             {
@@ -308,6 +318,8 @@ namespace Aura2.SettingsDB.Settings
         /// Marks a stored property as changed, so it is saved.
         /// </summary>
         protected void Dirty(string propertyName) => OnPropertyChanged(propertyName);
+
+        protected void RaisePropertyChanged([CallerMemberName] string? propertyName = null) => OnPropertyChanged(propertyName);
 
         public void SetBaseGuid(Guid guid) => SetGuid(guid);
 

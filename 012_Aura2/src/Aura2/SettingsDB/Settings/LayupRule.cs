@@ -554,8 +554,8 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         public LayupRule(ProfileSettings profile, Guid parentGuid, bool isTemp) : base(parentGuid, isTemp)
         {
-            Inset0Count = new ValueMaxMin<int>(profile.Infill0layersCount.Nominal);
-            InsetXPCount = new ValueMaxMin<int>(profile.InfillXLayerCount.Nominal);
+            Inset0Count = new ValueMaxMin<int>(profile.Inset0Count.Nominal);
+            InsetXPCount = new ValueMaxMin<int>(profile.InsetXPCount.Nominal);
 
             GenerateFiberPerimeters = new ValueSimple<bool>(profile.GenerateFiberPerimeters.Nominal);
             InsetFOuterCount = new ValueMaxMin<int>(profile.InsetFOuterCount.Nominal);
@@ -622,6 +622,17 @@ namespace Aura2.SettingsDB.Settings
             AfterCreationConstructorCheckings();
             CheckAfterLoad();
         }
+
+        /// <summary>
+        /// The values were replaced after the base constructor bound its events, so the new ones
+        /// are bound here.
+        /// </summary>
+        private void AfterCreationConstructorCheckings() => SetPropertyChangedReference();
+
+        /// <summary>
+        /// Applies the current edition to the newly assigned values.
+        /// </summary>
+        private void CheckAfterLoad() => SyncEdition();
 
         #endregion
 

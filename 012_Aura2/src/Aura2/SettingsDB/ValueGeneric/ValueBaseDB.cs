@@ -9,3 +9,14 @@ public static class ValueBaseDB
 
     public static void FillFromAndSetToOverride(IValueDB target, IValueDB source) => target.FillFromAndSetToOverride(source);
 }
+
+/// <summary>
+/// Precision of stored setting values.
+/// </summary>
+public static class ValueRange
+{
+    /// <summary>
+    /// Decimals kept for heights in millimetres: three, the micrometre the engine works in.
+    /// </summary>
+    public const int SETT_ROUND_DIGITS = 3;
+}
