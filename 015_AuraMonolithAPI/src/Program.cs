@@ -1,9 +1,74 @@
+using Aura.Monolith.API;
+using Aura.Util.Auth;
+using Aura.GUI.Web.Domain.Hub;
+using Aura.GUI.Web.Infrastructure.Hub;
+using Eyeshot.Utils;
+using Aura.Identity.API;
+using Aura.Identity.Domain;
+using Aura.API.Contract.Internal.Identity;
+using Aura.Identity.Domain.Services;
+using Aura.Identity.Infrastructure;
+using Aura.Identity.Infrastructure.Hub;
+using Aura.Identity.Infrastructure.Services.BusConsumers;
+using Aura.Monolith.Domain.Services;
+using Aura.Util;
+using Aura.Util.Services;
+using MassTransit;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+
 var builder = WebApplication.CreateBuilder(args);
 
+builder.Services.AddAuthenticationDummy();
+builder.Services.AddAuthorization();
+builder.Services.AddSignalR();
 builder.Services.AddControllers();
+builder.Services.AddSwaggerGen(options =>
+{
+    options.SchemaFilter<EnumSchemaFilter>();
+    options.OperationFilter<FormFileOperationFilter>();
+    // Several parts name their request classes alike (ServiceUrlRequest in 014 and 015).
+    options.CustomSchemaIds(type => type.FullName);
+});
+
+// GUI parts: open models (Eyeshot.Utils) and the GUI hub that carries its progress.
+builder.Services.AddSignalR();
+builder.Services.AddMediatR(cfg => cfg.RegisterServicesFromAssembly(typeof(Eyeshot.Utils.DependencyRegistration).Assembly));
+builder.Services.TryAddSingleton<GUIHubConnectionStorage>();
+builder.Services.TryAddSingleton<IGUIHubService, GUIHubService>();
+builder.Services.AddEyeshotUtilControllers();
+builder.Services.AddEyeshotServices();
+
+// Identity parts (001, 014, 016); the bus here until the monolith's registration brings its own
+builder.Services.AddUtilDI();
+builder.Services.AddIdentityServices(builder.Configuration);
+builder.Services.TryAddSingleton<ICloudSettingsConfigurationService, CloudSettingsConfigurationService>();
+builder.Services.AddIdentityDomainDI();
+builder.Services.AddIdentityControllers();
+builder.Services.AddMediatR(cfg => cfg.RegisterServicesFromAssemblyContaining<IIdentityCloudSettingsConfigurationService>());
+builder.Services.AddMassTransit(x =>
+{
+    x.AddConsumer<GetNewUsersConsumer>();
+    x.AddConsumer<GetNewCompaniesConsumer>();
+    x.UsingInMemory((context, cfg) => cfg.ConfigureEndpoints(context));
+    x.AddRequestClient<GetNewUsers>();
+    x.AddRequestClient<GetNewCompanies>();
+});
+
+// Monolith parts (004, 006, 019, 022): settings routes, network discovery.
+builder.Services.Configure<Microsoft.AspNetCore.Mvc.MvcOptions>(options =>
+    options.Conventions.Add(new Aura.Monolith.API.Controllers.Settings.SettingsRouteConvention()));
+builder.Services.AddHttpClient("MoonrakerProbe", client => { client.Timeout = TimeSpan.FromSeconds(3); });
+builder.Services.TryAddSingleton<IDeviceDiscoveryService, DeviceDiscoveryService>();
 
 var app = builder.Build();
 
+app.UseMiddleware<ResponseTimeMiddleware>();
+app.UseSwagger();
+app.UseSwaggerUI();
+app.UseAuthentication();
+app.UseAuthorization();
 app.MapControllers();
+app.MapHub<GUIHub>("/hubs/gui");
+app.MapHub<IdentityHub>("/hubs/identity");
 
 app.Run();
