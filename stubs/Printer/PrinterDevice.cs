@@ -5,7 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 
-namespace Printer.StandIn;
+namespace PrinterStandIn;
 
 public sealed class PrinterDevice : IDisposable
 {

@@ -1,6 +1,6 @@
 // Stand-in for a networked printer (a device): runs PrinterDevice on loopback until stopped.
 // Usage: Printer.StandIn [ssdpPort=1900] [httpPort=7125]
-namespace Printer.StandIn;
+namespace PrinterStandIn;
 
 internal static class StandInMain
 {

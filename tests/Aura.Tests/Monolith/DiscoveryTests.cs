@@ -2,7 +2,7 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Microsoft.AspNetCore.Hosting;
-using Printer.StandIn;
+using PrinterStandIn;
 
 namespace Aura.Tests.Monolith;
 

@@ -1,7 +1,6 @@
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using Aura.API.Contract.Internal.BaseResponse;
-using Aura.Models.Mappers;
 using Aura.Monolith.API.Contract.Requests.Settings.Printer;
 using Aura.Monolith.API.Contract.Responses;
 using Aura.Monolith.Domain.Entities;

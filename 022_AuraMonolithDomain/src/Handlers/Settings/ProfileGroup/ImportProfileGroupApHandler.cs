@@ -15,6 +15,7 @@ using Aura.Models.Serialization;
 using Aura.Monolith.API.Contract.Requests.Settings.ProfileGroup;
 using Aura.Monolith.API.Contract.Responses;
 using Aura.Monolith.Domain.Mappers;
+using ProfileMapper = Aura.Monolith.Domain.Mappers.ProfileMapper;
 using ProfileMaterialMapper = Aura.Monolith.Domain.Mappers.ProfileMaterialMapper;
 using Aura.Monolith.Domain.Repositories;
 using MediatR;

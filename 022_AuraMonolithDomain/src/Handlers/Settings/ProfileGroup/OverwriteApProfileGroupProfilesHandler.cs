@@ -7,6 +7,7 @@ using Aura.Models.DTO.Settings;
 using Aura.Models.Mappers;
 using Aura.Monolith.Domain.Entities;
 using Aura.Monolith.Domain.Mappers;
+using ProfileMapper = Aura.Monolith.Domain.Mappers.ProfileMapper;
 using ProfileMaterialMapper = Aura.Monolith.Domain.Mappers.ProfileMaterialMapper;
 using Aura.Monolith.Domain.Repositories;
 using MediatR;
