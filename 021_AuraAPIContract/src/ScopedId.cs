@@ -5,7 +5,7 @@ namespace Aura.API.Contract
     /// <summary>
     /// Scoped Ids are used to identify resources in a specific scope context.
     /// </summary>
-    public record ScopedId(Guid Id, Guid CompanyId, Guid? UserId, Guid? ProjectId)
+    public record ScopedId(Guid Id, Guid CompanyId, Guid? UserId, Guid? ProjectId = null)
     {
         /// <summary>
         /// Returns the scope of this context

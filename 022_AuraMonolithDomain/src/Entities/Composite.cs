@@ -404,7 +404,10 @@ public class Composite : Aura.Models.Entities.Composite, IScopedEntity
     public enum CompositeSourceType
     {
         ManualCreate,
-        TempProjectCache
+        TempProjectCache,
+        FromDb,
+        Regular,
+        Scratch
     }
 
     #endregion

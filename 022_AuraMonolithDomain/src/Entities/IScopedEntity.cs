@@ -17,3 +17,12 @@ public interface IScopedEntity
     /// </summary>
     public ScopedId GetScopedId() => new(Id, CompanyId, UserId, ProjectId);
 }
+
+/// <summary>
+/// Makes GetScopedId callable on the entity types themselves, as their callers use it; a default
+/// interface member is reachable only through the interface.
+/// </summary>
+public static class ScopedEntityExtensions
+{
+    public static ScopedId GetScopedId(this IScopedEntity entity) => entity.GetScopedId();
+}

@@ -299,7 +299,10 @@ public class Plastic : Models.Entities.Plastic, IScopedEntity
     public enum PlasticSourceType
     {
         ManualCreate = 0,
-        TempProjectCache = 1
+        TempProjectCache = 1,
+        External,
+        FromDb,
+        Original
     }
     
 }

@@ -744,7 +744,9 @@ namespace Aura.Monolith.Domain.Entities
         public enum PrinterPropertiesSourceType
         {
             ManualCreate,
-            TempProjectCache, //projectid is in sourceprojectid, printerid does not exist at all, slots etc. doesnt exist
+            TempProjectCache, //projectid is in sourceprojectid, printerid does not exist at all, slots etc. doesnt exist,
+            Manual,
+            User
         }
     }
 }

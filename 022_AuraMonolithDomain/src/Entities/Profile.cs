@@ -367,7 +367,7 @@ namespace Aura.Monolith.Domain.Entities {
       InfillSBottomLayerCount, InfillSBottomLayerCountOver, CurrentTreeSupportStyle, CurrentTreeSupportStyleOver,
       TreeSupportThresholdAngle, TreeSupportThresholdAngleOver, TreeSupportBranchDistance, TreeSupportBranchDistanceOver, TreeSupportBranchDiameter, TreeSupportBranchDiameterOver,
       TreeSupportBranchAngle, TreeSupportBranchAngleOver, TreeSupportBranchDiameterAngle, TreeSupportBranchDiameterAngleOver,
-      treeSupportXYDistance, treeSupportXYDistanceOver, treeSupportAutoBrim, treeSupportAutoBrimOver, classicSupportAutoBrim, classicSupportAutoBrimOver,
+      treeSupportXYDistance, treeSupportXYDistanceOver, treeSupportAutoBrim, classicSupportAutoBrim, treeSupportAutoBrimOver, classicSupportAutoBrimOver,
       treeSupportBrimWidth, classicSupportBrimWidth, treeSupportBrimWidthOver, classicSupportBrimWidthOver,
       treeSupportTopZDistance, treeSupportTopZDistanceOver, treeSupportBottomZDistance, treeSupportBottomZDistanceOver,
       treeSupportUseIndependentLayerHeight, treeSupportUseIndependentLayerHeightOver, treeSupportMinLayerHeight, treeSupportMinLayerHeightOver,
@@ -1037,8 +1037,8 @@ namespace Aura.Monolith.Domain.Entities {
         profile.TreeSupportBranchAngle, profile.TreeSupportBranchAngleOver,
         profile.TreeSupportBranchDiameterAngle, profile.TreeSupportBranchDiameterAngleOver,
         profile.TreeSupportXYDistance, profile.TreeSupportXYDistanceOver,
-        profile.TreeSupportAutoBrim, profile.TreeSupportAutoBrimOver,
-        profile.ClassicSupportAutoBrim, profile.ClassicSupportAutoBrimOver,
+        profile.TreeSupportAutoBrim, profile.ClassicSupportAutoBrim,
+        profile.TreeSupportAutoBrimOver, profile.ClassicSupportAutoBrimOver,
         profile.TreeSupportBrimWidth, profile.ClassicSupportBrimWidth,
         profile.TreeSupportBrimWidthOver, profile.ClassicSupportBrimWidthOver,
         profile.TreeSupportTopZDistance, profile.TreeSupportTopZDistanceOver, profile.TreeSupportBottomZDistance, profile.TreeSupportBottomZDistanceOver,
@@ -1060,7 +1060,7 @@ namespace Aura.Monolith.Domain.Entities {
         profile.EnableAdjustSeamStartPositionPlastic, profile.SeamStartPositionTypePlastic, profile.SeamStartPositionOffsetPlastic,
         profile.EnableAdjustSeamDistributionPositionPlastic, profile.SeamDistributionPositionTypePlastic, profile.SeamDistributionPositionOffsetPlastic,
         profile.EnableAdjustSeamStartPositionFiber, profile.SeamStartPositionTypeFiber, profile.SeamStartPositionOffsetFiber,
-        profile.EnableAdjustSeamDistributionPositionFiber, profile.SeamDistributionPositionTypeFiber, profile.SeamDistributionPositionOffsetFiber) {
+        profile.EnableAdjustSeamDistributionPositionFiber, profile.SeamDistributionPositionTypeFiber, profile.SeamDistributionPositionOffsetFiber, profile.PrintMode) {
         ProfileGroupId = profile.ProfileGroupId,
         PrintMode = profile.PrintMode,
         LayersAndFanSpeedsArray = CopyLayersAndFanSpeedsArray(profile.LayersAndFanSpeedsArray)

@@ -6,5 +6,8 @@ namespace Aura.Monolith.Domain.Entities;
 public enum ProfileGroupSourceType
 {
     ManualCreate,
-    TempProjectCache
+    TempProjectCache,
+    Belmeto,
+    Created,
+    Manual
 }

@@ -98,5 +98,13 @@ namespace Aura.Monolith.Domain.Entitites
 				sem.PlasticId);
 		}
 		#endregion
+
+		#region Fields
+
+		private readonly System.Guid _companyId;
+		private System.Guid? _userId;
+		private readonly System.Guid? _projectId;
+
+		#endregion
 	}
 }

@@ -58,8 +58,8 @@ namespace Aura.Monolith.Domain.Mappers
         }
 
         /// <summary>
-        /// The extruder type is always set to 0 on the way back, since the DTO has none to supply;
-        /// a round trip loses any other type the record had.
+        /// The printer key is always set to 0 on the way back, since the DTO has none to supply;
+        /// a round trip loses any other key the record had.
         /// </summary>
         public virtual ExtruderC Map(ExtruderCDTO dto)
         {
@@ -70,7 +70,7 @@ namespace Aura.Monolith.Domain.Mappers
                 dto.UserId,
                 dto.ProjectId,
                 dto.PrinterId,
-                extruderType: 0,
+                printerKey: 0,
 
                 dto.Name,
                 dto.NameOver,

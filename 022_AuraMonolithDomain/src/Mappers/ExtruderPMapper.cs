@@ -44,7 +44,7 @@ namespace Aura.Monolith.Domain.Mappers
         }
 
         /// <summary>
-        /// The extruder type is always set to 0 here because the DTO holds none, and a missing
+        /// The printer key is always set to 0 here because the DTO holds none, and a missing
         /// CompanyId becomes Guid.Empty.
         /// </summary>
         public virtual ExtruderP Map(ExtruderPDTO dto)
@@ -55,7 +55,7 @@ namespace Aura.Monolith.Domain.Mappers
                 dto.UserId,
                 dto.ProjectId,
                 dto.PrinterId,
-                extruderType: 0,
+                printerKey: 0,
 
                 dto.Name,
                 dto.NameOver,

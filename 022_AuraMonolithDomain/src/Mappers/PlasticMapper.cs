@@ -220,7 +220,7 @@ namespace Aura.Monolith.Domain.Mappers
                 dto.SpoolWeightOver,
                 dto.Description,
                 dto.DescriptionOver,
-                plasticSourceType: Plastic.PlasticSourceType.FromDb,
+                sourceType: Plastic.PlasticSourceType.FromDb,
                 originalApTemplateId: dto.OriginalApTemplateId
             )
             {

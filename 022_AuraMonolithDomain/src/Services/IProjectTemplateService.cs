@@ -1,6 +1,5 @@
 using Aura.Models.Entities.Project;
 using Aura.Monolith.Domain.Entities;
-using ProjectTemplate = Aura.Models.Entities.Project.ProjectTemplate;
 using Aura.Util;
 using System.Collections.Generic;
 

@@ -66,10 +66,10 @@ public class CompanyServiceM : ICompanyServiceM
             await _sourceGroupService.CreateManyAsync(ids.Select(id =>
                 new CreateSourceGroupData(
                     Name: "Void",
-                    ExternalId: null,
+                    Description: null,
                     CompanyId: id,
                     UserId: null,
-                    IsStatic: true)));
+                    IsVoid: true)));
         }
     }
 

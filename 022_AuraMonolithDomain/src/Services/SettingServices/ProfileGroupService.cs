@@ -6,6 +6,7 @@ using Aura.Models.Entities;
 using Aura.Models.Entities.TypedProfiles;
 using Aura.Models.Mappers;
 using Profile = Aura.Monolith.Domain.Entities.Profile;
+using ProfileMaterial = Aura.Monolith.Domain.Entities.ProfileMaterial;
 
 namespace Aura.Monolith.Domain.Services.SettingServices;
 

@@ -22,7 +22,7 @@ public partial class ProfileService
         // The profile is read with tracking on so the override assigned below is made on an entity
         // the context tracks, which is what the save step then persists. If no profile matches the
         // id, a plain Exception is thrown before anything is changed, saved or sent to clients.
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // A double override is cleared when it lies within 0.0001 of the base value, so tiny
@@ -52,7 +52,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateStartGCodeAsync(ScopedId id, string? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // Strings are compared exactly, with case and whitespace counted. A start G-code that
@@ -78,7 +78,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateEndGCodeAsync(ScopedId id, string? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The comparison is exact and ordinal, like the start G-code one. Any difference in
@@ -101,7 +101,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateDescriptionAsync(ScopedId id, string? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The description override is cleared only on an exact match with the base description.
@@ -123,7 +123,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateGenerateOverhangInsetsAsync(ScopedId id, bool? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The lifted nullable comparison treats null input as unequal to a non-null base, but the
@@ -146,7 +146,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateOverhangInsetPFlowMultiplierAsync(ScopedId id, double? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The same 0.0001 tolerance applies here. A base multiplier of 1.0 with input 1.00005
@@ -168,7 +168,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateOverhangInsetPSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // Integer settings are compared exactly, with no tolerance. A base of 40 with input 41
@@ -190,7 +190,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateGenerateOverhangInfillAsync(ScopedId id, bool? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         profile.GenerateOverhangInfillOver = value == profile.GenerateOverhangInfill
@@ -210,7 +210,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateOverhangInfillTemperatureShiftAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The exact comparison also covers negative shifts. A base of -5 with input -5 clears the
@@ -232,7 +232,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateOverhangInfillPExtrusionMultAsync(ScopedId id, double? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The tolerance is absolute, not relative, so it clears the same small differences on
@@ -254,7 +254,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateOverhangInfillPSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         profile.OverhangInfillPSpeedOver = value == profile.OverhangInfillPSpeed
@@ -274,7 +274,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateOverhangInfillPFanSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The fan speed override is kept only when it differs from the base. No range check is
@@ -296,7 +296,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateOverhangInfillPOverrideFanSpeedAsync(ScopedId id, bool? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // As with the other flags, either null or the base flag value leaves no override stored.
@@ -317,7 +317,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateInsetXPExtrusionMultPAsync(ScopedId id, double? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // This is the same absolute 0.0001 tolerance test used for every double setting in this
@@ -339,7 +339,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateInsetXPEWCoeffAsync(ScopedId id, double? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // A coefficient within 0.0001 of its base is treated as unchanged. For example, a base of
@@ -361,7 +361,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateInsetXPCountAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The count is compared exactly, and a count of 0 is stored as an override when the base
@@ -383,7 +383,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateInsetXPSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         profile.InsetXPSpeedOver = value == profile.InsetXPSpeed
@@ -403,7 +403,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberDoZHopAfterCutAsync(ScopedId id, bool? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         profile.FiberDoZHopAfterCutOver = value == profile.FiberDoZHopAfterCut
@@ -423,7 +423,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberPrintOrderAsync(ScopedId id, FiberPrintOrder? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The enum value is compared by its underlying value through lifted nullable equality. A
@@ -445,7 +445,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberStartMaxSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // Each speed in the fiber start, normal and finish groups is updated on its own. No check
@@ -468,7 +468,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberStartMinSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The min speed is compared only with its own base, not with the max or the min-limit
@@ -490,7 +490,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberStartMinLimitSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The min-limit speed follows the same exact integer rule as the other speeds.
@@ -511,7 +511,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberNormalMaxSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The normal-phase max speed follows the same exact integer rule as the start phase.
@@ -532,7 +532,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberNormalMinSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         profile.FiberNormalMinSpeedOver = value == profile.FiberNormalMinSpeed
@@ -552,7 +552,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberNormalMinLimitSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         profile.FiberNormalMinLimitSpeedOver = value == profile.FiberNormalMinLimitSpeed
@@ -572,7 +572,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberFinishMaxSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The finish-phase speeds are stored independently of the start and normal phases.
@@ -593,7 +593,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberFinishMinSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         profile.FiberFinishMinSpeedOver = value == profile.FiberFinishMinSpeed
@@ -613,7 +613,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberFinishMinLimitSpeedAsync(ScopedId id, int? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         profile.FiberFinishMinLimitSpeedOver = value == profile.FiberFinishMinLimitSpeed
@@ -633,7 +633,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateOverrideCorrectionSegmentSpeedAsync(ScopedId id, bool? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // This flag is stored separately from the correction move speed. Clearing the flag does
@@ -655,7 +655,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateCorrectionMoveSpeedAsync(ScopedId id, double? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // Although this is a speed, it is a double and uses the 0.0001 tolerance, unlike the
@@ -677,7 +677,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateCorrectionMoveFiberFeedrateAsync(ScopedId id, double? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The feedrate uses the same tolerance. For example, a base of 12.5 with input 12.50001
@@ -699,7 +699,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberMinRadiusAsync(ScopedId id, double? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The radius is compared with an absolute tolerance of 0.0001 in whatever unit the base is
@@ -721,7 +721,7 @@ public partial class ProfileService
     /// <exception cref="Exception">Profile read failure</exception>
     public virtual async Task UpdateFiberMaxArcSegmentLengthAsync(ScopedId id, double? value)
     {
-        var profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false)
+        var profile = await _profileRepository.ReadByIdAsync(id)
                    ?? throw new Exception("Can't read profile");
 
         // The segment length uses the same absolute tolerance. Inputs that differ from the base by

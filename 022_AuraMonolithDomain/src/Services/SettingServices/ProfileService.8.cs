@@ -19,7 +19,7 @@ public partial class ProfileService
             // The profile is loaded with tracking on (asNoTracking: false), so the property
             // changes below are visible to the context that UpdateAsync saves. A no-tracking read
             // would leave the edits detached from that context.
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 // A plain Exception is thrown here, not a more specific type. Callers cannot tell
@@ -60,7 +60,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitOverhangInfillTemperatureShiftAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -87,7 +87,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitOverhangInfillPExtrusionMultAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -114,7 +114,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitOverhangInfillPSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -140,7 +140,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitOverhangInfillPFanSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -166,7 +166,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitOverhangInfillPOverrideFanSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -191,7 +191,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitInsetXPExtrusionMultPAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -216,7 +216,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitInsetXPEWCoeffAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -242,7 +242,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitInsetXPCountAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -267,7 +267,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitInsetXPSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -293,7 +293,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitNameAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -323,7 +323,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitIsUniversalAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -348,7 +348,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberDoZHopAfterCutAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -373,7 +373,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberPrintOrderAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -400,7 +400,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberStartMaxSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -426,7 +426,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberStartMinSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -451,7 +451,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberStartMinLimitSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -477,7 +477,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberNormalMaxSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -502,7 +502,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberNormalMinSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -527,7 +527,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberNormalMinLimitSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -552,7 +552,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberFinishMaxSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -577,7 +577,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberFinishMinSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -602,7 +602,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberFinishMinLimitSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -627,7 +627,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitOverrideCorrectionSegmentSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -652,7 +652,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitCorrectionMoveSpeedAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -678,7 +678,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitCorrectionMoveFiberFeedrateAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -704,7 +704,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberMinRadiusAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -729,7 +729,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberMaxArcSegmentLengthAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -754,7 +754,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberStartLengthAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -779,7 +779,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberSlowLengthAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -804,7 +804,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberTensionLengthAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");
@@ -830,7 +830,7 @@ public partial class ProfileService
         /// </summary>
         public virtual async Task CommitFiberTensionFeedrateAsync(ScopedId id)
         {
-            Profile? profile = await _profileRepository.ReadByIdAsync(id, asNoTracking: false);
+            Profile? profile = await _profileRepository.ReadByIdAsync(id);
             if (profile is null)
             {
                 throw new Exception("Can't find profile");

@@ -40,7 +40,7 @@ public class ReadAllPMsHandler : IRequestHandler<RequestReadAllPMs, BaseResponse
         }
         catch (Exception e)
         {
-            return new BaseResponse<ProfileMaterialDTOs>(false, message: e.Message);
+            return new BaseResponse<ProfileMaterialDTOs>(false, errorMessage: e.Message);
         }
     }
 

@@ -40,7 +40,7 @@ public class CreatePlasticHandler : IRequestHandler<RequestCreatePlastic, BaseRe
         }
         catch (Exception e)
         {
-            return new BaseResponse<PlasticDTO>(false, message: e.Message);
+            return new BaseResponse<PlasticDTO>(false, errorMessage: e.Message);
         }
     }
     

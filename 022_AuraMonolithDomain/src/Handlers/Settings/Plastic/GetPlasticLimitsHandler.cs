@@ -29,7 +29,7 @@ public class GetPlasticLimitsHandler : IRequestHandler<RequestGetPlasticLimits, 
         }
         catch (Exception e)
         {
-            return new BaseResponse<PlasticLimits>(false, message: e.Message);
+            return new BaseResponse<PlasticLimits>(false, errorMessage: e.Message);
         }
     }
     

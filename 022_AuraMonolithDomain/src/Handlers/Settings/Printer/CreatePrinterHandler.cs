@@ -57,7 +57,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.Printer
             }
             catch (Exception ex)
             {
-                return new BaseResponse<PrinterDTO>(false, null, message: ex.Message);
+                return new BaseResponse<PrinterDTO>(false, null, errorMessage: ex.Message);
             }
         }
     }

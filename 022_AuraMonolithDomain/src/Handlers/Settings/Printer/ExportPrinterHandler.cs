@@ -50,13 +50,13 @@ namespace Aura.Monolith.Domain.Handlers.Settings.Printer
                 }
 
                 var data = new ExportPrinterData(
-                    objectName: "Printer",
-                    printer: request.Printer,
-                    slots: request.Slots,
-                    extruderPs: request.ExtruderPs,
-                    extruderCs: request.ExtruderCs,
-                    settingSets: request.SettingSets,
-                    slotExtruderMaterials: request.SlotExtruderMaterials);
+                    TemplateType: "Printer",
+                    Printer: request.Printer,
+                    Slots: request.Slots,
+                    ExtruderPs: request.ExtruderPs,
+                    ExtruderCs: request.ExtruderCs,
+                    SettingSets: request.SettingSets,
+                    SlotExtruderMaterials: request.SlotExtruderMaterials);
 
                 var filePath = ResolveExportPath(request.ExportPath, request.Printer.Id);
                 var directory = Path.GetDirectoryName(filePath);

@@ -11,6 +11,10 @@ using System.Text.Json;
 
 namespace Aura.Monolith.Domain.Handlers.Settings.Printer
 {
+    using Slot = Aura.Monolith.Domain.Entities.Slot;
+    using ExtruderP = Aura.Monolith.Domain.Entities.ExtruderP;
+    using ExtruderC = Aura.Monolith.Domain.Entities.ExtruderC;
+
     public class ImportPrinterApHandler : IRequestHandler<RequestImportPrinterAp, BaseResponse<ImportPrinterResponse>>
     {
         protected virtual IPrinterPropertiesRepository _printerPropertiesRepository { get; }

@@ -14,6 +14,10 @@ using MediatR;
 
 namespace Aura.Monolith.Domain.Handlers.Settings.Printer;
 
+using Slot = Aura.Monolith.Domain.Entities.Slot;
+using ExtruderP = Aura.Monolith.Domain.Entities.ExtruderP;
+using ExtruderC = Aura.Monolith.Domain.Entities.ExtruderC;
+
 public class ImportPrinterHandler : IRequestHandler<RequestImportPrinter, BaseResponse<ImportPrinterResponse>>
 {
     protected virtual IPrinterPropertiesRepository _printerPropertiesRepository { get; }

@@ -13,6 +13,10 @@ using ExtruderPMapper = Aura.Monolith.Domain.Mappers.ExtruderPMapper;
 
 namespace Aura.Monolith.Domain.Handlers.Settings.Printer;
 
+using Slot = Aura.Monolith.Domain.Entities.Slot;
+using ExtruderP = Aura.Monolith.Domain.Entities.ExtruderP;
+using ExtruderC = Aura.Monolith.Domain.Entities.ExtruderC;
+
 /// <summary>
 /// Overwrites an AP printer with a user printer's settings, as OverwriteApPlasticHandler does for
 /// plastics: the target keeps its key, name, source and template link; the result is exported
