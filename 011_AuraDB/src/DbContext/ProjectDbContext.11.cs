@@ -28,7 +28,5 @@ namespace Aura.DB.DbContext
                 .WithMany()
                 .HasForeignKey(a => a.CompositeId);
         }
-
-        public Microsoft.EntityFrameworkCore.DbSet<Aura.Models.Entities.ProfileMaterial> ProfileMaterials { get; set; }
     }
 }

@@ -1,11 +1,4 @@
-using Aura.Models.Entities.Common;
-using Aura.Models.Entities.Organization;
 using Aura.Models.Entities.Project;
-using Aura2.Aura.Interface.Setttings.JsonSettings;
-using Aura2.Aura.Models.Entities.Common;
-using Aura2SlicingEngine.Prusa.Slicing.core.JsonHelper;
-using Aura2SlicingEngine.Prusa.Slicing.core.Setting;
-using ImTools;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;

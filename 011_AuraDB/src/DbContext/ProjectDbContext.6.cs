@@ -1,6 +1,5 @@
 using System;
 using Aura.Models.Entities;
-using Aura.Models.Entities.SlicingSettings;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;

@@ -1,9 +1,7 @@
-using Aura.DB.ValueConverter;
 using Aura.Models.Entities;
-using Aura.Models.Entities.Composite;
-using Aura.Models.Interfaces;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Aura.DB.DbContext;
 

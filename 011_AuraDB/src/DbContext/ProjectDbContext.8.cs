@@ -3,15 +3,12 @@ using Aura.Models.Entities;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.Data.Sqlite;
-using TaskStatus = Aura.Models.Entities.TaskStatus;
 
 
 namespace Aura.DB.DbContext;
 
 public partial class ProjectDbContext : Microsoft.EntityFrameworkCore.DbContext
 {
-    public DbSet<ExtruderP> ExtruderPs { get; set; }
-
     private void ConfigureExtruderPs(EntityTypeBuilder<ExtruderP> builder)
     {
         // A fixed table name keeps the schema stable if the DbSet is renamed.

@@ -7,8 +7,6 @@ namespace Aura.DB.DbContext;
 
 public partial class ProjectDbContext : Microsoft.EntityFrameworkCore.DbContext
 {
-    public DbSet<ExtruderC> ExtruderCs { get; set; }
-    
     /// <summary>
     /// Maps each extruder setting to a required column paired with an optional "Over" column, and
     /// links every row to a printer.

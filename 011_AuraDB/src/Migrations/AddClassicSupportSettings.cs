@@ -177,6 +177,8 @@ namespace Aura.DB.Migrations
                 nullable: true);
         }
 
+        internal static void DropColumns(MigrationBuilder migrationBuilder) => SettingsDatabaseMigrationEntry.DropAdded(migrationBuilder, AddColumns);
+
         protected override void Up(MigrationBuilder migrationBuilder) => AddColumns(migrationBuilder);
     }
 }

@@ -44,6 +44,8 @@ namespace Aura.DB.Migrations
             migrationBuilder.AddColumn<double>(name: "InfillPCuboidalCellsHeightRatioOver", table: "Profiles", type: "REAL", nullable: true);
         }
 
+        internal static void DropColumns(MigrationBuilder migrationBuilder) => SettingsDatabaseMigrationEntry.DropAdded(migrationBuilder, AddColumns);
+
         protected override void Up(MigrationBuilder migrationBuilder) => AddColumns(migrationBuilder);
     }
 }

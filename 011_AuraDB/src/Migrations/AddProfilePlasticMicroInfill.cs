@@ -33,6 +33,8 @@ namespace Aura.DB.Migrations
             migrationBuilder.AddColumn<double>(name: "InfillPMicroInfillExtensionOver", table: "Profiles", type: "REAL", nullable: true);
         }
 
+        internal static void DropMicroInfillColumns(MigrationBuilder migrationBuilder) => SettingsDatabaseMigrationEntry.DropAdded(migrationBuilder, AddMicroInfillColumns);
+
         protected override void Up(MigrationBuilder migrationBuilder) => AddMicroInfillColumns(migrationBuilder);
     }
 }

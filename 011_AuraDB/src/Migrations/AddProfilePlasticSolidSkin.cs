@@ -70,6 +70,8 @@ namespace Aura.DB.Migrations
             migrationBuilder.AddColumn<double>(name: "TopMostSkinInfillExtensionOver", table: "Profiles", type: "REAL", nullable: true);
         }
 
+        internal static void DropSkinColumns(MigrationBuilder migrationBuilder) => SettingsDatabaseMigrationEntry.DropAdded(migrationBuilder, AddSkinColumns);
+
         protected override void Up(MigrationBuilder migrationBuilder) => AddSkinColumns(migrationBuilder);
     }
 }

@@ -10,8 +10,9 @@ namespace Aura.DB.Migrations
     /// <summary>
     /// Start-up entry for the settings schema. Each settings migration hands its columns out
     /// through a static helper; a column the Profiles table lacks is added with its type,
-    /// nullability and default, and the migration's data statements run only when it added one.
-    /// Running it again changes nothing.
+    /// nullability and default, a renamed column is renamed while only its old name stands, and
+    /// the migration's data statements run only when it changed something. Running it again
+    /// changes nothing.
     /// </summary>
     public static class SettingsDatabaseMigrationEntry
     {
@@ -19,7 +20,9 @@ namespace Aura.DB.Migrations
         {
             AddProfilePlasticSolidSkin.AddSkinColumns,
             AddProfilePlasticMicroInfill.AddMicroInfillColumns,
+            RenameInfillExtensionsToRatios.RenameColumns,
             AddProfileLateralCellParameters.AddColumns,
+            AddClassicSupportWallCount.AddColumns,
             AddClassicSupportSettings.AddColumns,
             SplitClassicSupportControls.AddColumns,
             SplitSupportGeometryOwnership.AddColumns,
@@ -47,13 +50,21 @@ namespace Aura.DB.Migrations
                 await connection.OpenAsync(cancellationToken);
 
             var added = false;
+            foreach (var rename in builder.Operations.OfType<RenameColumnOperation>())
+            {
+                if (await HasColumnAsync(connection, rename.Table, rename.NewName, cancellationToken) ||
+                    !await HasColumnAsync(connection, rename.Table, rename.Name, cancellationToken))
+                    continue;
+
+                await using var command = connection.CreateCommand();
+                command.CommandText = $"ALTER TABLE \"{rename.Table}\" RENAME COLUMN \"{rename.Name}\" TO \"{rename.NewName}\";";
+                await command.ExecuteNonQueryAsync(cancellationToken);
+                added = true;
+            }
+
             foreach (var column in builder.Operations.OfType<AddColumnOperation>())
             {
-                await using var check = connection.CreateCommand();
-                check.CommandText = "SELECT COUNT(*) FROM pragma_table_info($table) WHERE name = $column;";
-                AddParameter(check, "$table", column.Table);
-                AddParameter(check, "$column", column.Name);
-                if (Convert.ToInt64(await check.ExecuteScalarAsync(cancellationToken)) > 0)
+                if (await HasColumnAsync(connection, column.Table, column.Name, cancellationToken))
                     continue;
 
                 var defaultClause = column.DefaultValue == null
@@ -75,6 +86,24 @@ namespace Aura.DB.Migrations
                 command.CommandText = statement.Sql;
                 await command.ExecuteNonQueryAsync(cancellationToken);
             }
+        }
+
+        private static async Task<bool> HasColumnAsync(System.Data.Common.DbConnection connection, string table, string column, CancellationToken cancellationToken)
+        {
+            await using var check = connection.CreateCommand();
+            check.CommandText = "SELECT COUNT(*) FROM pragma_table_info($table) WHERE name = $column;";
+            AddParameter(check, "$table", table);
+            AddParameter(check, "$column", column);
+            return Convert.ToInt64(await check.ExecuteScalarAsync(cancellationToken)) > 0;
+        }
+
+        /// <summary>Drops, in reverse order, the columns the given helper adds.</summary>
+        internal static void DropAdded(MigrationBuilder migrationBuilder, Action<MigrationBuilder> addColumns)
+        {
+            var added = new MigrationBuilder(migrationBuilder.ActiveProvider);
+            addColumns(added);
+            foreach (var column in added.Operations.OfType<AddColumnOperation>().Reverse())
+                migrationBuilder.DropColumn(column.Name, column.Table);
         }
 
         private static void AddParameter(System.Data.Common.DbCommand command, string name, object value)

@@ -126,6 +126,8 @@ namespace Aura.DB.Migrations
                 + "ClassicSupportInterfaceFillAngleStepOver = InterfaceSupportFillAngleStepOver;");
         }
 
+        internal static void DropColumns(MigrationBuilder migrationBuilder) => SettingsDatabaseMigrationEntry.DropAdded(migrationBuilder, AddColumns);
+
         protected override void Up(MigrationBuilder migrationBuilder) => AddColumns(migrationBuilder);
     }
 }

@@ -74,16 +74,19 @@ public class DataFolderTests : IDisposable
     }
 
     [Fact]
-    public async Task Settings_upgrade_adds_the_columns_an_older_database_lacks()
+    public async Task Settings_upgrade_adds_and_renames_the_columns_of_an_older_database()
     {
         var path = Copy("aura3/data/settings.db");
-        Execute(path, "ALTER TABLE Profiles DROP COLUMN ClassicSupportBrimWidth; ALTER TABLE Profiles DROP COLUMN ClassicSupportAutoBrimOver;");
+        Execute(path, "ALTER TABLE Profiles DROP COLUMN ClassicSupportBrimWidth; ALTER TABLE Profiles DROP COLUMN ClassicSupportAutoBrimOver;" +
+                      "UPDATE Profiles SET TopMostSkinInfillExtendIntoPerimeterRatio = 7; ALTER TABLE Profiles DROP COLUMN TopMostSkinInfillExtension;" +
+                      "ALTER TABLE Profiles RENAME COLUMN TopMostSkinInfillExtendIntoPerimeterRatio TO TopMostSkinInfillExtension;");
         for (var run = 0; run < 2; run++)
         {
             using var settings = Open<AuraDbContext>(path);
             await SettingsDatabaseMigrationEntry.UpgradeAsync(settings, CancellationToken.None);
             AssertServes(settings);
-            Assert.Equal(0.0, settings.Profiles.Single().ClassicSupportBrimWidth);
+            var profile = settings.Profiles.Single();
+            Assert.Equal((0.0, 7.0), (profile.ClassicSupportBrimWidth, profile.TopMostSkinInfillExtendIntoPerimeterRatio));
         }
     }
 
