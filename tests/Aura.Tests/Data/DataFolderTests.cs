@@ -2,6 +2,9 @@ using Aura.DB.DbContext;
 using Aura.DB.Migrations;
 using Aura.DB.OldMigrations;
 using Microsoft.Data.Sqlite;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Aura.Models.Entities.TypedProfiles;
 using Microsoft.EntityFrameworkCore;
 
 namespace Aura.Tests.Data;
@@ -109,6 +112,42 @@ public class DataFolderTests : IDisposable
         Assert.True(reader.Read());
         Assert.Equal("1", reader.GetString(0));
         Assert.Equal(1L, reader.GetInt64(1));
+    }
+
+    /// <summary>
+    /// The preset templates in the shape the start-up seeding reads: a manifest with a version and
+    /// its tables, each table a JSON array whose approved rows carry a text Id and no project, the
+    /// materials keyed to their group, and the typed tables read as the typed profile entities.
+    /// </summary>
+    [Fact]
+    public void Preset_templates_hold_one_approved_row_per_table()
+    {
+        var presets = Path.Combine(Shipped, "Templates", "Presets");
+        var manifest = JsonNode.Parse(File.ReadAllText(Path.Combine(presets, "manifest.json")))!;
+        Assert.True(manifest["PresetVersion"]!.GetValue<int>() > 0);
+        JsonArray Table(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(presets, name + ".json")))!.AsArray();
+        foreach (var name in manifest["Tables"]!.AsArray().Select(t => t!.GetValue<string>()))
+        {
+            var row = Assert.Single(Table(name))!.AsObject();
+            Assert.False(string.IsNullOrWhiteSpace(row["Id"]!.GetValue<string>()));
+            Assert.Null(row["ProjectId"]);
+        }
+
+        var group = Table("ProfileGroups")[0]!;
+        Assert.True(group["IsBelmetoApproved"]!.GetValue<bool>());
+        var material = Table("ProfileMaterials")[0]!;
+        Assert.Equal((group["Id"]!.GetValue<string>(), group["Key"]!.GetValue<int>()),
+            (material["ProfileGroupId"]!.GetValue<string>(), material["ProfileGroupKey"]!.GetValue<int>()));
+
+        var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+        ProfileBaseEntity[] typed =
+        [
+            Table("SpeedyProfiles").Deserialize<List<SpeedyProfileEntity>>(options)!.Single(),
+            Table("ReinForcedProfiles").Deserialize<List<ReinForcedProfileEntity>>(options)!.Single(),
+            Table("FortifiedProfiles").Deserialize<List<FortifiedProfileEntity>>(options)!.Single(),
+        ];
+        Assert.All(typed, p => Assert.Equal((Guid.Parse(group["Id"]!.GetValue<string>()), true), (p.ProfileGroupId!.Value, p.IsBelmetoApproved)));
+        Assert.Equal(["Speedy", "ReinForced", "Fortified"], typed.Select(p => p.PrintMode));
     }
 
     private static int Version(SqliteConnection connection)

@@ -12,8 +12,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Aura.DB.Migrations.ProjectMigrations
 {
-    [DbContext(typeof(ProjectDbContext))]
-    [Migration("20220329112831_Init")]
     public partial class Init : Migration
     {
         /// <summary>
