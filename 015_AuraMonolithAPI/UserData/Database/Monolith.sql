@@ -2,6 +2,7 @@
 -- User.db, as EF maps them; a table two contexts share has the columns of both. Project-scoped rows keep
 -- their ProjectId without a key to Projects, since the project entity maps no navigation to them. Remade by:
 --   sqlite3 Monolith.db < Monolith.sql
+PRAGMA page_size = 1024;
 PRAGMA user_version = 29;
 CREATE TABLE "Projects" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_Projects" PRIMARY KEY, "UserId" TEXT NOT NULL, "CompanyId" TEXT NOT NULL, "Name"

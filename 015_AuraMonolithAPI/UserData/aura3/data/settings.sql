@@ -2,6 +2,7 @@
 -- (values are the entities' own initial values); Profiles also holds the columns the settings migrations add under
 -- earlier names, and the history table lists those migrations.
 -- Remade by: sqlite3 settings.db < settings.sql
+PRAGMA page_size = 1024;
 CREATE TABLE "Composites" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_Composites" PRIMARY KEY, "Edition" INTEGER NOT NULL, "IsBelmetoApproved" INTEGER
   NOT NULL, "Version" INTEGER NOT NULL, "Name" TEXT NOT NULL, "NameOver" TEXT, "FiberName" TEXT NOT NULL,
