@@ -1,6 +1,7 @@
 -- Monolith.db: the tables of MonolithDbContext (006, 017) and PrintingDbContext (010, 016), which share
--- User.db, as EF maps them; a table two contexts share has the columns of both. Project-scoped rows keep
--- their ProjectId without a key to Projects, since the project entity maps no navigation to them. Remade by:
+-- User.db, as EF maps them; a table two contexts share has the columns of both, NOT NULL only where all do.
+-- Project-scoped rows keep their ProjectId without a key to Projects, as the project entity maps no navigation
+-- to them. Remade by:
 --   sqlite3 Monolith.db < Monolith.sql
 PRAGMA page_size = 1024;
 PRAGMA user_version = 29;
@@ -451,7 +452,7 @@ CREATE TABLE "SlotExtruderMaterials" (
   "FK_SlotExtruderMaterials_Slots_SlotKey" FOREIGN KEY ("SlotKey") REFERENCES "Slots" ("Key") ON DELETE CASCADE
 );
 CREATE TABLE "MonolithCompanies" (
-  "Id" TEXT NOT NULL CONSTRAINT "PK_MonolithCompanies" PRIMARY KEY, "Name" TEXT NOT NULL
+  "Id" TEXT NOT NULL CONSTRAINT "PK_MonolithCompanies" PRIMARY KEY, "Name" TEXT
 );
 CREATE TABLE "PrinterModels" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_PrinterModels" PRIMARY KEY, "Name" TEXT NOT NULL, "ExtruderDiameterM" REAL NOT
@@ -475,10 +476,10 @@ CREATE TABLE "MaterialConsumptionCompanyStats" (
 );
 CREATE TABLE "MonolithUsers" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_MonolithUsers" PRIMARY KEY, "CompanyId" TEXT NOT NULL, "Email" TEXT NOT NULL,
-  "FirstName" TEXT NOT NULL, "SecondName" TEXT NOT NULL, "Token" TEXT NOT NULL, "CloudUserId" TEXT NOT NULL,
-  "RefreshToken" TEXT NOT NULL, "RoleLevel" INTEGER NOT NULL, "RefreshedDate" TEXT, "TokenExpirationDateTime" TEXT,
-  CONSTRAINT "FK_MonolithUsers_MonolithCompanies_CompanyId" FOREIGN KEY ("CompanyId") REFERENCES "MonolithCompanies"
-  ("Id") ON DELETE CASCADE
+  "FirstName" TEXT, "SecondName" TEXT, "Token" TEXT, "CloudUserId" TEXT, "RefreshToken" TEXT, "RoleLevel" INTEGER NOT
+  NULL, "RefreshedDate" TEXT, "TokenExpirationDateTime" TEXT, CONSTRAINT
+  "FK_MonolithUsers_MonolithCompanies_CompanyId" FOREIGN KEY ("CompanyId") REFERENCES "MonolithCompanies" ("Id") ON
+  DELETE CASCADE
 );
 CREATE TABLE "TotalPrintTimeByWeekDayCompanyStats" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_TotalPrintTimeByWeekDayCompanyStats" PRIMARY KEY, "CompanyId" TEXT NOT NULL,

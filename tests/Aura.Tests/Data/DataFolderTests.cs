@@ -52,6 +52,13 @@ public class DataFolderTests : IDisposable
         AssertServes(printing);
         AssertServes(identity);
         Assert.Equal(2, printing.PrinterModels.Count());
+
+        // A local user signs in before any cloud token exists.
+        var company = new Aura.Identity.Domain.Entities.MonolithCompany(Guid.NewGuid(), "local");
+        identity.MonolithCompanies.Add(company);
+        identity.MonolithUsers.Add(new Aura.Identity.Domain.Entities.MonolithUser(Guid.NewGuid(), company.Id, "local@example.com"));
+        identity.SaveChanges();
+        Assert.Null(identity.MonolithUsers.AsNoTracking().Single().Token);
     }
 
     [Fact]
