@@ -2,6 +2,9 @@ using Aura.DB.DbContext;
 using Aura.DB.Migrations;
 using Aura.DB.OldMigrations;
 using Microsoft.Data.Sqlite;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Aura.Models.Entities.TypedProfiles;
 using Microsoft.EntityFrameworkCore;
 
 namespace Aura.Tests.Data;
@@ -49,6 +52,13 @@ public class DataFolderTests : IDisposable
         AssertServes(printing);
         AssertServes(identity);
         Assert.Equal(2, printing.PrinterModels.Count());
+
+        // A local user signs in before any cloud token exists.
+        var company = new Aura.Identity.Domain.Entities.MonolithCompany(Guid.NewGuid(), "local");
+        identity.MonolithCompanies.Add(company);
+        identity.MonolithUsers.Add(new Aura.Identity.Domain.Entities.MonolithUser(Guid.NewGuid(), company.Id, "local@example.com"));
+        identity.SaveChanges();
+        Assert.Null(identity.MonolithUsers.AsNoTracking().Single().Token);
     }
 
     [Fact]
@@ -74,16 +84,19 @@ public class DataFolderTests : IDisposable
     }
 
     [Fact]
-    public async Task Settings_upgrade_adds_the_columns_an_older_database_lacks()
+    public async Task Settings_upgrade_adds_and_renames_the_columns_of_an_older_database()
     {
         var path = Copy("aura3/data/settings.db");
-        Execute(path, "ALTER TABLE Profiles DROP COLUMN ClassicSupportBrimWidth; ALTER TABLE Profiles DROP COLUMN ClassicSupportAutoBrimOver;");
+        Execute(path, "ALTER TABLE Profiles DROP COLUMN ClassicSupportBrimWidth; ALTER TABLE Profiles DROP COLUMN ClassicSupportAutoBrimOver;" +
+                      "UPDATE Profiles SET TopMostSkinInfillExtendIntoPerimeterRatio = 7; ALTER TABLE Profiles DROP COLUMN TopMostSkinInfillExtension;" +
+                      "ALTER TABLE Profiles RENAME COLUMN TopMostSkinInfillExtendIntoPerimeterRatio TO TopMostSkinInfillExtension;");
         for (var run = 0; run < 2; run++)
         {
             using var settings = Open<AuraDbContext>(path);
             await SettingsDatabaseMigrationEntry.UpgradeAsync(settings, CancellationToken.None);
             AssertServes(settings);
-            Assert.Equal(0.0, settings.Profiles.Single().ClassicSupportBrimWidth);
+            var profile = settings.Profiles.Single();
+            Assert.Equal((0.0, 7.0), (profile.ClassicSupportBrimWidth, profile.TopMostSkinInfillExtendIntoPerimeterRatio));
         }
     }
 
@@ -106,6 +119,42 @@ public class DataFolderTests : IDisposable
         Assert.True(reader.Read());
         Assert.Equal("1", reader.GetString(0));
         Assert.Equal(1L, reader.GetInt64(1));
+    }
+
+    /// <summary>
+    /// The preset templates in the shape the start-up seeding reads: a manifest with a version and
+    /// its tables, each table a JSON array whose approved rows carry a text Id and no project, the
+    /// materials keyed to their group, and the typed tables read as the typed profile entities.
+    /// </summary>
+    [Fact]
+    public void Preset_templates_hold_one_approved_row_per_table()
+    {
+        var presets = Path.Combine(Shipped, "Templates", "Presets");
+        var manifest = JsonNode.Parse(File.ReadAllText(Path.Combine(presets, "manifest.json")))!;
+        Assert.True(manifest["PresetVersion"]!.GetValue<int>() > 0);
+        JsonArray Table(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(presets, name + ".json")))!.AsArray();
+        foreach (var name in manifest["Tables"]!.AsArray().Select(t => t!.GetValue<string>()))
+        {
+            var row = Assert.Single(Table(name))!.AsObject();
+            Assert.False(string.IsNullOrWhiteSpace(row["Id"]!.GetValue<string>()));
+            Assert.Null(row["ProjectId"]);
+        }
+
+        var group = Table("ProfileGroups")[0]!;
+        Assert.True(group["IsBelmetoApproved"]!.GetValue<bool>());
+        var material = Table("ProfileMaterials")[0]!;
+        Assert.Equal((group["Id"]!.GetValue<string>(), group["Key"]!.GetValue<int>()),
+            (material["ProfileGroupId"]!.GetValue<string>(), material["ProfileGroupKey"]!.GetValue<int>()));
+
+        var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+        ProfileBaseEntity[] typed =
+        [
+            Table("SpeedyProfiles").Deserialize<List<SpeedyProfileEntity>>(options)!.Single(),
+            Table("ReinForcedProfiles").Deserialize<List<ReinForcedProfileEntity>>(options)!.Single(),
+            Table("FortifiedProfiles").Deserialize<List<FortifiedProfileEntity>>(options)!.Single(),
+        ];
+        Assert.All(typed, p => Assert.Equal((Guid.Parse(group["Id"]!.GetValue<string>()), true), (p.ProfileGroupId!.Value, p.IsBelmetoApproved)));
+        Assert.Equal(["Speedy", "ReinForced", "Fortified"], typed.Select(p => p.PrintMode));
     }
 
     private static int Version(SqliteConnection connection)
