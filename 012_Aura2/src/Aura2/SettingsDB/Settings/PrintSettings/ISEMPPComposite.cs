@@ -1,5 +1,3 @@
-using Aura2.SettingsDB.Interfaces;
-
 namespace Aura2.SettingsDB.Settings.PrintSettings;
 
 public interface ISEMPPComposite : ISEMPP

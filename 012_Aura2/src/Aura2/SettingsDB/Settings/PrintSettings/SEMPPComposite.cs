@@ -1,4 +1,3 @@
-using Aura2.SettingsDB.Interfaces;
 using Aura2.SettingsDB.Models;
 using Newtonsoft.Json;
 using System.Collections;

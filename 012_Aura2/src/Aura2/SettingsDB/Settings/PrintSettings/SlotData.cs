@@ -1,7 +1,6 @@
 using Aura2.Aura.Models.Entities.PrintData;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Factory;
-using Aura2.SettingsDB.Interfaces;
 using AuraEntityType = Aura2.Aura.Models.Enums.EntityType;
 using Aura2.Aura.Models.Enums;
 

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Attributes;
-using Aura2.SettingsDB.Interfaces;
 using Aura2.SettingsDB.ValueGeneric;
 using Aura2.SettingsDB.Helpers;
 

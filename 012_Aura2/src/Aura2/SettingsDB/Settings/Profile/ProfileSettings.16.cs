@@ -3,7 +3,6 @@ using Aura2.LM.Enums;
 using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Helpers;
-using Aura2.SettingsDB.Interfaces;
 using Aura2.SettingsDB.ValueGeneric;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

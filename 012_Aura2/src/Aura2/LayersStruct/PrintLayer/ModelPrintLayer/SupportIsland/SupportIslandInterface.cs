@@ -1,7 +1,6 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.Geometry;
-using Aura2.SettingsDB.Interfaces;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;
 

@@ -1,5 +1,0 @@
-namespace Aura2.SettingsDB.Interfaces;
-
-public interface ISEMPP
-{
-}

@@ -1,0 +1,5 @@
+namespace Aura2.SettingsDB.Settings.PrintSettings;
+
+public interface ISEMPP
+{
+}
