@@ -42,7 +42,7 @@ namespace Aura2.SettingsDB.Settings
         }
 
         [JsonIgnore]
-        public Guid Guid { get => GUID; protected set => GUID = value; }
+        public Guid Guid { get => GUID; set => SetGuid(value); }
 
         private bool mIsTemp;
         [JsonIgnore]

@@ -103,7 +103,7 @@ public abstract class BaseSettingsContainer : IBaseSettings, INotifyPropertyChan
     public DataRow? GetDataRow() => Row;
 
     [JsonIgnore]
-    public Guid Guid { get => GUID; protected set => GUID = value; }
+    public Guid Guid { get => GUID; set => SetGuid(value); }
 
     /// <summary>
     /// Marks a stored property as changed, so it is saved.
