@@ -96,20 +96,20 @@ namespace Aura.Monolith.Domain.Services.SettingServices
             // Only the legacy profiles are filled in and the typed lists are left null, so the
             // normalizer has to derive them from the generic profiles.
             var projectSettings = new ProjectSettingsDTO(
-                plastics: Enumerable.Empty<PlasticDTO>(),
-                composites: Enumerable.Empty<CompositeDTO>(),
-                pExtruders: Enumerable.Empty<ExtruderPDTO>(),
-                cExtruders: Enumerable.Empty<ExtruderCDTO>(),
-                slots: Enumerable.Empty<SlotDTO>(),
-                printers: Enumerable.Empty<PrinterDTO>(),
-                profiles: legacyProfiles,
-                profilesMaterial: Enumerable.Empty<ProfileMaterialDTO>(),
-                profilesGroup: Enumerable.Empty<ProfileGroupDTO>(),
-                settingSets: Enumerable.Empty<SettingSetDTO>(),
-                slotExtruderMaterials: Enumerable.Empty<SlotExtruderMaterialEntityDTO>(),
-                speedyProfiles: null,
-                reinForcedProfiles: null,
-                fortifiedProfiles: null);
+                Plastics: Enumerable.Empty<PlasticDTO>(),
+                Composites: Enumerable.Empty<CompositeDTO>(),
+                ExtruderPs: Enumerable.Empty<ExtruderPDTO>(),
+                ExtruderCs: Enumerable.Empty<ExtruderCDTO>(),
+                Slots: Enumerable.Empty<SlotDTO>(),
+                Printers: Enumerable.Empty<PrinterDTO>(),
+                Profiles: legacyProfiles,
+                ProfileMaterials: Enumerable.Empty<ProfileMaterialDTO>(),
+                ProfileGroups: Enumerable.Empty<ProfileGroupDTO>(),
+                SettingSets: Enumerable.Empty<SettingSetDTO>(),
+                SlotExtruderMaterials: Enumerable.Empty<SlotExtruderMaterialEntityDTO>(),
+                SpeedyProfiles: null,
+                ReinForcedProfiles: null,
+                FortifiedProfiles: null);
 
             var normalized = new ProjectSettingsTypedProfileNormalizer().Normalize(projectSettings, true);
             // The normalizer returns all three typed lists, and TProfile picks which one is

@@ -636,3 +636,54 @@ public partial record ReinForcedProfileDTO(
         double TreeInterfaceSupport_InterfaceHeightMillimeters,
         double TreeInterfaceSupport_DistanceToModelMillimeters)
     : ProfileBaseDTO;
+
+/// <summary>
+/// The parameterless constructor that the typed profile mapper (new TDto()) and JSON binding use;
+/// every positional setting starts at its type's default, and the mapper fills the rest.
+/// </summary>
+public partial record ReinForcedProfileDTO
+{
+    public ReinForcedProfileDTO() : this(
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default, default, default, default, default, default, default, default, default, default, default, default, default, default, default,
+        default, default)
+    {
+    }
+}

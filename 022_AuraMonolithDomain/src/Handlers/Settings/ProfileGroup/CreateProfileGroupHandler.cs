@@ -95,17 +95,17 @@ public class CreateProfileGroupHandler(
         List<Models.DTO.Settings.TypedProfiles.FortifiedProfileDTO> fortifiedProfiles = [];
 
         // Map each typed entity to the appropriate DTO list using TypedProfileEntityToDtoMapper
-        var speedyEntities = await _legacyProfileToTypedProfileMapper.MapToSpeedyProfileAsync(fallbackProfiles);
+        var speedyEntities = _legacyProfileToTypedProfileMapper.Map(fallbackProfiles).OfType<Models.Entities.TypedProfiles.SpeedyProfileEntity>();
         // The same legacy profile set is passed to all three typed mappings, and each mapping
         // picks the profiles for its own type. The group id parameter is not used by any of them.
-        speedyProfiles.AddRange(speedyEntities.Select(_typedProfileEntityToDtoMapper.MapToSpeedyProfileDto));
+        speedyProfiles.AddRange(speedyEntities.Select(_typedProfileEntityToDtoMapper.Map));
 
-        // The mappings run one after another, and each is awaited before the next begins.
-        var reinForcedEntities = await _legacyProfileToTypedProfileMapper.MapToReinForcedProfileAsync(fallbackProfiles);
-        reinForcedProfiles.AddRange(reinForcedEntities.Select(_typedProfileEntityToDtoMapper.MapToReinForcedProfileDto));
+        // The mappings run one after another.
+        var reinForcedEntities = _legacyProfileToTypedProfileMapper.Map(fallbackProfiles).OfType<Models.Entities.TypedProfiles.ReinForcedProfileEntity>();
+        reinForcedProfiles.AddRange(reinForcedEntities.Select(_typedProfileEntityToDtoMapper.Map));
 
-        var fortifiedEntities = await _legacyProfileToTypedProfileMapper.MapToFortifiedProfileAsync(fallbackProfiles);
-        fortifiedProfiles.AddRange(fortifiedEntities.Select(_typedProfileEntityToDtoMapper.MapToFortifiedProfileDto));
+        var fortifiedEntities = _legacyProfileToTypedProfileMapper.Map(fallbackProfiles).OfType<Models.Entities.TypedProfiles.FortifiedProfileEntity>();
+        fortifiedProfiles.AddRange(fortifiedEntities.Select(_typedProfileEntityToDtoMapper.Map));
 
         // Always returns all three lists, empty or not, so callers never need to check for null.
         return new TypedProfileDtos(speedyProfiles, reinForcedProfiles, fortifiedProfiles);
