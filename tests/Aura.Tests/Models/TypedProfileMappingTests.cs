@@ -60,7 +60,8 @@ public class TypedProfileMappingTests
 
         ProfileBaseDTO dto = new TypedProfileEntityToDtoMapper().Map(entity);
         var toEntity = new TypedProfileDtoToEntityMapper();
-        ProfileBaseEntity back = dto switch
+        // The copy (as every with-expression makes) goes back, so the records' copy constructors count too.
+        ProfileBaseEntity back = (dto with { }) switch
         {
             SpeedyProfileDTO speedy => toEntity.Map(speedy),
             ReinForcedProfileDTO reinForced => toEntity.Map(reinForced),

@@ -4,15 +4,6 @@ namespace Aura.Models.DTO.Settings.TypedProfiles
 {
     public partial record SpeedyProfileDTO : ProfileBaseDTO
     {
-        /// <summary>
-        /// The parameterless constructor that the typed profile mapper (new TDto()) and JSON
-        /// binding use; the mapper fills the required members from the entity right after.
-        /// </summary>
-        [System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
-        public SpeedyProfileDTO()
-        {
-        }
-
         #region Gap Fill Setting
         /// <summary>
         /// Gets or Sets GapFillEnabled

@@ -9,6 +9,7 @@ namespace Aura.Models.DTO.Settings.TypedProfiles
         /// Runs the shared profile constructor first, then overwrites the inherited fields listed
         /// here with this profile's defaults; any field not assigned keeps the base value.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
         public SpeedyProfileDTO() : base()
         {
             this.crm = true;
