@@ -2,6 +2,7 @@ using Aura.Monolith.Domain.Entities;
 using Aura2.Aura.Models.Enums;
 using Aura.Models.Entities;
 using Aura.Models.Helpers;
+using Profile = Aura.Monolith.Domain.Entities.Profile;
 using Aura2.SettingsDB.Enums;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;

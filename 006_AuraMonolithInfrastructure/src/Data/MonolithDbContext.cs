@@ -7,7 +7,6 @@ using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using Npgsql.EntityFrameworkCore.PostgreSQL.Metadata;
 using System.Globalization;
-using NotificationsAlert = Aura.Monolith.Domain.Entities.NotificationsAlert;
 using System.Text.Json;
 
 namespace Aura.Monolith.Infrastructure.Data;

@@ -4,6 +4,11 @@ using Aura.Monolith.Domain.Entities;
 using Aura.Monolith.Domain.Entitites;
 using Aura.Monolith.Domain.Repositories;
 using Aura.Monolith.Infrastructure.JsonStorage;
+using Slot = Aura.Monolith.Domain.Entities.Slot;
+using ExtruderP = Aura.Monolith.Domain.Entities.ExtruderP;
+using ExtruderC = Aura.Monolith.Domain.Entities.ExtruderC;
+using SettingSet = Aura.Monolith.Domain.Entitites.SettingSet;
+using SlotExtruderMaterialEntity = Aura.Monolith.Domain.Entitites.SlotExtruderMaterialEntity;
 
 namespace Aura.Monolith.Infrastructure.Repositories;
 
