@@ -15,6 +15,12 @@ using Aura.Util;
 using Aura.Util.Services;
 using MassTransit;
 using Microsoft.Extensions.DependencyInjection.Extensions;
+using Microsoft.EntityFrameworkCore;
+using Aura.Printing.API;
+using Aura.Printing.Domain;
+using Aura.Printing.Infrastructure;
+using Aura.Printing.Infrastructure.Hub;
+using Aura.Util.Services.Files;
 
 var builder = WebApplication.CreateBuilder(args);
 
@@ -38,6 +44,18 @@ builder.Services.TryAddSingleton<IGUIHubService, GUIHubService>();
 builder.Services.AddEyeshotUtilControllers();
 builder.Services.AddEyeshotServices();
 
+// Printing parts (007, 010, 020): controllers, handlers, services, queue and in-memory printers, hub; their bus below.
+builder.Services.Configure<LocalFileServiceSettings>(builder.Configuration.GetSection("LocalFileServiceSettings"));
+builder.Services.TryAddSingleton<IFileService, LocalFileService>();
+builder.Services.AddDbContext<Aura.Printing.Infrastructure.Data.PrintingDbContext>(options => options.UseSqlite(
+    $"Data Source={Path.Combine(Environment.GetEnvironmentVariable("ELECTRON_USER_DATA")!, "Database", "User.db")};Cache=Shared"));
+builder.Services.AddMediatR(cfg => cfg.RegisterServicesFromAssembly(typeof(Aura.Printing.Domain.DependencyRegistration).Assembly));
+builder.Services.AddPrintingControllers();
+builder.Services.AddPrintingDomainDI();
+builder.Services.AddPrintingServices()
+    .AddScoped<Aura.Printing.Domain.Repositories.IPrinterRepository, Aura.Printing.Infrastructure.Repositories.PrinterRepository>()
+    .AddScoped<Aura.Printing.Domain.Repositories.IPrinterModelRepository, Aura.Printing.Infrastructure.Repositories.PrinterModelRepository>();
+
 // Identity parts (001, 014, 016); the bus here until the monolith's registration brings its own
 builder.Services.AddUtilDI();
 builder.Services.AddIdentityServices(builder.Configuration);
@@ -49,7 +67,8 @@ builder.Services.AddMassTransit(x =>
 {
     x.AddConsumer<GetNewUsersConsumer>();
     x.AddConsumer<GetNewCompaniesConsumer>();
-    x.UsingInMemory((context, cfg) => cfg.ConfigureEndpoints(context));
+    // The printing consumers and queues of AddMonolithServices (006), with the transport, until 006 builds.
+    x.AddPrintingBus(builder.Configuration);
     x.AddRequestClient<GetNewUsers>();
     x.AddRequestClient<GetNewCompanies>();
 });
@@ -70,5 +89,6 @@ app.UseAuthorization();
 app.MapControllers();
 app.MapHub<GUIHub>("/hubs/gui");
 app.MapHub<IdentityHub>("/hubs/identity");
+app.MapHub<PrintingHub>("/hubs/printing");
 
 app.Run();

@@ -10,6 +10,10 @@ namespace PrinterConnector;
 
 public static class ConnectorHost
 {
+    /// <summary> Runs the connector on the RabbitMQ host given as first argument (default 127.0.0.1). </summary>
+    public static async Task Main(string[] args)
+        => await Build(args.Length > 0 ? args[0] : "127.0.0.1").RunAsync();
+
     public static IHost Build(string rabbitHost, string username = "guest", string password = "guest")
     {
         return Host.CreateDefaultBuilder()

@@ -28,9 +28,10 @@ public class DummyAuthScheme : IAuthenticationHandler
         // the machine's UTC offset.
         claims.Add(new(TokenFields.Expiry, JsonSerializer.Serialize((long)DateTime.Now.AddHours(12).Subtract(DateTime.UnixEpoch).TotalSeconds)));
         
-        // Grants both roles so role-guarded endpoints are reachable.
+        // Grants the roles the endpoints are guarded by, so role-guarded endpoints are reachable.
         claims.Add(new(ClaimTypes.Role,"ConnectUser"));
         claims.Add(new(ClaimTypes.Role,"AuraAdmin"));
+        claims.Add(new(ClaimTypes.Role,"CompanyAdmin"));
 
         return AuthenticateResult.Success(new AuthenticationTicket(new ClaimsPrincipal(new List<ClaimsIdentity>()
         {

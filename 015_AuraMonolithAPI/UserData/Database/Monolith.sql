@@ -503,7 +503,7 @@ CREATE TABLE "UserUnknownStats" (
 CREATE TABLE "Printers" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_Printers" PRIMARY KEY, "CompanyId" TEXT NOT NULL, "UserId" TEXT NOT NULL,
   "PrinterModelId" TEXT NOT NULL, "Name" TEXT NOT NULL, "Description" TEXT, "SerialNumber" TEXT, "HardwareVersion"
-  TEXT, "FirmwareVersion" TEXT NOT NULL, "FirmwareType" TEXT NOT NULL, "CreationDate" INTEGER NOT NULL, "LogsReady"
+  TEXT, "FirmwareVersion" TEXT, "FirmwareType" TEXT, "CreationDate" INTEGER NOT NULL, "LogsReady"
   INTEGER NOT NULL, CONSTRAINT "FK_Printers_MonolithCompanies_CompanyId" FOREIGN KEY ("CompanyId") REFERENCES
   "MonolithCompanies" ("Id") ON DELETE CASCADE, CONSTRAINT "FK_Printers_MonolithUsers_UserId" FOREIGN KEY ("UserId")
   REFERENCES "MonolithUsers" ("Id") ON DELETE CASCADE, CONSTRAINT "FK_Printers_PrinterModels_PrinterModelId" FOREIGN
@@ -511,7 +511,7 @@ CREATE TABLE "Printers" (
 );
 CREATE TABLE "SourceGroups" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_SourceGroups" PRIMARY KEY, "CompanyId" TEXT NOT NULL, "UserId" TEXT,
-  "CreationDateTime" INTEGER NOT NULL, "Name" TEXT NOT NULL, "Description" TEXT NOT NULL, "LastUpdated" INTEGER,
+  "CreationDateTime" INTEGER NOT NULL, "Name" TEXT NOT NULL, "Description" TEXT, "LastUpdated" INTEGER,
   "FileCount" INTEGER NOT NULL, "IsVoid" INTEGER NOT NULL, CONSTRAINT "FK_SourceGroups_MonolithCompanies_CompanyId"
   FOREIGN KEY ("CompanyId") REFERENCES "MonolithCompanies" ("Id") ON DELETE CASCADE, CONSTRAINT
   "FK_SourceGroups_MonolithUsers_UserId" FOREIGN KEY ("UserId") REFERENCES "MonolithUsers" ("Id")
@@ -563,7 +563,7 @@ CREATE TABLE "Sources" (
 );
 CREATE TABLE "JobArchieves" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_JobArchieves" PRIMARY KEY, "CompanyId" TEXT NOT NULL, "SourceId" TEXT, "UserId"
-  TEXT, "LocalFilename" TEXT NOT NULL, "PrinterId" TEXT NOT NULL, "CreationDateTime" INTEGER NOT NULL,
+  TEXT, "LocalFilename" TEXT, "PrinterId" TEXT NOT NULL, "CreationDateTime" INTEGER NOT NULL,
   "ActualStartTime" INTEGER, "EndTime" INTEGER, "EndStatus" TEXT NOT NULL, "ErrorCount" INTEGER NOT NULL, CONSTRAINT
   "FK_JobArchieves_MonolithCompanies_CompanyId" FOREIGN KEY ("CompanyId") REFERENCES "MonolithCompanies" ("Id") ON
   DELETE CASCADE, CONSTRAINT "FK_JobArchieves_Printers_PrinterId" FOREIGN KEY ("PrinterId") REFERENCES "Printers"
@@ -572,7 +572,7 @@ CREATE TABLE "JobArchieves" (
 );
 CREATE TABLE "Jobs" (
   "Id" TEXT NOT NULL CONSTRAINT "PK_Jobs" PRIMARY KEY, "CompanyId" TEXT NOT NULL, "PrintJobSourceId" TEXT, "UserId"
-  TEXT, "LocalFilename" TEXT NOT NULL, "PrinterId" TEXT NOT NULL, "CreationDateTime" INTEGER NOT NULL, "Order"
+  TEXT, "LocalFilename" TEXT, "PrinterId" TEXT NOT NULL, "CreationDateTime" INTEGER NOT NULL, "Order"
   INTEGER, "ActualStartTime" INTEGER, CONSTRAINT "FK_Jobs_MonolithCompanies_CompanyId" FOREIGN KEY ("CompanyId")
   REFERENCES "MonolithCompanies" ("Id") ON DELETE CASCADE, CONSTRAINT "FK_Jobs_MonolithUsers_UserId" FOREIGN KEY
   ("UserId") REFERENCES "MonolithUsers" ("Id"), CONSTRAINT "FK_Jobs_Printers_PrinterId" FOREIGN KEY ("PrinterId")

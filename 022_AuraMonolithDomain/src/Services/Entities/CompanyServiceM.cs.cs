@@ -48,7 +48,7 @@ public class CompanyServiceM : ICompanyServiceM
     }
 
     /// <summary>
-    /// Only when the bulk insert succeeds does each new company get a stats record and one static
+    /// Only when the bulk insert succeeds does each new company get its stats records and one static
     /// source group named "Void" with no user. The creation order is kept: stats first, then the
     /// group.
     /// </summary>
@@ -63,6 +63,7 @@ public class CompanyServiceM : ICompanyServiceM
         {
             var ids = datasList.Select(a => a.Id).ToList();
             await _companyStatService.CreateManyAsync(ids);
+            await _totalPrintTimeByWeekDayCompanyStatService.CreateByIdsAsync(ids);
             await _sourceGroupService.CreateManyAsync(ids.Select(id =>
                 new CreateSourceGroupData(
                     Name: "Void",

@@ -31,8 +31,6 @@ public static class DependencyRegistration
         // state kept in it is lost on restart.
         services.TryAddSingleton<IPrinterInMemoryService, PrinterInMemoryService>();
         services.TryAddSingleton<PrintQueueService>();
-        services.AddHostedService(sp => sp.GetRequiredService<PrintQueueService>());
-        services.AddHostedService(sp => (PrinterInMemoryService)sp.GetRequiredService<IPrinterInMemoryService>());
         services.TryAddSingleton<PrintingHubConnectionStorage>();
 
         services.AddScoped<ITotalPrintTimeByWeekDayCompanyStatRepository, TotalPrintTimeByWeekDayCompanyStatRepository>();

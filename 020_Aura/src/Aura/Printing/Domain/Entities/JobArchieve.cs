@@ -11,7 +11,7 @@ namespace Aura.Printing.Domain.Entities
 		private readonly Guid _companyId;
 		private Guid? _sourceId;
 		private Guid? _userId;
-		private string _localFilename; // original norroZa filename
+		private string? _localFilename; // original norroZa filename
 		private Guid _printerId;
 		private readonly DateTime _creationDateTime;
 		/// <summary>
@@ -56,7 +56,7 @@ namespace Aura.Printing.Domain.Entities
 			set => _userId = value;
 		}
 
-		public virtual string LocalFilename
+		public virtual string? LocalFilename
 		{
 			get => _localFilename;
 			set => _localFilename = value;

@@ -64,8 +64,8 @@ public class Printer
     }
 
     /// <summary>
-    /// Description, serial number and hardware version may be null; the firmware fields are
-    /// declared non-null but are not set by the constructor.
+    /// Description, serial number, hardware and firmware fields may be null: the constructor
+    /// sets none of them.
     /// </summary>
     public virtual string? Description { get; set; }
 
@@ -73,9 +73,9 @@ public class Printer
 
     public virtual string? HardwareVersion { get; set; }
 
-    public virtual string FirmwareVersion { get; set; }
+    public virtual string? FirmwareVersion { get; set; }
 
-    public virtual string FirmwareType { get; set; }
+    public virtual string? FirmwareType { get; set; }
 
     public virtual DateTime CreationDate
     {

@@ -76,9 +76,9 @@ public class SourceGroup
     }
 
     /// <summary>
-    /// Not set by the constructor, so it stays null until assigned despite its non-nullable type.
+    /// Not set by the constructor, so it stays null until assigned.
     /// </summary>
-    public virtual string Description { get; set; }
+    public virtual string? Description { get; set; }
     
     /// <summary>
     /// List of sources that are in this group

@@ -46,7 +46,7 @@ namespace Aura.Printing.Domain.Handlers.Job
                     res.Payload.RedoFastKey,
                     res.Payload.MachineId,
                     res.Payload.PlasticId,
-                    res.Payload.CompanyId);
+                    res.Payload.CompositeId);
 
                 return new BaseResponse<ResponseUserSetting>(
                     true,

@@ -1,0 +1,75 @@
+using System.IO.Compression;
+using System.Net.Http.Json;
+using System.Text;
+using System.Text.Json.Nodes;
+
+namespace Aura.Tests.Printing;
+
+[Collection("printing")]
+public class PrintingTests(PrintingFixture host)
+{
+    private readonly HttpClient _client = host.CreateClient();
+
+    private async Task<JsonNode?> Post(string path, object? body = null)
+    {
+        var response = await _client.PostAsJsonAsync(path, body ?? new { });
+        var text = await response.Content.ReadAsStringAsync();
+        Assert.True(response.IsSuccessStatusCode, $"{path}: {(int)response.StatusCode} {text}");
+        var node = JsonNode.Parse(text)!;
+        Assert.True((bool?)node["success"], $"{path}: {text}");
+        return node["response"];
+    }
+
+    private async Task<string> CreatePrinter(string name)
+    {
+        var models = await Post("api/printer/read-model-all");
+        var printer = await Post("api/printer/create", new { PrinterModelId = (string)models!["printerModels"]![0]!["id"]!, Name = name });
+        return (string)printer!["id"]!;
+    }
+
+    [Fact]
+    public async Task Printers_groups_and_user_settings_are_stored_and_read_back()
+    {
+        var printerId = await CreatePrinter("Bench");
+        Assert.Equal("Bench", (string?)(await Post("api/printer/read-by-id", new { Id = printerId }))!["name"]);
+
+        await Post("api/source-group/create", new { Name = "Brackets" });
+        var groups = (await Post("api/source-group/read-all"))!["groups"]!.AsArray();
+        Assert.Contains(groups, a => (string?)a!["name"] == "Brackets");
+
+        await Post("api/user-setting/update-machine-by-user", new { UserId = Guid.Empty, CompanyId = Guid.Empty, MachineId = printerId });
+        var setting = await Post("api/user-setting/read-by-user", new { UserId = Guid.Empty });
+        Assert.Equal(printerId, (string?)setting!["machineId"]);
+    }
+
+    [Fact]
+    public async Task A_job_runs_on_the_connector_and_lands_in_the_archive_and_the_stats()
+    {
+        var printerId = await CreatePrinter("Runner");
+        // G-code as the slicer writes it: gzipped, with the print time and the material per extruder.
+        var gcode = new MemoryStream();
+        using (var zip = new GZipStream(gcode, CompressionLevel.Fastest, true))
+            zip.Write(Encoding.UTF8.GetBytes(";PRINTINFO:{\"time\":120,\"extruders\":{\"0\":{\"p\":{\"cons\":2.5,\"name\":\"PLA\"}}}}\nG1 X10\n"));
+        var upload = await _client.PostAsync("api/source/create",
+            new MultipartFormDataContent { { new ByteArrayContent(gcode.ToArray()), "contentCode", "part.gcode" } });
+        var sourceId = (string)JsonNode.Parse(await upload.Content.ReadAsStringAsync())!["response"]!["id"]!;
+
+        await Post("api/job/create", new { JobSourceId = sourceId, PrinterId = printerId });
+
+        // The queue hands the job to the waiting printer within a heartbeat (10 s); the run takes about 1 s.
+        JsonArray archives = [];
+        for (var i = 0; i < 40 && archives.Count == 0; i++)
+        {
+            await Task.Delay(500);
+            archives = (await Post("api/job-archieve/read-by-printer-id",
+                new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } }))!["jobArchieves"]!.AsArray();
+        }
+        Assert.Equal(0, (int?)Assert.Single(archives)!["endStatus"]); // SUCCESS
+        Assert.Equal(sourceId, (string?)archives[0]!["sourceId"]);
+        var jobs = await Post("api/job/read-by-id-printer", new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } });
+        Assert.Empty(jobs!["printJobs"]!.AsArray());
+        var stat = await Post("api/stat/read-printer-stat-by-printer-id", new { PrinterId = printerId });
+        Assert.Equal(1, (int?)stat!["jobCountWhole"]);
+        Assert.True((double?)stat["plasticConsumedGr"] > 0);
+    }
+}
