@@ -1,7 +1,10 @@
 using System.IO.Compression;
 using System.Net.Http.Json;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Http.Connections;
+using Microsoft.AspNetCore.SignalR.Client;
 
 namespace Aura.Tests.Printing;
 
@@ -57,19 +60,37 @@ public class PrintingTests(PrintingFixture host)
         await Post("api/job/create", new { JobSourceId = sourceId, PrinterId = printerId });
 
         // The queue hands the job to the waiting printer within a heartbeat (10 s); the run takes about 1 s.
-        JsonArray archives = [];
-        for (var i = 0; i < 40 && archives.Count == 0; i++)
-        {
+        // Archiving ends with the job leaving the printer's queue.
+        for (var i = 0; i < 40 && (await Post("api/job/read-by-id-printer",
+                 new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } }))!["printJobs"]!.AsArray().Count > 0; i++)
             await Task.Delay(500);
-            archives = (await Post("api/job-archieve/read-by-printer-id",
-                new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } }))!["jobArchieves"]!.AsArray();
-        }
+        var archives = (await Post("api/job-archieve/read-by-printer-id",
+            new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } }))!["jobArchieves"]!.AsArray();
         Assert.Equal(0, (int?)Assert.Single(archives)!["endStatus"]); // SUCCESS
         Assert.Equal(sourceId, (string?)archives[0]!["sourceId"]);
-        var jobs = await Post("api/job/read-by-id-printer", new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } });
-        Assert.Empty(jobs!["printJobs"]!.AsArray());
         var stat = await Post("api/stat/read-printer-stat-by-printer-id", new { PrinterId = printerId });
         Assert.Equal(1, (int?)stat!["jobCountWhole"]);
         Assert.True((double?)stat["plasticConsumedGr"] > 0);
+    }
+
+    [Fact]
+    public async Task The_printing_hub_pushes_a_new_printer_to_the_company_group()
+    {
+        await using var hub = new HubConnectionBuilder()
+            .WithUrl(new Uri(host.Server.BaseAddress, "hubs/printing"), o =>
+            {
+                o.HttpMessageHandlerFactory = _ => host.Server.CreateHandler();
+                o.Transports = HttpTransportType.LongPolling;
+            })
+            .Build();
+        var created = new TaskCompletionSource<JsonElement>();
+        hub.On<JsonElement>("ReceiveCreatePrinter", printer => created.TrySetResult(printer));
+        await hub.StartAsync();
+        await hub.InvokeAsync("AddToCompanyPrintersGroup");
+
+        await CreatePrinter("Pushed");
+
+        var pushed = await created.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        Assert.Equal("Pushed", pushed.GetProperty("name").GetString());
     }
 }
