@@ -50,7 +50,7 @@ public class StartJobConsumer(Printers printers) : IConsumer<StartJob>
                 PrinterId = printer.Id
             });
         if (ok)
-            _ = Task.Run(() => printers.RunAsync(printer, context.Message.Payload));
+            _ = Task.Run(() => printers.RunAsync(printer));
     }
 }
 

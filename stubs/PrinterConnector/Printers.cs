@@ -27,13 +27,12 @@ public class Printers(ISendEndpointProvider sendEndpointProvider)
     private readonly ConcurrentDictionary<Guid, SimulatedPrinter> _printers = new();
 
     /// <summary> Delay between two progress reports of a running job. </summary>
-    public static TimeSpan Step { get; set; } = TimeSpan.FromMilliseconds(200);
+    public static TimeSpan Step { get; } = TimeSpan.FromMilliseconds(200);
 
     public SimulatedPrinter Get(Guid printerId) => _printers.GetOrAdd(printerId, id => new SimulatedPrinter { Id = id });
 
-    public Task Send<T>(string queue, T message) where T : class
-        => sendEndpointProvider.GetSendEndpoint(Queues.GetUriMassTransit(queue))
-            .ContinueWith(a => a.Result.Send(message)).Unwrap();
+    public async Task Send<T>(string queue, T message) where T : class
+        => await (await sendEndpointProvider.GetSendEndpoint(Queues.GetUriMassTransit(queue))).Send(message);
 
     public async Task ReportConnectedAsync(SimulatedPrinter printer)
     {
@@ -65,10 +64,10 @@ public class Printers(ISendEndpointProvider sendEndpointProvider)
                 .ToList();
 
     /// <summary>
-    /// Runs the received G-code: reports the start, the progress in steps of 25 %, then the finish,
+    /// Runs the received job: reports the start, the progress in steps of 25 %, then the finish,
     /// and goes back to waiting. A pause holds the run; a cancel ends it.
     /// </summary>
-    public async Task RunAsync(SimulatedPrinter printer, byte[] gcode)
+    public async Task RunAsync(SimulatedPrinter printer)
     {
         var jobId = printer.JobId;
         await ReportJobStateAsync(printer, JobState.Started, null);
