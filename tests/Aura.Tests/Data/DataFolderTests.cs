@@ -1,6 +1,8 @@
 using Aura.DB.DbContext;
 using Aura.DB.Migrations;
 using Aura.DB.OldMigrations;
+using Aura.Monolith.Domain.Entities;
+using Aura.Monolith.Domain.Entitites;
 using Microsoft.Data.Sqlite;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -147,6 +149,21 @@ public class DataFolderTests : IDisposable
             (material["ProfileGroupId"]!.GetValue<string>(), material["ProfileGroupKey"]!.GetValue<int>()));
 
         var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
+        (string Table, Type Row)[] stored =
+        [
+            ("Plastics", typeof(Plastic)), ("Composites", typeof(Composite)),
+            ("ExtruderPs", typeof(ExtruderP)), ("ExtruderCs", typeof(ExtruderC)),
+            ("Slots", typeof(Slot)), ("PrinterProperties", typeof(PrinterProperties)),
+            ("Profiles", typeof(Profile)), ("ProfileGroups", typeof(ProfileGroup)),
+            ("ProfileMaterials", typeof(ProfileMaterial)),
+            ("SettingsSets", typeof(SettingSet)), ("SlotExtruderMaterials", typeof(SlotExtruderMaterialEntity)),
+        ];
+        foreach (var (table, row) in stored)
+        {
+            var read = (IScopedEntity)Table(table)[0].Deserialize(row, options)!;
+            Assert.Equal((Guid.Parse(Table(table)[0]!["Id"]!.GetValue<string>()), Guid.Empty, null), (read.Id, read.CompanyId, read.ProjectId));
+        }
+
         ProfileBaseEntity[] typed =
         [
             Table("SpeedyProfiles").Deserialize<List<SpeedyProfileEntity>>(options)!.Single(),
