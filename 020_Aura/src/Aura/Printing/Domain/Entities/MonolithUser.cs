@@ -34,18 +34,18 @@ public class MonolithUser
         set => _email = value;
     }
 
-    public virtual string FirstName { get; set; }
+    public virtual string? FirstName { get; set; }
 
-    public virtual string SecondName { get; set; }
+    public virtual string? SecondName { get; set; }
 
     /// <summary>
     /// Token and RefreshToken are plain mutable strings with no validation here.
     /// </summary>
-    public virtual string Token { get; set; }
+    public virtual string? Token { get; set; }
 
-    public virtual string CloudUserId { get; set; }
+    public virtual string? CloudUserId { get; set; }
 
-    public virtual string RefreshToken { get; set; }
+    public virtual string? RefreshToken { get; set; }
 
     /// <summary>
     /// RoleLevel is a bare integer with no range enforced.
