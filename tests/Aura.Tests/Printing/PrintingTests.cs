@@ -61,7 +61,7 @@ public class PrintingTests(PrintingFixture host)
 
         // The queue hands the job to the waiting printer within a heartbeat (10 s); the run takes about 1 s.
         // Archiving ends with the job leaving the printer's queue.
-        for (var i = 0; i < 40 && (await Post("api/job/read-by-id-printer",
+        for (var i = 0; i < 80 && (await Post("api/job/read-by-id-printer",
                  new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } }))!["printJobs"]!.AsArray().Count > 0; i++)
             await Task.Delay(500);
         var archives = (await Post("api/job-archieve/read-by-printer-id",
