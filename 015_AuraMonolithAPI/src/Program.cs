@@ -56,6 +56,11 @@ builder.Services.AddPrintingServices()
     .AddScoped<Aura.Printing.Domain.Repositories.IPrinterRepository, Aura.Printing.Infrastructure.Repositories.PrinterRepository>()
     .AddScoped<Aura.Printing.Domain.Repositories.IPrinterModelRepository, Aura.Printing.Infrastructure.Repositories.PrinterModelRepository>();
 
+// Monolith parts: MonolithDbContext over User.db, registered before AuthDbContext (whose
+// constructor takes the non-generic options), as AddMonolithServices orders them.
+builder.Services.AddDbContext<Aura.Monolith.Infrastructure.Data.MonolithDbContext>(options => options.UseSqlite(
+    $"Data Source={Path.Combine(Environment.GetEnvironmentVariable("ELECTRON_USER_DATA")!, "Database", "User.db")};Cache=Shared"));
+
 // Identity parts (001, 014, 016); the bus here until the monolith's registration brings its own
 builder.Services.AddUtilDI();
 builder.Services.AddIdentityServices(builder.Configuration);
@@ -78,6 +83,22 @@ builder.Services.Configure<Microsoft.AspNetCore.Mvc.MvcOptions>(options =>
     options.Conventions.Add(new Aura.Monolith.API.Controllers.Settings.SettingsRouteConvention()));
 builder.Services.AddHttpClient("MoonrakerProbe", client => { client.Timeout = TimeSpan.FromSeconds(3); });
 builder.Services.TryAddSingleton<IDeviceDiscoveryService, DeviceDiscoveryService>();
+// Global notifications and the monolith hub, until AddMonolithServices and
+// AddMonolithDomainDI build (they wait for the settings and project parts): the handlers of
+// that one folder, the checker every 30 s.
+builder.Services.AddMediatR(cfg =>
+{
+    cfg.RegisterServicesFromAssemblyContaining<Aura.Monolith.Domain.Handlers.GlobalNotifications.HandlerCreateGlobalNotification>();
+    cfg.TypeEvaluator = type => type.Namespace == typeof(Aura.Monolith.Domain.Handlers.GlobalNotifications.HandlerCreateGlobalNotification).Namespace;
+});
+builder.Services.TryAddSingleton<IServiceForScoped, ServiceForScoped>();
+builder.Services.TryAddSingleton<Aura.Monolith.Domain.Mappers.IGlobalNotificationMapper, Aura.Monolith.Domain.Mappers.GlobalNotificationMapper>();
+builder.Services.TryAddScoped<Aura.Monolith.Domain.Repositories.IGlobalNotificationRepository, Aura.Monolith.Infrastructure.Repositories.GlobalNotificationRepository>();
+builder.Services.TryAddScoped<Aura.Monolith.Domain.Services.Entities.IGlobalNotificationServiceM, Aura.Monolith.Domain.Services.Entities.GlobalNotificationServiceM>();
+builder.Services.TryAddSingleton<Aura.Monolith.Infrastructure.Hub.MonolithHubConnectionStorage>();
+builder.Services.TryAddScoped<Aura.Monolith.Domain.Hub.IMonolithHubService, Aura.Monolith.Infrastructure.Hub.MonolithHubService>();
+builder.Services.TryAddScoped<Aura.Monolith.Infrastructure.Hub.MonolithHubService>();
+builder.Services.AddHostedService<Aura.Monolith.Infrastructure.Services.GlobalNotificationCheckerService>();
 
 var app = builder.Build();
 
@@ -89,6 +110,7 @@ app.UseAuthorization();
 app.MapControllers();
 app.MapHub<GUIHub>("/hubs/gui");
 app.MapHub<IdentityHub>("/hubs/identity");
+app.MapHub<Aura.Monolith.Infrastructure.Hub.MonolithHub>("/hubs/monolith");
 app.MapHub<PrintingHub>("/hubs/printing");
 
 app.Run();

@@ -32,9 +32,9 @@ public class ProfileMaterial : Models.Entities.ProfileMaterial, IScopedEntity
         init => _projectId = value;
     }
 
-    public ProfileMaterial(Guid id, Guid companyId, Guid? userId, Guid? projectId, Guid profileGroupId, 
+    public ProfileMaterial(Guid id, Guid companyId, Guid? userId, Guid? projectId, Guid profileId, 
         int profileGroupKey, Guid? compositeId, Guid? plasticId) 
-            : base(id, profileGroupId, compositeId, plasticId)
+            : base(id, profileId, compositeId, plasticId)
     {
         _companyId = companyId;
         _userId = userId;
