@@ -1,3 +1,4 @@
+using Aura.API.Contract;
 using System.Linq.Expressions;
 using Aura.Monolith.Domain.Entities;
 using Microsoft.EntityFrameworkCore;
@@ -110,4 +111,18 @@ public static class MonolithDbContext_SettingsExt
 
         return columnName;
     }
+
+    /// <summary>
+    /// Matches the entity with the scoped id: same Id, company, user and project.
+    /// </summary>
+    public static Expression<Func<T, bool>> ToEqualityExpression<T>(this ScopedId id)
+        where T : class, IScopedEntity =>
+        a => a.Id == id.Id && a.CompanyId == id.CompanyId && a.UserId == id.UserId && a.ProjectId == id.ProjectId;
+
+    /// <summary>
+    /// Matches the entities in the scoped id's scope: same company, user and project, any Id.
+    /// </summary>
+    public static Expression<Func<T, bool>> ToScopeEqualityExpression<T>(this ScopedId id)
+        where T : class, IScopedEntity =>
+        a => a.CompanyId == id.CompanyId && a.UserId == id.UserId && a.ProjectId == id.ProjectId;
 }

@@ -11,7 +11,7 @@ internal static class JsonScopeMatch
     /// <summary>
     /// Full identity: the id and all three scope fields must agree.
     /// </summary>
-    public static bool IsMatch(IScopedEntity entity, ScopedId id)
+    public static bool IsMatch(this IScopedEntity entity, ScopedId id)
     {
         return entity.Id == id.Id
             && entity.CompanyId == id.CompanyId
@@ -22,7 +22,7 @@ internal static class JsonScopeMatch
     /// <summary>
     /// Ignores Id, so any entity in the same company, user and project scope matches.
     /// </summary>
-    public static bool IsSameScope(IScopedEntity entity, ScopedId id)
+    public static bool IsSameScope(this IScopedEntity entity, ScopedId id)
     {
         return entity.CompanyId == id.CompanyId
             && entity.UserId == id.UserId

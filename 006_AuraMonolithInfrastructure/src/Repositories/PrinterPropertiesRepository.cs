@@ -238,7 +238,7 @@ public class PrinterPropertiesRepository : IPrinterPropertiesRepository
                 .Include(a => a.ExtruderCs)
                 .Include(a => a.SettingSets)
                 .AsSplitQuery()
-                .SingleOrDefaultAsync(id.ToEqualityExpression());
+                .SingleOrDefaultAsync(id.ToEqualityExpression<PrinterProperties>());
 
             if (printerProperties is not null)
             {
@@ -258,7 +258,7 @@ public class PrinterPropertiesRepository : IPrinterPropertiesRepository
         }
         else
         {
-            printerProperties = await _monolithDbContext.PrinterProperties.SingleOrDefaultAsync(id.ToEqualityExpression());
+            printerProperties = await _monolithDbContext.PrinterProperties.SingleOrDefaultAsync(id.ToEqualityExpression<PrinterProperties>());
         }
 
         return printerProperties;
@@ -270,7 +270,7 @@ public class PrinterPropertiesRepository : IPrinterPropertiesRepository
 
         // AsNoTracking keeps this read from returning or attaching a second tracked instance while
         // the caller's entity is being updated.
-        return await _monolithDbContext.PrinterProperties.AsNoTracking().Where(id.ToEqualityExpression()).Select(a => a.OriginalApTemplateId).SingleOrDefaultAsync();
+        return await _monolithDbContext.PrinterProperties.AsNoTracking().Where(id.ToEqualityExpression<PrinterProperties>()).Select(a => a.OriginalApTemplateId).SingleOrDefaultAsync();
     }
 
     public static class PrivateNames

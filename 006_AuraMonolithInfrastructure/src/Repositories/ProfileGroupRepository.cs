@@ -125,7 +125,7 @@ public class ProfileGroupRepository(
     {
         // SingleOrDefault throws if more than one row matches the scoped id, and returns null if
         // none does.
-        return await this._monolithDbContext.ProfileGroups.SingleOrDefaultAsync(id.ToEqualityExpression());
+        return await this._monolithDbContext.ProfileGroups.SingleOrDefaultAsync(id.ToEqualityExpression<ProfileGroup>());
     }
 
     public static class PrivateNames

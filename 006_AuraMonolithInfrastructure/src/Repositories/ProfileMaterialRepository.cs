@@ -87,7 +87,7 @@ public class ProfileMaterialRepository(
         // enumeration.
         return this._monolithDbContext.ProfileMaterials
             .Where(a => a.ProfileGroupId == profileGroupId.Id)
-            .Where(profileGroupId.ToScopeEqualityExpression());
+            .Where(profileGroupId.ToScopeEqualityExpression<ProfileMaterial>());
     }
 
     /// <inheritdoc />
@@ -95,7 +95,7 @@ public class ProfileMaterialRepository(
     {
         return this._monolithDbContext.ProfileMaterials
             .Where(a => a.PlasticId != null && a.PlasticId == plasticId.Id)
-            .Where(plasticId.ToScopeEqualityExpression());
+            .Where(plasticId.ToScopeEqualityExpression<ProfileMaterial>());
     }
 
     /// <inheritdoc />
@@ -103,7 +103,7 @@ public class ProfileMaterialRepository(
     {
         return this._monolithDbContext.ProfileMaterials
             .Where(a => a.CompositeId != null && a.CompositeId == compositeId.Id)
-            .Where(compositeId.ToScopeEqualityExpression());
+            .Where(compositeId.ToScopeEqualityExpression<ProfileMaterial>());
     }
 
     public async Task<IEnumerable<ProfileMaterial>> ReadByCompanyIdAsync(Guid companyId)
@@ -130,7 +130,7 @@ public class ProfileMaterialRepository(
     public async Task<ProfileMaterial?> ReadByIdAsync(ScopedId id)
     {
         // Throws if the scoped id matches more than one row; returns null if none.
-        return await _monolithDbContext.ProfileMaterials.SingleOrDefaultAsync(id.ToEqualityExpression());
+        return await _monolithDbContext.ProfileMaterials.SingleOrDefaultAsync(id.ToEqualityExpression<ProfileMaterial>());
     }
 
     public static class PrivateNames

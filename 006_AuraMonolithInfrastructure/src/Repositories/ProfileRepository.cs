@@ -148,7 +148,7 @@ namespace Aura.Monolith.Infrastructure.Repositories
 		{
 			// SingleOrDefaultAsync throws if more than one profile matches the scoped id.
 			return await this._monolithDbContext.Profiles
-				.SingleOrDefaultAsync(id.ToEqualityExpression());
+				.SingleOrDefaultAsync(id.ToEqualityExpression<Profile>());
 		}
 
 		public IEnumerable<Profile> ReadByProfileGroupId(
@@ -156,7 +156,7 @@ namespace Aura.Monolith.Infrastructure.Repositories
 		{
 			return this._monolithDbContext.Profiles
 				.Where(a => a.ProfileGroupId == profileGroupId.Id)
-				.Where(profileGroupId.ToScopeEqualityExpression());
+				.Where(profileGroupId.ToScopeEqualityExpression<Profile>());
 		}
 		
 		public async Task<Profile?> ReadByIdAndGroupIdAsync(
@@ -164,7 +164,7 @@ namespace Aura.Monolith.Infrastructure.Repositories
 			bool isDeep = false)
 		{
 			return await this._monolithDbContext.Profiles
-				.SingleOrDefaultAsync(id.ToEqualityExpression());
+				.SingleOrDefaultAsync(id.ToEqualityExpression<Profile>());
 		}
 
 		public static class PrivateNames
