@@ -53,7 +53,7 @@ public class LimitsAndTotalsTests
     [Fact]
     public void Sizes_by_entity_type_come_from_each_entity_own_settings()
     {
-        var printer = Printer.Create();
+        var printer = Aura.Models.Entities.Printer.Create();
         var printerTotal = new PrinterTotal(printer);
         var sem = new SEMPlasticTotal(Slot.Create(printer.Id, 0), new ExtruderPTotal(ExtruderP.Create(printer.Id)), new PlasticTotal(Plastic.Create()));
         var profile = Profile.Create();
