@@ -29,9 +29,9 @@ public class OpenModelsTests(GuiHostFixture host)
     private static int TriangleCount(JsonElement geometry) => geometry.GetProperty("Indices").GetArrayLength() / 3;
 
     [Fact]
-    public async Task Ascii_and_binary_stl_come_back_as_geometry_with_their_triangles()
+    public async Task Stl_ascii_and_binary_and_obj_come_back_as_geometry_with_their_triangles()
     {
-        // A tetrahedron (4 facets) in ASCII and two facets in binary.
+        // A tetrahedron (4 facets) in ASCII, two facets in binary, a quad and a triangle in OBJ.
         var ascii = new StringBuilder("solid tetra\n");
         foreach (var facet in new[] { "0 0 0|1 0 0|0 1 0", "0 0 0|0 0 1|1 0 0", "0 0 0|0 1 0|0 0 1", "1 0 0|0 0 1|0 1 0" })
         {
@@ -54,13 +54,15 @@ public class OpenModelsTests(GuiHostFixture host)
         }
 
         var result = await OpenModels(WriteFile("tetra.stl", Encoding.ASCII.GetBytes(ascii.ToString())),
-            WriteFile("two.stl", binary.ToArray()));
+            WriteFile("two.stl", binary.ToArray()),
+            WriteFile("quad.obj", Encoding.ASCII.GetBytes("v 0 0 0\nv 1 0 0\nv 1 1 0\nv 0 1 0\nf 1/1 2/1 3/1 4/1\nf -4 -2 -1\n")));
 
         Assert.True(result.GetProperty("success").GetBoolean());
         var data = result.GetProperty("data");
-        Assert.Equal(2, data.GetArrayLength());
+        Assert.Equal(3, data.GetArrayLength());
         Assert.Equal(4, TriangleCount(data[0]));
         Assert.Equal(2, TriangleCount(data[1]));
+        Assert.Equal(3, TriangleCount(data[2]));
     }
 
     [Fact]
