@@ -6,8 +6,8 @@ using Microsoft.AspNetCore.SignalR.Client;
 
 namespace Aura.Tests.OpenModels;
 
-[Collection("gui-host")]
-public class OpenModelsTests(GuiHostFixture host)
+[Collection("host")]
+public class OpenModelsTests(HostFixture host)
 {
     private async Task<JsonElement> OpenModels(params string[] filePaths) => await OpenModels(Guid.NewGuid(), filePaths);
 
