@@ -50,10 +50,10 @@ public class TypedProfileEntityToDtoMapper
 	/// </summary>
 	private static TDto MapToDto<TEntity, TDto>(TEntity entity, string printMode)
 		where TEntity : ProfileBaseEntity
-		where TDto : ProfileBaseDTO, new()
+		where TDto : ProfileBaseDTO
 	{
 		ArgumentNullException.ThrowIfNull(entity, "entity");
-		TDto val = new TDto();
+		TDto val = (TDto)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(TDto));
 		CopyMatchingProperties(entity, val);
 		SetProperty(val, "PrintMode", printMode);
 		return val;

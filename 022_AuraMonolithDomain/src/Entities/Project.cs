@@ -69,6 +69,9 @@ public class Project
         CreationDateTime = DateTime.UtcNow;
     }
 
+    public static ProjectMeta ToAuraModel(Project project) =>
+        new(project.Id, project.Name, project.Thumbnail56, project.Thumbnail80, project.Thumbnail256, false);
+
     public void SetLastSlicingDateTime(DateTime dateTime)
     {
         LastSlicingDateTime = dateTime;

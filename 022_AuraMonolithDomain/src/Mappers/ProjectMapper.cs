@@ -228,9 +228,9 @@ public class ProjectMapper : IProjectMapper
             null,
             null,
             null,
-            speedyProfilesList: project.SpeedyProfiles.Select(a => _typedProfileEntityToDtoMapper.Map(a)).ToList(),
-            reinForcedProfilesList: project.ReinForcedProfiles.Select(a => _typedProfileEntityToDtoMapper.Map(a)).ToList(),
-            fortifiedProfilesList: project.FortifiedProfiles.Select(a => _typedProfileEntityToDtoMapper.Map(a)).ToList()
+            project.SpeedyProfiles.Select(a => _typedProfileEntityToDtoMapper.Map(a)).ToList(),
+            project.ReinForcedProfiles.Select(a => _typedProfileEntityToDtoMapper.Map(a)).ToList(),
+            project.FortifiedProfiles.Select(a => _typedProfileEntityToDtoMapper.Map(a)).ToList()
         );
 
         var projectDataDto = project.ProjectData == null
@@ -432,7 +432,7 @@ public class ProjectMapper : IProjectMapper
             Version = request.Version,
             SlicingResultPath = request.SlicingResultPath,
             UnionMD5 = request.UnionMD5,
-            IsSynced = request.IsSynced,
+            IsSynced = request.IsSynced == true,
             ThumbnailPath = request.ThumbnailPath
         };
 
@@ -515,14 +515,11 @@ public class ProjectMapper : IProjectMapper
             .ToList()
         ;
 
-        // Legacy profiles are always stored with printerManualApproved set to true, whatever the
-        // request says.
         project.Profiles = NullToEmpty(request.ProjectSettings.Profiles)
             .Select(p => Profile.FromAuraModel(
                 new ScopedId(p.Id, companyId, userId, request.ProjectId),
                 _profileMapper.Map(p),
-                p.IsBelmetoApproved,
-                printerManualApproved: true
+                p.IsBelmetoApproved
             )).ToList()
         ;
         // The with-expression copies each DTO with the caller's company, user and project, so

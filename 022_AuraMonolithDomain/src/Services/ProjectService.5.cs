@@ -12,7 +12,6 @@ using MediatR;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using NLog;
-using PrinterPlastic = Aura.Models.Entities.Project.PrinterPlastic;
 
 namespace Aura.Monolith.Domain.Services;
 

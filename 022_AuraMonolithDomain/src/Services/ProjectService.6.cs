@@ -19,7 +19,7 @@ namespace Aura.Monolith.Domain.Services
 {
     public partial class ProjectService : IProjectService
     {
-        public async Task<RequestResult<Project?>> ImportAura2Project(Guid companyId, Guid userId, string connectionString, string projectName)
+        public async Task<RequestResult<Project?>> ImportProjectAsync(Guid companyId, Guid userId, string projectName, string connectionString)
         {
             RequestResult<Project?> result;
             Project project;
@@ -123,8 +123,7 @@ namespace Aura.Monolith.Domain.Services
                 projectId,
                 project.ProjectData.Parts,
                 project.ProjectData.MaskParts,
-                logger,
-                isTemporaryCacheLocal: false);
+                logger);
             if (!writeResult)
             {
                 return new RequestResult<Project?>(DbRequestStatus.InternalServerError, null);
@@ -257,11 +256,9 @@ namespace Aura.Monolith.Domain.Services
                 // the temp cache source markers.
                 var instantiatedProfileGroupId = Guid.NewGuid();
                 var instantiatedProfileGroup = template.DeepCopy(
-                    scopedId: new ScopedId(instantiatedProfileGroupId, companyId, userId),
-                    isTemporaryCacheLocal: false);
+                    targetId: new ScopedId(instantiatedProfileGroupId, companyId, userId));
                 var task = instantiatedProfileGroup.DeepCopy(
-                        scopedId: new ScopedId(instantiatedProfileGroupId, companyId, userId, projectId),
-                        isTemporaryCacheLocal: false);
+                        targetId: new ScopedId(instantiatedProfileGroupId, companyId, userId, projectId));
 
                 instantiatedProfileGroup.SourceType = ProfileGroupSourceType.TempProjectCache;
                 instantiatedProfileGroup.SourceProjectId = projectId;
@@ -280,22 +277,18 @@ namespace Aura.Monolith.Domain.Services
                     var sourceProfileId = Guid.NewGuid();
                     var instantiatedProfile = templateProfile
                         .DeepCopy(
-                            scopedId: new ScopedId(sourceProfileId, companyId, userId),
-                            deepCopyProps: true,
-                            isTemporaryCacheLocal: false,
-                            keepProfileGroupId: true)
+                            targetId: new ScopedId(sourceProfileId, companyId, userId),
+                            copyProfileMaterials: true)
                         .DeepCopy(
-                            scopedId: new ScopedId(sourceProfileId, companyId, userId, projectId),
-                            deepCopyProps: true,
-                            isTemporaryCacheLocal: false,
-                            keepProfileGroupId: true);
-                    // Set after copying because keepProfileGroupId keeps the template's group id.
+                            targetId: new ScopedId(sourceProfileId, companyId, userId, projectId),
+                            copyProfileMaterials: true);
+                    // Set after copying because the copy keeps the template's group id.
                     instantiatedProfile.ProfileGroupId = instantiatedProfileGroupId;
                     instantiatedProfiles.Add(instantiatedProfile);
                     profileIdMap[templateProfile.Id] = sourceProfileId;
                 }
 
-                var templatePrimaryProfileId = instantiatedProfiles.FirstOrDefault(p => p.IsPrimary)?.Id;
+                var templatePrimaryProfileId = instantiatedProfiles.FirstOrDefault(p => p.ProfileGroupId == instantiatedProfileGroupId)?.Id;
                 if (templatePrimaryProfileId != null)
                     instantiatedProfileIdBySourceAiProfileId[instantiatedProfileGroupId] = templatePrimaryProfileId.Value;
 
@@ -304,7 +297,7 @@ namespace Aura.Monolith.Domain.Services
                 var templateProfileMaterials = _profileMaterialRepository
                     .ReadByProfileGroupId(new ScopedId(template.Id, companyId, userId))
                     .ToList()
-                    .Select(a => a.DeepCopy(new ScopedId(Guid.NewGuid(), companyId, userId)))
+                    .Select(a => ProfileMaterial.Create(new ScopedId(Guid.NewGuid(), companyId, userId), a.ProfileGroupId, a.PlasticId, a.CompositeId, a.ProfileGroupKey))
                     .ToList();
 
                 instantiatedProfileMaterials.AddRange(templateProfileMaterials);
@@ -375,7 +368,7 @@ namespace Aura.Monolith.Domain.Services
                         var shared = Profile.FromAuraModel(
                             new ScopedId(targetProfile.Id, companyId, userId, projectId),
                             importedProfile,
-                            isTemporaryCacheLocal: false,
+                            false,
                             true);
                         shared.Key = targetProfile.Key;
                         shared.ProfileGroupId = targetProfile.ProfileGroupId;

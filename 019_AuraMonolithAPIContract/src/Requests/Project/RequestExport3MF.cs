@@ -91,21 +91,21 @@ namespace Aura.Monolith.API.Contract.Requests.Project
         /// was written.
         /// </summary>
         public Export3MFResponse(
-            bool success,
-            string? errorMessage = null,
-            byte[]? fileData = null,
-            string? fileName = null,
-            int objectCount = 0,
-            int triangleCount = 0,
-            bool fileSaved = true)
+            bool Success,
+            string? ErrorMessage = null,
+            byte[]? FileData = null,
+            string? FileName = null,
+            int ObjectCount = 0,
+            int TriangleCount = 0,
+            bool FileSaved = true)
         {
-            Success = success;
-            ErrorMessage = errorMessage;
-            FileData = fileData;
-            FileName = fileName;
-            ObjectCount = objectCount;
-            TriangleCount = triangleCount;
-            FileSaved = fileSaved;
+            this.Success = Success;
+            this.ErrorMessage = ErrorMessage;
+            this.FileData = FileData;
+            this.FileName = FileName;
+            this.ObjectCount = ObjectCount;
+            this.TriangleCount = TriangleCount;
+            this.FileSaved = FileSaved;
         }
     }
 }

@@ -52,7 +52,7 @@ public class CreateProjectHandler
                 var projectJsonPath = await _projectFileStore.GetProjectJsonPathAsync(request.UserId, mapped.ProjectId, cancellationToken);
                 var project3MfPath = await _projectFileStore.GetProject3MfPathAsync(request.UserId, mapped.ProjectId, cancellationToken);
                 // The entry is marked as cached and stores the three paths resolved above.
-                var idxItem = ProjectIndexItem.FromProject(mapped, isCached: true, thumbnailPath, projectJsonPath, project3MfPath);
+                var idxItem = ProjectIndexItem.FromProject(mapped, isTemp: true, thumbnailPath, projectJsonPath, project3MfPath);
                 // Upserting means a repeated write for the same project replaces its entry instead
                 // of adding a duplicate.
                 await _projectFileStore.UpsertIndexItemAsync(request.UserId, idxItem, cancellationToken);

@@ -1199,7 +1199,7 @@ public class Export3MFHandler : IRequestHandler<Export3MFRequest, Export3MFRespo
               filteredExtruderCs,
               filteredSlots,
               selectedPrinters,
-              profiles: null,
+              Profiles: null,
             settings.ProfileMaterials ?? Enumerable.Empty<ProfileMaterialDTO>(),
             settings.ProfileGroups ?? Enumerable.Empty<ProfileGroupDTO>(),
               filteredSettingSets,
@@ -1221,7 +1221,7 @@ public class Export3MFHandler : IRequestHandler<Export3MFRequest, Export3MFRespo
 
     private async Task<string> ResolveUserDirectoryAsync(Guid userId)
     {
-        var userResult = await _monolithUserRepository.ReadByIdAsync(userId, CancellationToken);
+        var userResult = await _monolithUserRepository.ReadByIdAsync(userId, CancellationToken, true);
         var cloudUserId = userResult.Payload?.CloudUserId;
 
         return string.IsNullOrWhiteSpace(cloudUserId) ? "Default" : cloudUserId;

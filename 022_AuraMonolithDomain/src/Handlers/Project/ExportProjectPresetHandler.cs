@@ -390,7 +390,7 @@ public class ExportProjectPresetHandler : IRequestHandler<ExportProjectPresetReq
             "profile group",
             id => IsOriginalProfileGroupApData(request, id));
 
-        if (request.Mode != ProjectPresetExportMode.SaveAsNewAp)
+        if (request.Mode != ProjectPresetExportMode.AddNewAp)
         {
             var overwriteMaps = await BuildOverwriteChildIdMapsAsync(
                 tables,
@@ -637,12 +637,12 @@ public class ExportProjectPresetHandler : IRequestHandler<ExportProjectPresetReq
             .Distinct()
             .ToList();
 
-        if (mode == ProjectPresetExportMode.SaveAsNewAp)
+        if (mode == ProjectPresetExportMode.AddNewAp)
         {
             return ids.ToDictionary(a => a, _ => Guid.NewGuid());
         }
 
-        if (mode == ProjectPresetExportMode.SaveAsOriginalAp)
+        if (mode == ProjectPresetExportMode.OverwriteOriginalAp)
         {
             var result = new Dictionary<Guid, Guid>();
             foreach (var row in rows.OfType<JsonObject>())
@@ -741,7 +741,7 @@ public class ExportProjectPresetHandler : IRequestHandler<ExportProjectPresetReq
             .Distinct()
             .ToList();
 
-        return mode != ProjectPresetExportMode.SaveAsNewAp
+        return mode != ProjectPresetExportMode.AddNewAp
             ? ids.ToDictionary(a => a, a => a)
             : ids.ToDictionary(a => a, _ => Guid.NewGuid());
     }
@@ -1132,7 +1132,7 @@ public class ExportProjectPresetHandler : IRequestHandler<ExportProjectPresetReq
         Dictionary<string, JsonArray> tables,
         ExportProjectPresetRequest request)
     {
-        if (request.Mode == ProjectPresetExportMode.SaveAsNewAp)
+        if (request.Mode == ProjectPresetExportMode.AddNewAp)
         {
             return;
         }
@@ -1371,7 +1371,7 @@ public class ExportProjectPresetHandler : IRequestHandler<ExportProjectPresetReq
         Dictionary<string, JsonArray> tables,
         ProjectPresetExportMode mode)
     {
-        if (mode == ProjectPresetExportMode.SaveAsNewAp)
+        if (mode == ProjectPresetExportMode.AddNewAp)
         {
             foreach (var file in PresetFiles)
             {

@@ -504,7 +504,7 @@ public class HandlerDownloadProject : IRequestHandler<
 
     private async Task<string> ResolveUserDirectoryAsync(Guid userId, CancellationToken cancellationToken)
     {
-        var user = await _monolithUserRepository.ReadByIdAsync(userId, cancellationToken);
+        var user = await _monolithUserRepository.ReadByIdAsync(userId, cancellationToken, true);
         var candidate = user.Payload?.CloudUserId;
         // When the user has no CloudUserId, or the user is not found, files go under a shared
         // "Default" folder.
@@ -807,7 +807,7 @@ public class HandlerDownloadProject : IRequestHandler<
                         nonApTemplateScopedId,
                         importedProfileGroup.Name,
                         importedProfileGroup.PrinterType,
-                        isBelmetoApproved: false,
+                        isAP: false,
                         sourceType: ProfileGroupSourceType.TempProjectCache,
                         sourceProjectId: project.Id);
                 }
@@ -900,7 +900,7 @@ public class HandlerDownloadProject : IRequestHandler<
                 // The template's settings are copied under the imported profile's id as an
                 // unapproved company/user template. The imported group link then overrides the
                 // template's own group.
-                nonApTemplate = templateProfile.DeepCopy(scopedId, preserveKey: false, isBelmetoApproved: false, preserveProfileGroup: true);
+                nonApTemplate = templateProfile.DeepCopy(scopedId, preserveKey: false, isAP: false, preserveProfileGroup: true);
                 if (mappedProfileGroupId.HasValue)
                 {
                     nonApTemplate.ProfileGroupId = mappedProfileGroupId;
@@ -921,8 +921,8 @@ public class HandlerDownloadProject : IRequestHandler<
                     await _profileRepository.UpdateAsync(nonApTemplate);
                 }
 
-                var projectCopy = nonApTemplate.DeepCopy(nonApTemplateScopedId, preserveKey: false, isBelmetoApproved: false, preserveProfileGroup: true);
-                var inProjectFromAp = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(nonApTemplateScopedId, importedProfile, isBelmetoApproved: false, preserveProfileGroup: true);
+                var projectCopy = nonApTemplate.DeepCopy(nonApTemplateScopedId, preserveKey: false, isAP: false, preserveProfileGroup: true);
+                var inProjectFromAp = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(nonApTemplateScopedId, importedProfile, isAP: false, preserveProfileGroup: true);
                 // The project profile takes its data from the import but its Key from a fresh
                 // project-scoped copy of the template. A Key preserved from the import would clash
                 // with the template record.
@@ -940,7 +940,7 @@ public class HandlerDownloadProject : IRequestHandler<
             else
             {
                 var scopedId = new Aura.API.Contract.ScopedId(importedProfile.Id, companyId, userId, null);
-                nonApTemplate = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(scopedId, importedProfile, isBelmetoApproved: false, preserveProfileGroup: true);
+                nonApTemplate = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(scopedId, importedProfile, isAP: false, preserveProfileGroup: true);
                 var existingNonApTemplate = await _profileRepository.ReadByIdAsync(scopedId, true);
                 if (existingNonApTemplate == null)
                 {
@@ -953,7 +953,7 @@ public class HandlerDownloadProject : IRequestHandler<
                     await _profileRepository.UpdateAsync(nonApTemplate);
                 }
 
-                var inProjectFromAp = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(nonApTemplateScopedId, importedProfile, isBelmetoApproved: false, preserveProfileGroup: true);
+                var inProjectFromAp = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(nonApTemplateScopedId, importedProfile, isAP: false, preserveProfileGroup: true);
                 if (mappedProfileGroupId.HasValue)
                 {
                     inProjectFromAp.ProfileGroupId = mappedProfileGroupId;

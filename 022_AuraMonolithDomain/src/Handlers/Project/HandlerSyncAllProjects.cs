@@ -400,7 +400,7 @@ public class HandlerSyncAllProjects : IRequestHandler<RequestSyncAllProjects, Ba
     private static ProjectSyncResponse NormalizeCloudUploadPayload(ProjectSyncResponse response)
     {
         var normalizedProfile = new ProjectSettingsTypedProfileNormalizer()
-            .Normalize(response.ProjectSettingsDTO, overwriteExisting: false);
+            .Normalize(response.ProjectSettingsDTO, includeLegacyProfiles: false);
 
         return new ProjectSyncResponse(
             response.ProjectId,

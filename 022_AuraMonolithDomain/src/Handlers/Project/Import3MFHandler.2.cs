@@ -63,8 +63,8 @@ namespace Aura.Monolith.Domain.Handlers.Project
             // All five template reads start before any is awaited, so they run together instead of
             // one after another.
             var templateCompositesTask = _compositeRepository.ReadByCompanyAndUserIdAsync(companyId, userId);
-            var templatePrintersTask = _printerPropertiesRepository.ReadByCompanyAndUserIdAsync(companyId, userId, includeFull: true);
-            var templateProfilesTask = _profileRepository.ReadByCompanyAndUserIdAsync(companyId, userId, includeFull: true);
+            var templatePrintersTask = _printerPropertiesRepository.ReadByCompanyAndUserIdAsync(companyId, userId, isDeep: true);
+            var templateProfilesTask = _profileRepository.ReadByCompanyAndUserIdAsync(companyId, userId, isDeep: true);
             var templateProfileGroupsTask = _profileGroupRepository.ReadByCompanyAndUserIdAsync(companyId, userId);
 
             // Every task has finished by here, so the .Result reads below return at once and never
@@ -110,7 +110,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
                         // Copy template as non-AP approved
                         var nonApTemplate = template.DeepCopy(
                             targetId: new ScopedId(newId, companyId, userId, null),
-                            includeBelmetoApproved: false);
+                            isAP: false);
                         // The template copy is added through the repository, not to the project
                         // list, and is marked as a project cache entry that points back to this
                         // project.
@@ -119,10 +119,10 @@ namespace Aura.Monolith.Domain.Handlers.Project
                         await _plasticRepository.AddAsync(nonApTemplate);
                         
                         // Create project-specific copy from the non-AP template
-                        var projectCopy = nonApTemplate.DeepCopy(targetId, includeBelmetoApproved: false);
+                        var projectCopy = nonApTemplate.DeepCopy(targetId, isAP: false);
                         
                         // Create a new plastic from imported data
-                        var newPlastic = Entities.Plastic.FromAuraModel(targetId, importedPlastic, includeBelmetoApproved: false);
+                        var newPlastic = Entities.Plastic.FromAuraModel(targetId, importedPlastic, isAP: false);
                         // Only the Key is taken from the template copy. Every other value comes
                         // from the imported plastic, so imported settings win over the template's.
                         newPlastic.Key = projectCopy.Key;
@@ -133,7 +133,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
                     else
                     {
                         // Plastic doesn't exist as AP template, create new project-specific plastic
-                        var newPlastic = Entities.Plastic.FromAuraModel(targetId, importedPlastic, includeBelmetoApproved: false);
+                        var newPlastic = Entities.Plastic.FromAuraModel(targetId, importedPlastic, isAP: false);
                         newPlastic.SourceType = Entities.Plastic.PlasticSourceType.TempProjectCache;
                         newPlastic.SourceProjectId = project.Id;
                         plastics.Add(newPlastic);
@@ -169,16 +169,16 @@ namespace Aura.Monolith.Domain.Handlers.Project
                         // Copy template as non-AP approved
                         var nonApTemplate = template.DeepCopy(
                             targetId: new ScopedId(newId, companyId, userId, null),
-                            includeBelmetoApproved: false);
+                            isAP: false);
                         nonApTemplate.SourceType = Entities.Composite.CompositeSourceType.TempProjectCache;
                         nonApTemplate.SourceProjectId = project.Id;
                         await _compositeRepository.AddAsync(nonApTemplate);
                         
                         // Create project-specific copy from the non-AP template
-                        var projectCopy = nonApTemplate.DeepCopy(targetId, includeBelmetoApproved: false);
+                        var projectCopy = nonApTemplate.DeepCopy(targetId, isAP: false);
                         
                         // Create a new composite from imported data
-                        var newComposite = Entities.Composite.FromAuraModel(targetId, importedComposite, includeBelmetoApproved: false);
+                        var newComposite = Entities.Composite.FromAuraModel(targetId, importedComposite, isAP: false);
                         newComposite.Key = projectCopy.Key;
                         newComposite.SourceType = Entities.Composite.CompositeSourceType.TempProjectCache;
                         newComposite.SourceProjectId = project.Id;
@@ -187,7 +187,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
                     else
                     {
                         // Composite doesn't exist as AP template, create new project-specific composite
-                        var newComposite = Entities.Composite.FromAuraModel(targetId, importedComposite, includeBelmetoApproved: false);
+                        var newComposite = Entities.Composite.FromAuraModel(targetId, importedComposite, isAP: false);
                         newComposite.SourceType = Entities.Composite.CompositeSourceType.TempProjectCache;
                         newComposite.SourceProjectId = project.Id;
                         composites.Add(newComposite);
@@ -223,16 +223,16 @@ namespace Aura.Monolith.Domain.Handlers.Project
                         // Copy template as non-AP approved
                         var nonApTemplate = template.DeepCopy(
                             targetId: new ScopedId(newId, companyId, userId, null),
-                            includeBelmetoApproved: false);
+                            isAP: false);
                         nonApTemplate.SourceType = Entities.PrinterProperties.PrinterPropertiesSourceType.TempProjectCache;
                         nonApTemplate.SourceProjectId = project.Id;
                         await _printerPropertiesRepository.AddAsync(nonApTemplate);
                         
                         // Create project-specific copy from the non-AP template
-                        var projectCopy = nonApTemplate.DeepCopy(targetId, includeBelmetoApproved: false);
+                        var projectCopy = nonApTemplate.DeepCopy(targetId, isAP: false);
 
                         // Create a new printer from imported data
-                        var newPrinter = Entities.PrinterProperties.FromAuraModel(targetId, importedPrinter, includeBelmetoApproved: false);
+                        var newPrinter = Entities.PrinterProperties.FromAuraModel(targetId, importedPrinter, isAP: false);
                         newPrinter.Key = projectCopy.Key;
                         // These child collections come from the template copy. The loop after
                         // section 10 reassigns all four of them from the project's own lists.
@@ -247,7 +247,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
                     else
                     {
                         // Printer doesn't exist as AP template, create new project-specific printer
-                        var newPrinter = Entities.PrinterProperties.FromAuraModel(targetId, importedPrinter, includeBelmetoApproved: false);
+                        var newPrinter = Entities.PrinterProperties.FromAuraModel(targetId, importedPrinter, isAP: false);
                         newPrinter.SourceType = Entities.PrinterProperties.PrinterPropertiesSourceType.TempProjectCache;
                         newPrinter.SourceProjectId = project.Id;
                         printers.Add(newPrinter);
@@ -372,13 +372,13 @@ namespace Aura.Monolith.Domain.Handlers.Project
                         // Copy template as non-AP approved
                         var nonApTemplate = template.DeepCopy(
                             targetId: new ScopedId(newId, companyId, userId, null),
-                            includeBelmetoApproved: false);
+                            isAP: false);
                         
                         // Create project-specific copy from the non-AP template
-                        var projectCopy = nonApTemplate.DeepCopy(targetId, includeBelmetoApproved: false);
+                        var projectCopy = nonApTemplate.DeepCopy(targetId, isAP: false);
 
                         // Create a new profile group from imported data
-                        var newProfileGroup = Entities.ProfileGroup.FromAuraModel(targetId, importedProfileGroup, includeBelmetoApproved: false);
+                        var newProfileGroup = Entities.ProfileGroup.FromAuraModel(targetId, importedProfileGroup, isAP: false);
                         // Only the Key comes from the template copy. The group's values come from
                         // the import.
                         newProfileGroup.Key = projectCopy.Key;
@@ -389,7 +389,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
                     else
                     {
                         // Profile group doesn't exist as AP template, create new project-specific profile group
-                        var newProfileGroup = Entities.ProfileGroup.FromAuraModel(targetId, importedProfileGroup, includeBelmetoApproved: false);
+                        var newProfileGroup = Entities.ProfileGroup.FromAuraModel(targetId, importedProfileGroup, isAP: false);
                         newProfileGroup.SourceType = ProfileGroupSourceType.TempProjectCache;
                         newProfileGroup.SourceProjectId = project.Id;
                         profileGroups.Add(newProfileGroup);
@@ -430,21 +430,21 @@ namespace Aura.Monolith.Domain.Handlers.Project
                         // Copy template as non-AP approved
                         var nonApTemplate = template.DeepCopy(
                             targetId: new ScopedId(newId, companyId, userId, null),
-                            includeBelmetoApproved: false,
-                            includeProfileMaterial: true);
+                            isAP: false,
+                            copyProfileMaterials: true);
                         
                         // Create project-specific copy from the non-AP template
-                        var projectCopy = nonApTemplate.DeepCopy(targetId, includeBelmetoApproved: false, includeProfileMaterial: true);
+                        var projectCopy = nonApTemplate.DeepCopy(targetId, copyProfileMaterials: true, isAP: false);
 
                         // Create a new profile from imported data
-                        newProfile = Entities.Profile.FromAuraModel(targetId, importedProfile, includeBelmetoApproved: false, includeProfileMaterial: true);
+                        newProfile = Entities.Profile.FromAuraModel(targetId, importedProfile, isAP: false);
                         // Only the Key comes from the template copy.
                         newProfile.Key = projectCopy.Key;
                     }
                     else
                     {
                         // Profile doesn't exist as AP template, create new project-specific profile
-                        newProfile = Entities.Profile.FromAuraModel(targetId, importedProfile, includeBelmetoApproved: false, includeProfileMaterial: true);
+                        newProfile = Entities.Profile.FromAuraModel(targetId, importedProfile, isAP: false);
                     }
                     
                     // Map ProfileGroupId
@@ -564,7 +564,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
                         profileGroupId: mappedProfileGroupId,
                         inset0SemId: ssDto.Inset0SemId.HasValue && result.SlotExtruderMaterialIdMap.TryGetValue(ssDto.Inset0SemId.Value, out var seme) ? seme : ssDto.Inset0SemId,
                         insetXPSemId: ssDto.InsetXPSemId.HasValue && result.SlotExtruderMaterialIdMap.TryGetValue(ssDto.InsetXPSemId.Value, out var seme2) ? seme2 : ssDto.InsetXPSemId,
-                        infillPSolidSemId: ssDto.InfillPSolidSemId.HasValue && result.SlotExtruderMaterialIdMap.TryGetValue(ssDto.InfillPSolidSemId.Value, out var seme3) ? seme3 : ssDto.InfillPSolidSemId,
+                        infillPSemId: ssDto.InfillPSolidSemId.HasValue && result.SlotExtruderMaterialIdMap.TryGetValue(ssDto.InfillPSolidSemId.Value, out var seme3) ? seme3 : ssDto.InfillPSolidSemId,
                         infillPCellularSemId: ssDto.InfillPCellularSemId.HasValue && result.SlotExtruderMaterialIdMap.TryGetValue(ssDto.InfillPCellularSemId.Value, out var seme4) ? seme4 : ssDto.InfillPCellularSemId,
                         supportSemId: ssDto.SupportSemId.HasValue && result.SlotExtruderMaterialIdMap.TryGetValue(ssDto.SupportSemId.Value, out var seme5) ? seme5 : ssDto.SupportSemId,
                         supportInterfaceSemId: ssDto.SupportInterfaceSemId.HasValue && result.SlotExtruderMaterialIdMap.TryGetValue(ssDto.SupportInterfaceSemId.Value, out var seme6) ? seme6 : ssDto.SupportInterfaceSemId,

@@ -221,7 +221,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
                 var mappedSettingsSet = project.SettingSets.FirstOrDefault(settingSet => settingSet.Id == mappedSettingsSetId);
                 if (mappedSettingsSet != null)
                 {
-                    return SettingSet.Map(mappedSettingsSet);
+                    return Entitites.SettingSet.Map(mappedSettingsSet);
                 }
             }
 
@@ -233,7 +233,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
                 var mappedSettingsSet = project.SettingSets.FirstOrDefault(settingSet => settingSet.PrinterId == mappedPrinterId);
                 if (mappedSettingsSet != null)
                 {
-                    return SettingSet.Map(mappedSettingsSet);
+                    return Entitites.SettingSet.Map(mappedSettingsSet);
                 }
             }
 
@@ -242,7 +242,7 @@ namespace Aura.Monolith.Domain.Handlers.Project
             var fallbackSettingsSet = project.SettingSets.FirstOrDefault();
             if (fallbackSettingsSet != null)
             {
-                return SettingSet.Map(fallbackSettingsSet);
+                return Entitites.SettingSet.Map(fallbackSettingsSet);
             }
 
             // When the project has no settings sets at all, a blank set with a fresh id is

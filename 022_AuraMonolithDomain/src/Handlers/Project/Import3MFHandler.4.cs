@@ -61,20 +61,20 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
         // profiles and the three typed families are passed by reference unchanged, so any added
         // collection must be listed here or it is dropped.
         return new ProjectSettingsDTO(
-            plastics: settings.Plastics,
-            composites: settings.Composites,
-            extruderPs: settings.ExtruderPs,
-            extruderCs: settings.ExtruderCs,
-            slots: settings.Slots,
-            printers: migratedPrinters,
-            profiles: migratedProfiles,
-            profileMaterials: settings.ProfileMaterials,
-            profileGroups: settings.ProfileGroups,
-            settingSets: settings.SettingSets,
-            slotExtruderMaterials: settings.SlotExtruderMaterials,
-            speedyProfiles: migratedSpeedyProfiles,
-            reinForcedProfiles: migratedReinForcedProfiles,
-            fortifiedProfiles: migratedFortifiedProfiles
+            Plastics: settings.Plastics,
+            Composites: settings.Composites,
+            ExtruderPs: settings.ExtruderPs,
+            ExtruderCs: settings.ExtruderCs,
+            Slots: settings.Slots,
+            Printers: migratedPrinters,
+            Profiles: migratedProfiles,
+            ProfileMaterials: settings.ProfileMaterials,
+            ProfileGroups: settings.ProfileGroups,
+            SettingSets: settings.SettingSets,
+            SlotExtruderMaterials: settings.SlotExtruderMaterials,
+            SpeedyProfiles: migratedSpeedyProfiles,
+            ReinForcedProfiles: migratedReinForcedProfiles,
+            FortifiedProfiles: migratedFortifiedProfiles
         );
     }
 }

@@ -13,13 +13,10 @@ using Aura.Models.DTO.Settings;
 using Aura.Models.Limits;
 using Aura2.Aura.Models.Enums;
 using Aura2.SettingsDB.Enums;
-using Aura2SlicingEngine.API.ENUM;
-using Aura2SlicingEngine.API.Types;
 using Microsoft.Extensions.Logging;
 using NLog;
 using MediatR;
 using Microsoft.Extensions.Configuration;
-using Printer = Aura.Monolith.API.Contract.Dtos.Project.Printer;
 
 namespace Aura.Monolith.Domain.Handlers.Project;
 
@@ -166,7 +163,7 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 SetIfMissing("TreeSupportBodyInfillType", (int)limits.TreeSupportBodyInfillType.DefaultValue, ref changed, ref profile);
                 // This default is passed without the int cast that the other infill-type defaults
                 // use.
-                SetIfMissing("TreeInterfaceSupportInfillType", limits.TreeInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("TreeInterfaceSupportInfillType", (int)limits.TreeInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
                 SetIfMissing("TreeSupportBodyFillDensity", (int)limits.TreeSupportBodyFillDensity.DefaultValue, ref changed, ref profile);
                 SetIfMissing("TreeSupportBodyFillAngle", limits.TreeSupportBodyFillAngle.DefaultValue, ref changed, ref profile);
                 SetIfMissing("TreeSupportBodyFillAngleStep", limits.TreeSupportBodyFillAngleStep.DefaultValue, ref changed, ref profile);
@@ -285,6 +282,37 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
         // Serializes the tree only when something changed. Otherwise the caller gets back the
         // exact string it passed in.
         return changed ? root.ToJsonString() : projectSettingsJson;
+    }
+
+    /// <summary>
+    /// Writes the default under the key when the profile has no such key.
+    /// </summary>
+    private static void SetIfMissing(string key, JsonNode? value, ref bool changed, ref JsonObject profile)
+    {
+        if (profile.ContainsKey(key))
+            return;
+        profile[key] = value;
+        changed = true;
+    }
+
+    /// <summary>
+    /// Copies the value of a legacy key, when the original profile holds it, under its new name.
+    /// </summary>
+    private static void MigrateLegacyPropertyIfPresent(string legacyKey, string key, ref bool changed, ref JsonObject profile, ref JsonObject originalFields)
+    {
+        if (!originalFields.TryGetPropertyValue(legacyKey, out var value))
+            return;
+        profile[key] = value?.DeepClone();
+        changed = true;
+    }
+
+    /// <summary>
+    /// Marks the settings changed when the key holds a number other than the given one.
+    /// </summary>
+    private static void SetChangedIfDiffers(string key, double value, ref bool changed, ref JsonObject profile)
+    {
+        if (profile[key] is JsonValue stored && stored.TryGetValue<double>(out var number) && number != value)
+            changed = true;
     }
 
     /// <summary>

@@ -273,7 +273,7 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
         // Map settings from DTOs or create default SettingsSet
         var settingsSet = projectData?.SettingsSet != null
             ? _settingsSetMapper.Map(projectData.SettingsSet)
-            : new SettingsSet(Guid.NewGuid());
+            : new SettingsSet(Guid.NewGuid(), null, null, null, null, null, null, null, null, null, null, null, null, null);
 
         // Import extruder material slot preferences from 3MF project data
         var slotExtruderMaterials = projectData?.SlotExtruderMaterials?
@@ -316,8 +316,8 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 response,
                 isTemp: true,
                 thumbnailPath: thumbnailPath,
-                projectPath: projectFileKey,
-                project3mfPath: project3mfPath
+                projectJsonPath: projectFileKey,
+                project3MfPath: project3mfPath
             ),
             CancellationToken
         );

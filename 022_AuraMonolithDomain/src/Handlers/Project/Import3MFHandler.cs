@@ -175,7 +175,7 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
             if (importResult.HasAuraProjectConfig)
             {
                 _logger.LogInformation("Found Aura project configuration in 3MF, attempting to restore project settings");
-                return await ImportWithAuraConfigAsync(request, importResult, threeMFModel, fileName);
+                return await ImportWithAuraConfigAsync(request, importResult, fileName, threeMFModel);
             }
 
            return new BaseResponse<OpenProjectResponse>(false, null!, "3mf file does not match");
@@ -204,82 +204,5 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
         {
             return null;
         }
-    }
-
-    private async Task<BaseResponse<OpenProjectResponse>> ImportWithAuraConfigAsync(
-        Import3MFRequest request, 
-        ThreeMFImportResult importResult,
-        ThreeMFModel threeMFModel, 
-        string fileName)
-    {
-            var meta = importResult.AuraMetadata ?? throw new Exception("3mf does not match, missing Aura");
-            var b64 = meta.EncodedProjectData ?? throw new Exception("3mf does not match, missing encoded project data");
-            
-            var decompressed = DecodeBase64GZip(b64) 
-                ?? throw new Exception("3mf does not match, decompression failed");
-
-            try
-            {
-                // First, process relationships using our existing method
-                var projModelWithConv = await ConvertToProjModelAsync(threeMFModel, null);
-
-                // NOW try to deserialize the Aura config - this might fail if there's a parsing issue
-                var projJson = System.Text.Encoding.UTF8.GetString(decompressed);
-                var proj = System.Text.Json.JsonSerializer.Deserialize<Aura.Models.Parents.ProjModel>(projJson, new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-                if (proj?.ProjFiles == null || proj.ProjFiles.Count == 0)
-                {
-                    return new BaseResponse<OpenProjectResponse>(false, null!, "Aura configuration exists but contains no project files");
-                }
-
-                // Look for OProjectMeta or OProject<Guid> inside ProjFiles first
-                var proj3mfModel = proj.ProjFiles.FirstOrDefault(kvp => 
-                    kvp.Key.StartsWith("OProjectMeta", StringComparison.OrdinalIgnoreCase) || 
-                    kvp.Key.StartsWith("OProject", StringComparison.OrdinalIgnoreCase));
-                
-                // If not found, look for the outer P3MFModel
-                if (proj3mfModel.Value == null)
-                {
-                    proj3mfModel = proj.ProjFiles.FirstOrDefault(kvp => 
-                        kvp.Key.StartsWith("P3MFModel", StringComparison.OrdinalIgnoreCase));
-                }
-                
-                if (proj3mfModel.Value == null)
-                {
-                    return new BaseResponse<OpenProjectResponse>(false, null!, "Aura configuration exists but P3MFModel is missing");
-                }
-
-                // If value is JsonElement, deserialize it into the request ProjModel
-                if (proj3mfModel.Value is System.Text.Json.JsonElement bindingJsonElement)
-                {
-                    var bindingDto = System.Text.Json.JsonSerializer.Deserialize<Aura.Monolith.API.Contract.Requests.Project.ProjModel>(
-                        bindingJsonElement.GetRawText(),
-                        new System.Text.Json.JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-                    
-                    if (bindingDto == null)
-                        return new BaseResponse<OpenProjectResponse>(false, null!, "3mf file does not match");
-
-                    var projModel = await _projectService.GetEntitiesAsync(bindingDto);
-                    if(projModel == null)                    
-                        throw new Exception("Failed to retrieve project entities from database");
-                }
-                
-                return new BaseResponse<OpenProjectResponse>(false, null!, "3mf file does not match");
-            }
-            catch (System.Text.Json.JsonException ex)
-            {
-                var jsonPreview = System.Text.Encoding.UTF8.GetString(decompressed);
-                _logger.LogError(ex, "Failed to deserialize Aura project config. Decompressed data length: {Length}, First 500 chars: {Preview}", 
-                    decompressed.Length, 
-                    jsonPreview.Length > 500 ? jsonPreview.Substring(0, 500) : jsonPreview);
-                
-                return new BaseResponse<OpenProjectResponse>(false, null!, 
-                    $"Failed to deserialize Aura configuration: {ex.Message}");
-            }
-            catch (Exception ex)
-            {
-                _logger.LogError(ex, "Unexpected error during Aura config processing");
-                return new BaseResponse<OpenProjectResponse>(false, null!, 
-                    $"Unexpected error: {ex.Message}");
-            }
     }
 }

@@ -87,7 +87,7 @@ public class MigrateLegacyProfilesHandler(
 
     private async Task<string> ResolveUserDirectoryAsync(System.Guid userId, CancellationToken cancellationToken)
     {
-        var userResult = await monolithUserRepository.ReadByIdAsync(userId, cancellationToken);
+        var userResult = await monolithUserRepository.ReadByIdAsync(userId, cancellationToken, true);
         var user = userResult.Payload;
         // Users without a cloud id share the "Default" directory, and therefore share one
         // migration state file.

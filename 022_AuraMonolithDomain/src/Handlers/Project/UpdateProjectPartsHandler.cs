@@ -53,7 +53,7 @@ public class UpdateProjectPartsHandler : IRequestHandler<UpdateProjectPartsReque
         catch (Exception ex)
         {
             Console.WriteLine($"UpdateProjectPartsHandler exception: {ex.Message}");
-            return new BaseResponse(false, message: ex.Message);
+            return new BaseResponse(false, errorMessage: ex.Message);
         }
     }
 

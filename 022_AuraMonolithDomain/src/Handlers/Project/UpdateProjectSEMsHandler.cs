@@ -45,7 +45,7 @@ public class UpdateProjectSEMsHandler : IRequestHandler<UpdateProjectSEMsRequest
         catch (Exception ex)
         {
             Console.WriteLine($"UpdateProjectSEMsHandler exception: {ex.Message}");
-            return new BaseResponse(false, message: ex.Message);
+            return new BaseResponse(false, errorMessage: ex.Message);
         }
     }
 

@@ -48,7 +48,7 @@ public class UpdateProjectSettingsSetHandler : IRequestHandler<UpdateProjectSett
         catch (Exception ex)
         {
             Console.WriteLine($"UpdateProjectSettingsSetHandler exception: {ex.Message}");
-            return new BaseResponse(false, message: ex.Message);
+            return new BaseResponse(false, errorMessage: ex.Message);
         }
     }
 

@@ -39,7 +39,7 @@ public class UpdateProjectThumbnailHandler : IRequestHandler<UpdateProjectThumbn
         catch (Exception ex)
         {
             Console.WriteLine($"UpdateProjectThumbnailHandler exception: {ex.Message}");
-            return new BaseResponse(false, message: ex.Message);
+            return new BaseResponse(false, errorMessage: ex.Message);
         }
     }
 

@@ -11,16 +11,12 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Models.Entities.Company;
 using Aura.Util;
-using Models.Entities.Identity;
 using Util.Services.Files;
 using System.Text;
 using Aura.Monolith.Domain.Services.SettingServices;
 using Monolith.Domain.Services.Entities;
 using Services.Entities;
-using DomainUser = Models.Entities.Identity.User;
-using DomainCompany = Models.Entities.Company.Company;
 using Util.Services;
 
 public class UploadPartModelHandler : IRequestHandler<UploadPartModelRequest, BaseResponse<UploadPartModelResponse>>
@@ -70,7 +66,7 @@ public class UploadPartModelHandler : IRequestHandler<UploadPartModelRequest, Ba
             catch (Exception e)
             {
                 Console.WriteLine($"UploadPartModelResponse {fileName}: uploading  failed: {e.Message}");
-                return new BaseResponse<UploadPartModelResponse>(false, message: e.Message);
+                return new BaseResponse<UploadPartModelResponse>(false, errorMessage: e.Message);
             }
 
             return new BaseResponse<UploadPartModelResponse>(true, new UploadPartModelResponse(fileName));
@@ -79,7 +75,7 @@ public class UploadPartModelHandler : IRequestHandler<UploadPartModelRequest, Ba
         catch (Exception ex)
         {
             Console.WriteLine($"UploadPartModelResponse exception: {ex.Message}");
-            return new BaseResponse<UploadPartModelResponse>(false, message: ex.Message);
+            return new BaseResponse<UploadPartModelResponse>(false, errorMessage: ex.Message);
         }
     }
 

@@ -163,7 +163,7 @@ public static class CloudProjectPayloadNormalizer
             try
             {
                 projectSettings = new ProjectSettingsTypedProfileNormalizer()
-                    .Normalize(project.ProjectSettings, preserveUnspecifiedVignetteProfiles: false);
+                    .Normalize(project.ProjectSettings, includeLegacyProfiles: false);
 
                 // Every profile is stamped with the project's company, user and project ids,
                 // replacing any ids it carried. Null profile lists become empty lists.
@@ -219,9 +219,9 @@ public static class CloudProjectPayloadNormalizer
             projectSettings: projectSettings,
 
             projectData: new ProjectDataDTO(
-                parts: partsWithMergedLegacyData,
-                slotExtruderMaterials: project.ProjectData.SlotExtruderMaterials ?? new List<Aura.Models.DTO.Settings.SlotExtruderMaterialDTO>(),
-                settingsSet: project.ProjectData.SettingsSet)
+                Parts: partsWithMergedLegacyData,
+                SlotExtruderMaterials: project.ProjectData.SlotExtruderMaterials ?? new List<Aura.Models.DTO.Settings.SlotExtruderMaterialDTO>(),
+                SettingsSet: project.ProjectData.SettingsSet)
             {
                 PrintPauses = project.ProjectData.PrintPauses
             },
