@@ -495,7 +495,7 @@ public class JsonProjectRepository : IProjectRepository
         var snapshot = _projectMapper.Map(project);
         await _projectFileStore.SaveSnapshotAsync(project.UserId, project.Id, snapshot, cancellationToken);
         project.UnionMD5 = snapshot.UnionMD5;
-        project.IsSynced = snapshot.IsSynced;
+        project.IsSynced = snapshot.IsSynced == true;
 
         var thumbnailPath = await _projectFileStore.GetThumbnailPathAsync(project.UserId, project.Id, cancellationToken);
         var projectJsonPath = await _projectFileStore.GetProjectJsonPathAsync(project.UserId, project.Id, cancellationToken);
@@ -917,7 +917,7 @@ public class JsonProjectRepository : IProjectRepository
                 Thumbnail56 = row.Thumbnail56,
                 Thumbnail80 = row.Thumbnail80,
                 Thumbnail256 = row.Thumbnail256,
-                IsTemp = row.IsTemp,
+                IsTemp = row.IsTemp ?? 0,
                 CreationDateTime = row.CreationDateTime,
                 LastUpdateDateTime = row.LastUpdateDateTime,
                 PrintMode = row.PrintMode,

@@ -94,13 +94,14 @@ public class Project
     }
 
     /// <summary>
-    /// Reads ProjectData from the Data document, then disposes and drops the document.
+    /// Reads ProjectData from the Data document, then disposes and drops the document; returns the project.
     /// </summary>
-    public void DeserializeAndDisposeData()
+    public Project DeserializeAndDisposeData()
     {
-        if (Data == null) return;
+        if (Data == null) return this;
         ProjectData = Data.Deserialize<ProjectData>();
         Data.Dispose();
         Data = null;
+        return this;
     }
 }

@@ -47,6 +47,10 @@ public class MonolithUser
 
     public virtual string RefreshToken { get; set; }
 
+    public virtual DateTime? RefreshedDate { get; set; }
+
+    public virtual DateTime? TokenExpirationDateTime { get; set; }
+
     /// <summary>
     /// RoleLevel is a bare integer with no range enforced.
     /// </summary>
