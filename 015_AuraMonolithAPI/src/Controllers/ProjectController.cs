@@ -28,6 +28,17 @@ public class ProjectController : ControllerBase
     public async Task<IActionResult> OpenProject(OpenProjectRequest request) =>
         Ok(await _mediator.Send(new OpenProjectRequestInner(request, request.UserId, request.CompanyId)));
 
+    [HttpPost("save-project")]
+    public async Task<IActionResult> SaveProject(SaveProjectRequest request) =>
+        Ok(await _mediator.Send(new SaveProjectRequestInner(request, request.UserId, request.CompanyId)));
+
+    [HttpPost("update-project-name")]
+    public async Task<IActionResult> UpdateProjectName(UpdateProjectNameRequest request) => Ok(await _mediator.Send(request));
+
+    [HttpPost("remove-project-cache")]
+    public async Task<IActionResult> RemoveProjectCache(RemoveProjectCacheRequest request) =>
+        Ok(await _mediator.Send(new RemoveProjectCacheRequestInner(request.UserId, request.CompanyId)));
+
     [HttpPost("read-user-projects")]
     public async Task<IActionResult> ReadUserProjects(RequestReadUserProjects request) => Ok(await _mediator.Send(request));
 
@@ -48,6 +59,9 @@ public class ProjectController : ControllerBase
 
     [HttpPost("upload-part-model")]
     public async Task<IActionResult> UploadPartModel(UploadPartModelRequest request) => Ok(await _mediator.Send(request));
+
+    [HttpPost("read-part-model")]
+    public async Task<IActionResult> ReadPartModel(ReadPartModelRequest request) => Ok(await _mediator.Send(request));
 
     [HttpPost("get-profile-by-mode")]
     public async Task<IActionResult> GetProfileByMode(RequestGetProfileByMode request) => Ok(await _mediator.Send(request));
