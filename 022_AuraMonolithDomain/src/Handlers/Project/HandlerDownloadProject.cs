@@ -807,7 +807,7 @@ public class HandlerDownloadProject : IRequestHandler<
                         nonApTemplateScopedId,
                         importedProfileGroup.Name,
                         importedProfileGroup.PrinterType,
-                        isAP: false,
+                        isBelmetoApproved: false,
                         sourceType: ProfileGroupSourceType.TempProjectCache,
                         sourceProjectId: project.Id);
                 }
@@ -900,7 +900,7 @@ public class HandlerDownloadProject : IRequestHandler<
                 // The template's settings are copied under the imported profile's id as an
                 // unapproved company/user template. The imported group link then overrides the
                 // template's own group.
-                nonApTemplate = templateProfile.DeepCopy(scopedId, preserveKey: false, isAP: false, preserveProfileGroup: true);
+                nonApTemplate = templateProfile.DeepCopy(scopedId, isAP: false);
                 if (mappedProfileGroupId.HasValue)
                 {
                     nonApTemplate.ProfileGroupId = mappedProfileGroupId;
@@ -921,8 +921,8 @@ public class HandlerDownloadProject : IRequestHandler<
                     await _profileRepository.UpdateAsync(nonApTemplate);
                 }
 
-                var projectCopy = nonApTemplate.DeepCopy(nonApTemplateScopedId, preserveKey: false, isAP: false, preserveProfileGroup: true);
-                var inProjectFromAp = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(nonApTemplateScopedId, importedProfile, isAP: false, preserveProfileGroup: true);
+                var projectCopy = nonApTemplate.DeepCopy(nonApTemplateScopedId, isAP: false);
+                var inProjectFromAp = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(nonApTemplateScopedId, importedProfile, isAP: false);
                 // The project profile takes its data from the import but its Key from a fresh
                 // project-scoped copy of the template. A Key preserved from the import would clash
                 // with the template record.
@@ -940,7 +940,7 @@ public class HandlerDownloadProject : IRequestHandler<
             else
             {
                 var scopedId = new Aura.API.Contract.ScopedId(importedProfile.Id, companyId, userId, null);
-                nonApTemplate = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(scopedId, importedProfile, isAP: false, preserveProfileGroup: true);
+                nonApTemplate = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(scopedId, importedProfile, isAP: false);
                 var existingNonApTemplate = await _profileRepository.ReadByIdAsync(scopedId, true);
                 if (existingNonApTemplate == null)
                 {
@@ -953,7 +953,7 @@ public class HandlerDownloadProject : IRequestHandler<
                     await _profileRepository.UpdateAsync(nonApTemplate);
                 }
 
-                var inProjectFromAp = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(nonApTemplateScopedId, importedProfile, isAP: false, preserveProfileGroup: true);
+                var inProjectFromAp = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(nonApTemplateScopedId, importedProfile, isAP: false);
                 if (mappedProfileGroupId.HasValue)
                 {
                     inProjectFromAp.ProfileGroupId = mappedProfileGroupId;
