@@ -69,6 +69,9 @@ public class Project
         CreationDateTime = DateTime.UtcNow;
     }
 
+    public static ProjectMeta ToAuraModel(Project project) =>
+        new(project.Id, project.Name, project.Thumbnail56, project.Thumbnail80, project.Thumbnail256, false);
+
     public void SetLastSlicingDateTime(DateTime dateTime)
     {
         LastSlicingDateTime = dateTime;
@@ -91,13 +94,14 @@ public class Project
     }
 
     /// <summary>
-    /// Reads ProjectData from the Data document, then disposes and drops the document.
+    /// Reads ProjectData from the Data document, then disposes and drops the document; returns the project.
     /// </summary>
-    public void DeserializeAndDisposeData()
+    public Project DeserializeAndDisposeData()
     {
-        if (Data == null) return;
+        if (Data == null) return this;
         ProjectData = Data.Deserialize<ProjectData>();
         Data.Dispose();
         Data = null;
+        return this;
     }
 }

@@ -44,6 +44,22 @@ public class ThreeMFTests
     }
 
     [Fact]
+    public void The_project_sidecars_travel_with_the_cube()
+    {
+        var config = new AuraProjectConfig
+        {
+            ProjectId = Guid.NewGuid(), HasProjectSettings = true, HasProjectData = true,
+            ProjectSettings = new { layerHeight = 0.2 }, ProjectData = new { parts = new[] { "part-1" } }
+        };
+        var result = new ThreeMFImporter().Import(new ThreeMFExporter().ExportToBytes(Cube(), new ThreeMFExportOptions { AuraProjectConfig = config }));
+
+        Assert.True(result.Success, result.ErrorMessage);
+        Assert.Equal(config.ProjectId, result.AuraProjectConfig!.ProjectId);
+        Assert.Contains("0.2", result.ProjectSettingsJson);
+        Assert.Contains("part-1", result.ProjectDataJson);
+    }
+
+    [Fact]
     public void Malformed_archives_and_models_are_refused()
     {
         var importer = new ThreeMFImporter();
