@@ -58,6 +58,14 @@ namespace Aura2.Geometry
 
         public ScaledPoint(ScaledPoint point) : this(point.X, point.Y, point.Z) { }
 
+        /// <summary>Takes over the coordinates of the given point.</summary>
+        public void ToScaledPoint(ScaledPoint point)
+        {
+            X = point.X;
+            Y = point.Y;
+            Z = point.Z;
+        }
+
         /// <summary>
         /// Back from a clipper point: X and Y from millimetres to the nearest micron, Z raw, as
         /// <see cref="ToClipperPoint"/> wrote it.

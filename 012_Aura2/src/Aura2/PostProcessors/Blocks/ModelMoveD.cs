@@ -140,6 +140,15 @@ namespace Aura2.PostProcessors.Blocks
         /// <returns>Length in mm</returns>
         public double GetBlockLength() => Segment.Line.Length;
 
+        /// <summary>Length of a segment in millimetres, Z included.</summary>
+        public static double SegmentLength(Segment segment)
+        {
+            double dx = (segment.End.X - segment.Start.X) / Geometry.ScaledPoint.MicronsPerMillimetre;
+            double dy = (segment.End.Y - segment.Start.Y) / Geometry.ScaledPoint.MicronsPerMillimetre;
+            double dz = (segment.End.Z - segment.Start.Z) / Geometry.ScaledPoint.MicronsPerMillimetre;
+            return Math.Sqrt(dx * dx + dy * dy + dz * dz);
+        }
+
         /// <summary>
         /// The ratio is the fraction of the segment that goes to the first piece; the extrusion is
         /// shared in the same proportion.

@@ -1,0 +1,80 @@
+using Aura2.Geometry;
+using System;
+
+namespace Aura2.Aura.Engine.Util.GeometryBasics
+{
+    /// <summary>
+    /// A straight piece of a tool path between two scaled points (microns), with the extrusion
+    /// width correction and density the path carries along it.
+    /// </summary>
+    public class Segment
+    {
+        public ScaledPoint Start;
+        public ScaledPoint End;
+
+        public ScaledPoint Origin { get => Start; set => Start = value; }
+        public ScaledPoint Target { get => End; set => End = value; }
+        public ScaledPoint From { get => Start; set => Start = value; }
+        public ScaledPoint To { get => End; set => End = value; }
+
+        public double ExtrusionWidthCorrection { get; set; } = 1.0;
+        public double Density { get; set; } = 1.0;
+
+        public Segment() { }
+
+        public Segment(ScaledPoint start, ScaledPoint end)
+        {
+            Start = start;
+            End = end;
+        }
+
+        public Segment(ScaledPoint start, ScaledPoint end, double extrusionWidthCorrection, double density = 1.0)
+            : this(start, end)
+        {
+            ExtrusionWidthCorrection = extrusionWidthCorrection;
+            Density = density;
+        }
+
+        public static Segment Create(ScaledPoint start, ScaledPoint end) => new Segment(start, end);
+
+        /// <summary>Planar length in microns.</summary>
+        public double Length
+        {
+            get
+            {
+                double dx = End.X - Start.X;
+                double dy = End.Y - Start.Y;
+                return Math.Sqrt(dx * dx + dy * dy);
+            }
+        }
+
+        /// <summary>Direction of the segment in radians, from Start towards End.</summary>
+        public double Angle => Math.Atan2(End.Y - Start.Y, End.X - Start.X);
+
+        /// <summary>The point at the given distance from Start along the segment (beyond it when larger than Length).</summary>
+        public ScaledPoint GetPointFrom(double distance)
+        {
+            double length = Length;
+            if (length == 0)
+            {
+                return Start;
+            }
+            double t = distance / length;
+            return new ScaledPoint(
+                Start.X + (End.X - Start.X) * t,
+                Start.Y + (End.Y - Start.Y) * t,
+                Start.Z + (End.Z - Start.Z) * t);
+        }
+
+        /// <summary>The point at the given distance from End back along the segment.</summary>
+        public ScaledPoint GetPointFromEnd(double distance) => GetPointFrom(Length - distance);
+
+        /// <summary>Two segments meeting at the point, each keeping this one's width correction and density.</summary>
+        public (Segment, Segment) Split(ScaledPoint point)
+            => (new Segment(Start, point, ExtrusionWidthCorrection, Density), new Segment(point, End, ExtrusionWidthCorrection, Density));
+
+        public Segment Clone() => (Segment)MemberwiseClone();
+
+        public override string ToString() => $"{Start} -> {End}";
+    }
+}
