@@ -9,12 +9,12 @@ internal static class ArcPlanner
         (double X, double Y) ExtrusionVector,
         double Speed) : IPlannerBlock
     {
-        public (double X, double Y, double Z) GetMoveDelta()
+        public (double deltaX, double deltaY, double deltaZ) GetMoveDelta()
         {
             return this.MoveVector;
         }
 
-        public (double X, double Y) GetExtrusionDelta()
+        public (double deltaPlasticMM3, double deltaFiberMM3) GetExtrusionDelta()
         {
             return this.ExtrusionVector;
         }
@@ -55,7 +55,7 @@ internal static class ArcPlanner
         }
         // The angle is normalised to [0, 2π) for counter-clockwise, then shifted to (-2π, 0] for
         // clockwise.
-        if (arcType == ArcMoveType.Cw)
+        if (arcType == ArcMoveType.G2_Clockwise)
         {
             deltaAngle -= 2.0 * Math.PI;
         }

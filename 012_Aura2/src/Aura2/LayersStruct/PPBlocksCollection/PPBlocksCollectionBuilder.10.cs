@@ -395,7 +395,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
                     else
                         OuterPathEmitter.Emit(this, region, points, fitting, filamentPerMM, centerX, centerY, radius, lastInfill, fallbackValue);
                 }
-                else if (pathType == EMovePathType.ArcClockwise || pathType == EMovePathType.ArcCounterClockwise)
+                else if (pathType == EMovePathType.Arc_move_cw || pathType == EMovePathType.Arc_move_ccw)
                 {
                     if (useSegments)
                         ArcBlockEmitter.Emit(this, region, segments, points, fitting, filamentPerMM, printSpeed, lastInfill, fallbackValue);

@@ -65,8 +65,8 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 
             // типы дуг: по часовой или против
             var moveType = (byte)SingletonHolder4364.GetArcDirection(pathData) == 2
-                ? ArcMoveType.Clockwise
-                : ArcMoveType.CounterClockwise;
+                ? ArcMoveType.G2_Clockwise
+                : ArcMoveType.G3_CounterClockwise;
 
             ArcMoveEmitter.AddMoveArc(this, slotC, from, to, SingletonHolder4674.GetRadius(arc), moveType, plastic,
                 pressureAdvanceFactor, extrusionWidthCorrection, offsetX, offsetY, extrusionWidth);

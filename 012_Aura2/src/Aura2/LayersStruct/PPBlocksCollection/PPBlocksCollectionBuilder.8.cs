@@ -184,11 +184,11 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             // direction alone.
             if (ModelXReader.Read(ref a) == ModelXReader.Read(ref b) && ModelYReader.Read(ref a) == ModelYReader.Read(ref b))
             {
-                sweep = d == ArcMoveType.Clockwise
+                sweep = d == ArcMoveType.G2_Clockwise
                     ? ConstantProvider.NumericConstants(6)
                     : ConstantProvider.NumericConstants(5);
             }
-            else if (d == ArcMoveType.Clockwise && sweep >= ConstantProvider.NumericConstants(7))
+            else if (d == ArcMoveType.G2_Clockwise && sweep >= ConstantProvider.NumericConstants(7))
             {
                 sweep -= ConstantProvider.NumericConstants(5);
             }

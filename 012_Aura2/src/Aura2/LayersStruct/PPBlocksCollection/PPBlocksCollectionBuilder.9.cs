@@ -466,7 +466,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 
                 EMovePathType pathType = d1.MovementType;
 
-                if (pathType == EMovePathType.Line)
+                if (pathType == EMovePathType.Linear_move)
                 {
                     for (int i = startIndex + 1; i <= endIndex; i++)
                     {
@@ -475,7 +475,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
                     continue;
                 }
 
-                if (pathType != EMovePathType.ArcCW && pathType != EMovePathType.ArcCCW)
+                if (pathType != EMovePathType.Arc_move_cw && pathType != EMovePathType.Arc_move_ccw)
                 {
                     continue;
                 }
@@ -487,9 +487,9 @@ namespace Aura2.LayersStruct.PPBlocksCollection
                 ScaledPoint start = new ScaledPoint(this.GetLastScaledPoint());
                 ScaledPoint end = lineSegments[endIndex];
 
-                ArcMoveType movementType = d1.MovementType == EMovePathType.ArcCW
-                    ? ArcMoveType.Clockwise
-                    : ArcMoveType.CounterClockwise;
+                ArcMoveType movementType = d1.MovementType == EMovePathType.Arc_move_cw
+                    ? ArcMoveType.G2_Clockwise
+                    : ArcMoveType.G3_CounterClockwise;
 
                 ArcMove arcMove = this.blockFactory.BuildArcMove(
                     start,

@@ -332,7 +332,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
                         // to the arc's end point.
                         if (fitting.Arc.Length >= ConstantProvider.NumericConstants(4))
                         {
-                            var arcType = fitting.Type == ModelPathFittingType.ArcClockwise ? ArcMoveType.Clockwise : ArcMoveType.CounterClockwise;
+                            var arcType = fitting.Type == ModelPathFittingType.ArcClockwise ? ArcMoveType.G2_Clockwise : ArcMoveType.G3_CounterClockwise;
                             double arcSpeed = source.Feedrate ?? source.Speed ?? speed;
                             AddArcBlock(
                                 slot,

@@ -20,7 +20,7 @@ public static partial class ArcFitter
             result.Capacity = points.Count / 4; // Эвристика
         if (points.Count < 2)
         {
-            PathFittingData arc = new(0, points.Count - 1, EMovePathType.Line, new ArcSegment());
+            PathFittingData arc = new(0, points.Count - 1, EMovePathType.Linear_move, new ArcSegment());
             result.Add(arc);
             return;
         }
@@ -45,7 +45,7 @@ public static partial class ArcFitter
                     (c1, last) = (last, c1);
                     if (end == points.Count - 1)
                     {
-                        result.Add(new PathFittingData(start, end, last.Code == 0 ? EMovePathType.ArcCCW : EMovePathType.ArcCW, last));
+                        result.Add(new PathFittingData(start, end, last.Code == 0 ? EMovePathType.Arc_move_ccw : EMovePathType.Arc_move_cw, last));
                         start = end;
                     }
                     continue;
@@ -54,16 +54,16 @@ public static partial class ArcFitter
                 // fitted one arc.
                 if (end - start > 4)
                 {
-                    result.Add(new PathFittingData(start, end - 1, last.Code == 0 ? EMovePathType.ArcCCW : EMovePathType.ArcCW, last));
+                    result.Add(new PathFittingData(start, end - 1, last.Code == 0 ? EMovePathType.Arc_move_ccw : EMovePathType.Arc_move_cw, last));
                     last = new ArcSegment();
                 }
                 else
                 {
                     // A window that never fitted gives up only its first step as a line, and it
                     // merges into a line run just before it.
-                    if (result.Count == 0 || result[^1].PathType != EMovePathType.Line)
-                        result.Add(new PathFittingData(start, start + 1, EMovePathType.Line, new ArcSegment()));
-                    else if (result[^1].PathType == EMovePathType.Line)
+                    if (result.Count == 0 || result[^1].PathType != EMovePathType.Linear_move)
+                        result.Add(new PathFittingData(start, start + 1, EMovePathType.Linear_move, new ArcSegment()));
+                    else if (result[^1].PathType == EMovePathType.Linear_move)
                         result[^1].EndPointIndex = start + 1;
                 }
                 // The next window restarts from the last two points so runs stay joined.
@@ -77,9 +77,9 @@ public static partial class ArcFitter
         // Points left after the loop that no arc took are closed as a line.
         if (start != end)
         {
-            if (result.Count == 0 || result[^1].PathType != EMovePathType.Line)
-                result.Add(new PathFittingData(start, end, EMovePathType.Line, new ArcSegment()));
-            else if (result[^1].PathType == EMovePathType.Line)
+            if (result.Count == 0 || result[^1].PathType != EMovePathType.Linear_move)
+                result.Add(new PathFittingData(start, end, EMovePathType.Linear_move, new ArcSegment()));
+            else if (result[^1].PathType == EMovePathType.Linear_move)
                 result[^1].EndPointIndex = end;
             return;
         }
@@ -95,12 +95,12 @@ public static partial class ArcFitter
         if (Math.Abs(tolerance) > EPSILON)
             DouglasPeucker.Fit(points, result, tolerance);
         else
-            result.Add(new PathFittingData(0, points.Count - 1, EMovePathType.Line, new ArcSegment()));
+            result.Add(new PathFittingData(0, points.Count - 1, EMovePathType.Linear_move, new ArcSegment()));
 
         // A single line run is filtered as a whole, with no per-run shift to work out.
         if (result.Count == 1)
         {
-            if (result[0].PathType == EMovePathType.Line)
+            if (result[0].PathType == EMovePathType.Linear_move)
             {
                 points = Filter(points, tolerance);
                 result[0].EndPointIndex = points.Count - 1;

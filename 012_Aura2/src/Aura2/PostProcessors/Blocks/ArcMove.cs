@@ -54,10 +54,10 @@ public class ArcMove : PPBlock, IPlannerBlock, ISplitBlock
     /// <summary>
     /// Scaled coordinates are divided by 10,000 to get millimetres; 25,000 becomes 2.5.
     /// </summary>
-    public virtual (double X, double Y, double Z) GetMoveDelta() => ((EndPoint.X - StartPoint.X) / 10_000.0,
+    public virtual (double deltaX, double deltaY, double deltaZ) GetMoveDelta() => ((EndPoint.X - StartPoint.X) / 10_000.0,
                                                                     (EndPoint.Y - StartPoint.Y) / 10_000.0,
                                                                     (EndPoint.Z - StartPoint.Z) / 10_000.0);
-    public virtual (double E, double F) GetExtrusionDelta() => (ExtrusionDeltaPlastic, ExtrusionDeltaFiber);
+    public virtual (double deltaPlasticMM3, double deltaFiberMM3) GetExtrusionDelta() => (ExtrusionDeltaPlastic, ExtrusionDeltaFiber);
     public virtual double GetSpeed() => RequiredSpeed;
 
     /// <summary>
@@ -86,7 +86,7 @@ public class ArcMove : PPBlock, IPlannerBlock, ISplitBlock
             var angleStart = System.Math.Atan2(a * d - b * c, a * c + b * d);
             // CCW wraps a negative angle into (0, 2π). CW takes a negative angle's magnitude and
             // turns a positive one into 2π minus it: +π/2 becomes 3π/2.
-            angle = MoveType == ArcMoveType.ArcCCW 
+            angle = MoveType == ArcMoveType.G3_CounterClockwise 
                 ? angleStart < 0 ? 2.0 * Math.PI + angleStart : angleStart
                 : angleStart < 0 ? -angleStart : 2.0 * Math.PI - angleStart;
         }

@@ -40,12 +40,12 @@ namespace Aura2.PostProcessors.Blocks
     /// <summary>
     /// The head stays put during this step, so the planner sees a zero move.
     /// </summary>
-    public (double X, double Y, double Z) GetMoveDelta()
+    public (double deltaX, double deltaY, double deltaZ) GetMoveDelta()
     {
       return (0, 0, 0);
     }
 
-    public (double X, double Y) GetExtrusionDelta()
+    public (double deltaPlasticMM3, double deltaFiberMM3) GetExtrusionDelta()
     {
       return (ExtrusionDeltaPlastic, ExtrusionDeltaFiber);
     }    

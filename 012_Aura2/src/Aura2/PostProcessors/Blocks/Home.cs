@@ -15,10 +15,10 @@ namespace Aura2.PostProcessors.Blocks
     public Home(ScaledPoint pStart, double homeXPosition, double homeYPosition, double homeZPosition)
     {
       var segment = new Segment();
-      segment.pStart = pStart;
+      segment.Start = pStart;
       // The home position is scaled by 1,000,000 into integer ScaledPoint units. For example 1.5
       // becomes 1500000. Values beyond about 2147 overflow the int cast.
-      segment.pEnd = new ScaledPoint(
+      segment.End = new ScaledPoint(
         (int)System.Math.Round(homeXPosition * 1000000),
         (int)System.Math.Round(homeYPosition * 1000000),
         (int)System.Math.Round(homeZPosition * 1000000));

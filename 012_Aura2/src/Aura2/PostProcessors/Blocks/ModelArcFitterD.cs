@@ -47,7 +47,7 @@ public static class ModelArcFitterD
         {
             // Fewer than three points cannot define a circle, so the whole run becomes one line.
             // With one point this gives 0..0, and with an empty list LastIndex is -1.
-            result.Add(new ModelPathFittingDataD(0, points.Count - 1, EMovePathType.LINE, null));
+            result.Add(new ModelPathFittingDataD(0, points.Count - 1, EMovePathType.Linear_move, null));
             return;
         }
 
@@ -131,12 +131,12 @@ public static class ModelArcFitterD
         }
         else
         {
-            result.Add(new ModelPathFittingDataD(0, points.Count - 1, EMovePathType.LINE, null));
+            result.Add(new ModelPathFittingDataD(0, points.Count - 1, EMovePathType.Linear_move, null));
         }
 
         // With a single line, the whole list is simplified at once and only LastIndex needs
         // moving.
-        if (result.Count == 1 && result[0].PathType == EMovePathType.LINE)
+        if (result.Count == 1 && result[0].PathType == EMovePathType.Linear_move)
         {
             points = Simplify(points, toleranceMM);
             result[0].LastIndex = points.Count - 1;
@@ -204,7 +204,7 @@ public static class ModelArcFitterD
     /// </returns>
     private static ModelPathFittingDataD CreateArcFitting(int firstIndex, int lastIndex, ModelArcSegmentD arc)
     {
-        return new ModelPathFittingDataD(firstIndex, lastIndex, arc.Direction == ArcDirection.ANTICLOCKWISE ? EMovePathType.ARC_CCW : EMovePathType.ARC_CW, arc);
+        return new ModelPathFittingDataD(firstIndex, lastIndex, arc.Direction == ArcDirection.ANTICLOCKWISE ? EMovePathType.Arc_move_ccw : EMovePathType.Arc_move_cw, arc);
     }
 
     /// <summary>
@@ -223,9 +223,9 @@ public static class ModelArcFitterD
     {
         // Consecutive line pieces are merged by extending the last one, so a run of failed windows
         // yields a single line.
-        if (fittingList.Count == 0 || fittingList[fittingList.Count - 1].PathType != EMovePathType.LINE)
+        if (fittingList.Count == 0 || fittingList[fittingList.Count - 1].PathType != EMovePathType.Linear_move)
         {
-            fittingList.Add(new ModelPathFittingDataD(firstIndex, lastIndex, EMovePathType.LINE, null));
+            fittingList.Add(new ModelPathFittingDataD(firstIndex, lastIndex, EMovePathType.Linear_move, null));
         }
         else
         {

@@ -213,7 +213,7 @@ namespace Aura2.PostProcessors.Blocks
                 // The signed angle is mapped into (0, 2π) for the chosen direction. Example: angle
                 // +π/2 gives π/2 for Cw and 3π/2 otherwise; angle -π/2 gives 3π/2 for Cw and π/2
                 // otherwise.
-                if (MoveType == ArcMoveType.Cw)
+                if (MoveType == ArcMoveType.G2_Clockwise)
                     deltaAngle = angle < 0 ? 2 * Math.PI + angle : angle;
                 else
                     deltaAngle = angle < 0 ? -angle : 2 * Math.PI - angle;

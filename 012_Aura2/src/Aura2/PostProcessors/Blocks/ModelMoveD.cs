@@ -87,7 +87,7 @@ namespace Aura2.PostProcessors.Blocks
         /// Calculates the time required to complete this movement.
         /// </summary>
         /// <returns>Time in seconds, rounded to 8 decimal places</returns>
-        public override double GetSeconds() => Math.Round(Segment.Line.Length / RequiredSpeed, 8);
+        public override double GetSeconds() => Math.Round(Segment.LengthMM / RequiredSpeed, 8);
 
         /// <summary>
         /// Updates the plastic extrusion delta for this movement.
@@ -115,7 +115,7 @@ namespace Aura2.PostProcessors.Blocks
         {
             // The delta comes from the segment endpoints, so it stays in the segment's own units
             // with no scaling.
-            var diff = Segment.Target - Segment.Origin;
+            var diff = Segment.EndPoint - Segment.StartPoint;
             return (diff.X, diff.Y, diff.Z);
         }
 
@@ -138,7 +138,7 @@ namespace Aura2.PostProcessors.Blocks
         /// Gets the physical length of the movement in 3D space.
         /// </summary>
         /// <returns>Length in mm</returns>
-        public double GetBlockLength() => Segment.Line.Length;
+        public double GetBlockLength() => Segment.LengthMM;
 
         /// <summary>Length of a segment in millimetres, Z included.</summary>
         public static double SegmentLength(Segment segment)

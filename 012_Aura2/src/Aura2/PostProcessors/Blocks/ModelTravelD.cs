@@ -64,7 +64,7 @@ namespace Aura2.PostProcessors.Blocks
         /// Calculates the time required to complete this movement.
         /// </summary>
         /// <returns>Time in seconds, rounded to 8 decimal places</returns>
-        public override double GetSeconds() => Math.Round(Segment.Line.Length / RequiredSpeed, 8);
+        public override double GetSeconds() => Math.Round(Segment.LengthMM / RequiredSpeed, 8);
 
         /// <summary>
         /// Gets the movement delta since the last position.
@@ -72,7 +72,7 @@ namespace Aura2.PostProcessors.Blocks
         /// <returns>Movement deltas as a tuple containing XYZ increments</returns>
         public (double deltaX, double deltaY, double deltaZ) GetMoveDelta()
         {
-            var diff = Segment.Target - Segment.Origin;
+            var diff = Segment.EndPoint - Segment.StartPoint;
             return (deltaX: diff.X, deltaY: diff.Y, deltaZ: diff.Z);
         }
 
@@ -92,7 +92,7 @@ namespace Aura2.PostProcessors.Blocks
         /// Gets the physical length of the movement in 3D space.
         /// </summary>
         /// <returns>Length in mm</returns>
-        public double GetBlockLength() => Segment.Line.Length;
+        public double GetBlockLength() => Segment.LengthMM;
 
         /// <summary>
         /// Same split rule as the straight move: an out-of-range ratio returns this instance
@@ -117,9 +117,9 @@ namespace Aura2.PostProcessors.Blocks
             var span = CollectionsMarshal.AsSpan(resultTwo);
             // The smoothing flag is copied onto both pieces so that splitting does not change how
             // the travel is smoothed.
-            span[0] = new ModelTravelD(segments.left.Origin, segments.left.Target, RequiredSpeed)
+            span[0] = new ModelTravelD(segments.left.StartPoint, segments.left.EndPoint, RequiredSpeed)
                 { UseLinearInterpolation = UseLinearInterpolation };
-            span[1] = new ModelTravelD(segments.right.Origin, segments.right.Target, RequiredSpeed)
+            span[1] = new ModelTravelD(segments.right.StartPoint, segments.right.EndPoint, RequiredSpeed)
                 { UseLinearInterpolation = UseLinearInterpolation };
             return resultTwo;
         }

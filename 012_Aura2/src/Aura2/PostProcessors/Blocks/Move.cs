@@ -83,7 +83,7 @@ namespace Aura2.PostProcessors.Blocks
         /// Calculates the time required to complete this movement.
         /// </summary>
         /// <returns>Time in seconds, rounded to 8 decimal places</returns>
-        public override double GetSeconds() => Math.Round(Segment.Line.Length / RequiredSpeed, 8);
+        public override double GetSeconds() => Math.Round(ModelMoveD.SegmentLength(Segment) / RequiredSpeed, 8);
 
         /// <summary>
         /// Updates the plastic extrusion delta for this movement.
@@ -110,13 +110,13 @@ namespace Aura2.PostProcessors.Blocks
         public virtual (double deltaX, double deltaY, double deltaZ) GetMoveDelta()
         {
             // Each integer difference is cast to double before the division by
-            // ScaledPoint.MicronsPerNanometer, so fractional results are kept rather than
+            // ScaledPoint.MicronsPerMillimetre, so fractional results are kept rather than
             // truncated.
             return
             (
-                (double)(Segment.Target.X - Segment.Origin.X) / ScaledPoint.MicronsPerNanometer,
-                (double)(Segment.Target.Y - Segment.Origin.Y) / ScaledPoint.MicronsPerNanometer,
-                (double)(Segment.Target.Z - Segment.Origin.Z) / ScaledPoint.MicronsPerNanometer
+                (double)(Segment.Target.X - Segment.Origin.X) / ScaledPoint.MicronsPerMillimetre,
+                (double)(Segment.Target.Y - Segment.Origin.Y) / ScaledPoint.MicronsPerMillimetre,
+                (double)(Segment.Target.Z - Segment.Origin.Z) / ScaledPoint.MicronsPerMillimetre
             );
         }
 
@@ -137,6 +137,6 @@ namespace Aura2.PostProcessors.Blocks
         /// Gets the physical length of the movement.
         /// </summary>
         /// <returns>Length in mm</returns>
-        public virtual double GetBlockLength() => Segment.Line.Length;
+        public virtual double GetBlockLength() => ModelMoveD.SegmentLength(Segment);
     }
 }

@@ -8,8 +8,8 @@ namespace Aura2.PostProcessors.Time
     /// </summary>
     public interface IPlannerBlock
     {
-        (double x, double y, double z) GetMoveDelta();
-        (double extruder, double filament) GetExtrusionDelta();
+        (double deltaX, double deltaY, double deltaZ) GetMoveDelta();
+        (double deltaPlasticMM3, double deltaFiberMM3) GetExtrusionDelta();
         double GetSpeed();
     }
 }

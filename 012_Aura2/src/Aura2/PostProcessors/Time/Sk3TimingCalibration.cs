@@ -29,7 +29,7 @@ public sealed class Sk3TimingCalibration
         // All rows at or before the timestamp are taken in list order, and later rows overwrite
         // earlier ones per name. Each name therefore keeps its last sample by position, which is
         // the latest only if the samples are stored in time order.
-        var selected = temperatureSamples.Where(row => row.Timestamp <= timestamp).ToArray();
+        var selected = temperatureSamples.Where(row => row.Time <= timestamp).ToArray();
         if (selected.Length == 0)
             throw new ArgumentException(StringTable.GetFormatString(2095));
         // Both maps are cleared only once at least one sample qualifies; a timestamp before every

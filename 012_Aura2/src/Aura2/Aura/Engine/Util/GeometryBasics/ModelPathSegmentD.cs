@@ -50,7 +50,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             get => isFullyUnsupportedOverhang;
             set => isFullyUnsupportedOverhang = value;
         }
-        public double LengthMM => PointD.Distance(StartPoint, EndPoint);
+        public double LengthMM => StartPoint.DistanceTo(EndPoint);
 
         public ModelPathSegmentD(ModelPathPointD startPoint, ModelPathPointD endPoint)
         {
@@ -76,10 +76,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public void SetZMM(double zMM)
         {
             var start = StartPoint;
-            start.ZMM = zMM;
+            start = start with { Z = zMM };
             StartPoint = start;
             var end = EndPoint;
-            end.ZMM = zMM;
+            end = end with { Z = zMM };
             EndPoint = end;
         }
 
@@ -135,7 +135,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             return (first, second);
         }
 
-        public (ModelPathSegmentD, ModelPathSegmentD) Split(double ratio)
+        public (ModelPathSegmentD left, ModelPathSegmentD right) Split(double ratio)
         {
             if (!double.IsFinite(ratio) || ratio < 0 || ratio > 1)
                 throw new ArgumentOutOfRangeException(nameof(ratio));
