@@ -54,6 +54,6 @@ public class OptimizedPoint3
 
 	public OptimizedPoint3(Point3D positionMM)
 	{
-		ModelPositionMM = new ModelPathPointD(positionMM.x, positionMM.y, positionMM.z);
+		ModelPositionMM = new ModelPathPointD(positionMM.X, positionMM.Y, positionMM.Z);
 	}
 }

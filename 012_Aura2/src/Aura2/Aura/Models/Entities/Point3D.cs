@@ -16,4 +16,16 @@ public class Point3D
         Y = y;
         Z = z;
     }
+
+    public Point3D Copy() => new Point3D(X, Y, Z);
+
+    /// <summary>Orders by X, then Y, then Z.</summary>
+    public int CompareTo(Point3D other)
+    {
+        var byX = X.CompareTo(other.X);
+        if (byX != 0)
+            return byX;
+        var byY = Y.CompareTo(other.Y);
+        return byY != 0 ? byY : Z.CompareTo(other.Z);
+    }
 }

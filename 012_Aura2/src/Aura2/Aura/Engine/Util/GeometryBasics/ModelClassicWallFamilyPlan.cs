@@ -9,7 +9,7 @@ public sealed class ModelClassicWallFamilyPlan
 	private readonly string _name = string.Empty;
 	private readonly List<List<List<ModelPathSegmentD>>> _outers = new();
 	private readonly List<List<List<ModelPathSegmentD>>> _inners = new();
-	private SurfaceGeometryD _residualAfterFamily = SurfaceGeometryD.Empty();
+	private SurfaceGeometryD _residualAfterFamily = SurfaceGeometryD.Empty;
 
 	public string Name { get => _name; init => _name = value; }
 	public List<List<List<ModelPathSegmentD>>> Outers => _outers;

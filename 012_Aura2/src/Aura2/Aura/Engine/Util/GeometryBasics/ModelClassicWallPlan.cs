@@ -8,10 +8,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics;
 public sealed class ModelClassicWallPlan
 {
 	private readonly List<ModelClassicWallFamilyPlan> _families = new();
-	private SurfaceGeometryD _gapCandidates = SurfaceGeometryD.Empty();
-	private SurfaceGeometryD _deferredFillResidual = SurfaceGeometryD.Empty();
-	private SurfaceGeometryD _residualAfterWalls = SurfaceGeometryD.Empty();
-	private SurfaceGeometryD _finalWallCenterArea = SurfaceGeometryD.Empty();
+	private SurfaceGeometryD _gapCandidates = SurfaceGeometryD.Empty;
+	private SurfaceGeometryD _deferredFillResidual = SurfaceGeometryD.Empty;
+	private SurfaceGeometryD _residualAfterWalls = SurfaceGeometryD.Empty;
+	private SurfaceGeometryD _finalWallCenterArea = SurfaceGeometryD.Empty;
 	private int _generatedWallCount;
 	private long _spanStartUM;
 	private long _spanEndUM;

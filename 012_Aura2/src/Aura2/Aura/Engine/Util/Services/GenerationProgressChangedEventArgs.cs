@@ -51,7 +51,7 @@ namespace Aura2.Aura.Engine.Util.Services
                 completedWork,
                 totalWork,
                 message,
-                RunLogDisplayMessages.GetLocalizedStageCode(message),
+                GenerationProgressComposer.ParseStage(message),
                 completedWork,
                 totalWork)
         {
