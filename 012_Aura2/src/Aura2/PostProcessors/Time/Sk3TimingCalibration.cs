@@ -38,8 +38,8 @@ public sealed class Sk3TimingCalibration
         initialTargets.Clear();
         foreach (var row in selected)
         {
-            initialTemperatures[row.Name] = row.Temperature;
-            initialTargets[row.Name] = row.Target;
+            initialTemperatures[row.Heater] = row.Temperature;
+            initialTargets[row.Heater] = row.Target;
         }
     }
 
