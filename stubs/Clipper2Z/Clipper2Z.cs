@@ -104,6 +104,8 @@ namespace Clipper2ZLib
         private readonly List<(PathD path, PathType type, bool open)> paths = new();
 
         public ZCallbackD? ZCallback { get; set; }
+        private long? defaultZ;
+        public long DefaultZ { get => defaultZ ?? 0; set => defaultZ = value; }
         public bool PreserveCollinear { get; set; } = true;
         public bool ReverseSolution { get; set; }
 
@@ -133,7 +135,7 @@ namespace Clipper2ZLib
             var closed = new Lib.PathsD();
             var open = new Lib.PathsD();
             if (!Build().Execute(ByName<Lib.ClipType>(clipType), ByName<Lib.FillRule>(fillRule), closed, open)) return false;
-            var z = new ZAssigner(paths.Select(p => p.path), ZCallback, precision);
+            var z = new ZAssigner(paths.Select(p => p.path), ZCallback, precision, defaultZ);
             solutionClosed.AddRange(closed.Select(z.FromLib));
             solutionOpen.AddRange(open.Select(z.FromLib));
             return true;
@@ -149,7 +151,7 @@ namespace Clipper2ZLib
             var tree = new Lib.PolyTreeD();
             var open = new Lib.PathsD();
             if (!Build().Execute(ByName<Lib.ClipType>(clipType), ByName<Lib.FillRule>(fillRule), tree, open)) return false;
-            var z = new ZAssigner(paths.Select(p => p.path), ZCallback, precision);
+            var z = new ZAssigner(paths.Select(p => p.path), ZCallback, precision, defaultZ);
             CopyTree(tree, polytree, z);
             openPaths.AddRange(open.Select(z.FromLib));
             return true;
@@ -214,10 +216,12 @@ namespace Clipper2ZLib
         private readonly Dictionary<(long, long), long> vertices = new();
         private readonly ZCallbackD? callback;
         private readonly double scale;
+        private readonly long? defaultZ;
 
-        public ZAssigner(IEnumerable<PathD> inputs, ZCallbackD? callback, int precision)
+        public ZAssigner(IEnumerable<PathD> inputs, ZCallbackD? callback, int precision, long? defaultZ = null)
         {
             this.callback = callback;
+            this.defaultZ = defaultZ;
             scale = Math.Pow(10, precision);
             foreach (var path in inputs)
             {
@@ -243,9 +247,10 @@ namespace Clipper2ZLib
             }
             var tolerance = 2.0 / scale;
             var crossing = edges.Where(e => DistanceToSegment(x, y, e.a, e.b) <= tolerance).Take(2).ToList();
-            if (callback != null && crossing.Count == 2)
+            if (crossing.Count == 2 && (callback != null || defaultZ.HasValue))
             {
-                callback(crossing[0].a, crossing[0].b, crossing[1].a, crossing[1].b, ref pt);
+                pt.z = defaultZ ?? 0;
+                callback?.Invoke(crossing[0].a, crossing[0].b, crossing[1].a, crossing[1].b, ref pt);
                 return pt;
             }
             var nearest = edges.Count == 0 ? default : edges

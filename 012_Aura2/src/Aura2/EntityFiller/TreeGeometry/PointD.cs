@@ -95,7 +95,7 @@ public struct PointD : IEquatable<PointD>
     public override readonly bool Equals(object? obj) => obj is PointD point && Equals(point);
 
     /// <inheritdoc/>
-    public override readonly int GetHashCode() => HashCode.Combine(X, Y, Z);
+    public override readonly int GetHashCode() => System.HashCode.Combine(X, Y, Z);
 
     /// <summary>
     /// Adds two points.

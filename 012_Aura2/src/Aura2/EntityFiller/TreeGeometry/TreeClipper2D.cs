@@ -747,6 +747,8 @@ namespace Aura2.EntityFiller.TreeGeometry {
         internal sealed class PrecisionClipper : Clipper2Lib.ClipperD {
             internal PrecisionClipper(int precision) : base(precision) {
             }
+
+            internal new void AddReuseableData(Clipper2Lib.ReuseableDataContainer64 data) => base.AddReuseableData(data);
         }
 
         internal readonly struct ScaledPoint2 {

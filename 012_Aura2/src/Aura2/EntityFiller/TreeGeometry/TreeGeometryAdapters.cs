@@ -11,6 +11,8 @@ namespace Aura2.EntityFiller.TreeGeometry
     {
         OpenPolyline,
         ClosedPolygon,
+        Closed = ClosedPolygon,
+        Contour = ClosedPolygon,
     }
 
     public enum TreeJoinType
