@@ -1,5 +1,6 @@
 using System;
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller;
 

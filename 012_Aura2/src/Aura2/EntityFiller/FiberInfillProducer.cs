@@ -5,6 +5,7 @@ using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using System.Collections.Generic;
 using System.Threading;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller;
 

@@ -7,6 +7,7 @@ using Aura2.SettingsDB.Settings;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller;
 

@@ -7,7 +7,6 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 using Aura2.SettingsDB;
 using Aura2.SettingsDB.Models;
-using static Aura2.Aura.Engine.Layers.PrintLayer.ModelPrintLayer.SupportIsland.SupportIslandFactory;
 
 namespace Aura2.EntityFiller
 {

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller
 {

@@ -9,6 +9,7 @@ using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.EntityFiller.TreeGeometry;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller
 {

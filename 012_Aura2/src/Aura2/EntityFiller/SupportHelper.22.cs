@@ -5,12 +5,6 @@ using Aura2.Geometry;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.EntityFiller.TreeGeometry;
 
-using static Aura2.Converters.Clipper2.PointsToPaths;
-using static Aura2.Converters.Clipper2.PathsToClosedRegions;
-using static Aura2.Converters.Clipper2.PathsToExPolygons;
-using static Aura2.Converters.Clipper2.PolygonToPoints;
-using static Aura2.Converters.Clipper2.Clipping;
-using static Converters.Clipper2.Offseting;
 
 namespace Aura2.EntityFiller
 {

@@ -10,6 +10,7 @@ using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
 using Clipper2Lib;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller {
     public static partial class SupportHelper {

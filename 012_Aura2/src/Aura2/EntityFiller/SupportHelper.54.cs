@@ -2,6 +2,7 @@ using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;
 using Aura2.Slicer;
 using g3;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller
 {

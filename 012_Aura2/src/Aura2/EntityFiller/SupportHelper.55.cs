@@ -8,12 +8,7 @@ using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
 using System.Timers;
-using static Aura2.EntityFiller.InfillGenerationHelper;
-using static Aura2.EntityFiller.SupportGenerationHelper;
-using static LibSlicingLayer.DeviceControlStructure.DcsBlockStepwiseNavigateBaseEntity;
-using static LibSlicingLayer.Enums.Layerheightmakroenum;
-using static LibSlicingLayer.GDICanvasHelper;
-using static LibSlicingLayer.RendererLayerinfo;
+using Aura2.Aura.Models.Enums;
 namespace Aura2.EntityFiller
 {
     public static partial class SupportHelper

@@ -13,6 +13,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using static Aura2.EntityFiller.SkyDelta;
 using static Aura2.EntityFiller.SupportHelper;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller
 {

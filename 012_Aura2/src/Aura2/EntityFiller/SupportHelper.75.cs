@@ -11,6 +11,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using InfillHelperPlastic = Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper.InfillHelperPlastic;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller {
     public static partial class SupportHelper {

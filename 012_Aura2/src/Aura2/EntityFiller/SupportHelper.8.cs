@@ -17,6 +17,7 @@ using System.Collections;
 using Newtonsoft.Json.Linq;
 using g3;
 using System.IO.Compression;
+using Aura2.Aura.Models.Enums;
 
 
 namespace Aura2.EntityFiller;

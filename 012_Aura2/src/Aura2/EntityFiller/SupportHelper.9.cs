@@ -13,6 +13,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Numerics;
 using System.Threading;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller;
 

@@ -6,6 +6,7 @@ using Clipper2Lib;
 using Aura2.Aura.Util.Extensions;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller
 {

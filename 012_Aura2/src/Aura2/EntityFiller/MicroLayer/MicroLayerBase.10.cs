@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller.MicroLayer
 {

@@ -9,8 +9,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
-using static Aura2.FillInfCalculator.FillInfCalculatorHelper;
-using static Aura2.Path.RetractionRamHelper;
 
 namespace Aura2.EntityFiller.MicroLayer
 {

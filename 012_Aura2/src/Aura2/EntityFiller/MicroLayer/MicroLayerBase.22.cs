@@ -8,6 +8,7 @@ using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller.MicroLayer;
 

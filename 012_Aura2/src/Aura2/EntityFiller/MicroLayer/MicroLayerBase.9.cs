@@ -9,6 +9,7 @@ using ClipperLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller.MicroLayer
 {
