@@ -26,8 +26,6 @@ namespace Aura2.EntityFiller
 {
     public partial class SlicedModelsCollection
     {
-        private readonly SessionSet sessionSet;
-
         /// <summary>
         /// Model points must be filled before settings are applied and before per-model filling,
         /// since the later steps read the paths set here.
