@@ -31,10 +31,10 @@ public class Printer : ISetting
     /// Starts as an empty collection so that enumeration works without a null check. The setter
     /// still accepts null.
     /// </summary>
-    public IEnumerable<Slot> Slots { get; set; } = [];
-    public IEnumerable<ExtruderP> ExtruderPs { get; set; } = [];
-    public IEnumerable<ExtruderC> ExtruderCs { get; set; } = [];
-    public IEnumerable<SettingSet> SettingSets { get; set; } = [];
+    public IEnumerable<Slot> Slots { get; set; } = new List<Slot>();
+    public IEnumerable<ExtruderP> ExtruderPs { get; set; } = new List<ExtruderP>();
+    public IEnumerable<ExtruderC> ExtruderCs { get; set; } = new List<ExtruderC>();
+    public IEnumerable<SettingSet> SettingSets { get; set; } = new List<SettingSet>();
 
     /// <summary>
     /// No Over twin exists, so FixChanges and ResetChanges never change the edition.
