@@ -25,6 +25,8 @@ namespace Aura2.Slicer
             set => _maskRule = value;
         }
 
+        public LayupRule LayeringRefferenceRule { get; set; }
+
         public TriangleMask(string name) : base(name)
         {
         }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Aura2.Aura.Models.Entities;
+using Aura2.Geometry;
 
 namespace Aura2.Slicer
 {
