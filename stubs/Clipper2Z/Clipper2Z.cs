@@ -55,6 +55,45 @@ namespace Clipper2ZLib
         public PathsD(IEnumerable<PathD> paths) : base(paths) { }
     }
 
+    public struct Point64
+    {
+        public long X;
+        public long Y;
+        public long Z;
+
+        public Point64(long x, long y, long z = 0)
+        {
+            X = x;
+            Y = y;
+            Z = z;
+        }
+    }
+
+    public class Path64 : List<Point64>
+    {
+        public Path64() { }
+        public Path64(int capacity) : base(capacity) { }
+    }
+
+    public class Paths64 : List<Path64>
+    {
+        public Paths64() { }
+        public Paths64(int capacity) : base(capacity) { }
+    }
+
+    /// <summary>
+    /// Paths prepared once (in integer units) and added to several clippers.
+    /// </summary>
+    public class ReuseableDataContainer64
+    {
+        internal readonly List<(Path64 path, PathType type, bool open)> Paths = new();
+
+        public void AddPaths(Paths64 paths, PathType pt, bool isOpen)
+        {
+            foreach (var path in paths) Paths.Add((path, pt, isOpen));
+        }
+    }
+
     public delegate void ZCallbackD(PointD bot1, PointD top1, PointD bot2, PointD top2, ref PointD intersectPt);
 
     public class PolyPathD : IEnumerable<PolyPathD>
@@ -123,6 +162,16 @@ namespace Clipper2ZLib
         public void AddOpenSubject(PathsD paths) => AddPaths(paths, PathType.Subject, true);
         public void AddClip(PathsD paths) => AddPaths(paths, PathType.Clip);
 
+        /// <summary>
+        /// Adds the container's paths, scaled back from integer units by this clipper's precision.
+        /// </summary>
+        public void AddReuseableData(ReuseableDataContainer64 reuseableData)
+        {
+            double scale = Math.Pow(10, precision);
+            foreach (var (path, type, open) in reuseableData.Paths)
+                AddPath(new PathD(path.Select(p => new PointD(p.X / scale, p.Y / scale, p.Z))), type, open);
+        }
+
         public void Clear() => paths.Clear();
 
         public bool Execute(ClipType clipType, FillRule fillRule, PathsD solutionClosed) =>
@@ -190,6 +239,22 @@ namespace Clipper2ZLib
 
     public static class Clipper
     {
+        /// <summary>
+        /// Multiplies x and y by scale and rounds them to integers; z is kept.
+        /// </summary>
+        public static Paths64 ScalePaths64(PathsD paths, double scale)
+        {
+            var result = new Paths64(paths.Count);
+            foreach (var path in paths)
+            {
+                var scaled = new Path64(path.Count);
+                foreach (var p in path)
+                    scaled.Add(new Point64((long)Math.Round(p.x * scale, MidpointRounding.AwayFromZero), (long)Math.Round(p.y * scale, MidpointRounding.AwayFromZero), p.z));
+                result.Add(scaled);
+            }
+            return result;
+        }
+
         public static double Area(PathD path) => Lib.Clipper.Area(ClipperD.ToLib(path));
 
         public static PointInPolygonResult PointInPolygon(PointD pt, PathD polygon, int precision = 2) =>

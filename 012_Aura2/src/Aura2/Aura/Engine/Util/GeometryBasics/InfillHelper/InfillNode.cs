@@ -77,8 +77,8 @@ public class InfillNode
     {
         var segmentPairConnection = new SegmentPairConnection
         {
-            StartFlagAndSegmentFrom = (from, StartFlag.Start),
-            StartFlagAndSegmentTo = (to, StartFlag.Start),
+            From = (from, StartFlag.Start),
+            To = (to, StartFlag.Start),
         };
         // Dictionary.Add throws if an equal start-to-start pair is already recorded.
         _segmentsForConnection.Add(segmentPairConnection, segmentsForStart);
@@ -89,8 +89,8 @@ public class InfillNode
     {
         var segmentPairConnection = new SegmentPairConnection
         {
-            StartFlagAndSegmentFrom = (from, StartFlag.End),
-            StartFlagAndSegmentTo = (to, StartFlag.End),
+            From = (from, StartFlag.End),
+            To = (to, StartFlag.End),
         };
         _segmentsForConnection.Add(segmentPairConnection, segmentsForEnd);
         InnerConnection = new ReadOnlyDictionary<SegmentPairConnection, List<Segment>>(_segmentsForConnection);
@@ -119,7 +119,7 @@ public class InfillNode
         {
             From = from,
             To = to,
-            SegmentsForConnection = segments,
+            Segments = segments,
         };
         _connections.Add(connection);
         Connections = new ReadOnlyCollection<Connection>(_connections);
@@ -131,7 +131,7 @@ public class InfillNode
         {
             From = (StartFlag.Start, from),
             To = (StartFlag.Start, to, nodeTo),
-            SegmentsForConnection = segments,
+            Segments = segments,
         };
         _connections.Add(connection);
         Connections = new ReadOnlyCollection<Connection>(_connections);
@@ -143,7 +143,7 @@ public class InfillNode
         {
             From = (StartFlag.End, from),
             To = (StartFlag.End, to, nodeTo),
-            SegmentsForConnection = segments,
+            Segments = segments,
         };
         _connections.Add(connection);
         Connections = new ReadOnlyCollection<Connection>(_connections);
