@@ -21,6 +21,8 @@ using Aura.Printing.Domain.BusConsumers.Printer;
 using Aura.Printing.Domain.Repositories;
 using Aura.Printing.Infrastructure;
 using Aura.Printing.Infrastructure.Repositories;
+using Aura.Printing.Infrastructure.Services;
+using Aura.Printing.Domain.Services;
 using Aura.Util;
 using Aura.Util.Bus;
 using Aura.Util.Extensions;
@@ -133,7 +135,7 @@ public static class DependencyRegistration
         services.TryAddScoped<SettingsHubService>();
 
         Console.WriteLine("切片服务初始化");
-        Aura.GUI.Web.Infrastructure.DependencyRegistration.AddAuraWebServices(services, configuration);
+        //TEMP Aura.GUI.Web.Infrastructure.DependencyRegistration.AddAuraWebServices(services, configuration);
 
         Console.WriteLine("用户服务初始化");
         Aura.Identity.Infrastructure.DependencyRegistration.AddIdentityServices(services, configuration);
@@ -148,6 +150,10 @@ public static class DependencyRegistration
 
         services.AddMassTransit(x =>
         {
+            // Identity: the request consumers answer GetNewUsers / GetNewCompanies on either transport.
+            x.AddConsumer<Aura.Identity.Infrastructure.Services.BusConsumers.GetNewUsersConsumer>();
+            x.AddConsumer<Aura.Identity.Infrastructure.Services.BusConsumers.GetNewCompaniesConsumer>();
+
             if (enableRabbitMQ)
             {
                 // User
@@ -301,6 +307,8 @@ public static class DependencyRegistration
                         c.ConfigureRetry();
                         c.ConfigureConsumer<SaveSlicingResultConsumer>(context);
                     });
+
+                    cfg.ConfigureEndpoints(context);
                 });
             }
             else
@@ -327,6 +335,9 @@ public static class DependencyRegistration
             // The hosted service is added only for RabbitMQ. It does not block startup and gives
             // up starting after 5 seconds.
             services.AddMassTransitHostedService(waitUntilStarted: false, startTimeout: TimeSpan.FromSeconds(5));
+            // The printers the connector reports and the queue that hands them their jobs run with it.
+            services.AddHostedService(sp => (PrinterInMemoryService)sp.GetRequiredService<IPrinterInMemoryService>());
+            services.AddHostedService(sp => sp.GetRequiredService<PrintQueueService>());
         }
 
         Console.WriteLine("消息中间件AddMonolithDbContext初始化");

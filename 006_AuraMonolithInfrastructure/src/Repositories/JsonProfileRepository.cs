@@ -30,8 +30,8 @@ public class JsonProfileRepository : IProfileRepository
     public async Task<Profile> DuplicateAsync(ScopedId originId, ScopedId targetId)
     {
         var originProfile = await ReadByIdAsync(originId, isDeep: true);
-        var duplicated = originProfile.DeepCopy(targetId, isDuplicated: false,
-            areIdsEqual: originId.Id == targetId.Id && originId.CompanyId == targetId.CompanyId ? null : false, isDeepChildren: true);
+        var duplicated = originProfile.DeepCopy(targetId, copyProfileMaterials: false,
+            isAP: originId.Id == targetId.Id && originId.CompanyId == targetId.CompanyId ? null : false, applyDefaultsIfMissing: true);
         // The copy keeps the original name only when it gets a new Id.
         if (originId.Id != targetId.Id)
         {

@@ -74,7 +74,7 @@ public class DefaultSettingService : IDefaultSettingService
             // plastics and 3 companies give 30 records, all with no user.
             entities.AddRange(companyIds.SelectMany(companyId =>
                 auraEntities.Select(a => converter(a,
-                    new ScopedId(a.Id, companyId)))));
+                    new ScopedId(a.Id, companyId, null)))));
 
             //include User settings for all users of given companies as well
             if (companyIds.Length > 1)
@@ -146,12 +146,12 @@ public class DefaultSettingService : IDefaultSettingService
 
         #region Profiles
 
-        // enforceKeepId keeps the Aura profile Id, because profile materials and setting sets
+        // The scoped id keeps the Aura profile Id, because profile materials and setting sets
         // refer to profiles by that Id.
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.Profiles,
             converter: (auraProfile, id) =>
-                Monolith.Domain.Entities.Profile.FromAuraModel(id, auraProfile, enforceKeepId: true),
+                Monolith.Domain.Entities.Profile.FromAuraModel(id, auraProfile),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.Profile.OverPropertyNames
         );
 
@@ -175,7 +175,7 @@ public class DefaultSettingService : IDefaultSettingService
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.Slots,
             converter: (auraSlot, id) =>
-                Monolith.Domain.Entities.Slot.FromAuraModel(id, auraSlot),
+                Monolith.Domain.Entities.Slot.FromAuraModel(id, auraSlot, 0),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.Slot.OverPropertyNames
         );
 
@@ -187,7 +187,7 @@ public class DefaultSettingService : IDefaultSettingService
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.ExtruderPs,
             converter: (auraExtruderP, id) =>
-                Monolith.Domain.Entities.ExtruderP.FromAuraModel(id, auraExtruderP),
+                Monolith.Domain.Entities.ExtruderP.FromAuraModel(id, auraExtruderP, 0),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.ExtruderP.OverPropertyNames
         );
 
@@ -195,7 +195,7 @@ public class DefaultSettingService : IDefaultSettingService
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.ExtruderCs,
             converter: (auraExtruderC, id) =>
-                Monolith.Domain.Entities.ExtruderC.FromAuraModel(id, auraExtruderC),
+                Monolith.Domain.Entities.ExtruderC.FromAuraModel(id, auraExtruderC, 0),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.ExtruderC.OverPropertyNames
         );
 
@@ -207,7 +207,7 @@ public class DefaultSettingService : IDefaultSettingService
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.ProfileMaterials,
             converter: (auraPM, id) =>
-                Monolith.Domain.Entities.ProfileMaterial.Create(id, auraPM.ProfileId, auraPM.PlasticId, auraPM.CompositeId));
+                Monolith.Domain.Entities.ProfileMaterial.Create(id, auraPM.ProfileId, auraPM.PlasticId, auraPM.CompositeId, 0));
 
         #endregion
 
@@ -217,7 +217,7 @@ public class DefaultSettingService : IDefaultSettingService
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.SlotExtruderMaterials,
             converter: (auraSE, id) =>
-                Monolith.Domain.Entitites.SlotExtruderMaterialEntity.Create(id, auraSE.PlasticId, auraSE.CompositeId, auraSE.ExtruderCId, auraSE.ExtruderPId, auraSE.SlotId)
+                Monolith.Domain.Entitites.SlotExtruderMaterialEntity.Create(id, auraSE.PlasticId, auraSE.CompositeId, auraSE.ExtruderCId, auraSE.ExtruderPId, auraSE.SlotId, null, 0)
         );
 
         #endregion
@@ -304,7 +304,7 @@ public class DefaultSettingService : IDefaultSettingService
         // The copied profile keeps the source Id so that profile materials and setting sets, which
         // refer to it by Id, still match inside the user's scope.
         await UpsertSettingsAsync<Monolith.Domain.Entities.Profile>(
-            converter: a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), enforceReuseId: true),
+            converter: a => a.DeepCopy(new ScopedId(a.Id, companyId, userId)),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.Profile.OverPropertyNames
         );
 
@@ -324,7 +324,7 @@ public class DefaultSettingService : IDefaultSettingService
 
         //Slots
         await UpsertSettingsAsync<Monolith.Domain.Entities.Slot>(
-            converter: a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), a.PrinterId),
+            converter: a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), a.PrinterId, a.PrinterKey),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.Slot.OverPropertyNames
         );
 
@@ -334,13 +334,13 @@ public class DefaultSettingService : IDefaultSettingService
 
         //ExtruderP
         await UpsertSettingsAsync<Monolith.Domain.Entities.ExtruderP>(
-            converter: a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), a.PrinterId),
+            converter: a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), a.PrinterId, a.PrinterKey),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.ExtruderP.OverPropertyNames
         );
 
         //ExtruderC
         await UpsertSettingsAsync<Monolith.Domain.Entities.ExtruderC>(
-            converter: a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), a.PrinterId),
+            converter: a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), a.PrinterId, a.PrinterKey),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.ExtruderC.OverPropertyNames
         );
 
@@ -351,7 +351,7 @@ public class DefaultSettingService : IDefaultSettingService
         //ProfileMaterials
         await UpsertSettingsAsync<Monolith.Domain.Entities.ProfileMaterial>(
             converter: a => Monolith.Domain.Entities.ProfileMaterial.Create(new ScopedId(a.Id, companyId, userId), 
-                a.ProfileId, a.PlasticId, a.CompositeId));
+                a.ProfileId, a.PlasticId, a.CompositeId, a.ProfileGroupKey));
 
         #endregion
 
@@ -360,7 +360,7 @@ public class DefaultSettingService : IDefaultSettingService
         //SlotExtruderMaterial
         await UpsertSettingsAsync<Monolith.Domain.Entitites.SlotExtruderMaterialEntity>(
             converter: a => Monolith.Domain.Entitites.SlotExtruderMaterialEntity.Create(new ScopedId(a.Id, companyId, userId), 
-                a.PlasticId, a.CompositeId, a.ExtruderCId, a.ExtruderPId, a.SlotId, a.PrinterId)
+                a.PlasticId, a.CompositeId, a.ExtruderCId, a.ExtruderPId, a.SlotId, a.PrinterId, a.SlotKey)
         );
 
         #endregion

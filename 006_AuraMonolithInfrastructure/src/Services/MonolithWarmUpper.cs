@@ -257,7 +257,7 @@ public class MonolithWarmUpper : IHostedService
 				if (response.Old != null && response.Old.Any())
 				{
 					List<DeleteUserServiceData> list2 = new List<DeleteUserServiceData>();
-					RequestResult<IEnumerable<MonolithUser>> requestResult2 = await instance.ReadByIdsAsync(response.Old, _cancellationService.CancellationToken, readCached: false);
+					RequestResult<IEnumerable<MonolithUser>> requestResult2 = await instance.ReadByIdsAsync(response.Old, _cancellationService.CancellationToken, isDeep: false);
 					if (requestResult2.IsOk() && requestResult2.Payload != null && requestResult2.Payload.Any())
 					{
 						foreach (IGrouping<Guid, MonolithUser> item in requestResult2.Payload.GroupBy((MonolithUser a) => a.CompanyId))
@@ -342,7 +342,7 @@ public class MonolithWarmUpper : IHostedService
 		List<Guid> oldUserIds = requestResult.Payload.Except(userIds.Payload).ToList();
 		if (newUserIds.Any())
 		{
-			RequestResult<IEnumerable<MonolithUser>?> requestResult2 = await monolithUserRepository.ReadByIdsAsync(newUserIds, _cancellationToken, readCached: false);
+			RequestResult<IEnumerable<MonolithUser>?> requestResult2 = await monolithUserRepository.ReadByIdsAsync(newUserIds, _cancellationToken, isDeep: false);
 			// Unlike printer stats, a failed read here skips only the creation, and old stats are
 			// still deleted.
 			if (requestResult2.IsOk() && requestResult2.Payload != null)
@@ -396,7 +396,7 @@ public class MonolithWarmUpper : IHostedService
 		List<Guid> oldPrinterIds = requestResult.Payload.Except(printerIds.Payload).ToList();
 		if (newPrintersId.Any())
 		{
-			RequestResult<IEnumerable<Printer>?> requestResult2 = await printerRepository.ReadByIdsAsync(newPrintersId, _cancellationToken, readCached: false);
+			RequestResult<IEnumerable<Printer>?> requestResult2 = await printerRepository.ReadByIdsAsync(newPrintersId, _cancellationToken, isDeep: false);
 			// If the new printers cannot be read, the method returns before the stale-stat
 			// deletion as well.
 			if (!requestResult2.IsOk() || requestResult2.Payload == null)

@@ -21,7 +21,7 @@ public class AuthDbContext : IdentityDbContext<
     IdentityRoleClaim<Guid>,
     IdentityUserToken<Guid>>
 {
-  public AuthDbContext(DbContextOptions options) : base(options)
+  public AuthDbContext(DbContextOptions<AuthDbContext> options) : base(options)
   {
   }
 
