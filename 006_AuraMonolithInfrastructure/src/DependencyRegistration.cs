@@ -135,7 +135,8 @@ public static class DependencyRegistration
         services.TryAddScoped<SettingsHubService>();
 
         Console.WriteLine("切片服务初始化");
-        //TEMP Aura.GUI.Web.Infrastructure.DependencyRegistration.AddAuraWebServices(services, configuration);
+        // Called once 017's DependencyRegistration builds; until then the host registers its hub and limits.
+        // Aura.GUI.Web.Infrastructure.DependencyRegistration.AddAuraWebServices(services, configuration);
 
         Console.WriteLine("用户服务初始化");
         Aura.Identity.Infrastructure.DependencyRegistration.AddIdentityServices(services, configuration);
