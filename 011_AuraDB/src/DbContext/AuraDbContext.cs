@@ -1,6 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using Aura.Models.Entities;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using static Aura.DB.DbContext.ProfileConfiguration;
 
 namespace Aura.DB.DbContext
 {

@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using ProjEntity = Aura.Models.Entities.Project;
+using static Aura.DB.DbContext.ProfileConfiguration;
 
 namespace Aura.DB.DbContext;
 

@@ -6,13 +6,17 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Aura.DB.DbContext
 {
-    public partial class ProjectDbContext : Microsoft.EntityFrameworkCore.DbContext
+    /// <summary>
+    /// The Profiles mapping that AuraDbContext (settings.db) and ProjectDbContext (a project file)
+    /// share.
+    /// </summary>
+    internal static class ProfileConfiguration
     {
         /// <summary>
-        /// Maps Profile onto the Profiles table of a project file, as AuraDbContext maps it in
-        /// settings.db: the Guid key as text, every setting and its Over column by convention.
+        /// Maps Profile onto the Profiles table. The Guid key is stored as text like the other
+        /// settings tables; every setting and its Over column is mapped by convention.
         /// </summary>
-        private void ConfigureProfiles(EntityTypeBuilder<Profile> builder)
+        internal static void ConfigureProfiles(EntityTypeBuilder<Profile> builder)
         {
             builder.ToTable("Profiles");
             builder.HasKey(a => a.Id);
