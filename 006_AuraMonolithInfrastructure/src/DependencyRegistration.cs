@@ -406,7 +406,9 @@ public static class DependencyRegistration
         if (File.Exists(sourcePath))
         {
             var sourceConnectionString = "Data Source=" + sourcePath + ";Cache=Shared";
-            var targetConnectionString = "Data Source=" + targetPath + ";Cache=Shared";
+            // Foreign keys stay off, as the key fix-up after the default upserts expects (a fresh
+            // Microsoft.Data.Sqlite connection would turn them on).
+            var targetConnectionString = "Data Source=" + targetPath + ";Cache=Shared;Foreign Keys=False";
             
             // Copy database if it doesn't exist
             if (!File.Exists(targetPath))

@@ -30,6 +30,9 @@ builder.Services.AddIdentityControllers();
 builder.Services.AddPrintingControllers();
 builder.Services.AddAuraWebControllers().AddMonolithValidation();
 builder.Services.Configure<Microsoft.AspNetCore.Mvc.MvcOptions>(options => options.Conventions.Add(new SettingsRouteConvention()));
+// The contracts' reference types are optional in their bodies (the front end sends null for what it
+// lacks), as they were before the solution turned nullable annotations on.
+builder.Services.Configure<Microsoft.AspNetCore.Mvc.MvcOptions>(options => options.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true);
 builder.Services.AddMediatR(cfg => cfg.RegisterServicesFromAssemblies(
     typeof(Aura.Monolith.Domain.DependencyRegistration).Assembly,
     typeof(Aura.Printing.Domain.DependencyRegistration).Assembly,

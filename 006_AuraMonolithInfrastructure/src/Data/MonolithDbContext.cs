@@ -95,9 +95,11 @@ public partial class MonolithDbContext : DbContext
             .HasConversion(dateTimeConverter);
         builder.Property(a => a.LastSlicingDateTime)
             .HasConversion(dateTimeConverter);
-        // Data is kept out of the table entirely, so it is never loaded or saved through this
-        // context.
-        builder.Ignore(a => a.Data);
+        // Data holds the project data as JSON text; OmitProjectData leaves it out of shallow reads.
+        builder.Property(a => a.Data)
+            .HasConversion(
+                doc => doc.RootElement.GetRawText(),
+                text => System.Text.Json.JsonDocument.Parse(text, default));
         builder.Property(a => a.Thumbnail56);
         builder.Property(a => a.Thumbnail80);
         builder.Property(a => a.Thumbnail256);

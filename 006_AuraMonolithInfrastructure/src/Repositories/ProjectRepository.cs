@@ -156,8 +156,10 @@ public class ProjectRepository : IProjectRepository
         if (cancellationToken.IsCancellationRequested)
             return new RequestResult<AuraMonolith.Project>(DbRequestStatus.OperationCanceled,null);
 
-        // Update marks the whole graph as modified, so every column, Data included, is written.
+        // Update marks the whole graph as modified, so every column is written; Data only when the
+        // project holds it (a shallow read leaves it out, and the stored document stays).
         var updated = _monolithDbContext.Update(project);
+        updated.Property(a => a.Data).IsModified = project.Data != null;
 
         await _monolithDbContext.SaveChangesAsync(cancellationToken);
 

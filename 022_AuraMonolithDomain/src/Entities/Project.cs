@@ -43,17 +43,17 @@ public class Project
     [NotMapped] public bool IsSynced { get; set; }
     [NotMapped] public string? ThumbnailPath { get; set; }
 
-    [NotMapped] public IEnumerable<Plastic> Plastics { get; set; } = new List<Plastic>();
-    [NotMapped] public IEnumerable<Composite> Composites { get; set; } = new List<Composite>();
-    [NotMapped] public IEnumerable<ExtruderP> ExtruderPs { get; set; } = new List<ExtruderP>();
-    [NotMapped] public IEnumerable<ExtruderC> ExtruderCs { get; set; } = new List<ExtruderC>();
-    [NotMapped] public IEnumerable<Slot> Slots { get; set; } = new List<Slot>();
-    [NotMapped] public IEnumerable<PrinterProperties> Printers { get; set; } = new List<PrinterProperties>();
-    [NotMapped] public IEnumerable<Profile> Profiles { get; set; } = new List<Profile>();
-    [NotMapped] public IEnumerable<ProfileMaterial> ProfileMaterials { get; set; } = new List<ProfileMaterial>();
-    [NotMapped] public IEnumerable<ProfileGroup>? ProfileGroups { get; set; } = new List<ProfileGroup>();
-    [NotMapped] public IEnumerable<SettingSet> SettingSets { get; set; } = new List<SettingSet>();
-    [NotMapped] public IEnumerable<SlotExtruderMaterialEntity> SlotExtruderMaterials { get; set; } = new List<SlotExtruderMaterialEntity>();
+    public IEnumerable<Plastic> Plastics { get; set; } = new List<Plastic>();
+    public IEnumerable<Composite> Composites { get; set; } = new List<Composite>();
+    public IEnumerable<ExtruderP> ExtruderPs { get; set; } = new List<ExtruderP>();
+    public IEnumerable<ExtruderC> ExtruderCs { get; set; } = new List<ExtruderC>();
+    public IEnumerable<Slot> Slots { get; set; } = new List<Slot>();
+    public IEnumerable<PrinterProperties> Printers { get; set; } = new List<PrinterProperties>();
+    public IEnumerable<Profile> Profiles { get; set; } = new List<Profile>();
+    public IEnumerable<ProfileMaterial> ProfileMaterials { get; set; } = new List<ProfileMaterial>();
+    public IEnumerable<ProfileGroup>? ProfileGroups { get; set; } = new List<ProfileGroup>();
+    public IEnumerable<SettingSet> SettingSets { get; set; } = new List<SettingSet>();
+    public IEnumerable<SlotExtruderMaterialEntity> SlotExtruderMaterials { get; set; } = new List<SlotExtruderMaterialEntity>();
     [NotMapped] public IEnumerable<SpeedyProfileEntity> SpeedyProfiles { get; set; } = new List<SpeedyProfileEntity>();
     [NotMapped] public IEnumerable<ReinForcedProfileEntity> ReinForcedProfiles { get; set; } = new List<ReinForcedProfileEntity>();
     [NotMapped] public IEnumerable<FortifiedProfileEntity> FortifiedProfiles { get; set; } = new List<FortifiedProfileEntity>();

@@ -136,7 +136,7 @@ namespace Aura.Monolith.Domain.Services
                     if (original != null)
                     {
                         template.Key = original.Key;
-                        updateList.Add(template);
+                        await _printerPropertiesRepository.ApplyChangesAsync(original, template);
                     }
                     else
                     {
@@ -200,7 +200,6 @@ namespace Aura.Monolith.Domain.Services
                 // used. A printer that was filtered out as approved is read from the library
                 // instead, and the result is cached in the dictionary for later sets.
                 var templatePrinterKeyById = printers.GroupBy(a => a.Id).ToDictionary(g => g.Key, g => g.First().Key);
-                var updateList = new List<SettingSet>();
                 var addList = new List<SettingSet>();
 
                 foreach (var settingSet in settingSets)
@@ -224,8 +223,11 @@ namespace Aura.Monolith.Domain.Services
                     var template = settingSet.DeepCopy(scopedId, settingSet.PrinterId, templatePrinterKey);
                     if (original != null)
                     {
+                        // The stored row is tracked by this read (and by the printer read before
+                        // it), so the template's values are applied to it rather than attached
+                        // as a second instance with the same Key.
                         template.Key = original.Key;
-                        updateList.Add(template);
+                        await _settingSetRepository.ApplyChangesAsync(original, template);
                     }
                     else
                     {
@@ -233,10 +235,6 @@ namespace Aura.Monolith.Domain.Services
                     }
                 }
 
-                if (updateList.Count > 0)
-                {
-                    await _settingSetRepository.UpdateAsync(updateList);
-                }
                 if (addList.Count > 0)
                 {
                     // New setting sets also go through UpdateAsync, as the printer children do
