@@ -24,6 +24,11 @@ public class AccountStore
     public ConcurrentDictionary<string, Account> Accounts { get; } = new(StringComparer.OrdinalIgnoreCase);
     public ConcurrentDictionary<string, string> RegisterCodes { get; } = new(StringComparer.OrdinalIgnoreCase);
     public ConcurrentDictionary<string, string> ResetCodes { get; } = new(StringComparer.OrdinalIgnoreCase);
+    public ProjectStore Projects { get; } = new();
+
+    /// <summary>The account whose current token the request bears, if any.</summary>
+    public Account? Bearer(string? authorization) =>
+        Accounts.Values.FirstOrDefault(a => a.Token != null && authorization == "Bearer " + a.Token);
 
     public Account? Find(string? email) =>
         email != null && Accounts.TryGetValue(email, out var account) ? account : null;

@@ -1,8 +1,9 @@
-// Stand-in for the cloud account service (a sign-in service) that CONNECT_SERVICE_URL /
-// CloudServiceSetttings:ServiceUrl point at. It keeps accounts and e-mail codes in memory and
-// answers the account paths the identity handlers post to, with the bodies they read.
+// Stand-in for the cloud account and project service (a sign-in service) that CONNECT_SERVICE_URL /
+// CloudServiceSetttings:ServiceUrl point at. It keeps accounts, e-mail codes and uploaded projects in
+// memory and answers the account and project paths the handlers post to, with the bodies they read.
 // A code that the real service would e-mail is written to the console instead.
 using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace CloudService;
 
@@ -74,7 +75,41 @@ public static class CloudServiceApp
         app.MapPost("/api/user/google-third-login", (Body b) => ThirdLogin(store, a => a.GoogleSub, b.Token));
         app.MapPost("/api/user/wechat-third-login", (Body b) => ThirdLogin(store, a => a.WechatOpenId, b.Token));
 
+        // Project paths (CloudServiceSetttings:ProjectLists ... PartDownload); each needs the bearer
+        // token of a signed-in account and sees that account's projects only.
+        app.MapPost("/api/project/list", (HttpRequest request) => WithAccount(store, request, account =>
+            Ok(new { companyId = account.CompanyId, projects = store.Projects.Of(account).Values })));
+        app.MapPost("/api/project/detail", (HttpRequest request, ProjectBody b) => WithAccount(store, request, account =>
+            store.Projects.Detail(account, b.ProjectId) is { } detail ? Ok(detail) : Fail("Project not found")));
+        app.MapPost("/api/project/upload", (HttpRequest request, JsonObject project) => WithAccount(store, request, account =>
+            store.Projects.Upload(account, project) ? Ok() : Fail("Project id missing")));
+        app.MapPost("/api/project/delete", (HttpRequest request, ProjectBody b) => WithAccount(store, request, account =>
+            store.Projects.Delete(account, b.ProjectId) ? Ok() : Fail("Project not found")));
+        app.MapPost("/api/project/upload-part-file", async (HttpRequest request) =>
+        {
+            var account = store.Bearer(request.Headers.Authorization.ToString());
+            if (account == null) return Results.Unauthorized();
+            var form = await request.ReadFormAsync();
+            var file = form.Files["contentProject"];
+            if (file == null || !Guid.TryParse(form["projectId"], out var projectId) || !Guid.TryParse(form["partId"], out var partId))
+                return Results.BadRequest();
+            using var content = new MemoryStream();
+            await file.CopyToAsync(content);
+            return store.Projects.AddFile(account, projectId, partId, form["category"].ToString(), content.ToArray())
+                ? Ok() : Fail("Project not found");
+        });
+        app.MapPost("/api/project/download-part-file", (HttpRequest request, PartBody b) => WithAccount(store, request, account =>
+            store.Projects.File(account, b.ProjectId, b.PartId, b.Category ?? "") is { } content
+                ? Results.File(content, "application/octet-stream")
+                : Results.NotFound()));
+
         return app;
+    }
+
+    private static IResult WithAccount(AccountStore store, HttpRequest request, Func<Account, IResult> answer)
+    {
+        var account = store.Bearer(request.Headers.Authorization.ToString());
+        return account == null ? Results.Unauthorized() : answer(account);
     }
 
     private static IResult ThirdLogin(AccountStore store, Func<Account, string?> subject, string? token)
@@ -104,3 +139,7 @@ public record AdminRole(string? FirstName, string? SecondName, string? Email, st
                         string? GoogleSub, string? WechatOpenId, int? RoleLevel);
 
 public record SignUpBody(string? CompanyName, int Country, string? Address, string? Email, AdminRole AdminRole);
+
+public record ProjectBody(Guid ProjectId);
+
+public record PartBody(Guid ProjectId, Guid PartId, string? Category);

@@ -95,6 +95,8 @@ public class Project
 
     /// <summary>
     /// Reads ProjectData from the Data document, then disposes and drops the document; returns the project.
+    /// The part and mask models are not in the document: each gets the storage path its model is
+    /// written to ("{companyId}/{userId}/{projectId}/{partId}/part.STL", ".../mask.STL").
     /// </summary>
     public Project DeserializeAndDisposeData()
     {
@@ -102,6 +104,9 @@ public class Project
         ProjectData = Data.Deserialize<ProjectData>();
         Data.Dispose();
         Data = null;
+        var prefix = $"{CompanyId}/{UserId}/{Id}";
+        foreach (var part in ProjectData?.Parts ?? []) part.Model ??= $"{prefix}/{part.Id}/part.STL";
+        foreach (var mask in ProjectData?.MaskParts ?? []) mask.Model ??= $"{prefix}/{mask.Id}/mask.STL";
         return this;
     }
 }
