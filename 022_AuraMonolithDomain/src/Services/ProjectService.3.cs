@@ -41,7 +41,6 @@ namespace Aura.Monolith.Domain.Services
             var plastics = plasticEnum.ToList();
             if (plastics.Count > 0)
             {
-                var updateList = new List<Plastic>();
                 var addList = new List<Plastic>();
 
                 foreach (var plastic in plastics)
@@ -52,10 +51,10 @@ namespace Aura.Monolith.Domain.Services
                     if (original != null)
                     {
                         // The library row keeps its own Key. The template is rebuilt from the
-                        // project data and only the Key is taken from the stored record, so the
-                        // update targets the existing row.
+                        // project data and its values are applied to the stored record, which
+                        // this read tracks (a copy with the same Key can't be attached beside it).
                         template.Key = original.Key;
-                        updateList.Add(template);
+                        await _plasticRepository.ApplyChangesAsync(original, template);
                     }
                     else
                     {
@@ -63,11 +62,7 @@ namespace Aura.Monolith.Domain.Services
                     }
                 }
 
-                // Updates run before adds. Neither repository call is made when its list is empty.
-                if (updateList.Count > 0)
-                {
-                    await _plasticRepository.UpdateAsync(updateList);
-                }
+                // Updates run before adds. No repository call is made when the list is empty.
                 if (addList.Count > 0)
                 {
                     await _plasticRepository.AddAsync(addList);
@@ -78,7 +73,6 @@ namespace Aura.Monolith.Domain.Services
             var composites = compositeEnum.ToList();
             if (composites.Count > 0)
             {
-                var updateList = new List<Composite>();
                 var addList = new List<Composite>();
 
                 foreach (var composite in composites)
@@ -89,7 +83,7 @@ namespace Aura.Monolith.Domain.Services
                     if (original != null)
                     {
                         template.Key = original.Key;
-                        updateList.Add(template);
+                        await _compositeRepository.ApplyChangesAsync(original, template);
                     }
                     else
                     {
@@ -97,10 +91,6 @@ namespace Aura.Monolith.Domain.Services
                     }
                 }
 
-                if (updateList.Count > 0)
-                {
-                    await _compositeRepository.UpdateAsync(updateList);
-                }
                 if (addList.Count > 0)
                 {
                     await _compositeRepository.AddAsync(addList);
@@ -109,9 +99,10 @@ namespace Aura.Monolith.Domain.Services
 
             var printerEnum = project.Printers.Where(a => !a.IsBelmetoApproved).GroupBy(a => a.Id).Select(g => g.First());
             var printers = printerEnum.ToList();
+            // The library rows written for these printers, whose Keys the setting sets below hang off.
+            var printerTemplates = new List<PrinterProperties>();
             if (printers.Count > 0)
             {
-                var updateList = new List<PrinterProperties>();
                 var addList = new List<PrinterProperties>();
 
                 var slotTemplates = new List<Slot>();
@@ -133,15 +124,18 @@ namespace Aura.Monolith.Domain.Services
                     template.ExtruderCs = printer.ExtruderCs?.Select(a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), template.Id, template.Key)).ToList() ?? new List<ExtruderC>();
                     template.Slots = printer.Slots?.Select(a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), template.Id, template.Key)).ToList() ?? new List<Slot>();
                     template.SettingSets = printer.SettingSets?.Select(a => a.DeepCopy(new ScopedId(a.Id, companyId, userId), template.Id, template.Key)).ToList() ?? new List<SettingSet>();
+                    printerTemplates.Add(template);
                     if (original != null)
                     {
+                        // The stored printer is tracked by this read, so the template's values
+                        // are applied to it; its children stay the library's own (copies of them
+                        // would carry no Keys and be added a second time).
                         template.Key = original.Key;
                         await _printerPropertiesRepository.ApplyChangesAsync(original, template);
+                        continue;
                     }
-                    else
-                    {
-                        addList.Add(template);
-                    }
+
+                    addList.Add(template);
                     extruderPTemplates.AddRange(template.ExtruderPs);
                     extruderCTemplates.AddRange(template.ExtruderCs);
                     slotTemplates.AddRange(template.Slots);
@@ -151,10 +145,6 @@ namespace Aura.Monolith.Domain.Services
                     semTemplates.AddRange(template.Slots.SelectMany(a => a.SlotExtruderMaterials ?? Enumerable.Empty<SlotExtruderMaterialEntity>()));
                 }
 
-                if (updateList.Count > 0)
-                {
-                    await _printerPropertiesRepository.UpdateAsync(updateList);
-                }
                 if (addList.Count > 0)
                 {
                     await _printerPropertiesRepository.AddAsync(addList);
@@ -162,7 +152,7 @@ namespace Aura.Monolith.Domain.Services
 
                 if (extruderPTemplates.Count > 0)
                 {
-                    // Children are written with UpdateAsync whether or not the printer was new.
+                    // The new printers' children are written with UpdateAsync after their add.
                     // They are deduplicated on the full ScopedId, including ProjectId, so one
                     // child shared by two printers is written once.
                     await _extruderPRepository.UpdateAsync(extruderPTemplates.GroupBy(a => new ScopedId(a.Id, a.CompanyId, a.UserId, a.ProjectId)).Select(g => g.First()));
@@ -196,10 +186,10 @@ namespace Aura.Monolith.Domain.Services
             var settingSets = settingSetEnums?.ToList() ?? new List<SettingSet>();
             if (settingSets.Count > 0)
             {
-                // The lookup is seeded with the printers filtered above, so their project Keys are
-                // used. A printer that was filtered out as approved is read from the library
-                // instead, and the result is cached in the dictionary for later sets.
-                var templatePrinterKeyById = printers.GroupBy(a => a.Id).ToDictionary(g => g.Key, g => g.First().Key);
+                // The lookup is seeded with the library printers written above, so their library
+                // Keys are used. A printer that was filtered out as approved is read from the
+                // library instead, and the result is cached in the dictionary for later sets.
+                var templatePrinterKeyById = printerTemplates.GroupBy(a => a.Id).ToDictionary(g => g.Key, g => g.First().Key);
                 var addList = new List<SettingSet>();
 
                 foreach (var settingSet in settingSets)
@@ -279,7 +269,6 @@ namespace Aura.Monolith.Domain.Services
 
             if (profiles.Count > 0)
             {
-                var updateList = new List<Profile>();
                 var addList = new List<Profile>();
                 foreach (var profile in profiles)
                 {
@@ -291,7 +280,7 @@ namespace Aura.Monolith.Domain.Services
                     if (original != null)
                     {
                         template.Key = original.Key;
-                        updateList.Add(template);
+                        await _profileRepository.ApplyChangesAsync(original, template);
                     }
                     else
                     {
@@ -299,10 +288,6 @@ namespace Aura.Monolith.Domain.Services
                     }
                 }
 
-                if (updateList.Count > 0)
-                {
-                    await _profileRepository.UpdateAsync(updateList);
-                }
                 if (addList.Count > 0)
                 {
                     await _profileRepository.AddAsync(addList);

@@ -45,7 +45,8 @@ namespace Aura.Monolith.Domain.Services
                 check.Close();
             }
 
-            var optionsBuilder = new DbContextOptionsBuilder<ProjectDbContext>().UseSqlite(connectionString);
+            var optionsBuilder = new DbContextOptionsBuilder<ProjectDbContext>().UseSqlite(connectionString)
+                .ConfigureWarnings(w => w.Log(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.PendingModelChangesWarning));
             var sourceDb = new ProjectDbContext(optionsBuilder.Options);
             // Brings the source SQLite file up to the current schema in place, so every query
             // below reads the current entity shapes.

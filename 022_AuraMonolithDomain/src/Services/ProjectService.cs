@@ -107,7 +107,10 @@ namespace Aura.Monolith.Domain.Services
                 }
             }
 
-            var options = new DbContextOptionsBuilder<ProjectDbContext>().UseSqlite(connectionString).Options;
+            // The migrations stand for the schema; the model check EF Core 9+ adds before migrating is
+            // not one the file format had, so it only logs.
+            var options = new DbContextOptionsBuilder<ProjectDbContext>().UseSqlite(connectionString)
+                .ConfigureWarnings(w => w.Log(Microsoft.EntityFrameworkCore.Diagnostics.RelationalEventId.PendingModelChangesWarning)).Options;
             using var context = new ProjectDbContext(options);
 
             // Rows are read only to be written into the export file, so no change tracking is

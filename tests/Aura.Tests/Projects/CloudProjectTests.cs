@@ -30,22 +30,8 @@ public class CloudProjectTests(CloudFixture host)
         await Post("cloud-user/login", new { email = "projects@example.com", password = "p" });
         var user = host.LocalUser();
         Guid company = user.CompanyId, userId = user.Id, part = Guid.NewGuid();
-        await Post("settings/Defaults/ensure-company-defaults", new { CompanyId = company });
-        await Post("settings/Defaults/ensure-company-user-defaults", new { CompanyId = company, UserId = userId });
-        var id = (await Post("Project/create-project", new
-        {
-            ProjectName = "Cloud cube", PrinterId = new { Id = Guid.Parse("00000000-0000-0000-0000-000000000001"), CompanyId = company, UserId = userId },
-            UserId = userId, CompanyId = company
-        })).GetProperty("response").GetProperty("projectId").GetGuid();
+        var (id, path) = await ProjectJobTests.SaveWithCube(_client, company, userId, part);
         var cube = ProjectJobTests.CubeModel();
-        var path = (await Post("Project/upload-part-model", new { ProjectId = id, PartId = part, CompanyId = company, UserId = userId, Model = cube }))
-            .GetProperty("response").GetProperty("path").GetString();
-        await Post("Project/update-project-parts", new
-        {
-            ProjectId = id, Parts = new[] { new { Id = part, Name = "Cube", Type = "STL", Model = path, LayupRules = Array.Empty<object>(),
-                MaskParts = Array.Empty<object>(), MarkerDatas = Array.Empty<object>(), IsEnabled = true, IsLayupsEnabled = false, IsMasksEnabled = false } }
-        });
-        await Post("Project/save-project", new { ProjectId = id, ProjectName = "Cloud cube", UserId = userId, CompanyId = company });
 
         await Post("Project/sync-all-projects", new { UserId = userId, CompanyId = company, Type = 1 });
         var account = host.Cloud.Accounts["projects@example.com"];
@@ -54,10 +40,10 @@ public class CloudProjectTests(CloudFixture host)
         var listed = await Post("Project/read-cloud-projects", new { UserId = userId, CompanyId = company });
         Assert.Contains(id.ToString(), listed.ToString());
 
-        // The local part file is gone; the download brings it back from the cloud.
-        await Post("Project/upload-part-model", new { ProjectId = id, PartId = part, CompanyId = company, UserId = userId, Model = "" });
+        // The local part model is emptied; the download writes it back from the cloud.
+        await ProjectJobTests.UploadCube(_client, company, userId, id, part, "");
         var downloaded = (await Post("Project/download-project", new { Id = id, CompanyId = company, UserId = userId, IncludeThreeMF = false })).GetProperty("response");
-        Assert.Equal("Cloud cube", downloaded.GetProperty("projectName").GetString());
+        Assert.Equal("Cube", downloaded.GetProperty("projectName").GetString());
         Assert.Single(downloaded.GetProperty("projectData").GetProperty("parts").EnumerateArray());
         var read = await Post("Project/read-part-model", new { Path = path });
         Assert.Equal(cube, read.GetProperty("response").GetProperty("model").GetString());

@@ -36,11 +36,10 @@ public class ProjectJobTests(HostFixture host)
         return Convert.ToBase64String(packed.ToArray());
     }
 
-    private async Task<JsonElement> Post(string route, object body)
-    {
-        var response = await _client.PostAsJsonAsync("api/Project/" + route, body);
-        return await Check(route, response);
-    }
+    private Task<JsonElement> Post(string route, object body) => Post(_client, route, body);
+
+    internal static async Task<JsonElement> Post(HttpClient client, string route, object body) =>
+        await Check(route, await client.PostAsJsonAsync("api/Project/" + route, body));
 
     private static async Task<JsonElement> Check(string route, HttpResponseMessage response)
     {
@@ -50,42 +49,46 @@ public class ProjectJobTests(HostFixture host)
         return json;
     }
 
-    private async Task EnsureDefaults()
+    internal static async Task EnsureDefaults(HttpClient client, Guid company, Guid user)
     {
-        await Check("defaults", await _client.PostAsJsonAsync("api/settings/Defaults/ensure-company-defaults", new { CompanyId = _company }));
-        await Check("defaults", await _client.PostAsJsonAsync("api/settings/Defaults/ensure-company-user-defaults", new { CompanyId = _company, UserId = _user }));
+        await Check("defaults", await client.PostAsJsonAsync("api/settings/Defaults/ensure-company-defaults", new { CompanyId = company }));
+        await Check("defaults", await client.PostAsJsonAsync("api/settings/Defaults/ensure-company-user-defaults", new { CompanyId = company, UserId = user }));
     }
 
-    private async Task<JsonElement> CreateProject()
+    /// <summary>Creates a project on the user's printer (the default one, after copying the defaults in).</summary>
+    internal static async Task<JsonElement> CreateProject(HttpClient client, Guid company, Guid user, Guid? printer = null)
     {
-        await EnsureDefaults();
-        var json = await Post("create-project", new
+        if (printer == null) await EnsureDefaults(client, company, user);
+        var json = await Post(client, "create-project", new
         {
-            ProjectName = "Cube", PrinterId = new { Id = Printer, CompanyId = _company, UserId = _user },
-            UserId = _user, CompanyId = _company
+            ProjectName = "Cube", PrinterId = new { Id = printer ?? Printer, CompanyId = company, UserId = user }, UserId = user, CompanyId = company
         });
         return json.GetProperty("response");
     }
 
-    private async Task<string> UploadCube(Guid projectId)
+    internal static async Task<string> UploadCube(HttpClient client, Guid company, Guid user, Guid projectId, Guid part, string model)
     {
-        var json = await Post("upload-part-model", new { ProjectId = projectId, PartId = _part, CompanyId = _company, UserId = _user, Model = CubeModel() });
+        var json = await Post(client, "upload-part-model", new { ProjectId = projectId, PartId = part, CompanyId = company, UserId = user, Model = model });
         return json.GetProperty("response").GetProperty("path").GetString()!;
     }
 
-    /// <summary>Gives the created project the uploaded cube as its one part, then saves it.</summary>
-    private async Task<Guid> SaveWithCube()
+    /// <summary>Gives a new project the uploaded cube as its one part, then saves it.</summary>
+    internal static async Task<(Guid Id, string PartPath)> SaveWithCube(HttpClient client, Guid company, Guid user, Guid part)
     {
-        var id = (await CreateProject()).GetProperty("projectId").GetGuid();
-        var path = await UploadCube(id);
-        await Post("update-project-parts", new
+        var id = (await CreateProject(client, company, user)).GetProperty("projectId").GetGuid();
+        var path = await UploadCube(client, company, user, id, part, CubeModel());
+        await Post(client, "update-project-parts", new
         {
-            ProjectId = id, Parts = new[] { new { Id = _part, Name = "Cube", Type = "STL", Model = path, LayupRules = Array.Empty<object>(),
+            ProjectId = id, Parts = new[] { new { Id = part, Name = "Cube", Type = "STL", Model = path, LayupRules = Array.Empty<object>(),
                 MaskParts = Array.Empty<object>(), MarkerDatas = Array.Empty<object>(), IsEnabled = true, IsLayupsEnabled = false, IsMasksEnabled = false } }
         });
-        await Post("save-project", new { ProjectId = id, ProjectName = "Cube", UserId = _user, CompanyId = _company });
-        return id;
+        await Post(client, "save-project", new { ProjectId = id, ProjectName = "Cube", UserId = user, CompanyId = company });
+        return (id, path);
     }
+
+    private Task<JsonElement> CreateProject() => CreateProject(_client, _company, _user);
+
+    private async Task<Guid> SaveWithCube() => (await SaveWithCube(_client, _company, _user, _part)).Id;
 
     [Fact]
     public async Task A_project_is_created_from_the_user_printer()
@@ -99,7 +102,7 @@ public class ProjectJobTests(HostFixture host)
     [Fact]
     public async Task A_part_model_is_uploaded_and_read_back()
     {
-        var path = await UploadCube((await CreateProject()).GetProperty("projectId").GetGuid());
+        var path = await UploadCube(_client, _company, _user, (await CreateProject()).GetProperty("projectId").GetGuid(), _part, CubeModel());
         var json = await Post("read-part-model", new { Path = path });
         Assert.Equal(CubeModel(), json.GetProperty("response").GetProperty("model").GetString());
     }
@@ -113,8 +116,8 @@ public class ProjectJobTests(HostFixture host)
         Assert.Equal(_part, part.GetProperty("id").GetGuid());
     }
 
-    [Fact]
-    public async Task A_project_exported_to_3mf_imports_with_its_part_and_settings()
+    /// <summary>Exports the saved cube project to 3MF and imports the file as a new project.</summary>
+    private async Task<(Guid Exported, JsonElement Imported)> RoundTripThrough3MF()
     {
         var id = await SaveWithCube();
         var export = await _client.PostAsJsonAsync("api/Project/export-3mf", new { UserId = _user, CompanyId = _company, ProjectId = id, SaveFile = false });
@@ -127,9 +130,43 @@ public class ProjectJobTests(HostFixture host)
             { new StringContent(_user.ToString()), "userId" }, { new StringContent(_company.ToString()), "companyId" },
             { new ByteArrayContent(exported.GetProperty("fileData").GetBytesFromBase64()), "file", "cube.3mf" }
         };
-        var imported = (await Check("import-3mf", await _client.PostAsync("api/Project/import-3mf", form))).GetProperty("response");
+        return (id, (await Check("import-3mf", await _client.PostAsync("api/Project/import-3mf", form))).GetProperty("response"));
+    }
+
+    [Fact]
+    public async Task A_project_exported_to_3mf_imports_with_its_part_and_settings()
+    {
+        var (id, imported) = await RoundTripThrough3MF();
         Assert.NotEqual(id, imported.GetProperty("projectId").GetGuid());
         Assert.Single(imported.GetProperty("projectData").GetProperty("parts").EnumerateArray());
         Assert.Equal(Printer, imported.GetProperty("projectSettings").GetProperty("printers").EnumerateArray().Single().GetProperty("id").GetGuid());
+    }
+
+    [Fact]
+    public async Task Presets_of_a_project_on_an_approved_printer_are_refused()
+    {
+        var id = await SaveWithCube();
+        var response = await _client.PostAsJsonAsync("api/Project/export-project-preset",
+            new { UserId = _user, CompanyId = _company, ProjectId = id, ExportPath = Path.Combine(host.DataFolder, id + ".zip") });
+        var json = await response.Content.ReadFromJsonAsync<JsonElement>();
+        Assert.False(json.GetProperty("success").GetBoolean());
+        Assert.Equal("COMMON_400_VALIDATION_FAILED", json.GetProperty("errorCode").GetString());
+    }
+
+    [Fact]
+    public async Task Projects_are_created_on_the_user_own_printer()
+    {
+        // The copy is not approved, so each create writes the project's printer back onto the
+        // user's row (once: the second create finds one row per setting, not two).
+        await EnsureDefaults(_client, _company, _user);
+        var copy = Guid.NewGuid();
+        await Check("create-printer", await _client.PostAsJsonAsync("api/settings/Printer/create-printer", new
+        {
+            OriginId = new { Id = Printer, CompanyId = _company, UserId = _user }, TargetId = new { Id = copy, CompanyId = _company, UserId = _user },
+            CompanyId = _company, UserId = _user
+        }));
+        await CreateProject(_client, _company, _user, copy);
+        var project = await CreateProject(_client, _company, _user, copy);
+        Assert.Equal(copy, project.GetProperty("projectSettings").GetProperty("printers").EnumerateArray().Single().GetProperty("id").GetGuid());
     }
 }
