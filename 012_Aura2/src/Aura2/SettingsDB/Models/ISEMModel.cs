@@ -11,6 +11,21 @@ public interface ISEMModel : INotifyPropertyChanged
     SlotSettings Slot { get; }
     void Dispose();
 
+    /// <summary>
+    /// The GUID of the slot-extruder-material record; Id is the name the session reads it under.
+    /// </summary>
+    Guid GUID { get; }
+    Guid Id => GUID;
+
+    bool IsTempSemSettings { get; }
+    bool IsTemp => IsTempSemSettings;
+
+    /// <summary>
+    /// The material the slot holds, under the names the session model reads it.
+    /// </summary>
+    IMaterial? Data => Material;
+    IMaterial? SemModel => Material;
+
     IExtruder? GetExtruderModel() => Extruder;
     IMaterial? GetMaterialModel() => Material;
 
@@ -18,6 +33,11 @@ public interface ISEMModel : INotifyPropertyChanged
     /// Identifies the model by the number of its slot.
     /// </summary>
     SEMId ID => new SEMId(Slot.SlotNumber);
+
+    /// <summary>
+    /// Models are the same material slot when their slot numbers match (SEMModel.SlotIndexComparer).
+    /// </summary>
+    static IEqualityComparer<ISEMModel> Comparer => SEMModel.SlotIndexComparer;
 }
 
 /// <summary>

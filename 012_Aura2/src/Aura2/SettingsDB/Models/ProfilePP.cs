@@ -1,6 +1,7 @@
 using System;
 using IExtrusionCalculator = Aura2.Settings.IExtrusionCalculator;
 using Aura2.SettingsDB.Enums;
+using Aura2.Aura.Models.Enums;
 using Aura2.SettingsDB.Helpers;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.PrintSettings;
@@ -13,7 +14,7 @@ namespace Aura2.SettingsDB.Models
     /// helper setters on this instance rather than returning them, so callers read the public
     /// properties after a calculation has run.
     /// </summary>
-    public class ProfilePP : ProfileTotal
+    public partial class ProfilePP : ProfileTotal
     {
         /// <summary>
         /// Name strings are looked up from the string table once, in the static constructor, the

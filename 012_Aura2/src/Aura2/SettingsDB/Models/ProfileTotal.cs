@@ -16,7 +16,7 @@ using Aura2.Aura.Models.Enums;
 
 namespace Aura2.SettingsDB.Models;
 
-public abstract class ProfileTotal
+public abstract partial class ProfileTotal
 {
     public virtual bool GenerateBrim { get; protected set; } = false;
         
@@ -476,7 +476,7 @@ public abstract class ProfileTotal
     
     public virtual TreeSupportGenerationMode TreeSupportMode { get; protected set; }
     
-    public virtual ClassicSupportGenerationMode ClassicSupportMode { get; protected set; } = ClassicSupportGenerationMode.Fast;
+    public virtual ClassicSupportGenerationMode ClassicSupportMode { get; protected set; } = ClassicSupportGenerationMode.HYBRID;
     
     public virtual bool TreeSupportCriticalRegionsOnly { get; protected set; } = false;
     
@@ -502,7 +502,7 @@ public abstract class ProfileTotal
     
     public virtual double OrganicTreeSupportBodyFillAngleStep { get; protected set; } = 60d;
     
-    public virtual TreeSupportGenerationMode OrganicTreeSupportMode { get; protected set; } = TreeSupportGenerationMode.Optimal;	
+    public virtual TreeSupportGenerationMode OrganicTreeSupportMode { get; protected set; } = TreeSupportGenerationMode.HYBRID;	
     
     public virtual double OrganicTreeSupportExpansion { get; protected set; }
     
@@ -583,7 +583,7 @@ public abstract class ProfileTotal
     /// the classic threshold angle. A quality override of the support type, when present, takes
     /// priority over CurrentSupportType.
     /// </summary>
-    public virtual double SupportAngleDegree => (QualityOverrideProfile.HasValueTotal(Instance.QualityOverrideProfile, x => x.SupportType, out SupportType st, false) ? st : CurrentSupportType) == SupportType.Normal ? 
+    public virtual double SupportAngleDegree => (QualityOverrideProfile.HasValueTotal(Instance.QualityOverrideProfile, x => x.SupportType, out SupportType st, false) ? st : CurrentSupportType) == SupportType.NORMAL ? 
         TreeSupportThresholdAngle :
         (double)SupportThresholdAngleDegree;
     public virtual double SupportTopInterfaceSpacing { get; protected set; }
@@ -619,7 +619,7 @@ public abstract class ProfileTotal
     /// <summary>
     /// Support is limited to the build plate only when the effective support type is Shell.
     /// </summary>
-    public virtual bool SupportOnBuildPlateOnly => (QualityOverrideProfile.HasValueTotal(Instance.QualityOverrideProfile, x => x.SupportType, out SupportType a, false) ? a : CurrentSupportType) == SupportType.Shell;
+    public virtual bool SupportOnBuildPlateOnly => (QualityOverrideProfile.HasValueTotal(Instance.QualityOverrideProfile, x => x.SupportType, out SupportType a, false) ? a : CurrentSupportType) == SupportType.SHELL;
     public virtual int SupportThresholdAngleDegree { get; protected set; }
     public virtual bool ClassicSupportUseIndependentLayerHeight { get; protected set; } = false;				
     public virtual double ClassicSupportMinLayerHeight { get; protected set; }
@@ -632,18 +632,18 @@ public abstract class ProfileTotal
         QualityOverrideProfile.HasValueTotal(Instance.QualityOverrideProfile, x => x.SupportType, out SupportType st, false)
             ? st switch
             {
-                SupportType.Normal => TreeSupportUseIndependentLayerHeight,
-                SupportType.TreeSupportNormal => TreeSupportUseIndependentLayerHeight,
-                SupportType.Shell => ClassicSupportUseIndependentLayerHeight,
-                SupportType.Hybrid => ClassicSupportUseIndependentLayerHeight,
+                SupportType.NORMAL => TreeSupportUseIndependentLayerHeight,
+                SupportType.TREE => TreeSupportUseIndependentLayerHeight,
+                SupportType.SHELL => ClassicSupportUseIndependentLayerHeight,
+                SupportType.HYBRID => ClassicSupportUseIndependentLayerHeight,
                 _ => TreeSupportUseIndependentLayerHeight
             }
             : CurrentSupportType switch
             {
-                SupportType.Normal => TreeSupportUseIndependentLayerHeight,
-                SupportType.TreeSupportNormal => TreeSupportUseIndependentLayerHeight,
-                SupportType.Shell => ClassicSupportUseIndependentLayerHeight,
-                SupportType.Hybrid => ClassicSupportUseIndependentLayerHeight,
+                SupportType.NORMAL => TreeSupportUseIndependentLayerHeight,
+                SupportType.TREE => TreeSupportUseIndependentLayerHeight,
+                SupportType.SHELL => ClassicSupportUseIndependentLayerHeight,
+                SupportType.HYBRID => ClassicSupportUseIndependentLayerHeight,
                 _ => TreeSupportUseIndependentLayerHeight
             };
     public virtual bool ClassicSupportRemoveSmallOverhang { get; protected set; }
@@ -651,7 +651,7 @@ public abstract class ProfileTotal
 
     /* Hybrid Support */
     /* Common Settings */
-    public virtual TreeSupportGenerationMode HybridSupportMode { get; protected set; } = TreeSupportGenerationMode.Optimal;
+    public virtual TreeSupportGenerationMode HybridSupportMode { get; protected set; } = TreeSupportGenerationMode.HYBRID;
     public virtual bool HybridSupportOnBuildPlateOnly { get; protected set; } = false;
     public virtual int HybridSupportThresholdAngleDegree { get; protected set; } = 30;
     public virtual bool HybridSupportCriticalRegionsOnly { get; protected set; } = false;
@@ -756,13 +756,13 @@ public abstract class ProfileTotal
     protected ProfileTotal(ProfileTotal profile, MaskRule mask)
     {
         SetProfileTotal(profile);
-        if (mask.MaskType.Total == MaskType.Full)
+        if (mask.MaskType.Total == MaskType.FULL_MASK)
         {
             // A Full mask applies everything an Internal mask does, plus the outer perimeter count
             // and the top and bottom solid layer counts.
             SetFullMask(mask);
         }
-        else if (mask.MaskType.Total == MaskType.Internal)
+        else if (mask.MaskType.Total == MaskType.INTERNAL_MASK)
         {
             SetInternalMask(mask);
         }
@@ -1215,32 +1215,32 @@ public abstract class ProfileTotal
         // it and the stored InfillFType stayed unchanged. Only the fields of that one pattern are
         // overridden.
         var fiberInfillType = layupRule.InfillFType.Total;
-        if (fiberInfillType == FiberInfillType.Solid)
+        if (fiberInfillType == FiberInfillType.SOLID)
         {
             if (layupRule.InfillFSolidAngleList.HasValue) InfillFSolidAngleList = layupRule.InfillFSolidAngleList.Total;
         }
 
-        if (fiberInfillType == FiberInfillType.Rhombic)
+        if (fiberInfillType == FiberInfillType.CELLULAR_RHOMBIC)
         {
             if (layupRule.InfillFRhombicFillDensity.HasValue) InfillFRhombicFillDensity = layupRule.InfillFRhombicFillDensity.Total;
             if (layupRule.InfillFRhombicFirstRibAngle.HasValue) InfillFRhombicFirstRibAngle = layupRule.InfillFRhombicFirstRibAngle.Total;
             if (layupRule.InfillFRhombicSecondRibAngle.HasValue) InfillFRhombicSecondRibAngle = layupRule.InfillFRhombicSecondRibAngle.Total;
         }
 
-        if (fiberInfillType == FiberInfillType.Isogrid)
+        if (fiberInfillType == FiberInfillType.CELLULAR_ISOGRID)
         {
             if (layupRule.InfillFIsogridFillDensity.HasValue) InfillFIsogridFillDensity = layupRule.InfillFIsogridFillDensity.Total;
             if (layupRule.InfillFIsogridFillAngle.HasValue) InfillFIsogridFillAngle = layupRule.InfillFIsogridFillAngle.Total;
         }
 
-        if (fiberInfillType == FiberInfillType.Anisogrid)
+        if (fiberInfillType == FiberInfillType.CELLULAR_ANISOGRID)
         {
             if (layupRule.InfillFAnisogridFillDensity.HasValue) InfillFAnisogridFillDensity = layupRule.InfillFAnisogridFillDensity.Total;
             if (layupRule.InfillFAnisogridFillAngle.HasValue) InfillFAnisogridFillAngle = layupRule.InfillFAnisogridFillAngle.Total;
             if (layupRule.InfillFAnisogridRibsAngle.HasValue) InfillFAnisogridRibsAngle = layupRule.InfillFAnisogridRibsAngle.Total;
         }
 
-        if (fiberInfillType == FiberInfillType.Tetragrid)
+        if (fiberInfillType == FiberInfillType.CELLULAR_TETRAGRID)
         {
             if (layupRule.InfillFTetragridFillDensity.HasValue) InfillFTetragridFillDensity = layupRule.InfillFTetragridFillDensity.Total;
             if (layupRule.InfillFTetragridFillAngle.HasValue) InfillFTetragridFillAngle = layupRule.InfillFTetragridFillAngle.Total;
@@ -1300,32 +1300,32 @@ public abstract class ProfileTotal
             // As in SetLayupRule, the branch uses the mask's own fiber infill type, not the
             // InfillFType stored on this profile.
             var fiberInfillType = mask.InfillFType.Total;
-            if (fiberInfillType == FiberInfillType.Solid)
+            if (fiberInfillType == FiberInfillType.SOLID)
             {
                 if (mask.InfillFSolidAngleList.HasValue) InfillFSolidAngleList = mask.InfillFSolidAngleList.Total;
             }
 
-            if (fiberInfillType == FiberInfillType.Rhombic)
+            if (fiberInfillType == FiberInfillType.CELLULAR_RHOMBIC)
             {
                 if (mask.InfillFRhombicFillDensity.HasValue) InfillFRhombicFillDensity = mask.InfillFRhombicFillDensity.Total;
                 if (mask.InfillFRhombicFirstRibAngle.HasValue) InfillFRhombicFirstRibAngle = mask.InfillFRhombicFirstRibAngle.Total;
                 if (mask.InfillFRhombicSecondRibAngle.HasValue) InfillFRhombicSecondRibAngle = mask.InfillFRhombicSecondRibAngle.Total;
             }
 
-            if (fiberInfillType == FiberInfillType.Isogrid)
+            if (fiberInfillType == FiberInfillType.CELLULAR_ISOGRID)
             {
                 if (mask.InfillFIsogridFillDensity.HasValue) InfillFIsogridFillDensity = mask.InfillFIsogridFillDensity.Total;
                 if (mask.InfillFIsogridFillAngle.HasValue) InfillFIsogridFillAngle = mask.InfillFIsogridFillAngle.Total;
             }
 
-            if (fiberInfillType == FiberInfillType.Anisogrid)
+            if (fiberInfillType == FiberInfillType.CELLULAR_ANISOGRID)
             {
                 if (mask.InfillFAnisogridFillDensity.HasValue) InfillFAnisogridFillDensity = mask.InfillFAnisogridFillDensity.Total;
                 if (mask.InfillFAnisogridFillAngle.HasValue) InfillFAnisogridFillAngle = mask.InfillFAnisogridFillAngle.Total;
                 if (mask.InfillFAnisogridRibsAngle.HasValue) InfillFAnisogridRibsAngle = mask.InfillFAnisogridRibsAngle.Total;
             }
 
-            if (fiberInfillType == FiberInfillType.Tetragrid)
+            if (fiberInfillType == FiberInfillType.CELLULAR_TETRAGRID)
             {
                 if (mask.InfillFTetragridFillDensity.HasValue) InfillFTetragridFillDensity = mask.InfillFTetragridFillDensity.Total;
                 if (mask.InfillFTetragridFillAngle.HasValue) InfillFTetragridFillAngle = mask.InfillFTetragridFillAngle.Total;
@@ -1473,7 +1473,7 @@ public abstract class ProfileTotal
 
             // The three lists go into the exception as well as into the message, so callers can
             // act on them without parsing text.
-            throw new ProfileMappingException(message.ToString(), missing, nullValues, errors);
+            throw new ProfileDataIncompleteException(message.ToString(), missing, nullValues, errors);
         }
     }
 

@@ -151,7 +151,7 @@ public class SessionModel : ISessionModel
             // When the session counts as temporary the id is not written, so the stored session
             // settings keep the last non-temporary printer.
             if (!GetIsTempAndRefresh())
-                SessionSettings.SetPrinterId(printer?.Id);
+                SessionSettings.SetPrinterId(printer?.GUID);
 
             OnPropertyChanged();
         }
@@ -179,7 +179,7 @@ public class SessionModel : ISessionModel
             profile = value;
             // Same rule as Printer: a temporary session never overwrites the stored profile id.
             if(!GetIsTempAndRefresh())
-                SessionSettings.SetProfileId(profile?.Id);
+                SessionSettings.SetProfileId(profile?.GUID);
 
             OnPropertyChanged();
         }
@@ -285,8 +285,8 @@ public class SessionModel : ISessionModel
         if (GetIsTempAndRefresh())
             return;
 
-        SessionSettings.SetPrinterId(Printer?.Id);
-        SessionSettings.SetProfileId(Profile?.Id);
+        SessionSettings.SetPrinterId(Printer?.GUID);
+        SessionSettings.SetProfileId(Profile?.GUID);
         SessionSettings.SetInset0Id(Inset0Slot?.Id);
         SessionSettings.SetInsetPlasticId(InsetPlasticSlot?.Id);
         SessionSettings.SetInfillSolidId(InfillSolidSlot?.Id);

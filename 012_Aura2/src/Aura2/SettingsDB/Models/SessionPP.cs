@@ -79,9 +79,9 @@ namespace Aura2.SettingsDB.Models
             {
                 // Every material must be plastic or composite. Any other material type stops
                 // construction with an exception.
-                if (em.Material is MaterialP)
+                if (em.Material is PlasticSettings)
                     CurrentSessionPSEMs.Add((ISEMPPPlastic)SEM.CreateOneInstance(em, index++));
-                else if (em.Material is MaterialC)
+                else if (em.Material is CompositeSettings)
                     CurrentSessionCSEMs.Add((ISEMPPComposite)SEM.CreateOneInstance(em, index++, startI++));
                 else
                     throw new Exception("!");

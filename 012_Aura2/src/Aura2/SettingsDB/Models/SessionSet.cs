@@ -38,7 +38,7 @@ namespace Aura2.SettingsDB.Models
         public PrintModes CurrentSliceType => _settings.CurrentSliceType;
 
         public bool AllowsPlasticOutput => PPType == PostprocessorType.PostprocessorX4C;
-        public PostprocessorType PPType => _settings.Printer.Postprocessor.Total;
+        public PostprocessorType PPType => _settings.Printer.PostprocessorType.Total;
         public virtual List<ISEMPPComposite> CurrentSessionCSEMs => _settings.CurrentSessionCSEMs;
 
         public virtual List<ISEMPPPlastic> CurrentSessionPSEMs => _settings.CurrentSessionPSEMs;
@@ -59,7 +59,7 @@ namespace Aura2.SettingsDB.Models
             // resolved from them.
             _settings = SessionSetFactory.GetSessionSet(session, edition, currentSliceType);
 
-            Profile = ProfileFactory.GetProfile(_settings, session.ProfileName);
+            Profile = ProfileFactory.GetProfile(_settings, session.Profile);
             // Must run after Profile is assigned, since every size is read from Profile.
             EntitySizes = EntitySizesPath();
         }

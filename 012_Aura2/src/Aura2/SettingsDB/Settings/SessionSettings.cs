@@ -14,7 +14,7 @@ namespace Aura2.SettingsDB.Settings;
 /// each by GUID only.
 /// </summary>
 [TableName("Session")]
-public class SessionSettings : BaseSettingsContainer
+public partial class SessionSettings : BaseSettingsContainer
 {
     /// <summary>
     /// Every reference is nullable: a null GUID means the session has nothing assigned for that

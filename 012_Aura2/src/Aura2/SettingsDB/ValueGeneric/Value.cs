@@ -195,6 +195,11 @@ namespace Aura2.SettingsDB.ValueGeneric
 		[JsonIgnore]
 		public bool Exists => BaseValue != null || OverrideValue != null;
 
+		/// <summary>
+		/// A rule or mask value stands for its field (the same test as Exists).
+		/// </summary>
+		public bool HasValue => Exists;
+
 		public void Fix() => FixChanges();
 
 		/// <summary>

@@ -8,6 +8,7 @@ namespace Aura2.Aura.Models.Enums
         MARLIN = 0, 
         PROM = 1,
         NOVA = 2,
-        SK3 = 3
+        SK3 = 3,
+        PostprocessorX4C = 4
     }
 }

@@ -6,6 +6,8 @@ namespace Aura2.Aura.Models.Enums
     public enum SupportType
     {
         NORMAL,  //Обычная 
-        TREE   //Древовидная 
+        TREE,   //Древовидная 
+        SHELL,
+        HYBRID
     }
 }

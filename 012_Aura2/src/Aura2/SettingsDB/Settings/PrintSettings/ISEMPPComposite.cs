@@ -5,5 +5,6 @@ public interface ISEMPPComposite : ISEMPP
     CompositeSettings Composite { get; }
     IExtruder Extruder { get; }
     ExtruderCSettings ExtruderC { get; }
-    int SlotIndex { get; }
+    Aura2.SettingsDB.Models.ISEMModel EM { get; }
+    CompositeSettings Material => Composite;
 }

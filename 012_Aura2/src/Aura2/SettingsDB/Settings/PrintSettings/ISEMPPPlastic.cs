@@ -4,5 +4,5 @@ public interface ISEMPPPlastic : ISEMPP
 {
     IExtruder Extruder { get; }
     PlasticSettings Plastic { get; }
-    int SlotIndex { get; }
+    Aura2.SettingsDB.Models.ISEMModel EM { get; }
 }

@@ -35,6 +35,12 @@ namespace Aura2.SettingsDB.Settings.PrintSettings
 
         public int FiberExtruderIndex { get; private set; }
 
+        /// <summary>
+        /// The session model this slot was built from; SessionPP finds each role's slot by it.
+        /// </summary>
+        [JsonIgnore]
+        public ISEMModel EM { get; private set; }
+
         public int PlasticExtruderIndex { get; private set; }
 
         public int Temperature { get; set; }
@@ -50,6 +56,7 @@ namespace Aura2.SettingsDB.Settings.PrintSettings
             FiberExtruderIndex = fiberExtruderIndex;
             // SlotIndex comes from the model's slot ID, not from either extruder index.
             SlotIndex = model.ID.Slot.Total;
+            EM = model;
             PlasticExtruderIndex = plasticExtruderIndex;
         }
 

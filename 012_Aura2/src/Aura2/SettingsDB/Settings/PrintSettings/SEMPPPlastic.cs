@@ -37,6 +37,12 @@ namespace Aura2.SettingsDB.Settings.PrintSettings
 
         public int ExtruderIndex { get; private set; }
 
+        /// <summary>
+        /// The session model this slot was built from; SessionPP finds each role's slot by it.
+        /// </summary>
+        [JsonIgnore]
+        public ISEMModel EM { get; private set; }
+
         [ExcludeFromCodeCoverage]
         public int Temperature { get; set; }
 
@@ -50,6 +56,7 @@ namespace Aura2.SettingsDB.Settings.PrintSettings
             Plastic = (PlasticSettings)model.GetMaterialModel();
             ExtruderIndex = extruderIndex;
             SlotIndex = model.ID.Slot.Total;
+            EM = model;
         }
 
         /// <summary>
