@@ -17,4 +17,5 @@ public class TableNameAttribute : Attribute
 
     // ReSharper disable once MemberCanBePrivate.Global
     public string ValueName { get; set; }
+    public string TableName => ValueName;
 }

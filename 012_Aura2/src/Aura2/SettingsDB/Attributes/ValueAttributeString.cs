@@ -15,4 +15,5 @@ public abstract class ValueAttributeString : Attribute
     public string Value { get; set; }
 
     public string Name => Value;
+    public string DataName => Value;
 }

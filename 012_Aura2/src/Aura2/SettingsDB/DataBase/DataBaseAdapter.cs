@@ -18,7 +18,7 @@ namespace Aura2.SettingsDB.DataBase;
 /// This keeps one table of settings of type T in memory and saves every change back through the
 /// adapter.
 /// </summary>
-public sealed class DataBaseAdapter<T> 
+public class DataBaseAdapter<T> 
     : IDataBaseAdapter<T>, IDisposable 
     where T : class, IBaseSettings
 {

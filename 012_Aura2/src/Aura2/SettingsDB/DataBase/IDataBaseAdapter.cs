@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 
 namespace Aura2.SettingsDB.DataBase;
 
-public interface IDataBaseAdapter<T>
+public interface IDataBaseAdapter<T> : IDisposable
 {
     ObservableCollection<T> GetAll();
     void AddToDb(T settings);

@@ -48,7 +48,7 @@ public class AdapterFactory : IAdapterFactory
         _pmAdapter = new PMAdapter(new PMSettingsFactory(), _dbUpdateFail);
         _slotExtruderMaterialAdapter = new SlotExtruderMaterialSettingsAdapter(new SlotExtruderMaterialSettingsFactory(), _dbUpdateFail);
 
-        _recentProjectAdapter = new RecentProjectAdapter(new RecentProjectSettingsFactory(), _dbUpdateFail);
+        _recentProjectAdapter = new RecentProjectAdapter(new RecentlyProjectsFactory(), _dbUpdateFail);
 
         // Runs after _profileAdapter is assigned, so the profile adapter receives a built instance
         // rather than null. It is static, so each factory built with this constructor replaces the
@@ -212,9 +212,7 @@ public class PrinterSettingsFactory : ISettingsFactory<PrinterSettings>
 {
     public PrinterSettings CreateSettings(bool isTemp)
     {
-        // Goes through GetInstance rather than a constructor, so whether the result is new or
-        // reused depends on PrinterSettings.
-        return PrinterSettings.GetInstance(isTemp);
+        return new PrinterSettings(isTemp);
     }
 
     public PrinterSettings CreateSettings(Guid parentGuid, bool isTemp)
@@ -224,12 +222,12 @@ public class PrinterSettingsFactory : ISettingsFactory<PrinterSettings>
 
     public PrinterSettings CreateSettings(System.Data.DataRow row)
     {
-        return PrinterSettings.CreateInstance(row);
+        return new PrinterSettings(row);
     }
 
     public PrinterSettings CreateSettings(PrinterSettings settings)
     {
-        return PrinterSettings.CreateInstance(settings);
+        return new PrinterSettings(settings);
     }
 
     public PrinterSettings CreateSettings(PrinterSettings settings, Guid newParentGuid)
@@ -245,7 +243,7 @@ public class CompositeSettingsFactory : ISettingsFactory<CompositeSettings>
 {
     public CompositeSettings CreateSettings(bool isTemp)
     {
-        return CompositeSettings.GetInstance(isTemp);
+        return new CompositeSettings(isTemp);
     }
 
     public CompositeSettings CreateSettings(Guid parentGuid, bool isTemp)
@@ -255,12 +253,12 @@ public class CompositeSettingsFactory : ISettingsFactory<CompositeSettings>
 
     public CompositeSettings CreateSettings(System.Data.DataRow row)
     {
-        return CompositeSettings.CreateInstance(row);
+        return new CompositeSettings(row);
     }
 
     public CompositeSettings CreateSettings(CompositeSettings settings)
     {
-        return CompositeSettings.CreateInstance(settings);
+        return new CompositeSettings(settings);
     }
 
     public CompositeSettings CreateSettings(CompositeSettings settings, Guid newParentGuid)
@@ -270,7 +268,7 @@ public class CompositeSettingsFactory : ISettingsFactory<CompositeSettings>
 }
 
 /// <summary>
-/// Top-level settings. A plain copy goes through CreatePlasticSettings, and re-parenting is not
+/// Top-level settings. A plain copy goes through the copy constructor, and re-parenting is not
 /// supported.
 /// </summary>
 public class PlasticSettingsFactory : ISettingsFactory<PlasticSettings>
@@ -287,12 +285,12 @@ public class PlasticSettingsFactory : ISettingsFactory<PlasticSettings>
 
     public PlasticSettings CreateSettings(System.Data.DataRow row)
     {
-        return PlasticSettings.CreateInstance(row);
+        return new PlasticSettings(row);
     }
 
     public PlasticSettings CreateSettings(PlasticSettings settings)
     {
-        return PlasticSettings.CreatePlasticSettings(settings);
+        return new PlasticSettings(settings);
     }
 
     public PlasticSettings CreateSettings(PlasticSettings settings, Guid newParentGuid)
@@ -318,12 +316,12 @@ public class ProfileSettingsFactory : ISettingsFactory<ProfileSettings>
 
     public ProfileSettings CreateSettings(System.Data.DataRow row)
     {
-        return ProfileSettings.CreateInstance(row);
+        return new ProfileSettings(row);
     }
 
     public ProfileSettings CreateSettings(ProfileSettings settings)
     {
-        return ProfileSettings.CreateInstance(settings);
+        return new ProfileSettings(settings);
     }
 
     public ProfileSettings CreateSettings(ProfileSettings settings, Guid newParentGuid)
@@ -349,7 +347,7 @@ public class SessionSettingsFactory : ISettingsFactory<SessionSettings>
 
     public SessionSettings CreateSettings(System.Data.DataRow row)
     {
-        return SessionSettings.CreateInstance(row);
+        return new SessionSettings(row);
     }
 
     public SessionSettings CreateSettings(SessionSettings settings)
@@ -381,7 +379,7 @@ public class ExtruderPSettingsFactory : ISettingsFactory<ExtruderPSettings>
 
     public ExtruderPSettings CreateSettings(System.Data.DataRow row)
     {
-        return ExtruderPSettings.CreateInstance(row);
+        return new ExtruderPSettings(row);
     }
 
     public ExtruderPSettings CreateSettings(ExtruderPSettings settings)
@@ -391,7 +389,7 @@ public class ExtruderPSettingsFactory : ISettingsFactory<ExtruderPSettings>
 
     public ExtruderPSettings CreateSettings(ExtruderPSettings settings, Guid newParentGuid)
     {
-        return ExtruderPSettings.GetInstance(settings, newParentGuid);
+        return new ExtruderPSettings(settings, newParentGuid);
     }
 }
 
@@ -413,7 +411,7 @@ public class ExtruderCSettingsFactory : ISettingsFactory<ExtruderCSettings>
 
     public ExtruderCSettings CreateSettings(System.Data.DataRow row)
     {
-        return ExtruderCSettings.CreateInstance(row);
+        return new ExtruderCSettings(row);
     }
 
     public ExtruderCSettings CreateSettings(ExtruderCSettings settings)
@@ -423,7 +421,7 @@ public class ExtruderCSettingsFactory : ISettingsFactory<ExtruderCSettings>
 
     public ExtruderCSettings CreateSettings(ExtruderCSettings settings, Guid newParentGuid)
     {
-        return ExtruderCSettings.GetInstance(settings, newParentGuid);
+        return new ExtruderCSettings(settings, newParentGuid);
     }
 }
 
@@ -444,7 +442,7 @@ public class SlotSettingsFactory : ISettingsFactory<SlotSettings>
 
     public SlotSettings CreateSettings(System.Data.DataRow row)
     {
-        return SlotSettings.CreateInstance(row);
+        return new SlotSettings(row);
     }
 
     public SlotSettings CreateSettings(SlotSettings settings)
@@ -454,7 +452,7 @@ public class SlotSettingsFactory : ISettingsFactory<SlotSettings>
 
     public SlotSettings CreateSettings(SlotSettings settings, Guid newParentGuid)
     {
-        return SlotSettings.GetInstance(settings, newParentGuid);
+        return new SlotSettings(settings, newParentGuid);
     }
 }
 
@@ -475,7 +473,7 @@ public class SlotExtruderMaterialSettingsFactory : ISettingsFactory<SlotExtruder
 
 public SlotExtruderMaterialSetting CreateSettings(System.Data.DataRow row)
     {
-        return SlotExtruderMaterialSetting.CreateInstance(row);
+        return new SlotExtruderMaterialSetting(row);
     }
 
     public SlotExtruderMaterialSetting CreateSettings(SlotExtruderMaterialSetting settings)
@@ -485,7 +483,7 @@ public SlotExtruderMaterialSetting CreateSettings(System.Data.DataRow row)
 
     public SlotExtruderMaterialSetting CreateSettings(SlotExtruderMaterialSetting settings, Guid newParentGuid)
     {
-        return SlotExtruderMaterialSetting.GetInstance(settings, newParentGuid);
+        return new SlotExtruderMaterialSetting(settings, newParentGuid);
     }
 }
 
@@ -507,7 +505,7 @@ public class PMSettingsFactory : ISettingsFactory<PMSettings>
 
     public PMSettings CreateSettings(System.Data.DataRow row)
     {
-        return PMSettings.CreateInstance(row);
+        return new PMSettings(row);
     }
 
     public PMSettings CreateSettings(PMSettings settings)
@@ -517,7 +515,7 @@ public class PMSettingsFactory : ISettingsFactory<PMSettings>
 
     public PMSettings CreateSettings(PMSettings settings, Guid newParentGuid)
     {
-        return PMSettings.GetInstance(settings, newParentGuid);
+        return new PMSettings(settings, newParentGuid);
     }
 }
 
@@ -538,7 +536,7 @@ public class EntityWithLayupDataFactory : ISettingsFactory<EntityWithLayupData>
 
     public EntityWithLayupData CreateSettings(System.Data.DataRow row)
     {
-        return EntityWithLayupData.CreateInstance(row);
+        return new EntityWithLayupData(row);
     }
 
     public EntityWithLayupData CreateSettings(EntityWithLayupData settings)
@@ -568,12 +566,12 @@ public class LayupRuleFactory : ISettingsFactory<LayupRule>
 
     public LayupRule CreateSettings(System.Data.DataRow row)
     {
-        return LayupRule.CreateInstance(row);
+        return new LayupRule(row);
     }
 
     public LayupRule CreateSettings(LayupRule settings)
     {
-        return LayupRule.CreateInstance(settings);
+        return new LayupRule(settings);
     }
 
     public LayupRule CreateSettings(LayupRule settings, Guid newParentGuid)

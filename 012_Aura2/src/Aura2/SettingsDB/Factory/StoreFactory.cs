@@ -45,22 +45,22 @@ namespace Aura2.SettingsDB.Factory
         {
             // Every store asks the adapter factory for its own adapter, so a type without an
             // adapter fails here while the factory is being built.
-            profileStore = SettingsStore<ProfileSettings, ProfileSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<ProfileSettings>(), new ProfileSettingsFactory());
-            recentProjectStore = SettingsStore<RecentProject, RecentlyProjectsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<RecentProject>(), new RecentlyProjectsFactory());
-            printerStore = SettingsStore<PrinterSettings, PrinterSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<PrinterSettings>(), new PrinterSettingsFactory());
-            pmStore = SettingsStore<PMSettings, PMSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<PMSettings>(), new PMSettingsFactory());
-            plasticStore = SettingsStore<PlasticSettings, PlasticSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<PlasticSettings>(), new PlasticSettingsFactory());
-            slotStore = SettingsStore<SlotSettings , SlotSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<SlotSettings>() , new SlotSettingsFactory());
-            // The session store is built from the same generic store as the others and assigned to
-            // an ISessionStore property, not kept in a private field.
-            SessionStore = SettingsStore<Settings.SessionSettings, SessionSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<SessionSettings>(), new SessionSettingsFactory());
-            compositeStore = SettingsStore<CompositeSettings, CompositeSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<CompositeSettings>(), new CompositeSettingsFactory());
-            extruderCStore = SettingsStore<ExtruderCSettings, ExtruderCSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<ExtruderCSettings>(), new ExtruderCSettingsFactory());
-            extruderPStore = SettingsStore<ExtruderPSettings, ExtruderPSettingsFactory>.CreateFromAdapter(adapterFactory.GetAdapter<ExtruderPSettings>(), new ExtruderPSettingsFactory());
-            slotExtruderMaterialSettingStore = SettingsStore<SlotExtruderMaterialSetting, SlotExtruderMaterialSettingFactory>.CreateFromAdapter(adapterFactory.GetAdapter<SlotExtruderMaterialSetting>(), new SlotExtruderMaterialSettingFactory());
+            profileStore = new SettingsStore<ProfileSettings>(adapterFactory.GetAdapter<ProfileSettings>(), new ProfileSettingsFactory());
+            recentProjectStore = new SettingsStore<RecentProject>(adapterFactory.GetAdapter<RecentProject>(), new RecentlyProjectsFactory());
+            printerStore = new SettingsStore<PrinterSettings>(adapterFactory.GetAdapter<PrinterSettings>(), new PrinterSettingsFactory());
+            pmStore = new SettingsStore<PMSettings>(adapterFactory.GetAdapter<PMSettings>(), new PMSettingsFactory());
+            plasticStore = new SettingsStore<PlasticSettings>(adapterFactory.GetAdapter<PlasticSettings>(), new PlasticSettingsFactory());
+            slotStore = new SettingsStore<SlotSettings>(adapterFactory.GetAdapter<SlotSettings>() , new SlotSettingsFactory());
+            // The session store keeps the one session record over the same adapter factory and is
+            // assigned to an ISessionStore property, not kept in a private field.
+            SessionStore = new SessionStore(adapterFactory.GetAdapter<SessionSettings>(), new SessionSettingsFactory());
+            compositeStore = new SettingsStore<CompositeSettings>(adapterFactory.GetAdapter<CompositeSettings>(), new CompositeSettingsFactory());
+            extruderCStore = new SettingsStore<ExtruderCSettings>(adapterFactory.GetAdapter<ExtruderCSettings>(), new ExtruderCSettingsFactory());
+            extruderPStore = new SettingsStore<ExtruderPSettings>(adapterFactory.GetAdapter<ExtruderPSettings>(), new ExtruderPSettingsFactory());
+            slotExtruderMaterialSettingStore = new SettingsStore<SlotExtruderMaterialSetting>(adapterFactory.GetAdapter<SlotExtruderMaterialSetting>(), new SlotExtruderMaterialSettingsFactory());
             // The export/import helper gets the adapter factory itself rather than any of the
             // stores built above.
-            ExportImportHelper = ExportImportHelperFactory.CreateExportImportHelper(adapterFactory);
+            ExportImportHelper = new ExportImportHelper(adapterFactory);
         }
         //Public Functions
         public ISettingsStore<T> GetSettingStore<T>() where T : class, IBaseSettings
@@ -100,7 +100,7 @@ namespace Aura2.SettingsDB.Factory
         /// </summary>
         public SessionModel CreateSessionModel(PrinterSettings printer, ProfileSettings profile, List<ISEMModel> currentSessionSems)
         {
-            return new SessionModel(SessionStore, printer, profile, currentSessionSems);
+            return new SessionModel(SessionStore.Session, printer, profile, currentSessionSems);
         }
     }
 }

@@ -37,8 +37,8 @@ namespace Aura2.SettingsDB.Stores
 			Session = dataBaseAdapter.GetAll().FirstOrDefault();
 			if (Session == null)
 			{
-				SessionSettings item = sessionSettingsFactory.GetNewSettingsCollection(false);
-				dataBaseAdapter.Add(item);
+				SessionSettings item = sessionSettingsFactory.CreateSettings(false);
+				dataBaseAdapter.AddToDb(item);
 				// Re-read from the database after adding rather than keeping the created item, so
 				// Session is the instance the adapter returns.
 				Session = dataBaseAdapter.GetAll().FirstOrDefault();

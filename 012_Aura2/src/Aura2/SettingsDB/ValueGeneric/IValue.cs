@@ -6,6 +6,8 @@ public interface IValue : INotifyPropertyChanged
 {
     bool Edition { get; set; }
     bool Exists { get; }
+    object BaseValueObject { get; }
+    object OverrideValue { get; }
     bool IsOverriden { get; }
     void ResetToBase();
     void Fix();
