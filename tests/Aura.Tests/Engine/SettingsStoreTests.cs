@@ -17,6 +17,7 @@ public class SettingsStoreTests
         public void WriteToDb(SlotExtruderMaterialSetting settings) => Calls.Add("write");
         public void Update(SlotExtruderMaterialSetting obj) => Calls.Add("update");
         public void Delete(Guid guid) => Calls.Add($"delete {guid}");
+        public void Dispose() { }
     }
 
     private sealed class Factory : ISettingsFactory<SlotExtruderMaterialSetting>
