@@ -17,7 +17,7 @@ namespace Aura2.SettingsDB.Models
     /// settings built in the public constructor; the derived constructors share that same inner
     /// object.
     /// </summary>
-    public class SessionSet : ISessionPP
+    public partial class SessionSet : ISessionPP
     {
         public ProfilePP Profile { get; private set; }
 

@@ -129,7 +129,7 @@ namespace Aura2.SettingsDB.Settings
                 // A property with no Default attribute, or whose default object is null, keeps its
                 // current value.
                 if (defaultValue != null)
-                    property.SetValue(this, defaultValue, null);
+                    property.SetValue(this, defaultValue, (object?)null);
             }
         }
 
@@ -579,6 +579,12 @@ namespace Aura2.SettingsDB.Settings
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(caller));
         }
+
+        /// <summary>
+        /// A change inside one of the stored values (bound by SetPropertyChangedReference) is raised
+        /// as a change of these settings.
+        /// </summary>
+        protected void OnPropertyChanged(object? sender, PropertyChangedEventArgs e) => OnPropertyChanged(e.PropertyName);
 
         public override string ToString()
         {

@@ -1,0 +1,82 @@
+using System.Data.SQLite;
+using Aura2.Aura.Models.Enums;
+using Aura2.SettingsDB.Factory;
+using Aura2.SettingsDB.Migration;
+using Aura2.SettingsDB.Models;
+using Aura2.SettingsDB.Settings;
+using Aura2.SettingsDB.Settings.Profile;
+using Aura2.SettingsDB.ValueGeneric;
+using Edition = Aura2.LM.Enums.Edition;
+
+namespace Aura.Tests.Engine;
+
+public class SessionSettingsTests
+{
+    // Settings built through their row or flag constructors read the licence edition, a hidden
+    // constant; these are built bare, the slot given its index directly.
+    private sealed class Slot : SlotSettings
+    {
+        public Slot(int index) => (SlotIndex, SlotType) = (new ValueMaxMin<int>(index), new ValueSimple<SlotType>(default));
+    }
+
+    private static SEMModel Sem(int slotIndex, IExtruder extruder, IMaterial material) =>
+        new(new SlotExtruderMaterialSetting(), new Slot(slotIndex), extruder, material);
+
+    [Fact]
+    public void Session_set_builds_one_slot_per_material_and_finds_each_role_by_its_model()
+    {
+        var plasticA = Sem(0, new ExtruderPSettings(), new PlasticSettings());
+        var plasticB = Sem(1, new ExtruderPSettings(), new PlasticSettings());
+        var composite = Sem(2, new ExtruderCSettings(), new CompositeSettings());
+        var model = new SessionModel(new PrinterSettings(), new ProfileSettings(),
+            plasticA, plasticA, plasticB, null, plasticB, null, plasticA, null, composite, composite);
+
+        var set = SessionSetFactory.GetSessionSet(model, Edition.OPEN, PrintModes.FORTIFIED);
+
+        Assert.Equal(2, set.CurrentSessionPSEMs.Count);
+        Assert.Single(set.CurrentSessionCSEMs);
+        Assert.Same(set.Inset0Slot, set.InsetPlasticSlot);
+        Assert.Same(set.InfillSolidSlot, set.SupportSlot);
+        Assert.NotSame(set.Inset0Slot, set.InfillSolidSlot);
+        Assert.Null(set.SkirtSlot);
+        Assert.Same(set.InsetFiberSlot, set.InfillFiberSlot);
+        Assert.Equal((0, 1, 2), (set.Inset0Slot.SlotIndex, set.SupportSlot.SlotIndex, set.InsetFiberSlot.SlotIndex));
+        Assert.Equal(PrintModes.FORTIFIED, set.CurrentSliceType);
+    }
+
+    private static (int version, bool ok, List<string> columns) MigrateTo11(string profileColumns)
+    {
+        var path = Path.Combine(Path.GetTempPath(), $"settings-{Guid.NewGuid():N}.db");
+        using var connection = new SQLiteConnection($"Data Source={path};Pooling=False");
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = $"CREATE TABLE Layup (Name VARCHAR); CREATE TABLE Profile ({profileColumns}); " +
+                              "CREATE TABLE ProfileL1X4CInfillFiber (Name VARCHAR);";
+        command.ExecuteNonQuery();
+
+        var version = 10;
+        var ok = Migration10_11.Up(ref version, command);
+
+        command.Transaction = null;
+        command.CommandText = "SELECT name FROM pragma_table_info('Profile') UNION ALL SELECT name FROM pragma_table_info('Layup')";
+        var columns = new List<string>();
+        using (var reader = command.ExecuteReader())
+            while (reader.Read()) columns.Add(reader.GetString(0));
+        return (version, ok, columns);
+    }
+
+    [Fact]
+    public void Migration_step_adds_its_columns_once_and_rolls_back_whole_on_failure()
+    {
+        var fresh = MigrateTo11("Name VARCHAR");
+        Assert.Equal((11, true), (fresh.version, fresh.ok));
+        Assert.Equal(["Name", "ProfileDescI18n", "Level", "Name", "Density"], fresh.columns);
+
+        var again = MigrateTo11("Name VARCHAR, ProfileDescI18n VARCHAR, Level SMALLINT");
+        Assert.Equal((11, true), (again.version, again.ok));
+
+        var broken = MigrateTo11("Name VARCHAR, Level SMALLINT");
+        Assert.Equal((10, false), (broken.version, broken.ok));
+        Assert.DoesNotContain("Density", broken.columns);
+    }
+}
