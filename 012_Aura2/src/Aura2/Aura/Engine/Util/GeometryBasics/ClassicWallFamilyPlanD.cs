@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Geometry = Clipper2Lib;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
+    using Geometry = Clipper2Lib;
     /// <summary>
     /// Wall family in double geometry; Outers and Inners are grouped lists of paths, one inner list
     /// per group.

@@ -5,7 +5,7 @@ public static partial class PolygonHelper
     /// <summary>
     /// CCW comes first, so it is the default (zero) value of ClockWise.
     /// </summary>
-    public enum ClockWise { CCW, CW }
+    public enum ClockWise { CCW, CW, Counterclockwise = CCW, Clockwise = CW }
 
     private enum OverlapFlag
     {

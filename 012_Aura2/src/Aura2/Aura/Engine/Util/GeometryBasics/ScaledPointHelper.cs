@@ -7,6 +7,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
     [ExcludeFromCodeCoverage]
     public static class ScaledPointHelper
     {
+        /// <summary>The difference thisPoint - other.</summary>
+        public static ScaledPoint Sub(this ScaledPoint thisPoint, ScaledPoint other) => thisPoint - other;
+
         public static long Dot(this ScaledPoint thisPoint, ScaledPoint p1) {
             return thisPoint.X * p1.X + thisPoint.Y * p1.Y + thisPoint.Z * p1.Z;
         }

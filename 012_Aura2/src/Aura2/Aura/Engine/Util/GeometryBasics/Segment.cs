@@ -16,6 +16,24 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public ScaledPoint Target { get => End; set => End = value; }
         public ScaledPoint From { get => Start; set => Start = value; }
         public ScaledPoint To { get => End; set => End = value; }
+        public ScaledPoint P0 { get => Start; set => Start = value; }
+        public ScaledPoint P1 { get => End; set => End = value; }
+        public ScaledPoint A { get => Start; set => Start = value; }
+        public ScaledPoint B { get => End; set => End = value; }
+        public ScaledPoint Pointa { get => Start; set => Start = value; }
+        public ScaledPoint Pointb { get => End; set => End = value; }
+        public ScaledPoint StartPoint { get => Start; set => Start = value; }
+        public ScaledPoint EndPoint { get => End; set => End = value; }
+        public ScaledPoint FirstPoint() => Start;
+        public ScaledPoint SecondPoint() => End;
+        public ScaledPoint Finish() => End;
+
+        /// <summary>Moves both ends at once.</summary>
+        public void FromTo(ScaledPoint start, ScaledPoint end)
+        {
+            Start = start;
+            End = end;
+        }
 
         public double ExtrusionWidthCorrection { get; set; } = 1.0;
         public double Density { get; set; } = 1.0;

@@ -72,6 +72,13 @@ public sealed class SurfaceGeometryD
 
   public PathsD CopyPaths() => SurfaceGeometryD.CopyPaths(this._paths);
 
+  /// <summary>The surface's paths (a copy), as CopyPaths gives them.</summary>
+  public PathsD GetPathsD() => this.CopyPaths();
+
+  /// <summary>The surface with its contours cleaned (see SurfaceContourCleanupD.Clean).</summary>
+  public SurfaceGeometryD CleanGeometry(double cleanupDistanceMM, bool rebuildTopology) =>
+    SurfaceContourCleanupD.Clean(this, cleanupDistanceMM, rebuildTopology);
+
     internal List<List<ScaledPoint>> ToScaledPolygons()
     {
         List<List<ScaledPoint>> micronContours = new List<List<ScaledPoint>>(this._paths.Count);

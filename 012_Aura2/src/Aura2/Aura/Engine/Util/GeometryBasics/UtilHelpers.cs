@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Clipper2Lib;
 using Aura2.Geometry;
+using PathsD = Clipper2Lib.PathsD;
+using PathD = Clipper2Lib.PathD;
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
     /// <summary>

@@ -1,7 +1,7 @@
-using Geometry = Clipper2Lib;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
+    using Geometry = Clipper2Lib;
     /// <summary>
     /// A double-precision point paired with a line width in integer micrometres.
     /// </summary>

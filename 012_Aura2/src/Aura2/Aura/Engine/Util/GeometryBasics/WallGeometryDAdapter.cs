@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Geometry = Clipper2Lib;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
+    using Geometry = Clipper2Lib;
     /// <summary>
     /// Converts wall-planning geometry between the integer-scaled points and Clipper2
     /// double-precision paths; scaling multiplies or divides by ExPolygon.SCALING_FACTOR.

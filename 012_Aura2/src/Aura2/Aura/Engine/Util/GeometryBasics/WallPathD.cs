@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Geometry = Clipper2Lib;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
+    using Geometry = Clipper2Lib;
     /// <summary>
     /// A wall path keeps its outline and its per-segment settings side by side; the two lists are
     /// not checked against each other.

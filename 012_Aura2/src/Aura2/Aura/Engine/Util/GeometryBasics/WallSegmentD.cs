@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
-using Geometry = Clipper2Lib;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
+    using Geometry = Clipper2Lib;
     /// <summary>
     /// One wall segment with endpoints in unscaled double units and the extrusion and speed
     /// settings copied from the integer Segment.

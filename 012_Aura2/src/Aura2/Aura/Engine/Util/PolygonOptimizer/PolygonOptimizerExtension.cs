@@ -8,6 +8,18 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
 {
     public static class PolygonOptimizerExtension
     {
+        /// <summary>The polygon's points: the start of every segment, in order.</summary>
+        public static List<ScaledPoint> ConvertThisSegmentListPolyByOneStep(this List<Segment> segments)
+        {
+            return segments.Select(segment => segment.Start).ToList();
+        }
+
+        /// <summary>A new list with the same points, so the caller can take points out of it.</summary>
+        public static List<ScaledPoint> ConvertThisPointListPolyByOneStep(this List<ScaledPoint> points)
+        {
+            return new List<ScaledPoint>(points);
+        }
+
         /// <summary>
         /// Maps each index to its place after rotation. With count 5 and start 2, index 2 maps to 0
         /// and index 0 maps to 3.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using Aura2.Geometry;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Aura2.Geometry;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {

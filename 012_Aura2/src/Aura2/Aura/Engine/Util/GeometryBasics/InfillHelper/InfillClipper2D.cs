@@ -1939,6 +1939,23 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             internal double SampleSpacing => sampleSpacing;
 
             internal Clipper2Lib.ReuseableDataContainer64 ClipContainer => clipContainer;
+
+            /// <summary>
+            /// Throws when the subjects grown by extent no longer fit Clipper's integer range once
+            /// scaled by ScaleFactor.
+            /// </summary>
+            internal void ValidateRange(double extent, string paramName)
+            {
+                if (!hasPoints)
+                {
+                    return;
+                }
+
+                if ((maxAbsCoordinate + extent) * ScaleFactor > long.MaxValue / 4)
+                {
+                    throw new ArgumentOutOfRangeException(paramName);
+                }
+            }
         }
 
         public sealed class PreparedClosedClip
@@ -2025,6 +2042,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                 : base(precision)
             {
             }
+
+            internal new void AddReuseableData(Clipper2Lib.ReuseableDataContainer64 data) => base.AddReuseableData(data);
         }
 
         internal sealed class IntegerClipper : Clipper2Lib.Clipper64

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Aura2.Shared.Common.Common_Components;
 using System.Threading;
 using Aura2.Geometry;
 

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using static Aura2.Aura.Engine.Util.GeometryBasics.DiffClipper;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {

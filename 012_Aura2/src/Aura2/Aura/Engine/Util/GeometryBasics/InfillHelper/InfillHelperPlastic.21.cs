@@ -1,4 +1,4 @@
-using System;using System.Collections.Generic;using System.Linq;using Aura2.Geometry;using g3;using Aura2.Mono;using Aura2.Geometry.IMounting;
+using System;using System.Collections.Generic;using System.Linq;using Aura2.Geometry;using g3;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper{ public partial class InfillHelperPlastic
     {

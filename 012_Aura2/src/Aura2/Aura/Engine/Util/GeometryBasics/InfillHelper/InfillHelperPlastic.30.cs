@@ -2,13 +2,11 @@ using Aura2.Geometry;
 using Aura2.PostProcessors;
 using Clipper2Lib;
 using g3;
-using g3 = global::geometry3Sharp;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using InfillFillRule = Clipper2Lib.FillRule;
 using InfillJoinType = Clipper2Lib.JoinType;
-using InfillOpenPathMode = Clipper2Lib.PathMode;
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper

@@ -42,6 +42,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             pointList = new List<PointD>(points);
         }
         public PathKind Kind => pathKind;
+        public PathKind PathKind => pathKind;
         public int Count => pointList.Count;
         public bool IsReadOnly => false;
         public PointD this[int index]

@@ -76,6 +76,14 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         {
             return X.GetHashCode() ^ Y.GetHashCode();
         }
+        /// <summary>
+        /// The point rounded to whole micrometres (banker's rounding), shifted by the origin.
+        /// </summary>
+        public readonly Aura2.Geometry.ScaledPoint ToScaledPoint(long originXUM = 0, long originYUM = 0)
+        {
+            return new Aura2.Geometry.ScaledPoint((long)Math.Round(X) + originXUM, (long)Math.Round(Y) + originYUM, (long)Math.Round(Z));
+        }
+
         public override readonly string ToString()
         {
             return $"X:{X},Y:{Y},Z:{Z}";
