@@ -42,6 +42,9 @@ namespace Aura2.Aura.Models.Limits
 
         public ValueInfoLimit<int> FanIndex { get => avfb; set => avfb = value; }
 
+        /// <summary>The limits with their default entries (a new object each call).</summary>
+        public static ExtruderPLimits Default() => new ExtruderPLimits();
+
         /// <summary>
         /// Every entry here is gated on the same edition constant, so all extruder settings become
         /// available or unavailable together.

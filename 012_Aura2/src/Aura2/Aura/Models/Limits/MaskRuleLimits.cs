@@ -40,6 +40,9 @@ public class MaskRuleLimits
     public ValueInfoLimit<double> InfillPCellularFillAngle { get; set; }
     public ValueInfoLimit<double> InfillPCellularFillAngleStep { get; set; }
 
+    /// <summary>The mask limits with their default entries (a new object each call).</summary>
+    public static MaskRuleLimits GetFromColumnName() => new MaskRuleLimits();
+
     public MaskRuleLimits()
     {
         // The casts from int to Edition and MaskType are not checked by C#. A constant outside the

@@ -290,6 +290,9 @@ namespace Aura2.Aura.Models.Limits
         /// Every property is assigned here, so none is null after construction. A setting added
         /// above must also be created here, or it stays null.
         /// </summary>
+        /// <summary>The limits with their default entries (a new object each call).</summary>
+        public static ProfileLimits Create() => new ProfileLimits();
+
         public ProfileLimits()
         {
             // The edition of the Edition setting itself is built from the same constant for both
