@@ -1,0 +1,42 @@
+using Aura2.Aura.Engine.Util.GeometryBasics;
+using Aura2.Aura.Engine.Util.PolygonOptimizer;
+using Aura2.Geometry;
+
+namespace Aura.Tests.Engine;
+
+public class GeometryTests
+{
+    private static ScaledPoint P(long x, long y) => new ScaledPoint(x, y, 0L);
+
+    private static List<Segment> Loop(params ScaledPoint[] corners) =>
+        corners.Select((c, i) => new Segment(c, corners[(i + 1) % corners.Length])).ToList();
+
+    [Fact]
+    public void Convex_hull_keeps_the_corners_around_the_lowest_point()
+    {
+        var points = new List<ScaledPoint> { P(5, 5), P(10, 10), P(0, 10), P(10, 0), P(5, 0), P(0, 0) };
+
+        var hull = GrahamScan.GetConvexHull(points);
+
+        Assert.Equal(new[] { P(0, 0), P(0, 10), P(10, 10), P(10, 0), P(0, 0) }, hull);
+    }
+
+    [Fact]
+    public void Orientation_follows_the_signed_area()
+    {
+        var square = new List<ScaledPoint> { P(0, 0), P(10, 0), P(10, 10), P(0, 10) };
+
+        Assert.Equal(PolygonHelper.ClockWise.CCW, PolygonHelper.GetOrientation(square));
+        square.Reverse();
+        Assert.Equal(PolygonHelper.ClockWise.CW, PolygonHelper.GetOrientation(square));
+    }
+
+    [Fact]
+    public void Same_poly_ignores_the_start_corner_but_not_a_moved_corner()
+    {
+        var loop = Loop(P(0, 0), P(10, 0), P(10, 10), P(0, 10));
+
+        Assert.True(loop.IsTheSamePoly(Loop(P(10, 10), P(0, 10), P(0, 0), P(10, 0))));
+        Assert.False(loop.IsTheSamePoly(Loop(P(0, 0), P(10, 0), P(10, 12), P(0, 10))));
+    }
+}
