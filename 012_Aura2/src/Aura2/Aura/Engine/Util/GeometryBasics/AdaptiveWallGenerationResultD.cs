@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using static Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
+using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
