@@ -40,12 +40,12 @@ public static partial class ArcFitter
             // A fit is tried only once the window spans at least five points.
             if (end - start >= 4)
             {
-                if (TryFit(temp, c1, c2, len, ConstantProvider.NumericConstants(51), tolerance, 0.4 * Math.PI))
+                if (ArcSegment.TryFitArc(temp, c1, c2, len, ConstantProvider.NumericConstants(51), tolerance, 0.4 * Math.PI))
                 {
                     (c1, last) = (last, c1);
                     if (end == points.Count - 1)
                     {
-                        result.Add(new PathFittingData(start, end, last.Code == 0 ? EMovePathType.Arc_move_ccw : EMovePathType.Arc_move_cw, last));
+                        result.Add(new PathFittingData(start, end, last.Direction == ArcDirection.ANTICLOCKWISE ? EMovePathType.Arc_move_ccw : EMovePathType.Arc_move_cw, last));
                         start = end;
                     }
                     continue;
@@ -54,7 +54,7 @@ public static partial class ArcFitter
                 // fitted one arc.
                 if (end - start > 4)
                 {
-                    result.Add(new PathFittingData(start, end - 1, last.Code == 0 ? EMovePathType.Arc_move_ccw : EMovePathType.Arc_move_cw, last));
+                    result.Add(new PathFittingData(start, end - 1, last.Direction == ArcDirection.ANTICLOCKWISE ? EMovePathType.Arc_move_ccw : EMovePathType.Arc_move_cw, last));
                     last = new ArcSegment();
                 }
                 else
@@ -93,7 +93,7 @@ public static partial class ArcFitter
     public static void DoArcFittingAndSimplify(ref List<ScaledPoint> points, List<PathFittingData> result, double tolerance)
     {
         if (Math.Abs(tolerance) > EPSILON)
-            DouglasPeucker.Fit(points, result, tolerance);
+            DoArcFitting(points, result, tolerance);
         else
             result.Add(new PathFittingData(0, points.Count - 1, EMovePathType.Linear_move, new ArcSegment()));
 

@@ -26,8 +26,11 @@ namespace Aura2.PostProcessors.Blocks
     public enum ArcDirection : byte
     {
         Arc_Dir_unknow,
+        SPIRAL = Arc_Dir_unknow,
         Arc_Dir_CCW,
+        ANTICLOCKWISE = Arc_Dir_CCW,
         Arc_Dir_CW,
+        CLOCKWISE = Arc_Dir_CW,
         Count
     };
 }

@@ -373,10 +373,10 @@ namespace Aura2.PostProcessors.Blocks
         /// </summary>
         public static Vector3d CalcTangentialVector(Vector3d pos, Vector3d centerPos, bool isCcw)
         {
-            Vector3d v = new Vector3d(centerPos.x - pos.x, centerPos.y - pos.y, 0.0);
+            Vector3d v = new Vector3d(centerPos.X - pos.X, centerPos.Y - pos.Y, 0.0);
             v.Normalize();
 
-            return isCcw ? new Vector3d(v.y, -v.x, 0.0) : new Vector3d(-v.y, v.x, 0.0);
+            return isCcw ? new Vector3d(v.Y, -v.X, 0.0) : new Vector3d(-v.Y, v.X, 0.0);
         }
     }
 }

@@ -330,16 +330,18 @@ public static class ModelArcFitterD
             }
         }
 
-        ModelArcSegmentD fitting = new ModelArcSegmentD();
-        fitting.Center = standardCircle.Center;
-        fitting.Radius = standardCircle.Radius;
-        fitting.Start = startPos;
-        fitting.End = endPos;
-        fitting.Direction = arcDirection;
-        fitting.SweepAngle = arcDirection == ArcDirection.CLOCKWISE ? -angleDeltaTolerance : angleDeltaTolerance;
-        fitting.ArcLength = arcAngle;
-        fitting.StartAngle = startAngle;
-        fitting.EndAngle = endAngle;
+        ModelArcSegmentD fitting = new ModelArcSegmentD
+        {
+            Center = standardCircle.Center,
+            Radius = standardCircle.Radius,
+            Start = startPos,
+            End = endPos,
+            Direction = arcDirection,
+            SweepAngle = arcDirection == ArcDirection.CLOCKWISE ? -angleDeltaTolerance : angleDeltaTolerance,
+            ArcLength = arcAngle,
+            StartAngle = startAngle,
+            EndAngle = endAngle
+        };
         ModelArcSegmentD localModelArcSegmentD = fitting;
 
         if (!ValidateArcSegment(localModelArcSegmentD, points))

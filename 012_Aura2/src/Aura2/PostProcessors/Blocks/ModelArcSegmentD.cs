@@ -28,5 +28,20 @@ namespace Aura2.PostProcessors.Blocks
     public double PolarEndTheta { get; init; }
 
     public ArcDirection Direction { get; init; }
+
+    // The arc fitter's names for the same values.
+    public double Radius { get => RadiusMM; init => RadiusMM = value; }
+
+    public ModelPathPointD Start { get => StartPoint; init => StartPoint = value; }
+
+    public ModelPathPointD End { get => EndPoint; init => EndPoint = value; }
+
+    public double SweepAngle { get => AngleRadians; init => AngleRadians = value; }
+
+    public double ArcLength { get => LengthMM; init => LengthMM = value; }
+
+    public double StartAngle { get => PolarStartTheta; init => PolarStartTheta = value; }
+
+    public double EndAngle { get => PolarEndTheta; init => PolarEndTheta = value; }
   }
 }

@@ -23,5 +23,10 @@ namespace Aura2.PostProcessors.Blocks
     public EMovePathType PathType { get; set; }
 
     public ModelArcSegmentD ArcData { get; set; }
+
+    // The arc fitter's names for the two indexes.
+    public int FirstIndex { get => StartPointIndex; set => StartPointIndex = value; }
+
+    public int LastIndex { get => EndPointIndex; set => EndPointIndex = value; }
   }
 }
