@@ -11,7 +11,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Aura2.LayersStruct.PPBlocksCollection
 {
-    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, ModelPrintLayer.IModelPathPolygonEmitterD
+    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, PrintLayer.ModelPrintLayer.IModelPathPolygonEmitterD
     {
         // ── IModelPathPolygonEmitterD: public entry point ─────────────────────
 

@@ -13,7 +13,7 @@ using Aura2.SettingsDB.Settings.PrintSettings;
 
 namespace Aura2.LayersStruct.PPBlocksCollection
 {
-    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, ModelPrintLayer.IModelPathPolygonEmitterD
+    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, PrintLayer.ModelPrintLayer.IModelPathPolygonEmitterD
     {
         [ExcludeFromCodeCoverage]
         public void AddFanOnInactive(int percent, ISEMPP slot)

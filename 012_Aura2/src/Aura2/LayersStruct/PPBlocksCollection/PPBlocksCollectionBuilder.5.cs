@@ -14,7 +14,7 @@ using Aura2.SettingsDB.Settings.PrintSettings;
 
 namespace Aura2.LayersStruct.PPBlocksCollection;
 
-public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, ModelPrintLayer.IModelPathPolygonEmitterD
+public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, PrintLayer.ModelPrintLayer.IModelPathPolygonEmitterD
 {
     public double GetTimeForSegments(List<List<Segment>> polygons, int moveSpeed)
     {

@@ -16,7 +16,7 @@ using System.Linq;
 
 namespace Aura2.LayersStruct.PPBlocksCollection
 {
-    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, ModelPrintLayer.IModelPathPolygonEmitterD
+    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, PrintLayer.ModelPrintLayer.IModelPathPolygonEmitterD
     {
         static bool IsOutOfRange(PPBlock a)
         {

@@ -15,7 +15,7 @@ using Aura2.Geometry;
 
 namespace Aura2.LayersStruct.PPBlocksCollection
 {
-    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, ModelPrintLayer.IModelPathPolygonEmitterD
+    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, PrintLayer.ModelPrintLayer.IModelPathPolygonEmitterD
     {
         // Публичные процедуры ------------------------>
         public void AddTravel(ISEMPP slot, ScaledPoint endPoint, bool doZHop, int? travelSpeedXY = null)

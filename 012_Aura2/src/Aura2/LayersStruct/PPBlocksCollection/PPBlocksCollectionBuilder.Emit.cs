@@ -10,7 +10,7 @@ using System.Threading;
 
 namespace Aura2.LayersStruct.PPBlocksCollection
 {
-    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, ModelPrintLayer.IModelPathPolygonEmitterD
+    public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, PrintLayer.ModelPrintLayer.IModelPathPolygonEmitterD
     {
         public void AddModelMovePolygons(
             ISEMPPPlastic slot,

@@ -19,6 +19,13 @@ public class ArcMove : PPBlock, IPlannerBlock, ISplitBlock
     public virtual double LineWidthMM { get; }
     public virtual double EntityLineHeightMM { get; }
 
+    /// <summary>
+    /// The code writer's names: length of the move, line width and line height.
+    /// </summary>
+    public double Length => GetBlockLength();
+    public double Width => LineWidthMM;
+    public double Height => EntityLineHeightMM;
+
     protected ArcMove()
     {
     }

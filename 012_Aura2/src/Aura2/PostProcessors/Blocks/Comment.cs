@@ -15,5 +15,15 @@ namespace Aura2.PostProcessors.Blocks
     {
       _text = text;
     }
+
+    /// <summary>
+    /// One line of text at the given output line; as for a customized code block, a start of -1
+    /// leaves the indexes unset and an end of -1 makes a one-line range.
+    /// </summary>
+    public Comment(string text, int startIndex, int endIndex = -1) : this(new List<string> { text })
+    {
+      if (startIndex != -1)
+        SetCodeLinesIndexes(startIndex, endIndex == -1 ? startIndex : endIndex);
+    }
   }
 }

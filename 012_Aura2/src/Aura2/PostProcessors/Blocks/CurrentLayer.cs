@@ -27,6 +27,14 @@ namespace Aura2.PostProcessors.Blocks
 
     public string PauseGCode { get => _pauseGCode; set => _pauseGCode = value; }
 
+    /// <summary>
+    /// The code writer's names: the print time before this layer starts, the layer time text and
+    /// the layer's own commands (its pause code).
+    /// </summary>
+    public double TotalTimeToPrintAtEnd { get => _accumulatedTimeBeforeLayerStart; set => _accumulatedTimeBeforeLayerStart = value; }
+    public string LayerTime { get => _totalTimeLeft; set => _totalTimeLeft = value; }
+    public string CustomCommands { get => _pauseGCode; set => _pauseGCode = value; }
+
     public CurrentLayer(int layerNumber, float layerHeight)
     {
       _layerNumber = layerNumber;

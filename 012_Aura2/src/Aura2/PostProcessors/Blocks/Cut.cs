@@ -7,6 +7,10 @@ namespace Aura2.PostProcessors.Blocks
   {
     private readonly string _code;
     public string Code => _code;
+    /// <summary>
+    /// The code writer's name for Code: the cut command of the extruder.
+    /// </summary>
+    public string Extruder => _code;
 
     protected Cut() { }
 

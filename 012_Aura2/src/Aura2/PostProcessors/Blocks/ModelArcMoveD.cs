@@ -74,6 +74,13 @@ namespace Aura2.PostProcessors.Blocks
         public virtual double EntityLineHeightMM => _entityLineHeightMM;
 
         /// <summary>
+        /// The code writer's names: length of the move, line width and line height.
+        /// </summary>
+        public double Length => GetBlockLength();
+        public double Width => LineWidthMM;
+        public double Height => EntityLineHeightMM;
+
+        /// <summary>
         /// Protected constructor for inheritance scenarios.
         /// </summary>
         protected ModelArcMoveD() { }

@@ -58,6 +58,13 @@ namespace Aura2.PostProcessors.Blocks
         public double EntityLineHeightMM => _entityLineHeightMM;
 
         /// <summary>
+        /// The code writer's names: length of the move, line width and line height.
+        /// </summary>
+        public double Length => GetBlockLength();
+        public double Width => LineWidthMM;
+        public double Height => EntityLineHeightMM;
+
+        /// <summary>
         /// Creates a new ModelMove instance.
         /// </summary>
         /// <param name="segment">Line segment defining the movement path</param>

@@ -27,6 +27,11 @@ namespace Aura2.PostProcessors.Blocks
             CodeLineStartIndex = startIndex;
             CodeLineEndIndex = endIndex;
         }
+
+        /// <summary>
+        /// The code writer's name for <see cref="SetCodeLinesIndexes"/>.
+        /// </summary>
+        public void SetStartEndIndex(int startIndex, int endIndex) => SetCodeLinesIndexes(startIndex, endIndex);
     }
 
     public class SlotIndexBlock : PPBlock
@@ -75,6 +80,7 @@ namespace Aura2.PostProcessors.Blocks
             _commandText = text;
         }
         public string CommandText => _commandText;
+        public string Code => CommandText;
 
 
         /// <summary>

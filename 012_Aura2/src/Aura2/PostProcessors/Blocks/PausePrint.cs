@@ -17,6 +17,11 @@ namespace Aura2.PostProcessors.Blocks
         public string GCode => _Gcode;
 
         /// <summary>
+        /// The code writer's name for <see cref="GCode"/>.
+        /// </summary>
+        public string CustomCode => _Gcode;
+
+        /// <summary>
         /// Initializes a new instance of the PausePrint class.
         /// </summary>
         /// <param name="gCode">The gcode command to be executed during the pause.</param>
