@@ -20,7 +20,7 @@ public static class StreamingCodeOutput
         Action<TimeConsumption> completed)
     {
         // The planner sequence is lazy, so timing runs only while the post-processor pulls blocks.
-        return await processor.PostProcessAsync(
+        return await processor.WriteCodeBatchesAsync(
             planner.Process(batches, completed, cancellationToken), 
             printerState, 
             0.0, 

@@ -28,7 +28,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// Splits the move at blockIndex into two moves at distFromStartUM micrometres from its
         /// start, each side with or without fiber as the flags say.
         /// </summary>
-        public (Move MoveToNewFiber, Move ReturnMove) ConvertMoveIntoTwoFiber(
+        public (Move m1, Move m2) ConvertMoveIntoTwoFiber(
             int blockIndex,
             int distFromStartUM,
             bool startWithFiber,
@@ -42,7 +42,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// Splits the move at blockIndex into three parts: distFirstUM from the start and
         /// distThirdUM from the end bound the middle fiber move.
         /// </summary>
-        public (Move FirstRealMove, Move FiberMove, Move LastRealMove) ConvertMoveIntoThree(
+        public (Move m1, Move m2, Move m3) ConvertMoveIntoThree(
             int blockIndex,
             int distFirstUM,
             int distThirdUM,
@@ -58,7 +58,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// <summary>
         /// Returns the block index range covering distUM of movement that ends at indexFrom.
         /// </summary>
-        public (int IndexFrom, int IndexTo) GetMoveBlockBefore(int indexFrom, int distUM, List<PPBlock> blocks)
+        public (int block1, int block2) GetMoveBlockBefore(int indexFrom, int distUM, List<PPBlock> blocks)
         {
             return PPBlocksBuilderHelper.GetMoveBlockBefore(indexFrom, distUM, blocks);
         }

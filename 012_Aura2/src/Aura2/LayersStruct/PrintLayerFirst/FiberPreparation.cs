@@ -15,7 +15,7 @@ namespace Aura2.LayersStruct.PrintLayerFirst
     /// Writes the fibre-priming move as a single brim segment followed by a tail segment into the
     /// print job.
     /// </summary>
-    public class FiberPreparation : Aura.BindingsAura.IFiberPreparation
+    public class FiberPreparation : IFiberPreparation
     {
         public Segment Segment { get; set; }
         public Segment Tail { get; set; }

@@ -18,7 +18,7 @@ namespace Aura2.LayersStruct.PrintLayerFirst
     /// Orders the first-layer brim loops from the last head position, adjusts them for height and
     /// spacing, and estimates their print time.
     /// </summary>
-    public sealed class ModelBrim : Aura.BindingsAura.IModelBrim
+    public sealed class ModelBrim : IModelBrim
     {
         private readonly SessionSet sessionSet;
         private readonly ISEMPPPlastic ISemppPlastic;

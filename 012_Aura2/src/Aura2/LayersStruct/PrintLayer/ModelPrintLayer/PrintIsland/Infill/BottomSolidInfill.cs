@@ -118,7 +118,7 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill
             return collectionBuilder.AddOverallMM(_prepared, fillSpeedLimit);
         }
 
-        public ScaledPoint? GetClosestStartPoint(ScaledPoint lastPoint, CancellationToken token = default) =>
+        public ScaledPoint GetClosestStartPoint(ScaledPoint lastPoint, CancellationToken token = default) =>
             _polygonOptimizer.GetClosestStartPoint(_segmentPaths, PolygonOptimizer.GetPointByClosestPoint, lastPoint);
 
         public void SetPrepared(List<List<Segment>> prepared)
