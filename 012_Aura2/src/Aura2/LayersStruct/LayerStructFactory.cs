@@ -24,7 +24,7 @@ namespace Aura2.LayersStruct
     /// Each method only builds a new object and returns it, so the class is excluded from coverage.
     /// </summary>
     [ExcludeFromCodeCoverage]
-	public class LayerStructFactory : ILayerStructFactory
+	public partial class LayerStructFactory : ILayerStructFactory
     {
         #region print layer first
         /// <summary>
