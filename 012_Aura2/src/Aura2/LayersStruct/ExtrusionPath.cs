@@ -346,7 +346,7 @@ namespace Aura2.LayersStruct
         /// </summary>
         public void SetOverhangDegree(int overhang)
         {
-            if (_role != ExtrusionRole.SkirtBrim)
+            if (_role != ExtrusionRole.Skirt && _role != ExtrusionRole.Brim)
                 overhangDegree = Math.Max(0, Math.Min(100, overhang));
         }
         /// <summary>
@@ -355,7 +355,7 @@ namespace Aura2.LayersStruct
         /// </summary>
         public int GetOverhangDegree()
         {
-            if (_role != ExtrusionRole.SkirtBrim)
+            if (_role != ExtrusionRole.Skirt && _role != ExtrusionRole.Brim)
                 return (int)overhangDegree;
             return 0;
         }
