@@ -81,7 +81,7 @@ public class PrinterState
     {
         try
         {
-            return Slots.Single(x => x.Id == id);
+            return Slots.Single(x => x.Index == id);
         }
         catch (Exception)
         {
@@ -95,7 +95,7 @@ public class PrinterState
     /// </summary>
     public FanData GetFanById(int id)
     {
-        return Fans.First(x => x.Id == id);
+        return Fans.First(x => x.Index == id);
     }
 
     /// <summary>
@@ -107,19 +107,19 @@ public class PrinterState
         foreach (var slot in Slots)
         {
             // Each call looks the slot up again by id, so a duplicate slot id throws here.
-            ResetAmountPlasticAndAddToTotalBySlotId(slot.Id);
-            ResetAmountFiberAndAddToTotalBySlotId(slot.Id);
+            ResetAmountPlasticAndAddToTotalBySlotId(slot.Index);
+            ResetAmountFiberAndAddToTotalBySlotId(slot.Index);
         }
     }
 
     public virtual void ResetAmountPlasticAndAddToTotalBySlotId(int slotId)
     {
-        GetSlotById(slotId).Consumption.ResetAmountPlasticAndAddToTotal();
+        GetSlotById(slotId).Consumption.ResetAmountPlastic();
     }
 
     public virtual void ResetAmountFiberAndAddToTotalBySlotId(int slotId)
     {
-        GetSlotById(slotId).Consumption.ResetAmountFiberAndAddToTotal();
+        GetSlotById(slotId).Consumption.ResetAmountFiber();
     }
 
     private List<SlotData> MapToSlotData(IEnumerable<SEMPlasticTotal> semsP, IEnumerable<SEMCompositeTotal> semsC)
@@ -147,22 +147,38 @@ public class PrinterState
         var fansData = new List<FanData>();
         foreach (var semP in semsP)
         {
-            if (semP.MyTestSEMPlastic.HasFan)
+            if (semP.HasFan)
             {
-                fansData.Add(MapFanDataToFanDataModel(semP.MyTestSEMPlastic.Fan));
+                fansData.Add(MapFanDataToFanDataModel(semP.FanIndex));
             }
         }
 
         foreach (var semC in semsC)
         {
-            if (semC.MyTestSEMComposite.HasFan)
+            if (semC.HasFan)
             {
-                fansData.Add(MapFanDataToFanDataModel(semC.MyTestSEMComposite.Fan));
+                fansData.Add(MapFanDataToFanDataModel(semC.FanIndex));
             }
         }
 
         return fansData;
     }
+
+    private static SlotData MapSEMPlasticToSlotData(SEMPlasticTotal semP) => new SlotData(semP);
+
+    private static SlotData MapSEMCompositeToSlotData(SEMCompositeTotal semC) => new SlotData(semC);
+
+    private static FanData MapFanDataToFanDataModel(int fanIndex) => new FanData(fanIndex);
+
+    /// <summary>
+    /// Closes a code run: every slot's current plastic and fibre amounts go into its totals.
+    /// </summary>
+    public virtual void Finish() => ResetAmountConsumptionAndAddToTotal();
+
+    /// <summary>
+    /// The slots with the material they consumed.
+    /// </summary>
+    public virtual List<SlotData> OutputMaterial => Slots;
 
     public void UpdateSpeed(double speed)
     {
