@@ -13,6 +13,7 @@ using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings.PrintSettings;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.LayersStruct.PPBlocksCollection;
+using EntityType = Aura2.Aura.Models.Enums.EntityType;
 
 namespace Aura2.LayersStruct
 {

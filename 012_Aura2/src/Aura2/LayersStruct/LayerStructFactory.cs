@@ -17,6 +17,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Numerics;
+using EntityType = Aura2.Aura.Models.Enums.EntityType;
 
 namespace Aura2.LayersStruct
 {

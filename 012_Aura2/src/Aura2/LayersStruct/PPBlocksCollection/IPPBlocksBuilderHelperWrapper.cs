@@ -100,8 +100,8 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             List<PPBlock> blocks,
             ISEMPPPlastic slotP,
             MicroLayerContours mlcCurrent,
-            SettingsDB.Enums.EntityType prevEntityType,
-            SettingsDB.Enums.EntityType currEntityType);
+            SettingsDB.EntityType prevEntityType,
+            SettingsDB.EntityType currEntityType);
         /// <summary>
         /// Coasting has to come before the retract it precedes, because it changes how much
         /// pressure is left for the retract to release.
@@ -160,7 +160,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// <param name="sessionSet">Session</param>
         /// <returns>List of islands contains list of lists for every entity</returns>
         List<List<List<IGenerateBlocks>>> GetEntitiesByExtruderP(
-            SettingsDB.Enums.EntityType entities,
+            SettingsDB.EntityType entities,
             ISEMPPPlastic slotP,
             List<IPrintIsland> islands,
             SettingsDB.Models.SessionSet sessionSet);
@@ -174,7 +174,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// <param name="sessionSet">Session</param>
         /// <returns>List of islands contains list of lists for every entity</returns> 
         List<List<List<IGenerateBlocks>>> GetEntitiesByExtruderPF(
-            SettingsDB.Enums.EntityType entities,
+            SettingsDB.EntityType entities,
             ISEMPPComposite slotC,
             List<IPrintIsland> islands,
             SettingsDB.Models.SessionSet sessionSet);

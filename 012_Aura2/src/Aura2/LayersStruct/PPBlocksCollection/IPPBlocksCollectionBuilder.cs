@@ -11,6 +11,7 @@ using Aura2.SettingsDB.Settings.PrintSettings;
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using EntityType = Aura2.SettingsDB.EntityType;
 
 namespace Aura2.LayersStruct.PPBlocksCollection{
     /// <summary>

@@ -399,7 +399,7 @@ public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuild
 		AddBlock(b);
 	}
 
-	public void AddCurrentEntityType(SettingsDB.Enums.EntityType entityType)
+	public void AddCurrentEntityType(SettingsDB.EntityType entityType)
 	{
 		Session.CurrentEntityType = (Aura.Models.Enums.EntityType)entityType;
 

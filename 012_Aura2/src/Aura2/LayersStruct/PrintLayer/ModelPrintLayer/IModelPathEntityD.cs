@@ -3,6 +3,7 @@ using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;
 using System.Threading;
 using Aura2.SettingsDB.Enums;
+using EntityType = Aura2.SettingsDB.EntityType;
 
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
 {

@@ -3,6 +3,7 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings.PrintSettings;
+using EntityType = Aura2.SettingsDB.EntityType;
 
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland
 {

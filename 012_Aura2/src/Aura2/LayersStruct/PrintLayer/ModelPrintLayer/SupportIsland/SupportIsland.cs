@@ -7,6 +7,7 @@ using Aura2.LayersStruct.PPBlocksCollection;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;
+using EntityType = Aura2.SettingsDB.EntityType;
 
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.SupportIsland;
 

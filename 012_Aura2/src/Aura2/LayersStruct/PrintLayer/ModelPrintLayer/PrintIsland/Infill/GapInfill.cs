@@ -10,6 +10,7 @@ using Aura2.Geometry;
 using Aura2.LayersStruct.PPBlocksCollection;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Settings.PrintSettings;
+using EntityType = Aura2.Aura.Models.Enums.EntityType;
 
 namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Infill;
 
