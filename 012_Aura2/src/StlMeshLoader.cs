@@ -7,7 +7,7 @@ using g3;
 /// </summary>
 internal sealed class StlMeshLoader : STLReader
 {
-    internal List<IDeformableMesh> DeformableMeshes
+    internal List<IDeformableMesh> Meshes
     {
         get
         {

@@ -3,5 +3,18 @@ namespace g3
 {
     public interface IMesh
     {
+        int MaxVertexID { get; }
+
+        int MaxTriangleID { get; }
+
+        int TriangleCount { get; }
+
+        bool IsVertex(int vid);
+
+        bool IsTriangle(int tid);
+
+        Vector3d GetVertex(int vid);
+
+        Index3i GetTriangle(int tid);
     }
 }

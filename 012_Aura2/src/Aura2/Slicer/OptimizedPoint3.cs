@@ -24,7 +24,7 @@ public class OptimizedPoint3
 
 	public List<int> usedByFacesList = new List<int>();
 
-	public ScaledPoint position
+	public ScaledPoint Position
 	{
 		get
 		{
@@ -49,7 +49,7 @@ public class OptimizedPoint3
 
 	public OptimizedPoint3(ScaledPoint position)
 	{
-		this.position = position;
+		this.Position = position;
 	}
 
 	public OptimizedPoint3(Point3D positionMM)

@@ -22,5 +22,18 @@ namespace Aura2.Slicer
             get => _contours;
             set => _contours = value;
         }
+
+        // TriangleEntity's SLC writer names the same two values by their SLC file fields.
+        public double CuringTimeInSeconds
+        {
+            get => ZLevel;
+            set => ZLevel = value;
+        }
+
+        public List<List<SlcPoint2D>> Polygons
+        {
+            get => Contours;
+            set => Contours = value;
+        }
     }
 }

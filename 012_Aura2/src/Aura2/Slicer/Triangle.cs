@@ -17,6 +17,11 @@ public class Triangle
     [ExcludeFromCodeCoverage]
     public Point3D? Normal { get; set; }
 
+    // TriangleEntity reads the same vertices and source ids under these names.
+    public int[]? VertexIndex => SourceVertexIds;
+
+    public List<Point3D> Ver => Vertices;
+
     public Triangle()
     {
         // The capacity is 3, but nothing enforces exactly three vertices.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using g3;
 using Aura2.Aura.Models.Entities;
 using Aura2.Slicer;
+using Triangle = Aura2.Slicer.Triangle;
 
 namespace Aura2.SlicingEngine
 {

@@ -74,7 +74,8 @@ namespace Aura2.Slicer
                 }
 
                 // A face that collapses onto a repeated index has no area and is skipped. Vertices
-                // it already added stay in the list with no face using them.
+                // it already added stay in the list until OrientAndOptimizeMesh drops the unused
+                // ones.
                 if (face.vertexIndex[0] == face.vertexIndex[1] ||
                     face.vertexIndex[1] == face.vertexIndex[2] ||
                     face.vertexIndex[2] == face.vertexIndex[0])

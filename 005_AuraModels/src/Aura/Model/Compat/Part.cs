@@ -62,7 +62,7 @@ public static class PartHelper
             }
 
             Triangle newTri = new Triangle();
-            newTri.SetVertices(triVertices);
+            newTri.SetVertices(triVertices, meshTriangle.array);
             triangles.Add(newTri);
         }
 

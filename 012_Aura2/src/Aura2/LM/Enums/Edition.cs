@@ -18,6 +18,9 @@ namespace Aura2.LM.Enums
         WorkplaceBased = EXT,
         MachineBased = OPEN,
         MachineAndWorkplace = WorkplaceBased | MachineBased,
-        FormForging = 8
+        FormForging = 8,
+        // The desktop application's own edition: a bit of its own, so it passes no check made
+        // for another edition.
+        AURAONE = 16
     }
 }

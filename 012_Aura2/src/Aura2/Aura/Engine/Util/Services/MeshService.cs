@@ -180,17 +180,17 @@ namespace Aura2.Aura.Engine.Util.Services
                         if (origMesh.IsVertex(vid))
                         {
                             Vector3d v = origMesh.GetVertex(vid);
-                            if (mirror.XAxis)
+                            if (mirror.X)
                             {
                                 v.x = -v.x;
                             }
 
-                            if (mirror.YAxis)
+                            if (mirror.Y)
                             {
                                 v.y = -v.y;
                             }
 
-                            if (mirror.ZAxis)
+                            if (mirror.Z)
                             {
                                 v.z = -v.z;
                             }
@@ -226,9 +226,9 @@ namespace Aura2.Aura.Engine.Util.Services
                 Rotation rotation = mt.Rotation;
                 if (rotation is not null)
                 {
-                    // Degrees to radians, e.g. 90 becomes PI/2.
-                    var angle = rotation.Angle * Math.PI / 180;
-                    var axis = new Vector3d(rotation.Axis.X, rotation.Axis.Y, rotation.Axis.Z);
+                    // Rotation holds its angle in radians already.
+                    var angle = rotation.AngleRadians;
+                    var axis = new Vector3d(rotation.AxisVector.X, rotation.AxisVector.Y, rotation.AxisVector.Z);
                     // Rotation and scale both pivot on the world origin, and translation is
                     // applied last, so the offset is not itself rotated or scaled; reordering
                     // these steps changes the result.
