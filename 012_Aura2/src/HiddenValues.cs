@@ -70,3 +70,8 @@ internal static class InfillExtendMeter
 {
     public static Aura2.SettingsDB.ValueGeneric.ValueMaxMin<double> edxf(object settings) => throw HiddenMember.Of("InfillExtendMeter.edxf");
 }
+
+internal static class StaticSlot483
+{
+    public static ThresholdValues.PathIndex.PathNode2 Build(ThresholdValues.PathIndex index, int start, int end) => throw HiddenMember.Of("StaticSlot483.Build");
+}
