@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 internal sealed class Edge2
 {
-	internal PolygonGraph Graph;
+	internal PathGraphStore Graph;
 	internal Edge2 Next;
 	internal Edge2 Previous;
 	internal Edge2 Mirror;
@@ -16,7 +16,7 @@ internal sealed class Edge2
 	internal List<PointRecord> Points;
 	internal LinkedListNode<Edge2> Node;
 
-	public Edge2( PolygonGraph graph )
+	public Edge2( PathGraphStore graph )
 	{
 		Graph = graph;
 	}

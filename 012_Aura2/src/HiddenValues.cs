@@ -75,3 +75,38 @@ internal static class StaticSlot483
 {
     public static ThresholdValues.PathIndex.PathNode2 Build(ThresholdValues.PathIndex index, int start, int end) => throw HiddenMember.Of("StaticSlot483.Build");
 }
+
+internal static class Marker027
+{
+    public static object ekyl(NLog.LogLevel eventLevel, NLog.LogLevel level) => throw HiddenMember.Of("Marker027.ekyl");
+}
+
+internal static class InstanceHolder146
+{
+    public static NLog.LogLevel ejup(NLog.LogEventInfo logEvent) => throw HiddenMember.Of("InstanceHolder146.ejup");
+}
+
+internal static class Marker095
+{
+    public static NLog.Conditions.ConditionExpression eldr(string name, System.Func<NLog.LogEventInfo, object> condition) => throw HiddenMember.Of("Marker095.eldr");
+}
+
+internal static class Marker229
+{
+    public static NLog.Targets.ConsoleRowHighlightingRule elob(NLog.Conditions.ConditionExpression condition, NLog.Targets.ConsoleOutputColor foregroundColor, NLog.Targets.ConsoleOutputColor backgroundColor) => throw HiddenMember.Of("Marker229.elob");
+}
+
+internal static class TreeNodeChecks
+{
+    public static bool Evaluate(SupportGenerator.TreeNode2 node) => throw HiddenMember.Of("TreeNodeChecks.Evaluate");
+}
+
+internal static class TreeNodeMeasure
+{
+    public static double Evaluate(SupportGenerator.TreeNode2 node) => throw HiddenMember.Of("TreeNodeMeasure.Evaluate");
+}
+
+internal static class TreeNodeExtent
+{
+    public static double Evaluate(SupportGenerator.TreeNode2 node) => throw HiddenMember.Of("TreeNodeExtent.Evaluate");
+}

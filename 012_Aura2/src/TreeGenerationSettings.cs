@@ -1,3 +1,4 @@
+using Aura2.Aura.Models.Enums;
 using Aura2.SettingsDB.Enums;
 
 /// <summary>

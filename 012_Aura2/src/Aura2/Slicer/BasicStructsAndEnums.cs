@@ -29,7 +29,7 @@ internal static class SlicerUtilities
             this._z = z;
         }
 
-        internal Point3DKey(Point3D point3D) : this(point3D.X, point3D.Y, point3D.Z)
+        internal Point3DKey(Point3D point3D) : this((long)point3D.X, (long)point3D.Y, (long)point3D.Z)
         {
         }
     }

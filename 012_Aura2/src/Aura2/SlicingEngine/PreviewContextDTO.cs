@@ -1,3 +1,4 @@
+using Aura2.SettingsDB;
 using Aura2.SettingsDB.Enums;
 using Newtonsoft.Json;
 using System;
