@@ -17,6 +17,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Numerics;
+using EntityType = Aura2.Aura.Models.Enums.EntityType;
 
 namespace Aura2.LayersStruct
 {
@@ -24,7 +25,7 @@ namespace Aura2.LayersStruct
     /// Each method only builds a new object and returns it, so the class is excluded from coverage.
     /// </summary>
     [ExcludeFromCodeCoverage]
-	public class LayerStructFactory : ILayerStructFactory
+	public partial class LayerStructFactory : ILayerStructFactory
     {
         #region print layer first
         /// <summary>
