@@ -74,7 +74,7 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
         return areasAfterInset0.GenerateAreaRes(layerIndex, cancellationToken, workUnitCompleted);
     }
 
-    public (List<List<List<ScaledPoint>>> regularAreas, List<List<List<ScaledPoint>>> overhangAreas) GetRegularAndOverhangAreas(
+    public (List<List<List<ScaledPoint>>> regular, List<List<List<ScaledPoint>>> overhangs) GetRegularAndOverhangAreas(
         List<List<List<ScaledPoint>>> areas,
         IReadOnlyList<List<List<ScaledPoint>>> prevLayerBorder,
         long overhangOffset,
@@ -176,7 +176,7 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
         return macroLayers.SumAreaOcupies();
     }
 
-    public Dictionary<int, (int ModelIndex, LayerEntity Layer)> GetUniqueZUms(List<ISlicedModel> models)
+    public Dictionary<int, (int, LayerEntity)> GetUniqueZUms(List<ISlicedModel> models)
     {
         return models.GetUniqueZUms();
     }

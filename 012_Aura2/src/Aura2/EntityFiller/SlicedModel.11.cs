@@ -5,7 +5,7 @@ namespace Aura2.EntityFiller;
 
 public partial class SlicedModel : ISlicedModel
 {
-    internal sealed partial record GeometryQuad
+    internal sealed partial class GeometryQuad
     {
     }
 

@@ -41,7 +41,7 @@ public abstract class BaseMask
         if (otherMask.Priority < Priority)
         {
             // Only this mask's area changes here; otherMask is left as is.
-            AllArea = LayerEntity.SubtractLayerRegions(
+            AllArea = GeometryExtension.SubtractLayerRegions(
                 AllArea,
                 otherMask.AllArea);
         }
@@ -49,7 +49,7 @@ public abstract class BaseMask
         {
             // Mutates otherMask through its private setter, so callers must not hold its old
             // AllArea expecting it unchanged.
-            otherMask.AllArea = LayerEntity.SubtractLayerRegions(
+            otherMask.AllArea = GeometryExtension.SubtractLayerRegions(
                 otherMask.AllArea,
                 AllArea);
         }
