@@ -90,7 +90,7 @@ public class OverhangRegion
     // 悬垂特征
 
     public bool RequiresSupport { get; set; } = false;     // Needs support?
-    public bool IsSmallOverhang => IsType(OverhangType.SmallOverhang);
+    public bool IsSmallOverhang => IsType(OverhangType.Small);
     public bool IsCantilever => IsType(OverhangType.Cantilever);
     public bool IsSharpTail => IsType(OverhangType.SharpTail);
     public bool IsCritical { get; set; } = false;          // Is critical (requires priority processing)
