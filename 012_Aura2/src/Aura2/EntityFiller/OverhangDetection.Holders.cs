@@ -32,7 +32,7 @@ internal static class SingletonHolder3367
 
     public static double ComputeArea(List<List<ScaledPoint>> shape, List<List<List<ScaledPoint>>> holes)
     {
-        double areaUM2 = Math.Abs(UtilHelpers.SignedArea(shape)) - holes.Sum(hole => Math.Abs(UtilHelpers.SignedArea(hole)));
+        double areaUM2 = Math.Abs(WallClipperD.SignedArea(shape)) - holes.Sum(hole => Math.Abs(WallClipperD.SignedArea(hole)));
         return Math.Max(0.0, areaUM2) / SquareMicronsPerSquareMM;
     }
 }
