@@ -30,7 +30,7 @@ public class CellularInfillProducerAlternatingLine : CellularInfillProducerBase,
     {
         // The extension into the perimeter is fixed at 0 here; anchoring is left to the base
         // class, which this producer allows through SupportsSparseInfillAnchors.
-        return _infillHelper.GetCubicRectilinearInfill(GetCellularInfillPolygons(request),
+        return _infillHelper.GetAlternatingLineInfill(GetCellularInfillPolygons(request),
             GetCellularInfillBoundingBox(request),
             flowSpacingUM,
             patternDensityPercent,
@@ -46,7 +46,7 @@ public class CellularInfillProducerAlternatingLine : CellularInfillProducerBase,
         double infillLayerHeight, long absoluteZUM)
     {
         // Forwards every argument unchanged, including extendIntoPerimeter.
-        var infill = _infillHelper.GetCubicRectilinearInfill(area, partBoundingBox, ewUM,
+        var infill = _infillHelper.GetAlternatingLineInfill(area, partBoundingBox, ewUM,
             infillPercent, startingAngle, extendIntoPerimeter, layerIndex, infillLayerHeight, absoluteZUM);
 
         return infill;

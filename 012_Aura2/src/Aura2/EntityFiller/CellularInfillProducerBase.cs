@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
+using Aura2.Geometry;
 
 namespace Aura2.EntityFiller;
 
@@ -74,12 +75,12 @@ public abstract class CellularInfillProducerBase : ISparseInfillProducer
     /// </summary>
     public SparseInfillPatternResult GenerateSparseInfills(SparseInfillGenerationRequest request)
     {
-        var flowSpacingUM = InfillHelperPlastic.PathSpacingToPatternSpacing(request.SafeOW, request.OutlineWidthOffset);
+        var flowSpacingUM = (long)Math.Round(InfillHelperPlastic.CalculateModelFlowSpacingMM(request.ExtrusionWidthUM, request.InfillLayerHeightUM) * 1000.0);
         // The requested count is clamped to 1..2 before the producer sees it, so 0 becomes 1 and 3
         // becomes 2.
         var appliedMultiLineCount = ResolveAppliedSparseMultiLineCount(
             request,
-            System.Math.Clamp(request.InfillMultiLine, 1, 2));
+            System.Math.Clamp(request.MultiLineCount, 1, 2));
         // Multi-line groups sit wider apart: with 400 µm flow spacing and 2 lines, groups are 800
         // µm apart.
         var effectivePatternSpacingUM = flowSpacingUM * appliedMultiLineCount;
@@ -98,14 +99,13 @@ public abstract class CellularInfillProducerBase : ISparseInfillProducer
         else if (appliedMultiLineCount > 1 &&
                  NonCrossingMultiLinePattern is { } nonCrossingPattern)
         {
-            basePaths = InfillProducerSparseBlendHelper.GenerateSparseNonCrossingMultiLineBasePattern(
-                _sparseInfillHelper,
-                request.Room,
-                request.SafeCLD,
+            basePaths = _sparseInfillHelper.GenerateNonCrossingSparseMultiLine(
+                request.GenerationSurface,
+                request.PartBoundingBox,
                 flowSpacingUM,
-                request.InfillDensityPercent,
-                request.SafeBR,
-                request.SafePf,
+                request.InfillPercent,
+                request.StartingAngleDegree,
+                request.LayerIndex,
                 appliedMultiLineCount,
                 nonCrossingPattern);
             request.CancellationToken.ThrowIfCancellationRequested();
@@ -115,13 +115,12 @@ public abstract class CellularInfillProducerBase : ISparseInfillProducer
             basePaths = GenerateSparseBasePattern(
                 request,
                 flowSpacingUM,
-                request.InfillDensityPercent / appliedMultiLineCount);
+                request.InfillPercent / appliedMultiLineCount);
             request.CancellationToken.ThrowIfCancellationRequested();
             if (appliedMultiLineCount > 1)
             {
-                basePaths = InfillProducerSparseBlendHelper.ApplySparseMultiLine(
-                    _sparseInfillHelper,
-                    request.Room,
+                basePaths = _sparseInfillHelper.ApplySparseInfillMultiLine(
+                    request.GenerationSurface,
                     basePaths,
                     flowSpacingUM,
                     appliedMultiLineCount);
@@ -133,11 +132,11 @@ public abstract class CellularInfillProducerBase : ISparseInfillProducer
         // below 50%.
         var supportsAnchors = SupportsSparseInfillAnchors &&
                               (!RestrictsAnchorsToConnectedPlanePathDensity ||
-                               request.InfillDensityPercent <= FullOverlapThresholdDensityBaseline);
+                               request.InfillPercent <= FullOverlapThresholdDensityBaseline);
 
         // Anchoring is skipped for an empty path set and when the request turns unified anchor
         // augmentation off.
-        if (supportsAnchors && basePaths.Count > 0 && request.EnableUnifiedInfillAnchorAugmentation)
+        if (supportsAnchors && basePaths.Count > 0 && request.HasValidAnchorLengths)
         {
             // Multi-line paths pull anchors inward by a fifth of the flow spacing: 400 µm gives
             // -80 µm.
@@ -146,14 +145,13 @@ public abstract class CellularInfillProducerBase : ISparseInfillProducer
                 : appliedMultiLineCount > 1
                     ? -flowSpacingUM / 5
                     : 0;
-            basePaths = SparseInfillPlanePathsAnchorHelper.GenerateSparsePaths(
-                _sparseInfillHelper,
-                request.Room,
+            basePaths = _sparseInfillHelper.ApplySparseInfillAnchors(
+                request.GenerationSurface,
                 basePaths,
                 flowSpacingUM,
                 anchorOffsetUM,
-                request.MinimumConnectedPathLengthUM,
-                request.MinimumIsolatedPathLengthUM,
+                request.AnchorLengthMM,
+                request.AnchorMaximumLengthMM,
                 appliedMultiLineCount,
                 !isProducerOwnedPattern && appliedMultiLineCount > 1);
             request.CancellationToken.ThrowIfCancellationRequested();
@@ -169,7 +167,7 @@ public abstract class CellularInfillProducerBase : ISparseInfillProducer
 
     /// <summary>
     /// sparse 用の基本本線を生成する。
-    /// 既定実装は cellular 系 producer が共通で使うキャッシュ済みハニカム生成へ委譲する。
+    /// 既定実装は producer 自身の pre-bounded 充填生成へ委譲する。
     /// </summary>
     protected virtual List<List<Segment>> GenerateSparseBasePattern(
         SparseInfillGenerationRequest request,
@@ -178,17 +176,37 @@ public abstract class CellularInfillProducerBase : ISparseInfillProducer
     {
         // The cast requires derived classes to also implement ICellularInfillProducer, or it
         // throws at run time.
-        return SparseBasePatternCachedGenerator.GenerateCachedMarked(
-            (ICellularInfillProducer)this,
-            request.Room,
-            request.SafeCLD,
-            request.SafeOW,
+        return ((ICellularInfillProducer)this).GetPreBoundedInfills(
+            request.GenerationSurface,
+            request.PartBoundingBox,
+            request.ExtrusionWidthUM,
             (int)Math.Round(patternDensityPercent, MidpointRounding.AwayFromZero),
-            request.SafeBR,
-            request.SafePf,
-            request.SafePfi,
-            request.OutlineWidthOffset,
-            request.ReferencePoint,
-            request.BedDimensions);
+            request.StartingAngleDegree,
+            request.LayerIndex,
+            request.InfillLayerHeightMM,
+            request.InfillLayerHeightUM,
+            request.AbsoluteZUM,
+            request.NozzleDiameterUM);
     }
+
+    // The producers read the request's values through these.
+    protected static List<List<List<ScaledPoint>>> GetCellularInfillPolygons(SparseInfillGenerationRequest request) => request.GenerationSurface;
+
+    protected static List<List<List<ScaledPoint>>>? GetCellularInfillCenterlines(SparseInfillGenerationRequest request) => request.WallContactPhysicalDomain;
+
+    protected static BoundingBox GetCellularInfillBoundingBox(SparseInfillGenerationRequest request) => request.PartBoundingBox;
+
+    protected static int GetCellularInfillSolidSupplyLineSpacing(SparseInfillGenerationRequest request) => request.ExtrusionWidthUM;
+
+    protected static double GetCellularInfillPatternDensity(SparseInfillGenerationRequest request) => request.InfillPercent;
+
+    protected static double GetCellularInfillLineContinuityAngle(SparseInfillGenerationRequest request) => request.StartingAngleDegree;
+
+    protected static int GetCellularInfillLayerIndex(SparseInfillGenerationRequest request) => request.LayerIndex;
+
+    protected static double GetCellularInfillLayerHeightMM(SparseInfillGenerationRequest request) => request.InfillLayerHeightMM;
+
+    protected static long GetCellularInfillAbsoluteZUM(SparseInfillGenerationRequest request) => request.AbsoluteZUM;
+
+    protected static System.Threading.CancellationToken GetCellularInfillCancellationToken(SparseInfillGenerationRequest request) => request.CancellationToken;
 }

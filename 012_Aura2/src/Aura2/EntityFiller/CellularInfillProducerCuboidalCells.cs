@@ -35,7 +35,7 @@ public class CellularInfillProducerCuboidalCells : CellularInfillProducerLateral
         // returns null so the base class falls back.
         if (!CanUseSparseInfillAnchor(
                 flowSpacingUM, densityPerLoop, cellHeightRatio,
-                GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)),
+                GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)),
                 GetCellularInfillLayerHeightMM(request), GetCellularInfillAbsoluteZUM(request)))
         {
             return null;
@@ -49,7 +49,7 @@ public class CellularInfillProducerCuboidalCells : CellularInfillProducerLateral
     protected override List<List<Segment>> GenerateSparseBasePattern(SparseInfillGenerationRequest request,
         long flowSpacingUM, double patternDensityPercent)
     {
-        return _infillHelper.GetCuboidalRectilinearCellsInfill(GetCellularInfillPolygons(request),
+        return _infillHelper.GetCuboidalCellsInfill(GetCellularInfillPolygons(request),
             GetCellularInfillBoundingBox(request),
             flowSpacingUM,
             patternDensityPercent,
@@ -59,16 +59,16 @@ public class CellularInfillProducerCuboidalCells : CellularInfillProducerLateral
             GetCellularInfillLayerHeightMM(request),
             GetCellularInfillAbsoluteZUM(request),
             cellHeightRatio,
-            GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)));
+            GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)));
     }
 
     public List<List<Segment>> GetInfills(List<List<List<ScaledPoint>>> area, BoundingBox partBoundingBox,
         int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter, int layerIndex,
         double infillLayerHeight, long absoluteZUM)
     {
-        return _infillHelper.GetCuboidalRectilinearCellsInfill(area, partBoundingBox, ewUM,
+        return _infillHelper.GetCuboidalCellsInfill(area, partBoundingBox, ewUM,
             infillPercent, startingAngle, extendIntoPerimeter, layerIndex, infillLayerHeight, absoluteZUM,
             cellHeightRatio,
-            GetSparsePatternLayerHeight(infillLayerHeight));
+            GetGeometryLayerHeight(infillLayerHeight));
     }
 }

@@ -30,7 +30,7 @@ public class CellularInfillProducerLateralDiagonal : CellularInfillProducerLater
             GetCellularInfillLineContinuityAngle(request),
             0,
             GetCellularInfillLayerIndex(request),
-            GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)),
+            GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)),
             GetCellularInfillAbsoluteZUM(request));
     }
 
@@ -40,7 +40,7 @@ public class CellularInfillProducerLateralDiagonal : CellularInfillProducerLater
     {
         var infill =
             _infillHelper.GetLateralDiagonalInfill(area, partBoundingBox, ewUM, infillPercent, startingAngle,
-                extendIntoPerimeter, layerIndex, GetSparsePatternLayerHeight(infillLayerHeight), absoluteZUM);
+                extendIntoPerimeter, layerIndex, GetGeometryLayerHeight(infillLayerHeight), absoluteZUM);
 
         return infill;
     }

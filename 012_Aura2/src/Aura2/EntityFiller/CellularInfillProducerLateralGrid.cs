@@ -37,7 +37,7 @@ public class CellularInfillProducerLateralGrid : CellularInfillProducerLateral, 
     protected override List<List<Segment>> GenerateSparseBasePattern(SparseInfillGenerationRequest request,
         long flowSpacingUM, double patternDensityPercent)
     {
-        return _infillHelper.GetDoubleLineInfillTransformed(GetCellularInfillPolygons(request),
+        return _infillHelper.GetLateralGridInfill(GetCellularInfillPolygons(request),
             GetCellularInfillBoundingBox(request),
             flowSpacingUM,
             patternDensityPercent,
@@ -49,7 +49,7 @@ public class CellularInfillProducerLateralGrid : CellularInfillProducerLateral, 
             angle1Degree,
             angle2Degree,
             1,
-            GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)));
+            GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)));
     }
 
     public List<List<Segment>> GetInfills(List<List<List<ScaledPoint>>> area, BoundingBox partBoundingBox,
@@ -58,14 +58,14 @@ public class CellularInfillProducerLateralGrid : CellularInfillProducerLateral, 
     {
         // Passes a fixed count of 1 so that only single lines are built; copies come solely from
         // RepeatInLateralDirection.
-        var rawLateral = _infillHelper.GetDoubleLineInfillTransformed(area, partBoundingBox,
+        var rawLateral = _infillHelper.GetLateralGridInfill(area, partBoundingBox,
             ewUM, infillPercent, startingAngle, extendIntoPerimeter, layerIndex, infillLayerHeight, absoluteZUM,
             angle1Degree, angle2Degree, 1,
-            GetSparsePatternLayerHeight(infillLayerHeight));
+            GetGeometryLayerHeight(infillLayerHeight));
         // Lines must be repeated before anchors are added, because the anchors are fitted to the
         // multi-lined set.
-        var transformedLinesMultiLined = _infillHelper.RepeatInLateralDirection(area, rawLateral, ewUM, multiLineCount);
-        var infill = _infillHelper.AddMultiTransformedInfillAnchors(area, transformedLinesMultiLined, ewUM,
+        var transformedLinesMultiLined = _infillHelper.ApplySparseInfillMultiLine(area, rawLateral, ewUM, multiLineCount);
+        var infill = _infillHelper.ApplySparseInfillAnchors(area, transformedLinesMultiLined, ewUM,
             multiLineCount > 1
                 ? (-ewUM / 5)
                 : extendIntoPerimeter, // With multilining, extending cannot work anymore -> use the part of vanishing line as anchor and don't extend

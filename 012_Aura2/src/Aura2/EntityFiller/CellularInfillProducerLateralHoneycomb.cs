@@ -36,7 +36,7 @@ public class CellularInfillProducerLateralHoneycomb : CellularInfillProducerLate
     protected override List<List<Segment>> GenerateSparseBasePattern(SparseInfillGenerationRequest request,
         long flowSpacingUM, double patternDensityPercent)
     {
-        return _infillHelper.GetHexagonalRectilinearInfill(GetCellularInfillPolygons(request),
+        return _infillHelper.GetLateralHoneycombInfill(GetCellularInfillPolygons(request),
             GetCellularInfillBoundingBox(request),
             flowSpacingUM,
             patternDensityPercent,
@@ -47,22 +47,22 @@ public class CellularInfillProducerLateralHoneycomb : CellularInfillProducerLate
             GetCellularInfillAbsoluteZUM(request),
             overhangAngleDegree,
             1,
-            GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)));
+            GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)));
     }
 
     public List<List<Segment>> GetInfills(List<List<List<ScaledPoint>>> area, BoundingBox partBoundingBox,
         int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter, int layerIndex,
         double infillLayerHeight, long absoluteZUM)
     {
-        var rawLateral = _infillHelper.GetHexagonalRectilinearInfill(area, partBoundingBox,
+        var rawLateral = _infillHelper.GetLateralHoneycombInfill(area, partBoundingBox,
             ewUM, infillPercent, startingAngle, extendIntoPerimeter, layerIndex, infillLayerHeight, absoluteZUM,
             overhangAngleDegree,
             1,
-            GetSparsePatternLayerHeight(infillLayerHeight));
+            GetGeometryLayerHeight(infillLayerHeight));
         // Repeating must happen before anchoring; if the order is swapped, the copied lines lose
         // their anchors.
-        var transformedLinesMultiLined = _infillHelper.RepeatInLateralDirection(area, rawLateral, ewUM, multiLineCount);
-        var infill = _infillHelper.AddMultiTransformedInfillAnchors(area, transformedLinesMultiLined, ewUM,
+        var transformedLinesMultiLined = _infillHelper.ApplySparseInfillMultiLine(area, rawLateral, ewUM, multiLineCount);
+        var infill = _infillHelper.ApplySparseInfillAnchors(area, transformedLinesMultiLined, ewUM,
             multiLineCount > 1
                 ? (-ewUM / 5)
                 : extendIntoPerimeter, // With multilining, extending cannot work anymore -> use the part of vanishing line as anchor and don't extend

@@ -34,7 +34,7 @@ public class CellularInfillProducerLateralTriangles : CellularInfillProducerLate
         // so the base class's fallback is used instead.
         if (!CanUseSparseInfillAnchor(
                 flowSpacingUM, densityPerLoop, sideAngleDegree,
-                GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)),
+                GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)),
                 GetCellularInfillLayerHeightMM(request), GetCellularInfillAbsoluteZUM(request)))
         {
             return null;
@@ -50,7 +50,7 @@ public class CellularInfillProducerLateralTriangles : CellularInfillProducerLate
     {
         // The sparse-pattern layer height is passed separately from the real layer height so that
         // the helper can use both.
-        return _infillHelper.GetLateralRectilinearTriangularGridInfill(GetCellularInfillPolygons(request),
+        return _infillHelper.GetLateralTrianglesInfill(GetCellularInfillPolygons(request),
             GetCellularInfillBoundingBox(request),
             flowSpacingUM,
             patternDensityPercent,
@@ -60,17 +60,17 @@ public class CellularInfillProducerLateralTriangles : CellularInfillProducerLate
             GetCellularInfillLayerHeightMM(request),
             GetCellularInfillAbsoluteZUM(request),
             sideAngleDegree,
-            GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)));
+            GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)));
     }
 
     public List<List<Segment>> GetInfills(List<List<List<ScaledPoint>>> area, BoundingBox partBoundingBox,
         int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter, int layerIndex,
         double infillLayerHeight, long absoluteZUM)
     {
-        var infill = _infillHelper.GetLateralRectilinearTriangularGridInfill(area, partBoundingBox, ewUM,
+        var infill = _infillHelper.GetLateralTrianglesInfill(area, partBoundingBox, ewUM,
             infillPercent, startingAngle, extendIntoPerimeter, layerIndex, infillLayerHeight, absoluteZUM,
             sideAngleDegree,
-            GetSparsePatternLayerHeight(infillLayerHeight));
+            GetGeometryLayerHeight(infillLayerHeight));
 
         return infill;
     }

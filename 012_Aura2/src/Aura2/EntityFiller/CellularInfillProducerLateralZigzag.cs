@@ -24,14 +24,14 @@ public class CellularInfillProducerLateralZigZag : CellularInfillProducerLateral
     protected override List<List<Segment>> GenerateSparseBasePattern(SparseInfillGenerationRequest request,
         long flowSpacingUM, double patternDensityPercent)
     {
-        return _infillHelper.GetLateralZigzagInfill(GetCellularInfillPolygons(request),
+        return _infillHelper.GetLateralZigZagInfill(GetCellularInfillPolygons(request),
             GetCellularInfillBoundingBox(request),
             flowSpacingUM,
             patternDensityPercent,
             GetCellularInfillLineContinuityAngle(request),
             0,
             GetCellularInfillLayerIndex(request),
-            GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)),
+            GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)),
             GetCellularInfillAbsoluteZUM(request));
     }
 
@@ -39,9 +39,9 @@ public class CellularInfillProducerLateralZigZag : CellularInfillProducerLateral
         int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter, int layerIndex,
         double infillLayerHeight, long absoluteZUM)
     {
-        var infill = _infillHelper.GetLateralZigzagInfill(area, partBoundingBox, ewUM,
+        var infill = _infillHelper.GetLateralZigZagInfill(area, partBoundingBox, ewUM,
             infillPercent, startingAngle, extendIntoPerimeter, layerIndex,
-            GetSparsePatternLayerHeight(infillLayerHeight), absoluteZUM);
+            GetGeometryLayerHeight(infillLayerHeight), absoluteZUM);
 
         return infill;
     }

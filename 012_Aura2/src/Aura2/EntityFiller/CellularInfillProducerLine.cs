@@ -29,7 +29,7 @@ public class CellularInfillProducerLine : CellularInfillProducerBase, ICellularI
         int infillPercent, double angle)
     {
         // Passes no cancellation token, so this overload cannot be stopped part way through.
-        var infill = _infillHelper.MakeRectilinear(centerlineSurfaces, physicalDomain, boundingBox, extrusionWidthUM,
+        var infill = _infillHelper.GetWallContactLineInfill(centerlineSurfaces, physicalDomain, boundingBox, extrusionWidthUM,
             infillPercent, angle, false, CancellationToken.None,
             false);
 
@@ -40,7 +40,7 @@ public class CellularInfillProducerLine : CellularInfillProducerBase, ICellularI
         List<List<List<ScaledPoint>>> physicalDomain, BoundingBox boundingBox, int extrusionWidthUM,
         int infillPercent, double angle, CancellationToken cancellationToken)
     {
-        var infill = _infillHelper.MakeRectilinear(centerlineSurfaces, physicalDomain, boundingBox, extrusionWidthUM,
+        var infill = _infillHelper.GetWallContactLineInfill(centerlineSurfaces, physicalDomain, boundingBox, extrusionWidthUM,
             infillPercent, angle, false, cancellationToken,
             false);
 
@@ -75,15 +75,14 @@ public class CellularInfillProducerLine : CellularInfillProducerBase, ICellularI
 
         // Polygons go first and centerlines second, which is the reverse of the argument order
         // used by GetWallContactInfills.
-        return _infillHelper.MakeRectilinear(GetCellularInfillPolygons(request),
+        return _infillHelper.GetWallContactLineInfill(GetCellularInfillPolygons(request),
             GetCellularInfillCenterlines(request),
             GetCellularInfillBoundingBox(request),
             GetCellularInfillSolidSupplyLineSpacing(request),
             checked((int)Math.Round(GetCellularInfillPatternDensity(request), MidpointRounding.AwayFromZero)),
             GetCellularInfillLineContinuityAngle(request),
             false,
-            GetCellularInfillCancellationToken(request),
-            GetCellularInfillUseSkewedAngleMaxContinuousPath(request));
+            GetCellularInfillCancellationToken(request));
     }
 
     protected override List<List<Segment>> GenerateSparseBasePattern(SparseInfillGenerationRequest request,

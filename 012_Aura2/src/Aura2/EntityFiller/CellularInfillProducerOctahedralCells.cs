@@ -31,14 +31,14 @@ public class CellularInfillProducerOctahedralCells : CellularInfillProducerLater
     protected override List<List<Segment>> GenerateSparseBasePattern(SparseInfillGenerationRequest request,
         long flowSpacingUM, double patternDensityPercent)
     {
-        return _infillHelper.GetOctahedralRectilinearCellsInfill(GetCellularInfillPolygons(request),
+        return _infillHelper.GetOctahedralCellsInfill(GetCellularInfillPolygons(request),
             GetCellularInfillBoundingBox(request),
             flowSpacingUM,
             patternDensityPercent,
             GetCellularInfillLineContinuityAngle(request),
             0,
             GetCellularInfillLayerIndex(request),
-            GetSparsePatternLayerHeight(GetCellularInfillLayerHeightMM(request)),
+            GetGeometryLayerHeight(GetCellularInfillLayerHeightMM(request)),
             GetCellularInfillAbsoluteZUM(request), sideAngleDegree, minimumLayerOverlapPercent);
     }
 
@@ -46,9 +46,9 @@ public class CellularInfillProducerOctahedralCells : CellularInfillProducerLater
         int ewUM, int infillPercent, double startingAngle, int extendIntoPerimeter, int layerIndex,
         double infillLayerHeight, long absoluteZUM)
     {
-        return _infillHelper.GetOctahedralRectilinearCellsInfill(area, partBoundingBox, ewUM,
+        return _infillHelper.GetOctahedralCellsInfill(area, partBoundingBox, ewUM,
             infillPercent, startingAngle, extendIntoPerimeter, layerIndex,
-            GetSparsePatternLayerHeight(infillLayerHeight), absoluteZUM,
+            GetGeometryLayerHeight(infillLayerHeight), absoluteZUM,
             sideAngleDegree, minimumLayerOverlapPercent);
     }
 }

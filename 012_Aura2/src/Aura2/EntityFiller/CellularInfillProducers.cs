@@ -41,7 +41,7 @@ namespace Aura2.EntityFiller
             long absoluteZUM)
         {
             // This forwards all inputs unchanged to the zig-zag helper.
-            return _infillHelper.GetInfills_ZigZag(
+            return _infillHelper.GetZigZagInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -68,7 +68,7 @@ namespace Aura2.EntityFiller
             // Only a subset of the inputs reaches the helper, and infillLayerHeightUM goes before
             // startingAngle, unlike in the signature. layerIndex, infillLayerHeight, absoluteZUM
             // and nozzleDiameterUM are ignored.
-            return _infillHelper.GetPreBoundedInfills_ZigZag(
+            return _infillHelper.GetPreBoundedZigZagInfill(
                 centerlineSurface,
                 partBoundingBox,
                 ewUM,
@@ -108,7 +108,7 @@ namespace Aura2.EntityFiller
         {
             // The literal true is the same flag that every Grid wall-contact call in this class
             // passes. This overload has no cancellation token.
-            return _infillHelper.GetInfills_Grid(
+            return _infillHelper.GetWallContactLineInfill(
                 centerlineSurfaces,
                 physicalDomain,
                 boundingBox,
@@ -128,7 +128,7 @@ namespace Aura2.EntityFiller
             CancellationToken cancellationToken)
         {
             // This overload differs from the one above only in forwarding the cancellation token.
-            return _infillHelper.GetInfills_Grid(
+            return _infillHelper.GetWallContactLineInfill(
                 centerlineSurfaces,
                 physicalDomain,
                 boundingBox,
@@ -162,7 +162,7 @@ namespace Aura2.EntityFiller
                 request.WallContactPhysicalDomain != null &&
                 request.WallContactPhysicalDomain.Count > 0)
             {
-                return _infillHelper.GetInfills_Grid(
+                return _infillHelper.GetWallContactLineInfill(
                     request.CenterlineSurfaces,
                     request.WallContactPhysicalDomain,
                     request.BoundingBox,
@@ -170,8 +170,7 @@ namespace Aura2.EntityFiller
                     checked((int)Math.Round(request.DensityPercent, MidpointRounding.AwayFromZero)),
                     request.Angle,
                     true,
-                    request.CancellationToken,
-                    request.WallContactOption);
+                    request.CancellationToken);
             }
 
             return null;
@@ -184,7 +183,7 @@ namespace Aura2.EntityFiller
         {
             // The base pattern gets the spacing and the possibly fractional pattern density from
             // the sparse pipeline, not the request's raw DensityPercent.
-            return _infillHelper.GetPreBoundedInfills_Grid(
+            return _infillHelper.GetPreBoundedGridInfill(
                 request.CenterlineSurfaces,
                 request.BoundingBox,
                 request.ExtrusionWidthUM,
@@ -204,7 +203,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_Grid(
+            return _infillHelper.GetGridInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -231,8 +230,8 @@ namespace Aura2.EntityFiller
             // Flow spacing here comes only from the extrusion width and the infill layer height.
             // The integer infillPercent is passed on separately as the density. layerIndex,
             // absoluteZUM and nozzleDiameterUM are not used.
-            long flowSpacingUM = InfillHelperPlastic.GetFlowSpacingForDensity(ewUM, infillLayerHeightUM);
-            return _infillHelper.GetPreBoundedInfills_Grid(
+            long flowSpacingUM = (long)Math.Round(InfillHelperPlastic.CalculateModelFlowSpacingMM(ewUM, infillLayerHeightUM) * 1000.0);
+            return _infillHelper.GetPreBoundedGridInfill(
                 centerlineSurface, 
                 partBoundingBox, 
                 ewUM, 
@@ -300,7 +299,7 @@ namespace Aura2.EntityFiller
                 // whatever the exact requested value above the threshold. flowSpacingUM is not
                 // used on this path; the loop spacing comes from extrusion width, layer height and
                 // nozzle diameter instead.
-                var concentricalSegments = _infillHelper.GetConcentricalCollections(
+                var concentricalSegments = _infillHelper.GetPreBoundedConcentricInfillGroups(
                     request.CenterlineSurfaces,
                     request.CenterlineSurfaces,
                     request.ExtrusionWidthUM,
@@ -318,7 +317,7 @@ namespace Aura2.EntityFiller
                 // The sparse path uses the overload driven by flowSpacingUM and the applied
                 // multi-line count. That count is the value already limited by
                 // ResolveAppliedSparseMultiLineCount.
-                return _infillHelper.GetConcentricalCollections(
+                return _infillHelper.GetPreBoundedSparseConcentricInfill(
                     request.CenterlineSurfaces,
                     flowSpacingUM,
                     request.DensityPercent,
@@ -338,7 +337,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_Concentric(
+            return _infillHelper.GetConcentricInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -365,7 +364,7 @@ namespace Aura2.EntityFiller
             // This uses the same solid-style overload as the dense sparse path. It passes the
             // caller's integer infillPercent instead of a fixed 100, and partBoundingBox,
             // startingAngle, layerIndex and absoluteZUM are not used.
-            var concentricalSegments = _infillHelper.GetConcentricalCollections(
+            var concentricalSegments = _infillHelper.GetPreBoundedConcentricInfillGroups(
                 centerlineSurface,
                 centerlineSurface,
                 ewUM,
@@ -410,7 +409,7 @@ namespace Aura2.EntityFiller
             // flowSpacingUM takes the slot where GetInfills passes ewUM, and the double
             // patternDensityPercent takes the integer percent slot. The literal 0 sits where
             // GetInfills passes extendIntoPerimeter, so sparse generation requests no extension.
-            return _infillHelper.GetInfills_Honeycomb(
+            return _infillHelper.GetHoneycombInfill(
                 request.CenterlineSurfaces,
                 request.BoundingBox,
                 flowSpacingUM,
@@ -433,7 +432,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_Honeycomb(
+            return _infillHelper.GetHoneycombInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -480,7 +479,7 @@ namespace Aura2.EntityFiller
         {
             // This follows the same argument layout as the honeycomb sparse call: spacing in place
             // of the width, a fractional density, and 0 in the extendIntoPerimeter slot.
-            return _infillHelper.GetInfills_TriHexagon(
+            return _infillHelper.GetTriHexagonInfill(
                 request.CenterlineSurfaces,
                 request.BoundingBox,
                 flowSpacingUM,
@@ -503,7 +502,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_TriHexagon(
+            return _infillHelper.GetTriHexagonInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -545,7 +544,7 @@ namespace Aura2.EntityFiller
             // The sparse gyroid call passes spacing in place of the width and 0 in the
             // extendIntoPerimeter slot. It uses the request's Iteration, LayerHeight and
             // AbsoluteZUM as the layer inputs.
-            return _infillHelper.GetInfills_Gyroid(
+            return _infillHelper.GetGyroidInfill(
                 request.CenterlineSurfaces,
                 request.BoundingBox,
                 flowSpacingUM,
@@ -568,7 +567,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_Gyroid(
+            return _infillHelper.GetGyroidInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -609,7 +608,7 @@ namespace Aura2.EntityFiller
         {
             // This uses the same argument layout as the other cellular sparse calls, with 0 in the
             // extendIntoPerimeter slot.
-            return _infillHelper.GetInfills_3DHoneycomb(
+            return _infillHelper.Get3DHoneycombInfill(
                 request.CenterlineSurfaces,
                 request.BoundingBox,
                 flowSpacingUM,
@@ -632,7 +631,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_3DHoneycomb(
+            return _infillHelper.Get3DHoneycombInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -673,7 +672,7 @@ namespace Aura2.EntityFiller
         {
             // This uses the same argument layout as the other cellular sparse calls, with 0 in the
             // extendIntoPerimeter slot.
-            return _infillHelper.GetInfills_Cubic(
+            return _infillHelper.GetCubicInfill(
                 request.CenterlineSurfaces,
                 request.BoundingBox,
                 flowSpacingUM,
@@ -696,7 +695,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_Cubic(
+            return _infillHelper.GetCubicInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -737,7 +736,7 @@ namespace Aura2.EntityFiller
         {
             // This uses the same argument layout as the other cellular sparse calls, with 0 in the
             // extendIntoPerimeter slot.
-            return _infillHelper.GetInfills_CrossHatch(
+            return _infillHelper.GetCrossHatchInfill(
                 request.CenterlineSurfaces,
                 request.BoundingBox,
                 flowSpacingUM,
@@ -760,7 +759,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_CrossHatch(
+            return _infillHelper.GetCrossHatchInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -807,7 +806,7 @@ namespace Aura2.EntityFiller
         {
             // This uses the same argument layout as the other cellular sparse calls, with 0 in the
             // extendIntoPerimeter slot.
-            return _infillHelper.GetInfills_HilbertCurve(
+            return _infillHelper.GetHilbertCurveInfill(
                 request.CenterlineSurfaces,
                 request.BoundingBox,
                 flowSpacingUM,
@@ -830,7 +829,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return _infillHelper.GetInfills_HilbertCurve(
+            return _infillHelper.GetHilbertCurveInfill(
                 area,
                 partBoundingBox,
                 ewUM,

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Aura2.Geometry;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using static Aura2.GeometryConversion;
 
 
 namespace Aura2.EntityFiller

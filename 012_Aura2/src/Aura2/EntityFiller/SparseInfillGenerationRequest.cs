@@ -92,5 +92,18 @@ namespace Aura2.EntityFiller
         /// Defaults to a token that is never cancelled when the caller supplies none.
         /// </summary>
         public CancellationToken CancellationToken { get; }
+
+        // The producers read the request under other names as well; each of
+        // these forwards to the value above that it stands for.
+        public List<List<List<ScaledPoint>>> Area => GenerationSurface;
+        public List<List<List<ScaledPoint>>> CenterlineSurfaces => GenerationSurface;
+        public BoundingBox BoundingBox => PartBoundingBox;
+        public double DensityPercent => InfillPercent;
+        public double PatternDensityPercent => InfillPercent;
+        public double Angle => StartingAngleDegree;
+        public double StartingAngle => StartingAngleDegree;
+        public int Iteration => LayerIndex;
+        public double LayerHeight => InfillLayerHeightMM;
+        public long ConfigNozzleDiameterUM => NozzleDiameterUM;
     }
 }

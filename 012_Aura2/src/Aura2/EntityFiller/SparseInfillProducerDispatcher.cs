@@ -17,7 +17,7 @@ public static class SparseInfillProducerDispatcher
         ICellularInfillProducer producer,
         SparseInfillGenerationRequest request)
     {
-        // A producer that builds its own sparse paths bypasses the cached base pattern entirely,
+        // A producer that builds its own sparse paths bypasses the pre-bounded base pattern entirely,
         // and its result is returned unchanged.
         if (producer is ISparseInfillProducer sparseInfillProducer)
         {
@@ -30,25 +30,24 @@ public static class SparseInfillProducerDispatcher
 
         // Density is rounded half away from zero to an integer percent, so 12.5 becomes 13 and
         // 12.4 becomes 12.
-        var basePaths = SparseBasePatternCachedGenerator.GenerateCachedMarked(
-            producer,
-            request.Room,
-            request.SafeCLD,
-            request.SafeOW,
-            (int)Math.Round(request.InfillDensityPercent, MidpointRounding.AwayFromZero),
-            request.SafeBR,
-            request.SafePf,
-            request.SafePfi,
-            request.OutlineWidthOffset,
-            request.ReferencePoint,
-            request.BedDimensions);
+        var basePaths = producer.GetPreBoundedInfills(
+            request.GenerationSurface,
+            request.PartBoundingBox,
+            request.ExtrusionWidthUM,
+            (int)Math.Round(request.InfillPercent, MidpointRounding.AwayFromZero),
+            request.StartingAngleDegree,
+            request.LayerIndex,
+            request.InfillLayerHeightMM,
+            request.InfillLayerHeightUM,
+            request.AbsoluteZUM,
+            request.NozzleDiameterUM);
         request.CancellationToken.ThrowIfCancellationRequested();
 
-        // The cached fallback has no multi-line step, so the flow spacing also serves as the
+        // The pre-bounded fallback has no multi-line step, so the flow spacing also serves as the
         // effective pattern spacing.
-        var basePatternSpacingUM = InfillHelperPlastic.PathSpacingToPatternSpacing(
-            request.SafeOW,
-            request.OutlineWidthOffset);
+        var basePatternSpacingUM = (long)Math.Round(InfillHelperPlastic.CalculateModelFlowSpacingMM(
+            request.ExtrusionWidthUM,
+            request.InfillLayerHeightUM) * 1000.0);
 
         return new SparseInfillPatternResult(
             basePaths,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
+using InfillHelper = Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 
 
 namespace Aura2.EntityFiller
@@ -35,8 +36,7 @@ namespace Aura2.EntityFiller
         {
             // The density reaches the generator as a double here. GetInfills passes an int percent
             // into the same parameter.
-            return ArchimedeanChordsGenerator.GenerateArchimedeanChords(
-                _infillHelper,
+            return _infillHelper.GetArchimedeanChordsInfill(
                 request.Area,
                 request.PartBoundingBox,
                 flowSpacingUM,
@@ -63,8 +63,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return ArchimedeanChordsGenerator.GenerateArchimedeanChords(
-                _infillHelper,
+            return _infillHelper.GetArchimedeanChordsInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -98,8 +97,7 @@ namespace Aura2.EntityFiller
             long flowSpacingUM,
             double patternDensityPercent)
         {
-            return OctagramSpiralGenerator.GenerateOctagramSpiral(
-                _infillHelper,
+            return _infillHelper.GetOctagramSpiralInfill(
                 request.Area,
                 request.PartBoundingBox,
                 flowSpacingUM,
@@ -125,8 +123,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return OctagramSpiralGenerator.GenerateOctagramSpiral(
-                _infillHelper,
+            return _infillHelper.GetOctagramSpiralInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -158,8 +155,7 @@ namespace Aura2.EntityFiller
             long flowSpacingUM,
             double patternDensityPercent)
         {
-            return DiamondGenerator.GenerateDiamondStructureInfillLines(
-                _infillHelper,
+            return _infillHelper.GetDiamondInfill(
                 request.Area,
                 request.PartBoundingBox,
                 flowSpacingUM,
@@ -182,8 +178,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return DiamondGenerator.GenerateDiamondStructureInfillLines(
-                _infillHelper,
+            return _infillHelper.GetDiamondInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -217,8 +212,7 @@ namespace Aura2.EntityFiller
             long flowSpacingUM,
             int appliedMultiLineCount)
         {
-            return TpmsFkGenerator.GenerateTPMSFKPoints(
-                _infillHelper,
+            return _infillHelper.GetTPMSFKInfill(
                 request.Area,
                 request.PartBoundingBox,
                 flowSpacingUM,
@@ -240,8 +234,7 @@ namespace Aura2.EntityFiller
             long flowSpacingUM,
             double patternDensityPercent)
         {
-            return TpmsFkGenerator.GenerateTPMSFKPoints(
-                _infillHelper,
+            return _infillHelper.GetTPMSFKInfill(
                 request.Area,
                 request.PartBoundingBox,
                 flowSpacingUM,
@@ -269,8 +262,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return TpmsFkGenerator.GenerateTPMSFKPoints(
-                _infillHelper,
+            return _infillHelper.GetTPMSFKInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -308,8 +300,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return PrimitiveGenerator.GeneratePrimitiveTrianglesInfillLines(
-                _infillHelper,
+            return _infillHelper.GetPrimitiveInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -344,8 +335,7 @@ namespace Aura2.EntityFiller
             // The sparse path passes the configured nozzle diameter where the other producers pass
             // the flow spacing. It also rounds the density to an int, so 32.5 becomes 32, because
             // Math.Round uses banker's rounding by default.
-            return NeivusGenerator.GenerateNeivusCylinderPointsInfillLines(
-                _infillHelper,
+            return _infillHelper.GetNeoviusInfill(
                 request.Area,
                 request.PartBoundingBox,
                 request.ConfigNozzleDiameterUM,
@@ -371,8 +361,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return NeivusGenerator.GenerateNeivusCylinderPointsInfillLines(
-                _infillHelper,
+            return _infillHelper.GetNeoviusInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -405,8 +394,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return TpmsIwpGenerator.GenerateNeotertiarySurfaceInfillLines(
-                _infillHelper,
+            return _infillHelper.GetTPMSIWPInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -439,8 +427,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return LidinoidGenerator.GenerateLidinoidInfillLines(
-                _infillHelper,
+            return _infillHelper.GetLidinoidInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -472,8 +459,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return TpmsFrdGenerator.GenerateNeoTertiaryBalanceInfillLines(
-                _infillHelper,
+            return _infillHelper.GetShamrockInfill(
                 area,
                 partBoundingBox,
                 ewUM,
@@ -512,8 +498,7 @@ namespace Aura2.EntityFiller
             long flowSpacingUM,
             double patternDensityPercent)
         {
-            return TriangleGenerator.GenerateRotatingTriangles(
-                _infillHelper,
+            return _infillHelper.GetTriangleInfill(
                 request.Area,
                 request.PartBoundingBox,
                 flowSpacingUM,
@@ -536,8 +521,7 @@ namespace Aura2.EntityFiller
             double infillLayerHeight,
             long absoluteZUM)
         {
-            return TriangleGenerator.GenerateRotatingTriangles(
-                _infillHelper,
+            return _infillHelper.GetTriangleInfill(
                 area,
                 partBoundingBox,
                 ewUM,
