@@ -73,15 +73,15 @@ namespace Aura2.EntityFiller
 				List<List<ScaledPoint>> list = new List<List<ScaledPoint>>();
 				// Both sets are added as closed paths, so they are clipped as filled regions, not
 				// as polylines.
-				polygonClipper.AddPaths(subject, GeometryPathRole.Subject, isOpen: false);
-				polygonClipper.AddPaths(clip, GeometryPathRole.Clip, isOpen: false);
+				polygonClipper.AddPaths(subject, GeometryPathRole.Subject, closed: true);
+				polygonClipper.AddPaths(clip, GeometryPathRole.Clip, closed: true);
 				polygonClipper.Execute(GeometryClipType.Difference, list);
 				return list;
 			}
 
 			public static List<List<ScaledPoint>> DoDifference(List<List<ScaledPoint>> subject, List<List<ScaledPoint>> clip)
 			{
-				return Aura2.Geometry.PolygonClipper.DoDifference(subject, clip);
+				return DifferenceInternal(subject, clip);
 			}
 
 			public static long CalculateAreaMicrons(List<Point2D> polygon)
@@ -117,7 +117,7 @@ namespace Aura2.EntityFiller
 				{
 					return 0.0;
 				}
-				return Math.Abs(PolygonClipper.Area(PolygonClipper.FromPoint2D(polygon)));
+				return Math.Abs(PolygonClipper.Area(polygon.Select(p => new ScaledPoint(p.X, p.Y)).ToList()));
 			}
 
 			public static double CalculatePolygonArea(List<ScaledPoint> polygon)
@@ -144,7 +144,7 @@ namespace Aura2.EntityFiller
 				{
 					return 0.0;
 				}
-				return Aura2.Geometry.PolygonClipper.ToSignedArea(Aura2.Geometry.PolygonClipper.FromPointD(polygon));
+				return Clipper2Lib.Clipper.Area(new Clipper2Lib.PathD(polygon));
 			}
 
 			public static double CalculateSignedPolygonAreaUM(List<ScaledPoint> polygon)
@@ -265,7 +265,7 @@ namespace Aura2.EntityFiller
 						continue;
 					}
 					double num2 = PolygonClipper.Area(list);
-					bool flag = PolygonClipper.IsPositive(list);
+					bool flag = PolygonClipper.Orientation(list);
 					if (i == 0)
 					{
 						if (flag)
@@ -303,7 +303,7 @@ namespace Aura2.EntityFiller
 					PolygonClipper polygonClipper = new PolygonClipper();
 					// The union merges overlapping contours so shared area is counted once.
 					// Nesting then comes from the tree and not from list order.
-					polygonClipper.AddPaths(input, GeometryPathRole.Subject);
+					polygonClipper.AddPaths(input, GeometryPathRole.Subject, true);
 					PolygonTree polygonTree = new PolygonTree();
 					if (polygonClipper.Execute(GeometryClipType.Union, polygonTree))
 					{
@@ -322,12 +322,12 @@ namespace Aura2.EntityFiller
 			private static double SumPolygonNodeAreas(PolygonNode node)
 			{
 				double num = 0.0;
-				foreach (PolygonNode item in node.children())
+				foreach (PolygonNode item in node.Childs)
 				{
-					double num2 = ((item.polygon != null) ? Math.Abs(PolygonClipper.Area(item.polygon)) : 0.0);
+					double num2 = ((item.Contour != null) ? Math.Abs(PolygonClipper.Area(item.Contour)) : 0.0);
 					// Holes subtract and outer contours add. The recursion then adds islands
 					// nested inside holes back at the next depth.
-					num += (item.isHole ? (0.0 - num2) : num2);
+					num += (item.IsHole ? (0.0 - num2) : num2);
 					num += SumPolygonNodeAreas(item);
 				}
 				return num;

@@ -24,14 +24,14 @@ namespace Aura2.EntityFiller
                     if (!island1.Any() || !island2.Any())
                         return false;
 
-                    ExPolygons polygons1 = GeometryConverter.IslandToExPolygons(
+                    ExPolygons polygons1 = IslandsToExPolygons(
                         new List<List<List<ScaledPoint>>> { island1 });
-                    ExPolygons polygons2 = GeometryConverter.IslandToExPolygons(
+                    ExPolygons polygons2 = IslandsToExPolygons(
                         new List<List<List<ScaledPoint>>> { island2 });
 
                     // Subtracting island2 from island1 leaves island1 unchanged only when they do
                     // not overlap, so any loss of pieces or area signals an intersection.
-                    ExPolygons difference = ExPolygonOperations.Difference(polygons1, polygons2, false);
+                    ExPolygons difference = DiffEx(polygons1, polygons2, ApplySafetyOffset.No);
 
                     // Fewer resulting polygons means at least one piece of island1 was fully
                     // covered by island2.
@@ -40,7 +40,7 @@ namespace Aura2.EntityFiller
 
                     // If the piece count is unchanged, a strictly smaller total area still means
                     // part of island1 was removed.
-                    return ExPolygonOperations.TotalArea(difference) < ExPolygonOperations.TotalArea(polygons1);
+                    return difference.TotalArea < polygons1.TotalArea;
                 }
                 catch
                 {
@@ -58,9 +58,9 @@ namespace Aura2.EntityFiller
                     {
                         // Only each outer contour's area is summed; hole areas are not subtracted,
                         // and null entries are skipped.
-                        if (expoly != null && expoly.Outer != null)
+                        if (expoly != null && expoly.Contour != null)
                         {
-                            totalArea += expoly.Outer.Area;
+                            totalArea += CalculatePolygonArea(expoly.Contour);
                         }
                     }
                 }
@@ -96,7 +96,7 @@ namespace Aura2.EntityFiller
                     // The modulo wraps the last vertex back to the first, so the contour is
                     // treated as closed.
                     int nextIndex = (i + 1) % polygon.Count;
-                    perimeter += polygon[i].DistanceTo(polygon[nextIndex]);
+                    perimeter += polygon[i].DistanceToMM(polygon[nextIndex]);
                 }
 
                 return perimeter;
@@ -122,7 +122,7 @@ namespace Aura2.EntityFiller
                     perimeter += System.Math.Sqrt(dx * dx + dy * dy);
                 }
 
-                return UnitsConverter.MicronsToMM(perimeter);
+                return perimeter / ScaledPoint.MicronsPerMillimetre;
             }
 
             public static double CalculatePerimeterMM(List<ScaledPoint> contour)
@@ -142,7 +142,7 @@ namespace Aura2.EntityFiller
                     perimeter += System.Math.Sqrt(dx * dx + dy * dy);
                 }
 
-                return UnitsConverter.MicronsToMM(perimeter);
+                return perimeter / ScaledPoint.MicronsPerMillimetre;
             }
 
             public static double CalculatePerimeterUM(List<ScaledPoint> contour)
@@ -167,7 +167,7 @@ namespace Aura2.EntityFiller
 
             public static double DistanceMM(Point2D p1, Point2D p2)
             {
-                return p1.DistanceTo(p2);
+                return p1.DistanceToMM(p2);
             }
 
             public static long DistanceMicrons(Point2D p1, Point2D p2)
@@ -228,7 +228,7 @@ namespace Aura2.EntityFiller
                             segStart.Y + (long)(param * segDy));
                 }
 
-                return point.DistanceTo(closestPoint);
+                return point.DistanceToMM(closestPoint);
             }
 
             public static List<ScaledPoint> ConvertIslandToPolygon(List<List<ScaledPoint>> island)
@@ -311,7 +311,7 @@ namespace Aura2.EntityFiller
 
             public static ScaledPoint ToScaledPoint(Point2D point)
             {
-                return point.ToScaled();
+                return new ScaledPoint(point.X, point.Y);
             }
 
             public static List<ScaledPoint> ToScaledPoints(List<Point2D> points)

@@ -23,7 +23,7 @@ namespace Aura2.EntityFiller
                     // Counterclockwise contours are taken as outer boundaries and all others as
                     // holes. Callers must supply outlines with orientation that follows this
                     // convention.
-                    bool isCounterClockwise = Aura2.Aura.Engine.Util.PolygonJunction.PolygonHelper.IsCounterClockwise(contour);
+                    bool isCounterClockwise = PolygonClipper.Orientation(contour);
                     if (isCounterClockwise)
                     {
                         outerPolys.Add(contour);
@@ -47,7 +47,7 @@ namespace Aura2.EntityFiller
 
                 foreach (var contour in polygons)
                 {
-                    bool isCounterClockwise = Aura2.Aura.Engine.Util.PolygonJunction.PolygonHelper.IsCounterClockwise(contour);
+                    bool isCounterClockwise = PolygonClipper.Orientation(contour);
                     if (isCounterClockwise)
                     {
                         outerPolys.Add(contour);
@@ -121,7 +121,7 @@ namespace Aura2.EntityFiller
                     GeometryFillRule.NonZero);
 
                 // The result paths are read back from the tree the clipper filled.
-                return ClipperPathHelper.BuildPaths(tree);
+                return PolygonClipper.OpenPathsFromPolyTree(tree);
             }
 
             /// <summary>
@@ -161,7 +161,7 @@ namespace Aura2.EntityFiller
                             // coordinates. For example, a run ending at (100,0) and a next piece
                             // starting at (105,0) are joined, since the distance is 5. A start at
                             // (150,0) opens a new run instead.
-                            if (ClipperLib2.Clipper.Distance(pp[0], prevEnd) < constlen)
+                            if (new Point2D(pp[0]).DistanceToMicrons(new Point2D(prevEnd)) < constlen)
                             {
                                 // Only the far end is appended, because the near end duplicates or
                                 // nearly duplicates the run's last point.
@@ -261,13 +261,13 @@ namespace Aura2.EntityFiller
             public static bool IsPointInPolygonWithHoles(ScaledPoint point, List<ScaledPoint> outerContour, List<List<ScaledPoint>> holes)
             {
                 // Точка должна быть внутри внешнего контура
-                if (!IsPointInPolygon(point, outerContour))
+                if (!IsPointInPolygon(new Point2D(point), outerContour))
                     return false;
 
                 // Точка не должна быть внутри ни одного отверстия
                 foreach (var hole in holes)
                 {
-                    if (IsPointInPolygon(point, hole))
+                    if (IsPointInPolygon(new Point2D(point), hole))
                         return false;
                 }
 
