@@ -83,7 +83,7 @@ namespace Aura2.EntityFiller
                         offset.MiterLimit = miterLimit;
                     
                     // Add polygon to offsetter
-                    offset.AddPath(polygon, joinType, GeometryEndType.ClosedPolygon);
+                    offset.AddPath(polygon, joinType, GeometryEndType.Polygon);
                     
                     // Execute offset
                     var result = new List<List<ScaledPoint>>();
@@ -91,7 +91,7 @@ namespace Aura2.EntityFiller
                     // millimetres and converted here, even though the IslandOffsetLayers doc calls
                     // it scaled microns. A negative delta shrinks the path and a positive one
                     // grows it.
-                    offset.Execute(ref result, UnitConversionsScaledMicron.mmToMicrons(delta));
+                    offset.Execute(ref result, Point2D.MMToUM(delta));
                     
                     // Only the first path the offsetter returns is kept. If an inward offset
                     // splits the polygon into several pieces, the rest are dropped, and an offset
@@ -124,13 +124,13 @@ namespace Aura2.EntityFiller
                         offset.MiterLimit = miterLimit;
                     
                     // Add all polygons to offsetter
-                    offset.AddPaths(polygons, joinType, GeometryEndType.ClosedPolygon);
+                    offset.AddPaths(polygons, joinType, GeometryEndType.Polygon);
                     
                     // Execute offset
                     var result = new List<List<ScaledPoint>>();
                     // Like PolygonOffset, delta is read as millimetres here. For example, a delta
                     // of -0.5 shrinks every path by half a millimetre after conversion.
-                    offset.Execute(ref result, UnitConversionsScaledMicron.mmToMicrons(delta));
+                    offset.Execute(ref result, Point2D.MMToUM(delta));
                     
                     // Results with fewer than three points are degenerate and are filtered out.
                     // Callers can then rely on every returned path being a closed area, and an
@@ -161,7 +161,7 @@ namespace Aura2.EntityFiller
                 expolygons.Add(expoly);
                 
                 // Perform offset
-                var result = ExPolygonsOffset(expolygons, delta, joinType, miterLimit);
+                var result = OffsetEx(expolygons, delta, joinType, miterLimit);
                 
                 // Return first result or empty ExPolygon
                 return result.FirstOrDefault() ?? new ExPolygon();
@@ -178,7 +178,7 @@ namespace Aura2.EntityFiller
                     return new Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons();
                 
                 // Negative offset shrinks the polygons
-                return ExPolygonsOffset(expolygons, -Math.Abs(shrinkDistance));
+                return OffsetEx(expolygons, -Math.Abs(shrinkDistance));
             }
             
             /// <summary>
@@ -192,7 +192,7 @@ namespace Aura2.EntityFiller
                     return new Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons();
                 
                 // Positive offset expands the polygons
-                return ExPolygonsOffset(expolygons, Math.Abs(expandDistance));
+                return OffsetEx(expolygons, Math.Abs(expandDistance));
             }
             
             /// <summary>
@@ -204,19 +204,19 @@ namespace Aura2.EntityFiller
                     return false;
                 
                 // Quick bounding box check first
-                var bbox1 = BoundingBox2D.FromPolygons(island1);
-                var bbox2 = BoundingBox2D.FromPolygons(island2);
+                var bbox1 = GetBounds(island1.SelectMany(contour => contour).ToList());
+                var bbox2 = GetBounds(island2.SelectMany(contour => contour).ToList());
                 
-                if (bbox1 == null || bbox2 == null)
+                if (bbox1.IsEmpty || bbox2.IsEmpty)
                     return false;
                     
                 // Cheap rejection: if the boxes are disjoint, the polygon intersection is skipped.
                 // Only a box overlap leads to the full Boolean operation.
-                if (!bbox1.Intersects(bbox2))
+                if (!bbox1.IntersectsWith(bbox2))
                     return false;
                 
                 // Perform intersection
-                var intersection = BoolOps.Intersection(island1, island2);
+                var intersection = IntersectPolygons(island1, island2);
                 
                 // Any non-empty intersection counts as overlap, however small its area. Shapes
                 // that only touch along an edge depend on what the intersection returns for them.
@@ -232,7 +232,7 @@ namespace Aura2.EntityFiller
                     return false;
 
                 // Perform intersection using BoolOpUtils
-                var intersection = Aura2.Utils.BoolOpUtils.Intersection(expolygons1, expolygons2, false);
+                var intersection = IntersectionEx(expolygons1, expolygons2, ApplySafetyOffset.No);
 
                 return intersection != null && intersection.Count > 0;
             }
@@ -246,7 +246,7 @@ namespace Aura2.EntityFiller
                     return 0.0;
                 
                 // Calculate total area of intersection polygons
-                return Area.GetAreaPolygons(BoolOps.Intersection(island1, island2));
+                return CalculateFilledAreaMicrons(IntersectPolygons(island1, island2));
             }
             
             /// <summary>
@@ -276,7 +276,7 @@ namespace Aura2.EntityFiller
                     return new List<List<ScaledPoint>>();
                 
                 // Perform union using BoolOps
-                return BoolOps.Polygons2Way(allIslands);
+                return ClipperUnion(allIslands);
             }
             
             /// <summary>
@@ -296,7 +296,7 @@ namespace Aura2.EntityFiller
                 allIslands.AddRange(island2);
                 
                 // Perform union using BoolOps
-                return BoolOps.Polygons2Way(allIslands);
+                return ClipperUnion(allIslands);
             }
             
             /// <summary>
@@ -331,7 +331,7 @@ namespace Aura2.EntityFiller
                 }
                 
                 // Perform union using BoolOpUtils
-                return Aura2.Utils.BoolOpUtils.Union(allExpolygons, Aura2.Geometry.GeometryFillRule.NonZero);
+                return UnionEx(allExpolygons, Aura2.Geometry.GeometryFillRule.NonZero);
             }
             
             /// <summary>
@@ -351,7 +351,7 @@ namespace Aura2.EntityFiller
                 allExpolygons.AddRange(expolygons2);
                 
                 // Perform union using BoolOpUtils
-                return Aura2.Utils.BoolOpUtils.Union(allExpolygons, Aura2.Geometry.GeometryFillRule.NonZero);
+                return UnionEx(allExpolygons, Aura2.Geometry.GeometryFillRule.NonZero);
             }
             
             /// <summary>
@@ -359,7 +359,7 @@ namespace Aura2.EntityFiller
             /// </summary>
             public static Point2D CalculateIslandCentroid(List<List<ScaledPoint>> island)
             {
-                return Point2DUtils.CalculateIslandCentroid(island);
+                return CalculateCentroid(island);
             }
             
             /// <summary>
@@ -367,7 +367,7 @@ namespace Aura2.EntityFiller
             /// </summary>
             public static Point2D CalculateExPolygonsCentroid(Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons expolygons)
             {
-                return Point2DUtils.CalculateExPolygonsCentroid(expolygons);
+                return CalculateCentroid(expolygons);
             }
             
             /// <summary>
@@ -379,13 +379,13 @@ namespace Aura2.EntityFiller
                     return false;
                 
                 // Convert radius to scaled microns
-                long radiusScaled = UnitConversionsScaledMicron.mmToMicrons(radiusMM);
+                long radiusScaled = Point2D.MMToUM(radiusMM);
                 
                 // Check if center is within any contour of the island
                 bool centerInsideOuter = false;
                 foreach (var contour in island)
                 {
-                    if (Point2DUtils.IsPointInPolygon(center, contour))
+                    if (IsPointInPolygon(center, contour))
                     {
                         centerInsideOuter = true;
                         break;
@@ -409,7 +409,7 @@ namespace Aura2.EntityFiller
                         Point2D p2 = new Point2D(contour[(i + 1) % contour.Count]);
                         
                         // Check distance from center to edge segment
-                        long distance = Point2DUtils.DistancePointToSegment(center, p1, p2);
+                        long distance = (long)PointToSegmentDistance(center, p1, p2);
                         
                         // If any edge is closer to center than the circle radius, circle is not completely inside
                         if (distance < radiusScaled)
@@ -435,19 +435,19 @@ namespace Aura2.EntityFiller
                     return false;
                 
                 // Convert radius to scaled microns
-                long radiusScaled = UnitConversionsScaledMicron.mmToMicrons(radiusMM);
+                long radiusScaled = Point2D.MMToUM(radiusMM);
                 
                 // Check if center is within the ExPolygon's outer boundary
-                if (!Point2DUtils.IsPointInPolygon(center, expoly.Outline))
+                if (!IsPointInPolygon(center, expoly.Contour))
                     return false;
                 
                 // Check edges of outline
-                for (int i = 0; i < expoly.Outline.Count; i++)
+                for (int i = 0; i < expoly.Contour.Count; i++)
                 {
-                    Point2D p1 = new Point2D(expoly.Outline[i]);
-                    Point2D p2 = new Point2D(expoly.Outline[(i + 1) % expoly.Outline.Count]);
+                    Point2D p1 = new Point2D(expoly.Contour[i]);
+                    Point2D p2 = new Point2D(expoly.Contour[(i + 1) % expoly.Contour.Count]);
                     
-                    long distance = Point2DUtils.DistancePointToSegment(center, p1, p2);
+                    long distance = (long)PointToSegmentDistance(center, p1, p2);
                     
                     // Any outline edge closer than the radius means part of the circle pokes
                     // outside the shape.
@@ -463,7 +463,7 @@ namespace Aura2.EntityFiller
                     foreach (var hole in expoly.Holes)
                     {
                         // If center is in a hole, circle intersects the hole
-                        if (Point2DUtils.IsPointInPolygon(center, hole))
+                        if (IsPointInPolygon(center, hole))
                             return false;
                         
                         // Check hole edges
@@ -472,7 +472,7 @@ namespace Aura2.EntityFiller
                             Point2D p1 = new Point2D(hole[i]);
                             Point2D p2 = new Point2D(hole[(i + 1) % hole.Count]);
                             
-                            long distance = Point2DUtils.DistancePointToSegment(center, p1, p2);
+                            long distance = (long)PointToSegmentDistance(center, p1, p2);
                             
                             if (distance < radiusScaled)
                             {
