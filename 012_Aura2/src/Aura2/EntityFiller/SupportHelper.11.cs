@@ -4,7 +4,6 @@ using Aura2.Geometry;
 using Aura2.SettingsDB.Models;
 using Clipper2Lib;
 using Newtonsoft.Json;
-using Path = Clipper2Lib.Path;
 using ScaledPoint = Aura2.Geometry.ScaledPoint;
 
 namespace Aura2.EntityFiller;

@@ -36,7 +36,26 @@ public static partial class SupportHelper
 
     internal readonly record struct Cell2(long X2, long Y2);
 
-    internal readonly partial record struct CellRange(long A, long B, long C, long D);
+    internal readonly partial struct CellRange
+    {
+        private readonly long aysd, ayse, aysf, aysg;
+
+        public CellRange(long minX, long maxX, long minY, long maxY)
+        {
+            aysd = minX;
+            ayse = maxX;
+            aysf = minY;
+            aysg = maxY;
+        }
+
+        public long MinX => aysd;
+
+        public long MaxX => ayse;
+
+        public long MinY => aysf;
+
+        public long MaxY => aysg;
+    }
 
     /// <summary>
     /// Copies each usable region into layerSlices.LowAreaFilteredNoFillRegions in input order; a

@@ -9,6 +9,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Timers;
 using Aura2.Aura.Models.Enums;
+using static Aura2.EntityFiller.SupportGenerationHelper;
 namespace Aura2.EntityFiller
 {
     public static partial class SupportHelper

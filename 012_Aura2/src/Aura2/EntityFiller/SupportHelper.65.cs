@@ -10,9 +10,7 @@ using Aura2.EntityFiller;
 using Aura2.Geometry;
 using Unity;
 using Unity.Lifetime;
-using Point = Aura2.Aura.Engine.Util.Geometry.Point;
 using ScaledPoint = Aura2.Geometry.ScaledPoint;
-using ScaledPolygon = Aura2.Geometry.ScaledPolygon;
 using Polygons = Aura2.Aura.Engine.Util.GeometryBasics.Polygons;
 
 namespace Aura2.EntityFiller

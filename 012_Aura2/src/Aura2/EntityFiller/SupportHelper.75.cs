@@ -32,6 +32,23 @@ namespace Aura2.EntityFiller {
             Small = 1 << 4,
             BigFlat = 1 << 5,
             ThinPlate = 1 << 6,
+
+            // The other names and kinds the detection, generation and mask pieces use.
+            None = 0,
+            SmallOverhang = Small,
+            Overhang = Normal,
+            OVERHANG = Normal,
+            TwoDArcken = 1 << 7,
+            ThreeDArcken = 1 << 8,
+            Candidate = 1 << 9,
+            UnreachableArea = 1 << 10,
+            GroupLimitExceeded = 1 << 11,
+            AutomaticSupport = 1 << 12,
+            AutomaticSupportMacroLayerOutside = 1 << 13,
+            AutomaticSupportOverlappingWithModel = 1 << 14,
+            ForcedSupport = 1 << 15,
+            EnforcedSupport = 1 << 16,
+            BlockedSupport = 1 << 17,
         }
 
         public enum NodeStatus {

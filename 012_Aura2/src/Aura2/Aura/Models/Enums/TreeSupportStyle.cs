@@ -43,6 +43,11 @@ namespace Aura2.Aura.Models.Enums
         STRONG,
         HYBRID,
         ORGANIC,
-        Normal
+        Normal,
+
+        // The names the support pieces use for the same styles.
+        Slim = SLIM,
+        Hybrid = HYBRID,
+        Organic = ORGANIC
     }
 }
