@@ -381,7 +381,7 @@ namespace Aura2.EntityFiller
                 {
                     // An absent area or an empty contour counts as zero area, so callers never see
                     // a null-related failure here.
-                    if (SupportArea == null || !(SupportArea.contour.Points is { Count: > 0 }))
+                    if (SupportArea == null || !(SupportArea.Contour is { Count: > 0 }))
                         return 0.0;
 
                     try

@@ -377,7 +377,7 @@ namespace Aura2.EntityFiller
                     return false;
                 }
 
-                return Clipper.Point.PointInExpolygon(ModelContactLocation, areaUM2);
+                return ClipperUtils.PointInExPolygon(ModelContactLocation, areaUM2);
             }
 
             /// <summary>
@@ -490,15 +490,15 @@ namespace Aura2.EntityFiller
                 {
                     try
                     {
-                        var outPolygons = ExPolygons.Create();
+                        var outPolygons = new ExPolygons();
                         outPolygons.AddRange(OutsideAreaCache);
                         outPolygons.AddRange(other.OutsideAreaCache);
                         // Only the first polygon of the union is kept; a failed or empty union
                         // leaves the area unchanged.
-                        var union = ClipperUtils.Union(outPolygons, GeometryFillRule.nonZero);
+                        var union = ClipperUtils.Union(outPolygons, GeometryFillRule.NonZero);
                         if (union != null && union.Count > 0)
                         {
-                            area = union[0];
+                            SupportArea = union[0];
                         }
                     }
                     catch
@@ -508,7 +508,7 @@ namespace Aura2.EntityFiller
                 }
                 else if (OutsideAreaCache == null && other.OutsideAreaCache != null)
                 {
-                    area = other.OutsideAreaCache.toExPolygon();
+                    SupportArea = other.OutsideAreaCache.toExPolygon();
                 }
 
                 // Judgement points are combined only when both nodes are already Merged.

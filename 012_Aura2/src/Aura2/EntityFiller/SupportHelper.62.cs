@@ -150,7 +150,7 @@ namespace Aura2.EntityFiller
         stringBuilder1.AppendLine("   Node Trace: ");
         stringBuilder1.AppendLine($"     Stem: {this.StemLength}");
         // Rounds to 2 places before F2 formatting. For example, 3.14159 is shown as 3.14.
-        stringBuilder1.AppendLine($"     Position: X {Math.Round(this.Position.X, 2):F2} Y: {Math.Round(this.Position.Y, 2):F2} ");
+        stringBuilder1.AppendLine($"     Position: X {Math.Round((double)this.Position.X, 2):F2} Y: {Math.Round((double)this.Position.Y, 2):F2} ");
         stringBuilder1.AppendLine($"     Layer: {this.LayerIndex} Zheight: {this.ZHeight:F2} ");
         stringBuilder1.AppendLine($"  Agent ID: {this.AssociatedAgent_ID}, SupportRadius: {this.SupportRadius:F2} ");
         stringBuilder1.AppendLine($"     Radius: {this.Radius:F2} ");
@@ -209,7 +209,7 @@ namespace Aura2.EntityFiller
             break;
         }
         string str4 = str3;
-        return $"{str1} S{this.StemLength} L{this.LayerIndex} ({Math.Round(this.Position.X, 2):F2}, {Math.Round(this.Position.Y, 2):F2}) R: {this.Radius:F2} TempID: {this.AssociatedAgent_ID}{str2}{str4}";
+        return $"{str1} S{this.StemLength} L{this.LayerIndex} ({Math.Round((double)this.Position.X, 2):F2}, {Math.Round((double)this.Position.Y, 2):F2}) R: {this.Radius:F2} TempID: {this.AssociatedAgent_ID}{str2}{str4}";
       }
 
       static SupportNode()

@@ -85,7 +85,8 @@ namespace Aura2.EntityFiller {
             Branch = 3,
             Root = 4,
             Contact = 5,
-            Merged = 6
+            Merged = 6,
+            LastBranch = 7
         }
 
         private enum PathPhase {
@@ -130,6 +131,13 @@ namespace Aura2.EntityFiller {
         [StructLayout(LayoutKind.Auto)]
         internal struct LayerSlices {
             public List<List<List<ScaledPoint>>> Slices;
+
+            /// <summary>The name CollectFilledGroups fills the slices under.</summary>
+            public List<List<List<ScaledPoint>>> LowAreaFilteredNoFillRegions
+            {
+                readonly get => Slices;
+                set => Slices = value;
+            }
         }
 
         [StructLayout(LayoutKind.Auto)]

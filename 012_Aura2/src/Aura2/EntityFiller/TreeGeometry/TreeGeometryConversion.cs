@@ -15,9 +15,9 @@ namespace Aura2.EntityFiller.TreeGeometry
         public static PointD FromScaledPoint(ScaledPoint point, long originXUM = 0, long originYUM = 0)
         {
             return new PointD(
-                Convert.ToDecimal(point.X - originXUM),
-                Convert.ToDecimal(point.Y - originYUM),
-                Convert.ToDecimal(point.Z));
+                Convert.ToDouble(point.X - originXUM),
+                Convert.ToDouble(point.Y - originYUM),
+                Convert.ToDouble(point.Z));
         }
 
         /// <summary>

@@ -31,7 +31,15 @@ namespace Aura2.Aura.Models.Enums
     {
         AUTO = 1,
         MANUAL = 2,
-        HYBRID = 3
+        HYBRID = 3,
+
+        // The names the overhang detection config uses: automatic regions only, enforced
+        // (painted) regions only, or both; the two narrower modes have no short name.
+        normal_automatic = AUTO,
+        normal_enforced = MANUAL,
+        normal_automatic_mandatory = HYBRID,
+        normal_auto_only_critical = 4,
+        normal_enforced_only = 5
     }
 
     /// <summary>
