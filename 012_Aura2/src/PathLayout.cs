@@ -4,6 +4,7 @@
 
 using System.Collections.Generic;
 using Aura2.Geometry;
+using SupportKind = SupportGenerator.SupportKind;
 
 internal sealed class PathLayout
 {

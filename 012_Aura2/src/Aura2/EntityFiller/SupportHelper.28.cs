@@ -1,10 +1,8 @@
 using Aura2.Geometry;
 using Aura2.SettingsDB.Settings;
-using MappingsLayer = Aura2.Slice.Mappings.LayerEntityLocationMapping;
 using ScaledPoint = Aura2.Geometry.ScaledPoint;
 using Clipper2Lib;
 using Newtonsoft.Json;
-using static Aura2.EntityFiller.Support;
 
 namespace Aura2.EntityFiller
 {

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.Versioning;
 using System.Text;
-using Color = Ergo.Foundation.Graphics.Color;
 
 namespace Aura2.EntityFiller
 {

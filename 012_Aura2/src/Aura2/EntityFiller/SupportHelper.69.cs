@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static Aura2.EntityFiller.SkyDelta;
 using static Aura2.EntityFiller.SupportHelper;
 using Aura2.Aura.Models.Enums;
 

@@ -14,6 +14,7 @@ using System.Linq;
 using System.Numerics;
 using System.Threading;
 using Aura2.Aura.Models.Enums;
+using PathGroup = Aura2.EntityFiller.TreeGeometry.TreeClipper2D.PathGroup;
 
 namespace Aura2.EntityFiller;
 

@@ -17,7 +17,7 @@ namespace Aura2.EntityFiller
     /// This class provides structured access to layer information including geometry data
     /// and region classification needed for optimal support structure placement.
     /// </summary>
-    public class SupportLayerData : ILayerEntity
+    public partial class SupportLayerData : ILayerEntity
     {
         #region Public Properties
 
