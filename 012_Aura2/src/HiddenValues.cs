@@ -95,18 +95,3 @@ internal static class Marker229
 {
     public static NLog.Targets.ConsoleRowHighlightingRule elob(NLog.Conditions.ConditionExpression condition, NLog.Targets.ConsoleOutputColor foregroundColor, NLog.Targets.ConsoleOutputColor backgroundColor) => throw HiddenMember.Of("Marker229.elob");
 }
-
-internal static class TreeNodeChecks
-{
-    public static bool Evaluate(SupportGenerator.TreeNode2 node) => throw HiddenMember.Of("TreeNodeChecks.Evaluate");
-}
-
-internal static class TreeNodeMeasure
-{
-    public static double Evaluate(SupportGenerator.TreeNode2 node) => throw HiddenMember.Of("TreeNodeMeasure.Evaluate");
-}
-
-internal static class TreeNodeExtent
-{
-    public static double Evaluate(SupportGenerator.TreeNode2 node) => throw HiddenMember.Of("TreeNodeExtent.Evaluate");
-}
