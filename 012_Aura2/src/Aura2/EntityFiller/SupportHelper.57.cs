@@ -72,7 +72,7 @@ namespace Aura2.EntityFiller
 		/// Triple-nested lists hold several area groups, each a list of polygons; double-nested
 		/// lists hold a single polygon set.
 		/// </summary>
-		public class SupportMicroLayerAreas
+		public partial class SupportMicroLayerAreas
 		{
 			private List<List<List<ScaledPoint>>> topContactArea;
 

@@ -25,6 +25,9 @@ namespace Aura2.EntityFiller
             /// check.
             /// </summary>
             public bool IsAttached => Modifier is not null;
+
+            /// <summary>The modifier the snapshot is attached to, if any.</summary>
+            public object Modifier { get; init; }
         }
 
         internal readonly record struct Anchor(int Layer, Cell2 Shape);
@@ -98,13 +101,13 @@ namespace Aura2.EntityFiller
             /// Sums Area across OverhangRegions only, giving 0 for an empty list; with regions of
             /// 1.5 and 2.25 the total is 3.75.
             /// </summary>
-            public double TotalOverhangAreaMM2 => OverhangRegions.Sum(r => r.Area);
+            public double TotalOverhangAreaMM2 => OverhangRegions.Sum(r => r.AreaMM2);
 
             public List<OverhangRegion> GetOverhangsForLayer(int layerIndex)
             {
                 // Returns a new list of the regions whose Layer equals layerIndex exactly, which
                 // is empty when the layer has no overhangs.
-                return OverhangRegions.Where(region => region.Layer == layerIndex).ToList();
+                return OverhangRegions.Where(region => region.LayerIndex == layerIndex).ToList();
             }
 
             public List<OverhangRegion> GetSupportRequiredOverhangs()

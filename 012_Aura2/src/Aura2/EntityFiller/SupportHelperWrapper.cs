@@ -45,7 +45,7 @@ namespace Aura2.EntityFiller
         /// </summary>
         public Task<Dictionary<SupportLayerData, (List<List<List<ScaledPoint>>>, List<List<List<ScaledPoint>>>)>> GenerateSupportAreasAsync(List<SupportLayerData> microlayers, List<List<SupportLayerData>> microLayerGroups, SessionSet sessionSet, CancellationToken token, Action<string, int, int> layerProgressCallback)
         {
-            return SupportHelper.GenerateSupportAreasAsync(microlayers, microLayerGroups, sessionSet, token, layerProgressCallback);
+            return SupportHelper.GenerateSupportAreaAsync(microlayers, microLayerGroups, sessionSet, token, layerProgressCallback);
         }
 
         /// <summary>

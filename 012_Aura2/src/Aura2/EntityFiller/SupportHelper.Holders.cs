@@ -1,0 +1,1144 @@
+// Labelled stand-ins for the scrambled helper classes the SupportHelper pieces call (see
+// HiddenMember in src/HiddenValues.cs): their names show nothing of what they compute, so each
+// call throws NotSupportedException naming the member. Each returns dynamic so one stand-in shape
+// serves every call site.
+
+internal static partial class Holder0542
+{
+    public static dynamic bzrg(params object[] args) => throw HiddenMember.Of("Holder0542.bzrg");
+}
+
+internal static partial class Holder0572
+{
+    public static dynamic AddPath(params object[] args) => throw HiddenMember.Of("Holder0572.AddPath");
+}
+
+internal static partial class Holder0582
+{
+    public static dynamic GetContour(params object[] args) => throw HiddenMember.Of("Holder0582.GetContour");
+}
+
+internal static partial class Holder0602
+{
+    public static dynamic GetHoles(params object[] args) => throw HiddenMember.Of("Holder0602.GetHoles");
+}
+
+internal static partial class Holder0722
+{
+    public static dynamic CreateExPolygon(params object[] args) => throw HiddenMember.Of("Holder0722.CreateExPolygon");
+}
+
+internal static partial class Holder0752
+{
+    public static dynamic SetContour(params object[] args) => throw HiddenMember.Of("Holder0752.SetContour");
+}
+
+internal static partial class Holder0852
+{
+    public static dynamic IsEmpty(params object[] args) => throw HiddenMember.Of("Holder0852.IsEmpty");
+}
+
+internal static partial class Holder0872
+{
+    public static dynamic AddExPolygon(params object[] args) => throw HiddenMember.Of("Holder0872.AddExPolygon");
+}
+
+internal static partial class Holder1632
+{
+    public static dynamic Apply(params object[] args) => throw HiddenMember.Of("Holder1632.Apply");
+    public static dynamic Combine(params object[] args) => throw HiddenMember.Of("Holder1632.Combine");
+    public static dynamic Merge(params object[] args) => throw HiddenMember.Of("Holder1632.Merge");
+    public static dynamic Union(params object[] args) => throw HiddenMember.Of("Holder1632.Union");
+    public static dynamic UnionPaths(params object[] args) => throw HiddenMember.Of("Holder1632.UnionPaths");
+    public static dynamic bzzq(params object[] args) => throw HiddenMember.Of("Holder1632.bzzq");
+}
+
+internal static partial class Holder1872
+{
+    public static dynamic cabm(params object[] args) => throw HiddenMember.Of("Holder1872.cabm");
+}
+
+internal static partial class Holder1952
+{
+    public static dynamic ApplyBooleanArea(params object[] args) => throw HiddenMember.Of("Holder1952.ApplyBooleanArea");
+}
+
+internal static partial class Holder1982
+{
+    public static dynamic caci(params object[] args) => throw HiddenMember.Of("Holder1982.caci");
+}
+
+internal static partial class Holder3622
+{
+    public static dynamic CreatePolygonTree(params object[] args) => throw HiddenMember.Of("Holder3622.CreatePolygonTree");
+}
+
+internal static partial class Holder4782
+{
+    public static dynamic CleanPath(params object[] args) => throw HiddenMember.Of("Holder4782.CleanPath");
+}
+
+internal static partial class InstanceHolder3432
+{
+    public static dynamic czcy(params object[] args) => throw HiddenMember.Of("InstanceHolder3432.czcy");
+}
+
+internal static partial class InstanceHolder3492
+{
+    public static dynamic czdk(params object[] args) => throw HiddenMember.Of("InstanceHolder3492.czdk");
+}
+
+internal static partial class InstanceHolder3502
+{
+    public static dynamic czdm(params object[] args) => throw HiddenMember.Of("InstanceHolder3502.czdm");
+}
+
+internal static partial class InstanceHolder3512
+{
+    public static dynamic czdo(params object[] args) => throw HiddenMember.Of("InstanceHolder3512.czdo");
+}
+
+internal static partial class InstanceHolder3522
+{
+    public static dynamic czdq(params object[] args) => throw HiddenMember.Of("InstanceHolder3522.czdq");
+}
+
+internal static partial class InstanceHolder3532
+{
+    public static dynamic czds(params object[] args) => throw HiddenMember.Of("InstanceHolder3532.czds");
+}
+
+internal static partial class InstanceHolder3542
+{
+    public static dynamic czdu(params object[] args) => throw HiddenMember.Of("InstanceHolder3542.czdu");
+}
+
+internal static partial class InstanceHolder3612
+{
+    public static dynamic HasContent(params object[] args) => throw HiddenMember.Of("InstanceHolder3612.HasContent");
+}
+
+internal static partial class InstanceHolder3622
+{
+    public static dynamic IsValid(params object[] args) => throw HiddenMember.Of("InstanceHolder3622.IsValid");
+}
+
+internal static partial class InstanceHolder3632
+{
+    public static dynamic GetWeight(params object[] args) => throw HiddenMember.Of("InstanceHolder3632.GetWeight");
+}
+
+internal static partial class InstanceHolder3652
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("InstanceHolder3652.Get");
+}
+
+internal static partial class InstanceHolder3752
+{
+    public static dynamic czfk(params object[] args) => throw HiddenMember.Of("InstanceHolder3752.czfk");
+    public static dynamic cznc(params object[] args) => throw HiddenMember.Of("InstanceHolder3752.cznc");
+}
+
+internal static partial class InstanceHolder3852
+{
+    public static dynamic Compute(params object[] args) => throw HiddenMember.Of("InstanceHolder3852.Compute");
+}
+
+internal static partial class InstanceHolder3972
+{
+    public static dynamic CreateConfig(params object[] args) => throw HiddenMember.Of("InstanceHolder3972.CreateConfig");
+}
+
+internal static partial class InstanceHolder4722
+{
+    public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("InstanceHolder4722.GetValue");
+}
+
+internal static partial class InstanceHolder4762
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("InstanceHolder4762.Create");
+    public static dynamic czne(params object[] args) => throw HiddenMember.Of("InstanceHolder4762.czne");
+}
+
+internal static partial class InstanceHolder4772
+{
+    public static dynamic czng(params object[] args) => throw HiddenMember.Of("InstanceHolder4772.czng");
+}
+
+internal static partial class InstanceHolder4782
+{
+    public static dynamic czni(params object[] args) => throw HiddenMember.Of("InstanceHolder4782.czni");
+}
+
+internal static partial class InstanceHolder4792
+{
+    public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("InstanceHolder4792.GetValue");
+    public static dynamic cznk(params object[] args) => throw HiddenMember.Of("InstanceHolder4792.cznk");
+}
+
+internal static partial class InstanceHolder4802
+{
+    public static dynamic cznm(params object[] args) => throw HiddenMember.Of("InstanceHolder4802.cznm");
+}
+
+internal static partial class InstanceHolder4812
+{
+    public static dynamic czno(params object[] args) => throw HiddenMember.Of("InstanceHolder4812.czno");
+}
+
+internal static partial class InstanceHolder4822
+{
+    public static dynamic Compute(params object[] args) => throw HiddenMember.Of("InstanceHolder4822.Compute");
+}
+
+internal static partial class InstanceHolder4832
+{
+    public static dynamic Compute(params object[] args) => throw HiddenMember.Of("InstanceHolder4832.Compute");
+}
+
+internal static partial class InstanceHolder4842
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("InstanceHolder4842.Create");
+}
+
+internal static partial class InstanceHolder4852
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("InstanceHolder4852.Create");
+}
+
+internal static partial class InstanceHolder4862
+{
+    public static dynamic Filter(params object[] args) => throw HiddenMember.Of("InstanceHolder4862.Filter");
+}
+
+internal static partial class InstanceHolder4872
+{
+    public static dynamic Map(params object[] args) => throw HiddenMember.Of("InstanceHolder4872.Map");
+}
+
+internal static partial class InstanceHolder4882
+{
+    public static dynamic Map(params object[] args) => throw HiddenMember.Of("InstanceHolder4882.Map");
+}
+
+internal static partial class InstanceHolder4922
+{
+    public static dynamic DetectAsync(params object[] args) => throw HiddenMember.Of("InstanceHolder4922.DetectAsync");
+}
+
+internal static partial class InstanceHolder4932
+{
+    public static dynamic IsSuccessful(params object[] args) => throw HiddenMember.Of("InstanceHolder4932.IsSuccessful");
+}
+
+internal static partial class InstanceHolder517
+{
+    public static dynamic GetFilamentDiameter(params object[] args) => throw HiddenMember.Of("InstanceHolder517.GetFilamentDiameter");
+}
+
+internal static partial class InstanceHolder520
+{
+    public static dynamic CreateSettings(params object[] args) => throw HiddenMember.Of("InstanceHolder520.CreateSettings");
+}
+
+internal static partial class InstanceHolder521
+{
+    public static dynamic GetMachineBorder(params object[] args) => throw HiddenMember.Of("InstanceHolder521.GetMachineBorder");
+}
+
+internal static partial class InstanceHolder522
+{
+    public static dynamic CreateCache(params object[] args) => throw HiddenMember.Of("InstanceHolder522.CreateCache");
+}
+
+internal static partial class InstanceHolder523
+{
+    public static dynamic GetLayerOffset(params object[] args) => throw HiddenMember.Of("InstanceHolder523.GetLayerOffset");
+}
+
+internal static partial class InstanceHolder525
+{
+    public static dynamic Precalculate(params object[] args) => throw HiddenMember.Of("InstanceHolder525.Precalculate");
+}
+
+internal static partial class InstanceHolder527
+{
+    public static dynamic GenerateContactPoints(params object[] args) => throw HiddenMember.Of("InstanceHolder527.GenerateContactPoints");
+}
+
+internal static partial class InstanceHolder528
+{
+    public static dynamic GetNodes(params object[] args) => throw HiddenMember.Of("InstanceHolder528.GetNodes");
+}
+
+internal static partial class InstanceHolder529
+{
+    public static dynamic GetRoots(params object[] args) => throw HiddenMember.Of("InstanceHolder529.GetRoots");
+}
+
+internal static partial class InstanceHolder530
+{
+    public static dynamic DropNodes(params object[] args) => throw HiddenMember.Of("InstanceHolder530.DropNodes");
+}
+
+internal static partial class InstanceHolder531
+{
+    public static dynamic DrawCircles(params object[] args) => throw HiddenMember.Of("InstanceHolder531.DrawCircles");
+}
+
+internal static partial class InstanceHolder532
+{
+    public static dynamic ToLayerDictionary(params object[] args) => throw HiddenMember.Of("InstanceHolder532.ToLayerDictionary");
+}
+
+internal static partial class SingletonHolder0018
+{
+    public static dynamic SetExtrusions(params object[] args) => throw HiddenMember.Of("SingletonHolder0018.SetExtrusions");
+}
+
+internal static partial class SingletonHolder0028
+{
+    public static dynamic SetAlternateExtrusions(params object[] args) => throw HiddenMember.Of("SingletonHolder0028.SetAlternateExtrusions");
+}
+
+internal static partial class SingletonHolder0038
+{
+    public static dynamic SetAvoidCross(params object[] args) => throw HiddenMember.Of("SingletonHolder0038.SetAvoidCross");
+}
+
+internal static partial class SingletonHolder0048
+{
+    public static dynamic GetConsiderableAreaForPlanarApprox(params object[] args) => throw HiddenMember.Of("SingletonHolder0048.GetConsiderableAreaForPlanarApprox");
+    public static dynamic cuwu(params object[] args) => throw HiddenMember.Of("SingletonHolder0048.cuwu");
+}
+
+internal static partial class SingletonHolder0058
+{
+    public static dynamic SetConsiderableArea(params object[] args) => throw HiddenMember.Of("SingletonHolder0058.SetConsiderableArea");
+}
+
+internal static partial class SingletonHolder0068
+{
+    public static dynamic HasClip(params object[] args) => throw HiddenMember.Of("SingletonHolder0068.HasClip");
+    public static dynamic HasRange(params object[] args) => throw HiddenMember.Of("SingletonHolder0068.HasRange");
+}
+
+internal static partial class SingletonHolder0078
+{
+    public static dynamic GetClip(params object[] args) => throw HiddenMember.Of("SingletonHolder0078.GetClip");
+    public static dynamic GetRangeOutline(params object[] args) => throw HiddenMember.Of("SingletonHolder0078.GetRangeOutline");
+}
+
+internal static partial class SingletonHolder0088
+{
+    public static dynamic CollectContactSlices(params object[] args) => throw HiddenMember.Of("SingletonHolder0088.CollectContactSlices");
+}
+
+internal static partial class SingletonHolder0098
+{
+    public static dynamic CollectOccupiedCells(params object[] args) => throw HiddenMember.Of("SingletonHolder0098.CollectOccupiedCells");
+}
+
+internal static partial class SingletonHolder0108
+{
+    public static dynamic BuildFillIndex(params object[] args) => throw HiddenMember.Of("SingletonHolder0108.BuildFillIndex");
+}
+
+internal static partial class SingletonHolder0118
+{
+    public static dynamic GetCells(params object[] args) => throw HiddenMember.Of("SingletonHolder0118.GetCells");
+    public static dynamic cuxi(params object[] args) => throw HiddenMember.Of("SingletonHolder0118.cuxi");
+}
+
+internal static partial class SingletonHolder0128
+{
+    public static dynamic FindRegionGroup(params object[] args) => throw HiddenMember.Of("SingletonHolder0128.FindRegionGroup");
+}
+
+internal static partial class SingletonHolder0138
+{
+    public static dynamic IsAnchored(params object[] args) => throw HiddenMember.Of("SingletonHolder0138.IsAnchored");
+    public static dynamic IsOptional(params object[] args) => throw HiddenMember.Of("SingletonHolder0138.IsOptional");
+}
+
+internal static partial class SingletonHolder0148
+{
+    public static dynamic GetKey(params object[] args) => throw HiddenMember.Of("SingletonHolder0148.GetKey");
+}
+
+internal static partial class SingletonHolder0158
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0158.Create");
+}
+
+internal static partial class SingletonHolder0168
+{
+    public static dynamic PairRegions(params object[] args) => throw HiddenMember.Of("SingletonHolder0168.PairRegions");
+}
+
+internal static partial class SingletonHolder0178
+{
+    public static dynamic FindRejectedKeys(params object[] args) => throw HiddenMember.Of("SingletonHolder0178.FindRejectedKeys");
+}
+
+internal static partial class SingletonHolder0188
+{
+    public static dynamic GetLayerIndex(params object[] args) => throw HiddenMember.Of("SingletonHolder0188.GetLayerIndex");
+}
+
+internal static partial class SingletonHolder0198
+{
+    public static dynamic GetContactArea(params object[] args) => throw HiddenMember.Of("SingletonHolder0198.GetContactArea");
+}
+
+internal static partial class SingletonHolder0208
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0208.Create");
+}
+
+internal static partial class SingletonHolder0218
+{
+    public static dynamic SetPairedAreas(params object[] args) => throw HiddenMember.Of("SingletonHolder0218.SetPairedAreas");
+}
+
+internal static partial class SingletonHolder0228
+{
+    public static dynamic SetContactAreas(params object[] args) => throw HiddenMember.Of("SingletonHolder0228.SetContactAreas");
+}
+
+internal static partial class SingletonHolder0248
+{
+    public static dynamic cuyi(params object[] args) => throw HiddenMember.Of("SingletonHolder0248.cuyi");
+}
+
+internal static partial class SingletonHolder0268
+{
+    public static dynamic cuym(params object[] args) => throw HiddenMember.Of("SingletonHolder0268.cuym");
+}
+
+internal static partial class SingletonHolder0278
+{
+    public static dynamic cuyo(params object[] args) => throw HiddenMember.Of("SingletonHolder0278.cuyo");
+}
+
+internal static partial class SingletonHolder0288
+{
+    public static dynamic cuyq(params object[] args) => throw HiddenMember.Of("SingletonHolder0288.cuyq");
+}
+
+internal static partial class SingletonHolder0298
+{
+    public static dynamic cuys(params object[] args) => throw HiddenMember.Of("SingletonHolder0298.cuys");
+}
+
+internal static partial class SingletonHolder0317
+{
+    public static dynamic cuyw(params object[] args) => throw HiddenMember.Of("SingletonHolder0317.cuyw");
+}
+
+internal static partial class SingletonHolder0337
+{
+    public static dynamic Contains(params object[] args) => throw HiddenMember.Of("SingletonHolder0337.Contains");
+    public static dynamic cuza(params object[] args) => throw HiddenMember.Of("SingletonHolder0337.cuza");
+}
+
+internal static partial class SingletonHolder0347
+{
+    public static dynamic GetOffset(params object[] args) => throw HiddenMember.Of("SingletonHolder0347.GetOffset");
+    public static dynamic cuzc(params object[] args) => throw HiddenMember.Of("SingletonHolder0347.cuzc");
+}
+
+internal static partial class SingletonHolder0357
+{
+    public static dynamic GetNeighbours(params object[] args) => throw HiddenMember.Of("SingletonHolder0357.GetNeighbours");
+    public static dynamic cuze(params object[] args) => throw HiddenMember.Of("SingletonHolder0357.cuze");
+}
+
+internal static partial class SingletonHolder0377
+{
+    public static dynamic GetCandidateLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder0377.GetCandidateLayers");
+}
+
+internal static partial class SingletonHolder0397
+{
+    public static dynamic GetNode(params object[] args) => throw HiddenMember.Of("SingletonHolder0397.GetNode");
+}
+
+internal static partial class SingletonHolder0407
+{
+    public static dynamic GetArea(params object[] args) => throw HiddenMember.Of("SingletonHolder0407.GetArea");
+}
+
+internal static partial class SingletonHolder0417
+{
+    public static dynamic Overlaps(params object[] args) => throw HiddenMember.Of("SingletonHolder0417.Overlaps");
+}
+
+internal static partial class SingletonHolder0587
+{
+    public static dynamic GetLinkLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder0587.GetLinkLayers");
+}
+
+internal static partial class SingletonHolder0637
+{
+    public static dynamic Compare(params object[] args) => throw HiddenMember.Of("SingletonHolder0637.Compare");
+}
+
+internal static partial class SingletonHolder0647
+{
+    public static dynamic GetPrevious(params object[] args) => throw HiddenMember.Of("SingletonHolder0647.GetPrevious");
+}
+
+internal static partial class SingletonHolder0657
+{
+    public static dynamic GetCell(params object[] args) => throw HiddenMember.Of("SingletonHolder0657.GetCell");
+}
+
+internal static partial class SingletonHolder0667
+{
+    public static dynamic GetLinkedCells(params object[] args) => throw HiddenMember.Of("SingletonHolder0667.GetLinkedCells");
+}
+
+internal static partial class SingletonHolder0677
+{
+    public static dynamic Measure(params object[] args) => throw HiddenMember.Of("SingletonHolder0677.Measure");
+}
+
+internal static partial class SingletonHolder0687
+{
+    public static dynamic IsBetter(params object[] args) => throw HiddenMember.Of("SingletonHolder0687.IsBetter");
+}
+
+internal static partial class SingletonHolder0697
+{
+    public static dynamic GetLayer(params object[] args) => throw HiddenMember.Of("SingletonHolder0697.GetLayer");
+}
+
+internal static partial class SingletonHolder0707
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0707.Create");
+}
+
+internal static partial class SingletonHolder0717
+{
+    public static dynamic SetLayer(params object[] args) => throw HiddenMember.Of("SingletonHolder0717.SetLayer");
+}
+
+internal static partial class SingletonHolder0727
+{
+    public static dynamic SetNode(params object[] args) => throw HiddenMember.Of("SingletonHolder0727.SetNode");
+}
+
+internal static partial class SingletonHolder0737
+{
+    public static dynamic GetLowerNode(params object[] args) => throw HiddenMember.Of("SingletonHolder0737.GetLowerNode");
+}
+
+internal static partial class SingletonHolder0747
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0747.Create");
+}
+
+internal static partial class SingletonHolder0757
+{
+    public static dynamic SetKey(params object[] args) => throw HiddenMember.Of("SingletonHolder0757.SetKey");
+}
+
+internal static partial class SingletonHolder0767
+{
+    public static dynamic SetCell(params object[] args) => throw HiddenMember.Of("SingletonHolder0767.SetCell");
+}
+
+internal static partial class SingletonHolder0777
+{
+    public static dynamic SetEntries(params object[] args) => throw HiddenMember.Of("SingletonHolder0777.SetEntries");
+}
+
+internal static partial class SingletonHolder0787
+{
+    public static dynamic GetNodes(params object[] args) => throw HiddenMember.Of("SingletonHolder0787.GetNodes");
+}
+
+internal static partial class SingletonHolder0797
+{
+    public static dynamic GetRejected(params object[] args) => throw HiddenMember.Of("SingletonHolder0797.GetRejected");
+}
+
+internal static partial class SingletonHolder0807
+{
+    public static dynamic BuildCellArea(params object[] args) => throw HiddenMember.Of("SingletonHolder0807.BuildCellArea");
+}
+
+internal static partial class SingletonHolder0817
+{
+    public static dynamic GetSpacing(params object[] args) => throw HiddenMember.Of("SingletonHolder0817.GetSpacing");
+}
+
+internal static partial class SingletonHolder0827
+{
+    public static dynamic GetWidth(params object[] args) => throw HiddenMember.Of("SingletonHolder0827.GetWidth");
+}
+
+internal static partial class SingletonHolder0837
+{
+    public static dynamic GetTolerance(params object[] args) => throw HiddenMember.Of("SingletonHolder0837.GetTolerance");
+}
+
+internal static partial class SingletonHolder0847
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0847.Create");
+}
+
+internal static partial class SingletonHolder0857
+{
+    public static dynamic IsValid(params object[] args) => throw HiddenMember.Of("SingletonHolder0857.IsValid");
+}
+
+internal static partial class SingletonHolder0867
+{
+    public static dynamic GetHoles(params object[] args) => throw HiddenMember.Of("SingletonHolder0867.GetHoles");
+}
+
+internal static partial class SingletonHolder0877
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0877.Create");
+}
+
+internal static partial class SingletonHolder0887
+{
+    public static dynamic SetCell(params object[] args) => throw HiddenMember.Of("SingletonHolder0887.SetCell");
+}
+
+internal static partial class SingletonHolder0897
+{
+    public static dynamic SetShells(params object[] args) => throw HiddenMember.Of("SingletonHolder0897.SetShells");
+}
+
+internal static partial class SingletonHolder0907
+{
+    public static dynamic SetHoles(params object[] args) => throw HiddenMember.Of("SingletonHolder0907.SetHoles");
+}
+
+internal static partial class SingletonHolder0917
+{
+    public static dynamic GetEntries(params object[] args) => throw HiddenMember.Of("SingletonHolder0917.GetEntries");
+}
+
+internal static partial class SingletonHolder0927
+{
+    public static dynamic GetLayer(params object[] args) => throw HiddenMember.Of("SingletonHolder0927.GetLayer");
+}
+
+internal static partial class SingletonHolder0937
+{
+    public static dynamic GetNode(params object[] args) => throw HiddenMember.Of("SingletonHolder0937.GetNode");
+}
+
+internal static partial class SingletonHolder0947
+{
+    public static dynamic GetCell(params object[] args) => throw HiddenMember.Of("SingletonHolder0947.GetCell");
+}
+
+internal static partial class SingletonHolder0957
+{
+    public static dynamic GetShells(params object[] args) => throw HiddenMember.Of("SingletonHolder0957.GetShells");
+}
+
+internal static partial class SingletonHolder0967
+{
+    public static dynamic GetBaseArea(params object[] args) => throw HiddenMember.Of("SingletonHolder0967.GetBaseArea");
+}
+
+internal static partial class SingletonHolder0977
+{
+    public static dynamic IsEmpty(params object[] args) => throw HiddenMember.Of("SingletonHolder0977.IsEmpty");
+}
+
+internal static partial class SingletonHolder0987
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0987.Create");
+}
+
+internal static partial class SingletonHolder0997
+{
+    public static dynamic SetShells(params object[] args) => throw HiddenMember.Of("SingletonHolder0997.SetShells");
+}
+
+internal static partial class SingletonHolder1007
+{
+    public static dynamic SetHoles(params object[] args) => throw HiddenMember.Of("SingletonHolder1007.SetHoles");
+}
+
+internal static partial class SingletonHolder1017
+{
+    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder1017.Create");
+}
+
+internal static partial class SingletonHolder1027
+{
+    public static dynamic GetUnion(params object[] args) => throw HiddenMember.Of("SingletonHolder1027.GetUnion");
+}
+
+internal static partial class SingletonHolder1037
+{
+    public static dynamic GetId(params object[] args) => throw HiddenMember.Of("SingletonHolder1037.GetId");
+}
+
+internal static partial class SingletonHolder1307
+{
+    public static dynamic cvgm(params object[] args) => throw HiddenMember.Of("SingletonHolder1307.cvgm");
+}
+
+internal static partial class SingletonHolder1337
+{
+    public static dynamic cvgs(params object[] args) => throw HiddenMember.Of("SingletonHolder1337.cvgs");
+}
+
+internal static partial class SingletonHolder1345
+{
+    public static dynamic bygd(params object[] args) => throw HiddenMember.Of("SingletonHolder1345.bygd");
+}
+
+internal static partial class SingletonHolder1347
+{
+    public static dynamic cvgu(params object[] args) => throw HiddenMember.Of("SingletonHolder1347.cvgu");
+}
+
+internal static partial class SingletonHolder1377
+{
+    public static dynamic cvha(params object[] args) => throw HiddenMember.Of("SingletonHolder1377.cvha");
+}
+
+internal static partial class SingletonHolder1447
+{
+    public static dynamic cvho(params object[] args) => throw HiddenMember.Of("SingletonHolder1447.cvho");
+}
+
+internal static partial class SingletonHolder1457
+{
+    public static dynamic cvhq(params object[] args) => throw HiddenMember.Of("SingletonHolder1457.cvhq");
+}
+
+internal static partial class SingletonHolder1507
+{
+    public static dynamic cvia(params object[] args) => throw HiddenMember.Of("SingletonHolder1507.cvia");
+}
+
+internal static partial class SingletonHolder1537
+{
+    public static dynamic cvig(params object[] args) => throw HiddenMember.Of("SingletonHolder1537.cvig");
+}
+
+internal static partial class SingletonHolder1547
+{
+    public static dynamic cvii(params object[] args) => throw HiddenMember.Of("SingletonHolder1547.cvii");
+}
+
+internal static partial class SingletonHolder1667
+{
+    public static dynamic cvjg(params object[] args) => throw HiddenMember.Of("SingletonHolder1667.cvjg");
+}
+
+internal static partial class SingletonHolder1727
+{
+    public static dynamic cvjs(params object[] args) => throw HiddenMember.Of("SingletonHolder1727.cvjs");
+}
+
+internal static partial class SingletonHolder1737
+{
+    public static dynamic cvju(params object[] args) => throw HiddenMember.Of("SingletonHolder1737.cvju");
+}
+
+internal static partial class SingletonHolder1747
+{
+    public static dynamic cvjw(params object[] args) => throw HiddenMember.Of("SingletonHolder1747.cvjw");
+}
+
+internal static partial class SingletonHolder1757
+{
+    public static dynamic cvjy(params object[] args) => throw HiddenMember.Of("SingletonHolder1757.cvjy");
+}
+
+internal static partial class SingletonHolder1767
+{
+    public static dynamic cvka(params object[] args) => throw HiddenMember.Of("SingletonHolder1767.cvka");
+}
+
+internal static partial class SingletonHolder1777
+{
+    public static dynamic cvkc(params object[] args) => throw HiddenMember.Of("SingletonHolder1777.cvkc");
+}
+
+internal static partial class SingletonHolder1787
+{
+    public static dynamic cvke(params object[] args) => throw HiddenMember.Of("SingletonHolder1787.cvke");
+}
+
+internal static partial class SingletonHolder1797
+{
+    public static dynamic GetLowerBound(params object[] args) => throw HiddenMember.Of("SingletonHolder1797.GetLowerBound");
+    public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("SingletonHolder1797.GetValue");
+    public static dynamic cvkg(params object[] args) => throw HiddenMember.Of("SingletonHolder1797.cvkg");
+}
+
+internal static partial class SingletonHolder1807
+{
+    public static dynamic cvki(params object[] args) => throw HiddenMember.Of("SingletonHolder1807.cvki");
+}
+
+internal static partial class SingletonHolder1817
+{
+    public static dynamic cvkk(params object[] args) => throw HiddenMember.Of("SingletonHolder1817.cvkk");
+}
+
+internal static partial class SingletonHolder1827
+{
+    public static dynamic cvkm(params object[] args) => throw HiddenMember.Of("SingletonHolder1827.cvkm");
+}
+
+internal static partial class SingletonHolder1837
+{
+    public static dynamic cvko(params object[] args) => throw HiddenMember.Of("SingletonHolder1837.cvko");
+}
+
+internal static partial class SingletonHolder1927
+{
+    public static dynamic GetFlag(params object[] args) => throw HiddenMember.Of("SingletonHolder1927.GetFlag");
+}
+
+internal static partial class SingletonHolder1957
+{
+    public static dynamic FinalizeLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.FinalizeLayers");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Invoke");
+    public static dynamic Merge(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Merge");
+    public static dynamic Union(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Union");
+}
+
+internal static partial class SingletonHolder1987
+{
+    public static dynamic SetRegionSupport(params object[] args) => throw HiddenMember.Of("SingletonHolder1987.SetRegionSupport");
+}
+
+internal static partial class SingletonHolder1997
+{
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder1997.Invoke");
+    public static dynamic Offset(params object[] args) => throw HiddenMember.Of("SingletonHolder1997.Offset");
+    public static dynamic OffsetPolygons(params object[] args) => throw HiddenMember.Of("SingletonHolder1997.OffsetPolygons");
+}
+
+internal static partial class SingletonHolder2007
+{
+    public static dynamic Clip(params object[] args) => throw HiddenMember.Of("SingletonHolder2007.Clip");
+    public static dynamic ClipBoolean(params object[] args) => throw HiddenMember.Of("SingletonHolder2007.ClipBoolean");
+    public static dynamic Combine(params object[] args) => throw HiddenMember.Of("SingletonHolder2007.Combine");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2007.Invoke");
+}
+
+internal static partial class SingletonHolder2017
+{
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2017.Invoke");
+}
+
+internal static partial class SingletonHolder2077
+{
+    public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("SingletonHolder2077.GetValue");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2077.Invoke");
+}
+
+internal static partial class SingletonHolder2087
+{
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.Invoke");
+    public static dynamic MmToScaled(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.MmToScaled");
+    public static dynamic ToMicrons(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.ToMicrons");
+    public static dynamic ToScaled(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.ToScaled");
+    public static dynamic ToScaledLength(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.ToScaledLength");
+    public static dynamic cvmm(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.cvmm");
+}
+
+internal static partial class SingletonHolder2137
+{
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2137.Invoke");
+}
+
+internal static partial class SingletonHolder2167
+{
+    public static dynamic Count(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.Count");
+    public static dynamic GetCount(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.GetCount");
+    public static dynamic cvnc(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.cvnc");
+}
+
+internal static partial class SingletonHolder2177
+{
+    public static dynamic Execute(params object[] args) => throw HiddenMember.Of("SingletonHolder2177.Execute");
+}
+
+internal static partial class SingletonHolder2187
+{
+    public static dynamic FinalizeRegions(params object[] args) => throw HiddenMember.Of("SingletonHolder2187.FinalizeRegions");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2187.Invoke");
+    public static dynamic ToRegions(params object[] args) => throw HiddenMember.Of("SingletonHolder2187.ToRegions");
+}
+
+internal static partial class SingletonHolder2247
+{
+    public static dynamic IsEnabled(params object[] args) => throw HiddenMember.Of("SingletonHolder2247.IsEnabled");
+}
+
+internal static partial class SingletonHolder2257
+{
+    public static dynamic IsEnabled(params object[] args) => throw HiddenMember.Of("SingletonHolder2257.IsEnabled");
+}
+
+internal static partial class SingletonHolder2277
+{
+    public static dynamic FromNestedList(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.FromNestedList");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.Invoke");
+    public static dynamic ToPathsD(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.ToPathsD");
+    public static dynamic cvny(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.cvny");
+}
+
+internal static partial class SingletonHolder2317
+{
+    public static dynamic InflatePaths(params object[] args) => throw HiddenMember.Of("SingletonHolder2317.InflatePaths");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2317.Invoke");
+    public static dynamic cvog(params object[] args) => throw HiddenMember.Of("SingletonHolder2317.cvog");
+}
+
+internal static partial class SingletonHolder2337
+{
+    public static dynamic ConvertPolygonsToCollisionLayer(params object[] args) => throw HiddenMember.Of("SingletonHolder2337.ConvertPolygonsToCollisionLayer");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2337.Invoke");
+    public static dynamic ToSafeList(params object[] args) => throw HiddenMember.Of("SingletonHolder2337.ToSafeList");
+}
+
+internal static partial class SingletonHolder2387
+{
+    public static dynamic ToPaths(params object[] args) => throw HiddenMember.Of("SingletonHolder2387.ToPaths");
+}
+
+internal static partial class SingletonHolder2397
+{
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2397.Invoke");
+}
+
+internal static partial class SingletonHolder2407
+{
+    public static dynamic GetArea(params object[] args) => throw HiddenMember.Of("SingletonHolder2407.GetArea");
+}
+
+internal static partial class SingletonHolder2597
+{
+    public static dynamic GetLayerHeight(params object[] args) => throw HiddenMember.Of("SingletonHolder2597.GetLayerHeight");
+    public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("SingletonHolder2597.GetValue");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2597.Invoke");
+}
+
+internal static partial class SingletonHolder2677
+{
+    public static dynamic cvra(params object[] args) => throw HiddenMember.Of("SingletonHolder2677.cvra");
+}
+
+internal static partial class SingletonHolder2707
+{
+    public static dynamic cvrg(params object[] args) => throw HiddenMember.Of("SingletonHolder2707.cvrg");
+}
+
+internal static partial class SingletonHolder2725
+{
+    public static dynamic byqt(params object[] args) => throw HiddenMember.Of("SingletonHolder2725.byqt");
+}
+
+internal static partial class SingletonHolder2865
+{
+    public static dynamic Copy(params object[] args) => throw HiddenMember.Of("SingletonHolder2865.Copy");
+    public static dynamic GroupPolygons(params object[] args) => throw HiddenMember.Of("SingletonHolder2865.GroupPolygons");
+    public static dynamic ToAreaList(params object[] args) => throw HiddenMember.Of("SingletonHolder2865.ToAreaList");
+    public static dynamic Wrap(params object[] args) => throw HiddenMember.Of("SingletonHolder2865.Wrap");
+    public static dynamic byrv(params object[] args) => throw HiddenMember.Of("SingletonHolder2865.byrv");
+}
+
+internal static partial class SingletonHolder2987
+{
+    public static dynamic cvtk(params object[] args) => throw HiddenMember.Of("SingletonHolder2987.cvtk");
+}
+
+internal static partial class SingletonHolder3177
+{
+    public static dynamic cvuw(params object[] args) => throw HiddenMember.Of("SingletonHolder3177.cvuw");
+}
+
+internal static partial class SingletonHolder3247
+{
+    public static dynamic Area(params object[] args) => throw HiddenMember.Of("SingletonHolder3247.Area");
+    public static dynamic cvvk(params object[] args) => throw HiddenMember.Of("SingletonHolder3247.cvvk");
+}
+
+internal static partial class SingletonHolder3287
+{
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder3287.Invoke");
+}
+
+internal static partial class SingletonHolder3415
+{
+    public static dynamic GetMode(params object[] args) => throw HiddenMember.Of("SingletonHolder3415.GetMode");
+}
+
+internal static partial class SingletonHolder3417
+{
+    public static dynamic cvws(params object[] args) => throw HiddenMember.Of("SingletonHolder3417.cvws");
+}
+
+internal static partial class SingletonHolder3557
+{
+    public static dynamic cvxu(params object[] args) => throw HiddenMember.Of("SingletonHolder3557.cvxu");
+}
+
+internal static partial class SingletonHolder3567
+{
+    public static dynamic cvxw(params object[] args) => throw HiddenMember.Of("SingletonHolder3567.cvxw");
+}
+
+internal static partial class SingletonHolder3727
+{
+    public static dynamic GetOverhangs(params object[] args) => throw HiddenMember.Of("SingletonHolder3727.GetOverhangs");
+}
+
+internal static partial class SingletonHolder3847
+{
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder3847.Invoke");
+}
+
+internal static partial class SingletonHolder3867
+{
+    public static dynamic GetIslands(params object[] args) => throw HiddenMember.Of("SingletonHolder3867.GetIslands");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder3867.Invoke");
+}
+
+internal static partial class SingletonHolder3897
+{
+    public static dynamic cwak(params object[] args) => throw HiddenMember.Of("SingletonHolder3897.cwak");
+}
+
+internal static partial class SingletonHolder3937
+{
+    public static dynamic CopyPath(params object[] args) => throw HiddenMember.Of("SingletonHolder3937.CopyPath");
+}
+
+internal static partial class SingletonHolder3977
+{
+    public static dynamic GetBasePerGroup(params object[] args) => throw HiddenMember.Of("SingletonHolder3977.GetBasePerGroup");
+}
+
+internal static partial class SingletonHolder4037
+{
+    public static dynamic GetDistance(params object[] args) => throw HiddenMember.Of("SingletonHolder4037.GetDistance");
+}
+
+internal static partial class SingletonHolder4057
+{
+    public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("SingletonHolder4057.GetValue");
+}
+
+internal static partial class SingletonHolder4197
+{
+    public static dynamic cwcs(params object[] args) => throw HiddenMember.Of("SingletonHolder4197.cwcs");
+}
+
+internal static partial class SingletonHolder4235
+{
+    public static dynamic Area(params object[] args) => throw HiddenMember.Of("SingletonHolder4235.Area");
+}
+
+internal static partial class SingletonHolder4265
+{
+    public static dynamic bzcq(params object[] args) => throw HiddenMember.Of("SingletonHolder4265.bzcq");
+}
+
+internal static partial class SingletonHolder4275
+{
+    public static dynamic bzcs(params object[] args) => throw HiddenMember.Of("SingletonHolder4275.bzcs");
+}
+
+internal static partial class SingletonHolder4277
+{
+    public static dynamic GetClosestPoint(params object[] args) => throw HiddenMember.Of("SingletonHolder4277.GetClosestPoint");
+}
+
+internal static partial class SingletonHolder4297
+{
+    public static dynamic GetOffsetDistance(params object[] args) => throw HiddenMember.Of("SingletonHolder4297.GetOffsetDistance");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder4297.Invoke");
+}
+
+internal static partial class SingletonHolder4305
+{
+    public static dynamic bzcy(params object[] args) => throw HiddenMember.Of("SingletonHolder4305.bzcy");
+}
+
+internal static partial class SingletonHolder4307
+{
+    public static dynamic cwdo(params object[] args) => throw HiddenMember.Of("SingletonHolder4307.cwdo");
+}
+
+internal static partial class SingletonHolder4317
+{
+    public static dynamic cwdq(params object[] args) => throw HiddenMember.Of("SingletonHolder4317.cwdq");
+}
+
+internal static partial class SingletonHolder4327
+{
+    public static dynamic cwds(params object[] args) => throw HiddenMember.Of("SingletonHolder4327.cwds");
+}
+
+internal static partial class SingletonHolder4337
+{
+    public static dynamic cwdu(params object[] args) => throw HiddenMember.Of("SingletonHolder4337.cwdu");
+}
+
+internal static partial class SingletonHolder4347
+{
+    public static dynamic cwdw(params object[] args) => throw HiddenMember.Of("SingletonHolder4347.cwdw");
+}
+
+internal static partial class SingletonHolder4357
+{
+    public static dynamic cwdy(params object[] args) => throw HiddenMember.Of("SingletonHolder4357.cwdy");
+}
+
+internal static partial class SingletonHolder4367
+{
+    public static dynamic cwea(params object[] args) => throw HiddenMember.Of("SingletonHolder4367.cwea");
+}
+
+internal static partial class SingletonHolder4377
+{
+    public static dynamic cwec(params object[] args) => throw HiddenMember.Of("SingletonHolder4377.cwec");
+}
+
+internal static partial class SingletonHolder4387
+{
+    public static dynamic cwee(params object[] args) => throw HiddenMember.Of("SingletonHolder4387.cwee");
+}
+
+internal static partial class SingletonHolder4397
+{
+    public static dynamic cweg(params object[] args) => throw HiddenMember.Of("SingletonHolder4397.cweg");
+}
+
+internal static partial class SingletonHolder4427
+{
+    public static dynamic GetUpperBound(params object[] args) => throw HiddenMember.Of("SingletonHolder4427.GetUpperBound");
+    public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("SingletonHolder4427.GetValue");
+}
+
+internal static partial class SingletonHolder5466
+{
+    public static dynamic GetPosition(params object[] args) => throw HiddenMember.Of("SingletonHolder5466.GetPosition");
+    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder5466.Invoke");
+}
+
+internal static partial class SingletonHolder5622
+{
+    public static dynamic CollectNodes(params object[] args) => throw HiddenMember.Of("SingletonHolder5622.CollectNodes");
+    public static dynamic Copy(params object[] args) => throw HiddenMember.Of("SingletonHolder5622.Copy");
+}
