@@ -813,15 +813,6 @@ internal static partial class PathEmitter2
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("PathEmitter2.Invoke");
 }
 
-internal static partial class PathFactory2
-{
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("PathFactory2.Create");
-    public static dynamic CreateEmpty(params object[] args) => throw HiddenMember.Of("PathFactory2.CreateEmpty");
-    public static dynamic CreatePaths(params object[] args) => throw HiddenMember.Of("PathFactory2.CreatePaths");
-    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("PathFactory2.Invoke");
-    public static dynamic cevu(params object[] args) => throw HiddenMember.Of("PathFactory2.cevu");
-}
-
 internal static partial class PathFactory4
 {
     public static dynamic CreateEmpty(params object[] args) => throw HiddenMember.Of("PathFactory4.CreateEmpty");
