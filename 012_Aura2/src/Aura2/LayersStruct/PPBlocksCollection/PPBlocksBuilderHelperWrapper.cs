@@ -13,6 +13,7 @@ using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.PrintSettings;
+using EntityType = Aura2.SettingsDB.EntityType;
 
 namespace Aura2.LayersStruct.PPBlocksCollection
 {
@@ -28,7 +29,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// Splits the move at blockIndex into two moves at distFromStartUM micrometres from its
         /// start, each side with or without fiber as the flags say.
         /// </summary>
-        public (Move MoveToNewFiber, Move ReturnMove) ConvertMoveIntoTwoFiber(
+        public (Move m1, Move m2) ConvertMoveIntoTwoFiber(
             int blockIndex,
             int distFromStartUM,
             bool startWithFiber,
@@ -42,7 +43,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// Splits the move at blockIndex into three parts: distFirstUM from the start and
         /// distThirdUM from the end bound the middle fiber move.
         /// </summary>
-        public (Move FirstRealMove, Move FiberMove, Move LastRealMove) ConvertMoveIntoThree(
+        public (Move m1, Move m2, Move m3) ConvertMoveIntoThree(
             int blockIndex,
             int distFirstUM,
             int distThirdUM,
@@ -58,7 +59,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// <summary>
         /// Returns the block index range covering distUM of movement that ends at indexFrom.
         /// </summary>
-        public (int IndexFrom, int IndexTo) GetMoveBlockBefore(int indexFrom, int distUM, List<PPBlock> blocks)
+        public (int block1, int block2) GetMoveBlockBefore(int indexFrom, int distUM, List<PPBlock> blocks)
         {
             return PPBlocksBuilderHelper.GetMoveBlockBefore(indexFrom, distUM, blocks);
         }
