@@ -33,25 +33,24 @@ public partial class SessionSettings : BaseSettingsContainer
     protected Guid? _insetFiberSlotGuid;
     protected Guid? _infillFiberSlotGuid;
     /// <summary>
-    /// These properties have getters only, so the GUIDs can only be set by the constructors in this
-    /// class or a subclass, and nothing here marks them dirty.
+    /// Setting a GUID here marks nothing dirty.
     /// </summary>
-    [DataName("PrinterGuid")][ForeignKey("Printer")] public Guid? PrinterGuid { get => _printerGuid;  }
-    [DataName("ProfileGuid")][ForeignKey("Profile")] public Guid? ProfileGuid { get => _profileGuid;  }
+    [DataName("PrinterGuid")][ForeignKey("Printer")] public Guid? PrinterGuid { get => _printerGuid; set => _printerGuid = value; }
+    [DataName("ProfileGuid")][ForeignKey("Profile")] public Guid? ProfileGuid { get => _profileGuid; set => _profileGuid = value; }
     /// <summary>
     /// All the feature slots point into the SlotExtruderMaterial table, so two features may share
     /// one link record.
     /// </summary>
-    [DataName("Inset0SlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? Inset0SlotGuid { get => _inset0SlotGuid;  }
-    [DataName("InsetPlasticSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InsetPlasticSlotGuid { get => _insetPlasticSlotGuid;  }
-    [DataName("InfillSolidSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InfillSolidSlotGuid { get => _infillSolidSlotGuid;  }
-    [DataName("InfillPlasticCellularSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InfillPlasticCellularSlotGuid { get => _infillPlasticCellularSlotGuid;  }
-    [DataName("SupportSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? SupportSlotGuid { get => _supportSlotGuid;  }
-    [DataName("InterfaceSupportSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InterfaceSupportSlotGuid { get => _interfaceSupportSlotGuid;  }
-    [DataName("BrimSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? BrimSlotGuid { get => _brimSlotGuid;  }
-    [DataName("SkirtSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? SkirtSlotGuid { get => _skirtSlotGuid;  }
-    [DataName("InsetFiberSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InsetFiberSlotGuid { get => _insetFiberSlotGuid;  }
-    [DataName("InfillFiberSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InfillFiberSlotGuid { get => _infillFiberSlotGuid;  }
+    [DataName("Inset0SlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? Inset0SlotGuid { get => _inset0SlotGuid; set => _inset0SlotGuid = value; }
+    [DataName("InsetPlasticSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InsetPlasticSlotGuid { get => _insetPlasticSlotGuid; set => _insetPlasticSlotGuid = value; }
+    [DataName("InfillSolidSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InfillSolidSlotGuid { get => _infillSolidSlotGuid; set => _infillSolidSlotGuid = value; }
+    [DataName("InfillPlasticCellularSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InfillPlasticCellularSlotGuid { get => _infillPlasticCellularSlotGuid; set => _infillPlasticCellularSlotGuid = value; }
+    [DataName("SupportSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? SupportSlotGuid { get => _supportSlotGuid; set => _supportSlotGuid = value; }
+    [DataName("InterfaceSupportSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InterfaceSupportSlotGuid { get => _interfaceSupportSlotGuid; set => _interfaceSupportSlotGuid = value; }
+    [DataName("BrimSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? BrimSlotGuid { get => _brimSlotGuid; set => _brimSlotGuid = value; }
+    [DataName("SkirtSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? SkirtSlotGuid { get => _skirtSlotGuid; set => _skirtSlotGuid = value; }
+    [DataName("InsetFiberSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InsetFiberSlotGuid { get => _insetFiberSlotGuid; set => _insetFiberSlotGuid = value; }
+    [DataName("InfillFiberSlotGuid")][ForeignKey("SlotExtruderMaterial")] public Guid? InfillFiberSlotGuid { get => _infillFiberSlotGuid; set => _infillFiberSlotGuid = value; }
    public SessionSettings(bool isTemp) : base(isTemp) 
     {
     }
