@@ -6,6 +6,7 @@ using Clipper2Lib;
 using Aura2.Geometry;
 using PathsD = Clipper2Lib.PathsD;
 using PathD = Clipper2Lib.PathD;
+using PointD = Clipper2Lib.PointD;
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
     /// <summary>
@@ -78,7 +79,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
                 throw new ArgumentOutOfRangeException(nameof(distanceUM));
             // The distance is in micrometres but Clipper works in millimetres here, so 250 µm
             // becomes 0.25. Polygon end type treats every path as closed.
-            return ClipperD.InflatePaths(source, distanceUM / 1000.0, joinType, EndType.Polygon, miterLimit, Precision);
+            return Clipper.InflatePaths(source, distanceUM / 1000.0, joinType, EndType.Polygon, miterLimit, Precision);
         }
 
         public static List<List<List<ScaledPoint>>> UnionLegacy(IEnumerable<List<List<ScaledPoint>>> subject, bool useEvenOddFill = false)
@@ -121,6 +122,17 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             // Unions the inflated paths again so that overlapping offset islands merge, and the
             // result can then be regrouped into islands with holes.
             return paths.Count != 0 ? ToLegacyIslands(Union(paths, FillRule.NonZero)) : new List<List<List<ScaledPoint>>>();
+        }
+
+        /// <summary>
+        /// The islands re-made from their loops, so every connected piece becomes an island of its
+        /// own with the holes inside it. With evenOdd set, loops nested inside others are holes
+        /// whatever their winding.
+        /// </summary>
+        public static List<List<List<ScaledPoint>>> Separate(List<List<List<ScaledPoint>>> islands, bool evenOdd)
+        {
+            PathsD paths = ToNative(islands);
+            return paths.Count == 0 ? new List<List<List<ScaledPoint>>>() : ToLegacyIslands(Union(paths, evenOdd ? FillRule.EvenOdd : FillRule.NonZero));
         }
 
         public static List<List<List<ScaledPoint>>> SeparateLegacy(List<List<ScaledPoint>> source)
