@@ -39,4 +39,17 @@ public class GeometryTests
         Assert.True(loop.IsTheSamePoly(Loop(P(10, 10), P(0, 10), P(0, 0), P(10, 0))));
         Assert.False(loop.IsTheSamePoly(Loop(P(0, 0), P(10, 0), P(10, 12), P(0, 10))));
     }
+
+    [Fact]
+    public void Closed_path_is_rotated_to_start_at_the_picked_point()
+    {
+        var square = Loop(P(0, 0), P(1000, 0), P(1000, 1000), P(0, 1000));
+
+        var rotated = ClosedGapPathStart.Rotate(square, P(500, 0));
+
+        Assert.Equal(5, rotated.Count);
+        Assert.Equal(P(500, 0), rotated[0].Start);
+        Assert.Equal(P(500, 0), rotated[^1].End);
+        Assert.Equal(4000, rotated.Sum(s => s.Length));
+    }
 }

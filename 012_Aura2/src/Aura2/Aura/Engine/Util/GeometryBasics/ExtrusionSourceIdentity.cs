@@ -9,6 +9,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
 
         public ExtrusionSourceKind Kind => kind;
 
+        public static ExtrusionSourceIdentity Create(ExtrusionSourceKind kind) => new ExtrusionSourceIdentity(kind);
+
         public ExtrusionSourceIdentity(ExtrusionSourceKind kind)
         {
             this.kind = kind;

@@ -51,6 +51,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             set => isFullyUnsupportedOverhang = value;
         }
         public double LengthMM => StartPoint.DistanceTo(EndPoint);
+        /// <summary>A travel move; every other segment extrudes.</summary>
+        public bool IsTravel { get; set; }
+        public bool IsExtrusion => !IsTravel;
 
         public ModelPathSegmentD(ModelPathPointD startPoint, ModelPathPointD endPoint)
         {
@@ -126,6 +129,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         /// The point is not checked to lie on the segment. Both halves keep all other properties of
         /// the original.
         /// </summary>
+        public (ModelPathSegmentD, ModelPathSegmentD) SplitAt(ModelPathPointD point) => Split(point);
+
         public (ModelPathSegmentD, ModelPathSegmentD) Split(ModelPathPointD point)
         {
             var first = Clone();

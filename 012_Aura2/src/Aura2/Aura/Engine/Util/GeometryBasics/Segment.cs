@@ -36,6 +36,11 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         }
 
         public double ExtrusionWidthCorrection { get; set; } = 1.0;
+        /// <summary>A travel move; every other segment extrudes.</summary>
+        public bool IsTravel { get; set; }
+        public bool IsExtrusion => !IsTravel;
+        /// <summary>Where the extrusion came from (wall, infill ...); null when not set.</summary>
+        public ExtrusionSourceIdentity SourceIdentity { get; set; }
         public double Density { get; set; } = 1.0;
 
         public Segment() { }
@@ -90,6 +95,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         /// <summary>Two segments meeting at the point, each keeping this one's width correction and density.</summary>
         public (Segment, Segment) Split(ScaledPoint point)
             => (new Segment(Start, point, ExtrusionWidthCorrection, Density), new Segment(point, End, ExtrusionWidthCorrection, Density));
+
+        public (Segment, Segment) SplitAt(ScaledPoint point) => Split(point);
 
         public Segment Clone() => (Segment)MemberwiseClone();
 
