@@ -32,6 +32,23 @@ namespace Aura2.EntityFiller {
             Small = 1 << 4,
             BigFlat = 1 << 5,
             ThinPlate = 1 << 6,
+
+            // The other names and kinds the detection, generation and mask pieces use.
+            None = 0,
+            SmallOverhang = Small,
+            Overhang = Normal,
+            OVERHANG = Normal,
+            TwoDArcken = 1 << 7,
+            ThreeDArcken = 1 << 8,
+            Candidate = 1 << 9,
+            UnreachableArea = 1 << 10,
+            GroupLimitExceeded = 1 << 11,
+            AutomaticSupport = 1 << 12,
+            AutomaticSupportMacroLayerOutside = 1 << 13,
+            AutomaticSupportOverlappingWithModel = 1 << 14,
+            ForcedSupport = 1 << 15,
+            EnforcedSupport = 1 << 16,
+            BlockedSupport = 1 << 17,
         }
 
         public enum NodeStatus {
@@ -68,7 +85,8 @@ namespace Aura2.EntityFiller {
             Branch = 3,
             Root = 4,
             Contact = 5,
-            Merged = 6
+            Merged = 6,
+            LastBranch = 7
         }
 
         private enum PathPhase {
@@ -113,6 +131,13 @@ namespace Aura2.EntityFiller {
         [StructLayout(LayoutKind.Auto)]
         internal struct LayerSlices {
             public List<List<List<ScaledPoint>>> Slices;
+
+            /// <summary>The name CollectFilledGroups fills the slices under.</summary>
+            public List<List<List<ScaledPoint>>> LowAreaFilteredNoFillRegions
+            {
+                readonly get => Slices;
+                set => Slices = value;
+            }
         }
 
         [StructLayout(LayoutKind.Auto)]
