@@ -11,13 +11,14 @@ namespace Aura.Tests.Slicing;
 /// </summary>
 public class MeshDecodeTests
 {
-    internal static string CubeModel(double size = 10)
+    internal static string CubeModel(double size = 10, bool flipFirstFacet = false)
     {
         // Twelve facets of an axis-aligned cube, ASCII STL.
         var corners = new (double x, double y, double z)[8];
         for (int i = 0; i < 8; i++) corners[i] = ((i & 1) * size, ((i >> 1) & 1) * size, ((i >> 2) & 1) * size);
         int[][] faces = [[0, 2, 1], [1, 2, 3], [4, 5, 6], [5, 7, 6], [0, 1, 4], [1, 5, 4], [2, 6, 3], [3, 6, 7], [0, 4, 2], [2, 4, 6], [1, 3, 5], [3, 7, 5]];
         var stl = new StringBuilder("solid cube\n");
+        if (flipFirstFacet) faces[0] = [faces[0][0], faces[0][2], faces[0][1]];
         foreach (var f in faces)
         {
             stl.Append("facet normal 0 0 0\nouter loop\n");

@@ -19,5 +19,15 @@ namespace Aura2.Slicer
         int PartIndex { get; set; }
 
         string ModelName { get; }
+
+        /// <summary>
+        /// Kind of model; the engine slices type 0 (a triangle mesh) only.
+        /// </summary>
+        int TriangleType { get; }
+
+        /// <summary>
+        /// The triangles the slicer cuts into layers.
+        /// </summary>
+        ITriangleEntity TriangleMesh { get; }
     }
 }

@@ -70,6 +70,10 @@ namespace Aura2.Slicer
         /// </summary>
         public string ModelName => _modelName;
 
+        public virtual int TriangleType => 0;
+
+        public ITriangleEntity TriangleMesh => this;
+
         public TriangleModel(string name) : base(name)
         {
         }

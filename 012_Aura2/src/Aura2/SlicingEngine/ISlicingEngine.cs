@@ -22,19 +22,19 @@ namespace Aura2.SlicingEngine
         /// Result and exception come back as a pair; rb and runtimeOptions may be left out and then
         /// default to null.
         /// </summary>
-        Task<(IGenerationResult result, Exception exception)> GenerateAsync(SessionSet sessionSet, List<Part> parts,
+        Task<(IGenerationResult Result, Exception Exception)> GenerateAsync(SessionSet sessionSet, List<Part> parts,
             GenerationService generationData, CancellationToken ct, IGenerationResultBuilder rb = null, SlicingRuntimeOptions runtimeOptions = null);
 
         /// <summary>
         /// Writes G-code to the caller's gCodeWriter and returns only a summary.
         /// </summary>
-        Task<(GenerationSummary result, Exception exception)> GenerateToAsync(SessionSet sessionSet, List<Part> parts,
+        Task<(GenerationSummary Result, Exception Exception)> GenerateToAsync(SessionSet sessionSet, List<Part> parts,
             GenerationService generationData, TextWriter gCodeWriter, CancellationToken ct, SlicingRuntimeOptions runtimeOptions = null);
 
         /// <summary>
         /// Takes no session set or parts, so everything comes from generationData.
         /// </summary>
-        Task<(GenerationSummary result, Exception exception)> RegenerateBlocksToAsync(GenerationService generationData, TextWriter gCodeWriter,
+        Task<(GenerationSummary Result, Exception Exception)> RegenerateBlocksToAsync(GenerationService generationData, TextWriter gCodeWriter,
             CancellationToken ct, SlicingRuntimeOptions runtimeOptions = null);
     }
 }

@@ -17,7 +17,6 @@ using Aura2.Settings;
 using Aura2.Settings.Memento;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
-using Vector2 = Aura.Engine.Util.Struct.Vector2;
 
 namespace Aura2.SlicingEngine;
 
