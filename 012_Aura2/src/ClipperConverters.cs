@@ -14,7 +14,7 @@ internal static class ClipperConverters
     /// <summary>
     /// Only the segment's start point is kept; its end point is dropped.
     /// </summary>
-    public static Clipper2Lib.Point64 Point(this Aura2.Aura.Engine.Util.GeometryBasics.Segment s) => new Clipper2Lib.Point64(s.a.X, s.a.Y);
+    public static Clipper2Lib.Point64 Point(this Aura2.Aura.Engine.Util.GeometryBasics.Segment s) => new Clipper2Lib.Point64(s.Start.X, s.Start.Y);
     /// <summary>
     /// Each Clipper point becomes a ScaledPoint whose third coordinate comes from ConstantProvider,
     /// so the original Z of clipped contours is not carried through.

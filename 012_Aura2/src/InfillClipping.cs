@@ -1,4 +1,5 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 
 internal static class InfillClipping
 {

@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace Aura2.Aura.Engine.Util.Services
 {
-    public class GenerationService
+    public partial class GenerationService
     {
         private const int MaxPercentProgressPercent = 100;
         private const int DefaultProgressNotificationsPerSecond = 10;
