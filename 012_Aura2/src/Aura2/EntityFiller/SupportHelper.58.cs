@@ -50,7 +50,7 @@ namespace Aura2.EntityFiller
         }
 
         // Data structures to store perimeter information for tree support
-        public class SupportIslandContent
+        public partial class SupportIslandContent
         {
             // Perimeter segments for each layer
             public List<List<Segment>> Perimeters { get; set; }

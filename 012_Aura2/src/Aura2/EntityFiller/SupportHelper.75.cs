@@ -90,7 +90,10 @@ namespace Aura2.EntityFiller {
         }
 
         private enum PathPhase {
-            Idle, Running, Done
+            Idle, Running, Done,
+
+            // The states the polyline walk in SupportHelper.9 uses.
+            AtStart, Reverse, Break
         }
 
         private static class DelegateCache {

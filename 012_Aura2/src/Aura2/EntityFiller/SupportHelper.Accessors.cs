@@ -1026,11 +1026,6 @@ internal static partial class PointYReader2
     public static dynamic ReadY(params object[] args) => throw HiddenMember.Of("PointYReader2.ReadY");
 }
 
-internal static partial class PolygonClipper2
-{
-    public static dynamic Union(params object[] args) => throw HiddenMember.Of("PolygonClipper2.Union");
-}
-
 internal static partial class ProfileWidthReader
 {
     public static dynamic Get(params object[] args) => throw HiddenMember.Of("ProfileWidthReader.Get");

@@ -27,7 +27,7 @@ public sealed partial class PolygonClipper
         _openSubjects.Clear();
     }
 
-    public bool AddPath(IEnumerable<ScaledPoint> path, GeometryPathRole role, bool closed)
+    public bool AddPath(IEnumerable<ScaledPoint> path, GeometryPathRole role, bool closed = true)
     {
         ArgumentNullException.ThrowIfNull(path);
         // Only subjects may be open; an open clip path is rejected before any conversion.
