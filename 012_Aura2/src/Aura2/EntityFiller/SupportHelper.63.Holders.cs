@@ -3,7 +3,7 @@
 
 // Helpers of SupportHelper.63.cs (OverhangGroup).
 
-internal static class Holder0842
+internal static partial class Holder0842
 {
     public static Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons bzto() => throw HiddenMember.Of("Holder0842.bzto");
 }

@@ -8,40 +8,12 @@ internal static partial class Holder0542
     public static dynamic bzrg(params object[] args) => throw HiddenMember.Of("Holder0542.bzrg");
 }
 
-internal static partial class Holder0572
-{
-    public static dynamic AddPath(params object[] args) => throw HiddenMember.Of("Holder0572.AddPath");
-}
 
-internal static partial class Holder0582
-{
-    public static dynamic GetContour(params object[] args) => throw HiddenMember.Of("Holder0582.GetContour");
-}
 
-internal static partial class Holder0602
-{
-    public static dynamic GetHoles(params object[] args) => throw HiddenMember.Of("Holder0602.GetHoles");
-}
 
-internal static partial class Holder0722
-{
-    public static dynamic CreateExPolygon(params object[] args) => throw HiddenMember.Of("Holder0722.CreateExPolygon");
-}
 
-internal static partial class Holder0752
-{
-    public static dynamic SetContour(params object[] args) => throw HiddenMember.Of("Holder0752.SetContour");
-}
 
-internal static partial class Holder0852
-{
-    public static dynamic IsEmpty(params object[] args) => throw HiddenMember.Of("Holder0852.IsEmpty");
-}
 
-internal static partial class Holder0872
-{
-    public static dynamic AddExPolygon(params object[] args) => throw HiddenMember.Of("Holder0872.AddExPolygon");
-}
 
 internal static partial class Holder1632
 {
@@ -68,15 +40,7 @@ internal static partial class Holder1982
     public static dynamic caci(params object[] args) => throw HiddenMember.Of("Holder1982.caci");
 }
 
-internal static partial class Holder3622
-{
-    public static dynamic CreatePolygonTree(params object[] args) => throw HiddenMember.Of("Holder3622.CreatePolygonTree");
-}
 
-internal static partial class Holder4782
-{
-    public static dynamic CleanPath(params object[] args) => throw HiddenMember.Of("Holder4782.CleanPath");
-}
 
 internal static partial class InstanceHolder3432
 {
@@ -848,10 +812,6 @@ internal static partial class SingletonHolder2077
 internal static partial class SingletonHolder2087
 {
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.Invoke");
-    public static dynamic MmToScaled(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.MmToScaled");
-    public static dynamic ToMicrons(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.ToMicrons");
-    public static dynamic ToScaled(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.ToScaled");
-    public static dynamic ToScaledLength(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.ToScaledLength");
     public static dynamic cvmm(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.cvmm");
 }
 
