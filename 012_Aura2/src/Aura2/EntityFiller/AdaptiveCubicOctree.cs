@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Aura2.Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura2.Slicer;
 using Aura2.Geometry;
 using Clipper2Lib;

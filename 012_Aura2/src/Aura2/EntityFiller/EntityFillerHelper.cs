@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.EntityFiller.MicroLayer;
 using Aura2.EntityFiller.TreeGeometry;
@@ -415,7 +416,7 @@ namespace Aura2.EntityFiller
         /// empty zUMs list throws at dataOld.First(). The first layer always forms a group of its
         /// own. The rest are grouped by GetMacroGroups on the Support flag.
         /// </summary>
-        public static List<List<SupportLayerData>> GetMacroGroupsForSupports(List<SessionSet.Models.ISlicedModel> slicedModels, List<int32> zUMs)
+        public static List<List<SupportLayerData>> GetMacroGroupsForSupports(List<ISlicedModel> slicedModels, List<int32> zUMs)
         {
             List<List<SupportLayerData>> dataGroups = [];
 
@@ -749,7 +750,7 @@ namespace Aura2.EntityFiller
         /// Keyed by absoluteZUM. The Id of the first micro layer seen is kept, while entity types
         /// from all layers at that height are OR-ed together.
         /// </summary>
-        public static Dictionary<int, (int, LayerEntity)> GetUniqueZUms(List<SessionSet.Models.ISlicedModel> models)
+        public static Dictionary<int, (int, LayerEntity)> GetUniqueZUms(List<ISlicedModel> models)
         {
             var result = new Dictionary<int, (int, LayerEntity)>();
 

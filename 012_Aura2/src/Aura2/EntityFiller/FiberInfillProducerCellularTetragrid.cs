@@ -6,7 +6,7 @@ using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
-using static Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
+using static Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper.InfillHelper;
 using Aura2.Aura.Models.Enums;
 namespace Aura2.EntityFiller;
 

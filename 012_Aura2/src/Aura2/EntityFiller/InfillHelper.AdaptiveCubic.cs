@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Aura2.Aura.Engine.Util.GeometryBasics;
+using InfillHelper = Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura2.Geometry;
 
 namespace Aura2.EntityFiller;

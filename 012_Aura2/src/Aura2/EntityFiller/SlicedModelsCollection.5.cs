@@ -13,7 +13,6 @@ using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
 using Aura2.Aura.Engine;
-using Debug = Aura2.Aura.MethodExtensionForDebug.Debug;
 
 namespace Aura2.EntityFiller;
 

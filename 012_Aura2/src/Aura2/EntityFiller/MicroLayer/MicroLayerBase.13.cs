@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using GeometryHelper = Aura2.Aura.Engine.Util.GeometryBasics.GeometryHelper;
-using ZeroWallInfillCalculator = Aura2.EntityFiller.MicroLayer.FillSurface.ZeroWallInfillCalculator;
 
 namespace Aura2.EntityFiller.MicroLayer;
 

@@ -12,7 +12,6 @@ namespace Aura2.EntityFiller.MicroLayer
 
     using static Aura2.Aura.Engine.Util.SafeListExtension;
 
-    using static Aura2.LayersStruct.LayerUtil;
 
     public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExtrusionPathProvider
     {

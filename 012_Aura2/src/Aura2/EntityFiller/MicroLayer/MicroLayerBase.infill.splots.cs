@@ -14,7 +14,6 @@ using Aura2.SettingsDB.Settings.PrintSettings;
 using ClipperLib;
 using Newtonsoft.Json;
 using static ClipperLib.Clipper;
-using static Aura2.Aura.Engine.Util.PerimeterLayer.PerimeterLayerHelper;
 using Aura2.Aura.Models.Enums;
 
 namespace Aura2.EntityFiller.MicroLayer;

@@ -11,8 +11,6 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 using Aura2.PostProcessors.Blocks;
 using Aura2.SettingsDB.Models;
-using static Aura2.Aura.Engine.Util.GeometryBasics.SurfaceCreation3D;
-using static Aura2.HardwareBase;
 
 namespace Aura2.EntityFiller.MicroLayer
 {

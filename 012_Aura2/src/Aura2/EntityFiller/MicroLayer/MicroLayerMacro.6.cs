@@ -4,7 +4,6 @@ using System.Linq;
 using Aura2.Geometry;
 using Aura2.Aura.Engine.Util;
 using Aura2.Aura.Engine.Util.GeometryBasics;
-using Polygon = Aura2.Aura.Engine.Util.GeometryBasics.Polygon;
 using PolygonFiber = Aura2.Aura.Engine.Util.GeometryBasics.PolygonFiber;
 
 namespace Aura2.EntityFiller.MicroLayer

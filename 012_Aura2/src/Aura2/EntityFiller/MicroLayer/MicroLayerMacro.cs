@@ -11,7 +11,6 @@ using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
 using g3;
 using Newtonsoft.Json;
-using Utils = Aura2.Geometry.Utils;
 
 namespace Aura2.EntityFiller.MicroLayer
 {
