@@ -1,8 +1,8 @@
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {
     /// <summary>
-    /// The layout a producer names for its non-crossing multi-line sparse infill
-    /// (GenerateNonCrossingSparseMultiLine builds the grid, triangle and tri-hexagon layouts).
+    /// The line patterns GenerateNonCrossingSparseMultiLine draws (the cellular producers pick
+    /// one each).
     /// </summary>
     public enum SparseMultiLinePattern
     {
@@ -10,6 +10,6 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         Triangles,
         TriHexagon,
         ConcentricGrid,
-        ConcentricInside,
+        ConcentricInside
     }
 }
