@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using GeometryHelper = Aura2.Aura.Engine.Util.GeometryBasics.GeometryHelper;
 
 namespace Aura2.EntityFiller.MicroLayer;
 
@@ -185,7 +184,7 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
         SurfaceGeometryD roleGeometry;
         if (geometryGroups == null || !surfaceRole.HasValue)
         {
-            roleGeometry = GeometryHelper.CreateEmptyGeometry();
+            roleGeometry = Aura2.Aura.Engine.Util.GeometryBasics.GeometryHelper.CreateEmptyGeometry();
         }
         else
         {
@@ -195,7 +194,7 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
         SurfaceGeometryD roleOverlapGeometry;
         if (geometryGroups == null || !surfaceRole.HasValue)
         {
-            roleOverlapGeometry = GeometryHelper.CreateEmptyGeometry();
+            roleOverlapGeometry = Aura2.Aura.Engine.Util.GeometryBasics.GeometryHelper.CreateEmptyGeometry();
         }
         else
         {
@@ -349,7 +348,7 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
         var clippedRegion = Holder3772.Clip(region, clip, FillRule.EvenOdd).Difference(exclusion);
         if (clippedRegion.IsEmpty)
         {
-            return GeometryHelper.CreateEmptyGeometry();
+            return Aura2.Aura.Engine.Util.GeometryBasics.GeometryHelper.CreateEmptyGeometry();
         }
 
         var fillGeometry = Holder4262.UnionGeometry(fills);
