@@ -76,9 +76,9 @@ public partial class MonolithDbContext : DbContext
         builder.Property(a => a.Name)
             .IsRequired();
 
-        // Each setting is required, while its "Over" companion is left with the convention
-        // default, so its nullability follows the CLR type.
-        builder.Property(a => a.NameOver);
+        // Each setting is required, while its "Over" companion holds null when no change is
+        // pending.
+        builder.Property(a => a.NameOver).IsRequired(false);
 
         builder.Property(a => a.OffsetX)
             .IsRequired();
@@ -162,7 +162,7 @@ public partial class MonolithDbContext : DbContext
 
         builder.Property(a => a.Name)
             .IsRequired();
-        builder.Property(a => a.NameOver);
+        builder.Property(a => a.NameOver).IsRequired(false);
 
         builder.Property(a => a.OffsetX)
             .IsRequired();

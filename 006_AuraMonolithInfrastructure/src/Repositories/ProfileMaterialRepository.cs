@@ -86,7 +86,8 @@ public class ProfileMaterialRepository(
         // The result is an unexecuted query; it runs on enumeration and again on every further
         // enumeration.
         return this._monolithDbContext.ProfileMaterials
-            .Where(a => a.ProfileGroupId == profileGroupId.Id)
+            // ProfileId is the stored column behind the ProfileGroupId alias.
+            .Where(a => a.ProfileId == profileGroupId.Id)
             .Where(profileGroupId.ToScopeEqualityExpression<ProfileMaterial>());
     }
 

@@ -169,13 +169,18 @@ public class DefaultSettingService : IDefaultSettingService
 
         #endregion
 
+        // The rows below point at their printer (and slot) by Key; the stored printers and slots of
+        // each scope give it, so the copies are linked as they are inserted.
+        var printerKeys = await _monolithDbContext.PrinterProperties.Where(a => a.ProjectId == null && companyIds.Contains(a.CompanyId))
+            .ToDictionaryAsync(a => (a.Id, a.CompanyId, a.UserId), a => a.Key);
+
         #region Slots
 
         //Slots
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.Slots,
             converter: (auraSlot, id) =>
-                Monolith.Domain.Entities.Slot.FromAuraModel(id, auraSlot, 0),
+                Monolith.Domain.Entities.Slot.FromAuraModel(id, auraSlot, printerKeys[(auraSlot.PrinterId, id.CompanyId, id.UserId)]),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.Slot.OverPropertyNames
         );
 
@@ -187,7 +192,7 @@ public class DefaultSettingService : IDefaultSettingService
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.ExtruderPs,
             converter: (auraExtruderP, id) =>
-                Monolith.Domain.Entities.ExtruderP.FromAuraModel(id, auraExtruderP, 0),
+                Monolith.Domain.Entities.ExtruderP.FromAuraModel(id, auraExtruderP, printerKeys[(auraExtruderP.PrinterId, id.CompanyId, id.UserId)]),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.ExtruderP.OverPropertyNames
         );
 
@@ -195,7 +200,7 @@ public class DefaultSettingService : IDefaultSettingService
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.ExtruderCs,
             converter: (auraExtruderC, id) =>
-                Monolith.Domain.Entities.ExtruderC.FromAuraModel(id, auraExtruderC, 0),
+                Monolith.Domain.Entities.ExtruderC.FromAuraModel(id, auraExtruderC, printerKeys[(auraExtruderC.PrinterId, id.CompanyId, id.UserId)]),
             propertiesToExcludeOnUpdate: Aura.Models.Entities.ExtruderC.OverPropertyNames
         );
 
@@ -213,11 +218,14 @@ public class DefaultSettingService : IDefaultSettingService
 
         #region SlotExtruderMaterial
 
+        var slotKeys = await _monolithDbContext.Slots.Where(a => a.ProjectId == null && companyIds.Contains(a.CompanyId))
+            .ToDictionaryAsync(a => (a.Id, a.CompanyId, a.UserId), a => a.Key);
+
         //SlotExtruderMaterial
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.SlotExtruderMaterials,
             converter: (auraSE, id) =>
-                Monolith.Domain.Entitites.SlotExtruderMaterialEntity.Create(id, auraSE.PlasticId, auraSE.CompositeId, auraSE.ExtruderCId, auraSE.ExtruderPId, auraSE.SlotId, null, 0)
+                Monolith.Domain.Entitites.SlotExtruderMaterialEntity.Create(id, auraSE.PlasticId, auraSE.CompositeId, auraSE.ExtruderCId, auraSE.ExtruderPId, auraSE.SlotId, null, slotKeys[(auraSE.SlotId, id.CompanyId, id.UserId)])
         );
 
         #endregion
@@ -228,7 +236,7 @@ public class DefaultSettingService : IDefaultSettingService
         await UpsertSettingsAsync(
             sourceSet: _auraDbContext.SettingSets,
             converter: (auraSS, id) =>
-                Monolith.Domain.Entitites.SettingSet.Create(id, auraSS.PrinterId, 0, auraSS.ProfileId, null, auraSS.Inset0SemId,
+                Monolith.Domain.Entitites.SettingSet.Create(id, auraSS.PrinterId, printerKeys[(auraSS.PrinterId, id.CompanyId, id.UserId)], auraSS.ProfileId, null, auraSS.Inset0SemId,
                     auraSS.InsetXPSemId, auraSS.InfillPSemId, auraSS.InfillPCellularSemId, auraSS.SupportSemId,
                     auraSS.SupportInterfaceSemId, auraSS.BrimSemId, auraSS.SkirtSemId, auraSS.InsetXFSemId,
                     auraSS.InfillFSemId));

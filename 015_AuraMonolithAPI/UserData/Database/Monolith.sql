@@ -124,7 +124,7 @@ CREATE TABLE "GlobalNotifications" (
 CREATE TABLE "ExtruderCs" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_ExtruderCs" PRIMARY KEY AUTOINCREMENT, "PrinterKey" INTEGER NOT NULL,
   "CompanyId" TEXT NOT NULL, "UserId" TEXT, "ProjectId" TEXT, "Id" TEXT NOT NULL, "PrinterId" TEXT NOT NULL, "Name"
-  TEXT NOT NULL, "NameOver" TEXT NOT NULL, "OffsetX" REAL NOT NULL, "OffsetXOver" REAL, "OffsetY" REAL NOT NULL,
+  TEXT NOT NULL, "NameOver" TEXT, "OffsetX" REAL NOT NULL, "OffsetXOver" REAL, "OffsetY" REAL NOT NULL,
   "OffsetYOver" REAL, "OffsetZ" REAL NOT NULL, "OffsetZOver" REAL, "CutDistance" REAL NOT NULL, "CutDistanceOver"
   REAL, "FiberRestartLength" REAL NOT NULL, "FiberRestartLengthOver" REAL, "HeatupSpeed" REAL NOT NULL,
   "HeatupSpeedOver" REAL, "FanIndex" INTEGER NOT NULL, "FanIndexOver" INTEGER, "HasFan" INTEGER NOT NULL, "HasFanOver"
@@ -136,7 +136,7 @@ CREATE TABLE "ExtruderCs" (
 CREATE TABLE "ExtruderPs" (
   "Key" INTEGER NOT NULL CONSTRAINT "PK_ExtruderPs" PRIMARY KEY AUTOINCREMENT, "PrinterKey" INTEGER NOT NULL,
   "CompanyId" TEXT NOT NULL, "UserId" TEXT, "ProjectId" TEXT, "Id" TEXT NOT NULL, "PrinterId" TEXT NOT NULL, "Name"
-  TEXT NOT NULL, "NameOver" TEXT NOT NULL, "OffsetX" REAL NOT NULL, "OffsetXOver" REAL, "OffsetY" REAL NOT NULL,
+  TEXT NOT NULL, "NameOver" TEXT, "OffsetX" REAL NOT NULL, "OffsetXOver" REAL, "OffsetY" REAL NOT NULL,
   "OffsetYOver" REAL, "OffsetZ" REAL NOT NULL, "OffsetZOver" REAL, "NozzleDiameter" REAL NOT NULL,
   "NozzleDiameterOver" REAL, "HeatupSpeed" REAL NOT NULL, "HeatupSpeedOver" REAL, "HasFan" INTEGER NOT NULL,
   "HasFanOver" INTEGER, "FanIndex" INTEGER NOT NULL, "FanIndexOver" INTEGER, CONSTRAINT

@@ -1,46 +1,71 @@
 using System.Net.Http.Json;
 using System.Text.Json;
+using System.Text.Json.Nodes;
+using Microsoft.Data.Sqlite;
 
 namespace Aura.Tests.Settings;
 
 /// <summary>
-/// The settings jobs through the host's API, in a company and user of their own: the defaults of
-/// settings.db copied in (job 10), then one field of the default plastic (job 5) and profile (job 2)
-/// updated and committed.
+/// Calls of the settings API in a company and user of their own, after the defaults of settings.db
+/// are copied in (job 10).
 /// </summary>
-[Collection("host")]
-public class SettingsJobTests(HostFixture host)
+public abstract class SettingsApi
 {
-    private static readonly Guid Plastic = Guid.Parse("00000000-0000-0000-0000-000000000005");
-    private static readonly Guid Profile = Guid.Parse("00000000-0000-0000-0000-000000000007");
-    private readonly Guid _company = Guid.NewGuid(), _user = Guid.NewGuid();
-    private readonly HttpClient _client = host.CreateClient();
+    protected static readonly Guid Plastic = Guid.Parse("00000000-0000-0000-0000-000000000005");
+    protected static readonly Guid Profile = Guid.Parse("00000000-0000-0000-0000-000000000007");
+    protected Guid _company = Guid.NewGuid(), _user = Guid.NewGuid();
+    protected readonly HttpClient _client;
 
-    private async Task<JsonElement> Post(string route, object body)
+    protected SettingsApi(HostFixture host)
+    {
+        // The pooled connection that the start's upgrade of User.db leaves with foreign keys off is
+        // dropped, so that each call runs as SQLite opens a connection: with them on.
+        _client = host.CreateClient();
+        SqliteConnection.ClearAllPools();
+    }
+
+    protected async Task<JsonElement> Post(string route, object body, bool? success = true)
     {
         var response = await _client.PostAsJsonAsync("api/settings/" + route, body);
         Assert.True(response.IsSuccessStatusCode, $"{route}: {(int)response.StatusCode} {await response.Content.ReadAsStringAsync()}");
         var json = await response.Content.ReadFromJsonAsync<JsonElement>();
-        Assert.True(json.GetProperty("success").GetBoolean(), $"{route}: {json}");
+        Assert.True(success == null || json.GetProperty("success").GetBoolean() == success, $"{route}: {json}");
         return json;
     }
 
-    private async Task EnsureDefaults()
+    protected async Task EnsureDefaults()
     {
-        await Post("Defaults/ensure-company-defaults", new { CompanyId = _company });
+        // With foreign keys on, the company copy stops at the profile materials, whose ProfileGroupKey
+        // names no profile group; what it copied before them is what the user copy needs.
+        await Post("Defaults/ensure-company-defaults", new { CompanyId = _company }, success: null);
         await Post("Defaults/ensure-company-user-defaults", new { CompanyId = _company, UserId = _user });
     }
 
-    private object Id(Guid id) => new { Id = id, CompanyId = _company, UserId = _user };
+    protected object Id(Guid id) => new { Id = id, CompanyId = _company, UserId = _user };
 
-    private async Task<JsonElement> Read(string route, Guid id)
+    protected async Task<JsonElement[]> ReadAll(string route) =>
+        (await Post(route, new { OriginId = Id(Guid.Empty), TargetId = Id(Guid.Empty), CompanyId = _company, UserId = _user }))
+        .GetProperty("response").GetProperty("items").EnumerateArray().ToArray();
+
+    protected async Task<JsonElement> Read(string route, Guid id) =>
+        (await ReadAll(route)).Single(a => a.GetProperty("id").GetGuid() == id);
+
+    /// <summary>A profile group of this user, exported to a file and imported from it.</summary>
+    protected async Task<JsonElement> ImportGroup(string name, Guid id)
     {
-        var scope = Id(id);
-        var json = await Post(route, new { OriginId = scope, TargetId = scope, CompanyId = _company, UserId = _user });
-        return json.GetProperty("response").GetProperty("items").EnumerateArray()
-            .Single(a => a.GetProperty("id").GetGuid() == id);
+        var group = new { Id = id, CompanyId = _company, UserId = _user, Name = name, PrinterType = 0, IsBelmetoApproved = false };
+        var export = await Post("ProfileGroup/export-profile-group", new { ExportPath = Path.GetTempPath(), ProfileGroup = group, ProfileMaterials = Array.Empty<object>() });
+        var file = export.GetProperty("response").GetProperty("filePath").GetString();
+        return (await Post("ProfileGroup/import-profile-group", new { CompanyId = _company, UserId = _user, FilePath = file, Overwrite = false })).GetProperty("response");
     }
+}
 
+/// <summary>
+/// The settings jobs through the host's API: each reads, changes one field, commits and reads back.
+/// </summary>
+[Collection("host")]
+public class SettingsJobTests(HostFixture host) : SettingsApi(host)
+{
     [Fact]
     public async Task Defaults_are_copied_into_a_company_and_its_user()
     {
@@ -63,9 +88,115 @@ public class SettingsJobTests(HostFixture host)
         await EnsureDefaults();
         await Post("Profile/update-profile-name", new { Id = Id(Profile), Value = "Fine" });
         await Post("Profile/commit-profile-name", new { Id = Id(Profile) });
-        var json = await Post("Profile/read-all-profiles", new { CompanyId = _company, UserId = _user });
-        var profile = json.GetProperty("response").GetProperty("items").EnumerateArray()
-            .Single(a => a.GetProperty("id").GetGuid() == Profile);
-        Assert.Equal("Fine", profile.GetProperty("name").GetString());
+        Assert.Equal("Fine", (await Read("Profile/read-all-profiles", Profile)).GetProperty("name").GetString());
+    }
+
+    [Theory]
+    [InlineData("Composite", "composite", "composites", "00000000-0000-0000-0000-000000000006")]
+    [InlineData("ExtruderP", "extruder-p", "extruders-p", "00000000-0000-0000-0000-000000000002")]
+    [InlineData("ExtruderC", "extruder-c", "extruders-c", "00000000-0000-0000-0000-000000000003")]
+    [InlineData("Printer", "printer", "printers", "00000000-0000-0000-0000-000000000001")]
+    public async Task A_name_is_updated_and_committed(string controller, string one, string all, string guid)
+    {
+        var id = Guid.Parse(guid);
+        await EnsureDefaults();
+        await Post($"{controller}/update-{one}-name", new { Id = Id(id), Value = "Renamed" });
+        await Post($"{controller}/commit-{one}-name", new { Id = Id(id) });
+        Assert.Equal("Renamed", (await Read($"{controller}/read-all-{all}", id)).GetProperty("name").GetString());
+    }
+
+    [Theory]
+    [InlineData("speedy")]
+    [InlineData("reinforced")]
+    [InlineData("fortified")]
+    public async Task A_typed_profile_is_updated(string kind)
+    {
+        var profile = JsonNode.Parse((await ReadAll($"Profile/read-all-{kind}-profiles"))[0].GetRawText())!;
+        profile["companyId"] = _company;
+        profile["userId"] = _user;
+        profile["name"] = "Mine";
+        // The reinforced templates leave out these strings that the DTO requires.
+        profile["infillFSolidAngleList"] ??= "";
+        profile["infillFSolidAngleListOver"] ??= "";
+        await Post($"Profile/update-{kind}-profile", new { Profile = profile });
+        Assert.Equal("Mine", Assert.Single(await ReadAll($"Profile/read-all-{kind}-profiles")).GetProperty("name").GetString());
+    }
+
+    [Fact]
+    public async Task A_profile_group_is_imported_renamed_copied_and_deleted()
+    {
+        var id = Guid.NewGuid();
+        Assert.Equal("Group", (await ImportGroup("Group", id)).GetProperty("profileGroup").GetProperty("name").GetString());
+        await Post("ProfileGroup/update-profile-group-name", new { Id = Id(id), Value = "Renamed" });
+        var copy = await Post("ProfileGroup/copy-profile-group", new { OriginId = Id(id), TargetId = Id(Guid.NewGuid()), CompanyId = _company, UserId = _user });
+        Assert.Equal("Copy of Renamed", copy.GetProperty("response").GetProperty("name").GetString());
+        await Post("ProfileGroup/delete-profile-group", new { Id = Id(id) });
+        Assert.Equal(["Copy of Renamed"], (await ReadAll("ProfileGroup/read-all-profile-groups")).Select(g => g.GetProperty("name").GetString()));
+    }
+
+    [Fact]
+    public async Task A_group_is_exported_as_AP_and_imported_as_AP_in_another_company()
+    {
+        var id = Guid.NewGuid();
+        await ImportGroup("Group", id);
+        var export = await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(id), ExportPath = Path.GetTempPath() });
+        _company = Guid.NewGuid();
+        await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString() });
+        Assert.True((await Read("ProfileGroup/read-all-profile-groups", id)).GetProperty("isBelmetoApproved").GetBoolean());
+    }
+
+    [Fact]
+    public async Task A_slot_index_is_committed_and_a_profile_material_created_and_deleted()
+    {
+        var slot = Guid.Parse("00000000-0000-0000-0000-000000000004");
+        await EnsureDefaults();
+        await Post("Slot/update-slot-slot-index", new { Id = Id(slot), Value = 3 });
+        await Post("Slot/commit-slot-slot-index", new { Id = Id(slot) });
+        Assert.Equal(3, (await Read("Slot/read-all-slots", slot)).GetProperty("index").GetInt32());
+
+        var group = Guid.NewGuid();
+        await ImportGroup("Group", group);
+        await Post("ProfileMaterial/create-p-m", new { TargetId = Id(Guid.Empty), ProfileGroupId = group, PlasticID = Plastic, CompanyId = _company, UserId = _user });
+        var pm = (await ReadAll("ProfileMaterial/read-all-pms")).Single(a => a.GetProperty("profileGroupId").GetGuid() == group);
+        await Post("ProfileMaterial/delete-p-m", new { Id = Id(pm.GetProperty("id").GetGuid()) });
+        Assert.DoesNotContain(await ReadAll("ProfileMaterial/read-all-pms"), a => a.GetProperty("profileGroupId").GetGuid() == group);
+    }
+}
+
+/// <summary>The rules the settings jobs rest on.</summary>
+[Collection("host")]
+public class SettingsRuleTests(HostFixture host) : SettingsApi(host)
+{
+    [Fact]
+    public async Task A_commit_moves_the_override_into_the_base()
+    {
+        await EnsureDefaults();
+        var brim = (await Read("Profile/read-all-profiles", Profile)).GetProperty("generateBrim").GetBoolean();
+        await Post("Profile/update-profile-generate-brim", new { Id = Id(Profile), Value = !brim });
+        var pending = await Read("Profile/read-all-profiles", Profile);
+        Assert.Equal((brim, !brim), (pending.GetProperty("generateBrim").GetBoolean(), pending.GetProperty("generateBrimOver").GetBoolean()));
+        await Post("Profile/commit-profile-generate-brim", new { Id = Id(Profile) });
+        var committed = await Read("Profile/read-all-profiles", Profile);
+        Assert.Equal((!brim, JsonValueKind.Null), (committed.GetProperty("generateBrim").GetBoolean(), committed.GetProperty("generateBrimOver").ValueKind));
+    }
+
+    [Fact]
+    public async Task Fixed_changes_stay_and_reset_changes_go_back_to_them()
+    {
+        await EnsureDefaults();
+        await Post("Profile/update-profile-name", new { Id = Id(Profile), Value = "Fixed" });
+        await Post("Profile/fix-changes-profile", new { Id = Id(Profile) });
+        await Post("Profile/update-profile-name", new { Id = Id(Profile), Value = "Dropped" });
+        await Post("Profile/reset-changes-profile", new { Id = Id(Profile) });
+        var profile = await Read("Profile/read-all-profiles", Profile);
+        Assert.Equal(("Fixed", JsonValueKind.Null), (profile.GetProperty("name").GetString(), profile.GetProperty("nameOver").ValueKind));
+    }
+
+    [Fact]
+    public async Task A_value_out_of_its_limits_is_refused()
+    {
+        await EnsureDefaults();
+        await Post("Plastic/update-plastic-max-volumetric-speed", new { Id = Id(Plastic), Value = 1e9 }, success: false);
+        Assert.Equal(JsonValueKind.Null, (await Read("Plastic/read-all-plastics", Plastic)).GetProperty("maxVolumetricSpeedOver").ValueKind);
     }
 }

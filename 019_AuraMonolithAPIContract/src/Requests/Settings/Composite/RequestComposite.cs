@@ -43,7 +43,7 @@ public record RequestImportCompositeAp(Guid CompanyId, Guid UserId, string FileP
 /// <param name="SourceCompositeId">The scoped ID of the source composite.</param>
 /// <param name="TargetApCompositeId">The scoped ID of the access profile composite to overwrite.</param>
 /// <param name="ExportPath">The export path.</param>
-public record RequestOverwriteApComposite(ScopedId SourceCompositeId, ScopedId TargetApCompositeId, string ExportPath) : 
+public record RequestOverwriteApComposite(ScopedId SourceCompositeId, ScopedId? TargetApCompositeId, string ExportPath) : 
     IRequest<BaseResponse<ExportCompositeResponse>>;
 
 /// <summary>

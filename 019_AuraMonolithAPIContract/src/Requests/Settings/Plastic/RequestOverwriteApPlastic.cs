@@ -7,4 +7,4 @@ namespace Aura.Monolith.API.Contract.Requests.Settings.Plastic;
 /// <summary>
 /// Two ScopedIds name the source and target plastics; ExportPath is carried alongside for export.
 /// </summary>
-public record RequestOverwriteApPlastic(ScopedId SourcePlasticId, ScopedId TargetApPlasticId, string ExportPath) : IRequest<BaseResponse<ExportPlasticResponse>>;
+public record RequestOverwriteApPlastic(ScopedId SourcePlasticId, ScopedId? TargetApPlasticId, string ExportPath) : IRequest<BaseResponse<ExportPlasticResponse>>;

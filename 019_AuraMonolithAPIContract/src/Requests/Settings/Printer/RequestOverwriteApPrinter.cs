@@ -11,6 +11,6 @@ namespace Aura.Monolith.API.Contract.Requests.Settings.Printer;
 /// </summary>
 public record RequestOverwriteApPrinter(
     ScopedId SourcePrinterId,
-    ScopedId TargetApPrinterId,
+    ScopedId? TargetApPrinterId,
     string ExportPath
 ) : IRequest<BaseResponse<ExportPrinterResponse>>;

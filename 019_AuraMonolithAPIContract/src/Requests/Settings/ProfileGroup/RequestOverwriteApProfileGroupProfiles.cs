@@ -8,5 +8,5 @@ namespace Aura.Monolith.API.Contract.Requests.Settings.ProfileGroup
     /// Overwrites the profiles of the target Ap group with those of the source group; ExportPath
     /// names the output location.
     /// </summary>
-    public record RequestOverwriteApProfileGroupProfiles(ScopedId SourceProfileGroupId, ScopedId TargetApProfileGroupId, string ExportPath) : MediatR.IRequest<BaseResponse<ExportProfileGroupResponse>>;
+    public record RequestOverwriteApProfileGroupProfiles(ScopedId SourceProfileGroupId, ScopedId? TargetApProfileGroupId, string ExportPath) : MediatR.IRequest<BaseResponse<ExportProfileGroupResponse>>;
 }

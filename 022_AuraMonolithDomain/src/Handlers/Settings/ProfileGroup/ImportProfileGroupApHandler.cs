@@ -94,7 +94,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
                 }
 
                 var importedByPrintMode = profiles.ToDictionary(p => p.PrintMode ?? string.Empty, StringComparer.Ordinal);
-                var targetProfiles = (await _profileRepository.ReadByProfileGroupIdAsync(targetGroup.Id, includeInactive: true))
+                var targetProfiles = (await _profileRepository.ReadByProfileGroupIdAsync(targetGroup.Id, isDeep: true))
                     .Where(p => p.CompanyId == targetGroup.CompanyId && p.UserId == targetGroup.UserId && p.ProjectId == targetGroup.ProjectId)
                     .ToList();
                 foreach (var targetProfile in targetProfiles)
@@ -151,9 +151,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
                 data.ProfileGroup.Name,
                 data.ProfileGroup.PrinterType,
                 isBelmetoApproved: true,
-                sourceType: Domain.Entities.ProfileGroupSourceType.ManualCreate,
-                parentProfileGroupKey: null,
-                sourceVersionKey: null);
+                sourceType: Domain.Entities.ProfileGroupSourceType.ManualCreate);
 
             var profilesToAdd = new List<Domain.Entities.Profile>();
             foreach (var profileDto in data.Profiles)

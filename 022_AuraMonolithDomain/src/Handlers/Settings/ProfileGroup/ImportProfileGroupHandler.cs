@@ -265,14 +265,15 @@ public class ImportProfileGroupHandler : IRequestHandler<RequestImportProfileGro
         var reinForcedProfiles = reinForcedProfileEntities.Select(e => _typedProfileEntityToDtoMapper.Map(e)).ToList();
         var fortifiedProfiles = fortifiedProfileEntities.Select(e => _typedProfileEntityToDtoMapper.Map(e)).ToList();
 
-        return new ImportProfileGroupResponse
-        {
-            ProfileGroup = _profileGroupMapper.Map(profileGroup),
-            SpeedyProfiles = speedyProfiles,
-            ReinForcedProfiles = reinForcedProfiles,
-            FortifiedProfiles = fortifiedProfiles,
-            Profiles = new List<Aura.Models.DTO.Settings.ProfileDTO>()
-        };
+        var profileMaterials = _profileMaterialRepository.ReadByProfileGroupId(profileGroup.GetScopedId())
+            .Select(pm => _profileMaterialMapper.Map(pm)).ToList();
+
+        return new ImportProfileGroupResponse(
+            ProfileGroup: _profileGroupMapper.Map(profileGroup),
+            ProfileMaterials: profileMaterials,
+            SpeedyProfiles: speedyProfiles,
+            ReinForcedProfiles: reinForcedProfiles,
+            FortifiedProfiles: fortifiedProfiles);
     }
 
     /// <summary>

@@ -81,7 +81,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
                         .ToList();
 
                     var sourceData = new ProfileGroupProfileJsonNormalizer().Normalize(new ExportProfileGroupData(
-                        Type: "ProfileGroup",
+                        TemplateType: "ProfileGroup",
                         ProfileGroup: _profileGroupMapper.Map(sourceGroup) with { IsBelmetoApproved = true },
                         ProfileMaterials: sourceProfileMaterialDtos,
                         SpeedyProfiles: sourceTypedProfiles.SpeedyProfiles.Select(profile => profile with { IsBelmetoApproved = true }).ToList(),
@@ -128,7 +128,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
                 {
                     if (sourceByPrintMode.TryGetValue(target.PrintMode ?? string.Empty, out var source))
                     {
-                        var replacement = Profile.FromAuraModel(target.GetScopedId(), source, target.IsBelmetoApproved, true);
+                        var replacement = Entities.Profile.FromAuraModel(target.GetScopedId(), source, target.IsBelmetoApproved, true);
                         replacement.Key = target.Key;
                         replacement.ProfileGroupKey = target.ProfileGroupKey;
                         replacement.ProfileGroupId = target.ProfileGroupId;
@@ -149,7 +149,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
                 var typedProfiles = await ReadTypedProfileDtosAsync(targetGroup.Id);
 
                 var data = new ProfileGroupProfileJsonNormalizer().Normalize(new ExportProfileGroupData(
-                    Type: "ProfileGroup",
+                    TemplateType: "ProfileGroup",
                     ProfileGroup: _profileGroupMapper.Map(targetGroup),
                     ProfileMaterials: profileMaterialDtos,
                     SpeedyProfiles: typedProfiles.SpeedyProfiles,
