@@ -15,12 +15,14 @@ public abstract class SettingsApi
     protected static readonly Guid Profile = Guid.Parse("00000000-0000-0000-0000-000000000007");
     protected Guid _company = Guid.NewGuid(), _user = Guid.NewGuid();
     protected readonly HttpClient _client;
+    protected readonly string _folder;
 
     protected SettingsApi(HostFixture host)
     {
+        _client = host.CreateClient();
+        _folder = host.DataFolder;
         // The pooled connection that the start's upgrade of User.db leaves with foreign keys off is
         // dropped, so that each call runs as SQLite opens a connection: with them on.
-        _client = host.CreateClient();
         SqliteConnection.ClearAllPools();
     }
 
@@ -54,7 +56,7 @@ public abstract class SettingsApi
     protected async Task<JsonElement> ImportGroup(string name, Guid id)
     {
         var group = new { Id = id, CompanyId = _company, UserId = _user, Name = name, PrinterType = 0, IsBelmetoApproved = false };
-        var export = await Post("ProfileGroup/export-profile-group", new { ExportPath = Path.GetTempPath(), ProfileGroup = group, ProfileMaterials = Array.Empty<object>() });
+        var export = await Post("ProfileGroup/export-profile-group", new { ExportPath = _folder, ProfileGroup = group, ProfileMaterials = Array.Empty<object>() });
         var file = export.GetProperty("response").GetProperty("filePath").GetString();
         return (await Post("ProfileGroup/import-profile-group", new { CompanyId = _company, UserId = _user, FilePath = file, Overwrite = false })).GetProperty("response");
     }
@@ -139,7 +141,7 @@ public class SettingsJobTests(HostFixture host) : SettingsApi(host)
     {
         var id = Guid.NewGuid();
         await ImportGroup("Group", id);
-        var export = await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(id), ExportPath = Path.GetTempPath() });
+        var export = await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(id), ExportPath = Path.Combine(_folder, "ap") });
         _company = Guid.NewGuid();
         await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString() });
         Assert.True((await Read("ProfileGroup/read-all-profile-groups", id)).GetProperty("isBelmetoApproved").GetBoolean());
@@ -190,6 +192,16 @@ public class SettingsRuleTests(HostFixture host) : SettingsApi(host)
         await Post("Profile/reset-changes-profile", new { Id = Id(Profile) });
         var profile = await Read("Profile/read-all-profiles", Profile);
         Assert.Equal(("Fixed", JsonValueKind.Null), (profile.GetProperty("name").GetString(), profile.GetProperty("nameOver").ValueKind));
+    }
+
+    [Fact]
+    public async Task The_approval_flag_is_not_updated_and_the_version_is_written_at_once()
+    {
+        await EnsureDefaults();
+        await Post("Profile/update-profile-is-belmeto-approved", new { Id = Id(Profile), Value = true }, success: false);
+        await Post("Profile/update-profile-version", new { Id = Id(Profile), Value = 7 });
+        await Post("Profile/commit-profile-version", new { Id = Id(Profile) });
+        Assert.Equal(7, (await Read("Profile/read-all-profiles", Profile)).GetProperty("version").GetInt32());
     }
 
     [Fact]
