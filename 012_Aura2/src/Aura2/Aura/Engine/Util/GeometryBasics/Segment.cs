@@ -16,8 +16,31 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public ScaledPoint Target { get => End; set => End = value; }
         public ScaledPoint From { get => Start; set => Start = value; }
         public ScaledPoint To { get => End; set => End = value; }
+        public ScaledPoint P0 { get => Start; set => Start = value; }
+        public ScaledPoint P1 { get => End; set => End = value; }
+        public ScaledPoint A { get => Start; set => Start = value; }
+        public ScaledPoint B { get => End; set => End = value; }
+        public ScaledPoint Pointa { get => Start; set => Start = value; }
+        public ScaledPoint Pointb { get => End; set => End = value; }
+        public ScaledPoint StartPoint { get => Start; set => Start = value; }
+        public ScaledPoint EndPoint { get => End; set => End = value; }
+        public ScaledPoint FirstPoint() => Start;
+        public ScaledPoint SecondPoint() => End;
+        public ScaledPoint Finish() => End;
+
+        /// <summary>Moves both ends at once.</summary>
+        public void FromTo(ScaledPoint start, ScaledPoint end)
+        {
+            Start = start;
+            End = end;
+        }
 
         public double ExtrusionWidthCorrection { get; set; } = 1.0;
+        /// <summary>A travel move; every other segment extrudes.</summary>
+        public bool IsTravel { get; set; }
+        public bool IsExtrusion => !IsTravel;
+        /// <summary>Where the extrusion came from (wall, infill ...); null when not set.</summary>
+        public ExtrusionSourceIdentity SourceIdentity { get; set; }
         public double Density { get; set; } = 1.0;
 
         public Segment() { }
@@ -72,6 +95,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         /// <summary>Two segments meeting at the point, each keeping this one's width correction and density.</summary>
         public (Segment, Segment) Split(ScaledPoint point)
             => (new Segment(Start, point, ExtrusionWidthCorrection, Density), new Segment(point, End, ExtrusionWidthCorrection, Density));
+
+        public (Segment, Segment) SplitAt(ScaledPoint point) => Split(point);
 
         public Segment Clone() => (Segment)MemberwiseClone();
 
