@@ -83,8 +83,9 @@ public static class CloudServiceApp
             store.Projects.Detail(account, b.ProjectId) is { } detail ? Ok(detail) : Fail("Project not found")));
         app.MapPost("/api/project/upload", (HttpRequest request, JsonObject project) => WithAccount(store, request, account =>
             store.Projects.Upload(account, project) ? Ok() : Fail("Project id missing")));
-        app.MapPost("/api/project/delete", (HttpRequest request, ProjectBody b) => WithAccount(store, request, account =>
-            store.Projects.Delete(account, b.ProjectId) ? Ok() : Fail("Project not found")));
+        // The delete names its project as {"Data": id}.
+        app.MapPost("/api/project/delete", (HttpRequest request, DataBody b) => WithAccount(store, request, account =>
+            store.Projects.Delete(account, b.Data) ? Ok() : Fail("Project not found")));
         app.MapPost("/api/project/upload-part-file", async (HttpRequest request) =>
         {
             var account = store.Bearer(request.Headers.Authorization.ToString());
@@ -141,5 +142,7 @@ public record AdminRole(string? FirstName, string? SecondName, string? Email, st
 public record SignUpBody(string? CompanyName, int Country, string? Address, string? Email, AdminRole AdminRole);
 
 public record ProjectBody(Guid ProjectId);
+
+public record DataBody(Guid Data);
 
 public record PartBody(Guid ProjectId, Guid PartId, string? Category);

@@ -20,8 +20,8 @@ namespace Aura.Monolith.Domain.Services
     public partial class ProjectService : IProjectService
     {
         /// <summary>
-        /// Copies the project's non-approved plastics, composites, printers and their children,
-        /// setting sets, profile groups, profiles and all profile materials into the library scoped
+        /// Copies the project's non-approved plastics, composites, printers (with their children
+        /// when new to the library), setting sets, profile groups, profiles and all profile materials into the library scoped
         /// to companyId and userId. Existing rows are updated and missing ones are added. Despite
         /// its name, the method returns nothing and writes to the repositories as it runs.
         /// </summary>

@@ -23,8 +23,10 @@ public class CloudProjectTests(CloudFixture host)
     }
 
     [Fact]
-    public async Task A_local_project_is_uploaded_to_the_cloud_and_downloaded_back()
+    public async Task A_local_project_is_uploaded_to_the_cloud_downloaded_back_and_deleted()
     {
+        // The project handlers take their service URL from api/project-settings.
+        await Post("project-settings/update-service-url", new { ServiceUrl = host.CloudUrl });
         await Post("cloud-user/register-code", new { email = "projects@example.com" });
         await Post("cloud-user/sign-up", new { firstName = "P", secondName = "R", email = "projects@example.com", password = "p", code = host.Cloud.RegisterCodes["projects@example.com"] });
         await Post("cloud-user/login", new { email = "projects@example.com", password = "p" });
@@ -47,5 +49,10 @@ public class CloudProjectTests(CloudFixture host)
         Assert.Single(downloaded.GetProperty("projectData").GetProperty("parts").EnumerateArray());
         var read = await Post("Project/read-part-model", new { Path = path });
         Assert.Equal(cube, read.GetProperty("response").GetProperty("model").GetString());
+
+        await Post("Project/delete-sync-project", new { Id = id });
+        Assert.False(host.Cloud.Projects.Of(account).ContainsKey(id));
+        var gone = await _client.PostAsJsonAsync("api/Project/download-project", new { Id = id, CompanyId = company, UserId = userId, IncludeThreeMF = false });
+        Assert.False((await gone.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("success").GetBoolean());
     }
 }

@@ -100,6 +100,16 @@ public class ProjectJobTests(HostFixture host)
     }
 
     [Fact]
+    public async Task A_project_on_a_printer_the_user_lacks_is_refused()
+    {
+        var response = await _client.PostAsJsonAsync("api/Project/create-project", new
+        {
+            ProjectName = "Cube", PrinterId = new { Id = Guid.NewGuid(), CompanyId = _company, UserId = _user }, UserId = _user, CompanyId = _company
+        });
+        Assert.False((await response.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("success").GetBoolean());
+    }
+
+    [Fact]
     public async Task A_part_model_is_uploaded_and_read_back()
     {
         var path = await UploadCube(_client, _company, _user, (await CreateProject()).GetProperty("projectId").GetGuid(), _part, CubeModel());
