@@ -153,6 +153,18 @@ public class ProjectJobTests(HostFixture host)
     }
 
     [Fact]
+    public async Task A_saved_project_is_listed_renamed_and_deleted()
+    {
+        var id = await SaveWithCube();
+        async Task<JsonElement[]> Listed() => (await Post("read-user-projects", new { UserId = _user, CompanyId = _company }))
+            .GetProperty("response").GetProperty("projects").EnumerateArray().Where(a => a.GetProperty("projectId").GetGuid() == id).ToArray();
+        await Post("update-project-name", new { ProjectId = id, ProjectName = "Cube 2" });
+        Assert.Equal("Cube 2", Assert.Single(await Listed()).GetProperty("projectName").GetString());
+        await Post("delete-project", new { Id = id });
+        Assert.Empty(await Listed());
+    }
+
+    [Fact]
     public async Task Presets_of_a_project_on_an_approved_printer_are_refused()
     {
         var id = await SaveWithCube();
