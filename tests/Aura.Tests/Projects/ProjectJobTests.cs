@@ -2,13 +2,12 @@ using System.IO.Compression;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
-using System.Text.Json.Nodes;
 
 namespace Aura.Tests.Projects;
 
 /// <summary>
 /// The project jobs through the host's API, in a company and user of their own whose defaults
-/// (printer, materials, profile group) are copied from settings.db first; the part is a 10 mm cube.
+/// (printer, extruders, slot and materials) are copied from settings.db first; the part is a 10 mm cube.
 /// </summary>
 [Collection("host")]
 public class ProjectJobTests(HostFixture host)
