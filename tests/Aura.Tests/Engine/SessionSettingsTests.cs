@@ -1,4 +1,7 @@
 using System.Data.SQLite;
+using System.Drawing;
+using Aura2.Settings.Material;
+using Aura2.Settings.Memento;
 using Aura2.Aura.Models.Enums;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Migration;
@@ -6,6 +9,7 @@ using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.Profile;
 using Aura2.SettingsDB.ValueGeneric;
+using Newtonsoft.Json;
 using Edition = Aura2.LM.Enums.Edition;
 
 namespace Aura.Tests.Engine;
@@ -78,5 +82,22 @@ public class SessionSettingsTests
         var broken = MigrateTo11("Name VARCHAR, Level SMALLINT");
         Assert.Equal((10, false), (broken.version, broken.ok));
         Assert.DoesNotContain("Density", broken.columns);
+    }
+
+    [Fact]
+    public void Material_memento_round_trips_through_json_and_builds_the_material_in_micrometres()
+    {
+        var memento = new MaterialPMemento
+        {
+            Name = "PLA", Color = Color.Red, FilamentDiameter = 1.75, ExtruderMultiplierPercentage = 1.05,
+            FirstLayerHeightMM = 0.3, ZHop = 0.2, WipeNozzleLengthMM = 0.5, TemperaturePrint = 210,
+        };
+
+        var copy = JsonConvert.DeserializeObject<MaterialPMemento>(JsonConvert.SerializeObject(memento))!;
+        var material = new MaterialP(copy);
+
+        Assert.Equal(new MaterialP(memento), material);
+        Assert.Equal(("PLA", 1.05, 210), (material.Name, material.ExtrusionMultiplierP, material.TemperaturePrint));
+        Assert.Equal((1750, 300, 200, 500), (material.FilamentDiameterUM, material.FirstLayersHeightUM, material.ZHopPUM, material.WipeNozzleLengthUM));
     }
 }

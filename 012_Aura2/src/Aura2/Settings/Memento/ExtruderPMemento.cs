@@ -13,6 +13,11 @@ namespace Aura2.Settings.Memento
     /// </summary>
     public class ExtruderPMemento : IExtruderPMemento
     {
+        /// <summary>
+        /// The print temperature the extruder is set to.
+        /// </summary>
+        public int Temperature { get; set; }
+
         private double offsetZ;
         private double nozzleDiameter;
         private int extruderIndex;
