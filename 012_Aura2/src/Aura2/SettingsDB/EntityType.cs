@@ -56,6 +56,23 @@ namespace Aura2.SettingsDB
         Gyroid = 1L << 44,
         InfillNarrow = 1L << 45,
         InfillWide = 1L << 46,
-        LineWide = 1L << 47
+        LineWide = 1L << 47,
+
+        // The names the time accounting (TimeConsumption) gives the same roles.
+        InsetXP = Inset,
+        InsetXF = InsetFiber,
+        InfillSolidPlastic = InfillSolid,
+        InfillCellularPlastic = InfillCellular,
+        InfillComposite = InfillFiber,
+        OverhangSolidInfill = OverhangSolid,
+        TopSolidInfillPlastic = Top,
+        TopSolidInfillPlasticTopMost = TopMost,
+        TopSolidInfillPlasticIntermediate = TopIntermediate,
+        BottomSolidInfillPlastic = Bottom,
+        BottomSolidInfillPlasticBottomMost = BottomMost,
+        BottomSolidInfillPlasticIntermediate = BottomIntermediate,
+        BridgeSolidInfillPlastic = Bridge,
+        OverhangInfillPlastic = Overhang,
+        GapInfill = Gap
     }
 }

@@ -135,8 +135,10 @@ namespace Aura2.PostProcessors.Time
                 return;
             }
             double seconds = GetBlockSeconds(block);
+            // The block's model enum is cast to the settings enum by underlying value; both keep
+            // the same numbering.
             if (seconds > 0)
-                consumption.AddTimeConsumption(seconds, entityType);
+                consumption.AddTimeConsumption(seconds, (SettingsDB.EntityType)(long)entityType);
         }
     }
 }

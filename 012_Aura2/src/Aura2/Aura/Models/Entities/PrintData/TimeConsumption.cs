@@ -1,4 +1,5 @@
 using Aura2.Aura.Models.Enums;
+using EntityType = Aura2.SettingsDB.EntityType;
 namespace Aura2.Aura.Models.Entities.PrintData; // hash=484a33fa2d045ee43d35ee810c2b9eb1
 
 /// <summary>
