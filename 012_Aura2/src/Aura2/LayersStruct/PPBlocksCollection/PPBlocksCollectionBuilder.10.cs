@@ -178,7 +178,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
                         
                         List<PathFittingData> pathFittingData = new();
 
-                        PathFitter.ReplaceLinesBySplines(ref points, pathFittingData, wipeTowerSpacingMM);
+                        ArcFitter.DoArcFittingAndSimplify(ref points, pathFittingData, wipeTowerSpacingMM);
 
                         // The fitter may return no fits or clear the points. Either case falls
                         // back to plain output.
@@ -296,7 +296,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             {
                 // Попытка подогнать сплайны
                 List<PathFittingData> pathFittingData = new List<PathFittingData>();
-                PathFitter.ReplaceLinesBySplines(ref points, pathFittingData, fitTolerance);
+                ArcFitter.DoArcFittingAndSimplify(ref points, pathFittingData, fitTolerance);
 
                 // Только если сплайны действительно найдены
                 if (pathFittingData.Count == 0 || points.Count == 0)

@@ -286,7 +286,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             {
                 // Fit may rewrite points through the ref, so all later indices refer to the fitted
                 // list, not to the segments.
-                ModelPathFittingDataD.Fit(ref points, fittings, ConstantProvider.NumericConstants(47));
+                ModelArcFitterD.DoArcFittingAndSimplify(ref points, fittings, ConstantProvider.NumericConstants(47));
                 if (fittings.Count == 0 || points.Count == 0)
                 {
                     AddSimpleSegmentBlocks(slot, segments, filamentPerMM, speed, lineWidthMM, lineHeightMM, ref position);
