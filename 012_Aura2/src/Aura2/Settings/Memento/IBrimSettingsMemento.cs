@@ -2,4 +2,7 @@ namespace Aura2.Settings.Memento;
 
 public interface IBrimSettingsMemento
 {
+    double? EWCoeff { get; }
+    double? ExtrusionMultiplierP { get; }
+    int? Loops { get; }
 }

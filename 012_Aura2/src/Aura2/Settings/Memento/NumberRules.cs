@@ -1,35 +1,31 @@
-using System;
-using System.Reflection;
-using Aura2.SettingsDB.Attributes;
 using Aura2.SettingsDB.Settings;
 
 namespace Aura2.Settings.Memento;
 
 /// <summary>
 /// The default and the limits an extruder memento keeps its numbers within: those the extruder
-/// settings declare (Default, MinValue and MaxValue of ExtruderPSettings): counts as FanIndex,
-/// offsets as OffsetX, diameters as NozzleDiameter, speeds as HeatupSpeed.
+/// settings declare (ExtruderPSettings): counts as FanIndex, offsets as OffsetX, diameters as
+/// NozzleDiameter, speeds as HeatupSpeed.
 /// </summary>
 public static class NumberRules
 {
-    private static T Read<T, TAttribute>(string property) where TAttribute : ValueAttributeObject =>
-        (T)Convert.ChangeType(typeof(ExtruderPSettings).GetProperty(property)!.GetCustomAttribute<TAttribute>()!.Value, typeof(T));
+    private static readonly System.Type Extruder = typeof(ExtruderPSettings);
 
-    public static int GetDefaultCount() => Read<int, DefaultAttribute>(nameof(ExtruderPSettings.FanIndex));
-    public static int GetMinCount() => Read<int, MinValueAttribute>(nameof(ExtruderPSettings.FanIndex));
-    public static int GetMaxCount() => Read<int, MaxValueAttribute>(nameof(ExtruderPSettings.FanIndex));
+    public static int GetDefaultCount() => DeclaredSetting.Default<int>(Extruder, nameof(ExtruderPSettings.FanIndex));
+    public static int GetMinCount() => DeclaredSetting.Min<int>(Extruder, nameof(ExtruderPSettings.FanIndex));
+    public static int GetMaxCount() => DeclaredSetting.Max<int>(Extruder, nameof(ExtruderPSettings.FanIndex));
 
-    public static double GetDefaultOffset() => Read<double, DefaultAttribute>(nameof(ExtruderPSettings.OffsetX));
-    public static double GetMinOffset() => Read<double, MinValueAttribute>(nameof(ExtruderPSettings.OffsetX));
-    public static double GetMaxOffset() => Read<double, MaxValueAttribute>(nameof(ExtruderPSettings.OffsetX));
+    public static double GetDefaultOffset() => DeclaredSetting.Default<double>(Extruder, nameof(ExtruderPSettings.OffsetX));
+    public static double GetMinOffset() => DeclaredSetting.Min<double>(Extruder, nameof(ExtruderPSettings.OffsetX));
+    public static double GetMaxOffset() => DeclaredSetting.Max<double>(Extruder, nameof(ExtruderPSettings.OffsetX));
 
-    public static double GetDefaultDiameter() => Read<double, DefaultAttribute>(nameof(ExtruderPSettings.NozzleDiameter));
-    public static double GetMinDiameter() => Read<double, MinValueAttribute>(nameof(ExtruderPSettings.NozzleDiameter));
-    public static double GetMaxDiameter() => Read<double, MaxValueAttribute>(nameof(ExtruderPSettings.NozzleDiameter));
+    public static double GetDefaultDiameter() => DeclaredSetting.Default<double>(Extruder, nameof(ExtruderPSettings.NozzleDiameter));
+    public static double GetMinDiameter() => DeclaredSetting.Min<double>(Extruder, nameof(ExtruderPSettings.NozzleDiameter));
+    public static double GetMaxDiameter() => DeclaredSetting.Max<double>(Extruder, nameof(ExtruderPSettings.NozzleDiameter));
 
-    public static double GetDefaultSpeed() => Read<double, DefaultAttribute>(nameof(ExtruderPSettings.HeatupSpeed));
-    public static double GetMinSpeed() => Read<double, MinValueAttribute>(nameof(ExtruderPSettings.HeatupSpeed));
-    public static double GetMaxSpeed() => Read<double, MaxValueAttribute>(nameof(ExtruderPSettings.HeatupSpeed));
+    public static double GetDefaultSpeed() => DeclaredSetting.Default<double>(Extruder, nameof(ExtruderPSettings.HeatupSpeed));
+    public static double GetMinSpeed() => DeclaredSetting.Min<double>(Extruder, nameof(ExtruderPSettings.HeatupSpeed));
+    public static double GetMaxSpeed() => DeclaredSetting.Max<double>(Extruder, nameof(ExtruderPSettings.HeatupSpeed));
 }
 
 /// <summary>
@@ -37,6 +33,5 @@ public static class NumberRules
 /// </summary>
 public static class FlagRules
 {
-    public static bool GetDefaultStatus() =>
-        (bool)typeof(ExtruderPSettings).GetProperty(nameof(ExtruderPSettings.HasFan))!.GetCustomAttribute<DefaultAttribute>()!.Value;
+    public static bool GetDefaultStatus() => DeclaredSetting.Default<bool>(typeof(ExtruderPSettings), nameof(ExtruderPSettings.HasFan));
 }
