@@ -76,6 +76,14 @@ public class SettingsJobTests(HostFixture host) : SettingsApi(host)
     }
 
     [Fact]
+    public async Task Rule_limits_are_served()
+    {
+        var mask = (await Post("RuleLimits/get-mask-rule-limits", new { })).GetProperty("response");
+        Assert.Equal((1, 10000), (mask.GetProperty("inset0Count").GetProperty("defaultValue").GetInt32(), mask.GetProperty("inset0Count").GetProperty("max").GetInt32()));
+        await Post("RuleLimits/get-layup-rule-limits", new { });
+    }
+
+    [Fact]
     public async Task A_plastic_name_is_updated_and_committed()
     {
         await EnsureDefaults();
