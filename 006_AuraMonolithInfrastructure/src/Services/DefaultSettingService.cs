@@ -377,7 +377,7 @@ public class DefaultSettingService : IDefaultSettingService
 
         //SettingSet
         await UpsertSettingsAsync<Monolith.Domain.Entitites.SettingSet>(
-            converter: a => Monolith.Domain.Entitites.SettingSet.Create(new ScopedId(a.Id, companyId, userId), a.PrinterId, 0, a.ProfileId, a.ProfileGroupId,
+            converter: a => Monolith.Domain.Entitites.SettingSet.Create(new ScopedId(a.Id, companyId, userId), a.PrinterId, a.PrinterKey, a.ProfileId, a.ProfileGroupId,
                 a.Inset0SemId, a.InsetXPSemId, a.InfillPSemId, a.InfillPCellularSemId, a.SupportSemId,
                 a.SupportInterfaceSemId, a.BrimSemId, a.SkirtSemId, a.InsetXFSemId, a.InfillFSemId)
         );
