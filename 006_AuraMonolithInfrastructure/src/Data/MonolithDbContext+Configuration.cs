@@ -204,7 +204,7 @@ public partial class MonolithDbContext : DbContext
 
         builder.Property(a => a.CutCode)
             .IsRequired();
-        builder.Property(a => a.CutCodeOver);
+        builder.Property(a => a.CutCodeOver).IsRequired(false);
 
         builder.Property(a => a.NozzleContactRadius)
             .IsRequired();

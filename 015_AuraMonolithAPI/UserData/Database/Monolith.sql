@@ -128,7 +128,7 @@ CREATE TABLE "ExtruderCs" (
   "OffsetYOver" REAL, "OffsetZ" REAL NOT NULL, "OffsetZOver" REAL, "CutDistance" REAL NOT NULL, "CutDistanceOver"
   REAL, "FiberRestartLength" REAL NOT NULL, "FiberRestartLengthOver" REAL, "HeatupSpeed" REAL NOT NULL,
   "HeatupSpeedOver" REAL, "FanIndex" INTEGER NOT NULL, "FanIndexOver" INTEGER, "HasFan" INTEGER NOT NULL, "HasFanOver"
-  INTEGER, "CutCode" TEXT NOT NULL, "CutCodeOver" TEXT NOT NULL, "NozzleContactRadius" REAL NOT NULL,
+  INTEGER, "CutCode" TEXT NOT NULL, "CutCodeOver" TEXT, "NozzleContactRadius" REAL NOT NULL,
   "NozzleContactRadiusOver" REAL, "NozzleContactRadiusExtended" REAL NOT NULL, "NozzleContactRadiusExtendedOver" REAL,
   "NozzleCDiameter" REAL, "NozzleCDiameterOver" REAL, CONSTRAINT "FK_ExtruderCs_PrinterProperties_PrinterKey" FOREIGN
   KEY ("PrinterKey") REFERENCES "PrinterProperties" ("Key") ON DELETE CASCADE
