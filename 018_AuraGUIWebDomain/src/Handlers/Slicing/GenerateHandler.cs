@@ -538,7 +538,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                     cancellationToken.ThrowIfCancellationRequested();
                     // The callback shares decodedMeshCount across all mappers, so the count keeps
                     // rising from part to part toward meshCount.
-                    var mapper = new PartMapper(sessionModel.Profile, part, cancellationToken, () =>
+                    var mapper = new Aura.Model.Compat.PartMapper(sessionModel.Profile, part, cancellationToken, () =>
                     {
                         inputProgress?.Invoke(GenerationStageCode.DecodingSliceMeshes, ++decodedMeshCount, meshCount);
                     });
@@ -656,7 +656,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
         {
             var typedProfileDtoToEntityMapper = new TypedProfileDtoToEntityMapper();
             var profileEntityMapper = new TypedProfileToLegacyProfileMapper();
-            var profileDtoMapper = new ProfileMapper(new ProfileMaterialMapper());
+            var profileDtoMapper = new Aura.Models.Mappers.ProfileMapper(new ProfileMaterialMapper());
 
             var typedCandidates = new[]
                 {
@@ -685,7 +685,7 @@ namespace Aura.GUI.Web.Domain.Handlers.Slicing
                 selectedTypedProfile = typedCandidates[0];
             }
 
-            var profileEntity = selectedTypedProfile.Profile switch
+            Aura.Models.Entities.TypedProfiles.ProfileBaseEntity profileEntity = selectedTypedProfile.Profile switch
             {
                 SpeedyProfileDTO speedyProfileDTO => typedProfileDtoToEntityMapper.Map(speedyProfileDTO),
                 ReinForcedProfileDTO reinForcedProfileDTO => typedProfileDtoToEntityMapper.Map(reinForcedProfileDTO),

@@ -21,6 +21,20 @@ namespace Aura.Model.Compat
         public virtual Aura2.SettingsDB.Models.LayersAndFanSpeedsModel[] LayersAndFanSpeedsArray { get; protected set; }
 
         /// <summary>
+        /// Built with its defaults (a temporary record starts without values, which SetValues cannot
+        /// bind), then marked temporary; the stored values go in as BaseSettings reads a database
+        /// row, and the values this mapper declares itself are taken by name from the same record.
+        /// </summary>
+        public ProfileMapper(Aura.Models.DTO.Settings.ProfileDTO dto) : base(isTemp: false)
+        {
+            IsTemp = true;
+            GUID = dto.Id;
+            SettingsDtoValues.Fill(this, dto);
+            SettingsDtoValues.FillDeclared(this, typeof(ProfileMapper), dto);
+            LayersAndFanSpeedsArray = CopyLayersAndFanSpeedsArray(dto.LayersAndFanSpeedsArray);
+        }
+
+        /// <summary>
         /// Classic support settings; the Tree and Hybrid groups below repeat many of these names as
         /// separate values, so changing one mode's value does not carry over to another.
         /// </summary>
