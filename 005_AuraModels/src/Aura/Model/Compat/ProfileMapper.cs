@@ -21,13 +21,11 @@ namespace Aura.Model.Compat
         public virtual Aura2.SettingsDB.Models.LayersAndFanSpeedsModel[] LayersAndFanSpeedsArray { get; protected set; }
 
         /// <summary>
-        /// Built with its defaults (a temporary record starts without values, which SetValues cannot
-        /// bind), then marked temporary; the stored values go in as BaseSettings reads a database
-        /// row, and the values this mapper declares itself are taken by name from the same record.
+        /// The stored values go in as BaseSettings reads a database row; the values this mapper
+        /// declares itself are taken by name from the same record.
         /// </summary>
-        public ProfileMapper(Aura.Models.DTO.Settings.ProfileDTO dto) : base(isTemp: false)
+        public ProfileMapper(Aura.Models.DTO.Settings.ProfileDTO dto) : base(isTemp: true)
         {
-            IsTemp = true;
             GUID = dto.Id;
             SettingsDtoValues.Fill(this, dto);
             SettingsDtoValues.FillDeclared(this, typeof(ProfileMapper), dto);

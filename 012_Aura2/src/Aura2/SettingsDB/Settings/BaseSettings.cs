@@ -302,9 +302,10 @@ namespace Aura2.SettingsDB.Settings
 
                 if (nameOverAttribute == null) continue;
 
-                // Every DataNameOver property must hold a non-null value that exposes a
-                // PropertyChanged event, or the binding below throws.
+                // A temporary record starts without values (no defaults are set for it), so a
+                // property still null has nothing to bind.
                 var valueV = property.GetValue(this);
+                if (valueV == null) continue;
 
                 var eventInfo = valueV.GetType().GetEvent(nameof(IValue.PropertyChanged));
                 // The handler is bound by name through PrivateNames, so renaming OnPropertyChanged
