@@ -224,8 +224,8 @@ namespace Aura2.EntityFiller
                     {
                         // Overlap is detected only when the first vertex of one outer contour lies
                         // inside the other expolygon. Each pair is tested in both directions.
-                        if (expolygon1.PointInPolygon(new ScaledPoint((long)expolygon2.ExContour.Points[0].X, (long)expolygon2.ExContour.Points[0].Y)) ||
-                             expolygon2.PointInPolygon(new ScaledPoint((long)expolygon1.ExContour.Points[0].X, (long)expolygon1.ExContour.Points[0].Y)))
+                        if (expolygon1.PointInPolygon(new ScaledPoint((long)expolygon2.Contour[0].X, (long)expolygon2.Contour[0].Y)) ||
+                             expolygon2.PointInPolygon(new ScaledPoint((long)expolygon1.Contour[0].X, (long)expolygon1.Contour[0].Y)))
                             return true;
                         // The first vertex of each hole of the second expolygon is also tested
                         // against the first expolygon.
@@ -270,13 +270,13 @@ namespace Aura2.EntityFiller
                         // A new offsetter is built on every pass because each pass must see only
                         // the previous pass's output. The miter limit is tied to the full delta,
                         // not the step, so sharp corners keep their miter across all steps.
-                        var co = new Aura2.Geometry.PolygonOffset(roundPrecision: 0.0, miterLimit: Math.Abs(delta) * 10.0);
+                        var co = new Aura2.Geometry.PolygonOffset(arcTolerance: 0.0, miterLimit: Math.Abs(delta) * 10.0);
                         foreach (var path in padding)
                         {
                             // Paths with fewer than three points have no area as a closed polygon
                             // and are left out of the offset.
                             if (path.Count >= 3)
-                                co.AddPath(path, joinType: Aura2.Geometry.GeometryJoinType.Miter, endType: Aura2.Geometry.GeometryEndType.Polygon);
+                                co.AddPath(path, join: Aura2.Geometry.GeometryJoinType.Miter, end: Aura2.Geometry.GeometryEndType.Polygon);
                         }
 
                         var offsetted_paths = new List<List<ScaledPoint>>();
