@@ -10,6 +10,7 @@ namespace Aura2.SlicingEngine
 	using Aura2.EntityFiller.Mask;
 	using Aura2.Geometry;
 	using Aura2.PostProcessors.Blocks;
+	using Aura2.Aura.Models.Enums;
 	using Aura2.SettingsDB.Enums;
 	using Aura2.SettingsDB.Models;
 	using Aura2.Slicer;

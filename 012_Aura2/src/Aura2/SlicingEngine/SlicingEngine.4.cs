@@ -8,6 +8,7 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Models.Entities.PrintData;
 using Aura2.LayersStruct;
 using Aura2.LayersStruct.PrintLayer;
+using Aura2.SettingsDB;
 using Aura2.SettingsDB.Enums;
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings.PrintSettings;
