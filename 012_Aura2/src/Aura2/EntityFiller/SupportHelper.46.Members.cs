@@ -127,3 +127,9 @@ internal static class PathListConverter
 {
     public static IEnumerable<List<ScaledPoint>> Convert(IEnumerable<List<ScaledPoint>> paths) => throw HiddenMember.Of("PathListConverter.Convert");
 }
+
+/// <summary>Copies of Clipper paths, so simplification can work on its own points.</summary>
+internal static class PathBuilder
+{
+    public static Path64 Copy(Path64 path) => new Path64(path);
+}

@@ -113,7 +113,7 @@ internal static partial class AreaSource6
 
 internal static partial class AreaTypeReader
 {
-    public static dynamic GetAreaType(params object[] args) => throw HiddenMember.Of("AreaTypeReader.GetAreaType");
+    public static SupportGenerator.SupportKind GetAreaType(PathLayout layout) => throw HiddenMember.Of("AreaTypeReader.GetAreaType");
 }
 
 internal static partial class BoundaryPathsSetter
@@ -336,7 +336,7 @@ internal static partial class DistanceCalculator3
 
 internal static partial class EdgeCrossingKeyReader
 {
-    public static dynamic GetKey(params object[] args) => throw HiddenMember.Of("EdgeCrossingKeyReader.GetKey");
+    public static double GetKey(ref Aura2.EntityFiller.SupportHelper.Crossing crossing) => throw HiddenMember.Of("EdgeCrossingKeyReader.GetKey");
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("EdgeCrossingKeyReader.Invoke");
 }
 
@@ -1311,4 +1311,33 @@ internal static partial class WidthLimitReader
 internal static partial class WorkspaceFactory
 {
     public static dynamic Create(params object[] args) => throw HiddenMember.Of("WorkspaceFactory.Create");
+}
+
+internal static partial class LayerIndexer
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("LayerIndexer.Get");
+    public static dynamic GetIndex(params object[] args) => throw HiddenMember.Of("LayerIndexer.GetIndex");
+    public static dynamic GetItemCount(params object[] args) => throw HiddenMember.Of("LayerIndexer.GetItemCount");
+}
+
+internal static partial class ItemOrderKey
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("ItemOrderKey.Get");
+    public static dynamic GetOrder(params object[] args) => throw HiddenMember.Of("ItemOrderKey.GetOrder");
+    public static dynamic ctwy(params object[] args) => throw HiddenMember.Of("ItemOrderKey.ctwy");
+}
+
+internal static partial class LayerLongestEdge
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("LayerLongestEdge.Get");
+}
+
+internal static partial class RegionHeightValue
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("RegionHeightValue.Get");
+}
+
+internal static partial class SupportLayerFlagChecker
+{
+    public static dynamic IsFlagged(params object[] args) => throw HiddenMember.Of("SupportLayerFlagChecker.IsFlagged");
 }
