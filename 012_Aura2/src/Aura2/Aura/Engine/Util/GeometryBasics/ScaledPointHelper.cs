@@ -68,6 +68,14 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             return (long)Math.Sqrt((p1.X - p2.X) * (p1.X - p2.X) + (p1.Y - p2.Y) * (p1.Y - p2.Y) + (p1.Z - p2.Z) * (p1.Z - p2.Z));
         }
 
+        public static long CalculateDistance(this ScaledPoint p1, ScaledPoint p2) => p1.DistanceTo(p2);
+
+        /// <summary>Planar distance between two points, in their units.</summary>
+        public static double Distance(this ScaledPoint p1, ScaledPoint p2) {
+            double dx = p1.X - p2.X, dy = p1.Y - p2.Y;
+            return Math.Sqrt(dx * dx + dy * dy);
+        }
+
         /// <summary>
         /// The per-axis checks reject long vectors before squaring, and the final comparison runs
         /// in double to avoid overflow.

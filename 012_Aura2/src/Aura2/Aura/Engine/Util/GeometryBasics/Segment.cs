@@ -27,6 +27,15 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public ScaledPoint FirstPoint() => Start;
         public ScaledPoint SecondPoint() => End;
         public ScaledPoint Finish() => End;
+        public ScaledPoint SourcePoint() => Start;
+        public ScaledPoint TargetPoint() => End;
+        public ScaledPoint GetStart() => Start;
+        public ScaledPoint GetEnd() => End;
+        /// <summary>Planar length in whole microns (truncated).</summary>
+        public long GetLength() => (long)Length;
+
+        /// <summary>The same segment run the other way, keeping its width correction and density.</summary>
+        public Segment GetFlipped() => new Segment(End, Start, ExtrusionWidthCorrection, Density);
 
         /// <summary>Moves both ends at once.</summary>
         public void FromTo(ScaledPoint start, ScaledPoint end)

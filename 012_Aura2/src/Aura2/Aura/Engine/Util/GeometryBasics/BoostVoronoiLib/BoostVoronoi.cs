@@ -325,11 +325,11 @@ public class BoostVoronoi : IDisposable
     {
         foreach (var edge in _output_edges)
         {
-            if (edge.IsLinear())
+            if (edge.IsLinear)
             {
                 // IsFinite treats a null vertex as non-finite, so a linear edge without both
                 // endpoints also fails here.
-                if (!IsFinite(edge.Vertex0()) || !IsFinite(edge.Vertex1()))
+                if (!IsFinite(edge.Vertex0) || !IsFinite(edge.Vertex1))
                 {
                     return DiagramIssue.NonFiniteVertex;
                 }
@@ -354,12 +354,12 @@ public class BoostVoronoi : IDisposable
                     // that path must be linear, or the cell counts as broken.
                     for (Edge edge = startEdge; !ReferenceEquals(edge, endEdge); edge = edge.GetNext())
                     {
-                        if (!edge.IsLinear())
+                        if (!edge.IsLinear)
                         {
                             return DiagramIssue.MissingVertex;
                         }
-                        double bx = edge.Vertex1().X() - segment.SourcePoint().X;
-                        double by = edge.Vertex1().Y() - segment.SourcePoint().Y;
+                        double bx = edge.Vertex1.X - segment.SourcePoint().X;
+                        double by = edge.Vertex1.Y - segment.SourcePoint().Y;
                         // Cross product of the segment direction and the offset to the edge's end
                         // vertex. Below -1 the vertex lies clockwise of the segment by more than
                         // the rounding tolerance. Example: segment (0,0)->(10,0), vertex (5,-1):
@@ -377,7 +377,7 @@ public class BoostVoronoi : IDisposable
 
     private static bool IsFinite(Vertex vertex)
     {
-        return vertex != null && double.IsFinite(vertex.X()) && double.IsFinite(vertex.Y());
+        return vertex != null && double.IsFinite(vertex.X) && double.IsFinite(vertex.Y);
     }
 
     /// <summary>
@@ -394,11 +394,11 @@ public class BoostVoronoi : IDisposable
 
         foreach (Edge edge in cell.Edges())
         {
-            if (edge.IsLinear())
+            if (edge.IsLinear)
             {
                 // Only the first consecutive run of matches counts; a later non-matching linear
                 // edge closes it, and the last match in that run wins.
-                if (Eq(edge.Vertex0(), segment.TargetPoint()) && !first_edge_done)
+                if (Eq(edge.Vertex0, segment.TargetPoint()) && !first_edge_done)
                 {
                     first_edge = edge;
                     found_first_edge = true;
@@ -410,7 +410,7 @@ public class BoostVoronoi : IDisposable
 
                 // A match recorded before the first edge's run closes may still be replaced. The
                 // first match after it closes is kept.
-                if (Eq(edge.Vertex1(), segment.SourcePoint()) && (second_edge == null || second_edge_open))
+                if (Eq(edge.Vertex1, segment.SourcePoint()) && (second_edge == null || second_edge_open))
                 {
                     second_edge_open = !first_edge_done;
                     second_edge = edge;
@@ -426,7 +426,7 @@ public class BoostVoronoi : IDisposable
     /// </summary>
     private static bool Eq(Vertex vertex, ScaledPoint point)
     {
-        return vertex != null && Math.Round(vertex.X(), MidpointRounding.AwayFromZero) == point.X && Math.Round(vertex.Y(), MidpointRounding.AwayFromZero) == point.Y;
+        return vertex != null && Math.Round(vertex.X, MidpointRounding.AwayFromZero) == point.X && Math.Round(vertex.Y, MidpointRounding.AwayFromZero) == point.Y;
     }
 
 
@@ -466,8 +466,8 @@ public class BoostVoronoi : IDisposable
                 if (firstEdge != null && secondEdge != null)
                 {
                     // TryAdd keeps the first point recorded for a shared vertex id.
-                    rounded_vertices.TryAdd((int)secondEdge.Vertex1().Id(), _input_segments[segment_index].SourcePoint());
-                    rounded_vertices.TryAdd((int)firstEdge.Vertex0().Id(), _input_segments[segment_index].TargetPoint());
+                    rounded_vertices.TryAdd((int)secondEdge.Vertex1.Id, _input_segments[segment_index].SourcePoint());
+                    rounded_vertices.TryAdd((int)firstEdge.Vertex0.Id, _input_segments[segment_index].TargetPoint());
                 }
             }
         }
@@ -475,9 +475,9 @@ public class BoostVoronoi : IDisposable
         double sin_angle = Math.Sin(-angle);
         foreach (Vertex vertex in _output_vertices)
         {
-            if (rounded_vertices.TryGetValue(vertex.Id(), out ScaledPoint rounded) == false)
+            if (rounded_vertices.TryGetValue(vertex.Id, out ScaledPoint rounded) == false)
             {
-                vertex.SetXy(cos_angle * vertex.X() - sin_angle * vertex.Y(), cos_angle * vertex.Y() + sin_angle * vertex.X());
+                vertex.SetXy(cos_angle * vertex.X - sin_angle * vertex.Y, cos_angle * vertex.Y + sin_angle * vertex.X);
             }
             else
             {

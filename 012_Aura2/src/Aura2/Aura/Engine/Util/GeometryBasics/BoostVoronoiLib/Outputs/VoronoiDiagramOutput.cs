@@ -270,6 +270,53 @@ public class Cell
         return CellEdges[index];
     }
 
+
+    private long color;
+
+    public long GetColor()
+    {
+        return color;
+    }
+
+    public System.Collections.Generic.List<long> GetEdgeIndexes()
+    {
+        return EdgesIndex;
+    }
+
+    public System.Collections.Generic.List<long> GetVertexIndexes()
+    {
+        return VerticesIndex;
+    }
+
+    public bool IsSegment()
+    {
+        return ContainsSegment;
+    }
+
+    public bool IsPoint()
+    {
+        return ContainsPoint;
+    }
+
+    public void SetType(Segment segment)
+    {
+        InputSegment = segment;
+    }
+
+    public void SetPointType(Aura2.Geometry.ScaledPoint point)
+    {
+        InputPoint = point;
+    }
+
+    public CellSourceCategory GetSourceCategory()
+    {
+        return SourceCategory;
+    }
+
+    public long GetIncidentId()
+    {
+        return Site;
+    }
 }
 
 /// <summary>
@@ -510,6 +557,70 @@ public class Edge
         CellIndex = (int) t.Item7.Item1;
         TwinIndex = (int) t.Item7.Item2;
     }
+
+    public Vertex Vertex0
+    {
+        get
+        {
+            return StartVertex;
+        }
+    }
+
+    public Vertex Vertex1
+    {
+        get
+        {
+            return EndVertex;
+        }
+    }
+
+    public Edge Twin
+    {
+        get
+        {
+            return TwinEdge;
+        }
+    }
+
+    public int GetTwinIndex()
+    {
+        return TwinIndex;
+    }
+
+    public void SetTwin(Edge twin)
+    {
+        TwinEdge = twin;
+    }
+
+    public int GetVertex0Idx()
+    {
+        return StartVertexIndex;
+    }
+
+    public int GetVertex1Idx()
+    {
+        return EndVertexIndex;
+    }
+
+    public void SetVertex0(Vertex vertex)
+    {
+        StartVertex = vertex;
+    }
+
+    public void SetVertex1(Vertex vertex)
+    {
+        EndVertex = vertex;
+    }
+
+    public void SetCell(Cell owner)
+    {
+        Cell = owner;
+    }
+
+    public Edge GetNext()
+    {
+        return Cell.GetNextEdge(this);
+    }
 }
 
 public class Vertex
@@ -576,5 +687,18 @@ public class Vertex
         index = checked((int) t.Item1);
         X = t.Item2;
         Y = t.Item3;
+    }
+
+    public int Id
+    {
+        get
+        {
+            return Index;
+        }
+    }
+
+    public void SetXy(double x, double y)
+    {
+        SetCoordinates(x, y);
     }
 }
