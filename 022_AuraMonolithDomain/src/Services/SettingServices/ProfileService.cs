@@ -10,6 +10,7 @@ using Aura2.Aura.Models.Entities;
 using Aura2.Aura.Models.Enums;
 using Aura.Models.Limits;
 using Aura.Monolith.Domain.Entities;
+using Profile = Aura.Monolith.Domain.Entities.Profile;
 using Aura.Monolith.Domain.Hub;
 using Aura.Monolith.Domain.Repositories;
 using Aura.Util;

@@ -701,7 +701,7 @@ public class Printer : ISetting
             additionalRetractOver: null,
             doUnretractBeforeToolChange: limits.DoUnretractBeforeToolChange.DefaultValue,
             doUnretractBeforeToolChangeOver: null,
-            zLiftOnToolchange: limits.ZLiftOnToolchange.DefaultValue,
+            zLiftOnToolchange: limits.ZLiftOnToolChange.DefaultValue,
             zLiftOnToolchangeOver: null,
             useAccelerations: limits.UseAccelerations.DefaultValue,
             useAccelerationsOver: null,

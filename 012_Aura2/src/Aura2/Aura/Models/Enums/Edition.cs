@@ -22,6 +22,10 @@ namespace Aura2.Aura.Models.Enums
         MultiMaterial = 1 << 12,
         Professional = 1 << 13,
         AP4845 = 1 << 14,
-        HF50 = 1 << 15
+        HF50 = 1 << 15,
+        // The edition a printer record carries (Printer.Create).
+        Printer = 1 << 16,
+        // The edition a slot's type is editable from (SlotLimits).
+        ENTERPRISE = 1 << 17
     }
 }

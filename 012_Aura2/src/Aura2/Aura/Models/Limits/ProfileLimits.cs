@@ -590,5 +590,19 @@ namespace Aura2.Aura.Models.Limits
             EnableArcFitting = BoolValueFactory2.Create((Models.Enums.Edition)ConstantProvider.GetConstant(12), ConstantProvider.GetConstant(3) != 0);
             IsSpiralVase = BoolValueFactory2.Create((Models.Enums.Edition)ConstantProvider.GetConstant(12), ConstantProvider.GetConstant(3) != 0);
         }
+
+        // The names the profile entity reads these limits by.
+        public ValueInfoLimit<Double> FLEWCoeff => FLEWCoeffToNormal;
+        public ValueInfoLimit<Double> FiberFLEWCoeff => FiberFLEWCoeffToNormal;
+        public ValueInfoLimit<Double> InsetXPextrusionMultP => InsetXPExtrusionMultP;
+        public ValueInfoLimit<Double> InsetXPewCoeff => InsetXPEWCoeff;
+        public ValueInfoLimit<Double> InsetXFew => InsetXFEW;
+
+        /// <summary>The support infill's bottom/top layer count: the same limit the mask rules declare for it.</summary>
+        public ValueInfoLimit<int> InfillSBottomTopLayerCount { get; set; } = IntLimitFactory.Create((Models.Enums.Edition)ConstantProvider.GetConstant(14), ConstantProvider.GetConstant(8), ConstantProvider.GetConstant(3), ConstantProvider.GetConstant(196));
+
+        /// <summary>The wipe speed and its switch: the defaults the profile settings declare for them (they declare no bounds).</summary>
+        public ValueInfo<Double> WipeSpeedPercent { get; set; } = new ValueInfo<Double>(Models.Enums.Edition.OPEN, Aura2.Settings.Memento.DeclaredSetting.Default<Double>(nameof(Aura2.SettingsDB.Settings.Profile.ProfileSettings.WipeSpeedPercent)));
+        public ValueInfo<Boolean> UseCurrentPrintSpeedForWipePercent { get; set; } = new ValueInfo<Boolean>(Models.Enums.Edition.OPEN, Aura2.Settings.Memento.DeclaredSetting.Default<Boolean>(nameof(Aura2.SettingsDB.Settings.Profile.ProfileSettings.UseCurrentPrintSpeedForWipe)));
     }
 }

@@ -4,12 +4,15 @@ namespace Aura2.Aura.Models.Limits
 {
     public class SlotLimits
     {
+        /// <summary>The limits every slot is created with.</summary>
+        public static SlotLimits ForAll { get; } = new SlotLimits();
+
         /// <summary>
         /// The default and the minimum are the same value, so a Professional slot starts at the
         /// lowest allowed index.
         /// </summary>
         private ValueInfoLimit<int> index = new ValueInfoLimit<int>(
-            Edition.PROFESSIONAL,
+            Edition.Professional,
             (int)SettingDefaults.SlotIndexFoProfessional,
             (int)SettingDefaults.SlotIndexFoProfessional,
             (int)SettingDefaults.SlotIndexFo);
@@ -21,7 +24,7 @@ namespace Aura2.Aura.Models.Limits
 
         private ValueInfo<SlotType> type = new ValueInfo<SlotType>(
             Edition.ENTERPRISE,
-            SlotType.CLASSIC);
+            SlotType.Plastic);
         /// <summary>
         /// The record is immutable, so changing the edition or default means assigning a new
         /// instance.
@@ -31,5 +34,15 @@ namespace Aura2.Aura.Models.Limits
             get => type;
             set => type = value;
         }
+    }
+
+    /// <summary>
+    /// The slot index bounds the slot settings declare (SlotSettings.SlotIndex): the lowest index,
+    /// which is also its default, and the highest.
+    /// </summary>
+    internal static class SettingDefaults
+    {
+        public static int SlotIndexFoProfessional => Aura2.Settings.Memento.DeclaredSetting.Min<int>(typeof(Aura2.SettingsDB.Settings.SlotSettings), nameof(Aura2.SettingsDB.Settings.SlotSettings.SlotIndex));
+        public static int SlotIndexFo => Aura2.Settings.Memento.DeclaredSetting.Max<int>(typeof(Aura2.SettingsDB.Settings.SlotSettings), nameof(Aura2.SettingsDB.Settings.SlotSettings.SlotIndex));
     }
 }
