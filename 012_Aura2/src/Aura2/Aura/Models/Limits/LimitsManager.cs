@@ -7,6 +7,9 @@ namespace Aura2.Aura.Models.Limits
     /// </summary>
     public class CompositeLimits
     {
+        /// <summary>The composite limits a new record takes its defaults from.</summary>
+        public static CompositeLimits Get() => new CompositeLimits();
+
         /// <summary>
         /// Every value here is read from ConstantProvider or StringTable when the object is
         /// created, so each new CompositeLimits repeats those lookups. The integer constant is cast
