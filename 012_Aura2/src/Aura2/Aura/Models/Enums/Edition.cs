@@ -22,6 +22,12 @@ namespace Aura2.Aura.Models.Enums
         MultiMaterial = 1 << 12,
         Professional = 1 << 13,
         AP4845 = 1 << 14,
-        HF50 = 1 << 15
+        HF50 = 1 << 15,
+        // The tier names the material and slot limits gate their values on (PlasticLimits,
+        // SlotLimits); the tiers that have no member above get bits of their own.
+        PROFESSIONAL = Professional,
+        Essential = 1 << 16,
+        Industrial = 1 << 17,
+        ENTERPRISE = 1 << 18
     }
 }

@@ -46,7 +46,35 @@ namespace Aura2.Aura.Models.Enums
         Inset0PSolid = 1 << 27,
         Inset0PCellular = 1 << 28,
         Inset0PSupport = 1 << 29,
-        SupportP = 1 << 30
+        SupportP = 1 << 30,
+
+        // The names the consumption accounting (EntityConsumption) uses for the same flags.
+        External0 = INSET0,
+        Internal0 = INSET_XP,
+        Gap = GAP_INFILL,
+        InfillXP = MICRO_INFILL_P,
+        Infill = INFILL_SOLID_P,
+        TopSolid = INFILL_SOLID_P_TOP,
+        TopMostSolid = INFILL_SOLID_P_TOP_MOST,
+        TopIntermediateSolid = INFILL_SOLID_P_TOP_INTERMEDIATE,
+        BottomSolid = INFILL_SOLID_P_BOTTOM,
+        BottomMostSolid = INFILL_SOLID_P_BOTTOM_MOST,
+        BottomIntermediateSolid = INFILL_SOLID_P_BOTTOM_INTERMEDIATE,
+        BridgeSkin = BRIDGE_SOLID_INFILL,
+        OverhangInfill = OVERHANG_INFILL,
+        InfillComposite = INFILL_FIBER,
+        InfillXF = INFILL_CELLULAR_P,
+        InternalXF0 = INSET_XF,
+        SupportThin = SUPPORT_THIN,
+        SupportThick = SUPPORT_THICK,
+        SupportInterface = SUPPORT_INTERFACE,
+        SupportTransition = SUPPORT_TRANSITION,
+        Skirt = SKIRT,
+        Brim = BRIM,
+        WipeTower = WIPE_TOWER,
+        OverhangInfillFibers = OVERHANG_MICRO_INFILL,
+        OverhangInfillFibersSolid = OVERHANG_SOLID_INFILL,
+        FiberPreparation = FIBER_PREPARATION
     }
 
 

@@ -6,6 +6,9 @@ namespace Aura2.Aura.Models.Enums
     public enum FeederType
     {
         PLASTIC,    // 0 - стандартный экструдер
-        FIBER       // 1 - экструдер для непрерывного волокна
+        FIBER,       // 1 - экструдер для непрерывного волокна
+        // The names SlotData uses for the same feeders.
+        Plastic = PLASTIC,
+        Fiber = FIBER
     }
 }

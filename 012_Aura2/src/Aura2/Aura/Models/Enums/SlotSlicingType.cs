@@ -6,6 +6,9 @@ namespace Aura2.Aura.Models.Enums
     public enum SlotSlicingType
     {
         PLASTIC,    // 0 - стандартный экструдер
-        COMPOSITE       // 1 - экструдер для непрерывного волокна
+        COMPOSITE,       // 1 - экструдер для непрерывного волокна
+        // The names SlotData and its callers use for the same slot kinds.
+        Plastic = PLASTIC,
+        Composite = COMPOSITE
     }
 }

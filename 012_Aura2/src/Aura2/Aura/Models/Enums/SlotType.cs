@@ -8,6 +8,8 @@ namespace Aura2.Aura.Models.Enums
         Plastic,    // 0 - стандартный экструдер
         Composite,       // 1 - экструдер для непрерывного волокна
         Any,       // 2 - любой экструдер
-        None
+        None,
+        // The standard (plastic) extruder slot, as SlotLimits names it.
+        CLASSIC = Plastic
     }
 }
