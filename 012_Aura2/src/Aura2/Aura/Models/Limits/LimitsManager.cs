@@ -112,6 +112,57 @@ namespace Aura2.Aura.Models.Limits
         /// The description starts empty, so code that reads it must handle an empty string.
         /// </summary>
         public ValueInfo<string> Description { get; set; } = new((Enums.Edition)ConstantProvider.GetConstant(17), "");
+
+        /// <summary>
+        /// The limits a new composite (Composite.Create) starts from.
+        /// </summary>
+        public static CompositeLimits Get() => new CompositeLimits();
+
+        // The names Composite.Create reads the limits by.
+        public ValueInfo<Edition> EditionLimits => Edition;
+        public ValueInfo<string> NameLimits => Name;
+        public ValueInfo<string> FiberNameLimits => FiberName;
+        public ValueInfo<string> FiberTypeLimits => FiberType;
+        public ValueInfo<string> FiberManufacturerLimits => FiberManufacturer;
+        public ValueInfo<string> PlasticNameLimits => PlasticName;
+        public ValueInfo<string> PlasticTypeLimits => PlasticType;
+        public ValueInfo<string> PlasticManufacturerLimits => PlasticManufacturer;
+        public ValueInfo<string> ColorLimits => Color;
+        public ValueInfoLimit<double> FiberDiameterLimits => FiberDiameter;
+        public ValueInfoLimit<double> PlasticDiameterLimits => PlasticDiameter;
+        public ValueInfoLimit<double> ExtrusionMultiplierPLimits => ExtrusionMultiplierP;
+        public ValueInfoLimit<int> TemperaturePrintLimits => TemperaturePrint;
+        public ValueInfo<bool> EnablePreheatLimits => EnablePreheat;
+        public ValueInfoLimit<int> TemperaturePreheatLimits => TemperaturePreheat;
+        public ValueInfoLimit<int> BedTemperatureLimits => BedTemperature;
+        public ValueInfoLimit<int> ChamberTemperatureLimits => ChamberTemperature;
+        public ValueInfoLimit<int> TemperatureWaitLimits => TemperatureWait;
+        public ValueInfoLimit<double> FirstLayersHeightLimits => FirstLayersHeight;
+        public ValueInfoLimit<int> TemperatureOnFLsLimits => TemperatureOnFLs;
+        public ValueInfoLimit<int> BedTemperatureOnFLsLimits => BedTemperatureOnFLs;
+        public ValueInfo<bool> EnablePrintCoolingLimits => EnablePrintCooling;
+        public ValueInfoLimit<int> RegularFanSpeedLimits => RegularFanSpeed;
+        public ValueInfoLimit<double> FirstLayersFanHeightLimits => FirstLayersFanHeight;
+        public ValueInfoLimit<int> FirstLayersFanSpeedLimits => FirstLayersFanSpeed;
+        public ValueInfoLimit<double> RetractionLengthOnTravelLimits => RetractionLengthOnTravel;
+        public ValueInfoLimit<double> RetractionLengthOnToolChangeLimits => RetractionLengthOnToolChange;
+        public ValueInfoLimit<int> ExtrusionSpeedPLimits => ExtrusionSpeedP;
+        public ValueInfoLimit<double> ExtraLengthPLimits => ExtraLengthP;
+        public ValueInfoLimit<double> ExtraLengthPOnToolChangeLimits => ExtraLengthPOnToolChange;
+        public ValueInfoLimit<int> RetractionSpeedLimits => RetractionSpeed;
+        public ValueInfoLimit<int> ExtrusionSpeedFLimits => ExtrusionSpeedF;
+        public ValueInfoLimit<double> ZHopFLimits => ZHopF;
+        public ValueInfoLimit<double> ZHopFPauseAdhesionLimits => ZHopFPauseAdhesion;
+        public ValueInfoLimit<double> FinishIroningDistanceLimits => FinishIroningDistance;
+        public ValueInfoLimit<double> LinearDensityLimits => LinearDensity;
+        public ValueInfoLimit<double> CostPerSpoolLimits => CostPerSpool;
+        public ValueInfoLimit<double> FiberSpoolLengthLimits => FiberSpoolLength;
+        public ValueInfoLimit<double> PrimingLineHeightLimits => PrimingLineHeight;
+        public ValueInfoLimit<double> PlasticDensityLimits => PlasticDensity;
+        public ValueInfoLimit<double> PlasticCostPerSpoolLimits => PlasticCostPerSpool;
+        public ValueInfoLimit<double> PlasticSpoolWeightLimits => PlasticSpoolWeight;
+        public ValueInfoLimit<int> VersionLimits => Version;
+        public ValueInfo<string> DescriptionLimits => Description;
     }
 
     /// <summary>

@@ -16,8 +16,8 @@ public class PlasticLimits
     /// Industrial here, so neither group is unlocked by a lower edition through this default.
     /// </summary>
     private ValueInfo<Edition> edition = new(
-        minimumEditionForEditingBasicVars: Edition.Industrial,
-        minimumEditionForEditingAdvancedVars: Edition.Industrial);
+        minimumEditionForEditingBasicVars: Enums.Edition.Industrial,
+        minimumEditionForEditingAdvancedVars: Enums.Edition.Industrial);
 
     #endregion /behavioral options
 
@@ -29,11 +29,11 @@ public class PlasticLimits
     /// can be edited there.
     /// </summary>
     private ValueInfo<string> name = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: Aura2.Localization.Resources.New_Plastic);
 
     private ValueInfo<string> plasticType = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: Aura2.Localization.Resources.type);
 
     /// <summary>
@@ -41,11 +41,11 @@ public class PlasticLimits
     /// any code reading them must accept an empty value.
     /// </summary>
     private ValueInfo<string> manufacturer = new(
-        minimumEditionPossible: Edition.Industrial,
+        minimumEditionPossible: Enums.Edition.Industrial,
         value: "");
 
     private ValueInfo<string> color = new(
-        minimumEditionPossible: Edition.Industrial,
+        minimumEditionPossible: Enums.Edition.Industrial,
         value: Localization.Resources.none);
 
     /// <summary>
@@ -54,13 +54,13 @@ public class PlasticLimits
     /// about 2.98 g.
     /// </summary>
     private ValueInfoLimit<double> filamentDiameter = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: 1.75d,
             minimum: 1d,
             maximum: 4d);
 
     private ValueInfoLimit<double> extrusionMultiplierP = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 100d,
             minimum: 1d,
             maximum: 4d);
@@ -70,13 +70,13 @@ public class PlasticLimits
     /// 228 is set higher than the regular 210.
     /// </summary>
     private ValueInfoLimit<int> temperaturePrint = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 210,
             minimum: 80,
             maximum: 350);
 
     private ValueInfoLimit<int> temperatureOnFLs = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 228,
             minimum: 80,
             maximum: 350);
@@ -86,13 +86,13 @@ public class PlasticLimits
     /// cannot be set to a printing temperature.
     /// </summary>
     private ValueInfoLimit<int> temperatureWait = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 120,
             minimum: 50,
             maximum: 135);
 
     private ValueInfo<bool> enablePreheat = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: false);
 
     /// <summary>
@@ -100,7 +100,7 @@ public class PlasticLimits
     /// overlaps the wait range but starts higher.
     /// </summary>
     private ValueInfoLimit<int> temperaturePreheat = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 112,
             minimum: 80,
             maximum: 135);
@@ -110,7 +110,7 @@ public class PlasticLimits
     /// up to 130.
     /// </summary>
     private ValueInfoLimit<int> bedTemperature = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 50,
             minimum: 0,
             maximum: 130);
@@ -120,13 +120,13 @@ public class PlasticLimits
     /// to heat.
     /// </summary>
     private ValueInfoLimit<int> chamberTemperature = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 0,
             minimum: 0,
             maximum: 120);
 
     private ValueInfoLimit<int> bedTemperatureOnFLs = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 50,
             minimum: 0,
             maximum: 130);
@@ -135,7 +135,7 @@ public class PlasticLimits
     /// The first-layer height defaults to 0.20 mm but allows 0 as its minimum.
     /// </summary>
     private ValueInfoLimit<double> firstLayersHeight = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 0.20d,
             minimum: 0d,
             maximum: 5d);
@@ -145,7 +145,7 @@ public class PlasticLimits
     /// from being 0.
     /// </summary>
     private ValueInfoLimit<int> retractionSpeed = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 35,
             minimum: 1,
             maximum: 175);
@@ -155,14 +155,14 @@ public class PlasticLimits
     /// default of 14.5 mm is much longer than the 2.5 mm travel default.
     /// </summary>
     private ValueInfoLimit<double> retractionLengthOnTravel = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 2.5d,
             minimum: 0d,
             maximum: 250d);
 
 
     private ValueInfoLimit<double> retractionLengthOnToolChange = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 14.5d,
             minimum: 0d,
             maximum: 250d);
@@ -172,13 +172,13 @@ public class PlasticLimits
     /// crosses perimeters is 26.5 mm, against 3 mm for travel that does not.
     /// </summary>
     private ValueInfoLimit<double> retractMinimumTravelNoCrossing = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 3d,
             minimum: 0d,
             maximum: 250d);
 
     private ValueInfoLimit<double> retractMinimumTravelOnCrossing = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 26.5d,
             minimum: 0d,
             maximum: 250d);
@@ -187,19 +187,19 @@ public class PlasticLimits
     /// Coasting defaults to 0. Wiping defaults to 15 mm, and both are capped at 25 mm.
     /// </summary>
     private ValueInfoLimit<double> coastAtEndLength = new(
-        minimumEditionPossible: Edition.Essential,
+        minimumEditionPossible: Enums.Edition.Essential,
         value: 0d,
         minimum: 0d,
         maximum: 25d);
 
     private ValueInfoLimit<double> wipeNozzleLength = new(
-        minimumEditionPossible: Edition.Essential,
+        minimumEditionPossible: Enums.Edition.Essential,
         value: 15d,
         minimum: 0d,
         maximum: 25d);
 
     private ValueInfoLimit<int> extrusionSpeedP = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 30,
             minimum: 1,
             maximum: 175);
@@ -208,13 +208,13 @@ public class PlasticLimits
     /// The extra extrusion lengths default to 0 and cannot go above 15 mm.
     /// </summary>
     private ValueInfoLimit<double> extraLengthP = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 0d,
             minimum: 0d,
             maximum: 15d);
 
     private ValueInfoLimit<double> extraLengthPOnToolChange = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 0d,
             minimum: 0d,
             maximum: 15d);
@@ -223,7 +223,7 @@ public class PlasticLimits
     /// The default Z hop is 0.25 mm. A value of 0 is allowed.
     /// </summary>
     private ValueInfoLimit<double> zHopP = new(
-            minimumEditionPossible: Edition.Essential,
+            minimumEditionPossible: Enums.Edition.Essential,
             value: 0.25d,
             minimum: 0d,
             maximum: 10d);
@@ -233,11 +233,11 @@ public class PlasticLimits
     /// bounded 0–100.
     /// </summary>
     private ValueInfo<bool> enablePrintCooling = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: true);
 
     private ValueInfoLimit<double> firstLayersFanHeight = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: 0.5d,
             minimum: 0d,
             maximum: 5d);
@@ -247,25 +247,25 @@ public class PlasticLimits
     /// mm. Regular and maximum speeds both default to 45.
     /// </summary>
     private ValueInfoLimit<int> firstLayersFanSpeed = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: 11,
             minimum: 0,
             maximum: 100);
 
     private ValueInfoLimit<int> regularFanSpeed = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: 45,
             minimum: 0,
             maximum: 100);
 
     private ValueInfoLimit<int> maximumFanSpeed = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: 45,
             minimum: 0,
             maximum: 100);
 
     private ValueInfo<bool> enableSlowDownAtShortPrintTimeLayer = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: false);
 
     /// <summary>
@@ -273,7 +273,7 @@ public class PlasticLimits
     /// cooling.
     /// </summary>
     private ValueInfoLimit<int> layerTimeForMaxCooling = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: 50,
             minimum: 10,
             maximum: 400);
@@ -283,7 +283,7 @@ public class PlasticLimits
     /// bring the speed to zero.
     /// </summary>
     private ValueInfoLimit<double> minPrintSpeedForSlowDownAtShortPrintTimeLayer = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: 1d,
             minimum: 1d,
             maximum: 175d);
@@ -293,7 +293,7 @@ public class PlasticLimits
     /// 2.41 cm3 in one metre of 1.75 mm filament weighs about 2.98 g.
     /// </summary>
     private ValueInfoLimit<double> density = new(
-            minimumEditionPossible: Edition.Industrial,
+            minimumEditionPossible: Enums.Edition.Industrial,
             value: 1.24d,
             minimum: 0.8d,
             maximum: 24d);
@@ -303,7 +303,7 @@ public class PlasticLimits
     /// gram, which is roughly 0.09 per metre of 1.75 mm filament at 1.24 g/cm3.
     /// </summary>
     private ValueInfoLimit<double> costPerSpool = new(
-        minimumEditionPossible: Edition.Industrial,
+        minimumEditionPossible: Enums.Edition.Industrial,
         value: 30d,
         minimum: 0d,
         maximum: 2500d);
@@ -313,20 +313,20 @@ public class PlasticLimits
     /// therefore never divides by zero while the value stays in range.
     /// </summary>
     private ValueInfoLimit<double> spoolWeight = new(
-        minimumEditionPossible: Edition.Industrial,
+        minimumEditionPossible: Enums.Edition.Industrial,
         value: 1000d,
         minimum: 1d,
         maximum: 5000d);
 
     private ValueInfo<string> description = new(
-        minimumEditionPossible: Edition.Industrial,
+        minimumEditionPossible: Enums.Edition.Industrial,
         value: "");
 
     /// <summary>
     /// The version is an integer between 0 and 350 and starts at 0 for a new plastic.
     /// </summary>
     private ValueInfoLimit<int> version = new(
-        minimumEditionPossible: Edition.Industrial,
+        minimumEditionPossible: Enums.Edition.Industrial,
         value: 0,
         minimum: 0,
         maximum: 350);
@@ -718,4 +718,60 @@ public class PlasticLimits
 
     #endregion /required for export
     #endregion /properties
+
+    #region the names Plastic.Create reads them by
+
+    /// <summary>
+    /// The limits a new plastic (Plastic.Create) starts from.
+    /// </summary>
+    public static PlasticLimits GetLimits() => new PlasticLimits();
+
+    /// <summary>
+    /// No default: a new plastic leaves it unset, so the extruder's value applies (as the
+    /// settings-side PlasticLimits of Aura.Models holds it).
+    /// </summary>
+    public ValueInfoLimit<double?> RetractBeforeWipePercentLimits { get; set; } = new(Enums.Edition.Experimental, null, 0, 100d);
+
+    public ValueInfo<string> NameLimits => Name;
+    public ValueInfo<string> PlasticTypeLimits => PlasticType;
+    public ValueInfo<string> ManufacturerLimits => Manufacturer;
+    public ValueInfo<string> ColorLimits => Color;
+    public ValueInfoLimit<double> FilamentDiameterLimits => FilamentDiameter;
+    public ValueInfoLimit<double> ExtrusionMultiplierPLimits => ExtrusionMultiplierP;
+    public ValueInfoLimit<int> TemperaturePrintLimits => TemperaturePrint;
+    public ValueInfoLimit<int> TemperatureOnFLsLimits => TemperatureOnFLs;
+    public ValueInfoLimit<int> TemperatureWaitLimits => TemperatureWait;
+    public ValueInfo<bool> EnablePreheatLimits => EnablePreheat;
+    public ValueInfoLimit<int> TemperaturePreheatLimits => TemperaturePreheat;
+    public ValueInfoLimit<int> BedTemperatureLimits => BedTemperature;
+    public ValueInfoLimit<int> ChamberTemperatureLimits => ChamberTemperature;
+    public ValueInfoLimit<int> BedTemperatureOnFLsLimits => BedTemperatureOnFLs;
+    public ValueInfoLimit<double> FirstLayersHeightLimits => FirstLayersHeight;
+    public ValueInfoLimit<int> RetractionSpeedLimits => RetractionSpeed;
+    public ValueInfoLimit<double> RetractionLengthOnTravelLimits => RetractionLengthOnTravel;
+    public ValueInfoLimit<double> RetractionLengthOnToolChangeLimits => RetractionLengthOnToolChange;
+    public ValueInfoLimit<double> RetractMinimumTravelNoCrossingLimits => RetractMinimumTravelNoCrossing;
+    public ValueInfoLimit<double> RetractMinimumTravelOnCrossingLimits => RetractMinimumTravelOnCrossing;
+    public ValueInfoLimit<double> CoastAtEndLengthLimits => CoastAtEndLength;
+    public ValueInfoLimit<double> WipeNozzleLengthLimits => WipeNozzleLength;
+    public ValueInfoLimit<int> ExtrusionSpeedPLimits => ExtrusionSpeedP;
+    public ValueInfoLimit<double> ExtraLengthPLimits => ExtraLengthP;
+    public ValueInfoLimit<double> ExtraLengthPOnToolChangeLimits => ExtraLengthPOnToolChange;
+    public ValueInfoLimit<double> ZHopPLimits => ZHopP;
+    public ValueInfo<bool> EnablePrintCoolingLimits => EnablePrintCooling;
+    public ValueInfoLimit<double> FirstLayersFanHeightLimits => FirstLayersFanHeight;
+    public ValueInfoLimit<int> FirstLayersFanSpeedLimits => FirstLayersFanSpeed;
+    public ValueInfoLimit<int> RegularFanSpeedLimits => RegularFanSpeed;
+    public ValueInfoLimit<int> MaximumFanSpeedLimits => MaximumFanSpeed;
+    public ValueInfo<bool> EnableSlowDownAtShortPrintTimeLayerLimits => EnableSlowDownAtShortPrintTimeLayer;
+    public ValueInfoLimit<int> LayerTimeForMaxCoolingLimits => LayerTimeForMaxCooling;
+    public ValueInfoLimit<double> MinPrintSpeedForSlowDownAtShortPrintTimeLayerLimits => MinPrintSpeedForSlowDownAtShortPrintTimeLayer;
+    public ValueInfoLimit<double> DensityLimits => Density;
+    public ValueInfoLimit<double> CostPerSpoolLimits => CostPerSpool;
+    public ValueInfoLimit<double> SpoolWeightLimits => SpoolWeight;
+    public ValueInfo<string> DescriptionLimits => Description;
+    public ValueInfoLimit<int> VersionLimits => Version;
+    public ValueInfoLimit<double> ZhopPLimits => ZHopP;
+
+    #endregion
 }

@@ -21,9 +21,19 @@ namespace Aura2.Aura.Models.Limits
     {
         private readonly T defaultValue;
         public T DefaultValue => defaultValue;
-        public ValueInfo(Edition edition, T defaultValue) : base(edition)
+        public ValueInfo(Edition minimumEditionPossible, T value) : base(minimumEditionPossible)
         {
-            this.defaultValue = defaultValue;
+            this.defaultValue = value;
+        }
+
+        /// <summary>
+        /// The edition record of a limits class (PlasticLimits.Edition): the basic-variables
+        /// threshold is its edition, the advanced-variables threshold its value.
+        /// </summary>
+        public ValueInfo(Edition minimumEditionForEditingBasicVars, Edition minimumEditionForEditingAdvancedVars)
+            : base(minimumEditionForEditingBasicVars)
+        {
+            this.defaultValue = (T)(object)minimumEditionForEditingAdvancedVars;
         }
     }
 
@@ -38,10 +48,10 @@ namespace Aura2.Aura.Models.Limits
         private readonly T max;
         public T Max => max;
 
-        public ValueInfoLimit(Edition edition, T defaultValue, T min, T max) : base(edition, defaultValue)
+        public ValueInfoLimit(Edition minimumEditionPossible, T value, T minimum, T maximum) : base(minimumEditionPossible, value)
         {
-            this.min = min;
-            this.max = max;
+            this.min = minimum;
+            this.max = maximum;
         }
     }
 }

@@ -107,57 +107,57 @@ public class CompositeTotal
 
     /// <summary>
     /// Each field takes the composite's own value when set and otherwise the default supplied by
-    /// the matching reflection getter, so a null setting is filled rather than propagated. The
-    /// composite, its Fiber and its Plastic must be non-null or construction throws.
+    /// the matching reflection getter, so a null text setting is filled rather than propagated. The
+    /// composite must be non-null or construction throws.
     /// </summary>
     public CompositeTotal(Composite composite)
     {
         _name = composite.Name ?? new CompositeReflectionNameGetter().Invoke(composite);
-        _fiberName = composite.Fiber.Name ?? new FiberReflectionNameGetter().Invoke(composite.Fiber);
-        _fiberType = composite.Fiber.Type ?? new FiberReflectionTypeGetter().Invoke(composite.Fiber);
-        _fiberManufacturer = composite.Fiber.Manufacturer ?? new FiberReflectionManufacturerGetter().Invoke(composite.Fiber);
-        _plasticName = composite.Plastic.Name ?? new PlasticReflectionNameGetter().Invoke(composite.Plastic);
-        _plasticType = composite.Plastic.Type ?? new PlasticReflectionTypeGetter().Invoke(composite.Plastic);
-        _plasticManufacturer = composite.Plastic.Manufacturer ?? new PlasticReflectionManufacturerGetter().Invoke(composite.Plastic);
+        _fiberName = composite.FiberName ?? new FiberReflectionNameGetter().Invoke(composite);
+        _fiberType = composite.FiberType ?? new FiberReflectionTypeGetter().Invoke(composite);
+        _fiberManufacturer = composite.FiberManufacturer ?? new FiberReflectionManufacturerGetter().Invoke(composite);
+        _plasticName = composite.PlasticName ?? new PlasticReflectionNameGetter().Invoke(composite);
+        _plasticType = composite.PlasticType ?? new PlasticReflectionTypeGetter().Invoke(composite);
+        _plasticManufacturer = composite.PlasticManufacturer ?? new PlasticReflectionManufacturerGetter().Invoke(composite);
         // The plastic color becomes the record's Color property; the composite itself carries no
         // color.
-        _plasticColor = composite.Plastic.Color ?? new PlasticReflectionColorGetter().Invoke(composite.Plastic);
-        _fiberDiameter = composite.Fiber.Diameter ?? new FiberReflectionDiameterGetter().Invoke(composite.Fiber);
-        _plasticDiameter = composite.Plastic.Diameter ?? new PlasticReflectionDiameterGetter().Invoke(composite.Plastic);
+        _plasticColor = composite.Color ?? new PlasticReflectionColorGetter().Invoke(composite);
+        _fiberDiameter = composite.FiberDiameter;
+        _plasticDiameter = composite.PlasticDiameter;
         // Plastic settings fill the members suffixed P and fiber settings those suffixed F, so
         // ExtrusionSpeedP and ExtrusionSpeedF come from different materials.
-        _extrusionMultiplierP = composite.Plastic.ExtrusionMultiplier ?? new PlasticReflectionExtrusionMultiplierGetter().Invoke(composite.Plastic);
-        _temperaturePrint = composite.Plastic.TemperaturePrint ?? new PlasticReflectionTemperaturePrintGetter().Invoke(composite.Plastic);
-        _enablePreheat = composite.Plastic.EnablePreheat ?? new PlasticReflectionEnablePreheatGetter().Invoke(composite.Plastic);
-        _temperaturePreheat = composite.Plastic.TemperaturePreheat ?? new PlasticReflectionTemperaturePreheatGetter().Invoke(composite.Plastic);
-        _bedTemperature = composite.Plastic.BedTemperature ?? new PlasticReflectionBedTemperatureGetter().Invoke(composite.Plastic);
-        _chamberTemperature = composite.Plastic.ChamberTemperature ?? new PlasticReflectionChamberTemperatureGetter().Invoke(composite.Plastic);
-        _temperatureWait = composite.Plastic.TemperatureWait ?? new PlasticReflectionTemperatureWaitGetter().Invoke(composite.Plastic);
-        _firstLayersHeight = composite.Plastic.FirstLayersHeight ?? new PlasticReflectionFirstLayersHeightGetter().Invoke(composite.Plastic);
-        _temperatureOnFLs = composite.Plastic.TemperatureOnFLs ?? new PlasticReflectionTemperatureOnFLsGetter().Invoke(composite.Plastic);
-        _bedTemperatureOnFLs = composite.Plastic.BedTemperatureOnFLs ?? new PlasticReflectionBedTemperatureOnFLsGetter().Invoke(composite.Plastic);
-        _enablePrintCooling = composite.Plastic.EnablePrintCooling ?? new PlasticReflectionEnablePrintCoolingGetter().Invoke(composite.Plastic);
-        _regularFanSpeed = composite.Plastic.RegularFanSpeed ?? new PlasticReflectionRegularFanSpeedGetter().Invoke(composite.Plastic);
-        _firstLayersFanHeight = composite.Plastic.FirstLayersFanHeight ?? new PlasticReflectionFirstLayersFanHeightGetter().Invoke(composite.Plastic);
-        _firstLayersFanSpeed = composite.Plastic.FirstLayersFanSpeed ?? new PlasticReflectionFirstLayersFanSpeedGetter().Invoke(composite.Plastic);
-        _retractionLengthOnTravel = composite.Plastic.RetractionLengthOnTravel ?? new PlasticReflectionRetractionLengthOnTravelGetter().Invoke(composite.Plastic);
-        _retractionLengthOnToolChange = composite.Plastic.RetractionLengthOnToolChange ?? new PlasticReflectionRetractionLengthOnToolChangeGetter().Invoke(composite.Plastic);
-        _extrusionSpeedP = composite.Plastic.ExtrusionSpeed ?? new PlasticReflectionExtrusionSpeedGetter().Invoke(composite.Plastic);
-        _extraLengthP = composite.Plastic.ExtraLength ?? new PlasticReflectionExtraLengthGetter().Invoke(composite.Plastic);
-        _extraLengthPOnToolChange = composite.Plastic.ExtraLengthOnToolChange ?? new PlasticReflectionExtraLengthOnToolChangeGetter().Invoke(composite.Plastic);
-        _retractionSpeed = composite.Plastic.RetractionSpeed ?? new PlasticReflectionRetractionSpeedGetter().Invoke(composite.Plastic);
-        _extrusionSpeedF = composite.Fiber.ExtrusionSpeed ?? new FiberReflectionExtrusionSpeedGetter().Invoke(composite.Fiber);
-        _zHopF = composite.Fiber.ZHop ?? new FiberReflectionZHopGetter().Invoke(composite.Fiber);
-        _zHopFPauseAdhesion = composite.Fiber.ZHopPauseAdhesion ?? new FiberReflectionZHopPauseAdhesionGetter().Invoke(composite.Fiber);
-        _finishIroningDistance = composite.Fiber.FinishIroningDistance ?? new FiberReflectionFinishIroningDistanceGetter().Invoke(composite.Fiber);
-        _linearDensity = composite.Fiber.LinearDensity ?? new FiberReflectionLinearDensityGetter().Invoke(composite.Fiber);
-        _costPerSpool = composite.Fiber.CostPerSpool ?? new FiberReflectionCostPerSpoolGetter().Invoke(composite.Fiber);
-        _fiberSpoolLength = composite.Fiber.SpoolLength ?? new FiberReflectionSpoolLengthGetter().Invoke(composite.Fiber);
-        _primingLineHeight = composite.Fiber.PrimingLineHeight ?? new FiberReflectionPrimingLineHeightGetter().Invoke(composite.Fiber);
+        _extrusionMultiplierP = composite.ExtrusionMultiplierP;
+        _temperaturePrint = composite.TemperaturePrint;
+        _enablePreheat = composite.EnablePreheat;
+        _temperaturePreheat = composite.TemperaturePreheat;
+        _bedTemperature = composite.BedTemperature;
+        _chamberTemperature = composite.ChamberTemperature;
+        _temperatureWait = composite.TemperatureWait;
+        _firstLayersHeight = composite.FirstLayersHeight;
+        _temperatureOnFLs = composite.TemperatureOnFLs;
+        _bedTemperatureOnFLs = composite.BedTemperatureOnFLs;
+        _enablePrintCooling = composite.EnablePrintCooling;
+        _regularFanSpeed = composite.RegularFanSpeed;
+        _firstLayersFanHeight = composite.FirstLayersFanHeight;
+        _firstLayersFanSpeed = composite.FirstLayersFanSpeed;
+        _retractionLengthOnTravel = composite.RetractionLengthOnTravel;
+        _retractionLengthOnToolChange = composite.RetractionLengthOnToolChange;
+        _extrusionSpeedP = composite.ExtrusionSpeedP;
+        _extraLengthP = composite.ExtraLengthP;
+        _extraLengthPOnToolChange = composite.ExtraLengthPOnToolChange;
+        _retractionSpeed = composite.RetractionSpeed;
+        _extrusionSpeedF = composite.ExtrusionSpeedF;
+        _zHopF = composite.ZHopF;
+        _zHopFPauseAdhesion = composite.ZHopFPauseAdhesion;
+        _finishIroningDistance = composite.FinishIroningDistance;
+        _linearDensity = composite.LinearDensity;
+        _costPerSpool = composite.CostPerSpool;
+        _fiberSpoolLength = composite.FiberSpoolLength;
+        _primingLineHeight = composite.PrimingLineHeight;
         // Plastic density, cost and spool weight sit apart from fiber cost and spool length, so
         // both materials keep their own cost basis.
-        _plasticDensity = composite.Plastic.Density ?? new PlasticReflectionDensityGetter().Invoke(composite.Plastic);
-        _plasticCostPerSpool = composite.Plastic.CostPerSpool ?? new PlasticReflectionCostPerSpoolGetter().Invoke(composite.Plastic);
-        _plasticSpoolWeight = composite.Plastic.SpoolWeight ?? new PlasticReflectionSpoolWeightGetter().Invoke(composite.Plastic);
+        _plasticDensity = composite.PlasticDensity;
+        _plasticCostPerSpool = composite.PlasticCostPerSpool;
+        _plasticSpoolWeight = composite.PlasticSpoolWeight;
     }
 }

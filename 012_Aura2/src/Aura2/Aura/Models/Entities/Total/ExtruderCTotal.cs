@@ -2,7 +2,7 @@
 namespace Aura2.Aura.Models.Entities.Total;
 
 /// <summary>
-/// Resolved settings for an extruder of type ExtruderC, with each null falling back to its
+/// Resolved settings for an extruder of type ExtruderC, with a null string setting falling back to its
 /// reflection getter default.
 /// </summary>
 public class ExtruderCTotal
@@ -51,16 +51,16 @@ public class ExtruderCTotal
     public ExtruderCTotal(ExtruderC extruder)
     {
         _name = extruder.Name ?? new ExtruderCReflectionNameGetter().Invoke(extruder);
-        _offsetX = extruder.OffsetX ?? new ExtruderCReflectionOffsetXGetter().Invoke(extruder);
-        _offsetY = extruder.OffsetY ?? new ExtruderCReflectionOffsetYGetter().Invoke(extruder);
-        _offsetZ = extruder.OffsetZ ?? new ExtruderCReflectionOffsetZGetter().Invoke(extruder);
-        _cutDistance = extruder.CutDistance ?? new ExtruderCReflectionCutDistanceGetter().Invoke(extruder);
-        _fiberRestartLength = extruder.FiberRestartLength ?? new ExtruderCReflectionFiberRestartLengthGetter().Invoke(extruder);
-        _heatupSpeed = extruder.HeatupSpeed ?? new ExtruderCReflectionHeatupSpeedGetter().Invoke(extruder);
-        _fanIndex = extruder.FanIndex ?? new ExtruderCReflectionFanIndexGetter().Invoke(extruder);
-        _hasFan = extruder.HasFan ?? new ExtruderCReflectionHasFanGetter().Invoke(extruder);
+        _offsetX = extruder.OffsetX;
+        _offsetY = extruder.OffsetY;
+        _offsetZ = extruder.OffsetZ;
+        _cutDistance = extruder.CutDistance;
+        _fiberRestartLength = extruder.FiberRestartLength;
+        _heatupSpeed = extruder.HeatupSpeed;
+        _fanIndex = extruder.FanIndex;
+        _hasFan = extruder.HasFan;
         _cutCode = extruder.CutCode ?? new ExtruderCReflectionCutCodeGetter().Invoke(extruder);
-        _nozzleContantRadius = extruder.NozzleContantRadius ?? new ExtruderCReflectionNozzleContantRadiusGetter().Invoke(extruder);
-        _nozzleContactRadiusExtended = extruder.NozzleContactRadiusExtended ?? new ExtruderCReflectionNozzleContactRadiusExtendedGetter().Invoke(extruder);
+        _nozzleContantRadius = extruder.NozzleContactRadius;
+        _nozzleContactRadiusExtended = extruder.NozzleContactRadiusExtended;
     }
 }

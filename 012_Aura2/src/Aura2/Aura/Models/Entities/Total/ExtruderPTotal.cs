@@ -2,7 +2,7 @@
 namespace Aura2.Aura.Models.Entities.Total;
 
 /// <summary>
-/// Resolved settings for an extruder of type ExtruderP, with each null falling back to its
+/// Resolved settings for an extruder of type ExtruderP, with a null string setting falling back to its
 /// reflection getter default.
 /// </summary>
 public class ExtruderPTotal
@@ -42,13 +42,13 @@ public class ExtruderPTotal
     public ExtruderPTotal(ExtruderP extruder)
     {
         _name = extruder.Name ?? new ExtruderPReflectionNameGetter().Invoke(extruder);
-        _offsetX = extruder.OffsetX ?? new ExtruderPReflectionOffsetXGetter().Invoke(extruder);
-        _offsetY = extruder.OffsetY ?? new ExtruderPReflectionOffsetYGetter().Invoke(extruder);
-        _offsetZ = extruder.OffsetZ ?? new ExtruderPReflectionOffsetZGetter().Invoke(extruder);
-        _retractBeforeWipePercent = extruder.RetractBeforeWipePercent ?? new ExtruderPReflectionRetractBeforeWipePercentGetter().Invoke(extruder);
-        _nozzleDiameter = extruder.NozzleDiameter ?? new ExtruderPReflectionNozzleDiameterGetter().Invoke(extruder);
-        _heatupSpeed = extruder.HeatupSpeed ?? new ExtruderPReflectionHeatupSpeedGetter().Invoke(extruder);
-        _hasFan = extruder.HasFan ?? new ExtruderPReflectionHasFanGetter().Invoke(extruder);
-        _fanIndex = extruder.FanIndex ?? new ExtruderPReflectionFanIndexGetter().Invoke(extruder);
+        _offsetX = extruder.OffsetX;
+        _offsetY = extruder.OffsetY;
+        _offsetZ = extruder.OffsetZ;
+        _retractBeforeWipePercent = extruder.RetractBeforeWipePercent;
+        _nozzleDiameter = extruder.NozzleDiameter;
+        _heatupSpeed = extruder.HeatupSpeed;
+        _hasFan = extruder.HasFan;
+        _fanIndex = extruder.FanIndex;
     }
 }

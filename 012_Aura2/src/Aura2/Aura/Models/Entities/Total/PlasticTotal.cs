@@ -148,7 +148,8 @@ public class PlasticTotal : IMaterial
 
     /// <summary>
     /// A field stored in the profile always wins. The fallback is consulted only when that field is
-    /// null, so a stored zero or false is kept and not replaced. Each fallback receives the whole
+    /// null (the text fields and RetractBeforeWipePercent, the profile's only nullable ones), so a
+    /// stored zero or false is kept and not replaced. Each fallback receives the whole
     /// profile, so its result may depend on the profile's other fields. Passing a null profile
     /// throws on the first access.
     /// </summary>
@@ -158,43 +159,41 @@ public class PlasticTotal : IMaterial
         _plasticType = plastic.PlasticType ?? PlasticTypeFallback.Get(plastic);
         _manufacturer = plastic.Manufacturer ?? PlasticManufacturerFallback.Get(plastic);
         _color = plastic.Color ?? PlasticColorFallback.Get(plastic);
-        _filamentDiameter = plastic.FilamentDiameter ?? PlasticFilamentDiameterFallback.Get(plastic);
-        _extrusionMultiplier = plastic.ExtrusionMultiplier ?? PlasticExtrusionMultiplierFallback.Get(plastic);
-        _temperaturePrint = plastic.TemperaturePrint ?? PlasticTemperaturePrintFallback.Get(plastic);
-        _temperatureOnFLs = plastic.TemperatureOnFLs ?? PlasticTemperatureOnFLsFallback.Get(plastic);
-        _temperatureWait = plastic.TemperatureWait ?? PlasticTemperatureWaitFallback.Get(plastic);
-        _enablePreheat = plastic.EnablePreheat ?? PlasticEnablePreheatFallback.Get(plastic);
-        _temperaturePreheat = plastic.TemperaturePreheat ?? PlasticTemperaturePreheatFallback.Get(plastic);
-        _bedTemperature = plastic.BedTemperature ?? PlasticBedTemperatureFallback.Get(plastic);
-        _chamberTemperature = plastic.ChamberTemperature ?? PlasticChamberTemperatureFallback.Get(plastic);
-        _bedTemperatureOnFLs = plastic.BedTemperatureOnFLs ?? PlasticBedTemperatureOnFLsFallback.Get(plastic);
-        _firstLayersHeight = plastic.FirstLayersHeight ?? PlasticFirstLayersHeightFallback.Get(plastic);
-        _retractionSpeed = plastic.RetractionSpeed ?? PlasticRetractionSpeedFallback.Get(plastic);
-        _retractionLengthOnTravel = plastic.RetractionLengthOnTravel ?? PlasticRetractionLengthOnTravelFallback.Get(plastic);
-        _retractionLengthOnToolChange = plastic.RetractionLengthOnToolChange ?? PlasticRetractionLengthOnToolChangeFallback.Get(plastic);
-        _retractMinimumTravelNoCrossing = plastic.RetractMinimumTravelNoCrossing ?? PlasticRetractMinimumTravelNoCrossingFallback.Get(plastic);
-        _retractMinimumTravelOnCrossing = plastic.RetractMinimumTravelOnCrossing ?? PlasticRetractMinimumTravelOnCrossingFallback.Get(plastic);
-        _coastAtEndLength = plastic.CoastAtEndLength ?? PlasticCoastAtEndLengthFallback.Get(plastic);
+        _filamentDiameter = plastic.FilamentDiameter;
+        _extrusionMultiplier = plastic.ExtrusionMultiplierP;
+        _temperaturePrint = plastic.TemperaturePrint;
+        _temperatureOnFLs = plastic.TemperatureOnFLs;
+        _temperatureWait = plastic.TemperatureWait;
+        _enablePreheat = plastic.EnablePreheat;
+        _temperaturePreheat = plastic.TemperaturePreheat;
+        _bedTemperature = plastic.BedTemperature;
+        _chamberTemperature = plastic.ChamberTemperature;
+        _bedTemperatureOnFLs = plastic.BedTemperatureOnFLs;
+        _firstLayersHeight = plastic.FirstLayersHeight;
+        _retractionSpeed = plastic.RetractionSpeed;
+        _retractionLengthOnTravel = plastic.RetractionLengthOnTravel;
+        _retractionLengthOnToolChange = plastic.RetractionLengthOnToolChange;
+        _retractMinimumTravelNoCrossing = plastic.RetractMinimumTravelNoCrossing;
+        _retractMinimumTravelOnCrossing = plastic.RetractMinimumTravelOnCrossing;
+        _coastAtEndLength = plastic.CoastAtEndLength;
         // This is the one field that stays nullable after resolution. When both the profile value
         // and the fallback are null, the result is null, and readers must handle that case.
         _retractBeforeWipePercent = plastic.RetractBeforeWipePercent ?? PlasticRetractBeforeWipePercentFallback.Get(plastic);
-        _wipeNozzleLength = plastic.WipeNozzleLength ?? PlasticWipeNozzleLengthFallback.Get(plastic);
-        _extrusionSpeedP = plastic.ExtrusionSpeedP ?? PlasticExtrusionSpeedPFallback.Get(plastic);
-        _extraLengthP = plastic.ExtraLengthP ?? PlasticExtraLengthPFallback.Get(plastic);
-        _extraLengthPOnToolChange = plastic.ExtraLengthPOnToolChange ?? PlasticExtraLengthPOnToolChangeFallback.Get(plastic);
-        _zHopP = plastic.ZHopP ?? PlasticZHopPFallback.Get(plastic);
-        _enablePrintCooling = plastic.EnablePrintCooling ?? PlasticEnablePrintCoolingFallback.Get(plastic);
-        _firstLayersFanHeight = plastic.FirstLayersFanHeight ?? PlasticFirstLayersFanHeightFallback.Get(plastic);
-        _firstLayersFanSpeed = plastic.FirstLayersFanSpeed ?? PlasticFirstLayersFanSpeedFallback.Get(plastic);
-        _regularFanSpeed = plastic.RegularFanSpeed ?? PlasticRegularFanSpeedFallback.Get(plastic);
-        _maximumFanSpeed = plastic.MaximumFanSpeed ?? PlasticMaximumFanSpeedFallback.Get(plastic);
-        _enableSlowDownAtShortPrintTimeLayer = plastic.EnableSlowDownAtShortPrintTimeLayer ?? PlasticEnableSlowDownAtShortPrintTimeLayerFallback.Get(plastic);
-        _layerTimeForMaxCooling = plastic.LayerTimeForMaxCooling ?? PlasticLayerTimeForMaxCoolingFallback.Get(plastic);
-        // The fallback name is shorter than the property name, but it fills the same
-        // MinPrintSpeedForSlowDownAtShortPrintTimeLayer value.
-        _minPrintSpeedForSlowDownAtShortPrintTimeLayer = plastic.MinPrintSpeedForSlowDownAtShortPrintTimeLayer ?? PlasticMinPrintSpeedForSlowDownFallback.Get(plastic);
-        _density = plastic.Density ?? PlasticDensityFallback.Get(plastic);
-        _costPerSpool = plastic.CostPerSpool ?? PlasticCostPerSpoolFallback.Get(plastic);
-        _spoolWeight = plastic.SpoolWeight ?? PlasticSpoolWeightFallback.Get(plastic);
+        _wipeNozzleLength = plastic.WipeNozzleLength;
+        _extrusionSpeedP = plastic.ExtrusionSpeedP;
+        _extraLengthP = plastic.ExtraLengthP;
+        _extraLengthPOnToolChange = plastic.ExtraLengthPOnToolChange;
+        _zHopP = plastic.ZhopP;
+        _enablePrintCooling = plastic.EnablePrintCooling;
+        _firstLayersFanHeight = plastic.FirstLayersFanHeight;
+        _firstLayersFanSpeed = plastic.FirstLayersFanSpeed;
+        _regularFanSpeed = plastic.RegularFanSpeed;
+        _maximumFanSpeed = plastic.MaximumFanSpeed;
+        _enableSlowDownAtShortPrintTimeLayer = plastic.EnableSlowDownAtShortPrintTimeLayer;
+        _layerTimeForMaxCooling = plastic.LayerTimeForMaxCooling;
+        _minPrintSpeedForSlowDownAtShortPrintTimeLayer = plastic.MinPrintSpeedForSlowDownAtShortPrintTimeLayer;
+        _density = plastic.Density;
+        _costPerSpool = plastic.CostPerSpool;
+        _spoolWeight = plastic.SpoolWeight;
     }
 }
