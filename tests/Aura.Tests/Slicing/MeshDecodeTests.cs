@@ -11,7 +11,7 @@ namespace Aura.Tests.Slicing;
 /// </summary>
 public class MeshDecodeTests
 {
-    internal static string CubeModel(double size = 10, bool flipFirstFacet = false)
+    internal static string CubeModel(double size = 10, bool flipFirstFacet = false, bool binary = false)
     {
         // Twelve facets of an axis-aligned cube, ASCII STL.
         var corners = new (double x, double y, double z)[8];
@@ -26,18 +26,37 @@ public class MeshDecodeTests
             stl.Append("endloop\nendfacet\n");
         }
         stl.Append("endsolid cube\n");
+        var bytes = Encoding.ASCII.GetBytes(stl.ToString());
+        if (binary)
+        {
+            // 80-byte header, facet count, then per facet: normal, three vertices, attribute.
+            using var raw = new MemoryStream();
+            using var writer = new BinaryWriter(raw);
+            writer.Write(new byte[80]);
+            writer.Write((uint)faces.Length);
+            foreach (var f in faces)
+            {
+                for (int i = 0; i < 3; i++) writer.Write(0f);
+                foreach (var v in f) { writer.Write((float)corners[v].x); writer.Write((float)corners[v].y); writer.Write((float)corners[v].z); }
+                writer.Write((ushort)0);
+            }
+            writer.Flush();
+            bytes = raw.ToArray();
+        }
         using var output = new MemoryStream();
         using (var gzip = new GZipStream(output, CompressionLevel.Fastest))
-            gzip.Write(Encoding.ASCII.GetBytes(stl.ToString()));
+            gzip.Write(bytes);
         return Convert.ToBase64String(output.ToArray());
     }
 
     internal static PartDTO Part(string model) => new(Guid.NewGuid(), "cube", null, model, [], [], [], true, false, false);
 
-    [Fact]
-    public void Gzipped_stl_cube_becomes_a_mesh_with_shared_vertices_and_bounds()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void Gzipped_stl_cube_becomes_a_mesh_with_shared_vertices_and_bounds(bool binary)
     {
-        var part = new PartMapper(null!, Part(CubeModel()));
+        var part = new PartMapper(null!, Part(CubeModel(binary: binary)));
 
         Assert.Equal("cube", part.PartName);
         Assert.Equal(12, part.Mesh.Triangles!.Count);
