@@ -1,0 +1,19 @@
+using Aura2.Aura.Engine.Util.GeometryBasics;
+using Aura2.EntityFiller;
+using Aura2.Geometry;
+
+namespace Aura.Tests.Engine;
+
+public class SupportGeometryTests
+{
+    [Fact]
+    public void A_line_through_a_region_keeps_only_the_pieces_outside_its_hole()
+    {
+        var outer = new List<ScaledPoint> { new(0L, 0L), new(1000L, 0L), new(1000L, 1000L), new(0L, 1000L) };
+        var holes = new Polygons { new List<ScaledPoint> { new(400L, 400L), new(600L, 400L), new(600L, 600L), new(400L, 600L) } };
+
+        var pieces = SupportHelper.GeometryUtils.ClipLineSegmentToPolygonComplete(new ScaledPoint(-500L, 500L), new ScaledPoint(1500L, 500L), outer, holes);
+
+        Assert.Equal(new[] { (0L, 400L), (600L, 1000L) }, pieces.Select(p => (p[0].X, p[1].X)).OrderBy(p => p.Item1));
+    }
+}
