@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
 
 /// <summary>
