@@ -4,9 +4,6 @@ namespace Aura2.Aura.Models.Limits
 {
     public class SlotLimits
     {
-        /// <summary>The limits every slot is created with.</summary>
-        public static SlotLimits ForAll { get; } = new SlotLimits();
-
         /// <summary>
         /// The limits every new slot starts from (Slot.Create).
         /// </summary>
