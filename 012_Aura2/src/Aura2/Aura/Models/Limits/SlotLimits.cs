@@ -4,9 +4,6 @@ namespace Aura2.Aura.Models.Limits
 {
     public class SlotLimits
     {
-        /// <summary>The limits every slot is created with.</summary>
-        public static SlotLimits ForAll { get; } = new SlotLimits();
-
         /// <summary>
         /// The default and the minimum are the same value, so a Professional slot starts at the
         /// lowest allowed index.
