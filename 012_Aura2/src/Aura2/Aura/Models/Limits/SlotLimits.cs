@@ -4,6 +4,9 @@ namespace Aura2.Aura.Models.Limits
 {
     public class SlotLimits
     {
+        /// <summary>The limits every new slot starts from (Slot.Create).</summary>
+        public static SlotLimits ForAll => new SlotLimits();
+
         /// <summary>
         /// The default and the minimum are the same value, so a Professional slot starts at the
         /// lowest allowed index.
