@@ -1,7 +1,6 @@
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using Microsoft.Data.Sqlite;
 
 namespace Aura.Tests.Settings;
 
@@ -21,9 +20,6 @@ public abstract class SettingsApi
     {
         _client = host.CreateClient();
         _folder = host.DataFolder;
-        // The pooled connection that the start's upgrade of User.db leaves with foreign keys off is
-        // dropped, so that each call runs as SQLite opens a connection: with them on.
-        SqliteConnection.ClearAllPools();
     }
 
     protected async Task<JsonElement> Post(string route, object body, bool? success = true)
@@ -37,9 +33,7 @@ public abstract class SettingsApi
 
     protected async Task EnsureDefaults()
     {
-        // With foreign keys on, the company copy stops at the profile materials, whose ProfileGroupKey
-        // names no profile group; what it copied before them is what the user copy needs.
-        await Post("Defaults/ensure-company-defaults", new { CompanyId = _company }, success: null);
+        await Post("Defaults/ensure-company-defaults", new { CompanyId = _company });
         await Post("Defaults/ensure-company-user-defaults", new { CompanyId = _company, UserId = _user });
     }
 
