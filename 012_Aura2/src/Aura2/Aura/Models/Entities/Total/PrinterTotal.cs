@@ -142,58 +142,54 @@ public class PrinterTotal
     }
 
     /// <summary>
-    /// Only a null profile field sends its value to the fallback, so an explicit zero, false or
-    /// empty G-code string from the profile is kept as is. Every fallback sees the full profile,
+    /// Only a null profile field (the name and the G-code texts, the printer's only nullable ones)
+    /// sends its value to the fallback, so an empty G-code string from the profile is kept as is. Every fallback sees the full profile,
     /// which lets a default depend on other stored fields.
     /// </summary>
     public PrinterTotal(Printer printer)
     {
         _name = printer.Name ?? PrinterNameFallback.Get(printer);
-        _travelSpeedXY = printer.TravelSpeedXY ?? PrinterTravelSpeedXYFallback.Get(printer);
-        _travelSpeedZ = printer.TravelSpeedZ ?? PrinterTravelSpeedZFallback.Get(printer);
-        _areaSizeX = printer.AreaSizeX ?? PrinterAreaSizeXFallback.Get(printer);
-        _areaSizeY = printer.AreaSizeY ?? PrinterAreaSizeYFallback.Get(printer);
+        _travelSpeedXY = printer.TravelSpeedXY;
+        _travelSpeedZ = printer.TravelSpeedZ;
+        _areaSizeX = printer.AreaSizeX;
+        _areaSizeY = printer.AreaSizeY;
 
-        _areaSizeZ = printer.AreaSizeZ ?? PrinterAreaSizeZFallback.Get(printer);
-        _homeXPosition = printer.HomeXPosition ?? PrinterHomeXPositionFallback.Get(printer);
-        _homeYPosition = printer.HomeYPosition ?? PrinterHomeYPositionFallback.Get(printer);
-        _homeZPosition = printer.HomeZPosition ?? PrinterHomeZPositionFallback.Get(printer);
-        // HasHeatedChamber and HeatedChamberIndex are resolved separately. A profile may set one
-        // and leave the other to its fallback, so the two need not agree.
-        _hasHeatedChamber = printer.HasHeatedChamber ?? PrinterHasHeatedChamberFallback.Get(printer);
-        _heatedChamberIndex = printer.HeatedChamberIndex ?? PrinterHeatedChamberIndexFallback.Get(printer);
-        _chamberHeatupSpeed = printer.ChamberHeatupSpeed ?? PrinterChamberHeatupSpeedFallback.Get(printer);
+        _areaSizeZ = printer.AreaSizeZ;
+        _homeXPosition = printer.HomeXPosition;
+        _homeYPosition = printer.HomeYPosition;
+        _homeZPosition = printer.HomeZPosition;
+        _hasHeatedChamber = printer.HasHeatedChamber;
+        _heatedChamberIndex = printer.HeatedChamberIndex;
+        _chamberHeatupSpeed = printer.ChamberHeatupSpeed;
 
-        _hasHeatedTable = printer.HasHeatedTable ?? PrinterHasHeatedTableFallback.Get(printer);
-        _tableHeatupSpeed = printer.TableHeatupSpeed ?? PrinterTableHeatupSpeedFallback.Get(printer);
-        _additionalRetract = printer.AdditionalRetract ?? PrinterAdditionalRetractFallback.Get(printer);
-        _doUnretractBeforeToolChange = printer.DoUnretractBeforeToolChange ?? PrinterDoUnretractBeforeToolChangeFallback.Get(printer);
-        _zLiftOnToolchange = printer.ZLiftOnToolchange ?? PrinterZLiftOnToolchangeFallback.Get(printer);
+        _hasHeatedTable = printer.HasHeatedTable;
+        _tableHeatupSpeed = printer.TableHeatupSpeed;
+        _additionalRetract = printer.AdditionalRetract;
+        _doUnretractBeforeToolChange = printer.DoUnretractBeforeToolChange;
+        _zLiftOnToolchange = printer.ZLiftOnToolchange;
         // The acceleration and jerk values below are resolved whether or not UseAccelerations or
         // UseJerks is true. These flags do not control whether the values exist.
-        _useAccelerations = printer.UseAccelerations ?? PrinterUseAccelerationsFallback.Get(printer);
-        _inset0Acceleration = printer.Inset0Acceleration ?? PrinterInset0AccelerationFallback.Get(printer);
-        _regularAcceleration = printer.RegularAcceleration ?? PrinterRegularAccelerationFallback.Get(printer);
-        _useJerks = printer.UseJerks ?? PrinterUseJerksFallback.Get(printer);
+        _useAccelerations = printer.UseAccelerations;
+        _inset0Acceleration = printer.Inset0Acceleration;
+        _regularAcceleration = printer.RegularAcceleration;
+        _useJerks = printer.UseJerks;
 
-        _inset0Jerk = printer.Inset0Jerk ?? PrinterInset0JerkFallback.Get(printer);
-        _regularJerk = printer.RegularJerk ?? PrinterRegularJerkFallback.Get(printer);
-        // KinematicsType and PostprocessorType are nullable enums on the profile. Here they become
-        // definite values, so every later switch on them sees a concrete case.
-        _kinematicsType = printer.KinematicsType ?? PrinterKinematicsTypeFallback.Get(printer);
-        _blocksBufferSize = printer.BlocksBufferSize ?? PrinterBlocksBufferSizeFallback.Get(printer);
-        _defaultAccelerationRetract = printer.DefaultAccelerationRetract ?? PrinterDefaultAccelerationRetractFallback.Get(printer);
-        _defaultAccelerationX = printer.DefaultAccelerationX ?? PrinterDefaultAccelerationXFallback.Get(printer);
-        _defaultAccelerationY = printer.DefaultAccelerationY ?? PrinterDefaultAccelerationYFallback.Get(printer);
-        _defaultAccelerationZ = printer.DefaultAccelerationZ ?? PrinterDefaultAccelerationZFallback.Get(printer);
-        _defaultAccelerationE = printer.DefaultAccelerationE ?? PrinterDefaultAccelerationEFallback.Get(printer);
-        _defaultJerkX = printer.DefaultJerkX ?? PrinterDefaultJerkXFallback.Get(printer);
-        _defaultJerkY = printer.DefaultJerkY ?? PrinterDefaultJerkYFallback.Get(printer);
-        _defaultJerkZ = printer.DefaultJerkZ ?? PrinterDefaultJerkZFallback.Get(printer);
-        _defaultJerkE = printer.DefaultJerkE ?? PrinterDefaultJerkEFallback.Get(printer);
-        _postprocessorType = printer.PostprocessorType ?? PrinterPostprocessorTypeFallback.Get(printer);
+        _inset0Jerk = printer.Inset0Jerk;
+        _regularJerk = printer.RegularJerk;
+        _kinematicsType = printer.KinematicsType;
+        _blocksBufferSize = printer.BlocksBufferSize;
+        _defaultAccelerationRetract = printer.DefaultAccelerationRetract;
+        _defaultAccelerationX = printer.DefaultAccelerationX;
+        _defaultAccelerationY = printer.DefaultAccelerationY;
+        _defaultAccelerationZ = printer.DefaultAccelerationZ;
+        _defaultAccelerationE = printer.DefaultAccelerationE;
+        _defaultJerkX = printer.DefaultJerkX;
+        _defaultJerkY = printer.DefaultJerkY;
+        _defaultJerkZ = printer.DefaultJerkZ;
+        _defaultJerkE = printer.DefaultJerkE;
+        _postprocessorType = printer.PostprocessorType;
 
-        _useRelativeExtrusionDistances = printer.UseRelativeExtrusionDistances ?? PrinterUseRelativeExtrusionDistancesFallback.Get(printer);
+        _useRelativeExtrusionDistances = printer.UseRelativeExtrusionDistances;
         // The G-code text is copied without changes. Any placeholders or line endings inside it
         // are passed through untouched.
         _startGCode = printer.StartGCode ?? PrinterStartGCodeFallback.Get(printer);
