@@ -23,18 +23,14 @@ namespace Aura2.Aura.Models.Enums
         Professional = 1 << 13,
         AP4845 = 1 << 14,
         HF50 = 1 << 15,
-<<<<<<< HEAD
         // The edition a printer record carries (Printer.Create).
         Printer = 1 << 16,
-        // The edition a slot's type is editable from (SlotLimits).
-        ENTERPRISE = 1 << 17
-=======
         // The tier names the material and slot limits gate their values on (PlasticLimits,
         // SlotLimits); the tiers that have no member above get bits of their own.
         PROFESSIONAL = Professional,
-        Essential = 1 << 16,
-        Industrial = 1 << 17,
-        ENTERPRISE = 1 << 18
->>>>>>> layers
+        Essential = 1 << 17,
+        Industrial = 1 << 18,
+        // The edition a slot's type is editable from (SlotLimits).
+        ENTERPRISE = 1 << 19
     }
 }

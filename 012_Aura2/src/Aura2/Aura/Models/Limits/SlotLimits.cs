@@ -8,11 +8,6 @@ namespace Aura2.Aura.Models.Limits
         public static SlotLimits ForAll { get; } = new SlotLimits();
 
         /// <summary>
-        /// The limits every new slot starts from (Slot.Create).
-        /// </summary>
-        public static SlotLimits ForAll => new SlotLimits();
-
-        /// <summary>
         /// The default and the minimum are the same value, so a Professional slot starts at the
         /// lowest allowed index.
         /// </summary>
