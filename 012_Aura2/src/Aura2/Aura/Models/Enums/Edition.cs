@@ -30,7 +30,6 @@ namespace Aura2.Aura.Models.Enums
         PROFESSIONAL = Professional,
         Essential = 1 << 17,
         Industrial = 1 << 18,
-        // The edition a slot's type is editable from (SlotLimits).
         ENTERPRISE = 1 << 19
     }
 }
