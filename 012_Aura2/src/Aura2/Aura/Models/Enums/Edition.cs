@@ -25,12 +25,11 @@ namespace Aura2.Aura.Models.Enums
         HF50 = 1 << 15,
         // The edition a printer record carries (Printer.Create).
         Printer = 1 << 16,
-        // The edition a slot's type is editable from (SlotLimits).
-        ENTERPRISE = 1 << 17,
         // The tier names the material and slot limits gate their values on (PlasticLimits,
         // SlotLimits); the tiers that have no member above get bits of their own.
         PROFESSIONAL = Professional,
-        Essential = 1 << 18,
-        Industrial = 1 << 19
+        Essential = 1 << 17,
+        Industrial = 1 << 18,
+        ENTERPRISE = 1 << 19
     }
 }

@@ -4,9 +4,7 @@ namespace Aura2.Aura.Models.Limits
 {
     public class SlotLimits
     {
-        /// <summary>
-        /// The limits every new slot starts from (Slot.Create).
-        /// </summary>
+        /// <summary>The limits every new slot starts from (Slot.Create).</summary>
         public static SlotLimits ForAll => new SlotLimits();
 
         /// <summary>
