@@ -664,7 +664,7 @@ public class Printer : ISetting
         // an Id.
         var res = new Printer(
             id: Guid.NewGuid(),
-            edition: Edition.Printer,
+            edition: limits.Edition.DefaultValue,
             isBelmetoApproved: isAprv,
 
 
@@ -701,7 +701,7 @@ public class Printer : ISetting
             additionalRetractOver: null,
             doUnretractBeforeToolChange: limits.DoUnretractBeforeToolChange.DefaultValue,
             doUnretractBeforeToolChangeOver: null,
-            zLiftOnToolchange: limits.ZLiftOnToolchange.DefaultValue,
+            zLiftOnToolchange: limits.ZLiftOnToolChange.DefaultValue,
             zLiftOnToolchangeOver: null,
             useAccelerations: limits.UseAccelerations.DefaultValue,
             useAccelerationsOver: null,

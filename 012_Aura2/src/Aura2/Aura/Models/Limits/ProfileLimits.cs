@@ -73,6 +73,12 @@ namespace Aura2.Aura.Models.Limits
         public ValueInfo<Boolean> DoRetractOnLayerChange { get; set; }
         public ValueInfo<Boolean> DoCoastAtEnd { get; set; }
         public ValueInfo<Boolean> DoWipeNozzle { get; set; }
+        /// <summary>
+        /// The wipe speed limits Profile.Create reads: their constant ids are not in this
+        /// repository, so these are labelled stand-ins that throw naming the entry.
+        /// </summary>
+        public ValueInfoLimit<Double> WipeSpeedPercent => throw HiddenMember.Of("ProfileLimits.WipeSpeedPercent");
+        public ValueInfo<Boolean> UseCurrentPrintSpeedForWipePercent => throw HiddenMember.Of("ProfileLimits.UseCurrentPrintSpeedForWipePercent");
         public ValueInfoLimit<Double> InfillExtensionIntoPerimeters { get; set; }
         public ValueInfoLimit<int> MinLayerTimeForSlowing { get; set; }
         public ValueInfoLimit<Double> TrimGapRatio { get; set; }
