@@ -664,7 +664,7 @@ public class Printer : ISetting
         // an Id.
         var res = new Printer(
             id: Guid.NewGuid(),
-            edition: limits.Edition.DefaultValue,
+            edition: Edition.Printer,
             isBelmetoApproved: isAprv,
 
 

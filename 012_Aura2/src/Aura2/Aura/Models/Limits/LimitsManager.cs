@@ -7,6 +7,9 @@ namespace Aura2.Aura.Models.Limits
     /// </summary>
     public class CompositeLimits
     {
+        /// <summary>The composite limits a new record takes its defaults from.</summary>
+        public static CompositeLimits Get() => new CompositeLimits();
+
         /// <summary>
         /// Every value here is read from ConstantProvider or StringTable when the object is
         /// created, so each new CompositeLimits repeats those lookups. The integer constant is cast
@@ -112,11 +115,6 @@ namespace Aura2.Aura.Models.Limits
         /// The description starts empty, so code that reads it must handle an empty string.
         /// </summary>
         public ValueInfo<string> Description { get; set; } = new((Enums.Edition)ConstantProvider.GetConstant(17), "");
-
-        /// <summary>
-        /// The limits a new composite (Composite.Create) starts from.
-        /// </summary>
-        public static CompositeLimits Get() => new CompositeLimits();
 
         // The names Composite.Create reads the limits by.
         public ValueInfo<Edition> EditionLimits => Edition;

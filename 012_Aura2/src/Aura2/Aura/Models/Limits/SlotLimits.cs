@@ -4,9 +4,7 @@ namespace Aura2.Aura.Models.Limits
 {
     public class SlotLimits
     {
-        /// <summary>
-        /// The limits every new slot starts from (Slot.Create).
-        /// </summary>
+        /// <summary>The limits every new slot starts from (Slot.Create).</summary>
         public static SlotLimits ForAll => new SlotLimits();
 
         /// <summary>
@@ -14,7 +12,7 @@ namespace Aura2.Aura.Models.Limits
         /// lowest allowed index.
         /// </summary>
         private ValueInfoLimit<int> index = new ValueInfoLimit<int>(
-            Edition.PROFESSIONAL,
+            Edition.Professional,
             (int)SettingDefaults.SlotIndexFoProfessional,
             (int)SettingDefaults.SlotIndexFoProfessional,
             (int)SettingDefaults.SlotIndexFo);
@@ -26,7 +24,7 @@ namespace Aura2.Aura.Models.Limits
 
         private ValueInfo<SlotType> type = new ValueInfo<SlotType>(
             Edition.ENTERPRISE,
-            SlotType.CLASSIC);
+            SlotType.Plastic);
         /// <summary>
         /// The record is immutable, so changing the edition or default means assigning a new
         /// instance.
@@ -36,5 +34,15 @@ namespace Aura2.Aura.Models.Limits
             get => type;
             set => type = value;
         }
+    }
+
+    /// <summary>
+    /// The slot index bounds the slot settings declare (SlotSettings.SlotIndex): the lowest index,
+    /// which is also its default, and the highest.
+    /// </summary>
+    internal static class SettingDefaults
+    {
+        public static int SlotIndexFoProfessional => Aura2.Settings.Memento.DeclaredSetting.Min<int>(typeof(Aura2.SettingsDB.Settings.SlotSettings), nameof(Aura2.SettingsDB.Settings.SlotSettings.SlotIndex));
+        public static int SlotIndexFo => Aura2.Settings.Memento.DeclaredSetting.Max<int>(typeof(Aura2.SettingsDB.Settings.SlotSettings), nameof(Aura2.SettingsDB.Settings.SlotSettings.SlotIndex));
     }
 }
