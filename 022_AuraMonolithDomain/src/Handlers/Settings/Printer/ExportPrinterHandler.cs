@@ -83,7 +83,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.Printer
             }
         }
 
-        private static string ResolveExportPath(string exportPath, Guid printerId)
+        internal static string ResolveExportPath(string exportPath, Guid printerId)
         {
             if (string.IsNullOrWhiteSpace(exportPath))
             {

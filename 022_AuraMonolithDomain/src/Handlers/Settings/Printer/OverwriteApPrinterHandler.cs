@@ -69,7 +69,7 @@ public class OverwriteApPrinterHandler : IRequestHandler<RequestOverwriteApPrint
             if (request.TargetApPrinterId is null)
             {
                 var sourceData = BuildExportData(source) with { Printer = _printerPropertiesMapper.Map(source) with { IsBelmetoApproved = true } };
-                var sourceFilePath = ResolveExportPath(request.ExportPath, source.Id);
+                var sourceFilePath = ExportPrinterHandler.ResolveExportPath(request.ExportPath, source.Id);
                 await WriteExportAsync(sourceFilePath, sourceData, cancellationToken);
                 return new BaseResponse<ExportPrinterResponse>(true, new ExportPrinterResponse(sourceFilePath, sourceData));
             }
@@ -96,7 +96,7 @@ public class OverwriteApPrinterHandler : IRequestHandler<RequestOverwriteApPrint
             await _printerPropertiesRepository.ApplyChangesAsync(target, replacement);
 
             var data = BuildExportData(target);
-            var filePath = ResolveExportPath(request.ExportPath, target.Id);
+            var filePath = ExportPrinterHandler.ResolveExportPath(request.ExportPath, target.Id);
             await WriteExportAsync(filePath, data, cancellationToken);
 
             return new BaseResponse<ExportPrinterResponse>(true, new ExportPrinterResponse(filePath, data));
@@ -136,21 +136,5 @@ public class OverwriteApPrinterHandler : IRequestHandler<RequestOverwriteApPrint
 
         var options = new JsonSerializerOptions { WriteIndented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
         await File.WriteAllTextAsync(filePath, JsonSerializer.Serialize(data, options), cancellationToken);
-    }
-
-    private static string ResolveExportPath(string exportPath, Guid id)
-    {
-        if (string.IsNullOrWhiteSpace(exportPath))
-        {
-            throw new ArgumentException("ExportPath must be provided", nameof(exportPath));
-        }
-
-        var extension = Path.GetExtension(exportPath);
-        if (string.IsNullOrEmpty(extension))
-        {
-            return Path.Combine(exportPath, $"{id}.json");
-        }
-
-        return extension.Equals(".json", StringComparison.OrdinalIgnoreCase) ? exportPath : $"{exportPath}.json";
     }
 }
