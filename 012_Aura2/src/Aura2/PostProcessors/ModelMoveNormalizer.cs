@@ -20,5 +20,24 @@ namespace Aura2.PostProcessors
                 rounded = 0;
             stringBuilder.Append(rounded.ToString("F" + decimals, CultureInfo.InvariantCulture));
         }
+
+        /// <summary>
+        /// The name the per-printer post-processors use for AppendCoordinate.
+        /// </summary>
+        public static StringBuilder AppendRounded(this StringBuilder stringBuilder, double value, int decimals)
+        {
+            AppendCoordinate(stringBuilder, value, decimals);
+            return stringBuilder;
+        }
+
+        /// <summary>
+        /// A block's target taken as it is, in scaled units.
+        /// </summary>
+        public static Geometry.ScaledPoint ToScaledPoint(this Geometry.ScaledPoint point) => point;
+
+        /// <summary>
+        /// A block's target taken as it is, in millimetres.
+        /// </summary>
+        public static Aura.Engine.Util.GeometryBasics.ModelPathPointD ToModelPathPointD(this Aura.Engine.Util.GeometryBasics.ModelPathPointD point) => point;
     }
 }

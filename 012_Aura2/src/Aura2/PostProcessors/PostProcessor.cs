@@ -719,6 +719,16 @@ public abstract class PostProcessor
 		    (long)(millimeters * 1000000m));
     }
     
+    /// <summary>
+    /// The printer state the per-printer post-processors read and update as they write.
+    /// </summary>
+    protected PrinterState CurrentSequence => _printerState;
+
+    /// <summary>
+    /// The name the per-printer post-processors use for FormatModelCoordinateMM.
+    /// </summary>
+    protected static (string Output, long Units) ToString(double value) => FormatModelCoordinateMM(value);
+
     protected virtual string GetBlockCode(ModelArcMoveD block)
     {
 	    throw new NotSupportedException(message: "ModelArcMoveD is not supported by this PostProcessor.");

@@ -5,6 +5,8 @@ using Aura2.PostProcessors.Blocks;
 using Aura2.Geometry;
 using System;
 using System.Text;
+using ExtruderMode = Aura2.Aura.Models.Enums.CoordinateMode;
+using ArcMoveDirection = Aura2.PostProcessors.Blocks.ArcMoveType;
 
 
 namespace Aura2.PostProcessors
@@ -134,114 +136,114 @@ G4 P{0}  ; wait
         {
             // The entity type is stored before the marker is chosen, so it is updated even when
             // the value is unknown and this method throws.
-            _ = CurrentSequence.SetCurrentEntityType(block.CurrentEntityType);
+            _ = CurrentSequence.SetCurrentEntityType(block.EntityType);
 
-            if(block.CurrentEntityType == EntityType.PREMELT_MODEL)
+            if(block.EntityType == EntityType.PREMELT_MODEL)
             {
                 return ";--------------PremeltModel--------------";
             }
-            else if(block.CurrentEntityType == EntityType.OUTPUT_MODEL)
+            else if(block.EntityType == EntityType.OUTPUT_MODEL)
             {
                 return ";--------------OutputModel--------------";
             }
-            else if (block.CurrentEntityType == EntityType.SUPPORT)
+            else if (block.EntityType == EntityType.SUPPORT)
             {
                 return ";--------------Support--------------";
             }
-            else if (block.CurrentEntityType == EntityType.TOUCH)
+            else if (block.EntityType == EntityType.TOUCH)
             {
                 return ";--------------Touch--------------";
             }
-            else if (block.CurrentEntityType == EntityType.BRIM_RAFT)
+            else if (block.EntityType == EntityType.BRIM_RAFT)
             {
                 return ";--------------BrimOrRaft--------------";
             }
-            else if (block.CurrentEntityType == EntityType.FILL_PAH)
+            else if (block.EntityType == EntityType.FILL_PAH)
             {
                 return ";-------------- $fill_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.CLAMPING_PAH)
+            else if (block.EntityType == EntityType.CLAMPING_PAH)
             {
                 return ";-------------- $clamping_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.PATCH_PAH)
+            else if (block.EntityType == EntityType.PATCH_PAH)
             {
                 return ";-------------- $patch_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.HALF_PATCH_PAH)
+            else if (block.EntityType == EntityType.HALF_PATCH_PAH)
             {
                 return ";-------------- $half_patch_pah --------------"; //PAH
             }
 
-            else if (block.CurrentEntityType == EntityType.AFTER_FILL_PAH)
+            else if (block.EntityType == EntityType.AFTER_FILL_PAH)
             {
                 return ";-------------- $after_fill_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.FINE_PAH)
+            else if (block.EntityType == EntityType.FINE_PAH)
             {
                 return ";-------------- $fine_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.ARCMOVE_PAH)
+            else if (block.EntityType == EntityType.ARCMOVE_PAH)
             {
                 return ";-------------- $arcmove_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.DETACH_PAH)
+            else if (block.EntityType == EntityType.DETACH_PAH)
             {
                 return ";-------------- $detach_pah --------------"; //PAH
             }
 
-            else if (block.CurrentEntityType == EntityType.CLEAR_TRANSPARENT)
+            else if (block.EntityType == EntityType.CLEAR_TRANSPARENT)
             {
                 return ";-------------- $clear_transpatent_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.MIDDLE_TRANSPARENT)
+            else if (block.EntityType == EntityType.MIDDLE_TRANSPARENT)
             {
                 return ";-------------- $middle_transparent_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.FULL_FILL_PAH)
+            else if (block.EntityType == EntityType.FULL_FILL_PAH)
             {
                 return ";-------------- $full_fill_pah --------------"; //PAH
             }
-            else if (block.CurrentEntityType == EntityType.FILL_CIP)
+            else if (block.EntityType == EntityType.FILL_CIP)
             {
                 return ";-------------- $fill_cip --------------"; //CIP
             }
-            else if (block.CurrentEntityType == EntityType.CLAMPING_CIP)
+            else if (block.EntityType == EntityType.CLAMPING_CIP)
             {
                 return ";-------------- $clamping_cip --------------"; //CIP
             }
-            else if (block.CurrentEntityType == EntityType.PATCH_CIP)
+            else if (block.EntityType == EntityType.PATCH_CIP)
             {
                 return ";-------------- $patch_cip --------------"; //CIP
             }
-            else if (block.CurrentEntityType == EntityType.HALF_PATCH_CIP)
+            else if (block.EntityType == EntityType.HALF_PATCH_CIP)
             {
                 return ";-------------- $half_patch_cip --------------"; //CIP
             }
 
-            else if (block.CurrentEntityType == EntityType.AFTER_FILL_CIP)
+            else if (block.EntityType == EntityType.AFTER_FILL_CIP)
             {
                 return ";-------------- $after_fill_cip --------------"; //CIP
             }
-            else if (block.CurrentEntityType == EntityType.FINE_CIP)
+            else if (block.EntityType == EntityType.FINE_CIP)
             {
                 return ";-------------- $fine_cip --------------"; //CIP
             }
-            else if (block.CurrentEntityType == EntityType.ARCMOVE_CIP)
+            else if (block.EntityType == EntityType.ARCMOVE_CIP)
             {
                 return ";-------------- $arcmove_cip --------------"; //CIP
             }
-            else if (block.CurrentEntityType == EntityType.DETACH_CIP)
+            else if (block.EntityType == EntityType.DETACH_CIP)
             {
                 return ";-------------- $detach_cip --------------"; //CIP
             }
 
-            else if (block.CurrentEntityType == EntityType.CLEAR_TRANSPARENT_CIP)
+            else if (block.EntityType == EntityType.CLEAR_TRANSPARENT_CIP)
             {
                 // The CIP transparent types write the same marker text as their PAH counterparts.
                 return ";-------------- $clear_transpatent_pah --------------"; //CIP
             }
-            else if (block.CurrentEntityType == EntityType.MIDDLE_TRANSPARENT_CIP)
+            else if (block.EntityType == EntityType.MIDDLE_TRANSPARENT_CIP)
             {
                 return ";-------------- $middle_transparent_pah --------------"; //CIP
             }
@@ -262,7 +264,7 @@ G4 P{0}  ; wait
 
             // Extrude always writes the feed rate, unlike the move blocks, and stores the speed
             // without checking whether it changed.
-            sb.Append($"G1 F{(int)(block.CurrentSlotSpeedMM_ms * 60 * 1000)}");
+            sb.Append($"G1 F{(int)Math.Round(block.CurrentSlotSpeedMM_ms * 60 * 1000)}");
             CurrentSequence.SetSlotCurrentSpeed(block.CurrentSlotSpeedMM_ms);
             // Both feeders' totals are updated here, with no extrusion multiplier, before the
             // length words are written.
@@ -512,7 +514,7 @@ G28 ;9
                 sb.Append("F");
                 // Speed is kept in mm per ms; times 60 and 1000 gives mm per minute for F. For
                 // example 0.05 mm/ms gives F3000.
-                sb.AppendRounded((int)(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
+                sb.AppendRounded((int)Math.Round(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
                 sb.Append(" ");
             }
 
@@ -613,7 +615,7 @@ G28 ;9
             if (speedChanged)
             {
                 sb.Append("F");
-                sb.AppendRounded((int)(block.CurrentSlotSpeedMM_ms * 60 * 1000), d_digits);
+                sb.AppendRounded((int)Math.Round(block.CurrentSlotSpeedMM_ms * 60 * 1000), d_digits);
                 sb.Append(" ");
             }
 
@@ -712,7 +714,7 @@ G28 ;9
             if (speedChanged)
             {
                 sb.Append("F");
-                sb.AppendRounded((int)(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
+                sb.AppendRounded((int)Math.Round(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
                 sb.Append(" ");
             }
 
@@ -797,7 +799,7 @@ G28 ;9
             if (speedChanged)
             {
                 sb.Append("F");
-                sb.AppendRounded((int)(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
+                sb.AppendRounded((int)Math.Round(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
                 sb.Append(" ");
             }
 
@@ -998,7 +1000,7 @@ G28 ;9
             }
 
             sb.Append("F");
-            sb.AppendRounded((int)(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
+            sb.AppendRounded((int)Math.Round(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
             sb.Append(" ");
 
             CurrentSequence.SetCurrentPosition(new ScaledPoint(intDeltaX, intDeltaY, intDeltaZ));
@@ -1048,7 +1050,7 @@ G28 ;9
             }
 
             sb.Append("F");
-            sb.AppendRounded((int)(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
+            sb.AppendRounded((int)Math.Round(block.CurrentSlotSpeedMM_ms * 60 * 1000), digits);
             sb.Append(" ");
 
             CurrentSequence.SetCurrentPosition(new ScaledPoint(intDeltaX, intDeltaY, intDeltaZ));

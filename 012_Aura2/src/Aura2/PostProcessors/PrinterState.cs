@@ -215,6 +215,35 @@ public class PrinterState
         Jerk = jerk;
     }
 
+    // The names the per-printer post-processors use for the state above. Speeds there are in mm
+    // per ms; the state keeps mm/s.
+    public int CurrentExtruding => CurrentSlot;
+    public ScaledPoint CurrentPosition() => Position;
+    public void SetCurrentPosition(ScaledPoint point) => UpdatePosition(point);
+    public double CurrentSlotSpeed_ms => Speed / 1000.0;
+    public void SetSlotCurrentSpeed(double speedMMPerMS) => UpdateSpeed(speedMMPerMS * 1000.0);
+    public CoordinateMode ExtruderMode => ExtruderCoordinateMode;
+    public void SetExtruderMode(CoordinateMode mode) => ExtruderCoordinateMode = mode;
+
+    /// <summary>
+    /// Factor every written extrusion length is multiplied by.
+    /// </summary>
+    public double ExtrusionMultiplier { get; set; } = 1.0;
+
+    public SlotData GetSlotData(int slotIndex) => GetSlotById(slotIndex);
+    public FanData GetFanData(int fanIndex) => GetFanById(fanIndex);
+
+    /// <summary>
+    /// Gives the entity type that was current before.
+    /// </summary>
+    public EntityType SetCurrentEntityType(EntityType entityType)
+    {
+        CurrentEntityType = entityType;
+        return PreviousEntityType;
+    }
+
+    public void SetExtruderTemperature(int temperature) => GetSlotById(CurrentSlot).UpdateTemperature(temperature);
+
     /// <summary>
     /// Exposes the class name as a constant string without reflection.
     /// </summary>

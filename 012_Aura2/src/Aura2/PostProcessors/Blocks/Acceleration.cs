@@ -9,6 +9,7 @@ public class Acceleration : PPBlock
     /// Arm acceleration to command, stored as given with no range check.
     /// </summary>
     public int Value { get; }
+    public int Acceleration_MMpSS => Value;
 
     public Acceleration(int value)
     {

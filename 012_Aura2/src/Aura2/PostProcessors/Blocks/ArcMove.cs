@@ -16,6 +16,15 @@ public class ArcMove : PPBlock, IPlannerBlock, ISplitBlock
     public virtual double RequiredSpeed { get; protected set; }
     public virtual double ExtrusionDeltaPlastic { get; protected set; }
     public virtual double ExtrusionDeltaFiber { get; protected set; }
+    // The names the post-processors use: the arc ends at IntermediatePoint, and the ramp from
+    // RampStartPoint to RampTargetPoint is the offset of the centre from the start.
+    public ArcMoveType ArcMoveDirection => MoveType;
+    public double CurrentSlotSpeedMM_ms => RequiredSpeed / 1000.0;
+    public double FirstSlotExtrusionMM => ExtrusionDeltaPlastic;
+    public double SecondSlotExtrusionMM => ExtrusionDeltaFiber;
+    public ScaledPoint IntermediatePoint => EndPoint;
+    public ScaledPoint RampStartPoint => StartPoint;
+    public ScaledPoint RampTargetPoint => CenterPoint;
     public virtual double LineWidthMM { get; }
     public virtual double EntityLineHeightMM { get; }
 

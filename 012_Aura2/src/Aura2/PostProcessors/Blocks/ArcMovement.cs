@@ -18,7 +18,10 @@ namespace Aura2.PostProcessors.Blocks
     public enum ArcMoveType
     {
         G2_Clockwise,
-        G3_CounterClockwise
+        G3_CounterClockwise,
+        // The names the post-processors use.
+        CW = G2_Clockwise,
+        CCW = G3_CounterClockwise
     }
     /// <summary>
     /// Unknown is the zero default, so an unset direction reads as unknown.

@@ -9,6 +9,10 @@ public class ChamberHeatupFast : PPBlock
     /// Target temperature for the chamber picked by ChamberIndex, used at full heating rate.
     /// </summary>
     public int Temperature { get; }
+    /// <summary>
+    /// Tolerance in degrees for the wait on all heaters after the chamber; no producer sets it yet.
+    /// </summary>
+    public int ThresholdOffsetTemperature { get; init; }
     public int ChamberIndex { get; }
 
     public ChamberHeatupFast(int temperature, int index)

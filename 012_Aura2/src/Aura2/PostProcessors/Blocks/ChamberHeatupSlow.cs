@@ -13,6 +13,14 @@ namespace Aura2.PostProcessors.Blocks
         private readonly double _chamberHeatupSpeed;
 
         public virtual int Temperature { get => _temperature; }
+        /// <summary>
+        /// Tolerance in degrees for the wait on all heaters; no producer sets it yet.
+        /// </summary>
+        public int ThresholdOffsetTemperature { get; init; }
+        /// <summary>
+        /// Circulation fan speed while the chamber heats; no producer sets it yet.
+        /// </summary>
+        public int ExhaustFanSpeedPercent { get; init; }
         public int ChamberIndex { get => _index; }
         public virtual int PreviousTemperature { get => _previousTemperature; }
         public virtual double ChamberHeatupSpeed { get => _chamberHeatupSpeed; }

@@ -42,6 +42,18 @@ namespace Aura2.PostProcessors.Blocks
         /// Leaves both slot indices at 0, the force flag false and the feeder type at its default
         /// value.
         /// </summary>
+        public FeederType FeederType => CurrentFeederType;
+
+        /// <summary>
+        /// Temperature the new slot is heated to; set by the builder when it knows it.
+        /// </summary>
+        public int Temperature { get; init; }
+
+        /// <summary>
+        /// When set, the post-processor sets the temperature without waiting for it.
+        /// </summary>
+        public bool IsPower { get; init; }
+
         protected ChangeExtruder()
         {
 

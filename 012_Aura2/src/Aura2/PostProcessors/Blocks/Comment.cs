@@ -10,6 +10,7 @@ namespace Aura2.PostProcessors.Blocks
     private readonly List<string> _text;
 
     public List<string> Text { get => _text; }
+    public List<string> Comments => Text;
 
     public Comment(List<string> text)
     {

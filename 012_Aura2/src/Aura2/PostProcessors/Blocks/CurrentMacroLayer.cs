@@ -9,6 +9,7 @@ namespace Aura2.PostProcessors.Blocks
     private readonly float _layerHeight;
 
     public int MacroLayerNumber => _macroLayerNumber;
+    public int MacroLayer => MacroLayerNumber;
 
     public float LayerHeight => _layerHeight;
 

@@ -10,6 +10,7 @@ namespace Aura2.PostProcessors.Blocks
     private readonly double _timeAmount;
 
     public virtual double TimeAmount => _timeAmount;
+    public double DelayTime => TimeAmount;
 
     protected Delay() { }
 

@@ -17,6 +17,9 @@ namespace Aura2.PostProcessors.Blocks
     public virtual double ExtrusionDeltaFiber => _extrusionDeltaFiber;
 
     public virtual int Speed => _speed;
+    public double CurrentSlotSpeedMM_ms => Speed / 1000.0;
+    public double FirstSlotExtrusionMM => ExtrusionDeltaPlastic;
+    public double SecondSlotExtrusionMM => ExtrusionDeltaFiber;
 
     protected Extrude() { }
 

@@ -9,6 +9,8 @@ namespace Aura2.PostProcessors.Blocks
     private int _fanIndex;
 
     public int FanSpeedPercent => _fanSpeedPercent;
+    public int LaserIntensityPercentage => FanSpeedPercent;
+    public int SlotIndex => FanIndex;
 
     public int FanIndex { get => _fanIndex; protected set => _fanIndex = value; }
 

@@ -11,6 +11,7 @@ namespace Aura2.PostProcessors.Blocks
     private Segment _toHome;
 
     public Segment ToHome { get => _toHome; private set => _toHome = value; }
+    public ScaledPoint Axes => ToHome.End;
 
     public Home(ScaledPoint pStart, double homeXPosition, double homeYPosition, double homeZPosition)
     {

@@ -7,6 +7,7 @@ namespace Aura2.PostProcessors.Blocks
   {
     private readonly int _value;
     public int Value => _value;
+    public int X_Jerk_mms => Value;
 
     public Jerk(int value)
     {

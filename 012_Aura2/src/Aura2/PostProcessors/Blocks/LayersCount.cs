@@ -7,6 +7,7 @@ namespace Aura2.PostProcessors.Blocks
   {
     private readonly int _layerCount;
     public int Count => _layerCount;
+    public int LayersCount_ => Count;
 
     public LayersCount(int count)
     {

@@ -62,6 +62,15 @@ namespace Aura2.PostProcessors.Blocks
         /// Gets the fiber extrusion delta for this movement in mm³.
         /// </summary>
         public virtual double ExtrusionDeltaFiber { get => _extrusionDeltaFiber; protected set => _extrusionDeltaFiber = value; }
+        // The names the post-processors use: the arc ends at IntermediatePoint, and the ramp from
+        // RampStartPoint to RampTargetPoint is the offset of the centre from the start.
+        public ArcMoveType ArcMoveDirection => MoveType;
+        public double CurrentSlotSpeedMM_ms => RequiredSpeed / 1000.0;
+        public double FirstSlotExtrusionMM => ExtrusionDeltaPlastic;
+        public double SecondSlotExtrusionMM => ExtrusionDeltaFiber;
+        public ModelPathPointD IntermediatePoint => EndPoint;
+        public ModelPathPointD RampStartPoint => StartPoint;
+        public ModelPathPointD RampTargetPoint => CenterPoint;
 
         /// <summary>
         /// Gets the line width in mm for the current movement.

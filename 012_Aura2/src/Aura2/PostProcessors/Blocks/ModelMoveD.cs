@@ -46,6 +46,12 @@ namespace Aura2.PostProcessors.Blocks
         /// Gets the fiber extrusion delta for this movement in mm³.
         /// </summary>
         public double ExtrusionDeltaFiber { get => _extrusionDeltaFiber; private set => _extrusionDeltaFiber = value; }
+        // The names the post-processors use: speed in mm per ms, the plastic (first) and fiber
+        // (second) feeder lengths, and where the move ends.
+        public double CurrentSlotSpeedMM_ms => RequiredSpeed / 1000.0;
+        public double FirstSlotExtrusionMM => ExtrusionDeltaPlastic;
+        public double SecondSlotExtrusionMM => ExtrusionDeltaFiber;
+        public ModelPathPointD TargetPosition => Segment.EndPoint;
 
         /// <summary>
         /// Gets the line width in mm for the current movement.

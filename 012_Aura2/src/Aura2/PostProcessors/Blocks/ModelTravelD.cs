@@ -36,6 +36,12 @@ namespace Aura2.PostProcessors.Blocks
         /// Gets the required speed for this travel movement in mm/s.
         /// </summary>
         public double RequiredSpeed => _requiredSpeed;
+        public double CurrentSlotSpeedMM_ms => RequiredSpeed / 1000.0;
+        public ModelPathPointD TargetPosition => Segment.EndPoint;
+        /// <summary>
+        /// A travel never extrudes, so it is written as a rapid move.
+        /// </summary>
+        public bool ExtrudingTravel => false;
 
         /// <summary>
         /// Gets or sets whether linear interpolation should be used when applying smoothing

@@ -35,6 +35,12 @@ namespace Aura2.PostProcessors.Blocks
         public virtual double ExtrusionDeltaPlastic { get => _extrusionDeltaPlastic; protected set => _extrusionDeltaPlastic = value; }
 
         public virtual double ExtrusionDeltaFiber { get => _extrusionDeltaFiber; protected set => _extrusionDeltaFiber = value; }
+        // The names the post-processors use: speed in mm per ms, the plastic (first) and fiber
+        // (second) feeder lengths, and where the move ends.
+        public double CurrentSlotSpeedMM_ms => RequiredSpeed / 1000.0;
+        public double FirstSlotExtrusionMM => ExtrusionDeltaPlastic;
+        public double SecondSlotExtrusionMM => ExtrusionDeltaFiber;
+        public ScaledPoint TargetPosition => Segment.End;
 
         /// <summary>
         /// Gets the line width in mm for the current movement.

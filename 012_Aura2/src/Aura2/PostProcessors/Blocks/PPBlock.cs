@@ -131,6 +131,8 @@ namespace Aura2.PostProcessors.Blocks
         /// </summary>
         public virtual double RetractDelta => _retractDelta;
         public virtual int Speed => _speed;
+        public double RetractLength => RetractDelta;
+        public double CurrentSlotSpeedMM_ms => Speed / 1000.0;
 
         protected Retract() { }
 
@@ -171,6 +173,7 @@ namespace Aura2.PostProcessors.Blocks
     {
         private Aura.Models.Enums.CoordinateMode _mode;
         public Aura.Models.Enums.CoordinateMode Mode { get => _mode; protected set => _mode = value; }
+        public Aura.Models.Enums.CoordinateMode ExtruderMode => Mode;
 
         public SetExtruderMode(Aura.Models.Enums.CoordinateMode mode)
         {
@@ -189,6 +192,7 @@ namespace Aura2.PostProcessors.Blocks
     {
         private readonly double _polygonLength;
         public double PolygonLength => _polygonLength;
+        public double PolygonReinforcementThreshold => PolygonLength;
 
         public StartReinforcedPolygon(double polygonLength)
         {
@@ -237,6 +241,12 @@ namespace Aura2.PostProcessors.Blocks
         public virtual Aura.Engine.Util.GeometryBasics.Segment Segment => _segment;
         private readonly double _requiredSpeed;
         public virtual double RequiredSpeed => _requiredSpeed;
+        public double CurrentSlotSpeedMM_ms => RequiredSpeed / 1000.0;
+        public ScaledPoint TargetPosition => Segment.End;
+        /// <summary>
+        /// A travel never extrudes, so it is written as a rapid move.
+        /// </summary>
+        public bool ExtrudingTravel => false;
 
         /// <summary>
         /// Gets the estimated time in seconds required to complete the travel, based on the current speed and moving distance

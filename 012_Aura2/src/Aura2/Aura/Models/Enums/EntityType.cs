@@ -74,7 +74,36 @@ namespace Aura2.Aura.Models.Enums
         WipeTower = WIPE_TOWER,
         OverhangInfillFibers = OVERHANG_MICRO_INFILL,
         OverhangInfillFibersSolid = OVERHANG_SOLID_INFILL,
-        FiberPreparation = FIBER_PREPARATION
+        FiberPreparation = FIBER_PREPARATION,
+
+        // The section kinds PostProcessorMarlin writes markers for. Nothing in the engine makes them;
+        // they sit above every flag (bit 31 set) and are told apart by the low bits.
+        PREMELT_MODEL = unchecked((int)0x80000000) | 1,
+        OUTPUT_MODEL = unchecked((int)0x80000000) | 2,
+        SUPPORT = unchecked((int)0x80000000) | 3,
+        TOUCH = unchecked((int)0x80000000) | 4,
+        BRIM_RAFT = unchecked((int)0x80000000) | 5,
+        FILL_PAH = unchecked((int)0x80000000) | 6,
+        CLAMPING_PAH = unchecked((int)0x80000000) | 7,
+        PATCH_PAH = unchecked((int)0x80000000) | 8,
+        HALF_PATCH_PAH = unchecked((int)0x80000000) | 9,
+        AFTER_FILL_PAH = unchecked((int)0x80000000) | 10,
+        FINE_PAH = unchecked((int)0x80000000) | 11,
+        ARCMOVE_PAH = unchecked((int)0x80000000) | 12,
+        DETACH_PAH = unchecked((int)0x80000000) | 13,
+        CLEAR_TRANSPARENT = unchecked((int)0x80000000) | 14,
+        MIDDLE_TRANSPARENT = unchecked((int)0x80000000) | 15,
+        FULL_FILL_PAH = unchecked((int)0x80000000) | 16,
+        FILL_CIP = unchecked((int)0x80000000) | 17,
+        CLAMPING_CIP = unchecked((int)0x80000000) | 18,
+        PATCH_CIP = unchecked((int)0x80000000) | 19,
+        HALF_PATCH_CIP = unchecked((int)0x80000000) | 20,
+        AFTER_FILL_CIP = unchecked((int)0x80000000) | 21,
+        FINE_CIP = unchecked((int)0x80000000) | 22,
+        ARCMOVE_CIP = unchecked((int)0x80000000) | 23,
+        DETACH_CIP = unchecked((int)0x80000000) | 24,
+        CLEAR_TRANSPARENT_CIP = unchecked((int)0x80000000) | 25,
+        MIDDLE_TRANSPARENT_CIP = unchecked((int)0x80000000) | 26
     }
 
 

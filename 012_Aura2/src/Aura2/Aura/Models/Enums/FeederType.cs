@@ -9,6 +9,9 @@ namespace Aura2.Aura.Models.Enums
         FIBER,       // 1 - экструдер для непрерывного волокна
         // The names SlotData uses for the same feeders.
         Plastic = PLASTIC,
-        Fiber = FIBER
+        Fiber = FIBER,
+        // The names the post-processors use: the first and second feeder of a slot.
+        FEEDER_TYPE_FIRST = PLASTIC,
+        FEEDER_TYPE_SECOND = FIBER
     }
 }

@@ -9,6 +9,9 @@ namespace Aura2.Aura.Models.Enums
         COMPOSITE,       // 1 - экструдер для непрерывного волокна
         // The names SlotData and its callers use for the same slot kinds.
         Plastic = PLASTIC,
-        Composite = COMPOSITE
+        Composite = COMPOSITE,
+        // The names the post-processors use: one feeder or two.
+        SINGLE = PLASTIC,
+        DUAL = COMPOSITE
     }
 }

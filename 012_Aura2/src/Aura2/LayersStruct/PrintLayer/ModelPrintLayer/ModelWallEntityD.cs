@@ -381,6 +381,23 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
         return false;
     }
 
+    /// <summary>
+    /// Orders the outer and inner walls into one print sequence from lastPoint, gives each its
+    /// role, moves the seams onto the markers and returns the print time of the walls.
+    /// </summary>
+    public double Prepare(IModelPathPolygonEmitterD builder, ref ModelPathPointD lastPoint, CancellationToken cancellationToken = default)
+    {
+        cancellationToken.ThrowIfCancellationRequested();
+        _preparedPolygons = _preparation.OptimizeWithNesting(Outers.Concat(Inners), ref lastPoint, NominalWidthMM);
+        _preparedRoles.Clear();
+        _preparedRoles.AddRange(_preparedPolygons.Select(GetPolygonRole));
+        if (builder.MarkerPartDatas is { Count: > 0 } markers)
+        {
+            ApplyMarkers(markers);
+        }
+        return _calculateTotalLengthRandomized(builder);
+    }
+
     public ModelPathPointD GetClosestStartPoint(ModelPathPointD lastPoint, CancellationToken cancellationToken = default)
     {
         cancellationToken.ThrowIfCancellationRequested();

@@ -33,4 +33,10 @@ public class FanData
     {
         PowerPercent = percent;
     }
+
+    // The names the post-processors use: the speed on the 0 to 255 scale of the fan command, and
+    // the fan's channel.
+    public void SetFanSpeed(int speed) => UpdateFanPercent(speed * 100 / 255);
+    public int FanChannel => Index;
+    public int FanChannelLocation => 0;
 }

@@ -180,6 +180,23 @@ public class SlotData
     /// Virtual, so subclasses can act on a temperature change. The value is stored with no range
     /// check.
     /// </summary>
+    // The names the post-processors use for the members above.
+    public int SlotIndex => Index;
+    public SlotSlicingType SlotSlicing => SlicingType;
+    public double XYAxesModelTranslationXmm => OffsetX;
+    public double XYAxesModelTranslationYmm => OffsetY;
+    public double XYAxesModelTranslationZmm => OffsetZ;
+
+    /// <summary>
+    /// Plastic (First) and fiber (Second) extruded since the last reset, as an absolute E axis reads.
+    /// </summary>
+    public (double First, double Second) ExtrudedLength => (Consumption.ExtrusionAmountPlastic, Consumption.ExtrusionAmountFiber);
+
+    public void AddFirstExtrusion(double deltaMM, double multiplier = 1) => UpdatePlasticExtrusion(deltaMM * multiplier);
+    public void AddSecondExtrusion(double deltaMM, double multiplier = 1) => UpdateFiberExtrusion(deltaMM * multiplier);
+    public void ResetFirstExtrusion() => ResetPlasticExtrusion();
+    public void ResetSecondExtrusion() => ResetFiberExtrusion();
+
     public virtual void UpdateTemperature(int temperature)
     {
         Temperature = temperature;

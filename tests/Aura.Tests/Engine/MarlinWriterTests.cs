@@ -1,0 +1,39 @@
+using Aura2.Aura.Models.Entities.PrintData;
+using Aura2.Aura.Models.Enums;
+using Aura2.Geometry;
+using Aura2.PostProcessors;
+using Aura2.PostProcessors.Blocks;
+
+namespace Aura.Tests.Engine;
+
+public class MarlinWriterTests
+{
+    private static (string Code, SlotData Slot) Write(params PPBlock[] blocks)
+    {
+        var slot = new SlotData(0, SlotSlicingType.Plastic, 0, 0, 0);
+        var state = new PrinterState(new List<SlotData> { slot }, new List<FanData>());
+        var (code, _, _) = new PostProcessorMarlin().GetCode(blocks.ToList(), state, 0);
+        return (code, slot);
+    }
+
+    [Fact]
+    public void A_move_writes_the_changed_axes_the_absolute_length_and_the_feed_rate_once()
+    {
+        var (code, slot) = Write(
+            new Move(new ScaledPoint(0, 0, 0), new ScaledPoint(10000, 5000, 200), 30, 0.5, 0),
+            new Move(new ScaledPoint(10000, 5000, 200), new ScaledPoint(20000, 5000, 200), 30, 0.25, 0));
+
+        Assert.Contains("G1 X10.000 Y5.000 Z0.200 E0.500 F1800.000 ", code);
+        Assert.Contains("G1 X20.000 E0.750 ", code);
+        Assert.Equal(0.75, slot.Consumption.TotalAmountPlastic, 6);
+    }
+
+    [Fact]
+    public void A_retract_writes_a_negative_length_and_a_short_one_nothing()
+    {
+        var (code, _) = Write(new SetExtruderMode(CoordinateMode.RELATIVE), new Retract(0, 1.5, 40), new Retract(0, 0.0001, 40));
+
+        Assert.Contains("G0 F2400.000 E-1.500 \nG92 E0", code);
+        Assert.Equal(2, code.Split("G92").Length);
+    }
+}
