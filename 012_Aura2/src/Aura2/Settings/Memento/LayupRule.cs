@@ -11,7 +11,7 @@ using Aura2.Aura.Models.Enums;
 
 namespace Aura2.Settings.Memento
 {
-	public class LayupRule : ILayupRule, INotifyPropertyChanged
+	public partial class LayupRule : ILayupRule, INotifyPropertyChanged
 	{
 		private string angleList;
 

@@ -8,7 +8,7 @@ namespace Aura2.SettingsDB.Factory
     /// Builds mask rules only from stored table rows; every other overload throws, so rules cannot
     /// be created fresh or copied through this factory.
     /// </summary>
-    public class MaskRuleFactory : ISettingsFactory<MaskRule>
+    public partial class MaskRuleFactory : ISettingsFactory<MaskRule>
     {
         public MaskRule CreateSettings(bool isTemp)
         {
