@@ -100,4 +100,20 @@ public class SessionSettingsTests
         Assert.Equal(("PLA", 1.05, 210), (material.Name, material.ExtrusionMultiplierP, material.TemperaturePrint));
         Assert.Equal((1750, 300, 200, 500), (material.FilamentDiameterUM, material.FirstLayersHeightUM, material.ZHopPUM, material.WipeNozzleLengthUM));
     }
+
+    [Fact]
+    public void Layup_rule_memento_takes_the_stored_layup_rules_declared_defaults_and_replaces_out_of_range_values()
+    {
+        var rule = new Aura2.Settings.Memento.LayupRule(LayupsNull.Instance);
+
+        Assert.Equal((false, 1, 30, FiberInfillType.CELLULAR_ISOGRID, "0/60/-60"),
+            (rule.TrueUseLayupRules, rule.TrueInset0Count, rule.TrueRombicGridDensity, rule.TrueFiberInfillType, rule.AngleList));
+
+        rule.Inset0Count = 4;
+        rule.RombicGridDensity = 95;
+        var copy = (Aura2.Settings.Memento.LayupRule)JsonConvert.DeserializeObject<Aura2.Settings.Memento.LayupRule>(JsonConvert.SerializeObject(rule))!.Clone();
+
+        Assert.Equal((4, 30), (copy.TrueInset0Count, copy.TrueRombicGridDensity));
+        Assert.Equal(rule, copy);
+    }
 }

@@ -71,16 +71,16 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
 
     /// <summary>
     /// Resolves null to the default and resets values outside [MinValue, MaxValue] to the default.
-    /// The limits and default here are read from MachineSettings.WallLoops.
+    /// The limits and default here are read from MachineSettings.InfillSTopLayerCount.
     /// </summary>
     private bool TryInfillSTopLayerCount(int? value, out int trueValue)
     {
-        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.WallLoops.DefaultValue;
+        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
 
-        if (trueValue < (int)MachineSettingsFactory.MachineSettings.WallLoops.MinValue
-            || trueValue > (int)MachineSettingsFactory.MachineSettings.WallLoops.MaxValue)
+        if (trueValue < (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.MinValue
+            || trueValue > (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.MaxValue)
         {
-            trueValue = (int)MachineSettingsFactory.MachineSettings.WallLoops.DefaultValue;
+            trueValue = (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
         }
 
         // A true result means "no change needed", not "valid input".
@@ -90,13 +90,13 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     private bool TryInfillSBottomLayerCount(int? value, out int trueValue)
     {
         // The limits and default for the bottom count are read from
-        // MachineSettings.InfillSTopLayerCount.
-        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
+        // MachineSettings.InfillSBottomLayerCount.
+        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
 
-        if (trueValue < (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.MinValue
-            || trueValue > (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.MaxValue)
+        if (trueValue < (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.MinValue
+            || trueValue > (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.MaxValue)
         {
-            trueValue = (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
+            trueValue = (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
         }
 
         return InfillSBottomLayerCount == trueValue;
@@ -487,8 +487,8 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     /// </summary>
     public void SetDefault()
     {
-        InfillSTopLayerCount = (int)MachineSettingsFactory.MachineSettings.WallLoops.DefaultValue;
-        InfillSBottomLayerCount = (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
+        InfillSTopLayerCount = (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
+        InfillSBottomLayerCount = (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
         GenerateSupport = (bool)MachineSettingsFactory.MachineSettings.GenerateSupport.DefaultValue;
         GenerateSkirt = (bool)MachineSettingsFactory.MachineSettings.GenerateSkirt.DefaultValue;
         GenerateWipeTower = (bool)MachineSettingsFactory.MachineSettings.GenerateWipeTower.DefaultValue;
