@@ -3,7 +3,6 @@ using Aura2.Aura.Models.Enums;
 using Aura2.Geometry;
 using System.Collections.Generic;
 
-using FastBoolean = Aura2.Geometry.FastBoolean;
 
 #nullable enable
 

@@ -65,6 +65,66 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         }
 
         /// <summary>
+        /// The printed loop of the area (Middle under the names the trees use).
+        /// </summary>
+        public List<Segment> Segments
+        {
+            readonly get => middle;
+            set => middle = value;
+        }
+
+        public List<Segment> Polygon
+        {
+            readonly get => middle;
+            set => middle = value;
+        }
+
+        /// <summary>
+        /// The length of the printed loop in microns, which the trees compare with the minimum
+        /// perimeter length.
+        /// </summary>
+        public readonly long Area => middle.GetPolygonLength();
+
+        public readonly List<ScaledPoint> GetOuter() => outer;
+
+        public void SetOuter(List<ScaledPoint> value) => outer = value;
+
+        public readonly List<List<ScaledPoint>> GetInners() => inners;
+
+        public void SetInners(List<List<ScaledPoint>> value) => inners = value;
+
+        public readonly PolygonHelper.ClockWise GetClockwise() => orientation;
+
+        public void SetClockwise(PolygonHelper.ClockWise value) => orientation = value;
+
+        /// <summary>
+        /// The path becomes the printed loop, and its points the only inner contour.
+        /// </summary>
+        public void ReplaceInners(List<Segment> path)
+        {
+            middle = path;
+            inners = new List<List<ScaledPoint>> { path.Select(s => s.Start).ToList() };
+        }
+
+        /// <summary>
+        /// The outer loop followed by the inner ones, as they stand.
+        /// </summary>
+        public readonly List<List<ScaledPoint>> ToPolygons()
+        {
+            var list = new List<List<ScaledPoint>>();
+            if (outer != null)
+                list.Add(outer);
+            if (inners != null)
+                list.AddRange(inners);
+            return list;
+        }
+
+        /// <summary>
+        /// The region of the area as islands.
+        /// </summary>
+        public readonly List<List<List<ScaledPoint>>> GetInner() => ToPolygons().GetIslands();
+
+        /// <summary>
         /// Makes the outer loop CCW and the holes CW, then returns the first result of Bfc.
         /// </summary>
         public List<List<ScaledPoint>> GetArea()

@@ -37,6 +37,18 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public List<Segment> Tail { get => tail; set => tail = value; }
         public List<List<ScaledPoint>> AcceptedClosedLoopCoverage { get => acceptedClosedLoopCoverage; set => acceptedClosedLoopCoverage = value; }
         public List<List<List<ScaledPoint>>> PhysicalCoverage { get => physicalCoverage; set => physicalCoverage = value; }
+
+        /// <summary>
+        /// The fiber's path under the names the inset code uses.
+        /// </summary>
+        public List<Segment> Segments1 { get => polygon; set => polygon = value; }
+        public List<Segment> Polygon1 { get => polygon; set => polygon = value; }
+        public List<List<ScaledPoint>> Coverage { get => acceptedClosedLoopCoverage; set => acceptedClosedLoopCoverage = value; }
+
+        public static PolygonFiber Create(List<Segment> polygon, List<Segment> tail,
+            List<List<ScaledPoint>> acceptedClosedLoopCoverage = null,
+            List<List<List<ScaledPoint>>> physicalCoverage = null)
+            => new PolygonFiber(polygon, tail, acceptedClosedLoopCoverage, physicalCoverage);
     }
 
 

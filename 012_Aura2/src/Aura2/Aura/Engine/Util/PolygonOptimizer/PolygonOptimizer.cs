@@ -160,6 +160,38 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
 
         #region path edits
         /// <summary>
+        /// Drops the joined fiber paths that cannot be printed: those without loops and, when the
+        /// minimum is evaluated on the joined path, those shorter than the extended cut length the
+        /// fiber needs before it is cut. Each kept path's loops are started at the seam-hiding
+        /// entry, one after the other.
+        /// </summary>
+        public void OptimizePolygonPath(ref List<TreeBuilder.PolygonPath> paths, int layerIndex, bool evaluateMinimumOnJoinedPath,
+            long absoluteZUM, int lengthOfCutExtended, List<MarkerPartData> markerPartDatas, SettingsDB.Models.SessionSet sessionSet,
+            bool isHole, List<List<ScaledPoint>> boundaryIsland)
+        {
+            if (paths == null)
+            {
+                paths = new List<TreeBuilder.PolygonPath>();
+                return;
+            }
+            paths = paths.Where(p => p != null && p.Nodes.Count > 0
+                                     && (!evaluateMinimumOnJoinedPath || p.Length >= lengthOfCutExtended)).ToList();
+            foreach (var path in paths)
+            {
+                foreach (var node in path.Nodes)
+                {
+                    var area = node.InnerArea;
+                    var polygon = area.Polygon;
+                    if (polygon == null || polygon.Count == 0)
+                        continue;
+                    OptimizePolygonInPlace(ref polygon, 0);
+                    area.Polygon = polygon;
+                    node.InnerArea = area;
+                }
+            }
+        }
+
+        /// <summary>
         /// Drops the paths shorter than minLength.
         /// </summary>
         public List<List<Segment>> PolygonRemove(List<List<Segment>> paths, double minLength)

@@ -27,6 +27,28 @@ public class FiberContourTree
         DepthNodes[depth].Add(node);
     }
 
+    /// <summary>
+    /// The nodes level by level, the root's level first (index 0 holds depth 1).
+    /// </summary>
+    public List<List<ITreeNode>> Nodes => DepthNodes.OrderBy(e => e.Key).Select(e => e.Value).ToList();
+
+    /// <summary>
+    /// Adds the node on the level counted from the root at 0, that is at depth level + 1.
+    /// </summary>
+    public void AddNodeOnLevel(TreeNode node, int level)
+    {
+        AddNodeToDepth(node, level + 1);
+    }
+
+    /// <summary>
+    /// The joined paths and the leaves too short to get one, with the minimum perimeter length as
+    /// the cut-off.
+    /// </summary>
+    public (List<PolygonPath> Paths, List<ITreeNode> Leaves) FixAllPath(int ewum, int lengthOfCutExtended, int minPerimeterLength)
+    {
+        return GetBestPaths(minPerimeterLength, lengthOfCutExtended);
+    }
+
     public (List<PolygonPath> Paths, List<ITreeNode> Leaves) GetBestPaths(int lengthOfCut, int lengthOfCutExtended)
     {
         return GetBestPaths(lengthOfCut, lengthOfCutExtended, true);

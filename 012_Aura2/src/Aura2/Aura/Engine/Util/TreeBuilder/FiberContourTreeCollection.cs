@@ -45,7 +45,7 @@ public class FiberContourTreeCollection
                 // A property cannot be passed by ref, so the list goes through a local and is
                 // written back.
                 var tempTrees = Trees;
-                FiberContourTreeExtension.AddToSpecificTree(polygon, parentId, ref tempTrees);
+                TreeCollectionHelper.AddToBestNode(polygon, parentId, ref tempTrees);
                 Trees = tempTrees;
             }
 

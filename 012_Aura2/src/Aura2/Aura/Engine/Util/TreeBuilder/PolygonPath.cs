@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Aura2.Aura.Engine.Util.TreeBuilder;
 
-public class PolygonPath
+public class PolygonPath : IEnumerable<ITreeNode>
 {
   private List<List<Segment>>? _polygons;
   private readonly List<ITreeNode> _nodes;
@@ -120,7 +120,7 @@ public class PolygonPath
         ScaledPoint? intersect=null ;
 
 
-        int cutted = 0;
+        double cutted = 0;
         var reversedPath = new List<Segment>();
        var front = new List<Segment>();
         // Walk back from the end until more than lengthOfCutUM has been collected; that tail is
@@ -140,7 +140,7 @@ public class PolygonPath
 
         // Restore forward order so the tail can be scanned from the front.
         reversedPath.Reverse();
-        var curveLength = 0;
+        var curveLength = 0.0;
         Segment? curveStartSegment = null;
         var tempCurveSegments = new List<Segment>() ;
         for (var i = 0; i < reversedPath.Count; i++)
@@ -159,16 +159,16 @@ public class PolygonPath
                 if (tempCurveSegments.Any() && curveStartSegment != null && curveLength < minCurveLengthUM)
                 {
                     var ind = reversedPath.IndexOf(curveStartSegment);
-                    var intersected = Geometry.GeometryHelper.IntersectLines(curveStartSegment, reversedPath[i], out intersect);
+                    var intersected = GeometryBasics.GeometryHelper.IntersectLines(curveStartSegment, reversedPath[i], out intersect);
                     if (intersected && intersect != null)
                     {
                         // An intersection farther than the curve length from both ends of both
                         // long segments is dropped, so the curve is not replaced by a long spike.
-                        if (Math.Min((curveStartSegment.End - intersect).Value.Length,
-                                      (curveStartSegment.Start - intersect).Value.Length) >
+                        if (Math.Min((curveStartSegment.End - intersect).Value.Length(),
+                                      (curveStartSegment.Start - intersect).Value.Length()) >
                                   curveLength
-                                  && Math.Min((reversedPath[i].End - intersect).Value.Length,
-                                      (reversedPath[i].Start - intersect).Value.Length) >
+                                  && Math.Min((reversedPath[i].End - intersect).Value.Length(),
+                                      (reversedPath[i].Start - intersect).Value.Length()) >
                                   curveLength)
                         {
                             intersected = false;
@@ -185,8 +185,8 @@ public class PolygonPath
                         reversedPath.Insert(ind + 1, last);
                         i = ind + 1;
                     }
-                    else if ((curveStartSegment.End - intersect).Value.Length <
-                             (curveStartSegment.Start - intersect).Value.Length)
+                    else if ((curveStartSegment.End - intersect).Value.Length() <
+                             (curveStartSegment.Start - intersect).Value.Length())
                     {
                         var sega1 = Segment.Create(intersect.Value, reversedPath[i].End);
                         var sega2 = Segment.Create(curveStartSegment.Start, intersect.Value);
@@ -225,6 +225,40 @@ public class PolygonPath
         }
         return front;
     }
+
+    /// <summary>
+    /// The weight by which a parent chooses the path to join: its length.
+    /// </summary>
+    public long Weight => Length;
+
+    /// <summary>
+    /// True when the path is a transition between levels: it joins loops of more than one node.
+    /// </summary>
+    public bool IsObsPathOrTransitionPath => Nodes.Count > 1;
+
+    /// <summary>
+    /// The height of the path: the number of loops joined into it.
+    /// </summary>
+    public int CheckHeight() => Nodes.Count;
+
+    /// <summary>
+    /// True when the path holds a single loop, the least height a path can have.
+    /// </summary>
+    public bool CheckHeightIsMinHeight() => Nodes.Count == 1;
+
+    /// <summary>
+    /// True when every joined node has a printed loop of at least three segments.
+    /// </summary>
+    public bool NodeCheckOk() => Nodes.Count > 0 && Nodes.All(n => n.InnerArea.Polygon != null && n.InnerArea.Polygon.Count > 2);
+
+    /// <summary>
+    /// The area the joined loops enclose, as one outline.
+    /// </summary>
+    public List<List<ScaledPoint>> PolygonContour2Path() => GetArea();
+
+    public IEnumerator<ITreeNode> GetEnumerator() => Nodes.GetEnumerator();
+
+    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 
     public virtual List<List<ScaledPoint>> GetArea()
     {

@@ -47,6 +47,49 @@ namespace Aura2.Aura.Engine.Util.TreeBuilder
             set => depth = value;
         }
 
+        public InsetFArea InnerArea
+        {
+            get => data;
+            set => data = value;
+        }
+
+        public List<ITreeNode> InternalNodes => children;
+
+        /// <summary>
+        /// The level counted from the root at 0 (Depth counts it from 1).
+        /// </summary>
+        public int Level
+        {
+            get => depth - 1;
+            set => depth = value + 1;
+        }
+
+        public PolygonPath? TextData { get; set; }
+
+        public void AddConnectedNode(PolygonPath path)
+        {
+            TextData = path;
+        }
+
+        public InsetFArea GetMaxHeightNodeArea()
+        {
+            ITreeNode deepest = this;
+            var pending = new Stack<ITreeNode>(this.Children);
+            while (pending.Count > 0)
+            {
+                var node = pending.Pop();
+                if (node.Depth > deepest.Depth)
+                {
+                    deepest = node;
+                }
+                foreach (var child in node.Children)
+                {
+                    pending.Push(child);
+                }
+            }
+            return deepest.Data;
+        }
+
         public TreeNode(InsetFArea data)
         {
             this.Data = data;
