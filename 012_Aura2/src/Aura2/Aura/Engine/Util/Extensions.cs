@@ -8,7 +8,7 @@ using System.Text;
 namespace Aura2.Aura.Engine.Util;
 
 [ExcludeFromCodeCoverage]
-public static class Extensions
+public static partial class Extensions
 {
     /// <summary>
     /// Swaps the first occurrence of item for newItems, keeping their order. If item is absent,

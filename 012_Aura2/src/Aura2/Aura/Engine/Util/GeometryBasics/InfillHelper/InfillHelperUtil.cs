@@ -153,7 +153,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 					(ScaledPoint, long, int, int)? tuple = island.FindRayIntersection(line.FirstPoint());
 					if (tuple.HasValue)
 					{
-						Segment item3 = Segment.From(tuple.Value.Item1, line.SecondPoint());
+						Segment item3 = Segment.Create(tuple.Value.Item1, line.SecondPoint());
 						long item4 = tuple.Value.Item2 * tuple.Value.Item2;
 						list.Add((item3, item4, tuple.Value.Item3, tuple.Value.Item4));
 					}
@@ -163,7 +163,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 					(ScaledPoint, long, int, int)? tuple2 = island.FindRayIntersection(line.SecondPoint());
 					if (tuple2.HasValue)
 					{
-						Segment segment3 = Segment.From(line.FirstPoint(), tuple2.Value.Item1);
+						Segment segment3 = Segment.Create(line.FirstPoint(), tuple2.Value.Item1);
 						long item5 = tuple2.Value.Item2 * tuple2.Value.Item2;
 						list2.Add((segment3, item5, tuple2.Value.Item3, tuple2.Value.Item4));
 					}
@@ -225,12 +225,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			// result. If both ends are close, as on a very short line, both results come back.
 			if (num < ConstantProvider.GetConstant(216))
 			{
-				segment = Segment.From(rayCutPoint.Value, new ScaledPoint(segmentToProlong.SecondPoint()));
+				segment = Segment.Create(rayCutPoint.Value, new ScaledPoint(segmentToProlong.SecondPoint()));
 				item = num;
 			}
 			if (num2 < ConstantProvider.GetConstant(216))
 			{
-				segment2 = Segment.From(new ScaledPoint(segmentToProlong.FirstPoint()), rayCutPoint.Value);
+				segment2 = Segment.Create(new ScaledPoint(segmentToProlong.FirstPoint()), rayCutPoint.Value);
 				num3 = num2;
 			}
 			return (segment, item, segment2, num3);
@@ -264,7 +264,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 				(ScaledPoint, long, int, int)? tuple = island.FindRayIntersection(line.FirstPoint());
 				if (tuple.HasValue)
 				{
-					Segment item3 = Segment.From(tuple.Value.Item1, line.SecondPoint());
+					Segment item3 = Segment.Create(tuple.Value.Item1, line.SecondPoint());
 					long item4 = tuple.Value.Item2 * tuple.Value.Item2;
 					list.Add((item3, item4, tuple.Value.Item3, tuple.Value.Item4));
 				}
@@ -274,7 +274,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 				(ScaledPoint, long, int, int)? tuple2 = island.FindRayIntersection(line.SecondPoint());
 				if (tuple2.HasValue)
 				{
-					Segment segment3 = Segment.From(line.FirstPoint(), tuple2.Value.Item1);
+					Segment segment3 = Segment.Create(line.FirstPoint(), tuple2.Value.Item1);
 					long item5 = tuple2.Value.Item2 * tuple2.Value.Item2;
 					list2.Add((segment3, item5, tuple2.Value.Item3, tuple2.Value.Item4));
 				}
@@ -381,7 +381,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 							}
 							list4[valueTuple2.Item3].Replace(valueTuple2.Item4, list);
 						}
-						current[i] = Segment.From(firstPointOne, secondPointOne);
+						current[i] = Segment.Create(firstPointOne, secondPointOne);
 					}
 				}
 				return (island: list4, lines: list5);
@@ -622,7 +622,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 				return list;
 			}
 			List<List<ScaledPoint>> list2 = ((infillExtensionUM != 0L) ? areaOutlines.FillInfillOffset(infillExtensionUM, ConstantProvider.GetConstant(2), removeSmallGaps: false) : Extensions.Polygonize(areaOutlines));
-			GeometryJoinType jt = GeometryJoinType.gjtMiter;
+			GeometryJoinType jt = GeometryJoinType.Miter;
 			long item = extrusionWidthUM;
 			long b = item;
 			long num2 = lineSpacingUM;
@@ -808,7 +808,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			{
 				throw new Exception("Defect condition of GetLineInfillPaths method has been detected");
 			}
-			return list3.Where((List<ScaledPoint> t) => t.Count > 1).Select((List<ScaledPoint> a) => Segment.From(a[0], a[1])).ToList();
+			return list3.Where((List<ScaledPoint> t) => t.Count > 1).Select((List<ScaledPoint> a) => Segment.Create(a[0], a[1])).ToList();
 		}
 
 		/// <summary>
@@ -841,11 +841,11 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			}
 			PolygonTree polygonTree = new PolygonTree();
 			PolygonClipper polygonClipper = new PolygonClipper();
-			polygonClipper.AddPaths(list, GeometryPathRole.TOOL_PATH, false);
-			polygonClipper.AddPaths(newAreaOutlines, GeometryPathRole.OUTLINE, true);
+			polygonClipper.AddPaths(list, GeometryPathRole.Subject, false);
+			polygonClipper.AddPaths(newAreaOutlines, GeometryPathRole.Clip, true);
 			// The open lines use non-zero fill and the outlines use even-odd, so holes in the area
 			// cut the lines.
-			polygonClipper.Execute(GeometryClipType.gctIntersection, polygonTree, GeometryFillRule.gfrNonZero, GeometryFillRule.gfrEvenOdd);
+			polygonClipper.Execute(GeometryClipType.Intersection, polygonTree, GeometryFillRule.NonZero, GeometryFillRule.EvenOdd);
 			return polygonTree.PassEnd().GetInfillPaths((int)(extrusionWidthUM * ConstantProvider.NumericConstants(112)), cleanFlag: false, ConstantProvider.GetConstant(194), ConstantProvider.GetConstant(195));
 		}
 	}
