@@ -51,6 +51,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         /// <summary>Where the extrusion came from (wall, infill ...); null when not set.</summary>
         public ExtrusionSourceIdentity SourceIdentity { get; set; }
         public double Density { get; set; } = 1.0;
+        /// <summary>Which pass of the infill the segment belongs to (see FiberInfillData.BoundaryOrder).</summary>
+        public int Order { get; set; }
+        /// <summary>Already carried by a fibre path.</summary>
+        public bool IsFiberMarked { get; set; }
+        /// <summary>Planar length in whole microns, rounded.</summary>
+        public long LengthExact => (long)Math.Round(Length);
 
         public Segment() { }
 

@@ -11,7 +11,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
  
     public partial class InfillHelperFiber
     {
-        public enum SegmentType { LINE, TRAVEL }
+
         public List<(Segment, SegmentType)> GetPolygonForPathNode(PathNode pathNode)
         {
             StartFlag ptuple;

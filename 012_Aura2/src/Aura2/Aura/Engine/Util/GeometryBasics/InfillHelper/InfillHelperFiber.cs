@@ -61,7 +61,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             foreach (List<List<ScaledPoint>> island in islands)
             {
                 _cancellationToken.ThrowIfCancellationRequested();
-                (List<PolygonFiber> bulgedPolygon, List<Segment> bulgingLines) = GetSolidInfillPerIsland(island, partBoundingBox, solidFiberFiberData, macroLayerNumber, SelectCenterline(plasticCenterlineSurface, island));
+                (List<PolygonFiber> bulgedPolygon, List<Segment> bulgingLines) = GetSolidInfill(island, partBoundingBox, solidFiberFiberData, macroLayerNumber, SelectCenterline(plasticCenterlineSurface, island));
 
                 if (bulgedPolygon != null)
                 {

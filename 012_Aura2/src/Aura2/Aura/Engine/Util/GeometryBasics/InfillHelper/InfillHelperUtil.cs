@@ -5,7 +5,7 @@ using Aura2.Geometry;
 #nullable enable
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {
-	public class InfillHelperUtil
+	public partial class InfillHelperUtil
 	{
 		private const long ASCII = 1;
 		private const double EXTENDED_FILL_AMOUNT_PERCENT = 1.2;
