@@ -12,7 +12,7 @@ using System.Threading;
 namespace Aura2.EntityFiller;
 
 /// <summary>
-/// Thin instance wrapper over static extension methods so geometry steps can be injected and
+/// Thin instance wrapper over EntityFillerHelper's static methods so geometry steps can be injected and
 /// mocked; it adds no logic of its own, which is why it is excluded from coverage.
 /// </summary>
 [ExcludeFromCodeCoverage]
@@ -36,7 +36,7 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
     {
         // A fresh soft perimeter object is created on every call, so no state carries over between
         // infill areas.
-        return areasForInfill.GenerateInfill(lineWidth, angle, infillExtendIntoPerimeter, _helpers.CreateSoftPerimBd());
+        return EntityFillerHelper.GenerateLineInfill(areasForInfill, lineWidth, angle, infillExtendIntoPerimeter, _helpers.InfillHelperUtil);
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
     /// </summary>
     public void MergeCloseLoops(List<List<List<Segment>>> loops, int lineWidth)
     {
-        loops.MergeCloseLoops(lineWidth);
+        EntityFillerHelper.MergeCloseLoops(loops, lineWidth);
     }
 
     /// <summary>
@@ -56,12 +56,12 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
     int speed,
     double perimeterFlowMultiplier)
     {
-        segmentPolygonList.MarkSegmentsAsOverhang(border, speed, perimeterFlowMultiplier);
+        EntityFillerHelper.MarkSegmentsAsOverhang(segmentPolygonList, border, speed, perimeterFlowMultiplier);
     }
 
     public List<List<List<ScaledPoint>>> GenerateAreaRes(List<List<List<List<ScaledPoint>>>> areasAfterInset0, int layerIndex)
     {
-        return areasAfterInset0.GenerateAreaRes(layerIndex);
+        return EntityFillerHelper.GenerateAreaRes(areasAfterInset0, layerIndex);
     }
 
     /// <summary>
@@ -71,7 +71,7 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
     /// </summary>
     public List<List<List<ScaledPoint>>> GenerateAreaRes(List<List<List<List<ScaledPoint>>>> areasAfterInset0, int layerIndex, CancellationToken cancellationToken, Action workUnitCompleted)
     {
-        return areasAfterInset0.GenerateAreaRes(layerIndex, cancellationToken, workUnitCompleted);
+        return EntityFillerHelper.GenerateAreaRes(areasAfterInset0, layerIndex, cancellationToken, workUnitCompleted);
     }
 
     public (List<List<List<ScaledPoint>>> regular, List<List<List<ScaledPoint>>> overhangs) GetRegularAndOverhangAreas(
@@ -80,12 +80,12 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
         long overhangOffset,
         long selfSupportLength)
     {
-        return areas.GetRegularAndOverhangAreas(prevLayerBorder, overhangOffset, selfSupportLength);
+        return EntityFillerHelper.GetRegularAndOverhangAreas(areas, prevLayerBorder, overhangOffset, selfSupportLength);
     }
 
     public List<List<SupportLayerData>> GetMacroGroupsForModels(List<ISlicedModel> sm, List<int> zUMs)
     {
-        return sm.GetMacroGroupsForModels(zUMs);
+        return EntityFillerHelper.GetMacroGroupsForSupports(sm, zUMs);
     }
 
     /// <summary>
@@ -104,7 +104,7 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
         List<List<List<ScaledPoint>>>? hybridNormalSupportAreas = null,
         int? supportPathLayerIndex = null)
     {
-        return sessionSet.GetSupportIslands(_helpers, _supportHelperWrapper, _layerStructFactory, supportIslandsInLayer, absoluteZUM, layerIndex, supportType, globalBoundingBox, treeSupportLayerHeightUM, needExtraTreeSupportWall, hybridNormalSupportAreas, supportPathLayerIndex);
+        return EntityFillerHelper.GetSupportIslands(sessionSet, _helpers.PolygonOptimizer, _supportHelperWrapper, _layerStructFactory, supportIslandsInLayer, absoluteZUM, layerIndex, supportType, globalBoundingBox, treeSupportLayerHeightUM, needExtraTreeSupportWall, hybridNormalSupportAreas, supportPathLayerIndex);
     }
 
     /// <summary>
@@ -154,7 +154,8 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
         int? supportPathLayerIndex,
         bool classicBuildPlateBrim)
     {
-        return sessionSet.GetSupportIslands(_helpers,
+        return EntityFillerHelper.GetSupportIslands(sessionSet,
+            _helpers.PolygonOptimizer,
             _supportHelperWrapper,
             _layerStructFactory,
             supportIslandsInLayer,
@@ -173,51 +174,51 @@ public class EntityFillerHelperWrapper : IEntityFillerHelperWrapper
     public Dictionary<MicroLayer.MicroLayerBase, List<List<List<ScaledPoint>>>> SumAreaOcupies(
         List<MicroLayer.MicroLayerMacro> macroLayers)
     {
-        return macroLayers.SumAreaOcupies();
+        return EntityFillerHelper.SumAreaOccupies(macroLayers);
     }
 
     public Dictionary<int, (int, LayerEntity)> GetUniqueZUms(List<ISlicedModel> models)
     {
-        return models.GetUniqueZUms();
+        return EntityFillerHelper.GetUniqueZUms(models);
     }
 
     public Dictionary<int, List<LayersStruct.PrintLayer.ModelPrintLayer.IModelPrintLayer>> SplitPrintLayersToFirstAndOther(List<LayersStruct.PrintLayer.ModelPrintLayer.IModelPrintLayer> pls)
     {
-        return pls.SplitPrintLayersToFirstAndOther();
+        return EntityFillerHelper.SplitPrintLayersToFirstAndOther(pls);
     }
 
     public List<List<List<ScaledPoint>>> GetOuterOnFL(LayersStruct.PrintLayer.IPrintLayer fl, SessionSet sessionSet)
     {
-        return fl.GetOuterOnFL(sessionSet);
+        return EntityFillerHelper.GetOuterOnFL(fl, sessionSet);
     }
 
     public List<List<List<ScaledPoint>>> GetOuterOnFLFromSlices(LayersStruct.PrintLayer.IPrintLayer fl, SessionSet sessionSet, List<List<List<ScaledPoint>>> slicedModelAreas)
     {
-        return fl.GetOuterOnFLFromSlices(sessionSet, slicedModelAreas);
+        return EntityFillerHelper.GetOuterOnFLFromSlices(fl, sessionSet, slicedModelAreas);
     }
 
     public List<List<List<ScaledPoint>>> GetFullIslandOnFL(LayersStruct.PrintLayer.IPrintLayer fl, SessionSet sessionSet)
     {
-        return fl.GetFullIslandOnFL(sessionSet);
+        return EntityFillerHelper.GetFullIslandOnFL(fl, sessionSet);
     }
 
     public List<List<List<ScaledPoint>>> GetFullIslandOnFLFromSlices(LayersStruct.PrintLayer.IPrintLayer fl, SessionSet sessionSet, List<List<List<ScaledPoint>>> slicedModelAreas)
     {
-        return fl.GetFullIslandOnFLFromSlices(sessionSet, slicedModelAreas);
+        return EntityFillerHelper.GetFullIslandOnFLFromSlices(fl, sessionSet, slicedModelAreas);
     }
 
     public LayersStruct.PrintLayerFirst.IModelBrim GenerateBrim(SessionSet sessionSet, Func<LayersStruct.PrintLayerFirst.IModelBrim> createBrim, List<List<List<ScaledPoint>>> outers)
     {
-        return sessionSet.GenerateBrim(createBrim, outers);
+        return EntityFillerHelper.GenerateBrim(sessionSet, createBrim, outers);
     }
 
     public LayersStruct.PrintLayerFirst.IModelSkirt GenerateSkirt(SessionSet sessionSet, Func<LayersStruct.PrintLayerFirst.IModelSkirt> createSkirt, List<List<List<ScaledPoint>>> outers)
     {
-        return sessionSet.GenerateSkirt(createSkirt, outers);
+        return EntityFillerHelper.GenerateSkirt(sessionSet, createSkirt, outers);
     }
 
     public LayersStruct.PrintLayerFirst.IFiberPreparation GeneratePrimingLine(SessionSet sessionSet, Func<LayersStruct.PrintLayerFirst.IFiberPreparation> createPrimingLine, List<List<List<ScaledPoint>>> outers)
     {
-        return sessionSet.GeneratePrimingLine(createPrimingLine, outers);
+        return EntityFillerHelper.GeneratePrimingLine(sessionSet, createPrimingLine, outers);
     }
 }
