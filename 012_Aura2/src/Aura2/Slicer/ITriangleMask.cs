@@ -10,5 +10,10 @@ namespace Aura2.Slicer
         int Priority { get; set; }
         MaskRule MaskRule { get; set; }
         LayupRule LayeringRefferenceRule { get; set; }
+
+        /// <summary>
+        /// Lowest Z of the mask's volume; masks are sliced from the lowest up.
+        /// </summary>
+        long MinZ => BoxMin.Z;
     }
 }

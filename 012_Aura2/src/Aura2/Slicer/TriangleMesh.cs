@@ -38,7 +38,7 @@ namespace Aura2.Slicer
             PartIndex = part.PartIndex;
         }
 
-        private static TriangleMask CreateMask(string partName, MaskPart maskPart)
+        internal static TriangleMask CreateMask(string partName, MaskPart maskPart)
         {
             var mask = new TriangleMask(partName)
             {

@@ -14,6 +14,11 @@ namespace Aura2.SlicingEngine
         IGenerationResult BuildGenerationResult(SessionSet sessionSet, string gCode, List<LayersStruct.PrintLayer.PrintLayerMacro> printLayers,
             List<PostProcessors.Blocks.PPBlock> blocks, List<Aura.Models.Entities.PrintData.SlotData> slotsData,
             Aura.Models.Entities.PrintData.TimeConsumption timeConsumption, int totalLayers, List<Slicer.ITriangleModel> triangleModelList);
+
+        /// <summary>
+        /// The result of a run written to a writer, from its summary and the settings it ran with.
+        /// </summary>
+        IGenerationResult Build(GenerationSummary summary, RawMementoBundle mementoBundle) => new GenerationResult.Builder().Build(summary, mementoBundle);
     }
 
     public interface ISlicingEngine

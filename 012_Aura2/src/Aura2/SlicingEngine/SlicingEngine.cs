@@ -217,10 +217,7 @@ public partial class SlicingEngine : ISlicingEngine, IGenerationResultBuilder
     {
         ct.ThrowIfCancellationRequested();
 
-        TriangleMask triangleMask = new TriangleMask(CustomConvert.ToArr(maskPart));
-        CustomConvert.SetData(triangleMask, CustomConvert.GetMaterialKeys(maskPart));
-        CustomConvert.SetLasersDistances(triangleMask, CustomConvert.GetDistances(maskPart));
-        CustomConvert.SetLayersRange(triangleMask, CustomConvert.GetLayersRange(maskPart).min, CustomConvert.GetLayersRange(maskPart).max, CustomConvert.GetLayersRange(maskPart).top);
+        TriangleMask triangleMask = TriangleMesh.CreateMask(string.Empty, maskPart);
 
         return triangleMask;
     }
