@@ -135,11 +135,11 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
             // the latest Prepare left here. Support is cut at 1.8 times the line width, so 0.4 mm
             // gives 0.72 mm, and other kinds use the width itself. The last flag is false only for
             // support with the zigzag pattern.
-            _cuttedModelPaths = _preparation.CutPathsToDistanceMm(
+            _cuttedModelPaths = _preparation.PrepareGeneratedInfillPaths(
                 Paths, 
                 ref lastPoint, 
                 EntityType == EntityType.Support ? NominalLineWidthMM * 1.8 : NominalLineWidthMM, NominalLineWidthMM,
-                EntityType != EntityType.Support || SessionSet.GetSettings().SupportPattern != SupportPattern.Zigzag
+                EntityType != EntityType.Support || SessionSet.GetModelSupportSettings().SupportPattern != SupportPattern.Zigzag
             );
             
             // Проставляем высоту слоя в миллиметрах всем сегментам
@@ -157,14 +157,14 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
             {
                 var prevPolygon = _cuttedModelPaths[i];
                 var prevPoint = prevPolygon[^1];
-                var predLine = new ModelPathPointD(prevPoint);
-                var currentLine = new ModelPathPointD(_cuttedModelPaths[i + 1][0]);
+                var predLine = prevPoint.EndPoint;
+                var currentLine = _cuttedModelPaths[i + 1][0].StartPoint;
                 var predDistance = predLine.DistToPoint(currentLine);
-                // The gap distance is divided by the Total from the slice height provider for the
-                // current slicer parameters, then rounded to 8 digits.
+                // The gap is travelled at the printer's XY travel speed; the time is rounded to 8
+                // digits.
                 totalDistance +=
                     Math.Round(predDistance / 
-                               _preparation.SliceHeightProvider(SessionSet.GetSlicerParameters()).Total, 8);
+                               SessionSet.Printer.TravelSpeedXY.Total, 8);
             }
     
             return totalDistance;
@@ -179,7 +179,7 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
 
             // Only the uncut Paths are searched, so the result does not depend on whether Prepare
             // has run.
-            return _preparation.GetClosestEdgeForModelPrint(Paths, lastPoint);
+            return _preparation.GetClosestStartPoint(Paths, lastPoint);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
 
             // The time coefficient scales the speed and the product is truncated to an int. For
             // example, 45 × 1.1 = 49.5 becomes 49.
-            builder.EmitPolygons(Slot, _cuttedModelPaths, filamentPerMM, (int)(printSpeed * timeCoefficient), ref currentPosition,
+            builder.AddModelMovePolygons(Slot, _cuttedModelPaths, filamentPerMM, (int)(printSpeed * timeCoefficient), ref currentPosition,
                 NominalLineWidthMM,
                 NominalLineHeightMM, cancellationToken);
         }
@@ -288,7 +288,7 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
 
             // Emission starts from the builder's current position. The updated position stays in
             // the local copy and is not written back to the builder.
-            var pos = vb.Position;
+            var pos = vb.CurrentPositionMM;
             GenerateBlocks(vb, ref pos, timeCoefficient, cancellationToken);
         }
 
@@ -320,7 +320,7 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
         {
             ModelPathPointD endPoint;
             var moveEntity = new ModelFillEntityD(SessionSet, _preparation, EntityType, AbsoluteZUM, LayerIndex, PrintSpeed, FilamentPerMM, NominalLineHeightMM, NominalLineWidthMM);
-            var areaPaths = area.GetSurfaces().Select(a => a.GetPathsD()).ToList();
+            var areaPaths = area.SplitComponents().Select(a => a.GetPathsD()).ToList();
             // The walk runs backwards so that RemoveAt never shifts the indices still to be
             // visited.
             for (var i = Paths.Count - 1; i >= 0; i--)
@@ -375,9 +375,9 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
             private double CalcPathDistance(ModelPathSegmentD pathData)
             {
                 var distance = pathData.Length;
-                // Speed falls back from the segment's own speed to PrintParamsId and then to the
-                // entity's PrintSpeed. A zero speed here would give an infinite or NaN time.
-                var speed = pathData.SpeedMMperSec ?? pathData.PrintParamsId ?? PrintSpeed;
+                // Speed falls back from the segment's own speed to the entity's PrintSpeed. A zero
+                // speed here would give an infinite or NaN time.
+                var speed = pathData.SpeedMMperSec ?? PrintSpeed;
 
                 return Math.Round(distance / speed, 8);
             }

@@ -110,7 +110,7 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
     private double _calculateTotalLength(IModelPathPolygonEmitterD a)
     {
         ApplyLayerZ();
-        return a.CalculateTotalLength(_preparedPolygons, PrintSpeed);
+        return a.GetModelTimeForSegments(_preparedPolygons, PrintSpeed);
     }
     private double _calculateTotalLengthRandomized(IModelPathPolygonEmitterD a)
     {
@@ -168,8 +168,8 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
             if (IsClosedPolygon(polygon))
             {
                 // The seam gap is applied before Z is set, and the list is written back because
-                // ApplySeamGap may replace it by reference.
-                ApplySeamGap(ref polygon, NominalWidthMM, _sessionSet.FASCProfile.Offset);
+                // TrimPolygon may replace it by reference.
+                ModelWallPathPreparationD.TrimPolygon(ref polygon, NominalWidthMM, _sessionSet.FASCProfile.Offset);
             }
             foreach (var segment in polygon)
             {
@@ -213,8 +213,7 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
             // interpolated at this layer's height. A default point is treated as "no exact match".
             var exactPoint = points.FirstOrDefault(point => point.Z == zMM);
             var markerPoint = exactPoint != default ? exactPoint : InterpolateAtZ(points, zMM);
-            var flatExactPoint = exactPoint;
-            flatExactPoint.Z = 0.0;
+            var flatExactPoint = exactPoint with { Z = 0.0 };
             if (!_preparedPolygons.Any(polygon => polygon.Any(segment => segment.Start.DistanceTo(flatExactPoint) <= NominalWidthMM)))
             {
                 continue;
@@ -226,8 +225,7 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
                 {
                     continue;
                 }
-                var flatMarkerPoint = markerPoint;
-                flatMarkerPoint.Z = 0.0;
+                var flatMarkerPoint = markerPoint with { Z = 0.0 };
                 var nearest = FindNearestOnPolygon(_preparedPolygons[index], flatMarkerPoint);
                 // The marker only moves the seam when it lies within one nominal line width of the
                 // loop.
@@ -273,7 +271,7 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
         {
             var direction = polygon[index].End - polygon[index].Start;
             var offset = point - polygon[index].Start;
-            var lengthSquared = direction.LengthSquared;
+            var lengthSquared = direction.LengthSquared();
             // A zero-length segment gets t = 0 to avoid dividing by zero. Otherwise t is the
             // projection onto the segment, clamped so the nearest point stays on it.
             var t = lengthSquared == 0.0
@@ -401,7 +399,7 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
     public ModelPathPointD GetClosestStartPoint(ModelPathPointD lastPoint, CancellationToken cancellationToken = default)
     {
         cancellationToken.ThrowIfCancellationRequested();
-        return Inners.Count > 0 ? _preparation.GetFarthestStartPoint(Inners[^1], lastPoint) : Outers.Count > 0 ? _preparation.GetFarthestStartPoint(Outers[^1], lastPoint) : lastPoint;
+        return Inners.Count > 0 ? _preparation.GetClosestPoint(Inners[^1], lastPoint) : Outers.Count > 0 ? _preparation.GetClosestPoint(Outers[^1], lastPoint) : lastPoint;
     }
 
     public void GenerateBlocks(IModelPathPolygonEmitterD builder, ref ModelPathPointD currentPosition, double timeCoefficient = 1.0,
@@ -413,7 +411,7 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
             return;
         }
 
-        var isFirstLayer = builder.LayerIndex == 0;
+        var isFirstLayer = builder.CurrentLayer == 0;
         var nominalPrintSpeed = isFirstLayer
             ? _sessionSet.FASCProfile.SpeedFirstLayer
             : IsBody ? _sessionSet.FASCProfile.SpeedInners : _sessionSet.FASCProfile.SpeedSupports;
@@ -426,26 +424,26 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
         // afterwards, so other entities emitted through the same builder do not use it.
         if (IsBody && _extrusionPathProvider is not null)
         {
-            builder.AttachExtrusionProvider(_extrusionPathProvider);
+            builder.SetExtrusionPathProvider(_extrusionPathProvider);
         }
         if (IsBody)
         {
-            builder.EmitSharedPolygons(Slot, _preparedPolygons, _preparedRoles, filamentPerMM, nominalPrintSpeed, totalLength,
+            builder.AddModelMovePolygonsForInset0Plastic(Slot, _preparedPolygons, _preparedRoles, filamentPerMM, nominalPrintSpeed, totalLength,
                 ref currentPosition, cancellationToken);
         }
         else if (_sessionSet.FASCProfile.SupportsMode == 0)
         {
-            builder.EmitSupportPolygons(Slot, _preparedPolygons, _preparedRoles, filamentPerMM, nominalPrintSpeed, totalLength,
+            builder.AddModelMovePolygonsForInsetXPlastic(Slot, _preparedPolygons, _preparedRoles, filamentPerMM, nominalPrintSpeed, totalLength,
                 ref currentPosition, cancellationToken);
         }
         else
         {
-            builder.EmitModelPolygonGroups(Slot, _preparedPolygons, filamentPerMM, nominalPrintSpeed,
+            builder.AddModelMovePolygons(Slot, _preparedPolygons, filamentPerMM, nominalPrintSpeed,
                 ref currentPosition, 0.0, totalLength, cancellationToken);
         }
         if (IsBody && _extrusionPathProvider is not null)
         {
-            builder.AttachExtrusionProvider(null);
+            builder.SetExtrusionPathProvider(null);
         }
     }
 
@@ -488,7 +486,7 @@ public sealed partial class ModelWallEntityD : IModelPathEntityD
 
     private void TakeFromGroups(List<List<List<ModelPathSegmentD>>> source, List<List<List<ModelPathSegmentD>>> target, SurfaceGeometryD area)
     {
-        var paths = area.GetDisjointSurfaces().Select(ClipperExtension.ToClipperPaths).ToList();
+        var paths = area.SplitComponents().Select(surface => surface.GetPathsD()).ToList();
         // The source groups are iterated through a copy because matched polygons are removed from
         // them. Groups left empty are dropped afterwards.
         foreach (var group in source.ToList())
