@@ -30,10 +30,9 @@ public class EntityFillerFactory : IEntityFillerFactory
     public IFiberInfillProducer CreateFiberInfillProducerCellularTetragrid(SessionSet sessionSet, ILayerStructFactory factory, Aura.Engine.Util.GeometryBasics.UtilHelpers helpers, long absoluteZUM, int layerIndex, FiberInfillType fiberType) => new FiberInfillProducerCellularTetragrid(sessionSet, factory, helpers, absoluteZUM, layerIndex, fiberType);
     public IFiberInfillProducer CreateFiberInfillProducer(SessionSet sessionSet, IEntityFillerFactory entityFillerFactory, ILayerStructFactory layerStructFactory, Aura.Engine.Util.GeometryBasics.UtilHelpers helpers, long absoluteZUM, int layerIndex)
     {
-        // The session set is cloned before the fiber type is read, so this lookup never touches
-        // the caller's instance; the original sessionSet is still what gets passed to the
-        // producer.
-        var fiberType = SessionSetHelp.CloneSessionSet(sessionSet).FiberInfillType;
+        // The fiber type is the session profile's fiber infill type; the sessionSet itself is
+        // what gets passed to the producer.
+        var fiberType = SingletonHolder2975.GetSettings(sessionSet).InfillFType;
 
         // Each case calls back through the entityFillerFactory parameter rather than this
         // instance, so a substituted factory controls which producer is built. The resolved
@@ -90,21 +89,21 @@ public class EntityFillerFactory : IEntityFillerFactory
             InfillType.LINE => new CellularInfillProducerLine(infillHelper),
             InfillType.ALTERNATINGLINE => new CellularInfillProducerAlternatingLine(infillHelper),
             InfillType.GRID => new CellularInfillProducerGrid(infillHelper),
-            InfillType.TRIANGLES => new CellularInfillProducerTriangles(infillHelper),
-            InfillType.ZIGZAG => new CellularInfillProducerZigzag(infillHelper),
+            InfillType.TRIANGLES => new CellularInfillProducerTriangle(infillHelper),
+            InfillType.ZIGZAG => new CellularInfillProducerZigZag(infillHelper),
             InfillType.CONCENTRIC => new CellularInfillProducerConcentric(infillHelper),
             InfillType.HONEYCOMB => new CellularInfillProducerHoneycomb(infillHelper),
             InfillType.TRIHEXAGON => new CellularInfillProducerTriHexagon(infillHelper),
             InfillType.GYROID => new CellularInfillProducerGyroid(infillHelper),
-            InfillType.THREEDHONEYCOMB => new CellularInfillProducerThreeDHoneycomb(infillHelper),
+            InfillType.THREEDHONEYCOMB => new CellularInfillProducer3DHoneycomb(infillHelper),
             InfillType.CUBIC => new CellularInfillProducerCubic(infillHelper),
-            InfillType.ADAPTIVECUBIC => new CellularInfillProducerCubicSubDiv(infillHelper, false),
-            InfillType.SUPPORTCUBIC => new CellularInfillProducerCubicSubDiv(infillHelper, true),
+            InfillType.ADAPTIVECUBIC => new CellularInfillProducerAdaptiveCubic(infillHelper, false),
+            InfillType.SUPPORTCUBIC => new CellularInfillProducerAdaptiveCubic(infillHelper, true),
             InfillType.CROSSHATCH => new CellularInfillProducerCrossHatch(infillHelper),
             InfillType.DIAMOND => new CellularInfillProducerDiamond(infillHelper),
-            InfillType.TPMSFK => new CellularInfillProducerTpmsFk(infillHelper),
+            InfillType.TPMSFK => new CellularInfillProducerTPMSFK(infillHelper),
             InfillType.PRIMITIVE => new CellularInfillProducerPrimitive(infillHelper),
-            InfillType.NEOVIUS => new CellularInfillProducerNeovius(infillHelper),
+            InfillType.NEOVIUS => new CellularInfillProducerNeivus(infillHelper),
             InfillType.LIDINOID => new CellularInfillProducerLidinoid(infillHelper),
             InfillType.HILBERTCURVE => new CellularInfillProducerHilbertCurve(infillHelper),
             InfillType.ARCHIMEDEANCHORDS => new CellularInfillProducerArchimedeanChords(infillHelper),
@@ -114,7 +113,7 @@ public class EntityFillerFactory : IEntityFillerFactory
             InfillType.LATERALHONEYCOMB => new CellularInfillProducerLateralHoneycomb(infillHelper, lateralHoneycombOverhangAngleDegree, multiLineCount, anchorLengthMM, anchorMaximumLengthMM),
             InfillType.OCTAHEDRALCELLS => new CellularInfillProducerOctahedralCells(infillHelper, octahedralCellsSideAngleDegree, octahedralCellsMinLayerOverlapPercent),
             InfillType.CUBOIDALCELLS => new CellularInfillProducerCuboidalCells(infillHelper, cuboidalCellsHeightRatio),
-            InfillType.LATERALZIGZAG => new CellularInfillProducerLateralZigzag(infillHelper),
+            InfillType.LATERALZIGZAG => new CellularInfillProducerLateralZigZag(infillHelper),
             InfillType.LATERALDIAGONAL => new CellularInfillProducerLateralDiagonal(infillHelper),
             InfillType.LIGHTNING => new CellularInfillProducerLightning(),
             _ => null,

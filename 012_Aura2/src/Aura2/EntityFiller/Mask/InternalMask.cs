@@ -36,32 +36,32 @@ public class InternalMask : BaseMask, IInfillAngles, ILayerEntity
         UtilHelpers helpers,
         ILayerStructFactory layerStructFactory) : base( priority, allArea, sessionSet, layerEntity)
     {
-        CellularGeometryLayerHeightUM = microLayer.GetHashLayerHeight(sessionSet);
-        CellularInfillProducer = eff.NewCellularInfillProducer(
-            helpers.NewGeometryConverter(),
-            sessionSet.SupportBasicScale(),
-            sessionSet.SupportCellGridCellSize(),
-            sessionSet.SupportCellGridAmplitude(),
-            sessionSet.SupportCellGridOffsetKRadians(),
-            sessionSet.SupportCellGridCellCount(),
-            sessionSet.SupportCellGridPeriod(),
-            sessionSet.SupportCellGridCrossPeriod(),
-            sessionSet.SupportCellGridCellWallThickness(),
-            sessionSet.SupportHexGridCellSize(),
-            sessionSet.SupportHexGridAmplitude(),
-            sessionSet.SupportHexGridOffsetKRadians());
+        CellularGeometryLayerHeightUM = microLayer.GetCellularGeometryLayerHeightUM(sessionSet);
+        CellularInfillProducer = eff.CreateCellularInfillProducer(
+            helpers.InfillHelperPlastic,
+            sessionSet.Profile.InfillPCellularFillType,
+            sessionSet.Profile.InfillPLateralGridAngle1Degree,
+            sessionSet.Profile.InfillPLateralGridAngle2Degree,
+            sessionSet.Profile.InfillPLateralTrianglesSideAngleDegree,
+            sessionSet.Profile.InfillPLateralHoneycombOverhangAngleDegree,
+            sessionSet.Profile.InfillPOctahedralCellsSideAngleDegree,
+            sessionSet.Profile.InfillPOctahedralCellsMinLayerOverlapPercent,
+            sessionSet.Profile.InfillPCuboidalCellsHeightRatio,
+            sessionSet.Profile.InfillPCellularMultiLineCount,
+            sessionSet.Profile.InfillPCellularAnchorLengthMM,
+            sessionSet.Profile.InfillPCellularAnchorMaximumLengthMM);
 
         // FiberInfillProducer stays null when fiber patterns are off, so users must check it
         // first.
-        if (sessionSet.EnableFiberInfillPatterns())
+        if (sessionSet.Profile.GenerateFiberInfill)
         {
-            FiberInfillProducer = eff.NewFiberInfillProducer(
+            FiberInfillProducer = eff.CreateFiberInfillProducer(
                 sessionSet,
                 eff,
                 layerStructFactory,
                 helpers,
-                microLayer.TempDir,
-                microLayer.HeightZmm);
+                microLayer.AbsoluteZUM,
+                microLayer.LayerIndex);
         }
 
         // Deep copy so later edits to AreaRes never alter AllArea and the reverse.
