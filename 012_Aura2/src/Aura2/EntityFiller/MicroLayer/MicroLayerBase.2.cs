@@ -186,7 +186,7 @@ namespace Aura2.EntityFiller.MicroLayer
 
         public int LayerIndex => layerIndex;
 
-        public int MacroLayerIndex => bfto;
+        public int MacroLayerIndex => macroLayerIndex;
 
         /// <summary>
         /// The value is an absolute Z in micrometres, following the UM suffix used by the
@@ -227,8 +227,8 @@ namespace Aura2.EntityFiller.MicroLayer
             // Each height is merged field by field with the previous entry. For example, an entry
             // of (200, 150, 120) updated with (null, 100) becomes (200, 100, 120), and the infill
             // height is always carried over.
-            bfre.TryGetValue(sessionSet, out var old);
-            bfre[sessionSet] = new CachedEntry(
+            ringMasksBySessionSet.TryGetValue(sessionSet, out var old);
+            ringMasksBySessionSet[sessionSet] = new CachedEntry(
                 inset0LayerHeightUM is > 0 ? inset0LayerHeightUM : old.Inset0UM,
                 insetXPLayerHeightUM is > 0 ? insetXPLayerHeightUM : old.InsetXPUM,
                 old.StoredInfillPUM);
@@ -252,10 +252,10 @@ namespace Aura2.EntityFiller.MicroLayer
                 fillLayerHeightCache = infillPLayerHeightUM;
             }
 
-            bfre.TryGetValue(sessionSet, out var old);
+            ringMasksBySessionSet.TryGetValue(sessionSet, out var old);
             // The perimeter heights of the previous entry are kept, and only the infill height is
             // replaced.
-            bfre[sessionSet] = new CachedEntry(
+            ringMasksBySessionSet[sessionSet] = new CachedEntry(
                 old.Inset0UM,
                 old.InsetXPUM,
                 infillPLayerHeightUM);
@@ -273,9 +273,9 @@ namespace Aura2.EntityFiller.MicroLayer
 
             // Source entries overwrite the target's entries for the same key. Entries only the
             // target has are kept.
-            foreach (var kv in bfre)
+            foreach (var kv in ringMasksBySessionSet)
             {
-                target.bfre[kv.Key] = kv.Value;
+                target.ringMasksBySessionSet[kv.Key] = kv.Value;
             }
 
             // When both layers share the same SessionSet instance, the direct fields are copied as
@@ -286,7 +286,7 @@ namespace Aura2.EntityFiller.MicroLayer
                 target.insetXLayerHeightUm = insetXLayerHeightUm;
                 target.fillLayerHeightCache = fillLayerHeightCache;
             }
-            else if (bfre.TryGetValue(target.SessionSet, out var h))
+            else if (ringMasksBySessionSet.TryGetValue(target.SessionSet, out var h))
             {
                 target.inset0LayerHeightCache = h.Inset0UM;
                 target.insetXLayerHeightUm = h.InsetXPUM;
@@ -304,7 +304,7 @@ namespace Aura2.EntityFiller.MicroLayer
             }
 
             return sessionSet != null
-                   && bfre.TryGetValue(sessionSet, out var h)
+                   && ringMasksBySessionSet.TryGetValue(sessionSet, out var h)
                    && h.StoredInfillPUM is > 0;
         }
 

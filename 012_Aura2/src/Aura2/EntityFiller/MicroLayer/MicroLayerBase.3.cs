@@ -119,7 +119,7 @@ namespace Aura2.EntityFiller.MicroLayer
             absoluteZLevel = absoluteZUM;
             this.layerIndex = layerIndex;
             SourceLayerEntity = layerEntity;
-            bfto = macroLayerIndex;
+            this.macroLayerIndex = macroLayerIndex;
             // Every mask and region writer is seeded with an empty list here, so later steps can
             // add to or read these collections without first checking for null.
             LayerBoundaryWriter.Set( this, new List<List<List<ScaledPoint>>>() );

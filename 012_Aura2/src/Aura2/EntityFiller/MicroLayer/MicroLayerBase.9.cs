@@ -25,10 +25,10 @@ namespace Aura2.EntityFiller.MicroLayer
                 ? Holder1632.Union(target, area, ConstantProvider.GetConstant(0) != 0)
                 : SingletonHolder5622.Normalize(area);
 
-            // The printable-area cache in bfri is built from BaseArea and ExtraArea. It is cleared
+            // The printable-area cache in gapSubMasksByRing is built from BaseArea and ExtraArea. It is cleared
             // before either of them changes so that no later lookup returns a result computed from
             // the old area.
-            bfri.Clear();
+            gapSubMasksByRing.Clear();
             merged = SingletonHolder1107.Simplify(
                 merged,
                 ConstantProvider.GetConstant(11),
@@ -96,7 +96,7 @@ namespace Aura2.EntityFiller.MicroLayer
 
             // CoverageArea also feeds the printable-area cache, so the cache is dropped here for
             // the same reason.
-            bfri.Clear();
+            gapSubMasksByRing.Clear();
             merged = SingletonHolder1107.Simplify(
                 merged,
                 ConstantProvider.GetConstant(11),
@@ -170,7 +170,7 @@ namespace Aura2.EntityFiller.MicroLayer
             // The result depends only on the occupied areas and the offset, so it is cached per
             // offset. Empty results are cached too, so a miss is computed only once until the
             // cache is cleared.
-            if (!bfri.TryGetValue(offset, out var printable))
+            if (!gapSubMasksByRing.TryGetValue(offset, out var printable))
             {
                 var grown = AreaGenerator.Offset(occupied, offset, ConstantProvider.GetConstant(11), ConstantProvider.GetConstant(0) != 0);
 
@@ -193,7 +193,7 @@ namespace Aura2.EntityFiller.MicroLayer
                         ConstantProvider.GetConstant(195))
                     : [];
 
-                bfri[offset] = printable;
+                gapSubMasksByRing[offset] = printable;
             }
 
             if (!printable.TrueAny())
