@@ -8,5 +8,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
     {
         PreserveSourceTraversal,
         ClipperOpenSolution,
+        /// <summary>Open lines clipped by closed outlines, each kept in its own order.</summary>
+        OpenForClosed = PreserveSourceTraversal,
     }
 }

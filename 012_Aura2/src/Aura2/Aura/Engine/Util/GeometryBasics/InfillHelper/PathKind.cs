@@ -7,5 +7,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
     {
         Open,
         Closed,
+        /// <summary>The names the infill helpers give the same two kinds: lines to clip are open, clip outlines closed.</summary>
+        Subject = Open,
+        Line = Open,
+        Clip = Closed,
+        Polygon = Closed,
     }
 }
