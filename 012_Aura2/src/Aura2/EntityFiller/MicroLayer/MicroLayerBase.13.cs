@@ -214,6 +214,7 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
         private set => _bridgeSurface = value;
     }
 
+    private SurfaceGeometryD? bfty;
     internal SurfaceGeometryD? AnchorSurface
     {
         get => bfty;
@@ -226,12 +227,14 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
         private set => _topSurface = value;
     }
 
+    private bool bfua;
     internal bool IsExtendedFill
     {
         get => bfua;
         private set => bfua = value;
     }
 
+    private bool bfub;
     internal bool IsSkinOnly
     {
         get => bfub;
@@ -280,20 +283,20 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
 
     internal SurfaceGroup.SurfaceFrame? PathBuilder
     {
-        get => bfuc;
-        set => bfuc = value;
+        get => surfaceFrame;
+        set => surfaceFrame = value;
     }
 
     internal SurfaceGroup? PathCollection
     {
-        get => bfud;
-        private set => bfud = value;
+        get => surfaceGroup;
+        private set => surfaceGroup = value;
     }
 
     internal SurfacePartitionD.Result? PartitionResult
     {
-        get => bfue;
-        private set => bfue = value;
+        get => surfacePartitionResult;
+        private set => surfacePartitionResult = value;
     }
 
     internal bool IsExtendedPartition => PartitionComparer.Compare(PartitionResult, null);
@@ -304,6 +307,7 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
         set => _perimeterLoops = value;
     }
 
+    private IReadOnlyList<SurfaceKey> bfug;
     internal IReadOnlyList<SurfaceKey> GapLoops
     {
         get => bfug;

@@ -283,6 +283,7 @@ namespace Aura2.EntityFiller.MicroLayer
             }
         }
 
+        private Aura2.Aura.Engine.Util.GeometryBasics.SurfaceGeometryD bful;
         /// <summary>
         /// Gets or sets the overhang area.
         /// </summary>
@@ -298,6 +299,7 @@ namespace Aura2.EntityFiller.MicroLayer
             }
         }
 
+        private Aura2.Aura.Engine.Util.GeometryBasics.SurfaceGeometryD bfum;
         /// <summary>
         /// Gets or sets the perimeter area.
         /// </summary>
@@ -313,6 +315,7 @@ namespace Aura2.EntityFiller.MicroLayer
             }
         }
 
+        private Aura2.Aura.Engine.Util.GeometryBasics.SurfaceGeometryD bfun;
         /// <summary>
         /// Gets or sets the inner perimeter area.
         /// </summary>
@@ -343,6 +346,7 @@ namespace Aura2.EntityFiller.MicroLayer
             }
         }
 
+        private Aura2.Aura.Engine.Util.GeometryBasics.SurfaceGeometryD bfup;
         /// <summary>
         /// Gets or sets the ironing area.
         /// </summary>
@@ -380,11 +384,11 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             get
             {
-                return bfur;
+                return isBottomSkinFilled;
             }
             private set
             {
-                bfur = value;
+                isBottomSkinFilled = value;
             }
         }
 
@@ -395,14 +399,15 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             get
             {
-                return bfus;
+                return supportArea;
             }
             private set
             {
-                bfus = value;
+                supportArea = value;
             }
         }
 
+        private Aura2.Aura.Engine.Util.GeometryBasics.SurfaceGeometryD bfut;
         /// <summary>
         /// Gets or sets the raft area.
         /// </summary>
@@ -473,7 +478,7 @@ namespace Aura2.EntityFiller.MicroLayer
                 // Each side is chosen on its own. A custom outer surface can be combined with the
                 // default extra area, and a default base area can be combined with a custom inner
                 // surface.
-                return SelfInstanceHolder249.Unite(hasCustomOuter ? ceilingSurface : SurfaceConverter.ToSurface(BaseAreaSource.GetBaseArea(this)), hasCustomInner ? bfuy : SurfaceConverter.ToSurface(ExtraAreaSource.GetExtraArea(this)));
+                return SelfInstanceHolder249.Unite(hasCustomOuter ? ceilingSurface : SurfaceConverter.ToSurface(BaseAreaSource.GetBaseArea(this)), hasCustomInner ? floorSurface : SurfaceConverter.ToSurface(ExtraAreaSource.GetExtraArea(this)));
             }
         }
 
@@ -493,7 +498,7 @@ namespace Aura2.EntityFiller.MicroLayer
                 // The left side sets the inner flag and cache. Only the right side sets the outer
                 // ones. The two flags are independent and are never cleared in this class.
                 hasCustomInner = true;
-                bfuy = InnerSurfaceReader.GetInnerSurface(this);
+                floorSurface = InnerSurfaceReader.GetInnerSurface(this);
                 return;
             }
 

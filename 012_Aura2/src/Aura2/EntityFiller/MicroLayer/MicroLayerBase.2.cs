@@ -38,6 +38,7 @@ namespace Aura2.EntityFiller.MicroLayer
             private set { insetXPlasticCoverage = value; }
         }
 
+        private List<List<List<ScaledPoint>>> bfta;
         /// <summary>接口连续圈 InsetX 塑料覆盖桶。</summary>
         public List<List<List<ScaledPoint>>> JointInsetXPlasticCoverage
         {
@@ -66,6 +67,7 @@ namespace Aura2.EntityFiller.MicroLayer
             private set { hasJointFirstPhaseInsetXPlan = value; }
         }
 
+        private List<List<List<ScaledPoint>>> bfte;
         /// <summary>主动纤维层专用 InsetX 塑料覆盖桶。</summary>
         public List<List<List<ScaledPoint>>> InsetXFiberCoverage
         {
@@ -97,8 +99,8 @@ namespace Aura2.EntityFiller.MicroLayer
         /// <summary>内部掩膜。</summary>
         public List<InternalMask> InternalMasks
         {
-            get { return bfti; }
-            private set { bfti = value; }
+            get { return internalMasks; }
+            private set { internalMasks = value; }
         }
 
         /// <summary>阻止支撑掩膜。</summary>

@@ -119,7 +119,7 @@ public abstract partial class MicroLayerBase
 
     private void MergeIntoPlanCache(List<List<List<ScaledPoint>>> paths)
     {
-        // An empty input leaves both the cache and bfri untouched.
+        // An empty input leaves both the cache and gapSubMasksByRing untouched.
         if(!paths.TrueAny())
         {
             return;
@@ -134,7 +134,7 @@ public abstract partial class MicroLayerBase
         // sees the merged result.
         SupportAreaSource.GetCachedFamilies(this).Clear();
         SupportAreaSource.GetCachedFamilies(this).AddRange(merged);
-        bfri.Clear();
+        gapSubMasksByRing.Clear();
     }
 
     /// <summary>
@@ -153,7 +153,7 @@ public abstract partial class MicroLayerBase
         }
         // A cached entry of zero or less counts as unset, so the height is recomputed rather than
         // returned as zero.
-        if(bfre.TryGetValue(sessionSet, out CachedEntry entry))
+        if(ringMasksBySessionSet.TryGetValue(sessionSet, out CachedEntry entry))
         {
             int? cached = Inset0HeightAccessor.Get(ref entry);
             if(cached.HasValue && cached.Value > 0)
@@ -200,7 +200,7 @@ public abstract partial class MicroLayerBase
         {
             return insetXLayerHeightUm.Value;
         }
-        if(bfre.TryGetValue(sessionSet, out CachedEntry entry))
+        if(ringMasksBySessionSet.TryGetValue(sessionSet, out CachedEntry entry))
         {
             int? cached = InsetXHeightAccessor.Get(ref entry);
             if(cached.HasValue && cached.Value > 0)
@@ -224,7 +224,7 @@ public abstract partial class MicroLayerBase
         {
             return fillLayerHeightCache.Value;
         }
-        if(bfre.TryGetValue(sessionSet, out CachedEntry entry))
+        if(ringMasksBySessionSet.TryGetValue(sessionSet, out CachedEntry entry))
         {
             int? cached = FillHeightAccessor.Get(ref entry);
             if(cached.HasValue && cached.Value > 0)

@@ -171,10 +171,12 @@ namespace Aura2.EntityFiller.MicroLayer
         public List<List<List<ScaledPoint>>> Inset0InteriorReferenceArea { get => inset0ReferenceArea; private set => inset0ReferenceArea = value; }
         internal List<List<List<ScaledPoint>>> ClaimAreaAlpha => cachedBoundaries;
         internal List<List<List<ScaledPoint>>> ClaimAreaBeta => cachedOutlines;
+        private List<List<List<ScaledPoint>>> bfry;
         internal List<List<List<ScaledPoint>>> ClaimAreaGamma => bfry;
         internal List<List<List<ScaledPoint>>> ClaimAreaDelta => claimAreaDelta;
         protected List<List<List<ScaledPoint>>> AcceptedFiberPerimeterClaimArea => acceptedFiberClaim;
         public List<List<List<ScaledPoint>>> TopSolidSkinReservedArea { get => innerRegions; private set => innerRegions = value; }
+        private List<List<List<ScaledPoint>>> bfse;
         public List<List<List<ScaledPoint>>> BridgeUnderTopIntermediateSkinReservedArea { get => bfse; private set => bfse = value; }
         public List<List<List<ScaledPoint>>> BottomSolidSkinReservedArea { get => bottomSolidSkinArea; private set => bottomSolidSkinArea = value; }
         public List<List<List<ScaledPoint>>> SolidSkinReservedArea { get => outerRegions; private set => outerRegions = value; }
