@@ -1,4 +1,3 @@
-using Aura.Engine;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
 using Aura2.LayersStruct.PPBlocksCollection;
 using Aura2.LayersStruct.PrintLayer;

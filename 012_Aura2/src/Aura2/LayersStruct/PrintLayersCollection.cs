@@ -2,7 +2,6 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
-using Aura.Models;
 using Aura2.Aura.Engine;
 using Aura2.Aura.Engine.Util.Services;
 using Aura2.Aura.Util;
@@ -81,23 +80,22 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
         // Empty layers are excluded, so the progress total and the pause indices refer to the same
         // sequence that the main loop processes.
         List<IPrintLayer> iterateLayers = _printLayersMacros
-            .SelectMany(x => x.Layers)
-            .Where(y => !y.IsEmpty)
+            .SelectMany(x => x.PrintLayers)
+            .Where(y => !y.IsEmpty())
             .ToList();
         int totalLayersCount = iterateLayers.Count;
         Dictionary<int, PrintPauseRequest> pauseMap = BuildPauseMap(runtimeOptions, iterateLayers, isSpiralVase);
         int nextPauseIndex = 1;
 
-        collectionBuilder.InitPrintValues();
-        collectionBuilder.LayersCount = totalLayersCount;
+        collectionBuilder.AddLayerCount(totalLayersCount);
 
         for (int layerIndex = 0; layerIndex < _printLayersMacros.Count; layerIndex++) {
             token.ThrowIfCancellationRequested();
             PrintLayer.PrintLayerMacro layerMacro = _printLayersMacros[layerIndex];
-            for (int innerLayerIndex = 0; innerLayerIndex < layerMacro.Layers.Count; innerLayerIndex++) {
+            for (int innerLayerIndex = 0; innerLayerIndex < layerMacro.PrintLayers.Count; innerLayerIndex++) {
                 token.ThrowIfCancellationRequested();
-                IPrintLayer layer = layerMacro.Layers[innerLayerIndex];
-                if (layer.IsEmpty) {
+                IPrintLayer layer = layerMacro.PrintLayers[innerLayerIndex];
+                if (layer.IsEmpty()) {
                     continue;
                 }
 
@@ -108,13 +106,13 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
                 if (pauseMap.TryGetValue(nextPauseTag, out PrintPauseRequest? pause)) {
                     string pauseParametersJson = JsonSerializer.Serialize(new {
                         layer_index = nextPauseTag,
-                        target_height_mm = layer.ZOffset,
+                        target_height_mm = layer.AbsoluteZUM,
                         print_pause_reason = pause.Reason.ToString(),
-                        print_pause_custom_command = pause.CustomCommand ?? string.Empty
+                        print_pause_custom_command = pause.GCode ?? string.Empty
                     });
                     // The custom command is known to be non-blank here, because BuildPauseMap
                     // rejects blank commands before any entry reaches the map.
-                    pauseTagSuffix = $",aura_pause_parameters={pauseParametersJson},aura_pause_result=mergeback_required,aura_custom_command={pause.CustomCommand!.Trim()}";
+                    pauseTagSuffix = $",aura_pause_parameters={pauseParametersJson},aura_pause_result=mergeback_required,aura_custom_command={pause.GCode!.Trim()}";
                 }
 
                 LayersDataHelper.ProcessLayerPPBlocks(
@@ -126,8 +124,8 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
                     pauseTag: nextPauseTag,
                     tagSuffix: pauseTagSuffix);
 
-                generationData.Progress(
-                    FeatureName.ProcessingTime,
+                generationData.IncrementLayerProgress(
+                    "ProcessingTime",
                     ++processedLayersCount,
                     totalLayersCount);
                 token.ThrowIfCancellationRequested();
@@ -135,10 +133,10 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
                 // In parallel mode nothing is yielded, and the builder keeps every block until the
                 // end.
                 if (!useParallel) {
-                    List<PPBlock> readyBlocks = collectionBuilder.GetPPBlocks();
+                    List<PPBlock> readyBlocks = collectionBuilder.GetBlocks();
                     // Only blocks up to the flushable count are handed out. Blocks past it may
                     // still change as later layers are processed.
-                    int batchTotalCount = readyBlocks.GetFlushableCount(_sessionSet);
+                    int batchTotalCount = PreheatCommitBoundary.GetStableEnd(readyBlocks, _sessionSet);
                     if (batchTotalCount > blocksCountBefore) {
                         List<PPBlock> readyBatch = readyBlocks.GetRange(
                             blocksCountBefore,
@@ -147,18 +145,18 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
                         // because the final yield after Complete relies on it to avoid resending
                         // blocks.
                         blocksCountBefore = batchTotalCount;
-                        collectionBuilder.MarkFlushed(batchTotalCount);
+                        collectionBuilder.CommitBlockPrefix(batchTotalCount);
                         yield return readyBatch;
                     }
                 }
             }
         }
 
-        collectionBuilder.Complete();
-        generationData.Progress(FeatureName.ProcessingTime);
+        collectionBuilder.AddEndPreparation();
+        generationData.IncrementLayerProgress("ProcessingTime", totalLayersCount, totalLayersCount);
         token.ThrowIfCancellationRequested();
 
-        List<PPBlock> fullBlocks = collectionBuilder.GetPPBlocks();
+        List<PPBlock> fullBlocks = collectionBuilder.GetBlocks();
         // Sends whatever Complete added, or any blocks that were never flushable, as one last
         // batch.
         if (!useParallel && fullBlocks.Count > blocksCountBefore) {
@@ -173,7 +171,7 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
         IReadOnlyList<IPrintLayer> iterateLayers,
         bool isSpiralVase) {
 
-        IReadOnlyList<PrintPauseRequest> pauseRequests = runtimeOptions?.PrintPauseRequests ?? Array.Empty<PrintPauseRequest>();
+        IReadOnlyList<PrintPauseRequest> pauseRequests = runtimeOptions?.PrintPauses ?? Array.Empty<PrintPauseRequest>();
         if (pauseRequests.Count == 0) {
             return new Dictionary<int, PrintPauseRequest>();
         }
@@ -185,24 +183,24 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
         }
 
         var pauseMap = new Dictionary<int, PrintPauseRequest>();
-        foreach (PrintPauseRequest request in pauseRequests.OrderBy(static r => r.TargetZ)) {
+        foreach (PrintPauseRequest request in pauseRequests.OrderBy(static r => r.PrintZUM)) {
             if (request is null) {
                 throw new ArgumentException("Print pause request cannot be null");
             }
 
-            long targetZ = request.TargetZ;
+            long targetZ = request.PrintZUM;
             if (targetZ <= 0) {
                 throw new ArgumentOutOfRangeException("TargetZ", "Print pause target_z must be greater than zero");
             }
 
-            if (string.IsNullOrWhiteSpace(request.CustomCommand)) {
+            if (string.IsNullOrWhiteSpace(request.GCode)) {
                 throw new ArgumentException("Print pause custom command cannot be empty");
             }
 
             int layerIndex = 0;
             // Picks the first layer whose ZOffset is at or above TargetZ. For example, with layers
             // at 200, 400 and 600 and TargetZ 350, the index is 1 and the tag is 2.
-            while (layerIndex < iterateLayers.Count && iterateLayers[layerIndex].ZOffset < targetZ) {
+            while (layerIndex < iterateLayers.Count && iterateLayers[layerIndex].AbsoluteZUM < targetZ) {
                 layerIndex++;
             }
 
@@ -228,7 +226,7 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
         CancellationToken cancellationToken = default) {
 
         // Unlike generation, this list keeps empty layers.
-        List<IPrintLayer> iterateLayers = _printLayersMacros.SelectMany(x => x.Layers).ToList();
+        List<IPrintLayer> iterateLayers = _printLayersMacros.SelectMany(x => x.PrintLayers).ToList();
 
         BatchState state = new BatchState();
         state.Generation = generationData!;
@@ -268,15 +266,15 @@ public partial class PrintLayersCollection(SessionSet sessionSet, List<PrintLaye
         // This counts every layer instead of stopping at the first match. The result is false when
         // there are no macros.
         return _printLayersMacros.TrueAny()
-            ? _printLayersMacros.SelectMany(static f => f.Layers)
-                .Count(static w => w is SupportInside) > 0
+            ? _printLayersMacros.SelectMany(static f => f.PrintLayers)
+                .Count(static w => w.HasReinforcedInsets()) > 0
             : false;
     }
 
     public bool HasReinforcedInfills() {
         return _printLayersMacros.TrueAny()
-            ? _printLayersMacros.SelectMany(static f => f.Layers).Count(
-                static w => w is FillingSparse or GeneratedInfill) > 0
+            ? _printLayersMacros.SelectMany(static f => f.PrintLayers).Count(
+                static w => w.HasReinforcedInfills()) > 0
             : false;
     }
 

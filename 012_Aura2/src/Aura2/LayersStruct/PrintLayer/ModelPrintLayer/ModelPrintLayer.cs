@@ -18,23 +18,22 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
         }
 
         /// <summary>
-        /// A layer with no islands is empty. It is also empty when every island has null
-        /// OutlineFills.
+        /// A layer with no islands is empty. It is also empty when every island is empty.
         /// </summary>
         public bool IsEmpty()
-            => !Islands.TrueAny() ? true : Islands.Count(a => a.OutlineFills == null) == Islands.Count;
+            => !Islands.TrueAny() ? true : Islands.Count(a => a.IsEmpty()) == Islands.Count;
 
         /// <summary>
-        /// This is true when at least one island has non-null ReinforcedInsets. With no islands, it
-        /// is false.
+        /// This is true when at least one island has reinforced insets. With no islands, it is
+        /// false.
         /// </summary>
         public bool HasReinforcedInsets()
-            => !Islands.TrueAny() ? false : Islands.Count(a => a.ReinforcedInsets != null) > 0;
+            => !Islands.TrueAny() ? false : Islands.Count(a => a.HasReinforcedInsets()) > 0;
         /// <summary>
-        /// Same rule as for insets, applied to ReinforcedFills.
+        /// Same rule as for insets, applied to reinforced infills.
         /// </summary>
         public bool HasReinforcedInfills()
-            => !Islands.TrueAny() ? false : Islands.Count(a => a.ReinforcedFills != null) > 0;
+            => !Islands.TrueAny() ? false : Islands.Count(a => a.HasReinforcedInfills()) > 0;
 
         public List<MarkerPartData> MarkerPartDatas { get; set; }
     }

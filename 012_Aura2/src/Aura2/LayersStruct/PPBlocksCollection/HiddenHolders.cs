@@ -1,0 +1,72 @@
+// Labelled stand-ins for the scrambled helper classes that PreheatCommitBoundary calls: where the
+// name shows what a member reads it does that, the others throw NotSupportedException naming the
+// member (see HiddenMember in src/HiddenValues.cs).
+
+using System.Collections.Generic;
+using Aura2.SettingsDB.Models;
+using Aura2.SettingsDB.Settings.PrintSettings;
+
+internal static class PostprocessorSelector
+{
+    public static Aura2.Aura.Models.Enums.PostprocessorType Get(SessionSet session) => session.PPType;
+}
+
+internal static class SessionMaterialSelector
+{
+    public static List<ISEMPPPlastic> Get(SessionSet session) => session.CurrentSessionPSEMs;
+}
+
+internal static class SessionCompositeSelector
+{
+    public static List<ISEMPPComposite> Get(SessionSet session) => session.CurrentSessionCSEMs;
+}
+
+internal static partial class SingletonHolder1058
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("SingletonHolder1058.Get");
+}
+
+internal static partial class ExtruderResolver
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("ExtruderResolver.Get");
+}
+
+internal static class SlotDurationSource
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("SlotDurationSource.Get");
+}
+
+internal static class PreheatDurationSource
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("PreheatDurationSource.Get");
+}
+
+internal static class FeedRateSource
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("FeedRateSource.Get");
+}
+
+internal static class SlotFlagSource
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("SlotFlagSource.Get");
+}
+
+internal static class SlotValueSource
+{
+    public static double Get(ISEMPP slot) => throw HiddenMember.Of("SlotValueSource.Get");
+}
+
+internal static class BoundaryIndexCalculator
+{
+    public static int Get(params object[] args) => throw HiddenMember.Of("BoundaryIndexCalculator.Get");
+}
+
+internal static class SessionLengthSource
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("SessionLengthSource.Get");
+}
+
+internal static class SessionMapper
+{
+    public static dynamic Get(params object[] args) => throw HiddenMember.Of("SessionMapper.Get");
+}
