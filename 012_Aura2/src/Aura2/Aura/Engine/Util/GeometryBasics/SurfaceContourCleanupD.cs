@@ -55,10 +55,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
       if (rebuildTopology)
       {
         PolygonClipper clipper = ClipperCore.PolygonClipperUnity();
-        ClipperCore.AddClipPolyPolygon(clipper, cleanedRegions, GeometryPathRole.subject, true);
+        ClipperCore.AddClipPolyPolygon(clipper, cleanedRegions, GeometryPathRole.Subject, true);
         regions = new List<List<ScaledPoint>>();
         // The positive fill rule merges overlaps of loops wound the positive way.
-        ClipperCore.ExecuteClipping2(clipper, GeometryClipType.ctUnion, regions, GeometryFillRule.positive);
+        ClipperCore.ExecuteClipping2(clipper, GeometryClipType.Union, regions, GeometryFillRule.Positive);
       }
 
       PathsD rebuiltRegions = [];

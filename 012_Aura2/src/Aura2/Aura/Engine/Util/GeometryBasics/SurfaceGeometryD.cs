@@ -26,6 +26,9 @@ public sealed class SurfaceGeometryD
 
   public bool IsEmpty => this._paths.Count == 0;
 
+  /// <summary>The surface's own paths (not a copy), as the contour cleanup reads them.</summary>
+  public PathsD Geometry_paths => this._paths;
+
   /// <summary>
   /// Clipper.Area is signed by orientation, so holes subtract from outer contours.
   /// </summary>
