@@ -729,6 +729,18 @@ public abstract class PostProcessor
     /// </summary>
     protected static (string Output, long Units) ToString(double value) => FormatModelCoordinateMM(value);
 
+    internal static (string Output, long Units) FormatCoordinateMM(double value) => FormatModelCoordinateMM(value);
+
+    /// <summary>
+    /// The name PostProcessorProm reads the printer state under.
+    /// </summary>
+    protected PrinterState Slice => _printerState;
+
+    /// <summary>
+    /// True when the point is anywhere but exactly on the current position.
+    /// </summary>
+    protected static bool ScaledPointDoesNotBelongToZeroArea(Geometry.ScaledPoint current, Geometry.ScaledPoint point) => current != point;
+
     protected virtual string GetBlockCode(ModelArcMoveD block)
     {
 	    throw new NotSupportedException(message: "ModelArcMoveD is not supported by this PostProcessor.");

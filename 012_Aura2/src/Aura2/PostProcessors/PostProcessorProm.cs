@@ -6,6 +6,7 @@ using Aura2.PostProcessors.Blocks;
 using System;
 using System.Globalization;
 using System.Text;
+using RelativeMode = Aura2.Aura.Models.Enums.CoordinateMode;
 
 namespace Aura2.PostProcessors
 {
@@ -29,7 +30,7 @@ namespace Aura2.PostProcessors
 		protected override string GetBlockCode(Blocks.Comment block)
 		{
 			string comment = string.Empty;
-			foreach(var item in block.Comment)
+			foreach(var item in block.Text)
 				comment += $"\n;{item}{StringTable.GetFormatString(7914)}";
 			return comment;
 		}

@@ -244,6 +244,27 @@ public class PrinterState
 
     public void SetExtruderTemperature(int temperature) => GetSlotById(CurrentSlot).UpdateTemperature(temperature);
 
+    // The names PostProcessorProm uses for the same state; its feed rate is in mm/s.
+    public int CurrentExtruderSlotId
+    {
+        get => CurrentSlot;
+        set => CurrentSlot = value;
+    }
+    public SlotData GetExtruderById(int slotIndex) => GetSlotById(slotIndex);
+    public double FeedRate
+    {
+        get => Speed;
+        set => UpdateSpeed(value);
+    }
+    public double ExtrusionFactor => ExtrusionMultiplier;
+    public CoordinateMode RelativeAxisEMode
+    {
+        get => ExtruderCoordinateMode;
+        set => ExtruderCoordinateMode = value;
+    }
+    public ScaledPoint CurrentScaledPoint => Position;
+    public void ChangeCurrentScaledPoint(ScaledPoint point) => UpdatePosition(point);
+
     /// <summary>
     /// Exposes the class name as a constant string without reflection.
     /// </summary>

@@ -25,6 +25,13 @@ public class ArcMove : PPBlock, IPlannerBlock, ISplitBlock
     public ScaledPoint IntermediatePoint => EndPoint;
     public ScaledPoint RampStartPoint => StartPoint;
     public ScaledPoint RampTargetPoint => CenterPoint;
+    public ArcDirection ArcDirection => MoveType == ArcMoveType.G2_Clockwise ? ArcDirection.Arc_Dir_CW : ArcDirection.Arc_Dir_CCW;
+    public double E1 => ExtrusionDeltaPlastic;
+    public double E2 => ExtrusionDeltaFiber;
+    public double Speed => RequiredSpeed;
+    public ScaledPoint ScaledDestination => EndPoint;
+    public ScaledPoint ScaledStart => StartPoint;
+    public ScaledPoint ScaledEnd => EndPoint;
     public virtual double LineWidthMM { get; }
     public virtual double EntityLineHeightMM { get; }
 

@@ -34,6 +34,8 @@ namespace Aura2.PostProcessors.Blocks
         ANTICLOCKWISE = Arc_Dir_CCW,
         Arc_Dir_CW,
         CLOCKWISE = Arc_Dir_CW,
+        // The names the post-processors use.
+        Clockwise = Arc_Dir_CW,
         Count
     };
 }

@@ -9,6 +9,7 @@ public class BedHeatupFast : PPBlock
     /// Bed target used at full heating rate, so no heating time is worked out here.
     /// </summary>
     public int Temperature { get; }
+    public int BedTemperature => Temperature;
 
     public BedHeatupFast(int temperature)
     {

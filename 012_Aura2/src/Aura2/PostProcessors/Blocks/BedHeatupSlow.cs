@@ -6,6 +6,7 @@ namespace Aura2.PostProcessors.Blocks;
 public class BedHeatupSlow : PPBlock
 {
     public virtual int Temperature { get; }
+    public int BedTemperature => Temperature;
     public virtual int PreviousTemperature { get; }
     public virtual double BedHeatupSpeed { get; }
 

@@ -9,6 +9,7 @@ public class ChamberHeatupFast : PPBlock
     /// Target temperature for the chamber picked by ChamberIndex, used at full heating rate.
     /// </summary>
     public int Temperature { get; }
+    public int ChamberTemperature => Temperature;
     /// <summary>
     /// Tolerance in degrees for the wait on all heaters after the chamber; no producer sets it yet.
     /// </summary>

@@ -13,6 +13,7 @@ namespace Aura2.PostProcessors.Blocks
         private readonly double _chamberHeatupSpeed;
 
         public virtual int Temperature { get => _temperature; }
+        public int ChamberTemperature => Temperature;
         /// <summary>
         /// Tolerance in degrees for the wait on all heaters; no producer sets it yet.
         /// </summary>

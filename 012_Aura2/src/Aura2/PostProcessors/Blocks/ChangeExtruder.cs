@@ -43,6 +43,8 @@ namespace Aura2.PostProcessors.Blocks
         /// value.
         /// </summary>
         public FeederType FeederType => CurrentFeederType;
+        public int SlotId => NewSlotIndex;
+        public FeederType Value => CurrentFeederType;
 
         /// <summary>
         /// Temperature the new slot is heated to; set by the builder when it knows it.

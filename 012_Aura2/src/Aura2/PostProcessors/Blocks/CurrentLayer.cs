@@ -18,6 +18,8 @@ namespace Aura2.PostProcessors.Blocks
     private string _pauseGCode;
 
     public int LayerNumber => _layerNumber;
+    public int LayerNr => LayerNumber;
+    public string Comment => PauseGCode;
 
     public float LayerHeight => _layerHeight;
 

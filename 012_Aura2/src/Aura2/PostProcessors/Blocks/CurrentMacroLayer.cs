@@ -10,6 +10,7 @@ namespace Aura2.PostProcessors.Blocks
 
     public int MacroLayerNumber => _macroLayerNumber;
     public int MacroLayer => MacroLayerNumber;
+    public int LayerNr => MacroLayerNumber;
 
     public float LayerHeight => _layerHeight;
 

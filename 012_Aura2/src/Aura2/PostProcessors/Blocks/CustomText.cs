@@ -8,6 +8,7 @@ namespace Aura2.PostProcessors.Blocks
     private string _text;
 
     public string Text { get => _text; protected set => _text = value; }
+    public string Commands => Text;
 
     public CustomText(string text)
     {

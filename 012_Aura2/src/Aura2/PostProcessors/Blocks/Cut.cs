@@ -8,6 +8,7 @@ namespace Aura2.PostProcessors.Blocks
     private readonly string _code;
     public string Code => _code;
     public string CutOperationCode => Code;
+    public string Commands => Code;
     /// <summary>
     /// The code writer's name for Code: the cut command of the extruder.
     /// </summary>

@@ -11,6 +11,7 @@ namespace Aura2.PostProcessors.Blocks
 
     public virtual double TimeAmount => _timeAmount;
     public double DelayTime => TimeAmount;
+    public double Period => TimeAmount;
 
     protected Delay() { }
 

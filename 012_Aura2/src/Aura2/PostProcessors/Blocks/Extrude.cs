@@ -20,6 +20,8 @@ namespace Aura2.PostProcessors.Blocks
     public double CurrentSlotSpeedMM_ms => Speed / 1000.0;
     public double FirstSlotExtrusionMM => ExtrusionDeltaPlastic;
     public double SecondSlotExtrusionMM => ExtrusionDeltaFiber;
+    public double E1 => ExtrusionDeltaPlastic;
+    public double E2 => ExtrusionDeltaFiber;
 
     protected Extrude() { }
 

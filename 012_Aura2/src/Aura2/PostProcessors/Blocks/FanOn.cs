@@ -11,6 +11,8 @@ namespace Aura2.PostProcessors.Blocks
     public int FanSpeedPercent => _fanSpeedPercent;
     public int LaserIntensityPercentage => FanSpeedPercent;
     public int SlotIndex => FanIndex;
+    public int FanId => FanIndex;
+    public int Value => FanSpeedPercent;
 
     public int FanIndex { get => _fanIndex; protected set => _fanIndex = value; }
 

@@ -12,6 +12,7 @@ namespace Aura2.PostProcessors.Blocks
 
     public Segment ToHome { get => _toHome; private set => _toHome = value; }
     public ScaledPoint Axes => ToHome.End;
+    public ScaledPoint Position => ToHome.End;
 
     public Home(ScaledPoint pStart, double homeXPosition, double homeYPosition, double homeZPosition)
     {

@@ -8,6 +8,7 @@ namespace Aura2.PostProcessors.Blocks
     private readonly int _layerCount;
     public int Count => _layerCount;
     public int LayersCount_ => Count;
+    public int Layers => Count;
 
     public LayersCount(int count)
     {

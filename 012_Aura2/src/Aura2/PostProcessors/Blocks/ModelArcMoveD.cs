@@ -71,6 +71,11 @@ namespace Aura2.PostProcessors.Blocks
         public ModelPathPointD IntermediatePoint => EndPoint;
         public ModelPathPointD RampStartPoint => StartPoint;
         public ModelPathPointD RampTargetPoint => CenterPoint;
+        public ArcDirection ArcDirection => MoveType == ArcMoveType.G2_Clockwise ? ArcDirection.Arc_Dir_CW : ArcDirection.Arc_Dir_CCW;
+        public double E1 => ExtrusionDeltaPlastic;
+        public double E2 => ExtrusionDeltaFiber;
+        public double Speed => RequiredSpeed;
+        public ModelPathPointD DestinationPoint => EndPoint;
 
         /// <summary>
         /// Gets the line width in mm for the current movement.

@@ -52,6 +52,10 @@ namespace Aura2.PostProcessors.Blocks
         public double FirstSlotExtrusionMM => ExtrusionDeltaPlastic;
         public double SecondSlotExtrusionMM => ExtrusionDeltaFiber;
         public ModelPathPointD TargetPosition => Segment.EndPoint;
+        public double E1 => ExtrusionDeltaPlastic;
+        public double E2 => ExtrusionDeltaFiber;
+        public ModelPathPointD P => Segment.EndPoint;
+        public double Speed => RequiredSpeed;
 
         /// <summary>
         /// Gets the line width in mm for the current movement.

@@ -38,6 +38,8 @@ namespace Aura2.PostProcessors.Blocks
         public double RequiredSpeed => _requiredSpeed;
         public double CurrentSlotSpeedMM_ms => RequiredSpeed / 1000.0;
         public ModelPathPointD TargetPosition => Segment.EndPoint;
+        public ModelPathPointD DestinationPoint => Segment.EndPoint;
+        public double Speed => RequiredSpeed;
         /// <summary>
         /// A travel never extrudes, so it is written as a rapid move.
         /// </summary>

@@ -41,6 +41,10 @@ namespace Aura2.PostProcessors.Blocks
         public double FirstSlotExtrusionMM => ExtrusionDeltaPlastic;
         public double SecondSlotExtrusionMM => ExtrusionDeltaFiber;
         public ScaledPoint TargetPosition => Segment.End;
+        public double E1 => ExtrusionDeltaPlastic;
+        public double E2 => ExtrusionDeltaFiber;
+        public ScaledPoint NewPoint => Segment.End;
+        public double Speed => RequiredSpeed;
 
         /// <summary>
         /// Gets the line width in mm for the current movement.

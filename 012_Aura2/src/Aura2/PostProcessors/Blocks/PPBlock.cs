@@ -37,6 +37,7 @@ namespace Aura2.PostProcessors.Blocks
     public class SlotIndexBlock : PPBlock
     {
         public int SlotIndex { get; set; }
+        public int SlotId => SlotIndex;
 
         /// <summary>
         /// The parameterless constructor leaves SlotIndex at 0, so subclasses using it must set the
@@ -132,6 +133,7 @@ namespace Aura2.PostProcessors.Blocks
         public virtual double RetractDelta => _retractDelta;
         public virtual int Speed => _speed;
         public double RetractLength => RetractDelta;
+        public double Distance => RetractDelta;
         public double CurrentSlotSpeedMM_ms => Speed / 1000.0;
 
         protected Retract() { }
@@ -174,6 +176,7 @@ namespace Aura2.PostProcessors.Blocks
         private Aura.Models.Enums.CoordinateMode _mode;
         public Aura.Models.Enums.CoordinateMode Mode { get => _mode; protected set => _mode = value; }
         public Aura.Models.Enums.CoordinateMode ExtruderMode => Mode;
+        public Aura.Models.Enums.CoordinateMode Value => Mode;
 
         public SetExtruderMode(Aura.Models.Enums.CoordinateMode mode)
         {
@@ -243,6 +246,8 @@ namespace Aura2.PostProcessors.Blocks
         public virtual double RequiredSpeed => _requiredSpeed;
         public double CurrentSlotSpeedMM_ms => RequiredSpeed / 1000.0;
         public ScaledPoint TargetPosition => Segment.End;
+        public ScaledPoint Position => Segment.End;
+        public double Speed => RequiredSpeed;
         /// <summary>
         /// A travel never extrudes, so it is written as a rapid move.
         /// </summary>

@@ -6,7 +6,10 @@ namespace Aura2.Aura.Models.Enums
     public enum CoordinateMode
     {
         ABSOLUTE,
-        RELATIVE
+        RELATIVE,
+        // The names PostProcessorProm uses.
+        Absolute = ABSOLUTE,
+        Relative = RELATIVE
     }
 
 }

@@ -103,7 +103,34 @@ namespace Aura2.Aura.Models.Enums
         ARCMOVE_CIP = unchecked((int)0x80000000) | 23,
         DETACH_CIP = unchecked((int)0x80000000) | 24,
         CLEAR_TRANSPARENT_CIP = unchecked((int)0x80000000) | 25,
-        MIDDLE_TRANSPARENT_CIP = unchecked((int)0x80000000) | 26
+        MIDDLE_TRANSPARENT_CIP = unchecked((int)0x80000000) | 26,
+
+        // The names PostProcessorProm writes section markers for: those with an engine flag share it,
+        // the others sit with the Marlin kinds above every flag.
+        Shell = INSET0,
+        Boundary = INSET_XP,
+        HorizontalSolid = INFILL_SOLID_P_TOP,
+        AdhesionBrim = BRIM,
+        AdhesionSkirt = SKIRT,
+        Support = SupportP,
+        PrimeTower = WIPE_TOWER,
+        Composite = INSET_XF,
+        CompositeInfill = INFILL_FIBER,
+        Seam = SEAM,
+        Overhang = OVERHANG_INFILL,
+        Bridge = BRIDGE_SOLID_INFILL,
+        Undefined = NONE,
+        VerticalTravel = unchecked((int)0x80000000) | 27,
+        Collide = unchecked((int)0x80000000) | 28,
+        AdhesionLayer = unchecked((int)0x80000000) | 29,
+        Raft = unchecked((int)0x80000000) | 30,
+        Travel = unchecked((int)0x80000000) | 31,
+        Ironing = unchecked((int)0x80000000) | 32,
+        Wipe = unchecked((int)0x80000000) | 33,
+        Retraction = unchecked((int)0x80000000) | 34,
+        Perimeter = unchecked((int)0x80000000) | 35,
+        Marker = unchecked((int)0x80000000) | 36,
+        ExtrudeSpot = unchecked((int)0x80000000) | 37
     }
 
 

@@ -12,6 +12,8 @@ namespace Aura2.Aura.Models.Enums
         Fiber = FIBER,
         // The names the post-processors use: the first and second feeder of a slot.
         FEEDER_TYPE_FIRST = PLASTIC,
-        FEEDER_TYPE_SECOND = FIBER
+        FEEDER_TYPE_SECOND = FIBER,
+        Bowden = PLASTIC,
+        Direct = FIBER
     }
 }

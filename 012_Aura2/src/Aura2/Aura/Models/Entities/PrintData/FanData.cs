@@ -39,4 +39,11 @@ public class FanData
     public void SetFanSpeed(int speed) => UpdateFanPercent(speed * 100 / 255);
     public int FanChannel => Index;
     public int FanChannelLocation => 0;
+    public int FanType => Index;
+    public int StartFanSpeed
+    {
+        get => PowerPercent;
+        set => UpdateFanPercent(value);
+    }
+    public int GetFanSpeed => PowerPercent;
 }

@@ -196,6 +196,13 @@ public class SlotData
     public void AddSecondExtrusion(double deltaMM, double multiplier = 1) => UpdateFiberExtrusion(deltaMM * multiplier);
     public void ResetFirstExtrusion() => ResetPlasticExtrusion();
     public void ResetSecondExtrusion() => ResetFiberExtrusion();
+    public int ExtruderId => Index;
+    public (double X, double Y, double Z) Offset => (OffsetX, OffsetY, OffsetZ);
+    public (double Primary, double Secondary) Extruded => (Consumption.ExtrusionAmountPlastic, Consumption.ExtrusionAmountFiber);
+    public void AddPrimary(double deltaMM, double multiplier = 1) => UpdatePlasticExtrusion(deltaMM * multiplier);
+    public void AddSecondary(double deltaMM, double multiplier = 1) => UpdateFiberExtrusion(deltaMM * multiplier);
+    public void ResetPrimary() => ResetPlasticExtrusion();
+    public void ResetSecondary() => ResetFiberExtrusion();
 
     public virtual void UpdateTemperature(int temperature)
     {
