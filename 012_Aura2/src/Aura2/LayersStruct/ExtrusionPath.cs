@@ -35,6 +35,23 @@ namespace Aura2.LayersStruct
                 polyline = value;
             }
         }
+
+        /// <summary>
+        /// The name the derived paths use for Polyline.
+        /// </summary>
+        public List<ScaledPoint> Geometry
+        {
+            get => Polyline;
+            set => Polyline = value;
+        }
+
+        /// <summary>
+        /// Gaps left open and flows at the two ends of the path.
+        /// </summary>
+        public double StartGap { get; set; }
+        public double EndGap { get; set; }
+        public double StartFlow { get; set; }
+        public double EndFlow { get; set; }
         public double OverhangDegree
         {
             get

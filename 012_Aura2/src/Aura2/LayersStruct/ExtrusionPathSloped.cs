@@ -37,10 +37,10 @@ namespace Aura2.LayersStruct
         public Slope SlopeEnd { get { return _slopeEnd; } set { _slopeEnd = value; } }
 
         /// <summary>
-        /// The path is created with role UNKNOWN and Settings.EPSILON as its flow per mm.
+        /// The path is created with role UNKNOWN and Misc.EPSILON as its flow per mm.
         /// </summary>
         public ExtrusionPathSloped(float width, float height, float startRatio = 1f, float endRatio = 1f, double startSpeed = 0, double endSpeed = 0, int layerIndex = -1, int macroLayerIndex = -1, long absoluteHeight = 0)
-            : base(ExtrusionRole.UNKNOWN, Settings.EPSILON, width, height, layerIndex, macroLayerIndex, absoluteHeight)
+            : base(ExtrusionRole.UNKNOWN, Misc.EPSILON, width, height, layerIndex, macroLayerIndex, absoluteHeight)
         {
             // A ratio of 1 gives a slope of 0, so the default ratios of 1 mean no ramp; a start
             // ratio of 0.25 gives zRatio and eRatio of 0.75 at the start.
@@ -49,7 +49,7 @@ namespace Aura2.LayersStruct
         }
 
         public ExtrusionPathSloped(ExtrusionPath basePath, Slope slopeBegin, Slope slopeEnd)
-            : base(basePath.ExtrusionRole, basePath.Mm3PerMm, basePath.Width, basePath.Height, basePath.LayerIndex, basePath.MacroLayerIndex, basePath.AbsoluteHeight)
+            : base(basePath.Role, basePath.Mm3PerMm, basePath.Width, basePath.Height, basePath.LayerIndex, basePath.MacroLayerIndex, basePath.AbsoluteHeight)
         {
             // The geometry list is shared with basePath rather than copied, so later edits to one
             // list show in the other.

@@ -32,6 +32,8 @@ namespace Aura2.LayersStruct
         /// Sentinel for sizing arrays indexed by role. It is not a real role.
         /// </summary>
         Count,
+        // The name the sloped path uses for None.
+        UNKNOWN = None,
         
     }
 }
