@@ -23,6 +23,11 @@ namespace Aura2.PostProcessors.Blocks
             set { _center = value; }
         }
 
+        /// <summary>
+        /// The name the arc emission planner reads the centre under.
+        /// </summary>
+        public ScaledPoint CenterPoint => Center;
+
         public double Radius
         {
             get => _radius;

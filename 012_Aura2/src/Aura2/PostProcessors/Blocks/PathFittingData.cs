@@ -14,6 +14,11 @@ public class PathFittingData
     /// </summary>
     public ArcSegment ArcData { get; set; }
 
+    // The names the arc emission planner reads the fitted range and arc under.
+    public int SegmentsStart => StartPointIndex;
+    public int SegmentsEnd => EndPointIndex;
+    public ArcSegment ArcSegment => ArcData;
+
     public PathFittingData(int start, int end, EMovePathType type, ArcSegment arc)
     {
         StartPointIndex = start;

@@ -1,0 +1,28 @@
+using Aura2.Aura.Engine.Util.GeometryBasics;
+using Aura2.Geometry;
+using Aura2.LayersStruct.PPBlocksCollection;
+using Aura2.PostProcessors.Blocks;
+
+namespace Aura.Tests.Engine;
+
+public class ArcEmissionTests
+{
+    [Fact]
+    public void Only_usable_segments_in_each_fitted_range_are_emitted_with_their_corrections()
+    {
+        ScaledPoint[] points = [new(0, 0), new(1000, 0), new(1000, 0), new(2000, 0), new(3000, 0)];
+        Segment[] segments =
+        [
+            new(points[0], points[1], 1.5) { Speed = 30 },
+            new(points[1], points[2], 1.0),
+            new(points[2], points[3], 0.0),
+            new(points[3], points[4], 1.0) { CorrectedSpeed = 12.5 },
+        ];
+        PathFittingData[] fitted = [new(0, 4, EMovePathType.Linear_move, null), new(3, 9, EMovePathType.Linear_move, null)];
+
+        var emitted = VariableWidthArcEmissionPlanner.Create(segments, points, fitted, 50);
+
+        Assert.Equal([(points[0], 30.0, 1.5 * segments[0].Length), (points[3], 12.5, segments[3].Length)],
+            emitted.Select(e => (e.StartPoint, e.Speed, e.CorrectedLengthMM)));
+    }
+}
