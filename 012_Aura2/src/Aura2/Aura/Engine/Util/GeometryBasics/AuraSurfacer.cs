@@ -2,6 +2,7 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Models.Enums;
 using Aura2.Geometry;
 using System.Collections.Generic;
+using System.Linq;
 
 
 #nullable enable
@@ -173,6 +174,11 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         /// The order is built again from the serialized segments on every call. Nothing is cached.
         /// </summary>
         public List<List<ModelPathSegmentD>> OrderPaths(ModelPathPointD startNear) => ClassicGapGcodeWriter.OrderPaths(this.ToSerializationSegments(), startNear);
+
+        /// <summary>
+        /// The paths as they are written out: copies of their segments, in their order.
+        /// </summary>
+        internal List<List<ModelPathSegmentD>> ToSerializationSegments() => Paths.Select(path => path.Select(segment => segment.Clone()).ToList()).ToList();
 
         public SurfaceGeometryD AcceptedArea { get; init; } = SurfaceGeometryD.Empty;
 

@@ -6,6 +6,7 @@ using Clipper2Lib;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;
 
+[System.Runtime.CompilerServices.CollectionBuilder(typeof(SurfaceGeometryD), nameof(SurfaceGeometryD.Create))]
 public sealed class SurfaceGeometryD
 {
   public const int Precision = 5;
@@ -20,7 +21,7 @@ public sealed class SurfaceGeometryD
 
   private readonly PathsD _paths;
 
-  private SurfaceGeometryD(PathsD paths) => this._paths = paths;
+  internal SurfaceGeometryD(PathsD paths) => this._paths = paths;
 
   public static SurfaceGeometryD Empty => SurfaceGeometryD.s_empty;
 
@@ -28,6 +29,64 @@ public sealed class SurfaceGeometryD
 
   /// <summary>The surface's own paths (not a copy), as the contour cleanup reads them.</summary>
   public PathsD Geometry_paths => this._paths;
+
+  /// <summary>The surface's own paths (not a copy).</summary>
+  public PathsD Paths => this._paths;
+
+  /// <summary>The shared empty surface (Empty under another name).</summary>
+  public static SurfaceGeometryD EMPTY => SurfaceGeometryD.s_empty;
+
+  /// <summary>A new surface with no paths.</summary>
+  public static SurfaceGeometryD New() => new SurfaceGeometryD(new PathsD());
+
+  /// <summary>A surface of the given paths (copied); <c>[]</c> gives an empty one.</summary>
+  public static SurfaceGeometryD Create(ReadOnlySpan<PathD> paths)
+  {
+    PathsD copy = new PathsD(paths.Length);
+    foreach (PathD path in paths)
+      copy.Add(new PathD(path));
+    return new SurfaceGeometryD(copy);
+  }
+
+  public IEnumerator<PathD> GetEnumerator() => this._paths.GetEnumerator();
+
+  /// <summary>The surface's rings (a copy of its paths).</summary>
+  public static PathsD ToRings(SurfaceGeometryD surface) => surface.CopyPaths();
+
+  /// <summary>The rings of all the surfaces together (copies).</summary>
+  public static PathsD ToRings(IEnumerable<SurfaceGeometryD> surfaces)
+  {
+    PathsD rings = new PathsD();
+    foreach (SurfaceGeometryD surface in surfaces)
+      rings.AddRange(surface.CopyPaths());
+    return rings;
+  }
+
+  /// <summary>A surface of the rings (copied).</summary>
+  public static SurfaceGeometryD FromRings(PathsD rings) => SurfaceGeometryD.FromMillimetres(rings);
+
+  /// <summary>The surface grown (positive distance) or shrunk (negative), as Offset.</summary>
+  public static SurfaceGeometryD DilateOrErode(SurfaceGeometryD surface, double distanceMM, JoinType joinType, double miterLimit, double arcToleranceMM) =>
+    surface.Offset(distanceMM, joinType, miterLimit, arcToleranceMM);
+
+  public static SurfaceGeometryD Subtract(SurfaceGeometryD surface, SurfaceGeometryD clip) => surface.Difference(clip);
+
+  public static SurfaceGeometryD Intersect(SurfaceGeometryD surface, SurfaceGeometryD clip) => surface.Intersect(clip);
+
+  public SurfaceGeometryD Subtract(SurfaceGeometryD clip) => this.Difference(clip);
+
+  public SurfaceGeometryD Subtract(SurfaceGeometryD clip, FillRule fillRule) => this.Difference(clip, fillRule);
+
+  /// <summary>The difference with the clip first grown by the safety offset.</summary>
+  public SurfaceGeometryD Subtract(SurfaceGeometryD clip, double miterLimit) => this.DifferenceWithSafetyOffset(clip, miterLimit);
+
+  /// <summary>The intersection with the clip first grown by the safety offset.</summary>
+  public SurfaceGeometryD Intersect(SurfaceGeometryD clip, double miterLimit) => this.IntersectWithSafetyOffset(clip, miterLimit);
+
+  /// <summary>The separate pieces of the surface, each with its holes (SplitComponents).</summary>
+  public IReadOnlyList<SurfaceGeometryD> ExtractContours() => this.SplitComponents();
+
+  public IReadOnlyList<SurfaceGeometryD> EnumerateDisjointComponents() => this.SplitComponents();
 
   /// <summary>
   /// Clipper.Area is signed by orientation, so holes subtract from outer contours.

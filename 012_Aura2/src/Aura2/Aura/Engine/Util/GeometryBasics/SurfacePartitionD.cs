@@ -73,13 +73,13 @@ public static class SurfacePartitionD
     public static SurfaceGeometryD Consume(ref SurfaceGeometryD remaining, SurfaceGeometryD candidate)
     {
         // An empty input returns a new empty geometry and leaves remaining untouched.
-        if (remaining.IsEmpty() || candidate.IsEmpty())
+        if (remaining.IsEmpty || candidate.IsEmpty)
         {
             return SurfaceGeometryD.New();
         }
 
         var consumed = SurfaceGeometryD.Intersect(candidate, remaining);
-        if (!consumed.IsEmpty())
+        if (!consumed.IsEmpty)
         {
             remaining = SurfaceGeometryD.Subtract(remaining, consumed);
         }
@@ -98,7 +98,7 @@ public static class SurfacePartitionD
         IReadOnlyList<WaveStep> regions,
         double closingRadiusMM)
     {
-        if (geometry.IsEmpty())
+        if (geometry.IsEmpty)
         {
             return geometry;
         }
@@ -177,7 +177,7 @@ public static class SurfacePartitionD
         // Dilating and then eroding by the same radius closes gaps narrower than about twice the
         // radius, e.g. 0.3 closes gaps under 0.6. It is skipped when the radius is zero or
         // negative.
-        if (!result.IsEmpty() && closingRadiusMM > 0.0)
+        if (!result.IsEmpty && closingRadiusMM > 0.0)
         {
             result = SurfaceGeometryD.DilateOrErode(
                 SurfaceGeometryD.DilateOrErode(result, closingRadiusMM, JoinType.Miter, 2.0, 0.0),
@@ -522,7 +522,14 @@ public static class SurfacePartitionD
         SurfaceGeometryD Bottom,
         SurfaceGeometryD Top,
         SurfaceGeometryD RemainingInternalSolid,
-        SurfaceGeometryD RemainingSparse);
+        SurfaceGeometryD RemainingSparse)
+    {
+        /// <summary>The solid infill left under the surfaces (RemainingInternalSolid).</summary>
+        public SurfaceGeometryD SupportingSolidInfill => RemainingInternalSolid;
+
+        /// <summary>The sparse infill left under the surfaces (RemainingSparse).</summary>
+        public SurfaceGeometryD SupportingInfill => RemainingSparse;
+    }
 
     public sealed record WaveParameters(
         double TinyExpansionMM,

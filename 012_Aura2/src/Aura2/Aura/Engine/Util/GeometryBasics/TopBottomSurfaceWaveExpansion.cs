@@ -286,7 +286,7 @@ public static class TopBottomSurfaceWaveExpansion
             (
                 combined,
                 SafetyOffsetUM,
-                GeometryJoinType.DJT_MITER,
+                GeometryJoinType.Miter,
                 GeometricEpsilonUM
             ).ToPolygons();
 
@@ -328,7 +328,7 @@ public static class TopBottomSurfaceWaveExpansion
             (
                 allPaths,
                 closingRadius,
-                GeometryJoinType.DJT_MITER,
+                GeometryJoinType.Miter,
                 GeometricEpsilonUM
             );
 
@@ -342,7 +342,7 @@ public static class TopBottomSurfaceWaveExpansion
                 (
                     closed,
                     -closingRadius,
-                    GeometryJoinType.DJT_MITER,
+                    GeometryJoinType.Miter,
                     GeometricEpsilonUM
                 ).ToPolygons();
             }
@@ -379,7 +379,7 @@ public static class TopBottomSurfaceWaveExpansion
 
         polygonOffset.ArcTolerance = parameters.ArcTolerance;
 
-        polygonOffset.MinimumEdgeLength = parameters.ShortestEdgeLength;
+        polygonOffset.ShortestEdgeLength = parameters.ShortestEdgeLength;
 
         List<List<ScaledPoint>> wave = [];
 
@@ -393,8 +393,8 @@ public static class TopBottomSurfaceWaveExpansion
             polygonOffset.AddPath
             (
                 front,
-                GeometryJoinType.DJT_ROUND,
-                (ScaledPointsEqual(front[0], front[^1]) ? GeometryEndType.DET_CLOSED_LINE : GeometryEndType.DET_OPEN_BUTT)
+                GeometryJoinType.Round,
+                (ScaledPointsEqual(front[0], front[^1]) ? GeometryEndType.Joined : GeometryEndType.Butt)
             );
 
             List<List<ScaledPoint>> expandedFront = [];
@@ -419,8 +419,8 @@ public static class TopBottomSurfaceWaveExpansion
                 polygonOffset.AddPath
                 (
                     path,
-                    GeometryJoinType.DJT_ROUND,
-                    GeometryEndType.DET_POLYGON
+                    GeometryJoinType.Round,
+                    GeometryEndType.Polygon
                 );
 
                 // Orientation tells outer rings from holes. An outer ring grows outward by
@@ -470,13 +470,13 @@ public static class TopBottomSurfaceWaveExpansion
 
             PolygonOffset polygonOffset = new(2, 0.1, 0);
 
-            polygonOffset.MinimumEdgeLength = distance * OffsetShortestEdgeFactor;
+            polygonOffset.ShortestEdgeLength = distance * OffsetShortestEdgeFactor;
 
             polygonOffset.AddPath
             (
                 path,
-                GeometryJoinType.DJT_SQUARE,
-                GeometryEndType.DET_POLYGON
+                GeometryJoinType.Square,
+                GeometryEndType.Polygon
             );
 
             List<List<ScaledPoint>> offsetPaths = [];
@@ -509,13 +509,13 @@ public static class TopBottomSurfaceWaveExpansion
 
         PolygonClipper clipper = new();
 
-        clipper.AddPaths(rings, GeometryPathRole.GPR_SUBJECT, false);
+        clipper.AddPaths(rings, GeometryPathRole.Subject, false);
 
-        clipper.AddPaths(region, GeometryPathRole.GPR_CLIP, true);
+        clipper.AddPaths(region, GeometryPathRole.Clip, true);
 
         PolygonTree tree = new();
 
-        clipper.Execute(GeometryClipType.GCT_INTERSECTION, tree, GeometryFillRule.GFR_NON_ZERO, GeometryFillRule.GFR_NON_ZERO);
+        clipper.Execute(GeometryClipType.Intersection, tree, GeometryFillRule.NonZero, GeometryFillRule.NonZero);
 
         List<List<ScaledPoint>> openPaths = PolygonClipper.OpenPathsFromPolyTree(tree);
 
@@ -601,13 +601,13 @@ public static class TopBottomSurfaceWaveExpansion
 
         PolygonClipper clipper = new();
 
-        clipper.AddPaths(subject.Select(static path => DeepCopy(path)).ToList(), GeometryPathRole.GPR_SUBJECT, true);
+        clipper.AddPaths(subject.Select(static path => DeepCopy(path)).ToList(), GeometryPathRole.Subject, true);
 
-        clipper.AddPaths(clip, GeometryPathRole.GPR_CLIP, true);
+        clipper.AddPaths(clip, GeometryPathRole.Clip, true);
 
         List<List<ScaledPoint>> result = [];
 
-        clipper.Execute(GeometryClipType.GCT_INTERSECTION, result, GeometryFillRule.GFR_POSITIVE, GeometryFillRule.GFR_POSITIVE);
+        clipper.Execute(GeometryClipType.Intersection, result, GeometryFillRule.Positive, GeometryFillRule.Positive);
 
         return result;
     }
@@ -627,13 +627,13 @@ public static class TopBottomSurfaceWaveExpansion
 
         PolygonOffset polygonOffset = new(2, 0.1, 0);
 
-        polygonOffset.MinimumEdgeLength = employedShortestEdge;
+        polygonOffset.ShortestEdgeLength = employedShortestEdge;
 
         polygonOffset.AddPaths
         (
             paths.Select(static path => DeepCopy(path)).ToList(),
             joinType,
-            GeometryEndType.DET_POLYGON
+            GeometryEndType.Polygon
         );
 
         List<List<ScaledPoint>> result = [];
