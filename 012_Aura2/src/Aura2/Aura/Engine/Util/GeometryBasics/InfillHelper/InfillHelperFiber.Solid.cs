@@ -13,6 +13,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
     {
         public enum SegmentType { LINE, TRAVEL }
 
+        /// <summary>GetSolidInfill over every island, under the name the solid fibre producer calls it by.</summary>
+        public (List<PolygonFiber> polygonFiber, List<Segment> segments) CreateInfillSolidFiber(List<List<List<ScaledPoint>>> islands, BoundingBox partBoundingBox, ref SolidFiberInfillData solidFiberFiberData, int macroLayerNumber, List<List<List<ScaledPoint>>> plasticCenterlineSurface = null)
+            => GetSolidInfill(islands, partBoundingBox, in solidFiberFiberData, macroLayerNumber, plasticCenterlineSurface);
+
         /// <summary>The islands of the plastic centreline surface whose box meets the island's box; null without a surface.</summary>
         private static List<List<List<ScaledPoint>>> SelectCenterline(List<List<List<ScaledPoint>>> plasticCenterlineSurface, List<List<ScaledPoint>> island)
         {
