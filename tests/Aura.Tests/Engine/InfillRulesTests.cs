@@ -59,4 +59,16 @@ public class InfillRulesTests
         Assert.Equal(P(5000, 5000), kept[1][0]);
         Assert.Empty(InfillHelperUtil.FilterSmallHoles(new() { Box(0, 0, 500) }, 400, 2, true));
     }
+
+    [Fact]
+    public void Solid_fibre_infill_of_an_island_without_a_contour_gives_nothing()
+    {
+        var data = new SolidFiberInfillData(new FiberInfillData(400, 400, 100, 2400, 0), new List<int> { 0, 90 });
+        var fiber = new InfillHelperFiber(new InfillHelperUtil());
+
+        var (polygons, segments) = fiber.GetSolidInfill(new List<List<ScaledPoint>> { new() { P(0, 0), P(1000, 0) } }, new BoundingBox(P(0, 0), P(1000, 1000)), in data, 1);
+
+        Assert.Null(polygons);
+        Assert.Null(segments);
+    }
 }
