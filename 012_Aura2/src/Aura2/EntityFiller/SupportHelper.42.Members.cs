@@ -35,21 +35,6 @@ namespace Aura2.EntityFiller
 
         public static partial class GeometryUtils
         {
-            /// <summary>Signed area by the shoelace formula, positive for counter-clockwise winding.</summary>
-            public static double CalculateSignedArea(List<ScaledPoint> polygon)
-            {
-                if (polygon == null || polygon.Count < 3)
-                    return 0;
-                double twiceArea = 0;
-                for (int i = 0; i < polygon.Count; i++)
-                {
-                    var a = polygon[i];
-                    var b = polygon[(i + 1) % polygon.Count];
-                    twiceArea += (double)a.X * b.Y - (double)b.X * a.Y;
-                }
-                return twiceArea / 2.0;
-            }
-
             public static double CalculateSignedAreaPointD(List<Clipper2Lib.PointD> polygon)
             {
                 if (polygon == null || polygon.Count < 3)

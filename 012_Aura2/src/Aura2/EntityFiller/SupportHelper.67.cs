@@ -454,12 +454,6 @@ namespace Aura2.EntityFiller
 
             public static Func<TreeGeometry.PointD, ScaledPoint> PointToScaled;
 
-            /// <summary>
-            /// Single shared instance whose methods back the static delegate fields above, so
-            /// lambdas need not be allocated per call.
-            /// </summary>
-            public static readonly DelegateCache2 Instance = new DelegateCache2();
-
             public DelegateCache2()
             {
             }

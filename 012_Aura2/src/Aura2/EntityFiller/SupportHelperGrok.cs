@@ -34,11 +34,9 @@ namespace Aura2.EntityFiller
         private const long TenThousandUnits = 10000L;
 
         private static readonly Func<SupportLayerData, List<List<ScaledPoint>>> GetLayerPathsFunc;
-        private static readonly AsyncLocal<ConcurrentDictionary<PathCacheKey, List<PathsD>>> PathsCacheAsync;
         private static readonly ConcurrentDictionary<PathCacheKey, List<PathsD>> PathsCache;
         private static List<List<MinimumSpanningTree>> MinimumSpanningForests;
         private static readonly IEqualityComparer<SupportNode> NodeComparer;
-        private static readonly AsyncLocal<ConcurrentDictionary<(int, bool), List<PathsD>>> IntBoolPathsCacheAsync;
         private static readonly ConcurrentDictionary<(int, bool), List<PathsD>> IntBoolPathsCache;
         private static readonly Lazy<PropertyInfo> ReflectedPropertyFirst;
         private static readonly Lazy<PropertyInfo> PrimaryValueProperty;
