@@ -58,6 +58,25 @@ namespace Aura2.SettingsDB
         InfillWide = 1L << 46,
         LineWide = 1L << 47,
 
+        // The roles the generation result's print data (SlicingEngine) is keyed by that have no
+        // counterpart above; each its own key.
+        BaseContours = 1L << 48,
+        BaseHatching = 1L << 49,
+        Circles = 1L << 50,
+        CirclesOuterContour = 1L << 51,
+        Column = 1L << 52,
+        ColumnFillings = 1L << 53,
+        Hatching = 1L << 54,
+        Inner = 1L << 55,
+        InnerInfill = 1L << 56,
+        MiddleByZDist = 1L << 57,
+        OuterBorder = 1L << 58,
+        OuterSupport = 1L << 59,
+        PrimeTowerBrim = 1L << 60,
+        PrimeTowerInfill = 1L << 61,
+        Releif = 1L << 62,
+        SwingingDoors = 1L << 63,
+
         // The names the time accounting (TimeConsumption) gives the same roles.
         InsetXP = Inset,
         InsetXF = InsetFiber,
@@ -73,6 +92,15 @@ namespace Aura2.SettingsDB
         BottomSolidInfillPlasticIntermediate = BottomIntermediate,
         BridgeSolidInfillPlastic = Bridge,
         OverhangInfillPlastic = Overhang,
-        GapInfill = Gap
+        GapInfill = Gap,
+
+        // The same roles under the names the print data, the fillers and the walls give them.
+        Bridges = Bridge,
+        Overhangs = Overhang,
+        PrimeTower = WipeTower,
+        Walls = Inset,
+        Inset0Ccw = Inset0,
+        BottomMostSolidInfill = BottomMost,
+        BottomIntermediateSolidInfill = BottomIntermediate
     }
 }
