@@ -3,9 +3,9 @@ using Clipper2Lib;
 internal sealed class ClipInputs
 {
     private readonly PathsD _paths;
-    private readonly PathSegmentIndex _primary;
-    private readonly PathSegmentIndex _secondary;
-    private readonly PathSegmentIndex _tertiary;
+    private readonly PathEdgeIndex _primary;
+    private readonly PathEdgeIndex _secondary;
+    private readonly PathEdgeIndex _tertiary;
 
     /// <summary>
     /// Only pathsOutsideL0 is kept as Paths; all three sets get their own segment index, built once
@@ -15,13 +15,13 @@ internal sealed class ClipInputs
     {
         _paths = pathsOutsideL0;
 
-        _primary = new PathSegmentIndex(pathsAll);
-        _secondary = new PathSegmentIndex(pathsOutsideL0);
-        _tertiary = new PathSegmentIndex(pathsCurrent);
+        _primary = new PathEdgeIndex(pathsAll);
+        _secondary = new PathEdgeIndex(pathsOutsideL0);
+        _tertiary = new PathEdgeIndex(pathsCurrent);
     }
 
     internal PathsD Paths => _paths;
-    internal PathSegmentIndex Primary => _primary;
-    internal PathSegmentIndex Secondary => _secondary;
-    internal PathSegmentIndex Tertiary => _tertiary;
+    internal PathEdgeIndex Primary => _primary;
+    internal PathEdgeIndex Secondary => _secondary;
+    internal PathEdgeIndex Tertiary => _tertiary;
 }

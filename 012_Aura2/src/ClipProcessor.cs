@@ -34,11 +34,11 @@ internal sealed class SurfaceGroup
     /// Ground, Upper and Lower each start as their own freshly created geometry rather than null,
     /// so they can be read before any assignment.
     /// </summary>
-    internal GeometryBasics.SurfaceGeometryD Ground { get; private set; } = Holder2342.CreateTransparentSurfaceGeometry();
+    internal GeometryBasics.SurfaceGeometryD Ground { get; private set; } = Holder2342.Empty();
 
-    internal GeometryBasics.SurfaceGeometryD Upper { get; private set; } = Holder2342.CreateTransparentSurfaceGeometry();
+    internal GeometryBasics.SurfaceGeometryD Upper { get; private set; } = Holder2342.Empty();
 
-    internal GeometryBasics.SurfaceGeometryD Lower { get; private set; } = Holder2342.CreateTransparentSurfaceGeometry();
+    internal GeometryBasics.SurfaceGeometryD Lower { get; private set; } = Holder2342.Empty();
 
     /// <summary>
     /// The three key lists start empty rather than null, so enumerating them needs no null check.
@@ -81,18 +81,18 @@ internal sealed class SurfaceGroup
         /// A frame whose surfaces are all empty geometry.
         /// </summary>
         internal static SurfaceFrame Empty => new SurfaceFrame(
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry(),
-            Holder2342.CreateTransparentSurfaceGeometry());
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty(),
+            Holder2342.Empty());
     }
 }

@@ -14,7 +14,7 @@ internal sealed record class GeometryTriple
 	/// Shared by every caller. The init accessors run only during construction or a with-copy, so
 	/// this instance's references are never reassigned.
 	/// </summary>
-	private static readonly GeometryTriple defaultInstance = new GeometryTriple(new SurfaceGeometryD(), new SurfaceGeometryD(), new SurfaceGeometryD());
+	private static readonly GeometryTriple defaultInstance = new GeometryTriple(SurfaceGeometryD.Empty, SurfaceGeometryD.Empty, SurfaceGeometryD.Empty);
 
 	public SurfaceGeometryD First
 	{

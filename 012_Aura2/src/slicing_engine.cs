@@ -123,8 +123,8 @@ internal sealed partial class PathSegmentIndex
             PathSegments = parentList;
             Index = index;
 
-            ModelPathPointD startPoint = branch.StartPointD();
-            ModelPathPointD endPoint = branch.EndPointD();
+            ModelPathPointD startPoint = branch.StartPoint;
+            ModelPathPointD endPoint = branch.EndPoint;
             // The box is widened on each axis by a fraction of the segment's own extent on that
             // axis, so a segment parallel to an axis gets no margin across it.
             double marginX = Math.Abs(endPoint.X - startPoint.X) * ConstantProvider.NumericConstants(15);

@@ -548,13 +548,13 @@ public partial class SlicingEngine : ISlicingEngine, IGenerationResultBuilder
             sw
         );
 
-        var layerStructFactoryParams = new LayerStruct.LayerStructFactoryParams(
+        var layerStructFactoryParams = new LayersStruct.LayerStructFactoryParams(
             sessionSet,
             layerStructParams,
             generationDataParams
         );
 
-        var layerStructFactory = new LayerStruct.LayerStructFactory(layerStructFactoryParams);
+        var layerStructFactory = new LayersStruct.LayerStructFactory(layerStructFactoryParams);
 
         GenerationSummary generationSummary;
         try
