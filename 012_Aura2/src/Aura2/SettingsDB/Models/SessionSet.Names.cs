@@ -18,6 +18,10 @@ namespace Aura2.SettingsDB.Models
 
         public PostprocessorType Postprocessor => PPType;
 
+        public ProfilePP ProfilePP => Profile;
+
+        public PrinterSettings PrinterSettings => Printer;
+
         /// <summary>
         /// G-code output options; the polygon optimizer runs only when an option is set and not
         /// disabled.
