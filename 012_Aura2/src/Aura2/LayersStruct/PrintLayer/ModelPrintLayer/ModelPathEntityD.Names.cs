@@ -14,18 +14,6 @@ public static class ModelPathEntityNames
 {
     extension(ModelPathSegmentD segment)
     {
-        public ModelPathPointD Start
-        {
-            get => segment.StartPoint;
-            set => segment.StartPoint = value;
-        }
-
-        public ModelPathPointD End
-        {
-            get => segment.EndPoint;
-            set => segment.EndPoint = value;
-        }
-
         public double Length => segment.LengthMM;
 
         /// <summary>

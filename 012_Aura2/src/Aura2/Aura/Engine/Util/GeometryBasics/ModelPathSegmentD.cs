@@ -42,6 +42,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public bool PreserveGeneratedPathStructure { get => preserveGeneratedPathStructure; set => preserveGeneratedPathStructure = value; }
         public bool StartsExtrusionPath { get => startsExtrusionPath; set => startsExtrusionPath = value; }
         public ExtrusionSourceIdentity? SourceIdentity { get => sourceIdentity; set => sourceIdentity = value; }
+        /// <summary>
+        /// Filament length this segment extrudes, when it was fixed apart from its geometry.
+        /// </summary>
+        public double? ExtrusionLengthMM { get; set; }
         public bool IsFloatingVerticalShell { get => isFloatingVerticalShell; set => isFloatingVerticalShell = value; }
         public bool IsFloatingVerticalShellSegment { get => isFloatingVerticalShellSegment; set => isFloatingVerticalShellSegment = value; }
 
