@@ -510,7 +510,7 @@ internal static partial class SegmentGraph {
             return Aura2.Aura.Util.Extensions.ListExtension.TrueAny<Aura2.Aura.Engine.Util.GeometryBasics.Segment>(a);
         }
         internal System.Collections.Generic.List<Aura2.Geometry.ScaledPoint> ToPoints(System.Collections.Generic.List<Aura2.Aura.Engine.Util.GeometryBasics.Segment> a) {
-            return SingletonHolder1465.byhb(a);
+            return SingletonHolder1465.ChainPoints(a);
         }
         /// <summary>
         /// This treats null as too short, and two points are the minimum needed for a path.
@@ -525,7 +525,7 @@ internal static partial class SegmentGraph {
         internal System.Collections.Generic.List<Aura2.Aura.Engine.Util.GeometryBasics.Segment> SplitSegments(System.Collections.Generic.List<Aura2.Geometry.ScaledPoint> a) {
             // The segments this returns are changed in place below, so the list that comes back is
             // the same list that was built here.
-            System.Collections.Generic.List<Aura2.Aura.Engine.Util.GeometryBasics.Segment> b = Holder0262.bzpc(a, false, ConstantProvider.NumericConstants(2));
+            System.Collections.Generic.List<Aura2.Aura.Engine.Util.GeometryBasics.Segment> b = Holder0262.ToPolyline(a, false, ConstantProvider.NumericConstants(2));
             using (System.Collections.Generic.List<Aura2.Aura.Engine.Util.GeometryBasics.Segment>.Enumerator c = b.GetEnumerator()) {
                 while (c.MoveNext()) {
                     Aura2.Aura.Engine.Util.GeometryBasics.Segment d = c.Current;
