@@ -2,6 +2,7 @@ using System.IO.Compression;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace Aura.Tests.Projects;
 
@@ -172,6 +173,42 @@ public class ProjectJobTests(HostFixture host)
         var json = await response.Content.ReadFromJsonAsync<JsonElement>();
         Assert.False(json.GetProperty("success").GetBoolean());
         Assert.Equal("COMMON_400_VALIDATION_FAILED", json.GetProperty("errorCode").GetString());
+    }
+
+    [Fact]
+    public async Task Presets_of_a_project_on_own_printer_group_and_plastic_are_exported_as_new_AP()
+    {
+        // The printer is the user's copy; a profile group and a plastic are copied into the project
+        // (same group id, the project's scope), the settings set names the group, the slot the plastic.
+        await EnsureDefaults(_client, _company, _user);
+        Guid copy = Guid.NewGuid(), group = Guid.NewGuid(), plastic = Guid.NewGuid();
+        object Scoped(Guid id, Guid? project = null) => new { Id = id, CompanyId = _company, UserId = _user, ProjectId = project };
+        async Task<JsonElement> Settings(string route, object body) => await Check(route, await _client.PostAsJsonAsync("api/settings/" + route, body));
+        await Settings("Printer/create-printer", new { OriginId = Scoped(Printer), TargetId = Scoped(copy), CompanyId = _company, UserId = _user });
+        var project = await CreateProject(_client, _company, _user, copy);
+        var id = project.GetProperty("projectId").GetGuid();
+        var file = (await Settings("ProfileGroup/export-profile-group", new { ExportPath = host.DataFolder, ProfileMaterials = Array.Empty<object>(),
+            ProfileGroup = new { Id = group, CompanyId = _company, UserId = _user, Name = "Mine", PrinterType = 0 } })).GetProperty("response").GetProperty("filePath").GetString();
+        await Settings("ProfileGroup/import-profile-group", new { CompanyId = _company, UserId = _user, FilePath = file, Overwrite = false });
+        await Settings("ProfileGroup/copy-profile-group", new { OriginId = Scoped(group), TargetId = Scoped(group, id), CompanyId = _company, UserId = _user });
+        await Settings("Plastic/create-plastic", new { OriginId = Scoped(Guid.Parse("00000000-0000-0000-0000-000000000005")), TargetId = Scoped(plastic, id), CompanyId = _company, UserId = _user });
+        var data = JsonNode.Parse(project.GetProperty("projectData").GetRawText())!;
+        data["settingsSet"]!["profileGroupId"] = group;
+        data["slotExtruderMaterials"]![0]!["plasticId"] = plastic;
+        await Post("update-project-settings-set", new { ProjectId = id, CompanyId = _company, UserId = _user, SettingsSet = data["settingsSet"] });
+        await Post("update-project-sems", new { ProjectId = id, CompanyId = _company, UserId = _user, SlotExtruderMaterials = data["slotExtruderMaterials"], ProfileGroupId = group });
+
+        var zip = (await Post("export-project-preset", new { UserId = _user, CompanyId = _company, ProjectId = id, ExportPath = Path.Combine(host.DataFolder, id + ".zip") }))
+            .GetProperty("response").GetProperty("zipPath").GetString()!;
+        using var archive = ZipFile.OpenRead(zip);
+        JsonElement Row(string table) => Assert.Single(JsonDocument.Parse(archive.GetEntry(table + ".json")!.Open()).RootElement.EnumerateArray());
+        foreach (var (table, name, source) in new[] { ("PrinterProperties", "Copy of Default printer", copy), ("ProfileGroups", "Mine", group), ("Plastics", "Copy of Default plastic", plastic) })
+        {
+            var row = Row(table);
+            Assert.Equal(name, row.GetProperty("Name").GetString());
+            Assert.NotEqual(source, row.GetProperty("Id").GetGuid());
+            Assert.True(row.GetProperty("IsBelmetoApproved").GetBoolean());
+        }
     }
 
     [Fact]
