@@ -70,7 +70,7 @@ public class Project
     }
 
     public static ProjectMeta ToAuraModel(Project project) =>
-        new(project.Id, project.Name, project.Thumbnail56, project.Thumbnail80, project.Thumbnail256, false);
+        new(project.Id, project.Name, project.Thumbnail56 ?? "", project.Thumbnail80 ?? "", project.Thumbnail256 ?? "", false);
 
     public void SetLastSlicingDateTime(DateTime dateTime)
     {

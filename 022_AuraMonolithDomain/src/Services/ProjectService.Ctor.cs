@@ -79,14 +79,15 @@ namespace Aura.Monolith.Domain.Services
 
         /// <summary>
         /// A plastic of the imported file as a project copy under a new id, marked as the project's
-        /// temporary cache; an approved template with the same id lends its key.
+        /// temporary cache; an approved template with the same id is recorded as its original (the
+        /// copy gets a key of its own: the key identifies the row).
         /// </summary>
         private static Plastic MapImportedPlasticAsTemp(Guid companyId, Guid userId, Guid projectId, Models.Entities.Plastic importedPlastic,
             IReadOnlyDictionary<Guid, Plastic> existingApprovedPlastics)
         {
             var plastic = Plastic.FromAuraModel(new ScopedId(Guid.NewGuid(), companyId, userId, projectId), importedPlastic, false);
             if (existingApprovedPlastics.TryGetValue(importedPlastic.Id, out var template))
-                plastic.Key = template.Key;
+                plastic.OriginalApTemplateId = template.Id;
             plastic.SourceType = Plastic.PlasticSourceType.TempProjectCache;
             plastic.SourceProjectId = projectId;
             return plastic;
@@ -100,7 +101,7 @@ namespace Aura.Monolith.Domain.Services
         {
             var composite = Composite.FromAuraModel(new ScopedId(Guid.NewGuid(), companyId, userId, projectId), importedComposite, false);
             if (existingApprovedComposites.TryGetValue(importedComposite.Id, out var template))
-                composite.Key = template.Key;
+                composite.OriginalApTemplateId = template.Id;
             composite.SourceType = Composite.CompositeSourceType.TempProjectCache;
             composite.SourceProjectId = projectId;
             return composite;
@@ -114,7 +115,7 @@ namespace Aura.Monolith.Domain.Services
         {
             var printer = PrinterProperties.FromAuraModel(new ScopedId(Guid.NewGuid(), companyId, userId, projectId), importedPrinter, false);
             if (existingApprovedPrinterProperties.TryGetValue(importedPrinter.Id, out var template))
-                printer.Key = template.Key;
+                printer.OriginalApTemplateId = template.Id;
             printer.SourceType = PrinterProperties.PrinterPropertiesSourceType.TempProjectCache;
             printer.SourceProjectId = projectId;
             return Task.FromResult(printer);

@@ -153,6 +153,37 @@ public class ProjectJobTests(HostFixture host)
     }
 
     [Fact]
+    public async Task A_project_exported_to_auprojx_imports_as_a_new_project_with_its_part()
+    {
+        var id = await SaveWithCube();
+        var file = Path.Combine(host.DataFolder, id + ".auprojx");
+        await Post("export-project", new { UserId = _user, CompanyId = _company, Id = id, ProjctUrl = file });
+
+        // The import builds the project's profile group from an AP template group of the company:
+        // one made in another company, exported as AP and imported here.
+        Guid other = Guid.NewGuid(), group = Guid.NewGuid();
+        async Task<JsonElement> Settings(string route, object body) =>
+            (await Check(route, await _client.PostAsJsonAsync("api/settings/ProfileGroup/" + route, body))).GetProperty("response");
+        var groupFile = (await Settings("export-profile-group", new { ExportPath = host.DataFolder, ProfileMaterials = Array.Empty<object>(),
+            ProfileGroup = new { Id = group, CompanyId = other, UserId = _user, Name = "Template", PrinterType = 0 } })).GetProperty("filePath").GetString();
+        await Settings("import-profile-group", new { CompanyId = other, UserId = _user, FilePath = groupFile, Overwrite = false });
+        var apFile = (await Settings("overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = new { Id = group, CompanyId = other, UserId = _user },
+            ExportPath = Path.Combine(host.DataFolder, "ap") })).GetProperty("filePath").GetString();
+        await Settings("import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = apFile });
+
+        using var form = new MultipartFormDataContent
+        {
+            { new StringContent(_user.ToString()), "userId" }, { new StringContent(_company.ToString()), "companyId" },
+            { new ByteArrayContent(await File.ReadAllBytesAsync(file)), "project", "cube.auprojx" }
+        };
+        var imported = (await Check("import-project", await _client.PostAsync("api/Project/import-project", form))).GetProperty("response");
+        Assert.NotEqual(id, imported.GetProperty("projectId").GetGuid());
+        Assert.Equal("Cube", imported.GetProperty("projectName").GetString());
+        Assert.Equal(_part, Assert.Single(imported.GetProperty("projectData").GetProperty("parts").EnumerateArray()).GetProperty("id").GetGuid());
+        Assert.Equal("Template", Assert.Single(imported.GetProperty("projectSettings").GetProperty("profileGroups").EnumerateArray()).GetProperty("name").GetString());
+    }
+
+    [Fact]
     public async Task A_saved_project_is_listed_renamed_and_deleted()
     {
         var id = await SaveWithCube();

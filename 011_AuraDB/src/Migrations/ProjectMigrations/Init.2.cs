@@ -1,10 +1,23 @@
 #nullable disable
 
+using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Aura.DB.Migrations.ProjectMigrations {
     public partial class Init : Migration
     {
+        /// <summary>
+        /// Creates the project-store tables as ProjectDbContext maps them today: the migrations that
+        /// lead from this one's model to today's are not in the repository, and the later ones
+        /// that are (AddProfilePlasticSolidSkin ... AddRegionalSparseInfillControls) add columns
+        /// this model already holds, so they stay out of the build.
+        /// </summary>
+        protected override void Up(MigrationBuilder migrationBuilder)
+        {
+            using var model = new global::Aura.DB.DbContext.ProjectDbContext(new DbContextOptionsBuilder<global::Aura.DB.DbContext.ProjectDbContext>().UseSqlite().Options);
+            migrationBuilder.Sql(model.Database.GenerateCreateScript());
+        }
+
         /// <summary>
         /// Drops every project-store table, so any data held in them is lost.
         /// </summary>

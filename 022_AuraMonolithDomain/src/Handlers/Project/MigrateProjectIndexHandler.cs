@@ -25,7 +25,7 @@ public class MigrateProjectIndexHandler(
     {
         try
         {
-            var legacyProjectsResult = await projectRepository.ReadByUserIdAsync(request.UserId, cancellationToken);
+            var legacyProjectsResult = await projectRepository.ReadByUserIdAsync(request.UserId, cancellationToken, true);
             if (!legacyProjectsResult.IsOk() || legacyProjectsResult.Payload is null)
             {
                 return new BaseResponse<ResponseProjects>(false, null, "Failed to read projects.");
