@@ -92,15 +92,28 @@ public class ProjectRequestTests(HostFixture host)
         var projects = (await Post("migrate-project-index", new { UserId = _user, CompanyId = _company })).GetProperty("response").GetProperty("projects");
         Assert.Contains(projects.EnumerateArray(), p => p.GetProperty("projectId").GetGuid() == id);
     }
+}
 
+/// <summary>
+/// The legacy-profile migration rewrites the typed profile stores of the data folder, so it runs on
+/// a host and data folder of its own.
+/// </summary>
+[Collection("legacy-profiles")]
+public class LegacyProfileMigrationTests(HostFixture host)
+{
     [Fact]
-    public async Task Legacy_profiles_are_migrated_once()
+    public async Task Legacy_profile_migration_leaves_approved_profiles_and_records_that_it_ran()
     {
         // The user's only legacy profile is the approved default, which is not migrated.
-        await ProjectJobTests.EnsureDefaults(_client, _company, _user);
-        var counts = (await Post("migrate-legacy-profiles", new { UserId = _user, CompanyId = _company })).GetProperty("response");
+        Guid company = Guid.NewGuid(), user = Guid.NewGuid();
+        var client = host.CreateClient();
+        await ProjectJobTests.EnsureDefaults(client, company, user);
+        var counts = (await ProjectJobTests.Post(client, "migrate-legacy-profiles", new { UserId = user, CompanyId = company })).GetProperty("response");
         Assert.Equal(0, counts.GetProperty("speedyProfiles").GetInt32() + counts.GetProperty("reinForcedProfiles").GetInt32() + counts.GetProperty("fortifiedProfiles").GetInt32());
         var state = JsonDocument.Parse(File.ReadAllText(Path.Combine(host.DataFolder, "UserData", "Default", "Presets", ".legacy-profile-migration-state.json")));
         Assert.True(state.RootElement.GetProperty("Migrated").GetBoolean());
     }
 }
+
+[CollectionDefinition("legacy-profiles")]
+public class LegacyProfilesCollection : ICollectionFixture<HostFixture>;
