@@ -35,18 +35,18 @@ namespace Aura2.PostProcessors
 
             var blocks = new List<PPBlock>();
 
-            ScaledPoint middle = block.Start + (block.End - block.Start) * ratio;
-            double length = block.Length * ratio;
-            double lengthFlow = block.LengthFlow * ratio;
+            ScaledPoint middle = block.Segment.GetPointFrom(block.Segment.Length * ratio);
+            double fiberFlow = block.ExtrusionDeltaFiber * ratio;
+            double lengthFlow = block.ExtrusionDeltaPlastic * ratio;
             // Taking the remainder by subtraction makes the two pieces' flow lengths add up to the
             // original.
-            double lengthFlowRem = block.LengthFlow - lengthFlow;
+            double lengthFlowRem = block.ExtrusionDeltaPlastic - lengthFlow;
 
             // First part
-            blocks.Add(new Move(block.PrinterStart, middle, block.StartVelocity, length, lengthFlow, 0, 0, block.FluteringVector, block.CategoryIndex));
+            blocks.Add(new Move(block.Segment.Start, middle, block.RequiredSpeed, lengthFlow, fiberFlow, 1, 1, block.LineWidthMM, block.EntityLineHeightMM));
 
             // Second part
-            blocks.Add(new Move(middle, block.PrinterEnd, block.StartVelocity, block.Length - length, lengthFlowRem, 0, 0, block.FluteringVector, block.CategoryIndex));
+            blocks.Add(new Move(middle, block.Segment.End, block.RequiredSpeed, lengthFlowRem, block.ExtrusionDeltaFiber - fiberFlow, 1, 1, block.LineWidthMM, block.EntityLineHeightMM));
 
             return blocks;
         }
@@ -91,8 +91,8 @@ namespace Aura2.PostProcessors
             double lengthFlowRem = block.LengthFlow - lengthFlow;
 
             return new List<PPBlock>() {
-                new ArcMove(block.Start, middle, block.Center, block.ClockDir, block.Flow, length, lengthFlow, block.FluteringVector, block.CategoryIndex),
-                new ArcMove(middle, block.End, block.Center, block.ClockDir, block.Flow, remainingLength, lengthFlowRem, block.FluteringVector, block.CategoryIndex)
+                new ArcMove(block.Start, middle, block.Center, block.MoveType, block.RequiredSpeed, lengthFlow, block.ExtrusionDeltaFiber * ratio, block.LineWidthMM, block.EntityLineHeightMM),
+                new ArcMove(middle, block.End, block.Center, block.MoveType, block.RequiredSpeed, lengthFlowRem, block.ExtrusionDeltaFiber - block.ExtrusionDeltaFiber * ratio, block.LineWidthMM, block.EntityLineHeightMM)
             };
         }
 
@@ -129,8 +129,8 @@ namespace Aura2.PostProcessors
             double lengthFlowRem = block.LengthFlow - lengthFlow;
 
             return new List<PPBlock>() {
-                new ModelArcMoveD(start, middle, center, block.ClockDir, block.Flow, length, lengthFlow, block.FluteringVector, block.CategoryIndex),
-                new ModelArcMoveD(middle, end, center, block.ClockDir, block.Flow, remainingLength, lengthFlowRem, block.FluteringVector, block.CategoryIndex)
+                new ModelArcMoveD(start, middle, center, block.MoveType, block.RequiredSpeed, lengthFlow, block.ExtrusionDeltaFiber * ratio, block.LineWidthMM, block.EntityLineHeightMM),
+                new ModelArcMoveD(middle, end, center, block.MoveType, block.RequiredSpeed, lengthFlowRem, block.ExtrusionDeltaFiber - block.ExtrusionDeltaFiber * ratio, block.LineWidthMM, block.EntityLineHeightMM)
             };
         }
 
@@ -140,11 +140,11 @@ namespace Aura2.PostProcessors
 
             var blocks = new List<PPBlock>();
 
-            ScaledPoint middle = block.Start + (block.End - block.Start) * ratio;
-            // Travels carry no length or flow to divide. Both pieces keep BoostFlow and
-            // PressureFollowing.
-            blocks.Add(new Travel(block.PrinterStart, middle, block.BoostFlow) { PressureFollowing = block.PressureFollowing });
-            blocks.Add(new Travel(middle, block.PrinterEnd, block.BoostFlow) { PressureFollowing = block.PressureFollowing });
+            ScaledPoint middle = block.Segment.GetPointFrom(block.Segment.Length * ratio);
+            // Travels carry no length or flow to divide. Both pieces keep the speed and the
+            // interpolation mode.
+            blocks.Add(new Travel(block.Segment.Start, middle, block.RequiredSpeed) { UseLinearInterpolation = block.UseLinearInterpolation });
+            blocks.Add(new Travel(middle, block.Segment.End, block.RequiredSpeed) { UseLinearInterpolation = block.UseLinearInterpolation });
 
             return blocks;
         }

@@ -32,6 +32,13 @@ public class ArcMove : PPBlock, IPlannerBlock, ISplitBlock
     public ScaledPoint ScaledDestination => EndPoint;
     public ScaledPoint ScaledStart => StartPoint;
     public ScaledPoint ScaledEnd => EndPoint;
+    // The names the block splitter reads the arc under: its ends, centre, turning direction and
+    // plastic extrusion.
+    public ScaledPoint Start => StartPoint;
+    public ScaledPoint End => EndPoint;
+    public ScaledPoint Center => CenterPoint;
+    public bool ClockDir => MoveType == ArcMoveType.G2_Clockwise;
+    public double LengthFlow => ExtrusionDeltaPlastic;
     public virtual double LineWidthMM { get; }
     public virtual double EntityLineHeightMM { get; }
 

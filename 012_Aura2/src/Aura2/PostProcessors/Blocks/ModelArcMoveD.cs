@@ -76,6 +76,10 @@ namespace Aura2.PostProcessors.Blocks
         public double E2 => ExtrusionDeltaFiber;
         public double Speed => RequiredSpeed;
         public ModelPathPointD DestinationPoint => EndPoint;
+        // The names the block splitter reads the arc under.
+        public ModelPathPointD ModelPathCenter => CenterPoint;
+        public bool ClockDir => MoveType == ArcMoveType.G2_Clockwise;
+        public double LengthFlow => ExtrusionDeltaPlastic;
 
         /// <summary>
         /// Gets the line width in mm for the current movement.
