@@ -16,4 +16,16 @@ public class SupportGeometryTests
 
         Assert.Equal(new[] { (0L, 400L), (600L, 1000L) }, pieces.Select(p => (p[0].X, p[1].X)).OrderBy(p => p.Item1));
     }
+
+    [Fact]
+    public void An_overhang_region_measures_its_shape_less_its_holes_in_square_millimetres()
+    {
+        var shape = new List<List<ScaledPoint>> { new() { new(0L, 0L), new(10000L, 0L), new(10000L, 10000L), new(0L, 10000L) } };
+        var hole = new List<List<ScaledPoint>> { new() { new(2000L, 2000L), new(4000L, 2000L), new(4000L, 4000L), new(2000L, 4000L) } };
+
+        var region = new OverhangRegion(3, shape, new List<List<List<ScaledPoint>>> { hole });
+
+        Assert.Equal(96.0, region.AreaMM2, 6);
+        Assert.Equal((0L, 0L, 10000L, 10000L), (region.Bounds.Min.X, region.Bounds.Min.Y, region.Bounds.Max.X, region.Bounds.Max.Y));
+    }
 }

@@ -23,13 +23,16 @@ internal static class SingletonHolder2847
 }
 
 /// <summary>
-/// Area of an overhang region in mm²: the filled area of the shape less that of the support holes
-/// (GeometryUtils.CalculateAreaWithHoles, in square microns).
+/// Area of an overhang region in mm²: the shape's net area (its own holes wound the other way)
+/// less the area of the support holes.
 /// </summary>
 internal static class SingletonHolder3367
 {
     private const double SquareMicronsPerSquareMM = 1000.0 * 1000.0;
 
-    public static double ComputeArea(List<List<ScaledPoint>> shape, List<List<List<ScaledPoint>>> holes) =>
-        Math.Max(0.0, GeometryUtils.CalculateAreaWithHoles(shape, holes)) / SquareMicronsPerSquareMM;
+    public static double ComputeArea(List<List<ScaledPoint>> shape, List<List<List<ScaledPoint>>> holes)
+    {
+        double areaUM2 = Math.Abs(WallClipperD.SignedArea(shape)) - holes.Sum(hole => Math.Abs(WallClipperD.SignedArea(hole)));
+        return Math.Max(0.0, areaUM2) / SquareMicronsPerSquareMM;
+    }
 }

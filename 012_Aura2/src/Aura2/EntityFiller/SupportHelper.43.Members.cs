@@ -6,30 +6,6 @@ using Clipper2Lib;
 
 namespace Aura2.EntityFiller;
 
-public static partial class SupportHelper
-{
-    public static partial class GeometryUtils
-    {
-        /// <summary>
-        /// Signed area of a closed contour by the shoelace formula, in square units of its
-        /// points: positive for counter-clockwise winding.
-        /// </summary>
-        public static long CalculatePolygonArea(List<ScaledPoint> contour)
-        {
-            if (contour == null || contour.Count < 3)
-                return 0;
-            long twiceArea = 0;
-            for (int i = 0; i < contour.Count; i++)
-            {
-                var a = contour[i];
-                var b = contour[(i + 1) % contour.Count];
-                twiceArea += a.X * b.Y - b.X * a.Y;
-            }
-            return twiceArea / 2;
-        }
-    }
-}
-
 /// <summary>Union of islands, done with Clipper2 on their integer coordinates.</summary>
 internal static class PolygonClipper2
 {
