@@ -38,3 +38,8 @@ internal static class SupportDataLookup
 {
     public static ClipBoundsInfo Find(SupportLayerData layer) => throw HiddenMember.Of("SupportDataLookup.Find");
 }
+
+internal static class LayerCountReader2
+{
+    public static int Read(SupportLayerData layer) => throw HiddenMember.Of("LayerCountReader2.Read");
+}
