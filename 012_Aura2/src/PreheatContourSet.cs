@@ -6,12 +6,12 @@ internal sealed class PreheatContourSet {
     private const double Epsilon = 1e-06;
     private readonly Aura2.SettingsDB.Models.SessionSet session;
     private readonly System.Collections.Generic.List<Aura2.Aura.Engine.Util.GeometryBasics.MicroLayerContours> contours;
-    private readonly SegmentGridIndex segmentIndex;
+    private readonly SegmentGrid segmentIndex;
     private PreheatContourSet.ContourPartition partition;
     private SurfaceOutlineBuilder outlineBuilder;
     private int partitionLayerIndex = -1;
     private int outlineLayerIndex = -1;
-    internal PreheatContourSet(Aura2.SettingsDB.Models.SessionSet session, System.Collections.Generic.List<Aura2.Aura.Engine.Util.GeometryBasics.MicroLayerContours> contours, SegmentGridIndex segmentIndex) {
+    internal PreheatContourSet(Aura2.SettingsDB.Models.SessionSet session, System.Collections.Generic.List<Aura2.Aura.Engine.Util.GeometryBasics.MicroLayerContours> contours, SegmentGrid segmentIndex) {
         this.session = session;
         this.contours = contours;
         this.segmentIndex = segmentIndex;
@@ -110,7 +110,7 @@ internal sealed class PreheatContourSet {
     /// segment in all groups.
     /// </summary>
     internal sealed class ContourPartition {
-        private const int MaxLeafSize = 12;
+        internal const int MaxLeafSize = 12;
         private readonly System.Collections.Generic.List<PreheatContourSet.ContourPartition.ContourCell> cells;
         private readonly System.Collections.Generic.Dictionary<System.ValueTuple<long, long>, double> distanceCache;
         private readonly PreheatContourSet.ContourPartition.ContourNode root;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 // The parts of the broad-phase indexes in slicing_engine.cs that build their trees and buckets.
 
@@ -84,5 +85,46 @@ internal sealed partial class SegmentGrid
         /// (-0.5 is in bucket -1).
         /// </summary>
         private static long ToBucket(double coordinate) => (long)Math.Floor(coordinate / BucketSize);
+    }
+}
+
+/// <summary>
+/// Builds PreheatContourSet's contour tree over items[start .. end): a node bounds its segments;
+/// above MaxLeafSize they are sorted along the node's longer side and split in two halves, and a
+/// leaf keeps its segments.
+/// </summary>
+internal static class ContourNodeFactory
+{
+    public static PreheatContourSet.ContourPartition.ContourNode Create(PreheatContourSet.ContourBounds[] items, int start, int end)
+    {
+        var node = new PreheatContourSet.ContourPartition.ContourNode
+        {
+            minX = long.MaxValue,
+            minY = long.MaxValue,
+            maxX = long.MinValue,
+            maxY = long.MinValue
+        };
+        for (int i = start; i < end; i++)
+        {
+            node.minX = Math.Min(node.minX, items[i].MinX);
+            node.minY = Math.Min(node.minY, items[i].MinY);
+            node.maxX = Math.Max(node.maxX, items[i].MaxX);
+            node.maxY = Math.Max(node.maxY, items[i].MaxY);
+        }
+
+        if (end - start <= PreheatContourSet.ContourPartition.MaxLeafSize)
+        {
+            node.items = items[start..end];
+            return node;
+        }
+
+        bool byX = node.maxX - node.minX >= node.maxY - node.minY;
+        Array.Sort(items, start, end - start, Comparer<PreheatContourSet.ContourBounds>.Create((a, b) => byX
+            ? (a.MinX + a.MaxX).CompareTo(b.MinX + b.MaxX)
+            : (a.MinY + a.MaxY).CompareTo(b.MinY + b.MaxY)));
+        int middle = start + (end - start) / 2;
+        node.left = Create(items, start, middle);
+        node.right = Create(items, middle, end);
+        return node;
     }
 }
