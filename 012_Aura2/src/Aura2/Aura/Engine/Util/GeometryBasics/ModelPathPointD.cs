@@ -7,6 +7,11 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics;
 /// </summary>
 public readonly record struct ModelPathPointD(double X, double Y, double Z)
 {
+    /// <summary>The coordinates in millimetres, under the names the legacy conversion reads.</summary>
+    public double XMM => X;
+    public double YMM => Y;
+    public double ZMM => Z;
+
     public static ModelPathPointD operator +(ModelPathPointD left, ModelPathPointD right)
         => new(left.X + right.X, left.Y + right.Y, left.Z + right.Z);
 

@@ -73,6 +73,32 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             Density = density;
         }
 
+        /// <summary>A segment carrying the wall settings along with its width correction.</summary>
+        public Segment(ScaledPoint start, ScaledPoint end, double extrusionWidthCorrection, double? nominalLineHeightMM, int? speed, double? smoothSpeed, SegmentOverhangLevel overhangLevel)
+            : this(start, end, extrusionWidthCorrection)
+        {
+            NominalLineHeightMM = nominalLineHeightMM;
+            Speed = speed;
+            SmoothSpeed = smoothSpeed;
+            OverhangLevel = overhangLevel;
+        }
+
+        /// <summary>The ends under the names the wall conversion reads.</summary>
+        public ScaledPoint from { get => Start; set => Start = value; }
+        public ScaledPoint to { get => End; set => End = value; }
+
+        /// <summary>The width correction of the printed line when it differs from ExtrusionWidthCorrection; null when it does not.</summary>
+        public double? PhysicalLineWidthCorrection { get; set; }
+        /// <summary>The line height in millimetres the segment was planned for; null for the layer's own.</summary>
+        public double? NominalLineHeightMM { get; set; }
+        /// <summary>The print speed set for the segment; null for the default.</summary>
+        public int? Speed { get; set; }
+        public double? SmoothSpeed { get; set; }
+        public SegmentOverhangLevel OverhangLevel { get; set; }
+        public bool PreserveGeneratedPathOrder { get; set; }
+        public bool PreserveGeneratedPathStructure { get; set; }
+        public bool IsFullyUnsupportedOverhang { get; set; }
+
         public static Segment Create(ScaledPoint start, ScaledPoint end) => new Segment(start, end);
 
         /// <summary>Planar length in microns.</summary>

@@ -55,8 +55,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
                 foreach (Geometry.PointD point in path)
                 {
                     resultPath.Add(new Aura2.Geometry.ScaledPoint(
-                        (long)Math.Round(point.x * Aura2.Geometry.ExPolygon.SCALING_FACTOR, MidpointRounding.AwayFromZero),
-                        (long)Math.Round(point.y * Aura2.Geometry.ExPolygon.SCALING_FACTOR, MidpointRounding.AwayFromZero),
+                        (long)Math.Round(point.x * ExPolygon.SCALING_FACTOR, MidpointRounding.AwayFromZero),
+                        (long)Math.Round(point.y * ExPolygon.SCALING_FACTOR, MidpointRounding.AwayFromZero),
                         ConstantProvider.GetConstant(3)));
                 }
 
@@ -78,13 +78,13 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             // children are still visited.
             if (path.Polygon != null && path.Polygon.Count >= 3)
             {
-                bool isHole = path.IsHole();
+                bool isHole = path.IsHole;
                 if (!isHole)
                 {
                     var holes = new Geometry.PathsD();
                     foreach (Geometry.PolyPathD child in path)
                     {
-                        if (child.IsHole() &&
+                        if (child.IsHole &&
                             child.Polygon != null &&
                             child.Polygon.Count >= 3)
                         {

@@ -99,8 +99,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         {
             return new WallSegmentD
             {
-                Start = new Geometry.PointD(segment.from.X / Aura2.Geometry.ExPolygon.SCALING_FACTOR, segment.from.Y / Aura2.Geometry.ExPolygon.SCALING_FACTOR),
-                End = new Geometry.PointD(segment.to.X / Aura2.Geometry.ExPolygon.SCALING_FACTOR, segment.to.Y / Aura2.Geometry.ExPolygon.SCALING_FACTOR),
+                Start = new Geometry.PointD(segment.from.X / ExPolygon.SCALING_FACTOR, segment.from.Y / ExPolygon.SCALING_FACTOR),
+                End = new Geometry.PointD(segment.to.X / ExPolygon.SCALING_FACTOR, segment.to.Y / ExPolygon.SCALING_FACTOR),
                 ExtrusionWidthCorrection = segment.ExtrusionWidthCorrection,
                 PhysicalLineWidthCorrection = segment.PhysicalLineWidthCorrection,
                 NominalLineHeightMM = segment.NominalLineHeightMM,
@@ -144,8 +144,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         private static Aura2.Geometry.ScaledPoint ToScaledPoint(Geometry.PointD point)
         {
             return new Aura2.Geometry.ScaledPoint(
-                (long)Math.Round(point.x * Aura2.Geometry.ExPolygon.SCALING_FACTOR, MidpointRounding.AwayFromZero),
-                (long)Math.Round(point.y * Aura2.Geometry.ExPolygon.SCALING_FACTOR, MidpointRounding.AwayFromZero),
+                (long)Math.Round(point.x * ExPolygon.SCALING_FACTOR, MidpointRounding.AwayFromZero),
+                (long)Math.Round(point.y * ExPolygon.SCALING_FACTOR, MidpointRounding.AwayFromZero),
                 ConstantProvider.GetConstant(3));
         }
     }
