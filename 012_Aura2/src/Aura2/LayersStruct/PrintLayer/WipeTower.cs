@@ -35,12 +35,12 @@ namespace Aura2.LayersStruct.PrintLayer
             var towerPositionX = _sessionSet.Layer.WipeTowerPositionXInMM;
             var towerPositionY = _sessionSet.Layer.WipeTowerPositionYInMM;
 
-            // Millimetres are scaled by 1E+9 into integer coordinates, so a 0.4 mm line becomes
-            // 400000000 units.
-            var widthScale = (int)(towerWidth * 1E+9);
-            var heightScale = (int)(towerHeight * 1E+9);
-            var towerX = (int)(towerPositionX * 1E+9);
-            var towerY = (int)(towerPositionY * 1E+9);
+            // Millimetres are scaled into the integer coordinates of ScaledPoint (micrometres), so a
+            // 0.4 mm line becomes 400 units.
+            var widthScale = (int)(towerWidth * ScaledPoint.MicronsPerMillimetre);
+            var heightScale = (int)(towerHeight * ScaledPoint.MicronsPerMillimetre);
+            var towerX = (int)(towerPositionX * ScaledPoint.MicronsPerMillimetre);
+            var towerY = (int)(towerPositionY * ScaledPoint.MicronsPerMillimetre);
             var positionZ = 0;
 
             // Corners of the tower rectangle at Z = 0. They are reused as the base for every loop,
@@ -53,14 +53,14 @@ namespace Aura2.LayersStruct.PrintLayer
                 new ScaledPoint(towerX+widthScale,towerY,positionZ)
             };
 
-            var lineWidthScale = (int)(_sessionSet.Layer.PrintDiameterInMM * 1E+9);
+            var lineWidthScale = (int)(_sessionSet.Layer.PrintDiameterInMM * ScaledPoint.MicronsPerMillimetre);
             // The first loop is inset by half a line width, so its outer edge lies on the
             // rectangle. With a 0.4 mm line, the offsets are -0.2, +0.2, +0.6 mm and so on.
             var offset = -lineWidthScale / 2;
 
             for (var lineIndex = 0; lineIndex < heightLinesCount; lineIndex++)
             {
-                var newSegment = PointsToSegments.ToClosedSegments(points, is3D: true).First();
+                var newSegment = PointsToSegments.ToClosedSegments(points, is3D: true);
 
                 PrintPolygons.Add(Segment.ToOffsetedSegments(newSegment, offset, joinType: ClipperLib.JoinType.jtMiter));
 
@@ -74,7 +74,7 @@ namespace Aura2.LayersStruct.PrintLayer
             // tower loops.
             for (var brimIndex = 0; brimIndex < brimLinesCount; brimIndex++)
             {
-                var brimSegment = PointsToSegments.ToClosedSegments(points, is3D: true).First();
+                var brimSegment = PointsToSegments.ToClosedSegments(points, is3D: true);
 
                 Brim.Add(Segment.ToOffsetedSegments(brimSegment, offset, joinType: ClipperLib.JoinType.jtMiter));
 
