@@ -118,6 +118,13 @@ namespace Aura2.EntityFiller
         public double LayerPrintZ { get; set; }
         public long TickStart { get; set; }
         public double LowestPoint { get; set; }
+
+        /// <summary>
+        /// The support outlines of each layer of a layer group, when the layer carries its group's
+        /// outlines (AvoidanceCache works per group then), with the group's layer heights in mm.
+        /// </summary>
+        public IReadOnlyList<List<List<List<ScaledPoint>>>> SupportPointsPerOutline { get; set; }
+        public IReadOnlyList<double> LayerHeights { get; set; }
         public bool IsBridgeLayer { get; set; }
         public bool IsModifierZLevel { get; set; }
 

@@ -51,6 +51,12 @@ public sealed class PathD : IList<PointD>
     /// </summary>
     /// <param name="points">The points to copy into this path.</param>
     /// <param name="kind">The semantic role of this path.</param>
+    /// <summary>A copy of another path: its points and kind.</summary>
+    public PathD(PathD other)
+        : this(other, other.Kind)
+    {
+    }
+
     public PathD(IEnumerable<PointD> points, PathKind kind)
     {
         // Throws ArgumentNullException for null points; an empty sequence gives an empty path.

@@ -35,6 +35,15 @@ namespace Aura2.EntityFiller.TreeGeometry
             }
         }
 
+        /// <summary>A deep copy of another collection, of its kind.</summary>
+        public PathsD(PathsD other)
+            : this(other.Select(static p => p.Clone()), other.Kind)
+        {
+        }
+
+        /// <summary>A new empty collection of the kind.</summary>
+        public static PathsD Empty(PathKind kind, int capacity) => new PathsD(kind, capacity);
+
         public PathKind Kind => _kind;
         public PathD this[int index]
         {
