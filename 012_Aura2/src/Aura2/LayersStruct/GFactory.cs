@@ -48,7 +48,8 @@ namespace Aura2.LayersStruct
             IPPBlocksCollectionBuilder builder = new PPBlocksCollectionBuilder(new BlockFactory.BlockFactory(), helperWrapper, sessionSet,
                 microLayerContours, layers.Any(l => l.HasReinforcedInsets()), layers.Any(l => l.HasReinforcedInfills()));
 
-            var batches = new PrintLayersCollection(sessionSet, macroLayers).GenerateBlockBatches(builder, generationData, ct);
+            // The caller may hand no progress service; the batches then report to the default one.
+            var batches = new PrintLayersCollection(sessionSet, macroLayers).GenerateBlockBatches(builder, generationData ?? GenerationService.Default, ct);
 
             TimeConsumption timeConsumption = null;
             await StreamingCodeOutput.WriteAsync(

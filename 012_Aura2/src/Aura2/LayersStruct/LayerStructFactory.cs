@@ -57,7 +57,7 @@ namespace Aura2.LayersStruct
         public IPrintIsland CreatePrintIsland(List<List<Aura2.Geometry.ScaledPoint>> area,
 			List<List<Aura2.Geometry.ScaledPoint>> fullIsland)
         {
-			return new PrintIsland(area, fullIsland);
+			return new PrintIsland(area, fullIsland, Aura2.Aura.Engine.Util.GeometryBasics.SurfaceGeometryD.FromMicrons([fullIsland]));
 		}
 
 		#region inset
