@@ -1,10 +1,11 @@
+using System;
 using Aura2.SettingsDB.Settings.Profile;
 
 namespace Aura2.Settings.Memento;
 
 /// <summary>
 /// Support memento defaults and limits: those the profile declares for its Support... settings
-/// (percentages as SupportFillDensity and SupportInterfaceFillDensity, the starting angle as
+/// (the interface percentage as SupportInterfaceFillDensity, the starting angle as
 /// SupportFillAngle, the distance from the object as SupportXYDistance).
 /// </summary>
 public sealed class SingletonSettingsProvider
@@ -13,7 +14,15 @@ public sealed class SingletonSettingsProvider
 
     public static SingletonSettingsProvider GetInstance() => Instance;
 
-    public int AirGapToBottom => DeclaredSetting.Default<int>(nameof(ProfileSettings.SupportAirGapBottom));
+    /// <summary>
+    /// The bottom air gap and the support infill percentage are whole numbers here, but the
+    /// profile declares its matching settings (SupportAirGapBottom, SupportFillDensity) as
+    /// unbounded millimetre values; no setting declares them in this form, so they are not given.
+    /// </summary>
+    private static NotSupportedException NotDeclared(string member, string setting) =>
+        new($"SingletonSettingsProvider.{member}: the profile declares {setting} in millimetres, not as the whole number this support memento keeps.");
+
+    public int AirGapToBottom => throw NotDeclared(nameof(AirGapToBottom), nameof(ProfileSettings.SupportAirGapBottom));
     public int AirGapToUp => DeclaredSetting.Default<int>(nameof(ProfileSettings.SupportAirGapTop));
     public int BottomInterfaceLayerCount => DeclaredSetting.Default<int>(nameof(ProfileSettings.SupportBottomInterfaceLayerCount));
     public bool DoAirGap => DeclaredSetting.Default<bool>(nameof(ProfileSettings.SupportDoAirgaps));
@@ -22,19 +31,19 @@ public sealed class SingletonSettingsProvider
     public bool GenerateBottomInterface => DeclaredSetting.Default<bool>(nameof(ProfileSettings.GenerateSupportBottomInterface));
     public bool GenerateInternalSupport => DeclaredSetting.Default<bool>(nameof(ProfileSettings.GenerateInternalSupport));
     public bool GenerateTopInterface => DeclaredSetting.Default<bool>(nameof(ProfileSettings.GenerateSupportTopInterface));
-    public int InfillPercent => DeclaredSetting.Default<int>(nameof(ProfileSettings.SupportFillDensity));
+    public int InfillPercent => throw NotDeclared(nameof(InfillPercent), nameof(ProfileSettings.SupportFillDensity));
     public int InfillStartingAngle => DeclaredSetting.Default<int>(nameof(ProfileSettings.SupportFillAngle));
     public double InterfaceEWCoeff => DeclaredSetting.Default<double>(nameof(ProfileSettings.SupportInterfaceEWCoeff));
     public double InterfaceExtrusionMultiplierP => DeclaredSetting.Default<double>(nameof(ProfileSettings.SupportInterfaceExtrusionMultrP));
     public int InterfaceInfillPercent => DeclaredSetting.Default<int>(nameof(ProfileSettings.SupportInterfaceFillDensity));
     public int InterfaceShellLoopsCount => DeclaredSetting.Default<int>(nameof(ProfileSettings.SupportInterfaceShellLoopsCount));
     public int InterfaceSpeed => DeclaredSetting.Default<int>(nameof(ProfileSettings.SupportInterfaceSpeed));
-    public int MaxAirGapToBottom => DeclaredSetting.Max<int>(nameof(ProfileSettings.SupportAirGapBottom));
+    public int MaxAirGapToBottom => throw NotDeclared(nameof(MaxAirGapToBottom), nameof(ProfileSettings.SupportAirGapBottom));
     public int MaxAirGapToUp => DeclaredSetting.Max<int>(nameof(ProfileSettings.SupportAirGapTop));
     public int MaxBottomInterfaceLayerCount => DeclaredSetting.Max<int>(nameof(ProfileSettings.SupportBottomInterfaceLayerCount));
     public double MaxEWCoeff => DeclaredSetting.Max<double>(nameof(ProfileSettings.SupportEWCoeff));
     public double MaxExtrusionMultiplierP => DeclaredSetting.Max<double>(nameof(ProfileSettings.SupportExtrusionMultP));
-    public int MaxInfillPercent => DeclaredSetting.Max<int>(nameof(ProfileSettings.SupportFillDensity));
+    public int MaxInfillPercent => throw NotDeclared(nameof(MaxInfillPercent), nameof(ProfileSettings.SupportFillDensity));
     public int MaxInfillStartingAngle => DeclaredSetting.Max<int>(nameof(ProfileSettings.SupportFillAngle));
     public double MaxInterfaceEWCoeff => DeclaredSetting.Max<double>(nameof(ProfileSettings.SupportInterfaceEWCoeff));
     public double MaxInterfaceExtrusionMultiplierP => DeclaredSetting.Max<double>(nameof(ProfileSettings.SupportInterfaceExtrusionMultrP));
@@ -46,12 +55,12 @@ public sealed class SingletonSettingsProvider
     public int MaxSpeed => DeclaredSetting.Max<int>(nameof(ProfileSettings.SupportSpeed));
     public int MaxTopInterfaceLayerCount => DeclaredSetting.Max<int>(nameof(ProfileSettings.SupportTopInterfaceLayerCount));
     public double MaxXYDistanceFromObject => DeclaredSetting.Max<double>(nameof(ProfileSettings.SupportXYDistance));
-    public int MinAirGapToBottom => DeclaredSetting.Min<int>(nameof(ProfileSettings.SupportAirGapBottom));
+    public int MinAirGapToBottom => throw NotDeclared(nameof(MinAirGapToBottom), nameof(ProfileSettings.SupportAirGapBottom));
     public int MinAirGapToUp => DeclaredSetting.Min<int>(nameof(ProfileSettings.SupportAirGapTop));
     public int MinBottomInterfaceLayerCount => DeclaredSetting.Min<int>(nameof(ProfileSettings.SupportBottomInterfaceLayerCount));
     public double MinEWCoeff => DeclaredSetting.Min<double>(nameof(ProfileSettings.SupportEWCoeff));
     public double MinExtrusionMultiplierP => DeclaredSetting.Min<double>(nameof(ProfileSettings.SupportExtrusionMultP));
-    public int MinInfillPercent => DeclaredSetting.Min<int>(nameof(ProfileSettings.SupportFillDensity));
+    public int MinInfillPercent => throw NotDeclared(nameof(MinInfillPercent), nameof(ProfileSettings.SupportFillDensity));
     public int MinInfillStartingAngle => DeclaredSetting.Min<int>(nameof(ProfileSettings.SupportFillAngle));
     public double MinInterfaceEWCoeff => DeclaredSetting.Min<double>(nameof(ProfileSettings.SupportInterfaceEWCoeff));
     public double MinInterfaceExtrusionMultiplierP => DeclaredSetting.Min<double>(nameof(ProfileSettings.SupportInterfaceExtrusionMultrP));
