@@ -10,7 +10,9 @@ public static partial class PolygonHelper
     private enum OverlapFlag
     {
         None,
-        Overlapping
+        Overlapping,
+        First,
+        Second
     }
 
     internal enum GridCell
