@@ -57,6 +57,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public double LengthMM => StartPoint.DistanceTo(EndPoint);
         /// <summary>A travel move; every other segment extrudes.</summary>
         public bool IsTravel { get; set; }
+        /// <summary>A travel (fly) move: IsTravel under the name the path ordering reads.</summary>
+        public bool IsFlyMove => IsTravel;
         public bool IsExtrusion => !IsTravel;
 
         public ModelPathSegmentD(ModelPathPointD startPoint, ModelPathPointD endPoint)
@@ -98,6 +100,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         object ICloneable.Clone() => Clone();
 
         /// <summary>Creates a path segment with swapped endpoints.</summary>
+        /// <summary>The segment run the other way (Flip).</summary>
+        public ModelPathSegmentD Reversed() => Flip();
+
         public ModelPathSegmentD Flip()
         {
             var flippedPathSegment = Clone();

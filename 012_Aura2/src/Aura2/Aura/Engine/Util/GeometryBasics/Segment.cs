@@ -35,6 +35,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public long GetLength() => (long)Length;
 
         /// <summary>The same segment run the other way, keeping its width correction and density.</summary>
+        /// <summary>The segment run the other way (GetFlipped).</summary>
+        public Segment Reversed() => GetFlipped();
+
         public Segment GetFlipped() => new Segment(End, Start, ExtrusionWidthCorrection, Density);
 
         /// <summary>Moves both ends at once.</summary>
@@ -56,6 +59,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public int? Speed { get; set; }
         /// <summary>A travel move; every other segment extrudes.</summary>
         public bool IsTravel { get; set; }
+        /// <summary>A travel (fly) move: IsTravel under the name the path ordering reads.</summary>
+        public bool IsFlyMove => IsTravel;
         public bool IsExtrusion => !IsTravel;
         /// <summary>Where the extrusion came from (wall, infill ...); null when not set.</summary>
         public ExtrusionSourceIdentity SourceIdentity { get; set; }
