@@ -78,7 +78,7 @@ public static class VariableWidthArcEmissionPlanner
                     CenterPoint = fittedPath.ArcSegment?.CenterPoint ?? new ScaledPoint(),
                     CorrectedLengthMM = sourceSegment.Length * sourceSegment.ExtrusionWidthCorrection,
                     ExtrusionWidthCorrection = sourceSegment.ExtrusionWidthCorrection,
-                    PhysicalLineWidthCorrection = sourceSegment.PhysicalLineWidthCorrection,
+                    PhysicalLineWidthCorrection = sourceSegment.PhysicalLineWidthCorrection ?? sourceSegment.ExtrusionWidthCorrection,
                     NominalLineHeightMM = sourceSegment.NominalLineHeightMM,
                     Speed = sourceSegment.CorrectedSpeed ?? sourceSegment.Speed ?? defaultSpeed
                 });

@@ -47,13 +47,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public double ExtrusionWidthCorrection { get; set; } = 1.0;
 
         /// <summary>
-        /// Width correction of the printed line itself, the line height and the segment's own
-        /// speeds (corrected and planned), as ModelPathSegmentD carries them; unset means none.
+        /// The segment's corrected speed; unset means none.
         /// </summary>
-        public double PhysicalLineWidthCorrection { get; set; } = 1.0;
-        public double? NominalLineHeightMM { get; set; }
         public double? CorrectedSpeed { get; set; }
-        public int? Speed { get; set; }
         /// <summary>A travel move; every other segment extrudes.</summary>
         public bool IsTravel { get; set; }
         public bool IsExtrusion => !IsTravel;
