@@ -10,18 +10,18 @@ namespace Aura2.EntityFiller;
 // come in on their own.
 public static partial class SupportHelper
 {
-    // The async-local path cache CacheScope swaps in and out; SupportHelper.39's static
-    // constructor sets it.
-    private static readonly AsyncLocal<ConcurrentDictionary<PathCacheKey, List<PathsD>>> PathsCacheAsync;
+    // The async-local path cache CacheScope swaps in and out (SupportHelper.39's static
+    // constructor, not built yet, sets it the same way).
+    private static readonly AsyncLocal<ConcurrentDictionary<PathCacheKey, List<PathsD>>> PathsCacheAsync = new AsyncLocal<ConcurrentDictionary<PathCacheKey, List<PathsD>>>();
 
-    // The async-local cache of paths by (radius, flag) that SupportHelper.65 swaps in and out;
-    // SupportHelper.39's static constructor sets it.
-    private static readonly AsyncLocal<ConcurrentDictionary<(int, bool), List<PathsD>>> IntBoolPathsCacheAsync;
+    // The async-local cache of paths by (radius, flag) that SupportHelper.65 swaps in and out
+    // (set the same way by SupportHelper.39's static constructor).
+    private static readonly AsyncLocal<ConcurrentDictionary<(int, bool), List<PathsD>>> IntBoolPathsCacheAsync = new AsyncLocal<ConcurrentDictionary<(int, bool), List<PathsD>>>();
 
     internal sealed partial class DelegateCache2
     {
         /// <summary>
-        /// Single shared instance whose methods back the static delegate fields above, so
+        /// Single shared instance whose methods back the static delegate fields (SupportHelper.67), so
         /// lambdas need not be allocated per call.
         /// </summary>
         public static readonly DelegateCache2 Instance = new DelegateCache2();
