@@ -35,6 +35,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public long GetLength() => (long)Length;
 
         /// <summary>The same segment run the other way, keeping its width correction and density.</summary>
+        /// <summary>The segment run the other way (GetFlipped).</summary>
+        public Segment Reversed() => GetFlipped();
+
         public Segment GetFlipped() => new Segment(End, Start, ExtrusionWidthCorrection, Density);
 
         /// <summary>Moves both ends at once.</summary>
@@ -52,6 +55,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public double? CorrectedSpeed { get; set; }
         /// <summary>A travel move; every other segment extrudes.</summary>
         public bool IsTravel { get; set; }
+        /// <summary>A travel (fly) move: IsTravel under the name the path ordering reads.</summary>
+        public bool IsFlyMove => IsTravel;
         public bool IsExtrusion => !IsTravel;
         /// <summary>Where the extrusion came from (wall, infill ...); null when not set.</summary>
         public ExtrusionSourceIdentity SourceIdentity { get; set; }
@@ -92,12 +97,6 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public ScaledPoint from { get => Start; set => Start = value; }
         public ScaledPoint to { get => End; set => End = value; }
 
-        /// <summary>The width correction of the printed line when it differs from ExtrusionWidthCorrection; null when it does not.</summary>
-        public double? PhysicalLineWidthCorrection { get; set; }
-        /// <summary>The line height in millimetres the segment was planned for; null for the layer's own.</summary>
-        public double? NominalLineHeightMM { get; set; }
-        /// <summary>The print speed set for the segment; null for the default.</summary>
-        public int? Speed { get; set; }
         public double? SmoothSpeed { get; set; }
         public SegmentOverhangLevel OverhangLevel { get; set; }
         public bool PreserveGeneratedPathOrder { get; set; }
