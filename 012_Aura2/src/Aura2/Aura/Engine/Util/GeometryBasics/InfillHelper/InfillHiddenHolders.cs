@@ -3,6 +3,7 @@
 // NotSupportedException naming the member (see HiddenMember in src/HiddenValues.cs).
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura2.Geometry;
+using Aura2.Aura.Engine.Util.GeometryBasics;
 
 internal static class SingletonHolder2635
 {
@@ -14,4 +15,12 @@ internal static class DirectionCalculator
 {
     public static InfillHelperPlastic.Bounds cgbi(ScaledPoint a, ScaledPoint b)
         => new InfillHelperPlastic.Bounds(System.Math.Min(a.X, b.X), System.Math.Min(a.Y, b.Y), System.Math.Max(a.X, b.X), System.Math.Max(a.Y, b.Y));
+}
+
+internal static class InfillGenerator
+{
+    public static System.Collections.Generic.List<System.Collections.Generic.List<Segment>> chlf(InfillHelperPlastic helper,
+        System.Collections.Generic.List<System.Collections.Generic.List<ScaledPoint>> contours, BoundingBox bounds, long lineSpacing,
+        long minLength, double lineWidth, long tolerance, bool linkEnds, long linkDistance, bool alignToContour, long shift,
+        bool reverse, bool adaptSpacing, bool clipToBounds) => throw HiddenMember.Of("InfillGenerator.chlf");
 }
