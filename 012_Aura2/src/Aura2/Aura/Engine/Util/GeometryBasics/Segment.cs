@@ -92,6 +92,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         public ScaledPoint from { get => Start; set => Start = value; }
         public ScaledPoint to { get => End; set => End = value; }
 
+        /// <summary>The width correction of the printed line when it differs from ExtrusionWidthCorrection; null when it does not.</summary>
+        public double? PhysicalLineWidthCorrection { get; set; }
+        /// <summary>The line height in millimetres the segment was planned for; null for the layer's own.</summary>
+        public double? NominalLineHeightMM { get; set; }
+        /// <summary>The print speed set for the segment; null for the default.</summary>
+        public int? Speed { get; set; }
         public double? SmoothSpeed { get; set; }
         public SegmentOverhangLevel OverhangLevel { get; set; }
         public bool PreserveGeneratedPathOrder { get; set; }
