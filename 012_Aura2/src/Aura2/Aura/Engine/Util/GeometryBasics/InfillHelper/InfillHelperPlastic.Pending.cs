@@ -37,11 +37,4 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         public static (long lineSpacing, long numberOfInfillMoves) CalculateSparseZigZagInfillParameters(long extrusionWidthUM, int infillPercent, double infillLayerHeightMM)
             => throw new NotSupportedException("InfillHelperPlasticUtil.CalculateSparseZigZagInfillParameters is not written yet");
     }
-
-    internal static class InfillHelperPlasticOverhang
-    {
-        public static List<List<Segment>> GetOverhangMonotonicLineInfillFromFillSurface(InfillHelperPlastic helper, SurfaceGeometryD fillSurface,
-            BoundingBox boundingBox, long extrusionWidthUM, long lineSpacingUM, double angle, bool monotonic)
-            => throw new NotSupportedException("InfillHelperPlasticOverhang.GetOverhangMonotonicLineInfillFromFillSurface is not written yet");
-    }
 }
