@@ -1,7 +1,8 @@
 // Stand-in for the members InfillHelperPlastic.40.cs calls whose logic lives in pieces that are
-// not in the build yet (InfillHelperPlastic.22/.33/.41/.45) or exists nowhere yet: each throws
-// NotSupportedException naming the member and where its logic lies. Join each to the real member
-// (and drop it here) as soon as that piece builds.
+// not in the build yet (InfillHelperPlastic.22/.33/.41/.45): each throws NotSupportedException
+// naming the member and where its logic lies (the zig-zag one through the labelled hidden-holder
+// stand-in its body calls). Join each to the real member (and drop it here) as soon as that piece
+// builds.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -32,9 +33,13 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             => throw new NotSupportedException("SupportDomainBuilder.BuildSharedAnchorBoundary: InfillLinker (InfillHelperPlastic.45.cs) is not in the build");
     }
 
+    /// <summary>
+    /// The sparse zig-zag spacing: the same shape as .41's ResolveSpacingFromHeight (line width,
+    /// then pitch, from width, percent and layer height), which needs a HeightToSpacing found nowhere.
+    /// </summary>
     internal static class InfillHelperPlasticUtil
     {
         public static (long lineSpacing, long numberOfInfillMoves) CalculateSparseZigZagInfillParameters(long extrusionWidthUM, int infillPercent, double infillLayerHeightMM)
-            => throw new NotSupportedException("InfillHelperPlasticUtil.CalculateSparseZigZagInfillParameters is not written yet");
+            => throw new NotSupportedException("InfillHelperPlasticUtil.CalculateSparseZigZagInfillParameters: ResolveSpacingFromHeight (InfillHelperPlastic.41.cs) is not in the build");
     }
 }
