@@ -17,10 +17,3 @@ internal static class DirectionCalculator
         => new InfillHelperPlastic.Bounds(System.Math.Min(a.X, b.X), System.Math.Min(a.Y, b.Y), System.Math.Max(a.X, b.X), System.Math.Max(a.Y, b.Y));
 }
 
-internal static class InfillGenerator
-{
-    public static System.Collections.Generic.List<System.Collections.Generic.List<Segment>> chlf(InfillHelperPlastic helper,
-        System.Collections.Generic.List<System.Collections.Generic.List<ScaledPoint>> contours, BoundingBox bounds, long lineSpacing,
-        long minLength, double lineWidth, long tolerance, bool linkEnds, long linkDistance, bool alignToContour, long shift,
-        bool reverse, bool adaptSpacing, bool clipToBounds) => throw HiddenMember.Of("InfillGenerator.chlf");
-}
