@@ -119,8 +119,7 @@ public class SettingsJobTests(HostFixture host) : SettingsApi(host)
         profile["companyId"] = _company;
         profile["userId"] = _user;
         profile["name"] = "Mine";
-        // The reinforced templates leave out these strings that the DTO requires.
-        profile["infillFSolidAngleList"] ??= "";
+        // The reinforced templates leave out this string that the DTO requires.
         profile["infillFSolidAngleListOver"] ??= "";
         await Post($"Profile/update-{kind}-profile", new { Profile = profile });
         Assert.Equal("Mine", Assert.Single(await ReadAll($"Profile/read-all-{kind}-profiles")).GetProperty("name").GetString());
@@ -136,6 +135,19 @@ public class SettingsJobTests(HostFixture host) : SettingsApi(host)
         Assert.Equal("Copy of Renamed", copy.GetProperty("response").GetProperty("name").GetString());
         await Post("ProfileGroup/delete-profile-group", new { Id = Id(id) });
         Assert.Equal(["Copy of Renamed"], (await ReadAll("ProfileGroup/read-all-profile-groups")).Select(g => g.GetProperty("name").GetString()));
+    }
+
+    [Fact]
+    public async Task A_group_of_typed_profiles_is_copied_with_them_as_profiles()
+    {
+        var group = Guid.NewGuid();
+        await ImportGroup("Typed", group);
+        var profile = JsonNode.Parse((await ReadAll("Profile/read-all-speedy-profiles"))[0].GetRawText())!;
+        (profile["id"], profile["companyId"], profile["userId"], profile["profileGroupId"]) = (Guid.NewGuid(), _company, _user, group);
+        await Post("Profile/update-speedy-profile", new { Profile = profile });
+        var copy = Guid.NewGuid();
+        await Post("ProfileGroup/copy-profile-group", new { OriginId = Id(group), TargetId = Id(copy), CompanyId = _company, UserId = _user });
+        Assert.Single(await ReadAll("Profile/read-all-profiles"), p => p.GetProperty("profileGroupId").GetGuid() == copy);
     }
 
     [Fact]
