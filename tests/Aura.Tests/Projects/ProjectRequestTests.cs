@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -95,10 +96,10 @@ public class ProjectRequestTests(HostFixture host)
 }
 
 /// <summary>
-/// The legacy-profile migration rewrites the typed profile stores of the data folder, so it runs on
-/// a host and data folder of its own.
+/// The legacy-profile migration rewrites the typed profile stores of the data folder, which the
+/// settings reads then parse.
 /// </summary>
-[Collection("legacy-profiles")]
+[Collection("host")]
 public class LegacyProfileMigrationTests(HostFixture host)
 {
     [Fact]
@@ -112,8 +113,7 @@ public class LegacyProfileMigrationTests(HostFixture host)
         Assert.Equal(0, counts.GetProperty("speedyProfiles").GetInt32() + counts.GetProperty("reinForcedProfiles").GetInt32() + counts.GetProperty("fortifiedProfiles").GetInt32());
         var state = JsonDocument.Parse(File.ReadAllText(Path.Combine(host.DataFolder, "UserData", "Default", "Presets", ".legacy-profile-migration-state.json")));
         Assert.True(state.RootElement.GetProperty("Migrated").GetBoolean());
+        var read = await client.PostAsJsonAsync("api/settings/Profile/read-all-speedy-profiles", new { CompanyId = company, UserId = user });
+        Assert.True((await read.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("success").GetBoolean());
     }
 }
-
-[CollectionDefinition("legacy-profiles")]
-public class LegacyProfilesCollection : ICollectionFixture<HostFixture>;

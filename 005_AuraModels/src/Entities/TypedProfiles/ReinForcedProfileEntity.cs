@@ -740,15 +740,15 @@ public class ReinForcedProfileEntity : ProfileBaseEntity
     public bool? EnableArcFittingOver { get; set; }
     public bool IsSpiralVase { get; set; } = false;
     public bool? IsSpiralVaseOver { get; set; }
-    public double? PrimingLineLength { get; set; }
+    public double PrimingLineLength { get; set; }
     public double? PrimingLineLengthOver { get; set; }
-    public double? PrimingLineCenterPosX { get; set; }
+    public double PrimingLineCenterPosX { get; set; }
     public double? PrimingLineCenterPosXOver { get; set; }
-    public double? PrimingLineCenterPosY { get; set; }
+    public double PrimingLineCenterPosY { get; set; }
     public double? PrimingLineCenterPosYOver { get; set; }
-    public double? PrimingLineWidth { get; set; }
+    public double PrimingLineWidth { get; set; }
     public double? PrimingLineWidthOver { get; set; }
-    public double? PrimingLineHeight { get; set; }
+    public double PrimingLineHeight { get; set; }
     public double? PrimingLineHeightOver { get; set; }
     public double InfillExtendIntoPerimeterRatioPlasticSolid { get; set; } = 0;
     public double? InfillExtendIntoPerimeterRatioPlasticSolidOver { get; set; }

@@ -473,15 +473,15 @@ namespace Aura.Models.Entities.TypedProfiles
         public bool? IsSpiralVaseOver { get; set; }
 
         // PrimingLine
-        public double? PrimingLineLength { get; set; }
+        public double PrimingLineLength { get; set; }
         public double? PrimingLineLengthOver { get; set; }
-        public double? PrimingLineCenterPosX { get; set; }
+        public double PrimingLineCenterPosX { get; set; }
         public double? PrimingLineCenterPosXOver { get; set; }
-        public double? PrimingLineCenterPosY { get; set; }
+        public double PrimingLineCenterPosY { get; set; }
         public double? PrimingLineCenterPosYOver { get; set; }
-        public double? PrimingLineWidth { get; set; }
+        public double PrimingLineWidth { get; set; }
         public double? PrimingLineWidthOver { get; set; }
-        public double? PrimingLineHeight { get; set; }
+        public double PrimingLineHeight { get; set; }
         public double? PrimingLineHeightOver { get; set; }
 
         // infill_extension 계열 (Plastic)
