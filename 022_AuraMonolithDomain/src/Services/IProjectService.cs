@@ -45,7 +45,7 @@ public interface IProjectService
     /// <summary>
     /// The mode together with the plastic and composite ids selects which profile is returned.
     /// </summary>
-    Task<RequestResult<Profile>> GetProfileByMode(Guid companyId, Guid userId, Guid projectId, int mode, Guid plasticId, Guid compositeId);
+    Task<RequestResult<Profile>> GetProfileByMode(Guid companyId, Guid userId, Guid projectId, int mode, Guid? plasticId, Guid? compositeId);
     Task<RequestResult> RemoveProjectCacheAsync(Guid companyId, Guid userId);
 
     //根据local数据库文件获取版本信息

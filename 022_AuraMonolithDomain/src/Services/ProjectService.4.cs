@@ -15,7 +15,7 @@ public partial class ProjectService : IProjectService
     /// Copies the first profile of the matched group into this company/user/project scope and sets
     /// the fibre flags from mode. Throws when no group or profile matches.
     /// </summary>
-    public async Task<RequestResult<Domain.Entities.Profile>> GetProfileByMode(Guid companyId, Guid userId, Guid projectId, int mode, Guid plasticId, Guid compositeId)
+    public async Task<RequestResult<Domain.Entities.Profile>> GetProfileByMode(Guid companyId, Guid userId, Guid projectId, int mode, Guid? plasticId, Guid? compositeId)
     {
         var materials = await _profileMaterialRepository.ReadByCompanyAndUserIdAsync(companyId, userId);
         var profileGroupId = FindFirstProfileGroupId(materials.ToList(), compositeId, plasticId);

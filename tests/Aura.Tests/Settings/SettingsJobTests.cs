@@ -46,6 +46,18 @@ public abstract class SettingsApi
     protected async Task<JsonElement> Read(string route, Guid id) =>
         (await ReadAll(route)).Single(a => a.GetProperty("id").GetGuid() == id);
 
+    /// <summary>A copy of a group holding a speedy profile, which the copy holds as a profile.</summary>
+    protected async Task<Guid> CopyOfTypedGroup()
+    {
+        Guid group = Guid.NewGuid(), copy = Guid.NewGuid();
+        await ImportGroup("Typed", group);
+        var profile = JsonNode.Parse((await ReadAll("Profile/read-all-speedy-profiles"))[0].GetRawText())!;
+        (profile["id"], profile["companyId"], profile["userId"], profile["profileGroupId"]) = (Guid.NewGuid(), _company, _user, group);
+        await Post("Profile/update-speedy-profile", new { Profile = profile });
+        await Post("ProfileGroup/copy-profile-group", new { OriginId = Id(group), TargetId = Id(copy), CompanyId = _company, UserId = _user });
+        return copy;
+    }
+
     /// <summary>A profile group of this user, exported to a file and imported from it.</summary>
     protected async Task<JsonElement> ImportGroup(string name, Guid id)
     {
@@ -140,14 +152,18 @@ public class SettingsJobTests(HostFixture host) : SettingsApi(host)
     [Fact]
     public async Task A_group_of_typed_profiles_is_copied_with_them_as_profiles()
     {
-        var group = Guid.NewGuid();
-        await ImportGroup("Typed", group);
-        var profile = JsonNode.Parse((await ReadAll("Profile/read-all-speedy-profiles"))[0].GetRawText())!;
-        (profile["id"], profile["companyId"], profile["userId"], profile["profileGroupId"]) = (Guid.NewGuid(), _company, _user, group);
-        await Post("Profile/update-speedy-profile", new { Profile = profile });
-        var copy = Guid.NewGuid();
-        await Post("ProfileGroup/copy-profile-group", new { OriginId = Id(group), TargetId = Id(copy), CompanyId = _company, UserId = _user });
+        var copy = await CopyOfTypedGroup();
         Assert.Single(await ReadAll("Profile/read-all-profiles"), p => p.GetProperty("profileGroupId").GetGuid() == copy);
+    }
+
+    [Fact]
+    public async Task The_profile_for_a_mode_comes_from_the_group_of_the_plastic()
+    {
+        // A plastic of its own: the defaults' material links the default plastic to a profile, not a group.
+        Guid group = await CopyOfTypedGroup(), plastic = Guid.NewGuid();
+        await Post("ProfileMaterial/create-p-m", new { TargetId = Id(Guid.NewGuid()), ProfileGroupId = group, PlasticID = plastic, CompanyId = _company, UserId = _user });
+        var profile = (await Post("../Project/get-profile-by-mode", new { CompanyId = _company, UserId = _user, ProjectId = Guid.NewGuid(), Mode = 1, PlasticId = plastic })).GetProperty("response");
+        Assert.Equal((group, false), (profile.GetProperty("profileGroupId").GetGuid(), profile.GetProperty("generateFiberInfill").GetBoolean()));
     }
 
     [Fact]

@@ -8,5 +8,5 @@ namespace Aura.Monolith.API.Contract.Requests.Project;
 /// MediatR request answered with a ProfileDTO inside BaseResponse. Mode is a plain int, so any
 /// range check is up to whoever handles the request.
 /// </summary>
-public record RequestGetProfileByMode(Guid CompanyId, Guid UserId, Guid ProjectId, int Mode, Guid PlasticId, Guid CompositeId)
+public record RequestGetProfileByMode(Guid CompanyId, Guid UserId, Guid ProjectId, int Mode, Guid? PlasticId, Guid? CompositeId)
     : IRequest<BaseResponse<ProfileDTO>>;
