@@ -164,7 +164,7 @@ namespace Aura.Monolith.Infrastructure.Repositories
 			bool isDeep = false)
 		{
 			return await this._monolithDbContext.Profiles
-				.SingleOrDefaultAsync(id.ToEqualityExpression<Profile>());
+				.SingleOrDefaultAsync(a => a.Id == id.Id && a.ProfileGroupId == id.CompanyId && a.UserId == id.UserId && a.ProjectId == id.ProjectId);
 		}
 
 		public static class PrivateNames
