@@ -253,7 +253,7 @@ public class ImportProfileGroupHandler : IRequestHandler<RequestImportProfileGro
         }
     }
 
-    private async Task<ImportProfileGroupResponse> BuildImportResponseAsync(Entities.ProfileGroup profileGroup)
+    internal async Task<ImportProfileGroupResponse> BuildImportResponseAsync(Entities.ProfileGroup profileGroup)
     {
         // Each typed-profile kind is read by the group's ID, so only profiles attached to this
         // group are returned.
