@@ -54,9 +54,12 @@ public class SaveProjectHandler : IRequestHandler<SaveProjectRequestInner, BaseR
         if (!stored.IsOk() || stored.Payload == null) return;
         var mapped = projectMapper.Map(stored.Payload, false);
         var userId = stored.Payload.UserId;
-        await projectFileStore.UpsertIndexItemAsync(userId, ProjectIndexItem.FromProject(mapped, stored.Payload.IsTemp == 1,
+        var indexItem = ProjectIndexItem.FromProject(mapped, stored.Payload.IsTemp == 1,
             await projectFileStore.GetThumbnailPathAsync(userId, projectId, cancellationToken),
             await projectFileStore.GetProjectJsonPathAsync(userId, projectId, cancellationToken),
-            await projectFileStore.GetProject3MfPathAsync(userId, projectId, cancellationToken)), cancellationToken);
+            await projectFileStore.GetProject3MfPathAsync(userId, projectId, cancellationToken));
+        // The index is the file-side record of the last slicing time (JsonProjectRepository keeps it so too).
+        indexItem.LastSlicingDateTime = stored.Payload.LastSlicingDateTime;
+        await projectFileStore.UpsertIndexItemAsync(userId, indexItem, cancellationToken);
     }
 }
