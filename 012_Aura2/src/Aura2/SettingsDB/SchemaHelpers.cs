@@ -42,21 +42,6 @@ public static class ConnectionStringChecker
 }
 
 /// <summary>
-/// The column test under the names two migration steps call it.
-/// </summary>
-public static class Methods
-{
-    public static bool CheckIfColumnExits(string columnName, string connectionString) =>
-        ConnectionStringChecker.Contains(columnName, connectionString);
-}
-
-public static class PragmaUtils
-{
-    public static bool ColumnExists(string columnName, string connectionString) =>
-        ConnectionStringChecker.Contains(columnName, connectionString);
-}
-
-/// <summary>
 /// Reads the table and column names that the settings attributes give.
 /// </summary>
 public static class TableNameReader

@@ -34,7 +34,7 @@ add Level SMALLINT;
             // ProfileDescI18n and Level are added together, so both are skipped when the first
             // already exists; adding an existing column in SQLite fails and would roll back the
             // step.
-            if (!Methods.CheckIfColumnExits("ProfileDescI18n", command.Connection.ConnectionString))
+            if (!ConnectionStringChecker.Contains("ProfileDescI18n", command.Connection.ConnectionString))
             {
                 command.CommandText = addSql;
                 command.ExecuteNonQuery();

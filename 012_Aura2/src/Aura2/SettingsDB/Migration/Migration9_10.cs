@@ -22,7 +22,7 @@ public class Migration9_10
             ";
             command.ExecuteNonQuery();
 
-            if (!PragmaUtils.ColumnExists("FilamentDensity", command.Connection.ConnectionString))
+            if (!ConnectionStringChecker.Contains("FilamentDensity", command.Connection.ConnectionString))
             {
                 // Rebuilds TOOLCHANGE through a temp table; copied rows get the defaults for
                 // SlicingDecemation (5) and PrewipeSeamsOnInfill (0).
@@ -75,7 +75,7 @@ public class Migration9_10
 
             // These guards skip the ALTER when the column is already reported present, e.g. after
             // the rebuild above.
-            if (!PragmaUtils.ColumnExists("SlicingDecemation", command.Connection.ConnectionString))
+            if (!ConnectionStringChecker.Contains("SlicingDecemation", command.Connection.ConnectionString))
             {
                 command.CommandText = @"
                     ALTER TABLE Toolchange ADD COLUMN SlicingDecemation INTEGER NOT NULL DEFAULT 5;
@@ -83,7 +83,7 @@ public class Migration9_10
                 command.ExecuteNonQuery();
             }
 
-            if (!PragmaUtils.ColumnExists("PrewipeSeamsOnInfill", command.Connection.ConnectionString))
+            if (!ConnectionStringChecker.Contains("PrewipeSeamsOnInfill", command.Connection.ConnectionString))
             {
                 command.CommandText = @"
                     ALTER TABLE Toolchange ADD COLUMN PrewipeSeamsOnInfill INTEGER NOT NULL DEFAULT 0;
