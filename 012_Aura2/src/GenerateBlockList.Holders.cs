@@ -17,11 +17,6 @@ internal static class ScaledPointConverter2
     public static ScaledPoint CreateScaledPoint(Segment segment) => segment.End;
 }
 
-internal static class StartPointConverter
-{
-    public static Point64 ToPoint64(ScaledPoint point) => new Point64(point.X, point.Y);
-}
-
 internal static class SingletonHolder0545
 {
     public static ModelPathPointD GetStart(ModelPathSegmentD segment) => segment.StartPoint;

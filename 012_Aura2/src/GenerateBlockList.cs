@@ -46,7 +46,7 @@ internal sealed class GenerateBlockList : List<IGenerateBlocks>
         /// </summary>
         internal Point64 FirstPoint =>
             _modelPaths == null
-                ? StartPointConverter.ToPoint64(SegmentStartPoint.GetStart(_segments[0][0]))
+                ? ClipperConverters.Point(SegmentStartPoint.GetStart(_segments[0][0]))
                 : PointConverter3.ToPoint64(SingletonHolder0545.GetStart(_modelPaths[0][0]));
 
         /// <summary>
@@ -64,7 +64,7 @@ internal sealed class GenerateBlockList : List<IGenerateBlocks>
                         // Reads the last element without a count check, so an empty list throws
                         // here as well.
                         var lastSegments = _segments[_segments.Count - 1];
-                        return StartPointConverter.ToPoint64(ScaledPointConverter2.CreateScaledPoint(lastSegments[lastSegments.Count - 1]));
+                        return ClipperConverters.Point(ScaledPointConverter2.CreateScaledPoint(lastSegments[lastSegments.Count - 1]));
                     }
 
                     var lastPath = _modelPaths[_modelPaths.Count - 1];
