@@ -203,7 +203,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
                     // A pair whose midpoint offset does not lie on the positive side of the first
                     // segment's perpendicular is skipped. This limits merging to lines facing one
                     // way.
-                    if (PolygonHelper.GetLineDistance((clearedPolygon[firstIndex].Pointb - start).GetPerpendicular(), move) <= 0)
+                    if (PolygonHelper.GetLineDistance((clearedPolygon[firstIndex].Pointb - start).GetPerpendicularLeft(), move) <= 0)
                     {
                         continue;
                     }

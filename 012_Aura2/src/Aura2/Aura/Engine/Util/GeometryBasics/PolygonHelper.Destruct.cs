@@ -22,11 +22,6 @@ public static partial class PolygonHelper
     }
 
     /// <summary>
-    /// The vector turned a quarter to the left.
-    /// </summary>
-    public static ScaledPoint GetPerpendicular(this ScaledPoint vector) => new ScaledPoint(-vector.Y, vector.X, 0L);
-
-    /// <summary>
     /// How far the second vector reaches along the first (their dot product divided by the first
     /// one's length); 0 when the first has no length.
     /// </summary>
