@@ -235,12 +235,6 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
         #region core
         private readonly record struct Entry(int Path, int Edge, bool Reverse, ScaledPoint Point, double Distance);
 
-        private static double Distance(ScaledPoint a, ScaledPoint b)
-        {
-            double dx = a.X - b.X, dy = a.Y - b.Y;
-            return Math.Sqrt(dx * dx + dy * dy);
-        }
-
         private static double NormalizeAngle(double angle)
         {
             while (angle > Math.PI) angle -= 2 * Math.PI;
@@ -264,15 +258,15 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
                     for (int e = 0; e < path.Count; e++)
                     {
                         var point = selector(path[e].Start, path[e].End);
-                        var d = Distance(point, lastPoint);
+                        var d = point.Distance(lastPoint);
                         if (d < best.Distance) best = new Entry(p, e, false, point, d);
                     }
                 }
                 else
                 {
-                    var ds = Distance(path[0].Start, lastPoint);
+                    var ds = path[0].Start.Distance(lastPoint);
                     if (ds < best.Distance) best = new Entry(p, 0, false, path[0].Start, ds);
-                    var de = Distance(path[^1].End, lastPoint);
+                    var de = path[^1].End.Distance(lastPoint);
                     if (de < best.Distance) best = new Entry(p, path.Count - 1, true, path[^1].End, de);
                 }
                 // A candidate within the snap distance is taken at once.
