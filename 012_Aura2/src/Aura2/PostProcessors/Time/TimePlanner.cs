@@ -85,9 +85,6 @@ namespace Aura2.PostProcessors.Time
             return consumption;
         }
 
-        public TimeConsumption CalculateTimeConsumption(IEnumerable<PPBlock> blocks, CancellationToken cancellationToken, Action onWorkUnitCompleted = null)
-            => Calculate(blocks, cancellationToken, onWorkUnitCompleted);
-
         public Task<TimeConsumption> CalculateAsync(IEnumerable<PPBlock> blocks, CancellationToken cancellationToken, Action onWorkUnitCompleted = null)
             => Task.Run(() => Calculate(blocks, cancellationToken, onWorkUnitCompleted), cancellationToken);
 
