@@ -35,20 +35,6 @@ namespace Aura2.EntityFiller
 
         public static partial class GeometryUtils
         {
-            public static double CalculateSignedAreaPointD(List<Clipper2Lib.PointD> polygon)
-            {
-                if (polygon == null || polygon.Count < 3)
-                    return 0;
-                double twiceArea = 0;
-                for (int i = 0; i < polygon.Count; i++)
-                {
-                    var a = polygon[i];
-                    var b = polygon[(i + 1) % polygon.Count];
-                    twiceArea += a.x * b.y - b.x * a.y;
-                }
-                return twiceArea / 2.0;
-            }
-
             /// <summary>Area enclosed by a polygon of micron points, in square millimetres.</summary>
             public static double PolygonArea(List<Point2D> polygon)
             {

@@ -152,7 +152,7 @@ namespace Aura2.EntityFiller
             }
             public static bool IsHole(List<Clipper2Lib.PointD> polygon)
             {
-                return CalculateSignedAreaPointD(polygon) < 0;
+                return CalculateSignedPolygonArea(polygon) < 0;
             }
 
             /// <summary>
