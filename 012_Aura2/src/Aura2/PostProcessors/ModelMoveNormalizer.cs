@@ -31,11 +31,6 @@ namespace Aura2.PostProcessors
         }
 
         /// <summary>
-        /// A block's target taken as it is, in scaled units.
-        /// </summary>
-        public static Geometry.ScaledPoint ToScaledPoint(this Geometry.ScaledPoint point) => point;
-
-        /// <summary>
         /// A block's target taken as it is, in millimetres.
         /// </summary>
         public static Aura.Engine.Util.GeometryBasics.ModelPathPointD ToModelPathPointD(this Aura.Engine.Util.GeometryBasics.ModelPathPointD point) => point;
