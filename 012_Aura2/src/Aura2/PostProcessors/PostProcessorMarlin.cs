@@ -351,7 +351,7 @@ M104 S{0} T{1} ;3
 
         protected override string GetBlockCode(FanOn block)
         {
-            var fanData = CurrentSequence.GetFanData(block.SlotIndex);
+            var fanData = CurrentSequence.GetFanById(block.SlotIndex);
             // The percentage is scaled to 0 to 255 with integer division when the property is an
             // integer type. For example 50 gives 127.
             fanData.SetFanSpeed(block.LaserIntensityPercentage * 255 / 100);
@@ -831,7 +831,7 @@ G28 ;9
         {
             // The threshold uses invariant culture so the decimal separator is always a dot.
             return @"
-{ ;32 reinforced " + block.PolygonReinforcementThreshold.ToString(System.Globalization.CultureInfo.InvariantCulture) + @"
+{ ;32 reinforced " + block.PolygonLength.ToString(System.Globalization.CultureInfo.InvariantCulture) + @"
 ";
         }
 

@@ -231,7 +231,6 @@ public class PrinterState
     public double ExtrusionMultiplier { get; set; } = 1.0;
 
     public SlotData GetSlotData(int slotIndex) => GetSlotById(slotIndex);
-    public FanData GetFanData(int fanIndex) => GetFanById(fanIndex);
 
     /// <summary>
     /// Gives the entity type that was current before.

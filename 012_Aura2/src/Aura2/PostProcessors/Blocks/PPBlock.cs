@@ -195,7 +195,6 @@ namespace Aura2.PostProcessors.Blocks
     {
         private readonly double _polygonLength;
         public double PolygonLength => _polygonLength;
-        public double PolygonReinforcementThreshold => PolygonLength;
 
         public StartReinforcedPolygon(double polygonLength)
         {
