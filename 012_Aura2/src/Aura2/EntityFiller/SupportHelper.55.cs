@@ -400,8 +400,8 @@ namespace Aura2.EntityFiller
                 // Validity is decided here and nowhere else. Adding a check to warnings rather
                 // than errors is what keeps it from blocking slicing.
                 result.IsValid = (errors.Count == GlobalConstants.Zero);
-                result.ErrorsList = errors;
-                result.WarningsList = warnings;
+                result.ErrorMessages = errors;
+                result.WarningMessages = warnings;
 
                 return result;
             }
@@ -416,9 +416,9 @@ namespace Aura2.EntityFiller
                 ValidationResult result = ValidateConfig();
                 if (!result.IsValid)
                 {
-                    // Errors are joined one per line. A null ErrorsList falls back to an empty
+                    // Errors are joined one per line. A null ErrorMessages falls back to an empty
                     // list, so the result is an empty string rather than an exception.
-                    error = string.Join("\n", result.ErrorsList ?? new List<string>());
+                    error = string.Join("\n", result.ErrorMessages ?? new List<string>());
                     return false;
                 }
                 // On success error is null, not empty. Callers should test the return value rather

@@ -221,8 +221,6 @@ public static partial class SupportHelper
             public bool IsValid { get; set; }
             public List<string> ErrorMessages { get; set; } = new List<string>();
             public List<string> WarningMessages { get; set; } = new List<string>();
-            public List<string> ErrorsList { get => ErrorMessages; set => ErrorMessages = value; }
-            public List<string> WarningsList { get => WarningMessages; set => WarningMessages = value; }
             /// <summary>
             /// These properties are recomputed from the lists on each read, so they stay current
             /// after later additions.
