@@ -206,7 +206,7 @@ namespace Aura2.PostProcessors
 
 			StringBuilder gcode=new StringBuilder();
 			gcode.Append(t);
-			ScaledPoint point=Slices.RoundScaledPoint(block.NewPoint);
+			ScaledPoint point=Slices.RoundScaledPoint(block.TargetPosition);
 			gcode.Append(StringTable.GetFormatString(7078));
 			var xRounded=PrintHelper.RoundCoordinate(point.X/ConstantProvider.NumericConstants(9) - slot.Offset.X);
 			// An axis word is written only when its rounded scaled value differs from the tracked
@@ -277,7 +277,7 @@ namespace Aura2.PostProcessors
 			slot.AddSecondary(block.E2, Slice.ExtrusionFactor);
 			StringBuilder gcode=new StringBuilder();
 			gcode.Append(t);
-			var point=Slices.RoundModelPathPoint(block.P);
+			var point=Slices.RoundModelPathPoint(block.TargetPosition);
 			gcode.Append(StringTable.GetFormatString(7045));
 			var x = PrintHelper.RoundCoordinate(point.X - slot.Offset.X);
 			long longX = x.Item2;

@@ -54,7 +54,6 @@ namespace Aura2.PostProcessors.Blocks
         public ModelPathPointD TargetPosition => Segment.EndPoint;
         public double E1 => ExtrusionDeltaPlastic;
         public double E2 => ExtrusionDeltaFiber;
-        public ModelPathPointD P => Segment.EndPoint;
         public double Speed => RequiredSpeed;
 
         /// <summary>

@@ -43,7 +43,6 @@ namespace Aura2.PostProcessors.Blocks
         public ScaledPoint TargetPosition => Segment.End;
         public double E1 => ExtrusionDeltaPlastic;
         public double E2 => ExtrusionDeltaFiber;
-        public ScaledPoint NewPoint => Segment.End;
         public double Speed => RequiredSpeed;
 
         /// <summary>
