@@ -73,13 +73,3 @@ internal static class EntityTags
             Clipper2Lib.Clipper.PointInPolygon(p, ToPath(hole)) == Clipper2Lib.PointInPolygonResult.IsInside);
     }
 }
-
-internal static class ScaledPointDistance
-{
-    /// <summary>Planar distance between two points, in their units.</summary>
-    public static double Distance(this ScaledPoint a, ScaledPoint b)
-    {
-        double dx = a.X - b.X, dy = a.Y - b.Y;
-        return Math.Sqrt(dx * dx + dy * dy);
-    }
-}
