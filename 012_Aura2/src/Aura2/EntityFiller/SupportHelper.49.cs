@@ -191,7 +191,7 @@ namespace Aura2.EntityFiller
     /// </summary>
     public static List<List<ScaledPoint>> SmoothPolygonsMM(List<List<ScaledPoint>> polygons, double distanceThresholdMM)
     {
-        return SmoothPolygons(polygons, SliceSettings.SliceSettings.mm2micrometers(distanceThresholdMM));
+        return SmoothPolygons(polygons, Coordinates.ToMicrons(distanceThresholdMM));
     }
     
     /// <summary>
@@ -207,7 +207,7 @@ namespace Aura2.EntityFiller
     /// </summary>
     public static List<List<ScaledPoint>> SmoothIslandMM(List<List<ScaledPoint>> island, double distanceThresholdMM)
     {
-        return SmoothPolygons(island, SliceSettings.SliceSettings.mm2micrometers(distanceThresholdMM));
+        return SmoothPolygons(island, Coordinates.ToMicrons(distanceThresholdMM));
     }
 
     /// <summary>
@@ -224,16 +224,16 @@ namespace Aura2.EntityFiller
         {
             // An ExPolygon is dropped when its smoothed outer boundary drops below three points.
             // Holes are only kept when they still have at least three points after smoothing.
-            if (expolygon != null && expolygon.OuterBoundary != null)
+            if (expolygon != null && expolygon.Contour != null)
             {
                 // Create new ExPolygon with smoothed boundaries
                 ExPolygon smoothedExPoly = new ExPolygon();
                 
                 // Smooth outer boundary
-                smoothedExPoly.OuterBoundary = SmoothPolygonByDistance(expolygon.OuterBoundary, distanceThresholdMicrons);
+                smoothedExPoly.Contour = SmoothPolygonByDistance(expolygon.Contour, distanceThresholdMicrons);
                 
                 // Only add if outer boundary is still valid
-                if (smoothedExPoly.OuterBoundary.Count >= 3)
+                if (smoothedExPoly.Contour.Count >= 3)
                 {
                     // Smooth holes if they exist
                     if (expolygon.Holes != null)
@@ -264,7 +264,7 @@ namespace Aura2.EntityFiller
     /// </summary>
     public static ExPolygons SmoothExPolygonsMM(ExPolygons expolygons, double distanceThresholdMM)
     {
-        return SmoothExPolygons(expolygons, SliceSettings.SliceSettings.mm2micrometers(distanceThresholdMM));
+        return SmoothExPolygons(expolygons, Coordinates.ToMicrons(distanceThresholdMM));
     }
     /// <summary>
     /// Smooth polygon edges by corner cutting
@@ -357,13 +357,13 @@ namespace Aura2.EntityFiller
         
         foreach (var expolygon in expolygons)
         {
-            if (expolygon != null && expolygon.OuterBoundary != null)
+            if (expolygon != null && expolygon.Contour != null)
             {
                 // Create new ExPolygon with smoothed boundaries
                 ExPolygon smoothedExPoly = new ExPolygon();
                 
                 // Smooth outer boundary
-                smoothedExPoly.OuterBoundary = SmoothPolygon(expolygon.OuterBoundary, iterations, smoothingFactor);
+                smoothedExPoly.Contour = SmoothPolygon(expolygon.Contour, iterations, smoothingFactor);
                 
                 // Smooth holes if they exist
                 if (expolygon.Holes != null)
@@ -395,10 +395,10 @@ namespace Aura2.EntityFiller
                 // not stop the search.
                 foreach (var expolygon in expolygons)
                 {
-                    if (expolygon != null && expolygon.OuterBoundary != null)
+                    if (expolygon != null && expolygon.Contour != null)
                     {
                         // Check if point is in outer boundary
-                        if (IsPointInPolygon(point, expolygon.OuterBoundary))
+                        if (IsPointInPolygon(point, expolygon.Contour))
                         {
                             // Check if point is not in any hole
                             bool isInHole = false;
@@ -432,13 +432,13 @@ namespace Aura2.EntityFiller
         }
      static public bool IsPointInExPolygon(SupportHelper.Point2D point, ExPolygon expoly)
         {
-            if (expoly == null || expoly.OuterBoundary == null)
+            if (expoly == null || expoly.Contour == null)
                 return false;
                 
             try
             {
                 // Check if point is in outer boundary
-                if (IsPointInPolygon(point, expoly.OuterBoundary))
+                if (IsPointInPolygon(point, expoly.Contour))
                 {
                     // Check if point is not in any hole
                     if (expoly.Holes != null && expoly.Holes.Count > 0)

@@ -74,13 +74,13 @@ namespace Aura2.EntityFiller
                         if (expolygon != null && !expolygon.IsEmpty())
                         {
                             // Check if point is inside the expolygon
-                            if (expolygon.IsPointInExPolygon(point))
+                            if (IsPointInExPolygon(point, expolygon))
                             {
                                 return true;
                             }
                             
                             // Check if point is on the boundary of the expolygon
-                            if (ContainsPointOnBoundary(point, expolygon.GetBoundary(), toleranceMicrons))
+                            if (ContainsPointOnBoundary(point, expolygon.ToPolygons(), toleranceMicrons))
                             {
                                 return true;
                             }
@@ -110,7 +110,7 @@ namespace Aura2.EntityFiller
                     var scaledPoint = new ScaledPoint(point.X, point.Y);
                     // Both the inside result and the boundary result (non-zero) count as
                     // contained.
-                    return PointInsidePolygonClipper(scaledPoint, polygon) != 0;
+                    return PolygonClipper.PointInPolygon(scaledPoint, polygon) != 0;
                 }
                 catch (Exception)
                 {
@@ -143,7 +143,7 @@ namespace Aura2.EntityFiller
                 {
                     foreach (var point in points)
                     {
-                        results.Add(point.IsInsideExPolygons(expolygons));
+                        results.Add(IsPointInExPolygons(point, expolygons));
                     }
                 }
                 catch (Exception)
@@ -172,7 +172,7 @@ namespace Aura2.EntityFiller
                     foreach (var point in points)
                     {
                         // Keep points that are inside ExPolygons
-                        if (point.IsInsideExPolygons(expolygons))
+                        if (IsPointInExPolygons(point, expolygons))
                         {
                             filteredPoints.Add(point);
                         }
@@ -209,7 +209,7 @@ namespace Aura2.EntityFiller
                     foreach (var point in points)
                     {
                         // Keep points that are NOT inside ExPolygons (outside containment)
-                        if (!point.IsInsideExPolygons(expolygons))
+                        if (!IsPointInExPolygons(point, expolygons))
                         {
                             filteredPoints.Add(point);
                         }
@@ -256,7 +256,7 @@ namespace Aura2.EntityFiller
                     // Paths with fewer than 3 points enclose no area and are not offset.
                     if (polygon != null && polygon.Count >= 3)
                     {
-                        offset.AddPath(polygon, GeometryJoinType.Round, GeometryEndType.ClosedPolygon);
+                        offset.AddPath(polygon, GeometryJoinType.Round, GeometryEndType.Polygon);
                     }
                 }
 
@@ -294,7 +294,7 @@ namespace Aura2.EntityFiller
                     if (polygon == null || polygon.Count < 3)
                         continue;
 
-                    bool isOuter = IsPolygonCounterClockwise(polygon);
+                    bool isOuter = PolygonClipper.Orientation(polygon);
                     // The position in the list decides the role, not the geometry: only index 0 is
                     // made CCW, and every later polygon is made CW. This method reverses the
                     // caller's lists in place.
@@ -351,7 +351,7 @@ namespace Aura2.EntityFiller
                 {
                     if (polygon != null && polygon.Count >= 3)
                     {
-                        offset.AddPath(polygon, GeometryJoinType.Round, GeometryEndType.ClosedPolygon);
+                        offset.AddPath(polygon, GeometryJoinType.Round, GeometryEndType.Polygon);
                     }
                 }
 
@@ -383,7 +383,7 @@ namespace Aura2.EntityFiller
                 }
 
                 // Check if inside outer boundary (first polygon should be the outermost)
-                if (island.Count > 0 && PointInsidePolygonClipper(point, island[0]) == 0)
+                if (island.Count > 0 && PolygonClipper.PointInPolygon(point, island[0]) == 0)
                 {
                     return false; // Point is outside the outer boundary
                 }
@@ -393,7 +393,7 @@ namespace Aura2.EntityFiller
                 {
                     // Any non-zero result rejects the point, so a point lying on a hole's edge
                     // counts as unsupported.
-                    if (PointInsidePolygonClipper(point, island[i]) != 0)
+                    if (PolygonClipper.PointInPolygon(point, island[i]) != 0)
                     {
                         return false; // Point is inside a hole, so it's not supported
                     }
@@ -415,13 +415,13 @@ namespace Aura2.EntityFiller
                 try
                 {
                     // Check if inside outer boundary
-                    if (!IsPointInPolygon(point, island.GetPoints()))
+                    if (!IsPointInPolygon(point, island.Contour))
                     {
                         return false; // Point is outside the outer boundary
                     }
 
                     // Check if inside any holes (don't support points)
-                    var holes = island.GetHoles();
+                    var holes = island.Holes;
                     if (holes != null && holes.Count > 0)
                     {
                         foreach (var hole in holes)
@@ -540,7 +540,7 @@ namespace Aura2.EntityFiller
                     {
                         if (polygon != null && polygon.Count >= 3)
                         {
-                            int result = PointInsidePolygonClipper(scaledPoint, polygon);
+                            int result = PolygonClipper.PointInPolygon(scaledPoint, polygon);
                             // The boundary result (-1) ends the search at once as inside, whatever
                             // the even-odd count has reached so far.
                             if (result == -1) // Point on boundary - treat as inside
