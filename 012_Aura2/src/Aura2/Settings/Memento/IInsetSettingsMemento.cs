@@ -2,4 +2,5 @@ namespace Aura2.Settings.Memento;
 
 public interface IInsetSettingsMemento
 {
+    bool? ExpandThinWalls { get; }
 }

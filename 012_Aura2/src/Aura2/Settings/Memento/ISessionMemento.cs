@@ -11,6 +11,37 @@ public interface ISessionMemento
     IFibersInfillMemento FibersInfill { get; }
     IAnisogridSettingsMemento AnisogridSettings { get; }
     IModePMemento ModeP { get; }
+    IGlobalSettingsGroupMemento GlobalSettingsMemento { get; }
+}
+
+/// <summary>
+/// The global settings as GlobalSettings reads them: the machine values and the print values.
+/// </summary>
+public interface IGlobalSettingsGroupMemento
+{
+    IGlobalMachineMemento Machine { get; }
+    IGlobalPrintMemento Print { get; }
+}
+
+public interface IGlobalMachineMemento
+{
+    double FLEWCoeffToNormal { get; }
+    double FLThickness { get; }
+    int FLSpeed { get; }
+    double FiberFLEWCoeffToNormal { get; }
+    double FiberFLThickness { get; }
+    double FiberFLSpeedCoeff { get; }
+    double MacroLayerHeight { get; }
+    double TrimGapRatio { get; }
+    bool DoRetractOnlyWhenCrossingPerimeters { get; }
+    bool DoRetractOnLayerChange { get; }
+    bool DoCoastBeforeRetract { get; }
+    bool DoWipeNozzle { get; }
+}
+
+public interface IGlobalPrintMemento
+{
+    int MinLayerTimeForSlowing { get; }
 }
 
 /// <summary>

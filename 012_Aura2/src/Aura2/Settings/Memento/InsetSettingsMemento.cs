@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
+using Aura2.Settings.Entities.Inset;
 
 namespace Aura2.Settings.Memento
 {

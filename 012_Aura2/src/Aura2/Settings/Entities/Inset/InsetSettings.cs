@@ -9,5 +9,10 @@ namespace Aura2.Settings.Entities.Inset
     public class InsetSettings : IInsetSettings
     {
         public bool ExpandThinWalls { get; set; }
+
+        /// <summary>
+        /// The inset memento's default: a new memento, whose flag is unset.
+        /// </summary>
+        public static Memento.InsetSettingsMemento GetDefault() => new();
     }
 }
