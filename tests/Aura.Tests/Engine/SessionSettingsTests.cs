@@ -116,4 +116,15 @@ public class SessionSettingsTests
         Assert.Equal((4, 30), (copy.TrueInset0Count, copy.TrueRombicGridDensity));
         Assert.Equal(rule, copy);
     }
+
+    [Fact]
+    public void Inset_memento_round_trips_through_json_and_stores_the_default_for_a_null_flag()
+    {
+        var memento = new InsetSettingsMemento(true);
+        var copy = JsonConvert.DeserializeObject<InsetSettingsMemento>(JsonConvert.SerializeObject(memento))!;
+
+        Assert.Equal(memento, copy);
+        copy.ExpandThinWalls = null;
+        Assert.False(copy.TrueExpandThinWalls);
+    }
 }
