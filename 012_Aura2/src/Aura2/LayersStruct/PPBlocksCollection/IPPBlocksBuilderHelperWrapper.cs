@@ -6,7 +6,6 @@ using Aura2.Geometry;
 using Aura2.SettingsDB.Settings.PrintSettings;
 using System.Collections.Generic;
 using System.Threading;
-using static Aura2.LayersStruct.PPBlocksCollection.PPBlocksCollectionBuilder;
 
 namespace Aura2.LayersStruct.PPBlocksCollection
 {

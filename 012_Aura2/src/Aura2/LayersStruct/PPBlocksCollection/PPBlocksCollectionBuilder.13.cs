@@ -19,26 +19,6 @@ namespace Aura2.LayersStruct.PPBlocksCollection;
 public sealed partial class PPBlocksCollectionBuilder : IPPBlocksCollectionBuilder, IModelPathBlockEmitterD, IModelPathPolygonEmitterD
 {
     /// <summary>
-    /// Gives helpers read access to the builder's working state without handing over the builder
-    /// itself.
-    /// </summary>
-    public interface IGetAllYouNeedFromBuilder
-    {
-        List<PPBlock> Blocks { get; }
-
-        IBlockFactory BlockFactory { get; }
-
-        SessionSet SessionSet { get; }
-
-        /// <summary>
-        /// Keyed by extruder number, like the Extruder fields in the settings classes below.
-        /// </summary>
-        Dictionary<int, double> LastExtrudeP { get; }
-
-        TravelRetractionContextD GetTravelRetractionContext();
-    }
-
-    /// <summary>
     /// A thin view; every member reads the owning builder's field at call time, so it always
     /// reflects the builder's current state.
     /// </summary>

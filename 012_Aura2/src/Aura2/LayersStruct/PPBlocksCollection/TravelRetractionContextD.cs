@@ -105,7 +105,7 @@ public sealed class TravelRetractionContextD
         var clipper = new ClipperD(ClipperPrecision);
 
         clipper.AddOpenSubject(CreatePaths(layerPath));
-        clipper.AddClip(outerMachineArea.ToPathsD());
+        clipper.AddClip(outerMachineArea.Paths);
 
         var intersection = new PathsD();
         if (!clipper.Execute(ClipType.Intersection, FillRule.NonZero, new PathsD(), intersection))
@@ -124,8 +124,8 @@ public sealed class TravelRetractionContextD
         foreach (var segment in layerPath)
             path.Add(new PathD
             {
-                new PointD(segment.Start.X, segment.Start.Y),
-                new PointD(segment.End.X, segment.End.Y)
+                new PointD(segment.StartPoint.X, segment.StartPoint.Y),
+                new PointD(segment.EndPoint.X, segment.EndPoint.Y)
             });
 
         return path;
@@ -140,7 +140,7 @@ public sealed class TravelRetractionContextD
             this.Container = new ReuseableDataContainer64();
             // Scaling by 10^ClipperPrecision matches what ClipperD applies to subjects, so the
             // integer clip data lines up with them.
-            this.Container.AddPaths(Clipper.ScalePaths64(surface.ToPathsD(), Math.Pow(10, ClipperPrecision)),
+            this.Container.AddPaths(Clipper.ScalePaths64(surface.Paths, Math.Pow(10, ClipperPrecision)),
                 PathType.Clip, false);
         }
     }
@@ -150,5 +150,7 @@ public sealed class TravelRetractionContextD
         internal ClipperContext() : base(ClipperPrecision)
         {
         }
+
+        internal new void AddReuseableData(ReuseableDataContainer64 reuseableData) => base.AddReuseableData(reuseableData);
     }
 }
