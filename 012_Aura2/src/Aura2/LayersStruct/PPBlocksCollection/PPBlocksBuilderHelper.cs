@@ -185,7 +185,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 		/// carrying fiber; an unflagged part gets zero. For example, a 1000 µm move with ratio 2.0
 		/// split at 300 with both flags set gives 0.6 and 1.4. Throws if the block is not a Move.
 		/// </summary>
-		public static (Move? move1, Move? move2) ConvertMoveIntoTwoFiber(int blockIndex, int distFromStartUM, bool startWithFiber, bool endWithFiber, PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter)
+		public static (Move? move1, Move? move2) ConvertMoveIntoTwoFiber(int blockIndex, int distFromStartUM, bool startWithFiber, bool endWithFiber, IGetAllYouNeedFromBuilder getter)
 		{
 			var move = getter.Blocks[blockIndex] as Move;
 
@@ -248,7 +248,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 		/// With a 1000 µm move of pitch 1.0 split at 700 with only startWithPlastic set, the first
 		/// part gets 0.7 and the second gets 0.
 		/// </summary>
-		public static (Move? move1, Move? move2) ConvertMoveIntoTwoPlastic(int blockIndex, int distFromStartUM, bool startWithPlastic, bool endWithPlastic , PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter)
+		public static (Move? move1, Move? move2) ConvertMoveIntoTwoPlastic(int blockIndex, int distFromStartUM, bool startWithPlastic, bool endWithPlastic , IGetAllYouNeedFromBuilder getter)
 		{
 			var move = getter.Blocks[blockIndex] as Move;
 
@@ -305,7 +305,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 		/// whatever is left, so the three always add up to the original. For example, with length
 		/// 1000, first 200, third 300 and pitch 1.0, the parts get 0.2, 0.5 and 0.3.
 		/// </summary>
-		public static (Move? move1, Move? move2, Move? move3) ConvertMoveIntoThree(int blockIndex, int distFirstUM, int distThirdUM, bool firstWithFiber, bool secondWithFiber, bool thirdWithFiber, PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter)
+		public static (Move? move1, Move? move2, Move? move3) ConvertMoveIntoThree(int blockIndex, int distFirstUM, int distThirdUM, bool firstWithFiber, bool secondWithFiber, bool thirdWithFiber, IGetAllYouNeedFromBuilder getter)
 		{
 			var move = getter.Blocks[blockIndex] as Move;
 
@@ -443,7 +443,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 		/// is then split, so fiber resumes exactly at the delay point. It also multiplies the
 		/// plastic pitch of every later Move by ExtrusionRetractionCoef.
 		/// </summary>
-		public static void CreateFiberDelay(ISEMPPComposite slotC, int indexFrom, int indexTo, PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter, double extrusionPCompensation, double extrusionFCompensation)
+		public static void CreateFiberDelay(ISEMPPComposite slotC, int indexFrom, int indexTo, IGetAllYouNeedFromBuilder getter, double extrusionPCompensation, double extrusionFCompensation)
 		{
 			var currentDist = 0;
 			var backIndex = -1;
@@ -1135,7 +1135,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 		/// than RetractionUM, or any non-Move block is met first, nothing is changed.
 		/// </summary>
 		public static void DoCoastBeforeRetract(
-			PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter,
+			IGetAllYouNeedFromBuilder getter,
 			ISEMPPPlastic slotP)
 		{
 			var backIndex = -1;
@@ -1208,7 +1208,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 			bool travelSegmentIntersectsBorder,
 			MicroLayerContours currentLayer,
 			List<Segment>? avoidCrossingPath,
-			PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter)
+			IGetAllYouNeedFromBuilder getter)
 		{
 			if (getter.PlastX2Extrusions[SlotP.Key] <= 0)
 			{

@@ -34,7 +34,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             int distFromStartUM,
             bool startWithFiber,
             bool endWithFiber,
-            PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter)
+            IGetAllYouNeedFromBuilder getter)
         {
             return PPBlocksBuilderHelper.ConvertMoveIntoTwoFiber(blockIndex, distFromStartUM, startWithFiber, endWithFiber, getter);
         }
@@ -50,7 +50,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             bool firstWithFiber,
             bool secondWithFiber,
             bool thirdWithFiber,
-            PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter)
+            IGetAllYouNeedFromBuilder getter)
         {
             return PPBlocksBuilderHelper.ConvertMoveIntoThree(blockIndex, distFirstUM, distThirdUM, firstWithFiber, secondWithFiber, thirdWithFiber, getter);
         }
@@ -72,7 +72,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             ISEMPPComposite slotC,
             int indexFrom,
             int indexTo,
-            PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter,
+            IGetAllYouNeedFromBuilder getter,
             double extrusionPCompensation,
             double extrusionFCompensation)
         {
@@ -88,7 +88,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// The getter parameter exists only to match the interface; temperature is computed from
         /// the material and ZUM alone, so it is ignored here.
         /// </summary>
-        public int GetExtruderTemperature(IMaterial material, long ZUM, PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter)
+        public int GetExtruderTemperature(IMaterial material, long ZUM, IGetAllYouNeedFromBuilder getter)
         {
             return PPBlocksBuilderHelper.GetExtruderTemperature(material, ZUM);
         }
@@ -137,7 +137,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         /// Runs before the retract decision, so a coast shortens the extrusion ahead of any
         /// retract.
         /// </summary>
-        public void DoCoastBeforeRetract(PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter, ISEMPPPlastic slotP)
+        public void DoCoastBeforeRetract(IGetAllYouNeedFromBuilder getter, ISEMPPPlastic slotP)
         {
             PPBlocksBuilderHelper.DoCoastBeforeRetract(getter, slotP);
         }
@@ -149,7 +149,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             bool travelSegmentIntersectsBorder,
             MicroLayerContours? currentLayer,
             List<Segment> avoidCrossingPath,
-            PPBlocksCollectionBuilder.IGetAllYouNeedFromBuilder getter)
+            IGetAllYouNeedFromBuilder getter)
         {
             return PPBlocksBuilderHelper.GetDoRetract(slotP, lastPoint, firstSegment, travelSegmentIntersectsBorder, currentLayer, avoidCrossingPath, getter);
         }
