@@ -72,8 +72,13 @@ public sealed class PrinterDevice : IDisposable
             context.Response.StatusCode = found ? 200 : 404;
             context.Response.ContentType = "application/json";
             var bytes = Encoding.UTF8.GetBytes(body);
-            await context.Response.OutputStream.WriteAsync(bytes);
-            context.Response.Close();
+            // The listener's Stop closes open responses itself: one that is written while it stops fails inside the listener.
+            lock (_http)
+            {
+                if (!_http.IsListening) return;
+                context.Response.OutputStream.Write(bytes);
+                context.Response.Close();
+            }
         }
     }
 
@@ -90,7 +95,10 @@ public sealed class PrinterDevice : IDisposable
     {
         _stop.Cancel();
         _ssdp.Dispose();
-        if (_http.IsListening) _http.Stop();
-        _http.Close();
+        lock (_http)
+        {
+            if (_http.IsListening) _http.Stop();
+            _http.Close();
+        }
     }
 }
