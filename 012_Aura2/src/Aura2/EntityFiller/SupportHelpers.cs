@@ -33,7 +33,7 @@ namespace Aura2.EntityFiller
                     Point2D closest = ClosestPointOnPolygon(point, island[0]);
                     // The outer ring sets the starting minimum; a hole replaces it only if it is
                     // strictly closer, so on a tie the outer-ring point is kept.
-                    double minDistance = Point2D.Distance(point, closest);
+                    double minDistance = Distance(point, closest);
                     
                     // Check holes if they exist
                     if (island.Count > 1)
@@ -46,7 +46,7 @@ namespace Aura2.EntityFiller
                             if (hole != null && hole.Count >= 3)
                             {
                                 Point2D closestHole = ClosestPointOnPolygon(point, hole);
-                                double distance = Point2D.Distance(point, closestHole);
+                                double distance = Distance(point, closestHole);
                                 if (distance < minDistance)
                                 {
                                     minDistance = distance;
@@ -78,14 +78,14 @@ namespace Aura2.EntityFiller
                 {
                     // A point inside the island counts as distance zero, so the boundary search
                     // below runs only for points outside it.
-                    bool inside = IsPointInsidePolygon(point, island);
+                    bool inside = IsPointInIsland(point, island);
                     if (inside)
                     {
                         return 0.0;
                     }
                     
                     Point2D closest = ClosestPointOnIsland(point, island);
-                    return Point2D.Distance(point, closest);
+                    return Distance(point, closest);
                 }
                 catch (Exception ex)
                 {
@@ -174,7 +174,7 @@ namespace Aura2.EntityFiller
                         // Check if point is inside any island
                         foreach (var island in islands)
                         {
-                            if (IsPointInsideIsland(point, island))
+                            if (IsPointInIsland(point, island))
                             {
                                 insideIsland = true;
                                 break;
@@ -219,7 +219,7 @@ namespace Aura2.EntityFiller
                         // Check if point is inside any island
                         foreach (var island in islands)
                         {
-                            if (IsPointInsideIsland(point, island))
+                            if (IsPointInIsland(point, island))
                             {
                                 insideIsland = true;
                                 break;
@@ -308,7 +308,7 @@ namespace Aura2.EntityFiller
                     // edge also includes its own vertices, so this seed can only be matched or
                     // beaten by the loop.
                     Point2D closest = new Point2D(polygon[0]);
-                    double minDistance = Point2D.Distance(point, closest);
+                    double minDistance = Distance(point, closest);
                     
                     // Check each polygon edge
                     for (int i = 0; i < polygon.Count; i++)
@@ -319,7 +319,7 @@ namespace Aura2.EntityFiller
                         Point2D edgeEnd = new Point2D(polygon[(i + 1) % polygon.Count]);
                         
                         Point2D closestOnEdge = ClosestPointOnSegment(point, edgeStart, edgeEnd);
-                        double distance = Point2D.Distance(point, closestOnEdge);
+                        double distance = Distance(point, closestOnEdge);
                         
                         // Strict comparison keeps the earliest edge on ties, so the result depends
                         // on vertex order when two edges are equally close.
@@ -351,20 +351,20 @@ namespace Aura2.EntityFiller
                 try
                 {
                     // Check boundary first
-                    Point2D closest = ClosestPointOnPolygon(point, expoly.Boundary());
-                    double minDistance = Point2D.Distance(point, closest);
+                    Point2D closest = ClosestPointOnPolygon(point, expoly.Contour);
+                    double minDistance = Distance(point, closest);
                     
                     // Check holes
-                    if (expoly.Holes() != null && expoly.Holes().Count > 0)
+                    if (expoly.Holes != null && expoly.Holes.Count > 0)
                     {
-                        foreach (var hole in expoly.Holes())
+                        foreach (var hole in expoly.Holes)
                         {
                             // Holes need at least three vertices to be considered; the boundary
                             // ring is searched regardless of size.
                             if (hole != null && hole.Count >= 3)
                             {
                                 Point2D closestHole = ClosestPointOnPolygon(point, hole);
-                                double distance = Point2D.Distance(point, closestHole);
+                                double distance = Distance(point, closestHole);
                                 if (distance < minDistance)
                                 {
                                     minDistance = distance;
@@ -412,7 +412,7 @@ namespace Aura2.EntityFiller
                         else
                         {
                             Point2D closestOnIsland = ClosestPointOnExPolygon(point, islandExPoly);
-                            double distance = Point2D.Distance(point, closestOnIsland);
+                            double distance = Distance(point, closestOnIsland);
                             
                             if (distance < minDistance)
                             {
@@ -442,13 +442,13 @@ namespace Aura2.EntityFiller
                     try
                     {
                         // Check boundary
-                        if (IsPointOnPolygonBoundary(point, island.Boundary(), toleranceMicrons))
+                        if (IsPointOnPolygonBoundary(point, island.Contour, toleranceMicrons))
                             return false;
                         
                         // Check holes
-                        if (island.Holes() != null && island.Holes().Count > 0)
+                        if (island.Holes != null && island.Holes.Count > 0)
                         {
-                            foreach (var hole in island.Holes())
+                            foreach (var hole in island.Holes)
                             {
                                 if (hole != null && hole.Count >= 3)
                                 {
@@ -479,7 +479,7 @@ namespace Aura2.EntityFiller
                     try
                     {
                         // First check if point is inside the island
-                        bool inside = IsPointInsidePolygon(point, island);
+                        bool inside = IsPointInExPolygon(point, island);
                         if (inside)
                         {
                             return 0.0; // Point is inside the island
@@ -487,7 +487,7 @@ namespace Aura2.EntityFiller
                         
                         // Point is outside, find closest point on boundary
                         Point2D closest = ClosestPointOnExPolygon(point, island);
-                        return Point2D.Distance(point, closest);
+                        return Distance(point, closest);
                     }
                     catch (Exception ex)
                     {
@@ -560,7 +560,7 @@ namespace Aura2.EntityFiller
                             {
                                 // Null islands are skipped here, and the first island containing
                                 // the point ends the search for that point.
-                                if (island != null && isPointInIsland(point, island))
+                                if (island != null && IsPointInIsland(point, island))
                                 {
                                     insideIsland = true;
                                     break;
@@ -606,7 +606,7 @@ namespace Aura2.EntityFiller
                             {
                                 // A point is excluded as soon as one non-null island contains it;
                                 // null islands never exclude anything.
-                                if (island != null && isPointInIsland(point, island))
+                                if (island != null && IsPointInIsland(point, island))
                                 {
                                     insideIsland = true;
                                     break;
