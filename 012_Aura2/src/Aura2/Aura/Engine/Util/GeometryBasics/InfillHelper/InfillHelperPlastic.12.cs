@@ -33,7 +33,7 @@ public partial class InfillHelperPlastic
 
         // Positions are made relative to the part's minimum corner so the pattern is anchored to
         // the part rather than the build plate. The offset is added back to every output point.
-        var worldOffset = partBoundingBox.MinPoint;
+        var worldOffset = partBoundingBox.Min;
         var areas = areaOutlines.Select(x => x.Select(p => new ScaledPoint(p.X - worldOffset.X, p.Y - worldOffset.Y, p.Z)).ToList())
             .ToList()
             .ToPathsD();
@@ -43,7 +43,7 @@ public partial class InfillHelperPlastic
             (
                 delta: ValueConversion.UmToMm(infillExtensionUM),
                 joinType: InfillJoinType.Square,
-                endType: EndType.Polygon,
+                endType: InfillEndType.Polygon,
                 precision: 2,
                 miterLimit: 2.0
             )
@@ -54,7 +54,7 @@ public partial class InfillHelperPlastic
         var infillAngle = infillAngleDegree * Math.PI / 180 + Math.PI;
         var rotatedAreas = offsetAreas.Rotate(-infillAngle);
 
-        var percentage = Math.Max(0D, Math.Min(1D, infillPercent.Restrict())); // make sure that the percentage is within 0 and 1
+        var percentage = Math.Max(0D, Math.Min(1D, infillPercent.ConvertPercentIntoFactor())); // make sure that the percentage is within 0 and 1
 
         // Density maps linearly onto the pattern frequency. For example, 20 % gives 100, and with
         // a 0.4 mm width the line spacing becomes 0.4 / 100 = 0.004.
@@ -96,11 +96,11 @@ public partial class InfillHelperPlastic
             var holes = new PathsD(holeAreas.Where(hole => hole.IsInside(outerArea)), PathKind.Polygon);
             var clipArea = outerArea.WithHoles(holes);
 
-            var clippedPaths = Clipper.Intersect
+            var clippedPaths = ClipperDllWrapper.ClipLinesInPath
             (
                 block1.Translate(start.X, start.Y),
                 clipArea,
-                Clipper.ConstantZ(start.Z),
+                OutputZPolicy.Constant(start.Z),
                 InfillFillRule.EvenOdd,
                 2,
                 InfillOpenPathMode.Keep
@@ -123,10 +123,10 @@ public partial class InfillHelperPlastic
 
                 for (var j = 0; j + 1 < rotated.Count; j += 1)
                 {
-                    var p0 = rotated[j].ToScaledPoint(0, 0);
+                    var p0 = PointUtil.Convert(rotated[j], 0, 0);
                     var p00 = new ScaledPoint(p0.X + worldOffset.X, p0.Y + worldOffset.Y, p0.Z);
 
-                    var p1 = rotated[j + 1].ToScaledPoint(0, 0);
+                    var p1 = PointUtil.Convert(rotated[j + 1], 0, 0);
                     var p11 = new ScaledPoint(p1.X + worldOffset.X, p1.Y + worldOffset.Y, p1.Z);
 
                     var line = new Segment

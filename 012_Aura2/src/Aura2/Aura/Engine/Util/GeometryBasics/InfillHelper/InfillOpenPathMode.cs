@@ -10,5 +10,6 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         ClipperOpenSolution,
         /// <summary>Open lines clipped by closed outlines, each kept in its own order.</summary>
         OpenForClosed = PreserveSourceTraversal,
+        Keep = PreserveSourceTraversal,
     }
 }

@@ -37,6 +37,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             // kind.
             AddRange(paths);
         }
+        /// <summary>A new set of the same kind holding the same paths.</summary>
+        public PathsD(PathsD paths) : this(paths, paths.Kind)
+        {
+        }
         public PathsD(IEnumerable<IEnumerable<PointD>> paths, PathKind kind)
         {
             if (paths == null) {
