@@ -71,4 +71,17 @@ public class InfillRulesTests
         Assert.Null(polygons);
         Assert.Null(segments);
     }
+
+    [Fact]
+    public void A_lone_segment_runs_backwards_only_when_allowed_and_its_end_is_nearer_the_start_point()
+    {
+        var starts = new[] { new Clipper2Lib.Point64(0, 0) };
+        var ends = new[] { new Clipper2Lib.Point64(100, 0) };
+        var near = new Clipper2Lib.Point64(90, 0);
+
+        Assert.Equal((0, true), ModelReferencePointChain.OrderSegments(starts, ends, new[] { true }, near).Single());
+        Assert.Equal((0, false), ModelReferencePointChain.OrderSegments(starts, ends, new[] { false }, near).Single());
+        Assert.Equal((0, false), ModelReferencePointChain.OrderSegments(starts, ends, new[] { true }, null).Single());
+        Assert.Empty(ModelReferencePointChain.OrderSegments(Array.Empty<Clipper2Lib.Point64>(), Array.Empty<Clipper2Lib.Point64>(), Array.Empty<bool>(), null));
+    }
 }

@@ -42,7 +42,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             var holes = new PathsD(paths.Kind);
             foreach (PathD path in paths)
             {
-                (SignedArea(path) >= 0 ? outer : holes).Add(path);
+                (InfillClipper2D.Area(path) >= 0 ? outer : holes).Add(path);
             }
             return (outer, holes);
         }
@@ -50,23 +50,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         /// <summary>True when every point of the path lies inside or on the outer path.</summary>
         public static bool IsInside(this PathD path, PathD outer) => PathUtil.IsPathInside(path, outer);
 
-        /// <summary>The outer path followed by its holes, as one closed path set.</summary>
-        public static PathsD WithHoles(this PathD outer, PathsD holes)
-        {
-            var region = new PathsD(PathKind.Closed, holes.Count + 1) { outer };
-            region.AddRange(holes);
-            return region;
-        }
-
-        private static double SignedArea(PathD path)
-        {
-            double area = 0;
-            for (int i = 0, j = path.Count - 1; i < path.Count; j = i++)
-            {
-                area += path[j].X * path[i].Y - path[i].X * path[j].Y;
-            }
-            return area / 2;
-        }
+        /// <summary>The region of the outer path less its holes.</summary>
+        public static PathsD WithHoles(this PathD outer, PathsD holes) => InfillClipper2D.CreateRegionExcludingHoles(outer, holes);
     }
 
     internal static class ValueConversion
