@@ -124,8 +124,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             /// <summary>Moves the node at the position to its place after its Distance changed.</summary>
             public void Update(int position)
             {
+                var node = heap[position];
                 SiftUp(position);
-                SiftDown(nodes[heap[position]].HeapIndex);
+                SiftDown(nodes[node].HeapIndex);
             }
 
             private void SiftUp(int position)
