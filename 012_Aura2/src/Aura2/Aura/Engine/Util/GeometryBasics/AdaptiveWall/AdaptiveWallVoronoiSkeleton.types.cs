@@ -146,8 +146,8 @@ public sealed class AdaptiveWallBoundarySite
         // Cells whose id falls outside the boundary source table keep -1 for contour, segment and
         // vertex indices instead of throwing; the checked cast is in range because the id is
         // already below the table count.
-        int sourceIndex = cell.id >= 0 && cell.id < boundarySources.Count
-            ? checked((int)cell.id)
+        int sourceIndex = cell.Site >= 0 && cell.Site < boundarySources.Count
+            ? checked((int)cell.Site)
             : -1;
         (int contourIndex, int segmentIndex, int startIndex, int endIndex) = sourceIndex >= 0
             ? boundarySources[sourceIndex]
@@ -155,11 +155,11 @@ public sealed class AdaptiveWallBoundarySite
 
         // Segment cells are tested before point cells, so a cell reporting both is recorded as a
         // segment site with no point and no secondary segment index.
-        if (cell.contains_segment() && cell.GetSegment() is { } segment)
+        if (cell.ContainsSegment && cell.InputSegment is { } segment)
         {
             return new AdaptiveWallBoundarySite
             {
-                SourceSiteId = checked((long)cell.id),
+                SourceSiteId = checked((long)cell.Site),
                 SourceCategory = cell.SourceCategory,
                 BoundaryContourIndex = contourIndex,
                 BoundarySegmentIndex = segmentIndex,
@@ -167,11 +167,11 @@ public sealed class AdaptiveWallBoundarySite
             };
         }
 
-        if (cell.contains_point() && cell.GetPoint() is ScaledPoint point)
+        if (cell.ContainsPoint && cell.InputPoint is ScaledPoint point)
         {
             return new AdaptiveWallBoundarySite
             {
-                SourceSiteId = checked((long)cell.id),
+                SourceSiteId = checked((long)cell.Site),
                 SourceCategory = cell.SourceCategory,
                 BoundaryContourIndex = contourIndex,
                 BoundarySegmentIndex = segmentIndex,
@@ -223,7 +223,7 @@ public sealed class AdaptiveWallBoundarySite
     {
         return Segment is null
             ? Point!.Value
-            : PolyUtility.ClosestPointOnSegment(point, Segment.From, Segment.To);
+            : ScaledPointHelper.GetClosestPointBounded(point, Segment.From, Segment.To).Item1;
     }
 }
 
