@@ -5,9 +5,10 @@ using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura2.Geometry;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 
+/// <summary>Its callers skip zero-length segments and close a path whose ends match: the two points are equal.</summary>
 internal static class SingletonHolder2635
 {
-    public static bool byqb(ScaledPoint a, ScaledPoint b) => throw HiddenMember.Of("SingletonHolder2635.byqb");
+    public static bool byqb(ScaledPoint a, ScaledPoint b) => a == b;
 }
 
 /// <summary>Its one caller keeps the result as the box of a segment's two end points.</summary>
