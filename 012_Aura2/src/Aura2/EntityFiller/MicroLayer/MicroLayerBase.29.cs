@@ -68,6 +68,11 @@ namespace Aura2.EntityFiller.MicroLayer
                 init { thirdIndex = value; }
             }
 
+            // The callers (MicroLayerBase.2) name the three slots by the heights they hold.
+            public int? Inset0UM => firstIndex;
+            public int? InsetXPUM => secondIndex;
+            public int? StoredInfillPUM => thirdIndex;
+
             public override string ToString()
             {
                 StringBuilder builder = new StringBuilder();
@@ -166,7 +171,7 @@ namespace Aura2.EntityFiller.MicroLayer
             }
         }
 
-        internal sealed class FillPathBundle : IEquatable<FillPathBundle>
+        internal sealed partial class FillPathBundle : IEquatable<FillPathBundle>
         {
             private readonly List<List<List<ScaledPoint>>> layerPaths;
 
@@ -321,7 +326,7 @@ namespace Aura2.EntityFiller.MicroLayer
             /// Lazily splits one bundle into a bundle per separate surface region, and yields the
             /// bundle itself when no split applies.
             /// </summary>
-            internal sealed class LayerSurfaceEnumerator : IEnumerable<FillPathBundle>, IEnumerable, IEnumerator<FillPathBundle>, IEnumerator, IDisposable
+            internal sealed partial class LayerSurfaceEnumerator : IEnumerable<FillPathBundle>, IEnumerable, IEnumerator<FillPathBundle>, IEnumerator, IDisposable
             {
                 private int state;
 

@@ -2,6 +2,7 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper;
 using Aura2.Aura.Models.Enums;
 using Aura2.EntityFiller.Mask;
+using Aura2.Geometry;
 using Aura2.LayersStruct;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
@@ -22,6 +23,7 @@ namespace Aura2.EntityFiller.MicroLayer
             public static SessionSet GetContext(MicroLayerBase layer) => layer.sessionSet;
             public static SessionSet GetConfig(MicroLayerBase layer) => layer.sessionSet;
             public static SessionSet GetLayerContext(MicroLayerBase layer) => layer.sessionSet;
+            public static SessionSet dhce(MicroLayerBase layer) => layer.sessionSet;
         }
 
         protected internal static class LayerSessionWriter
@@ -51,6 +53,7 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             public static LayerEntity Get(MicroLayerBase layer) => layer.SourceLayerEntity;
             public static LayerEntity GetLayerEntity(MicroLayerBase layer) => layer.SourceLayerEntity;
+            public static LayerEntity dheu(MicroLayerBase layer) => layer.SourceLayerEntity;
         }
 
         /// <summary>
@@ -60,6 +63,7 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             public static int Get(MicroLayerBase layer) => layer.layerIndex;
             public static int GetLayerIndex(MicroLayerBase layer) => layer.layerIndex;
+            public static int dcds(MicroLayerBase layer) => layer.layerIndex;
         }
 
         /// <summary>
@@ -68,12 +72,15 @@ namespace Aura2.EntityFiller.MicroLayer
         protected internal static class FiberContextProvider
         {
             public static long Get(MicroLayerBase layer) => layer.absoluteZLevel;
+            public static long GetContext(MicroLayerBase layer) => layer.absoluteZLevel;
+            public static int dheo(MicroLayerBase layer) => layer.absoluteZLevel;
         }
 
         protected internal static class GeometryHelpers
         {
             public static InfillHelperPlastic Get(UtilHelpers helpers) => helpers.InfillHelperPlastic;
             public static InfillHelperPlastic GetInfillHelper(UtilHelpers helpers) => helpers.InfillHelperPlastic;
+            public static InfillHelperPlastic dhdw(UtilHelpers helpers) => helpers.InfillHelperPlastic;
         }
 
         protected internal static class CellularInfillFactory
@@ -143,16 +150,19 @@ namespace Aura2.EntityFiller.MicroLayer
         protected internal static class Holder0703
         {
             public static int Get(ProfilePP profile) => profile.InfillPCellularMultiLineCount;
+            public static int dbpy(ProfilePP profile) => profile.InfillPCellularMultiLineCount;
         }
 
         protected internal static class Holder0713
         {
             public static double Get(ProfilePP profile) => profile.InfillPCellularAnchorLengthMM;
+            public static double dbqa(ProfilePP profile) => profile.InfillPCellularAnchorLengthMM;
         }
 
         protected internal static class Holder0723
         {
             public static double Get(ProfilePP profile) => profile.InfillPCellularAnchorMaximumLengthMM;
+            public static double dbqc(ProfilePP profile) => profile.InfillPCellularAnchorMaximumLengthMM;
         }
 
         /// <summary>
@@ -161,6 +171,283 @@ namespace Aura2.EntityFiller.MicroLayer
         protected internal static class ConditionProvider
         {
             public static bool IsEnabled(ProfilePP profile) => profile.GenerateFiberInfill;
+        }
+
+        // The reserved skin areas: each Set...ReservedArea assigns the area, refreshes its flag from
+        // the stored area and recomputes the combined solid skin area (UpdateSkinAreas).
+        protected internal static class TopSkinAssigner
+        {
+            public static void Assign(MicroLayerBase layer, List<List<List<ScaledPoint>>> area) => layer.TopSolidSkinReservedArea = area;
+            public static void dhaa(MicroLayerBase layer, List<List<List<ScaledPoint>>> area) => layer.TopSolidSkinReservedArea = area;
+        }
+
+        protected internal static class TopSkinProvider
+        {
+            public static List<List<List<ScaledPoint>>> Get(MicroLayerBase layer) => layer.TopSolidSkinReservedArea;
+            public static List<List<List<ScaledPoint>>> dhac(MicroLayerBase layer) => layer.TopSolidSkinReservedArea;
+        }
+
+        protected internal static class TopSkinUpdater
+        {
+            public static void Update(MicroLayerBase layer, bool hasArea) => layer.HasTopSolidSkinReservedArea = hasArea;
+            public static void dhae(MicroLayerBase layer, bool hasArea) => layer.HasTopSolidSkinReservedArea = hasArea;
+        }
+
+        protected internal static class BridgeSkinAssigner
+        {
+            public static void Assign(MicroLayerBase layer, List<List<List<ScaledPoint>>> area) => layer.BridgeUnderTopIntermediateSkinReservedArea = area;
+            public static void dhai(MicroLayerBase layer, List<List<List<ScaledPoint>>> area) => layer.BridgeUnderTopIntermediateSkinReservedArea = area;
+        }
+
+        protected internal static class BridgeSkinProvider
+        {
+            public static List<List<List<ScaledPoint>>> Get(MicroLayerBase layer) => layer.BridgeUnderTopIntermediateSkinReservedArea;
+            public static List<List<List<ScaledPoint>>> dhak(MicroLayerBase layer) => layer.BridgeUnderTopIntermediateSkinReservedArea;
+        }
+
+        protected internal static class BridgeSkinUpdater
+        {
+            public static void Update(MicroLayerBase layer, bool hasArea) => layer.HasBridgeUnderTopIntermediateSkinReservedArea = hasArea;
+            public static void dham(MicroLayerBase layer, bool hasArea) => layer.HasBridgeUnderTopIntermediateSkinReservedArea = hasArea;
+        }
+
+        protected internal static class BottomSkinAssigner
+        {
+            public static void Assign(MicroLayerBase layer, List<List<List<ScaledPoint>>> area) => layer.BottomSolidSkinReservedArea = area;
+        }
+
+        protected internal static class BottomSkinProvider
+        {
+            public static List<List<List<ScaledPoint>>> Get(MicroLayerBase layer) => layer.BottomSolidSkinReservedArea;
+        }
+
+        /// <summary>
+        /// The combined solid skin area that UpdateSkinAreas builds from the reserved areas.
+        /// </summary>
+        protected internal static class SkinAreaAssigner
+        {
+            public static void Assign(MicroLayerBase layer, List<List<List<ScaledPoint>>> area) => layer.SolidSkinReservedArea = area;
+        }
+
+        protected internal static class SkinAreaUpdater
+        {
+            public static void Update(MicroLayerBase layer, bool hasArea) => layer.HasSolidSkinReservedArea = hasArea;
+        }
+
+        /// <summary>
+        /// Recomputes the combined solid skin area after a reserved area changed.
+        /// </summary>
+        protected internal static class ShellRecalculator
+        {
+            public static void Recalculate(MicroLayerBase layer) => layer.UpdateSkinAreas();
+            public static void dhag(MicroLayerBase layer) => layer.UpdateSkinAreas();
+        }
+
+        private bool hasSolidSkinReservedArea;
+
+        protected internal static class WaveExpansionAssigner
+        {
+            public static void Assign(MicroLayerBase layer, TopBottomSurfaceWaveExpansion.Result result) => layer.WaveExpansionResult = result;
+        }
+
+        // The five levels of a wave expansion result, in the order the record declares them.
+        protected internal static class SelfInstanceHolder551
+        {
+            public static TopBottomSurfaceWaveExpansion.Result Create(List<List<List<ScaledPoint>>> bottomBridge,
+                List<List<List<ScaledPoint>>> bottom, List<List<List<ScaledPoint>>> top,
+                List<List<List<ScaledPoint>>> remainingInternalSolid, List<List<List<ScaledPoint>>> remainingSparse) =>
+                new(bottomBridge, bottom, top, remainingInternalSolid, remainingSparse);
+        }
+
+        protected internal static class Holder4883
+        {
+            public static List<List<List<ScaledPoint>>> Get(TopBottomSurfaceWaveExpansion.Result result) => result.BottomBridge;
+        }
+
+        protected internal static class Holder4893
+        {
+            public static List<List<List<ScaledPoint>>> Get(TopBottomSurfaceWaveExpansion.Result result) => result.Bottom;
+        }
+
+        protected internal static class Holder4903
+        {
+            public static List<List<List<ScaledPoint>>> Get(TopBottomSurfaceWaveExpansion.Result result) => result.Top;
+        }
+
+        protected internal static class Holder4913
+        {
+            public static List<List<List<ScaledPoint>>> Get(TopBottomSurfaceWaveExpansion.Result result) => result.RemainingInternalSolid;
+        }
+
+        protected internal static class Holder4923
+        {
+            public static List<List<List<ScaledPoint>>> Get(TopBottomSurfaceWaveExpansion.Result result) => result.RemainingSparse;
+        }
+
+        // Equality of the CachedEntry and FillPathBundle records (MicroLayerBase.29): the operators
+        // and Equals(object) defer to the records' own typed Equals; the type compared is the
+        // runtime type (both records are sealed).
+        internal static class KeyEquality
+        {
+            public static bool divy(CachedEntry left, CachedEntry right) => left.Equals(right);
+        }
+
+        internal static class KeyComparer
+        {
+            public static bool divw(CachedEntry left, CachedEntry right) => left.Equals(right);
+        }
+
+        internal static class SurfaceEquality
+        {
+            public static bool diwo(FillPathBundle left, FillPathBundle right) => left.Equals(right);
+        }
+
+        internal static class SurfaceComparer
+        {
+            public static bool diwm(FillPathBundle left, FillPathBundle right) => left == right;
+        }
+
+        internal static class EqualityBridge
+        {
+            public static bool diws(FillPathBundle bundle, FillPathBundle other) => bundle.Equals(other);
+        }
+
+        internal static class TypeProvider
+        {
+            public static System.Type diwq(FillPathBundle bundle) => bundle.GetType();
+        }
+
+        internal static class SurfaceIdProvider
+        {
+            public static System.Type diwu(FillPathBundle bundle) => bundle.GetType();
+        }
+
+        // The member text of the two records' ToString comes from the hidden string table, as their
+        // type names and braces do (StringTable.GetFormatString): labelled stand-ins.
+        internal static class KeyFormatter2
+        {
+            public static bool divu(CachedEntry entry, System.Text.StringBuilder builder) => throw HiddenMember.Of("KeyFormatter2.divu");
+        }
+
+        internal static class SurfaceFormatter
+        {
+            public static bool diwc(FillPathBundle bundle, System.Text.StringBuilder builder) => throw HiddenMember.Of("SurfaceFormatter.diwc");
+        }
+
+        // Surfaces and island lists: the micro layer keeps areas as micrometre islands
+        // (List<List<List<ScaledPoint>>>) and as SurfaceGeometryD, and converts between the two.
+        protected internal static class SurfaceConverter
+        {
+            public static SurfaceGeometryD ToSurface(List<List<List<ScaledPoint>>> islands) => SurfaceGeometryD.FromMicrons(islands);
+            public static SurfaceGeometryD cgsu(List<List<List<ScaledPoint>>> islands) => SurfaceGeometryD.FromMicrons(islands);
+            public static SurfaceGeometryD Union(List<List<List<ScaledPoint>>> islands, SurfaceGeometryD surface) => SurfaceGeometryD.FromMicrons(islands).Union(surface);
+        }
+
+        protected internal static class GeometryKeyBuilder
+        {
+            public static List<List<List<ScaledPoint>>> ToPaths(SurfaceGeometryD surface) => surface.ToMicronIslands();
+            public static List<List<List<ScaledPoint>>> GetPaths(SurfaceGeometryD surface) => surface.ToMicronIslands();
+            public static List<List<List<ScaledPoint>>> Build(SurfaceGeometryD surface) => surface.ToMicronIslands();
+            public static List<List<List<ScaledPoint>>> dbik(SurfaceGeometryD surface) => surface.ToMicronIslands();
+        }
+
+        /// <summary>
+        /// Whether a surface is empty: empty surfaces are not cached and are not split.
+        /// </summary>
+        protected internal static class Holder2392
+        {
+            public static bool IsEmpty(SurfaceGeometryD surface) => surface.IsEmpty;
+            public static bool cafm(SurfaceGeometryD surface) => surface.IsEmpty;
+        }
+
+        /// <summary>
+        /// A surface's separate regions.
+        /// </summary>
+        protected internal static class Holder3822
+        {
+            public static IReadOnlyList<SurfaceGeometryD> SplitIslands(SurfaceGeometryD surface) => surface.SplitComponents();
+            public static IReadOnlyList<SurfaceGeometryD> caqm(SurfaceGeometryD surface) => surface.SplitComponents();
+        }
+
+        /// <summary>
+        /// Two surfaces united (a cached height accumulates the surfaces added at it).
+        /// </summary>
+        protected internal static class SelfInstanceHolder249
+        {
+            public static SurfaceGeometryD Unite(SurfaceGeometryD first, SurfaceGeometryD second) => first.Union(second);
+            public static SurfaceGeometryD cbyx(SurfaceGeometryD first, SurfaceGeometryD second) => first.Union(second);
+        }
+
+        // A fill path bundle's parts: the constructor takes the paths, the outer and the inner
+        // surface; the infill surface is the one set afterwards. A bundle that has an infill
+        // surface hands each split part on as infill surface, otherwise as inner surface.
+        internal static class LayerBuilder2
+        {
+            public static FillPathBundle dhry(List<List<List<ScaledPoint>>> paths, SurfaceGeometryD outer, SurfaceGeometryD inner) => new(paths, outer, inner);
+        }
+
+        internal static class LayerLinker
+        {
+            public static void Link(FillPathBundle bundle, SurfaceGeometryD surface) => bundle.InfillSurface = surface;
+            public static void dhsa(FillPathBundle bundle, SurfaceGeometryD surface) => bundle.InfillSurface = surface;
+        }
+
+        internal static class RegionOrigin
+        {
+            public static SurfaceGeometryD GetOrigin(FillPathBundle bundle) => bundle.InfillSurface;
+            public static SurfaceGeometryD dioh(FillPathBundle bundle) => bundle.InfillSurface;
+        }
+
+        internal static class LayerLookup
+        {
+            public static SurfaceGeometryD diwi(FillPathBundle bundle) => bundle.InnerSurface;
+        }
+
+        internal static class LayerFinder
+        {
+            public static SurfaceGeometryD diwg(FillPathBundle bundle) => bundle.OuterSurface;
+        }
+
+        internal static class LayerSourceSelector
+        {
+            public static List<List<List<ScaledPoint>>> diwe(FillPathBundle bundle) => bundle.LayerPaths;
+        }
+
+        internal sealed partial class FillPathBundle
+        {
+            /// <summary>
+            /// One bundle per separate region of the bundle's surface (see LayerSurfaceEnumerator).
+            /// </summary>
+            public IEnumerable<FillPathBundle> SplitIntoRegions() => new LayerSurfaceEnumerator(-2) { source = this };
+
+            // The iterator's own steps: release the part enumerator, dispose on failure, a fresh
+            // enumerator for a second GetEnumerator call, the non-generic GetEnumerator.
+            internal sealed partial class LayerSurfaceEnumerator
+            {
+                private static class EnumeratorRelease
+                {
+                    public static void diwy(LayerSurfaceEnumerator enumerator)
+                    {
+                        enumerator.state = -1;
+                        enumerator.surfaceEnumerator?.Dispose();
+                    }
+                }
+
+                private static class EnumeratorDisposer
+                {
+                    public static void dixa(LayerSurfaceEnumerator enumerator) => ((System.IDisposable)enumerator).Dispose();
+                }
+
+                private static class EnumeratorFactory3
+                {
+                    public static LayerSurfaceEnumerator diwa(int initialState) => new(initialState);
+                }
+
+                private static class EnumeratorWrapper
+                {
+                    public static IEnumerator<FillPathBundle> dixc(LayerSurfaceEnumerator enumerator) => ((IEnumerable<FillPathBundle>)enumerator).GetEnumerator();
+                }
+            }
         }
     }
 }
