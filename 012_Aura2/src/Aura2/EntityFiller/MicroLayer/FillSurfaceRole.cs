@@ -13,6 +13,14 @@ namespace Aura2.EntityFiller.MicroLayer
         Overhang,
         FiberInfill,
         UnifiedOrdinary,
-        Sparse
+        Sparse,
+
+        // The same roles under the names the skin and infill pieces use.
+        TopMostSkin = TopMost,
+        TopIntermediateSkin = TopIntermediate,
+        BottomMostSkin = BottomMost,
+        BottomIntermediateSkin = BottomIntermediate,
+        OverhangInfill = Overhang,
+        BridgeSolidInfill = Bridge
     }
 }

@@ -449,5 +449,37 @@ namespace Aura2.EntityFiller.MicroLayer
                 }
             }
         }
+
+        /// <summary>
+        /// A copy of a set of islands that shares no list with its source (PolygonHelper.Clone),
+        /// under the names the pieces call it by.
+        /// </summary>
+        protected internal static class SingletonHolder5622
+        {
+            public static List<List<List<ScaledPoint>>> Copy(List<List<List<ScaledPoint>>> islands) => islands.Clone();
+            public static List<List<List<ScaledPoint>>> bznc(List<List<List<ScaledPoint>>> islands) => islands.Clone();
+            public static List<List<List<ScaledPoint>>> Clone(List<List<List<ScaledPoint>>> islands) => islands.Clone();
+            public static List<List<List<ScaledPoint>>> CloneFamilies(List<List<List<ScaledPoint>>> islands) => islands.Clone();
+            public static List<List<List<ScaledPoint>>> ClonePaths(List<List<List<ScaledPoint>>> islands) => islands.Clone();
+            public static List<List<List<ScaledPoint>>> CloneAreas(List<List<List<ScaledPoint>>> islands) => islands.Clone();
+            public static List<List<List<ScaledPoint>>> DeepCopy(List<List<List<ScaledPoint>>> islands) => islands.Clone();
+        }
+
+        // The starting values of the layer's surface state (MicroLayerBase.3): empty, as the
+        // surfaces beside them start from Holder2342.Empty().
+        internal static class Holder1553
+        {
+            public static GeometryTriple Create() => GeometryTriple.Default;
+        }
+
+        internal static class InfillPatternKindFactory
+        {
+            public static SurfaceGroup.SurfaceFrame Create() => SurfaceGroup.SurfaceFrame.Empty;
+        }
+
+        internal static class InfillPatternSetFactory
+        {
+            public static SurfaceGroup Create() => new();
+        }
     }
 }
