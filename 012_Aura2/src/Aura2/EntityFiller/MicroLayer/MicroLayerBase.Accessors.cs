@@ -481,5 +481,18 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             public static SurfaceGroup Create() => new();
         }
+
+        // The overlap of two areas (MicroLayerBase.cs): computed only when both are non-empty, and
+        // taken away from the infill or support area to leave its remainder; for the gap area, the
+        // part of it that meets the boundary.
+        protected internal static class Holder2583
+        {
+            public static List<List<List<ScaledPoint>>> Compute(List<List<List<ScaledPoint>>> first, List<List<List<ScaledPoint>>> second) => Holder1972.IntersectArea(first, second);
+        }
+
+        protected internal static class SingletonHolder0016
+        {
+            public static List<List<List<ScaledPoint>>> Compute(List<List<List<ScaledPoint>>> first, List<List<List<ScaledPoint>>> second) => Holder1972.IntersectArea(first, second);
+        }
     }
 }
