@@ -494,5 +494,111 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             public static List<List<List<ScaledPoint>>> Compute(List<List<List<ScaledPoint>>> first, List<List<List<ScaledPoint>>> second) => Holder1972.IntersectArea(first, second);
         }
+
+        // The lambda cache the pieces' delegates come from: one shared instance whose methods serve
+        // as delegates (under both names the pieces use for it), and the delegate fields each call
+        // site fills on first use (`field ??= DelegateTargets.Method`).
+        internal sealed partial class DelegateCache
+        {
+            internal static readonly DelegateCache DelegateTargets = new();
+            internal static readonly DelegateCache DelegateHandlers = DelegateTargets;
+
+            internal static System.Func<List<ScaledPoint>, bool> PointListPredicate4;
+            internal static System.Func<SkinEntry, IEnumerable<List<List<ScaledPoint>>>> bgor;
+            internal static System.Func<List<ScaledPoint>, IEnumerable<ScaledPoint>> ContourPointSelector;
+            internal static System.Func<List<List<Segment>>, bool> SegmentSetPredicate1;
+            internal static System.Func<List<List<Segment>>, bool> SegmentSetPredicate2;
+            internal static System.Func<List<List<Segment>>, bool> SegmentSetPredicate3;
+            internal static System.Func<List<List<Segment>>, bool> SegmentSetPredicate4;
+            internal static System.Func<PolygonFiber, long> FiberPointSum;
+            internal static System.Func<List<List<ScaledPoint>>, bool> RingGroupFilter;
+            internal static System.Func<List<List<ScaledPoint>>, IEnumerable<List<ScaledPoint>>> RingGroupFlattener;
+            internal static System.Func<List<ScaledPoint>, bool> RingFilter;
+            internal static System.Func<PolygonFiber, List<ScaledPoint>> FiberPointsSelector;
+            internal static System.Func<List<ScaledPoint>, bool> PointListFilter;
+
+            /// <summary>
+            /// A contour's points as they are (FlattenAllPoints flattens contours through it).
+            /// </summary>
+            internal IEnumerable<ScaledPoint> PassPoints(List<ScaledPoint> points) => AsPointEnumerable(points);
+        }
+
+        // The cached delegate of a static method group (ComputeTotalArea's PolygonClipper.Area).
+        private static class AreaFunctions
+        {
+            internal static System.Func<List<ScaledPoint>, double> AreaSelector;
+        }
+
+        // A skin entry's area and the macro layer it starts at; a surface key's geometry and index.
+        internal static class Holder2413
+        {
+            public static SkinEntry Create(List<List<List<ScaledPoint>>> area, int firstMacroLayerIndex) => new(area, firstMacroLayerIndex);
+            public static SkinEntry dcdc(List<List<List<ScaledPoint>>> area, int firstMacroLayerIndex) => new(area, firstMacroLayerIndex);
+        }
+
+        internal static class SkinContourSource
+        {
+            public static List<List<List<ScaledPoint>>> GetContours(SkinEntry skin) => skin.Area;
+        }
+
+        internal static class Holder4933
+        {
+            public static int GetIndex(SkinEntry skin) => skin.FirstMacroLayerIndex;
+        }
+
+        internal static class KeySelectorHelper
+        {
+            public static int GetIndex(SurfaceKey key) => key.Index;
+        }
+
+        internal static class SurfaceRecordGeometry
+        {
+            public static SurfaceGeometryD GetGeometry(SurfaceKey key) => key.Geometry;
+        }
+
+        // The intermediate skins (MicroLayerBase.28): AssignTop/BottomIntermediateSkin store the
+        // area and its source macro layer index, as MicroLayerRegular's overrides store them in the
+        // same properties; the Append...SkinEntry methods add an entry to the matching entry list
+        // and merge the area into the stored one.
+        internal static class vhu
+        {
+            public static void diec(MicroLayerBase layer, List<List<List<ScaledPoint>>> area) => layer.TopIntermediateSkinInfillArea = area;
+        }
+
+        internal static class vqi
+        {
+            public static void divg(MicroLayerBase layer, int sourceMacroLayerIndex) => layer.TopIntermediateSkinSourceMacroLayerIndex = sourceMacroLayerIndex;
+        }
+
+        internal static class vhy
+        {
+            public static void diek(MicroLayerBase layer, List<List<List<ScaledPoint>>> area) => layer.BottomIntermediateSkinInfillArea = area;
+        }
+
+        internal static class vqj
+        {
+            public static void divi(MicroLayerBase layer, int sourceMacroLayerIndex) => layer.BottomIntermediateSkinSourceMacroLayerIndex = sourceMacroLayerIndex;
+        }
+
+        internal static class TopSkinStore
+        {
+            public static List<List<List<ScaledPoint>>> dijf(MicroLayerBase layer) => layer.BottomIntermediateSkinInfillArea;
+        }
+
+        internal static class TopIntermediateSkinSource
+        {
+            public static List<List<List<ScaledPoint>>> dibo(MicroLayerBase layer) => layer.TopIntermediateSkinInfillArea;
+            public static List<List<List<ScaledPoint>>> GetTopIntermediateSkin(MicroLayerBase layer) => layer.TopIntermediateSkinInfillArea;
+        }
+
+        internal static class InfillStore
+        {
+            public static List<SkinEntry> dikn(MicroLayerBase layer) => layer.BottomIntermediateSkinEntries;
+        }
+
+        internal static class vkx
+        {
+            public static List<SkinEntry> dikj(MicroLayerBase layer) => layer.TopIntermediateSkinEntries;
+        }
     }
 }
