@@ -600,5 +600,32 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             public static List<SkinEntry> dikj(MicroLayerBase layer) => layer.TopIntermediateSkinEntries;
         }
+
+        /// <summary>
+        /// Islands merged into one set (a layer's running total of filled area, an area made of
+        /// several lists concatenated).
+        /// </summary>
+        protected internal static class Holder4962
+        {
+            public static List<List<List<ScaledPoint>>> Union(List<List<List<ScaledPoint>>> islands) => Holder0132.UnionAll(islands);
+            public static List<List<List<ScaledPoint>>> cazh(List<List<List<ScaledPoint>>> islands) => Holder0132.UnionAll(islands);
+        }
+
+        // The heights a CachedEntry holds for a session set (see SetPerimeterLayerHeights and
+        // SetInfillLayerHeight).
+        internal static class Inset0HeightAccessor
+        {
+            public static int? Get(ref CachedEntry entry) => entry.Inset0UM;
+        }
+
+        internal static class InsetXHeightAccessor
+        {
+            public static int? Get(ref CachedEntry entry) => entry.InsetXPUM;
+        }
+
+        internal static class FillHeightAccessor
+        {
+            public static int? Get(ref CachedEntry entry) => entry.StoredInfillPUM;
+        }
     }
 }
