@@ -55,7 +55,7 @@ namespace Aura2.EntityFiller.MicroLayer
             // and overhang surfaces below take the whole unclipped area. EvenOdd counts a point as
             // inside when an odd number of contours enclose it, so nested contours alternate
             // between filled and hole.
-            SurfaceGeometryD clipped = Clipper2Lib.Clipper.Intersect(area, clip, Clipper2Lib.FillRule.EvenOdd);
+            SurfaceGeometryD clipped = area.Intersect(clip, Clipper2Lib.FillRule.EvenOdd);
 
             // Top geometry updates only the skin and topmost surfaces and returns; otherwise only
             // the overhang and intermediate surfaces change.

@@ -4,6 +4,8 @@ using Aura2.Aura.Models.Enums;
 using Aura2.EntityFiller.Mask;
 using Aura2.Geometry;
 using Aura2.LayersStruct;
+using Aura2.LayersStruct.PrintLayer.ModelPrintLayer;
+using Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland;
 using Aura2.SettingsDB.Models;
 using Aura2.Slicer;
 using System.Collections.Generic;
@@ -626,6 +628,38 @@ namespace Aura2.EntityFiller.MicroLayer
         internal static class FillHeightAccessor
         {
             public static int? Get(ref CachedEntry entry) => entry.StoredInfillPUM;
+        }
+
+        // A fill entity's first point (DelegateCache.TryGetStartPoint), an island's fills and its
+        // print island.
+        internal static class FillEntityPaths
+        {
+            public static List<List<ModelPathSegmentD>> GetPaths(ModelFillEntityD entity) => entity.Paths;
+        }
+
+        internal static class SingletonHolder0545
+        {
+            public static ModelPathPointD GetPoint(ModelPathSegmentD segment) => segment.StartPoint;
+        }
+
+        internal static class ModelXReader
+        {
+            public static double GetX(ref ModelPathPointD point) => point.X;
+        }
+
+        internal static class ModelYReader
+        {
+            public static double GetY(ref ModelPathPointD point) => point.Y;
+        }
+
+        internal static class IslandFillAssigner
+        {
+            public static void Assign(PrintIsland island, List<ModelFillEntityD> fills) => island.ModelFillEntities = fills;
+        }
+
+        internal static class IslandResolver
+        {
+            public static IPrintIsland Resolve(IslandData island) => island.Island;
         }
     }
 }
