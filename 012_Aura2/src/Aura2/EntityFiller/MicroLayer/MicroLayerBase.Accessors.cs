@@ -661,5 +661,22 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             public static IPrintIsland Resolve(IslandData island) => island.Island;
         }
+
+        // Gap fill (MicroLayerBase.6): the width bounds of the adaptive segment options and the
+        // gap paths of their result.
+        internal static class Holder2652
+        {
+            public static void SetMinWidthUm(AdaptiveWidthSegmentOptions options, long widthUM) => options.MinimumWidthUM = widthUM;
+        }
+
+        internal static class Holder2662
+        {
+            public static void SetMaxWidthUm(AdaptiveWidthSegmentOptions options, long widthUM) => options.MaximumWidthUM = widthUM;
+        }
+
+        internal static class SelfInstanceHolder012
+        {
+            public static List<List<Segment>> GetGapSegments(AdaptiveGapFillResult result) => result.GapPaths;
+        }
     }
 }
