@@ -342,6 +342,7 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             public static SurfaceGeometryD ToSurface(List<List<List<ScaledPoint>>> islands) => SurfaceGeometryD.FromMicrons(islands);
             public static SurfaceGeometryD cgsu(List<List<List<ScaledPoint>>> islands) => SurfaceGeometryD.FromMicrons(islands);
+            public static SurfaceGeometryD ToSurfaceGeometry(List<List<List<ScaledPoint>>> islands) => SurfaceGeometryD.FromMicrons(islands);
             public static SurfaceGeometryD Union(List<List<List<ScaledPoint>>> islands, SurfaceGeometryD surface) => SurfaceGeometryD.FromMicrons(islands).Union(surface);
         }
 
