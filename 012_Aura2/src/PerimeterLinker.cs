@@ -26,6 +26,135 @@ internal sealed class PerimeterLinker
 
 	private readonly List<PerimeterLinker.PathChain> chains;
 
+	/// <summary>
+	/// Links the segments into chains through the mesh vertex (or, without one, the mesh edge) their
+	/// ends lie on, marking each taken segment internal: a segment continues the chain that ends where
+	/// it starts. A chain that comes back to its first start is a closed loop and goes into polygons;
+	/// the others wait for GetPolygons.
+	/// </summary>
+	internal void LinkPerimeters(List<List<ModelPathPointD>> polygons)
+	{
+		var byVertex = new Dictionary<int, List<ModelSlicePerimeterSegmentD>>();
+		var byEdge = new Dictionary<int, List<ModelSlicePerimeterSegmentD>>();
+		foreach (ModelSlicePerimeterSegmentD segment in segments)
+		{
+			int id = segment.StartVertexId >= 0 ? segment.StartVertexId : segment.StartEdgeId;
+			if (id < 0)
+			{
+				continue;
+			}
+			var map = segment.StartVertexId >= 0 ? byVertex : byEdge;
+			if (!map.TryGetValue(id, out List<ModelSlicePerimeterSegmentD> list))
+			{
+				map.Add(id, list = new List<ModelSlicePerimeterSegmentD>());
+			}
+			list.Add(segment);
+		}
+
+		foreach (ModelSlicePerimeterSegmentD first in segments)
+		{
+			if (first.IsInternal)
+			{
+				continue;
+			}
+			first.IsInternal = true;
+			var start = new SegmentEnd(first.StartVertexId, first.StartEdgeId);
+			var end = new SegmentEnd(first.EndVertexId, first.EndEdgeId);
+			var points = new List<ModelPathPointD> { first.Start, first.End };
+			bool closed = false;
+			while (end.IsForward)
+			{
+				if (points.Count > 2 && SameEnd(end, start))
+				{
+					closed = true;
+					break;
+				}
+				var map = end.Kind >= 0 ? byVertex : byEdge;
+				ModelSlicePerimeterSegmentD next = null;
+				if (map.TryGetValue(end.Kind >= 0 ? end.Kind : end.Ordinal, out List<ModelSlicePerimeterSegmentD> candidates))
+				{
+					next = candidates.Find(s => !s.IsInternal);
+				}
+				if (next == null)
+				{
+					break;
+				}
+				next.IsInternal = true;
+				points.Add(next.End);
+				end = new SegmentEnd(next.EndVertexId, next.EndEdgeId);
+			}
+
+			if (closed)
+			{
+				// The last point is the first one reached again.
+				points.RemoveAt(points.Count - 1);
+				polygons.Add(points);
+			}
+			else
+			{
+				chains.Add(new PathChain(start, end, points));
+			}
+		}
+	}
+
+	/// <summary>
+	/// Closes the open chains into polygons: a chain is continued by the open chain that starts on
+	/// the mesh vertex or edge where it ends, else by the one whose start lies nearest its end, until
+	/// its own start is the nearest.
+	/// </summary>
+	internal void GetPolygons(List<List<ModelPathPointD>> polygons)
+	{
+		foreach (PathChain chain in chains)
+		{
+			if (chain.IsMarked)
+			{
+				continue;
+			}
+			chain.IsMarked = true;
+			while (!(chain.End.IsForward && SameEnd(chain.End, chain.Start)))
+			{
+				ModelPathPointD tail = chain.Points[chain.Points.Count - 1];
+				PathChain best = null;
+				if (chain.End.IsForward)
+				{
+					best = chains.Find(other => !other.IsMarked && SameEnd(chain.End, other.Start));
+				}
+				if (best == null)
+				{
+					double bestDistance = tail.SquaredDistanceTo(chain.Points[0]);
+					foreach (PathChain other in chains)
+					{
+						if (!other.IsMarked && tail.SquaredDistanceTo(other.Points[0]) < bestDistance)
+						{
+							bestDistance = tail.SquaredDistanceTo(other.Points[0]);
+							best = other;
+						}
+					}
+				}
+				if (best == null)
+				{
+					break;
+				}
+				best.IsMarked = true;
+				chain.Points.AddRange(best.Points[0] == tail ? best.Points.GetRange(1, best.Points.Count - 1) : best.Points);
+				chain.End = best.End;
+			}
+
+			if (chain.Points.Count > 1 && chain.Points[chain.Points.Count - 1] == chain.Points[0])
+			{
+				chain.Points.RemoveAt(chain.Points.Count - 1);
+			}
+			polygons.Add(chain.Points);
+		}
+		chains.Clear();
+	}
+
+	/// <summary>Two ends meet on the same mesh vertex, or, where neither has one, on the same edge.</summary>
+	private static bool SameEnd(SegmentEnd a, SegmentEnd b)
+	{
+		return a.Kind >= 0 ? a.Kind == b.Kind : b.Kind < 0 && a.Ordinal >= 0 && a.Ordinal == b.Ordinal;
+	}
+
 	internal readonly struct IndexPair
 	{
 		internal IndexPair(int first, int second)

@@ -43,6 +43,109 @@ internal sealed class SegmentChainBuilder
         list.Add(segment);
     }
 
+    /// <summary>
+    /// Links the segments into chains through the mesh vertex (or, without one, the mesh edge) their
+    /// ends lie on: a segment continues the chain that ends where it starts. A chain that comes back
+    /// to its first start is a closed loop and goes into polygons; the others wait for GetPolygons.
+    /// </summary>
+    internal void ChainSegments(List<List<ScaledPoint>> polygons)
+    {
+        var byVertex = new Dictionary<int, List<SlicePerimeterSegment>>();
+        var byEdge = new Dictionary<int, List<SlicePerimeterSegment>>();
+        foreach (var segment in m_segments)
+        {
+            if (segment.StartVertexId >= 0) Add(byVertex, segment.StartVertexId, segment);
+            else Add(byEdge, segment.StartEdgeId, segment);
+        }
+
+        foreach (var first in m_segments)
+        {
+            if (first.HasBeenAddedToPolygon) continue;
+            first.HasBeenAddedToPolygon = true;
+            var startKey = new SegmentEnd(first.StartVertexId, first.StartEdgeId);
+            var endKey = new SegmentEnd(first.EndVertexId, first.EndEdgeId);
+            var points = new List<ScaledPoint> { first.Start, first.End };
+            bool closed = false;
+            while (endKey.IsSentinel)
+            {
+                if (points.Count > 2 && SameEnd(endKey, startKey))
+                {
+                    closed = true;
+                    break;
+                }
+
+                var candidates = endKey.Start >= 0 ? byVertex : byEdge;
+                SlicePerimeterSegment? next = candidates.TryGetValue(endKey.Start >= 0 ? endKey.Start : endKey.End, out var list)
+                    ? list.FirstOrDefault(s => !s.HasBeenAddedToPolygon)
+                    : null;
+                if (next == null) break;
+                next.HasBeenAddedToPolygon = true;
+                points.Add(next.End);
+                endKey = new SegmentEnd(next.EndVertexId, next.EndEdgeId);
+            }
+
+            if (closed)
+            {
+                // The last point is the first one reached again.
+                points.RemoveAt(points.Count - 1);
+                polygons.Add(points);
+            }
+            else
+            {
+                m_chains.Add(new PerimeterChain(startKey, endKey, points));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Closes the open chains into polygons: a chain is continued by the open chain that starts on
+    /// the mesh vertex or edge where it ends, else by the one whose start lies nearest its end, until
+    /// its own start is the nearest.
+    /// </summary>
+    internal void GetPolygons(List<List<ScaledPoint>> polygons)
+    {
+        var open = new List<PerimeterChain>(m_chains);
+        m_chains.Clear();
+        while (open.Count > 0)
+        {
+            var chain = open[0];
+            open.RemoveAt(0);
+            while (!(chain.EndKey.IsSentinel && SameEnd(chain.EndKey, chain.StartKey)))
+            {
+                var tail = chain.Points[^1];
+                int best = chain.EndKey.IsSentinel ? open.FindIndex(other => SameEnd(chain.EndKey, other.StartKey)) : -1;
+                if (best < 0)
+                {
+                    double bestDistance = tail.Distance(chain.Points[0]);
+                    for (int i = 0; i < open.Count; i++)
+                    {
+                        double distance = tail.Distance(open[i].Points[0]);
+                        if (distance < bestDistance)
+                        {
+                            bestDistance = distance;
+                            best = i;
+                        }
+                    }
+                }
+
+                if (best < 0) break;
+                var next = open[best];
+                open.RemoveAt(best);
+                chain.Points.AddRange(next.Points[0] == tail ? next.Points.Skip(1) : next.Points);
+                chain.EndKey = next.EndKey;
+            }
+
+            if (chain.Points.Count > 1 && chain.Points[^1] == chain.Points[0])
+                chain.Points.RemoveAt(chain.Points.Count - 1);
+            chain.IsClosed = true;
+            polygons.Add(chain.Points);
+        }
+    }
+
+    /// <summary>Two ends meet on the same mesh vertex, or, where neither has one, on the same edge.</summary>
+    private static bool SameEnd(SegmentEnd a, SegmentEnd b) =>
+        a.Start >= 0 ? a.Start == b.Start : b.Start < 0 && a.End >= 0 && a.End == b.End;
+
     #region SegmentEnd
     internal readonly struct SegmentEnd
     {

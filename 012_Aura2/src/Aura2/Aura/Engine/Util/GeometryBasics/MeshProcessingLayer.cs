@@ -196,7 +196,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
 
                 // Only the model branch sets the raw surface. The chained branch leaves the model
                 // surfaces as they were.
-                ModelRawSliceSurface = SurfaceGeometryD.FromPaths(pathsD);
+                ModelRawSliceSurface = SurfaceGeometryD.FromMillimetres(pathsD);
                 return;
             }
 
@@ -214,7 +214,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         {
             if (UsesModelSegments)
             {
-                IReadOnlyList<SurfaceGeometryD> islands = SurfaceGeometryD.CreateIslands(ModelRawSliceSurface);
+                IReadOnlyList<SurfaceGeometryD> islands = ModelRawSliceSurface.SplitComponents();
                 // Islands are simplified with the tolerance checked in the constructor, then
                 // stacked with outer contours before holes.
                 ModelSliceIslands = SurfaceGeometryD.SimplifyIslands(islands, _modelContourSimplificationToleranceMM);
@@ -281,7 +281,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             polygonClipper.Execute(GeometryClipType.Union, mergedPolygons, GeometryFillRule.NonZero, GeometryFillRule.NonZero);
 
             PolygonOffset polygonOffset = new PolygonOffset(ConstantProvider.NumericConstants(17), ConstantProvider.NumericConstants(41), ConstantProvider.NumericConstants(7));
-            polygonOffset.AddPaths(mergedPolygons, GeometryJoinType.Miter, GeometryEndType.ClosedPolygon);
+            polygonOffset.AddPaths(mergedPolygons, GeometryJoinType.Miter, GeometryEndType.Polygon);
             List<List<ScaledPoint>> restoredPolygons = new List<List<ScaledPoint>>();
             // The merged outlines are offset by NumericConstants(94), the same delta used for the
             // holes.
@@ -319,7 +319,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         {
             // A fresh offsetter per call keeps paths from earlier calls out of the result.
             PolygonOffset polygonOffset = new PolygonOffset(miterLimit, ConstantProvider.NumericConstants(41), ConstantProvider.NumericConstants(7));
-            polygonOffset.AddPath(polygon, GeometryJoinType.Miter, GeometryEndType.ClosedPolygon);
+            polygonOffset.AddPath(polygon, GeometryJoinType.Miter, GeometryEndType.Polygon);
             List<List<ScaledPoint>> result = new List<List<ScaledPoint>>();
             polygonOffset.Execute(ref result, offsetDelta);
             return result;

@@ -309,6 +309,19 @@ public sealed class SurfaceGeometryD
         return new SurfaceGeometryD(compensated);
     }
 
+  /// <summary>Each island cleaned with the given tolerance (see CleanGeometry); islands left empty are dropped.</summary>
+  public static IReadOnlyList<SurfaceGeometryD> SimplifyIslands(IReadOnlyList<SurfaceGeometryD> islands, double toleranceMM) =>
+    islands.Select(island => island.CleanGeometry(toleranceMM, false)).Where(island => !island.IsEmpty).ToList();
+
+  /// <summary>One surface holding every positively wound contour of the islands first, then their holes.</summary>
+  public static SurfaceGeometryD StackPosThenHoles(IReadOnlyList<SurfaceGeometryD> islands)
+  {
+    PathsD paths = new PathsD();
+    paths.AddRange(islands.SelectMany(island => island._paths).Where(Clipper.IsPositive).Select(p => new PathD(p)));
+    paths.AddRange(islands.SelectMany(island => island._paths).Where(p => !Clipper.IsPositive(p)).Select(p => new PathD(p)));
+    return new SurfaceGeometryD(paths);
+  }
+
   public IReadOnlyList<SurfaceGeometryD> SplitComponents()
   {
     if (this.IsEmpty)
