@@ -115,6 +115,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             }
         }
 
+        /// <summary>The slice height in microns, under the name the slicer reads.</summary>
+        public int Z => SliceHeight;
+
+        /// <summary>The model segments, under the name the slicer fills and reads.</summary>
+        public List<ModelSlicePerimeterSegmentD> SegmentList => ModelSegments;
+
         /// <summary>
         /// Each point is followed by a space, including the last one.
         /// </summary>
