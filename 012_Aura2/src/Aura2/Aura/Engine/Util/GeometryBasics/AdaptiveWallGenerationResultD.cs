@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
+using Aura2.Geometry;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics
 {
@@ -294,6 +295,21 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         }
 
         /// <summary>
+        /// The integer islands (outer contour first, then its holes) as double-precision areas,
+        /// coordinates taken over unscaled.
+        /// </summary>
+        internal static ExPolygonsD CopyPolygons(IEnumerable<List<List<ScaledPoint>>> islands)
+        {
+            ExPolygonsD result = new ExPolygonsD();
+            result.AddRange(islands.Where(island => island.Count > 0).Select(island => new ExPolygonD(
+                ToPathD(island[0]), island.Skip(1).Select(ToPathD))));
+            return result;
+
+            static Clipper2Lib.PathD ToPathD(List<ScaledPoint> path) =>
+                new Clipper2Lib.PathD(path.Select(p => new Clipper2Lib.PointD((double)p.X, (double)p.Y)));
+        }
+
+        /// <summary>
         /// Copies the integer planning result into a new, independent representation.
         /// </summary>
         internal static AdaptiveWallGenerationResultD FromPlanningResult(AdaptiveWallGenerationResult result)
@@ -306,12 +322,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
                 // Keep wall lines not share any reference with the integer path—avoid accidental mutation
                 WallLines = result.WallLines.Select(AdaptiveWallTrackD.FromAdaptiveWallTrack).ToList(),
                 InnerContour = CopyPolygons(result.InnerContour),
-                WallCoverage = result.WallBandAreaUM == null
+                WallCoverage = result.WallCoverageD == null
                     ? CopyPolygons(result.WallCoverage)
-                    : CopyPolygons(result.WallBandAreaUM),
-                UnfilledAreas = result.UnfilledAreasUM == null
+                    : CopyPolygons(result.WallCoverageD),
+                UnfilledAreas = result.UnfilledAreasD == null
                     ? CopyPolygons(result.UnfilledAreas)
-                    : CopyPolygons(result.UnfilledAreasUM),
+                    : CopyPolygons(result.UnfilledAreasD),
                 PlanningMode = result.PlanningMode,
                 SourceBoundarySegmentCount = result.SourceBoundarySegmentCount,
                 SkeletalNodeCount = result.SkeletalNodeCount,

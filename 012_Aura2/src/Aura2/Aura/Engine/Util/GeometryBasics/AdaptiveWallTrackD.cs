@@ -111,19 +111,19 @@ public sealed class AdaptiveWallTrackD
             IsClosed = track.IsClosed,
             NominalWidthUM = track.NominalWidthUM,
             Speed = track.Speed,
-            StartCap = track.StartCap,
-            EndCap = track.EndCap,
-            StartWidthUM = track.StartWidthUM,
-            EndWidthUM = track.EndWidthUM,
-            StartBoundary = track.StartBoundary,
-            EndBoundary = track.EndBoundary,
+            StartCap = track.FirstBoundary,
+            EndCap = track.SecondBoundary,
+            StartWidthUM = track.StartOffsetUM,
+            EndWidthUM = track.EndOffsetUM,
+            StartBoundary = track.FirstSpan,
+            EndBoundary = track.SecondSpan,
             StartJunctionId = track.StartJunctionId,
             EndJunctionId = track.EndJunctionId,
             Points = track.Points.Select(p => new VariableWidthPointD(
                 new PointD(
                     p.Point.X / ConstantProvider.NumericConstants(9),
                     p.Point.Y / ConstantProvider.NumericConstants(9)),
-                p.MarkedWidth)).ToList()
+                p.WidthUM)).ToList()
         };
     }
 
@@ -143,12 +143,12 @@ public sealed class AdaptiveWallTrackD
             IsClosed = IsClosed,
             NominalWidthUM = NominalWidthUM,
             Speed = Speed,
-            StartCap = StartCap,
-            EndCap = EndCap,
-            StartWidthUM = StartWidthUM,
-            EndWidthUM = EndWidthUM,
-            StartBoundary = StartBoundary,
-            EndBoundary = EndBoundary,
+            FirstBoundary = StartCap,
+            SecondBoundary = EndCap,
+            StartOffsetUM = StartWidthUM,
+            EndOffsetUM = EndWidthUM,
+            FirstSpan = StartBoundary,
+            SecondSpan = EndBoundary,
             StartJunctionId = StartJunctionId,
             EndJunctionId = EndJunctionId
         };
@@ -165,7 +165,7 @@ public sealed class AdaptiveWallTrackD
                 (long)Math.Round(p.Point.x * ConstantProvider.NumericConstants(9), (MidpointRounding)ConstantProvider.GetConstant(0)),
                 (long)Math.Round(p.Point.y * ConstantProvider.NumericConstants(9), (MidpointRounding)ConstantProvider.GetConstant(0)),
                 (long)ConstantProvider.GetConstant(3)),
-            p.Width)));
+            p.WidthUM)));
         // The returned track is a new object, so later changes to this instance's Points list do
         // not reach it.
         return track;
