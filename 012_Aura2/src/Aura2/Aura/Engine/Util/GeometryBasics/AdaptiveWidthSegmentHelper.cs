@@ -13,7 +13,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
         /// </summary>
         public static List<Segment> Generate(List<List<ScaledPoint>> island, AdaptiveWidthSegmentOptions options = null) {
             var validatedOptions = options ?? new AdaptiveWidthSegmentOptions();
-            ValidateOptions(validatedOptions);
+            validatedOptions.ValidateOptions();
             ValidateIsland(island);
 
             PointMoments bounds = ComputeMoments(island);
@@ -29,7 +29,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
 
         public static List<Segment> GenerateAlongCenterline(List<List<ScaledPoint>> island, IReadOnlyList<ScaledPoint> centerline, AdaptiveWidthSegmentOptions options = null) {
             var validatedOptions = options ?? new AdaptiveWidthSegmentOptions();
-            ValidateOptions(validatedOptions);
+            validatedOptions.ValidateOptions();
             ValidateIsland(island);
 
             if (centerline == null) {
@@ -94,7 +94,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
                     options = new AdaptiveWidthSegmentOptions();
                     break;
             }
-            ValidateOptions(options);
+            options.ValidateOptions();
 
             List<Segment> segments = new List<Segment>();
             switch (spans != null) {
@@ -111,7 +111,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
             }
 
             foreach (AdaptiveWidthSpan span in spans) {
-                EmitSpan(span.Start, span.End, span.StartWidth, span.EndWidth, options, segments, additionalExtrusionCorrection);
+                EmitSpan(span.StartPoint, span.EndPoint, span.StartWidthUM, span.EndWidthUM, options, segments, additionalExtrusionCorrection);
             }
             return segments;
         }
@@ -195,10 +195,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
                     break;
             }
 
-            // At least two slices are always taken, so even a shape narrower than SampleSpacing
+            // At least two slices are always taken, so even a shape narrower than SamplingStepUM
             // can produce a two-sample strand. For example, span 10 with spacing 3 gives
             // ceil(3.33) = 4 slices with step 2.5.
-            int sliceCount = System.Math.Max(2, (int)System.Math.Ceiling(span / options.SampleSpacing));
+            int sliceCount = System.Math.Max(2, (int)System.Math.Ceiling(span / options.SamplingStepUM));
             double step = span / sliceCount;
 
             List<List<WidthSample>> completed = new List<List<WidthSample>>();
@@ -224,11 +224,11 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
                                 WidthSample last = active[j][active[j].Count - 1];
                                 double previousY = moments.ProjectAcross(last.Point);
                                 double distance = System.Math.Abs(intersection.Center - previousY);
-                                // When MatchTolerance is not positive, the allowed jump is the
+                                // When MaximumTrackJumpUM is not positive, the allowed jump is the
                                 // larger of the two widths. For example, widths 0.4 and 0.6 allow
                                 // an offset across the axis of up to 0.6.
-                                double threshold = options.MatchTolerance > 0
-                                    ? options.MatchTolerance
+                                double threshold = options.MaximumTrackJumpUM > 0
+                                    ? options.MaximumTrackJumpUM
                                     : System.Math.Max(intersection.Width, last.Width);
 
                                 switch (distance <= threshold && distance < bestDistance) {
@@ -390,7 +390,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
             }
 
             // If the ray finds no boundary on one side, the width is 0. That falls below any
-            // positive MinWidth, so the caller ends the current strand there.
+            // positive MinimumWidthUM, so the caller ends the current strand there.
             switch (inner == null || outer == null) {
                 case true:
                     return 0.0;
@@ -514,11 +514,11 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
                     break;
             }
             // The number of parts is the larger of the count needed to keep each width change
-            // within WidthStep and the count needed to keep each part within MaxSegmentLength. For
-            // example, widths 0.4→1.0 with WidthStep 0.2 give 3 parts.
+            // within WidthTransitionToleranceUM and the count needed to keep each part within MaximumSegmentLengthUM. For
+            // example, widths 0.4→1.0 with WidthTransitionToleranceUM 0.2 give 3 parts.
             double width = System.Math.Abs(endWidth - startWidth);
-            int widthSegments = System.Math.Max(1, (int)System.Math.Ceiling(width / options.WidthStep));
-            int spacingSegments = options.MaxSegmentLength > 0 ? System.Math.Max(1, (int)System.Math.Ceiling((double)first.Length / (double)options.MaxSegmentLength)) : 1;
+            int widthSegments = System.Math.Max(1, (int)System.Math.Ceiling(width / options.WidthTransitionToleranceUM));
+            int spacingSegments = options.MaximumSegmentLengthUM > 0 ? System.Math.Max(1, (int)System.Math.Ceiling((double)first.Length / (double)options.MaximumSegmentLengthUM)) : 1;
             int parts = System.Math.Max(widthSegments, spacingSegments);
 
             for (int index = 0; index < parts; index++) {
@@ -530,13 +530,13 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
                 double startExtrusion = Interpolate(startWidth, endWidth, startFraction);
                 double endExtrusion = Interpolate(startWidth, endWidth, endFraction);
                 // Each part uses the mean of the widths at its two ends. It is divided by
-                // NominalWidth to get a flow multiplier, and the correction is then added.
+                // NominalWidthUM to get a flow multiplier, and the correction is then added.
                 double extrusion = (startExtrusion + endExtrusion) * 0.5;
 
-                Segment generated = new Segment(start, end, extrusion / options.NominalWidth + extrusionCorrection, options.LayerHeight, SegmentOverhangLevel.None);
-                // Parts shorter than MinSegmentLength are dropped, which leaves gaps instead of
+                Segment generated = new Segment(start, end, extrusion / options.NominalWidthUM + extrusionCorrection, options.LayerHeightUM / 1000d, options.Speed, null, SegmentOverhangLevel.None);
+                // Parts shorter than MinimumSegmentLengthUM are dropped, which leaves gaps instead of
                 // shifting their length onto neighbouring parts.
-                switch (generated.Length >= options.MinSegmentLength) {
+                switch (generated.Length >= options.MinimumSegmentLengthUM) {
                     case true:
                         segments.Add(generated);
                         break;
@@ -545,12 +545,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
         }
 
         private static bool IsWidthInRange(double width, AdaptiveWidthSegmentOptions options) {
-            switch (width >= options.MinWidth) {
+            switch (width >= options.MinimumWidthUM) {
                 case true:
-                    // A MaxWidth of zero or less means there is no upper bound.
-                    switch (options.MaxWidth > 0.0) {
+                    // A MaximumWidthUM of zero or less means there is no upper bound.
+                    switch (options.MaximumWidthUM > 0.0) {
                         case true:
-                            return width <= options.MaxWidth;
+                            return width <= options.MaximumWidthUM;
                         default:
                             return true;
                     }

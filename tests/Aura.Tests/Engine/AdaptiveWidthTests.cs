@@ -1,0 +1,34 @@
+using Aura2.Aura.Engine.Util.GeometryBasics;
+using Aura2.Geometry;
+
+namespace Aura.Tests.Engine;
+
+public class AdaptiveWidthTests
+{
+    private static readonly AdaptiveWidthSegmentOptions Options = new()
+    {
+        NominalWidthUM = 400, MinimumWidthUM = 100, MaximumWidthUM = 2000, SamplingStepUM = 1000,
+        WidthTransitionToleranceUM = 50, MinimumSegmentLengthUM = 0, LayerHeightUM = 200,
+    };
+
+    [Fact]
+    public void A_strip_is_filled_along_its_centre_line_with_flow_for_its_width()
+    {
+        var strip = new List<List<ScaledPoint>> { new() { new(0, 0, 0), new(10000, 0, 0), new(10000, 800, 0), new(0, 800, 0) } };
+
+        var segments = AdaptiveWidthSegmentHelper.Generate(strip, Options);
+
+        Assert.NotEmpty(segments);
+        Assert.All(segments, s => Assert.Equal(400, s.Start.Y));
+        Assert.All(segments, s => Assert.Equal(2.0, s.ExtrusionWidthCorrection, 3));
+        Assert.All(segments, s => Assert.Equal(0.2, s.NominalLineHeightMM!.Value, 6));
+    }
+
+    [Fact]
+    public void A_strip_narrower_than_the_minimum_width_gets_no_path()
+    {
+        var strip = new List<List<ScaledPoint>> { new() { new(0, 0, 0), new(10000, 0, 0), new(10000, 50, 0), new(0, 50, 0) } };
+
+        Assert.Empty(AdaptiveWidthSegmentHelper.Generate(strip, Options));
+    }
+}
