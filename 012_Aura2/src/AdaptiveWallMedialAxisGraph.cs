@@ -226,7 +226,7 @@ internal sealed class WallCell
     private WallCell? _previous;
     private WallCell? _next;
     private WallCell? _twin;
-    private readonly VoronoiVertex _vertex;
+    private readonly Vertex _vertex;
     private readonly Edge _sourceEdge;
     private readonly AdaptiveWallBoundarySite _boundarySite;
     /// <summary>
@@ -277,7 +277,7 @@ internal sealed class WallCell
         set => _twin = value;
     }
 
-    public VoronoiVertex Vertex
+    public Vertex Vertex
     {
         get => _vertex;
         init => _vertex = value;
