@@ -309,6 +309,16 @@ public sealed class SurfaceGeometryD
         return new SurfaceGeometryD(compensated);
     }
 
+  /// <summary>The empty surface, in the call form the block builder uses.</summary>
+  public static SurfaceGeometryD Emptyd() => SurfaceGeometryD.s_empty;
+
+  /// <summary>The union, intersection and difference of two surfaces, as static operators.</summary>
+  public static SurfaceGeometryD OR(SurfaceGeometryD first, SurfaceGeometryD second) => first.Union(second);
+
+  public static SurfaceGeometryD AND(SurfaceGeometryD first, SurfaceGeometryD second) => first.Intersect(second);
+
+  public static SurfaceGeometryD AND_NOT(SurfaceGeometryD first, SurfaceGeometryD second) => first.Difference(second);
+
   /// <summary>Each island cleaned with the given tolerance (see CleanGeometry); islands left empty are dropped.</summary>
   public static IReadOnlyList<SurfaceGeometryD> SimplifyIslands(IReadOnlyList<SurfaceGeometryD> islands, double toleranceMM) =>
     islands.Select(island => island.CleanGeometry(toleranceMM, false)).Where(island => !island.IsEmpty).ToList();
