@@ -1,6 +1,6 @@
-// Labelled stand-ins for the scrambled readers SupportEntry and SupportLayerIndex call (see
-// HiddenMember in src/HiddenValues.cs): which field each reads is not shown, so each call throws
-// NotSupportedException naming it.
+// The scrambled readers SupportEntry and SupportLayerIndex call. Where the field read is shown (the
+// one field of the type asked for) it is read; the others are labelled stand-ins (see HiddenMember in
+// src/HiddenValues.cs) that throw NotSupportedException naming them.
 
 using Aura2.EntityFiller;
 
@@ -29,14 +29,16 @@ internal static class ModelPartKindReader
     public static SupportKind2 Read(SupportEntry entry) => throw HiddenMember.Of("ModelPartKindReader.Read");
 }
 
+/// <summary>The entry's part index, by which SupportLayerIndex fills its buckets part by part: SupportEntry.Index (its one stored int).</summary>
 internal static class ModelPartIndexReader
 {
-    public static int Read(SupportEntry entry) => throw HiddenMember.Of("ModelPartIndexReader.Read");
+    public static int Read(SupportEntry entry) => entry.Index;
 }
 
+/// <summary>The clip bounds of the entry's layer, null when it has none: SupportLayerData.SupportPathData (its one ClipBoundsInfo).</summary>
 internal static class SupportDataLookup
 {
-    public static ClipBoundsInfo Find(SupportLayerData layer) => throw HiddenMember.Of("SupportDataLookup.Find");
+    public static ClipBoundsInfo Find(SupportLayerData layer) => layer.SupportPathData;
 }
 
 internal static class LayerCountReader2

@@ -4,6 +4,8 @@
 // written for real at the top.
 
 using Aura2.SettingsDB.Models;
+using Aura2.SettingsDB.Settings;
+using Aura2.SettingsDB.Settings.PrintSettings;
 
 /// <summary>
 /// The calculated profile of a session set.
@@ -45,9 +47,13 @@ internal static partial class ExtruderNumberReader
     public static dynamic dazy(params object[] args) => throw HiddenMember.Of("ExtruderNumberReader.dazy");
 }
 
+/// <summary>
+/// ProfilePP keeps its result as the IExtruder of a plastic or composite slot (cast to
+/// ExtruderPSettings/ExtruderCSettings, beside the slot's material): the slot's extruder.
+/// </summary>
 internal static partial class ExtruderResolver
 {
-    public static dynamic dbac(params object[] args) => throw HiddenMember.Of("ExtruderResolver.dbac");
+    public static IExtruder dbac(ISEMPP slot) => slot is ISEMPPPlastic plastic ? plastic.Extruder : ((ISEMPPComposite)slot).Extruder;
 }
 
 internal static partial class ExtruderSettingsProvider
@@ -170,9 +176,13 @@ internal static partial class PlasticTotalsCalculator
     public static dynamic dhua(params object[] args) => throw HiddenMember.Of("PlasticTotalsCalculator.dhua");
 }
 
+/// <summary>
+/// ProfilePP keeps its result as the IMaterial of a plastic or composite slot (cast to
+/// PlasticSettings/CompositeSettings, beside the slot's extruder): the slot's material.
+/// </summary>
 internal static partial class SingletonHolder1058
 {
-    public static dynamic dlpu(params object[] args) => throw HiddenMember.Of("SingletonHolder1058.dlpu");
+    public static IMaterial dlpu(ISEMPP slot) => slot is ISEMPPPlastic plastic ? plastic.Plastic : ((ISEMPPComposite)slot).Composite;
 }
 
 internal static partial class SingletonHolder1067

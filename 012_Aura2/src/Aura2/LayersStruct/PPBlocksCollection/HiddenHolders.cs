@@ -4,6 +4,7 @@
 
 using System.Collections.Generic;
 using Aura2.SettingsDB.Models;
+using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Settings.PrintSettings;
 
 internal static class PostprocessorSelector
@@ -21,14 +22,16 @@ internal static class SessionCompositeSelector
     public static List<ISEMPPComposite> Get(SessionSet session) => session.CurrentSessionCSEMs;
 }
 
+/// <summary>The material of the slot, whose durations and flag the preheat reads (as SingletonHolder1058.dlpu).</summary>
 internal static partial class SingletonHolder1058
 {
-    public static dynamic Get(params object[] args) => throw HiddenMember.Of("SingletonHolder1058.Get");
+    public static IMaterial Get(ISEMPP slot) => dlpu(slot);
 }
 
+/// <summary>The extruder of the slot, whose feed rate the heat-up time divides by (as ExtruderResolver.dbac).</summary>
 internal static partial class ExtruderResolver
 {
-    public static dynamic Get(params object[] args) => throw HiddenMember.Of("ExtruderResolver.Get");
+    public static IExtruder Get(ISEMPP slot) => dbac(slot);
 }
 
 internal static class SlotDurationSource
@@ -51,9 +54,13 @@ internal static class SlotFlagSource
     public static dynamic Get(params object[] args) => throw HiddenMember.Of("SlotFlagSource.Get");
 }
 
+/// <summary>
+/// GetStableEnd takes each enabled slot's duration from it and keeps the longest: the slot's
+/// heat-up time, PreheatCommitBoundary.GetHeatupTime (same slot in, duration out; nothing else calls it).
+/// </summary>
 internal static class SlotValueSource
 {
-    public static double Get(ISEMPP slot) => throw HiddenMember.Of("SlotValueSource.Get");
+    public static double Get(ISEMPP slot) => Aura2.LayersStruct.PPBlocksCollection.PreheatCommitBoundary.GetHeatupTime(slot);
 }
 
 internal static class BoundaryIndexCalculator

@@ -254,7 +254,7 @@ public class ArcSegment : Circle
     /// Both thetas are recomputed before the sweep is derived from their difference. The sweep is
     /// then corrected once, according to the direction, so its sign matches that direction.
     /// </summary>
-    private void UpdateAngles()
+    internal void UpdateAngles()
     {
         SingletonHolder4925.bxrn(this, SingletonHolder4975.bxrx(this, SingletonHolder4855.bxqz(this)));
         SingletonHolder4935.bxrp(this, SingletonHolder4975.bxrx(this, SingletonHolder4865.bxrb(this)));
@@ -306,7 +306,7 @@ public class ArcSegment : Circle
         return SingletonHolder5005.bxsd(arc, points);
     }
 
-    private static bool TryCreateFromThreePoints(Circle circle, ScaledPoint start, ScaledPoint mid, ScaledPoint end, ArcSegment arc, double approximateLength, double pathTolerancePercent = 0.05)
+    internal static bool TryCreateFromThreePoints(Circle circle, ScaledPoint start, ScaledPoint mid, ScaledPoint end, ArcSegment arc, double approximateLength, double pathTolerancePercent = 0.05)
     {
         double num = SingletonHolder5015.bxsf(circle, start);
         double num2 = SingletonHolder5015.bxsf(circle, mid);
@@ -383,7 +383,7 @@ public class ArcSegment : Circle
         return ConstantProvider.GetConstant(0) != 0;
     }
 
-    private static bool CheckPointsOnArc(ArcSegment arc, List<ScaledPoint> points)
+    internal static bool CheckPointsOnArc(ArcSegment arc, List<ScaledPoint> points)
     {
         // num2 carries the previous angle between loop iterations and starts from the arc's first
         // theta.
@@ -505,7 +505,7 @@ public class ArcSegment : Circle
     /// This solves p0 + t*dir = start + u*(end - start) by Cramer's rule. num6 is the determinant;
     /// when it is near zero the ray and segment are parallel, and that is reported as no hit.
     /// </summary>
-    private static bool RayIntersectsSegment(ScaledPoint p0, double dirX, double dirY, ScaledPoint start, ScaledPoint end)
+    internal static bool RayIntersectsSegment(ScaledPoint p0, double dirX, double dirY, ScaledPoint start, ScaledPoint end)
     {
         double num = p0.X - start.X;
         double num2 = end.Y - start.Y;
