@@ -17,7 +17,8 @@ internal static partial class SegmentGraph
     }
 }
 
-internal static class StaticSlot240 { public static IEnumerable<List<List<ScaledPoint>>> ddtw(SliceCacheKey key) => throw HiddenMember.Of("StaticSlot240.ddtw"); }
+/// <summary>ContourPipeline.GetRings, its RingsSelector: the key's Layers (its one field of rings).</summary>
+internal static class StaticSlot240 { public static IEnumerable<List<List<ScaledPoint>>> ddtw(SliceCacheKey key) => key.Layers; }
 internal static class StaticSlot249 { public static SegmentGraph.TreeNode2 dduo(SegmentGraph.TreeNode2 node) => throw HiddenMember.Of("StaticSlot249.dduo"); }
 /// <summary>The flattening enumerator expands each parent into the nodes below it: the node's Children (its one node list).</summary>
 internal static class StaticSlot253 { public static List<SegmentGraph.TreeNode2> dduw(SegmentGraph.TreeNode2 node) => node.Children; }

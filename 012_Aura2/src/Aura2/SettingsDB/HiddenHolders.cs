@@ -1,7 +1,7 @@
 // Labelled stand-ins for the scrambled helper classes that SettingsDB calls: their member names
 // show nothing of what they compute, so each call throws NotSupportedException naming the member
 // (see HiddenMember in src/HiddenValues.cs). Holders whose name and callers show what they do are
-// written for real at the top.
+// written for real, each with a doc line saying what its callers show.
 
 using Aura2.SettingsDB.Models;
 using Aura2.SettingsDB.Settings;
@@ -24,8 +24,10 @@ internal static class DistanceProvider
     public static int GetDistance(ProfileTotal profile) => throw HiddenMember.Of("DistanceProvider.GetDistance");
 }
 
-// Scrambled helpers that ProfilePP calls. Each returns dynamic so the one stand-in shape serves
-// every call site; none returns, each throws naming itself.
+// Scrambled helpers that ProfilePP calls. The slot selectors, whose Calculate method names the
+// session slot they read, return that slot; the rest read or set settings and constants whose
+// meaning no caller shows: each returns dynamic so the one stand-in shape serves every call site,
+// and throws naming itself.
 
 internal static partial class BoundsA
 {
@@ -460,9 +462,10 @@ internal static partial class agie
     public static dynamic eeex(params object[] args) => throw HiddenMember.Of("agie.eeex");
 }
 
+/// <summary>BrimCalculate reads the extruder and plastic of its slot: the session's BrimSlot.</summary>
 internal static partial class agif
 {
-    public static dynamic eeez(params object[] args) => throw HiddenMember.Of("agif.eeez");
+    public static ISEMPPPlastic eeez(ISessionPP session) => session.BrimSlot;
 }
 
 internal static partial class agig
@@ -510,9 +513,10 @@ internal static partial class agio
     public static dynamic eefr(params object[] args) => throw HiddenMember.Of("agio.eefr");
 }
 
+/// <summary>InfillPlasticCellularCalculate reads the extruder and plastic of its slot: the session's InfillPlasticCellularSlot.</summary>
 internal static partial class agip
 {
-    public static dynamic eeft(params object[] args) => throw HiddenMember.Of("agip.eeft");
+    public static ISEMPPPlastic eeft(ISessionPP session) => session.InfillPlasticCellularSlot;
 }
 
 internal static partial class agiq
@@ -555,9 +559,10 @@ internal static partial class agix
     public static dynamic eegj(params object[] args) => throw HiddenMember.Of("agix.eegj");
 }
 
+/// <summary>SolidSkinCalculate, InfillPlasticSolidCalculate and InfillPlasticMicroCalculate read the extruder and plastic of its slot: the session's InfillSolidSlot.</summary>
 internal static partial class agiy
 {
-    public static dynamic eegl(params object[] args) => throw HiddenMember.Of("agiy.eegl");
+    public static ISEMPPPlastic eegl(ISessionPP session) => session.InfillSolidSlot;
 }
 
 internal static partial class agiz
@@ -745,9 +750,10 @@ internal static partial class agkj
     public static dynamic eejh(params object[] args) => throw HiddenMember.Of("agkj.eejh");
 }
 
+/// <summary>InfillFiberCellularCalculate and InfillFiberSolidCalculate read the composite and its extruder from its slot: the session's InfillFiberSlot.</summary>
 internal static partial class agkk
 {
-    public static dynamic eejj(params object[] args) => throw HiddenMember.Of("agkk.eejj");
+    public static ISEMPPComposite eejj(ISessionPP session) => session.InfillFiberSlot;
 }
 
 internal static partial class agkl
@@ -840,9 +846,10 @@ internal static partial class aglc
     public static dynamic eekt(params object[] args) => throw HiddenMember.Of("aglc.eekt");
 }
 
+/// <summary>Inset0PlasticCalculate reads the extruder and plastic of its slot: the session's Inset0Slot.</summary>
 internal static partial class agld
 {
-    public static dynamic eekv(params object[] args) => throw HiddenMember.Of("agld.eekv");
+    public static ISEMPPPlastic eekv(ISessionPP session) => session.Inset0Slot;
 }
 
 internal static partial class agle
@@ -895,9 +902,10 @@ internal static partial class agln
     public static dynamic eelp(params object[] args) => throw HiddenMember.Of("agln.eelp");
 }
 
+/// <summary>InsetFiberCalculate reads the composite and its extruder from its slot: the session's InsetFiberSlot.</summary>
 internal static partial class aglo
 {
-    public static dynamic eelr(params object[] args) => throw HiddenMember.Of("aglo.eelr");
+    public static ISEMPPComposite eelr(ISessionPP session) => session.InsetFiberSlot;
 }
 
 internal static partial class aglp
@@ -935,9 +943,10 @@ internal static partial class aglv
     public static dynamic eemf(params object[] args) => throw HiddenMember.Of("aglv.eemf");
 }
 
+/// <summary>InsetXPlasticCalculate reads the extruder and plastic of its slot: the session's InsetPlasticSlot.</summary>
 internal static partial class aglw
 {
-    public static dynamic eemh(params object[] args) => throw HiddenMember.Of("aglw.eemh");
+    public static ISEMPPPlastic eemh(ISessionPP session) => session.InsetPlasticSlot;
 }
 
 internal static partial class aglx
@@ -990,9 +999,10 @@ internal static partial class agmg
     public static dynamic eenb(params object[] args) => throw HiddenMember.Of("agmg.eenb");
 }
 
+/// <summary>SkirtCalculate reads the extruder and plastic of its slot: the session's SkirtSlot.</summary>
 internal static partial class agmh
 {
-    public static dynamic eend(params object[] args) => throw HiddenMember.Of("agmh.eend");
+    public static ISEMPPPlastic eend(ISessionPP session) => session.SkirtSlot;
 }
 
 internal static partial class agmi
@@ -1020,14 +1030,16 @@ internal static partial class agmm
     public static dynamic eenn(params object[] args) => throw HiddenMember.Of("agmm.eenn");
 }
 
+/// <summary>SupportCalculate reads "the regular support source" from it: the session's SupportSlot.</summary>
 internal static partial class agmn
 {
-    public static dynamic eenp(params object[] args) => throw HiddenMember.Of("agmn.eenp");
+    public static ISEMPPPlastic eenp(ISessionPP session) => session.SupportSlot;
 }
 
+/// <summary>SupportCalculate: "the interface material and its extruder come from" it: the session's InterfaceSupportSlot.</summary>
 internal static partial class agmo
 {
-    public static dynamic eenr(params object[] args) => throw HiddenMember.Of("agmo.eenr");
+    public static ISEMPPPlastic eenr(ISessionPP session) => session.InterfaceSupportSlot;
 }
 
 internal static partial class agmp

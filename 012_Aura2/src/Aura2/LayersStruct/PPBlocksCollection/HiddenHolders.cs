@@ -1,6 +1,6 @@
-// Labelled stand-ins for the scrambled helper classes that PreheatCommitBoundary calls: where the
-// name shows what a member reads it does that, the others throw NotSupportedException naming the
-// member (see HiddenMember in src/HiddenValues.cs).
+// The scrambled helper classes that PreheatCommitBoundary calls: where the name or the callers show
+// what a member reads it does that, the others (setting values, the boundary search) throw
+// NotSupportedException naming the member (see HiddenMember in src/HiddenValues.cs).
 
 using System.Collections.Generic;
 using Aura2.SettingsDB.Models;
