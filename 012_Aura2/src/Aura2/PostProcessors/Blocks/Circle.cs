@@ -379,7 +379,7 @@ namespace Aura2.PostProcessors.Blocks
         public static Vector3d CalcTangentialVector(Vector3d pos, Vector3d centerPos, bool isCcw)
         {
             Vector3d v = new Vector3d(centerPos.X - pos.X, centerPos.Y - pos.Y, 0.0);
-            v.Normalize();
+            v = v.Normalize();
 
             return isCcw ? new Vector3d(v.Y, -v.X, 0.0) : new Vector3d(-v.Y, v.X, 0.0);
         }

@@ -105,10 +105,9 @@ internal static class SingletonHolder1694
 }
 
 // EntityPrintData's readers. The consumption readers and the plastic's name read what their names
-// say. For the material figures the reader names do not match the places they fill (a "weight" or
-// "cost" reader sits in the diameter place, and so on); the MaterialPrintData parameter each fills,
-// and the field of that meaning on the total, show what it reads, so each reads that field. The
-// composite strand's name (Name or FiberName) is not shown: a labelled stand-in.
+// say. For the material figures the names and the argument places of MaterialPrintData disagree
+// (a "weight" or "cost" reader sits in the diameter place, and so on), so those show no behaviour
+// and stay labelled stand-ins that throw naming the reader.
 
 internal static class ConsumptionReader
 {
@@ -125,58 +124,49 @@ internal static class PlasticMaterialReader
     public static string ctec(PlasticTotal plastic) => plastic.Name;
 }
 
-/// <summary>Passed in the diameter place of MaterialPrintData (its cross-section): FilamentDiameter.</summary>
 internal static class PlasticWeightReader
 {
-    public static double cqpg(PlasticTotal plastic) => plastic.FilamentDiameter;
+    public static double cqpg(PlasticTotal plastic) => throw HiddenMember.Of("PlasticWeightReader.cqpg");
 }
 
-/// <summary>Passed in the density place of MaterialPrintData (mass = density × volume): Density.</summary>
 internal static class ConsumptionHelper
 {
-    public static double cteg(PlasticTotal plastic) => plastic.Density;
+    public static double cteg(PlasticTotal plastic) => throw HiddenMember.Of("ConsumptionHelper.cteg");
 }
 
-/// <summary>Passed in the spoolWeightOrLength place of MaterialPrintData (cost = mass / spool weight × price): SpoolWeight.</summary>
 internal static class MaterialDiameterReader
 {
-    public static double ctei(PlasticTotal plastic) => plastic.SpoolWeight;
+    public static double ctei(PlasticTotal plastic) => throw HiddenMember.Of("MaterialDiameterReader.ctei");
 }
 
-/// <summary>Passed in the costPerSpool place of MaterialPrintData: CostPerSpool.</summary>
 internal static class MaterialDensityReader
 {
-    public static double ctek(PlasticTotal plastic) => plastic.CostPerSpool;
+    public static double ctek(PlasticTotal plastic) => throw HiddenMember.Of("MaterialDensityReader.ctek");
 }
 
-/// <summary>Passed in the name place of the plastic-matrix entry (typed Plastic): PlasticName.</summary>
 internal static class CompositeMaterialNameReader
 {
-    public static string cteq(CompositeTotal composite) => composite.PlasticName;
+    public static string cteq(CompositeTotal composite) => throw HiddenMember.Of("CompositeMaterialNameReader.cteq");
 }
 
-/// <summary>Passed in the diameter place of the plastic-matrix entry: PlasticDiameter.</summary>
 internal static class CompositeCostReader
 {
-    public static double cqrs(CompositeTotal composite) => composite.PlasticDiameter;
+    public static double cqrs(CompositeTotal composite) => throw HiddenMember.Of("CompositeCostReader.cqrs");
 }
 
-/// <summary>Passed in the density place of the plastic-matrix entry: PlasticDensity.</summary>
 internal static class CompositeMaterialDiameterReader
 {
-    public static double ctes(CompositeTotal composite) => composite.PlasticDensity;
+    public static double ctes(CompositeTotal composite) => throw HiddenMember.Of("CompositeMaterialDiameterReader.ctes");
 }
 
-/// <summary>Passed in the spoolWeightOrLength place of the plastic-matrix entry: PlasticSpoolWeight.</summary>
 internal static class CompositeMaterialDensityReader
 {
-    public static double cteu(CompositeTotal composite) => composite.PlasticSpoolWeight;
+    public static double cteu(CompositeTotal composite) => throw HiddenMember.Of("CompositeMaterialDensityReader.cteu");
 }
 
-/// <summary>Passed in the costPerSpool place of the plastic-matrix entry: PlasticCostPerSpool.</summary>
 internal static class CompositeMaterialSpoolReader
 {
-    public static double ctew(CompositeTotal composite) => composite.PlasticCostPerSpool;
+    public static double ctew(CompositeTotal composite) => throw HiddenMember.Of("CompositeMaterialSpoolReader.ctew");
 }
 
 internal static class CompositeTotalReader
@@ -184,26 +174,22 @@ internal static class CompositeTotalReader
     public static string ctey(CompositeTotal composite) => throw HiddenMember.Of("CompositeTotalReader.ctey");
 }
 
-/// <summary>Passed in the diameter place of the composite-strand entry (typed Composite): FiberDiameter.</summary>
 internal static class CompositeWeightReader
 {
-    public static double cqrq(CompositeTotal composite) => composite.FiberDiameter;
+    public static double cqrq(CompositeTotal composite) => throw HiddenMember.Of("CompositeWeightReader.cqrq");
 }
 
-/// <summary>Passed in the density place of the composite-strand entry ("density is per unit length"): LinearDensity.</summary>
 internal static class CompositeDiameterReader
 {
-    public static double ctfc(CompositeTotal composite) => composite.LinearDensity;
+    public static double ctfc(CompositeTotal composite) => throw HiddenMember.Of("CompositeDiameterReader.ctfc");
 }
 
-/// <summary>Passed in the spoolWeightOrLength place of the composite-strand entry ("length against the spool length"): FiberSpoolLength.</summary>
 internal static class CompositeDensityReader
 {
-    public static double ctfe(CompositeTotal composite) => composite.FiberSpoolLength;
+    public static double ctfe(CompositeTotal composite) => throw HiddenMember.Of("CompositeDensityReader.ctfe");
 }
 
-/// <summary>Passed in the costPerSpool place of the composite-strand entry: CostPerSpool.</summary>
 internal static class CompositeSpoolReader
 {
-    public static double ctfg(CompositeTotal composite) => composite.CostPerSpool;
+    public static double ctfg(CompositeTotal composite) => throw HiddenMember.Of("CompositeSpoolReader.ctfg");
 }
