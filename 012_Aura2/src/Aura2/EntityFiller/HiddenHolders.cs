@@ -1,13 +1,14 @@
-// Labelled stand-ins for the scrambled helper classes that EntityFiller calls: their member names
-// show nothing of what they compute, so each call throws NotSupportedException naming the member
-// (see HiddenMember in src/HiddenValues.cs).
+// Scrambled helper classes that EntityFiller calls. Where a caller shows what one computes, it does
+// that; where its member name and callers show nothing, each call throws NotSupportedException
+// naming the member (see HiddenMember in src/HiddenValues.cs).
 
 internal static class urs
 {
     public static double dgyc(double value) => throw HiddenMember.Of("urs.dgyc");
 }
 
+/// <summary>Point2D.MMToUM ("Convert millimeters to microns") returns it cast to long: millimetres to micrometres.</summary>
 internal static class SingletonHolder2147
 {
-    public static double cvmy(double value) => throw HiddenMember.Of("SingletonHolder2147.cvmy");
+    public static double cvmy(double value) => value * 1000.0;
 }

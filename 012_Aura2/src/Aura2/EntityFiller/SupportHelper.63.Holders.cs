@@ -1,11 +1,13 @@
 // Labelled stand-ins for scrambled helpers (see HiddenMember in src/HiddenValues.cs and
 // EntityFiller/HiddenHolders.cs): each call throws NotSupportedException naming the member.
 
-// Helpers of SupportHelper.63.cs (OverhangGroup).
+// Helpers of SupportHelper.63.cs (OverhangGroup). The outline's first value shows what it is; the
+// rest show nothing and throw.
 
+/// <summary>The first value of a new group's Outline, before any region is added: an empty set of polygons.</summary>
 internal static partial class Holder0842
 {
-    public static Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons bzto() => throw HiddenMember.Of("Holder0842.bzto");
+    public static Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons bzto() => new Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons();
 }
 
 internal static class InstanceHolder3022

@@ -1,11 +1,12 @@
 // Labelled stand-ins for the scrambled helper classes the SupportHelper pieces call (see
 // HiddenMember in src/HiddenValues.cs): their names show nothing of what they compute, so each
 // call throws NotSupportedException naming the member. Each returns dynamic so one stand-in shape
-// serves every call site.
+// serves every call site. The few whose callers show what they compute do that, typed.
 
+/// <summary>AllPolygons "merges ... into one new collection" starting from it: a new empty Polygons.</summary>
 internal static partial class Holder0542
 {
-    public static dynamic bzrg(params object[] args) => throw HiddenMember.Of("Holder0542.bzrg");
+    public static Aura2.Aura.Engine.Util.GeometryBasics.Polygons bzrg() => new Aura2.Aura.Engine.Util.GeometryBasics.Polygons();
 }
 
 
@@ -658,9 +659,10 @@ internal static partial class SingletonHolder1337
     public static dynamic cvgs(params object[] args) => throw HiddenMember.Of("SingletonHolder1337.cvgs");
 }
 
+/// <summary>SegmentGraph.SegmentLength returns it and the fibre and support callers keep it in long lengths: the segment's length in whole microns.</summary>
 internal static partial class SingletonHolder1345
 {
-    public static dynamic bygd(params object[] args) => throw HiddenMember.Of("SingletonHolder1345.bygd");
+    public static long bygd(Aura2.Aura.Engine.Util.GeometryBasics.Segment segment) => segment.GetLength();
 }
 
 internal static partial class SingletonHolder1347
@@ -820,11 +822,12 @@ internal static partial class SingletonHolder2137
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2137.Invoke");
 }
 
+/// <summary>Its callers test a path set for 0 paths and keep "how many obstacle paths were generated": the number of paths.</summary>
 internal static partial class SingletonHolder2167
 {
-    public static dynamic Count(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.Count");
-    public static dynamic GetCount(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.GetCount");
-    public static dynamic cvnc(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.cvnc");
+    public static int Count(Aura2.EntityFiller.TreeGeometry.PathsD paths) => paths.Count;
+    public static int GetCount(Aura2.EntityFiller.TreeGeometry.PathsD paths) => paths.Count;
+    public static int cvnc(Aura2.EntityFiller.TreeGeometry.PathsD paths) => paths.Count;
 }
 
 internal static partial class SingletonHolder2177
@@ -979,9 +982,10 @@ internal static partial class SingletonHolder3897
     public static dynamic cwak(params object[] args) => throw HiddenMember.Of("SingletonHolder3897.cwak");
 }
 
+/// <summary>SmoothNodes "reads from one copy and writes to another": a copy of the path.</summary>
 internal static partial class SingletonHolder3937
 {
-    public static dynamic CopyPath(params object[] args) => throw HiddenMember.Of("SingletonHolder3937.CopyPath");
+    public static Aura2.EntityFiller.TreeGeometry.PathD CopyPath(Aura2.EntityFiller.TreeGeometry.PathD path) => new Aura2.EntityFiller.TreeGeometry.PathD(path);
 }
 
 internal static partial class SingletonHolder3977
@@ -1004,9 +1008,10 @@ internal static partial class SingletonHolder4197
     public static dynamic cwcs(params object[] args) => throw HiddenMember.Of("SingletonHolder4197.cwcs");
 }
 
+/// <summary>IsValidPolygon takes its absolute value as a polygon's area in square scaled units (a 2 by 2 square gives 4).</summary>
 internal static partial class SingletonHolder4235
 {
-    public static dynamic Area(params object[] args) => throw HiddenMember.Of("SingletonHolder4235.Area");
+    public static double Area(System.Collections.Generic.List<Aura2.Geometry.ScaledPoint> polygon) => Aura2.Aura.Engine.Util.GeometryBasics.WallClipperD.Area(polygon);
 }
 
 internal static partial class SingletonHolder4265
@@ -1100,5 +1105,8 @@ internal static partial class SingletonHolder5466
 internal static partial class SingletonHolder5622
 {
     public static dynamic CollectNodes(params object[] args) => throw HiddenMember.Of("SingletonHolder5622.CollectNodes");
-    public static dynamic Copy(params object[] args) => throw HiddenMember.Of("SingletonHolder5622.Copy");
+
+    /// <summary>Its callers store the result as a layer's own islands: a copy that shares no list with its source (PolygonHelper.Clone, as MicroLayerBase's SingletonHolder5622.Copy).</summary>
+    public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> Copy(System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> islands) =>
+        Aura2.Aura.Engine.Util.GeometryBasics.PolygonHelper.Clone(islands);
 }

@@ -100,7 +100,8 @@ internal static class InstanceHolder0522
 
 internal static class InstanceHolder0552
 {
-    public static Aura2.EntityFiller.SupportHelper.TreeSupportConfig.ValidationResult cygu(Aura2.EntityFiller.SupportHelper.TreeSupportConfig config) => throw HiddenMember.Of("InstanceHolder0552.cygu");
+    /// <summary>GetDetailedReport keeps the result as the config's validation, run "each time the report is built": TreeSupportConfig.ValidateConfig.</summary>
+    public static Aura2.EntityFiller.SupportHelper.TreeSupportConfig.ValidationResult cygu(Aura2.EntityFiller.SupportHelper.TreeSupportConfig config) => config.ValidateConfig();
 }
 
 internal static class InstanceHolder0682

@@ -3,8 +3,9 @@ using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall;
 
 // Scrambled holders that AdaptiveWallTrack.ToSegmentPath calls to count its spans, make and fill
-// the segment options and build the segments: the callers show nothing of what they compute, so
-// each is a labelled stand-in that throws (see HiddenMember in src/HiddenValues.cs).
+// the segment options and build the segments. Where the call shows what a holder does (a new
+// options object, a value stored under the option of the same name), it does that; the rest show
+// nothing and are labelled stand-ins that throw (see HiddenMember in src/HiddenValues.cs).
 
 internal static partial class SpanCountAccessor
 {
@@ -13,7 +14,8 @@ internal static partial class SpanCountAccessor
 
 internal static partial class SingletonHolder4495
 {
-    public static AdaptiveWidthSegmentOptions bzek() => throw HiddenMember.Of("SingletonHolder4495.bzek");
+    /// <summary>Its caller fills the result field by field and passes it on as the options: a new options object.</summary>
+    public static AdaptiveWidthSegmentOptions bzek() => new AdaptiveWidthSegmentOptions();
 }
 
 internal static partial class Holder2622
@@ -33,7 +35,8 @@ internal static partial class Holder2662
 
 internal static partial class Holder2682
 {
-    public static void cahs(AdaptiveWidthSegmentOptions options, long value) => throw HiddenMember.Of("Holder2682.cahs");
+    /// <summary>Its caller stores widthTransitionToleranceUM: the option WidthTransitionToleranceUM.</summary>
+    public static void cahs(AdaptiveWidthSegmentOptions options, long value) => options.WidthTransitionToleranceUM = value;
 }
 
 internal static partial class Holder2702
@@ -43,12 +46,14 @@ internal static partial class Holder2702
 
 internal static partial class Holder2742
 {
-    public static void caie(AdaptiveWidthSegmentOptions options, long value) => throw HiddenMember.Of("Holder2742.caie");
+    /// <summary>Its caller stores maximumSegmentLengthUM: the option MaximumSegmentLengthUM.</summary>
+    public static void caie(AdaptiveWidthSegmentOptions options, long value) => options.MaximumSegmentLengthUM = value;
 }
 
 internal static partial class Holder2762
 {
-    public static void caii(AdaptiveWidthSegmentOptions options, int? speed) => throw HiddenMember.Of("Holder2762.caii");
+    /// <summary>Its caller passes "the track's own Speed" through: the option Speed (the only int? option).</summary>
+    public static void caii(AdaptiveWidthSegmentOptions options, int? speed) => options.Speed = speed;
 }
 
 internal static partial class SelfInstanceHolder147
