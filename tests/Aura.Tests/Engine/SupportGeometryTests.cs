@@ -28,4 +28,14 @@ public class SupportGeometryTests
         Assert.Equal(96.0, region.AreaMM2, 6);
         Assert.Equal((0L, 0L, 10000L, 10000L), (region.Bounds.Min.X, region.Bounds.Min.Y, region.Bounds.Max.X, region.Bounds.Max.Y));
     }
+
+    [Fact]
+    public void A_support_polygon_needs_four_square_units_and_no_repeated_point()
+    {
+        List<ScaledPoint> Square(long side) => new() { new(0L, 0L), new(side, 0L), new(side, side), new(0L, side) };
+
+        Assert.True(SupportHelper.GeometryUtils.IsValidPolygon(Square(2L)));
+        Assert.False(SupportHelper.GeometryUtils.IsValidPolygon(Square(1L)));
+        Assert.False(SupportHelper.GeometryUtils.IsValidPolygon(Square(10L).Append(new ScaledPoint(0L, 0L)).ToList()));
+    }
 }
