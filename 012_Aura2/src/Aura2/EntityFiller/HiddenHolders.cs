@@ -7,8 +7,8 @@ internal static class urs
     public static double dgyc(double value) => throw HiddenMember.Of("urs.dgyc");
 }
 
-/// <summary>Point2D.MMToUM ("Convert millimeters to microns") returns it cast to long: millimetres to micrometres.</summary>
+/// <summary>Point2D.MMToUM ("Convert millimeters to microns") returns it cast to long: millimetres to micrometres (SingletonHolder2087.MmToScaled).</summary>
 internal static class SingletonHolder2147
 {
-    public static double cvmy(double value) => value * 1000.0;
+    public static double cvmy(double value) => SingletonHolder2087.MmToScaled(value);
 }

@@ -7,7 +7,7 @@
 /// <summary>The first value of a new group's Outline, before any region is added: an empty set of polygons.</summary>
 internal static partial class Holder0842
 {
-    public static Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons bzto() => new Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons();
+    public static Aura2.Aura.Engine.Util.GeometryBasics.ExPolygons bzto() => CreateExPolygons();
 }
 
 internal static class InstanceHolder3022

@@ -191,9 +191,10 @@ internal static partial class InstanceHolder4922
     public static dynamic DetectAsync(params object[] args) => throw HiddenMember.Of("InstanceHolder4922.DetectAsync");
 }
 
+/// <summary>Its caller stops "if detection fails": the result's Success flag (its only flag).</summary>
 internal static partial class InstanceHolder4932
 {
-    public static dynamic IsSuccessful(params object[] args) => throw HiddenMember.Of("InstanceHolder4932.IsSuccessful");
+    public static bool IsSuccessful(Aura2.EntityFiller.SupportHelper.OverhangDetectionResult result) => result.Success;
 }
 
 internal static partial class InstanceHolder517
@@ -309,10 +310,11 @@ internal static partial class SingletonHolder0108
     public static dynamic BuildFillIndex(params object[] args) => throw HiddenMember.Of("SingletonHolder0108.BuildFillIndex");
 }
 
+/// <summary>Its callers loop over the Cell2 cells of a contact slice: ContactSliceInfo.SupportKeyList, its only list of cells.</summary>
 internal static partial class SingletonHolder0118
 {
-    public static dynamic GetCells(params object[] args) => throw HiddenMember.Of("SingletonHolder0118.GetCells");
-    public static dynamic cuxi(params object[] args) => throw HiddenMember.Of("SingletonHolder0118.cuxi");
+    public static System.Collections.Generic.List<Aura2.EntityFiller.SupportHelper.Cell2> GetCells(Aura2.EntityFiller.SupportHelper.ContactSliceInfo slice) => slice.SupportKeyList;
+    public static System.Collections.Generic.List<Aura2.EntityFiller.SupportHelper.Cell2> cuxi(Aura2.EntityFiller.SupportHelper.ContactSliceInfo slice) => slice.SupportKeyList;
 }
 
 internal static partial class SingletonHolder0128
@@ -351,9 +353,10 @@ internal static partial class SingletonHolder0188
     public static dynamic GetLayerIndex(params object[] args) => throw HiddenMember.Of("SingletonHolder0188.GetLayerIndex");
 }
 
+/// <summary>Its callers merge the result into a layer's contact areas and test it for overlap: ContactSliceInfo.SliceAreas, its only set of areas.</summary>
 internal static partial class SingletonHolder0198
 {
-    public static dynamic GetContactArea(params object[] args) => throw HiddenMember.Of("SingletonHolder0198.GetContactArea");
+    public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> GetContactArea(Aura2.EntityFiller.SupportHelper.ContactSliceInfo slice) => slice.SliceAreas;
 }
 
 internal static partial class SingletonHolder0208
@@ -772,12 +775,18 @@ internal static partial class SingletonHolder1927
     public static dynamic GetFlag(params object[] args) => throw HiddenMember.Of("SingletonHolder1927.GetFlag");
 }
 
+/// <summary>
+/// Union: its caller skips it "for small results, where there is nothing to merge"; Merge: "a
+/// single region is not passed through Merge". Both take one set of islands: their union
+/// (WallClipperD.UnionLegacy). FinalizeLayers and Invoke show nothing more and throw.
+/// </summary>
 internal static partial class SingletonHolder1957
 {
     public static dynamic FinalizeLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.FinalizeLayers");
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Invoke");
-    public static dynamic Merge(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Merge");
-    public static dynamic Union(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Union");
+    public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> Merge(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> islands) => Union(islands);
+    public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> Union(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> islands) =>
+        Aura2.Aura.Engine.Util.GeometryBasics.WallClipperD.UnionLegacy(islands);
 }
 
 internal static partial class SingletonHolder1987
@@ -811,10 +820,15 @@ internal static partial class SingletonHolder2077
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2077.Invoke");
 }
 
+/// <summary>
+/// The rest of SingletonHolder2087 (SupportHelper.46.Members.cs: MmToScaled, ToScaled ...). Invoke:
+/// SnapToGrid keeps it as the "scaledValue" of a value and of its 0.1 mm step; cvmm: a spacing read
+/// from the tree config, as 39-Aura2.EntityFiller.cs does with ToScaled. Both are MmToScaled.
+/// </summary>
 internal static partial class SingletonHolder2087
 {
-    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.Invoke");
-    public static dynamic cvmm(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.cvmm");
+    public static long Invoke(double valueMM) => MmToScaled(valueMM);
+    public static long cvmm(double valueMM) => MmToScaled(valueMM);
 }
 
 internal static partial class SingletonHolder2137
@@ -852,12 +866,14 @@ internal static partial class SingletonHolder2257
     public static dynamic IsEnabled(params object[] args) => throw HiddenMember.Of("SingletonHolder2257.IsEnabled");
 }
 
+/// <summary>Every caller hands it a set of islands (List&lt;List&lt;List&lt;ScaledPoint&gt;&gt;&gt;, or new[] { island }) and keeps a tree PathsD: TreeGeometryConversion.FromIslands.</summary>
 internal static partial class SingletonHolder2277
 {
-    public static dynamic FromNestedList(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.FromNestedList");
-    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.Invoke");
-    public static dynamic ToPathsD(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.ToPathsD");
-    public static dynamic cvny(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.cvny");
+    public static Aura2.EntityFiller.TreeGeometry.PathsD FromNestedList(System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Aura2.Geometry.ScaledPoint>>> islands) =>
+        Aura2.EntityFiller.TreeGeometry.TreeGeometryConversion.FromIslands(islands);
+    public static Aura2.EntityFiller.TreeGeometry.PathsD Invoke(System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Aura2.Geometry.ScaledPoint>>> islands) => FromNestedList(islands);
+    public static Aura2.EntityFiller.TreeGeometry.PathsD ToPathsD(System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Aura2.Geometry.ScaledPoint>>> islands) => FromNestedList(islands);
+    public static Aura2.EntityFiller.TreeGeometry.PathsD cvny(System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Aura2.Geometry.ScaledPoint>>> islands) => FromNestedList(islands);
 }
 
 internal static partial class SingletonHolder2317
@@ -961,9 +977,10 @@ internal static partial class SingletonHolder3567
     public static dynamic cvxw(params object[] args) => throw HiddenMember.Of("SingletonHolder3567.cvxw");
 }
 
+/// <summary>Its caller stops if detection "finds nothing" and takes the highest overhang layer from it: the result's OverhangRegions.</summary>
 internal static partial class SingletonHolder3727
 {
-    public static dynamic GetOverhangs(params object[] args) => throw HiddenMember.Of("SingletonHolder3727.GetOverhangs");
+    public static System.Collections.Generic.List<Aura2.EntityFiller.OverhangRegion> GetOverhangs(Aura2.EntityFiller.SupportHelper.OverhangDetectionResult result) => result.OverhangRegions;
 }
 
 internal static partial class SingletonHolder3847
@@ -1096,10 +1113,11 @@ internal static partial class SingletonHolder4427
     public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("SingletonHolder4427.GetValue");
 }
 
+/// <summary>Its callers keep the result as the node's position (a probe node copies it as its position): SupportNode.Position.</summary>
 internal static partial class SingletonHolder5466
 {
-    public static dynamic GetPosition(params object[] args) => throw HiddenMember.Of("SingletonHolder5466.GetPosition");
-    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder5466.Invoke");
+    public static Aura2.EntityFiller.SupportHelper.Point2D GetPosition(Aura2.EntityFiller.SupportHelper.SupportNode node) => node.Position;
+    public static Aura2.EntityFiller.SupportHelper.Point2D Invoke(Aura2.EntityFiller.SupportHelper.SupportNode node) => node.Position;
 }
 
 internal static partial class SingletonHolder5622
