@@ -422,9 +422,10 @@ internal static partial class SingletonHolder0357
     public static dynamic cuze(params object[] args) => throw HiddenMember.Of("SingletonHolder0357.cuze");
 }
 
+/// <summary>BuildRoute indexes the result by layer and then by cell to reach a Candidate: FillIndex.Layers, its only per-layer Candidate map.</summary>
 internal static partial class SingletonHolder0377
 {
-    public static dynamic GetCandidateLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder0377.GetCandidateLayers");
+    public static System.Collections.Generic.List<System.Collections.Generic.Dictionary<Aura2.EntityFiller.SupportHelper.Cell2, Aura2.EntityFiller.SupportHelper.Candidate>> GetCandidateLayers(Aura2.EntityFiller.SupportHelper.FillIndex index) => index.Layers;
 }
 
 internal static partial class SingletonHolder0397
@@ -442,9 +443,10 @@ internal static partial class SingletonHolder0417
     public static dynamic Overlaps(params object[] args) => throw HiddenMember.Of("SingletonHolder0417.Overlaps");
 }
 
+/// <summary>BuildRoute looks up, per layer, the cell linked from a cell: FillIndex.Mappings, its only per-layer cell-to-cell map.</summary>
 internal static partial class SingletonHolder0587
 {
-    public static dynamic GetLinkLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder0587.GetLinkLayers");
+    public static System.Collections.Generic.List<System.Collections.Generic.Dictionary<Aura2.EntityFiller.SupportHelper.Cell2, Aura2.EntityFiller.SupportHelper.Cell2>> GetLinkLayers(Aura2.EntityFiller.SupportHelper.FillIndex index) => index.Mappings;
 }
 
 internal static partial class SingletonHolder0637
@@ -452,14 +454,16 @@ internal static partial class SingletonHolder0637
     public static dynamic Compare(params object[] args) => throw HiddenMember.Of("SingletonHolder0637.Compare");
 }
 
+/// <summary>BuildRoute "walks back through the Previous anchors" with it until there is none: Candidate.Key3, its only Anchor?.</summary>
 internal static partial class SingletonHolder0647
 {
-    public static dynamic GetPrevious(params object[] args) => throw HiddenMember.Of("SingletonHolder0647.GetPrevious");
+    public static Aura2.EntityFiller.SupportHelper.Anchor? GetPrevious(Aura2.EntityFiller.SupportHelper.Candidate candidate) => candidate.Key3;
 }
 
+/// <summary>BuildRoute keys a layer's candidates by it: the anchor's cell, Anchor.Shape (its only Cell2).</summary>
 internal static partial class SingletonHolder0657
 {
-    public static dynamic GetCell(params object[] args) => throw HiddenMember.Of("SingletonHolder0657.GetCell");
+    public static Aura2.EntityFiller.SupportHelper.Cell2 GetCell(ref Aura2.EntityFiller.SupportHelper.Anchor anchor) => anchor.Shape;
 }
 
 internal static partial class SingletonHolder0667
@@ -477,9 +481,10 @@ internal static partial class SingletonHolder0687
     public static dynamic IsBetter(params object[] args) => throw HiddenMember.Of("SingletonHolder0687.IsBetter");
 }
 
+/// <summary>BuildRoute reads an anchor's layer (and tags the lower node one layer down): Anchor.Layer.</summary>
 internal static partial class SingletonHolder0697
 {
-    public static dynamic GetLayer(params object[] args) => throw HiddenMember.Of("SingletonHolder0697.GetLayer");
+    public static int GetLayer(ref Aura2.EntityFiller.SupportHelper.Anchor anchor) => anchor.Layer;
 }
 
 internal static partial class SingletonHolder0707
@@ -522,14 +527,16 @@ internal static partial class SingletonHolder0777
     public static dynamic SetEntries(params object[] args) => throw HiddenMember.Of("SingletonHolder0777.SetEntries");
 }
 
+/// <summary>BuildRegion caches each cell's node in it and reads it back: FillRegion.KeyedAreaMap, its only cell-to-node map.</summary>
 internal static partial class SingletonHolder0787
 {
-    public static dynamic GetNodes(params object[] args) => throw HiddenMember.Of("SingletonHolder0787.GetNodes");
+    public static System.Collections.Generic.Dictionary<Aura2.EntityFiller.SupportHelper.Cell2, Aura2.EntityFiller.SupportHelper.FillNode> GetNodes(Aura2.EntityFiller.SupportHelper.FillRegion region) => region.KeyedAreaMap;
 }
 
+/// <summary>BuildRegion remembers in it the "cells that failed before" and rejects them: FillRegion.ExcludedKeys (the other cell set is SupportKeys).</summary>
 internal static partial class SingletonHolder0797
 {
-    public static dynamic GetRejected(params object[] args) => throw HiddenMember.Of("SingletonHolder0797.GetRejected");
+    public static System.Collections.Generic.HashSet<Aura2.EntityFiller.SupportHelper.Cell2> GetRejected(Aura2.EntityFiller.SupportHelper.FillRegion region) => region.ExcludedKeys;
 }
 
 internal static partial class SingletonHolder0807
@@ -587,24 +594,28 @@ internal static partial class SingletonHolder0907
     public static dynamic SetHoles(params object[] args) => throw HiddenMember.Of("SingletonHolder0907.SetHoles");
 }
 
+/// <summary>BuildParts and CollectFlaggedIds loop over a route's RegionEntry list with it: KeyedRegionGroup.Regions, its only entry list.</summary>
 internal static partial class SingletonHolder0917
 {
-    public static dynamic GetEntries(params object[] args) => throw HiddenMember.Of("SingletonHolder0917.GetEntries");
+    public static System.Collections.Generic.List<Aura2.EntityFiller.SupportHelper.RegionEntry> GetEntries(Aura2.EntityFiller.SupportHelper.KeyedRegionGroup group) => group.Regions;
 }
 
+/// <summary>BuildParts indexes the per-layer node maps with an entry's layer: RegionEntry.Index, the layer the node "came from".</summary>
 internal static partial class SingletonHolder0927
 {
-    public static dynamic GetLayer(params object[] args) => throw HiddenMember.Of("SingletonHolder0927.GetLayer");
+    public static int GetLayer(Aura2.EntityFiller.SupportHelper.RegionEntry entry) => entry.Index;
 }
 
+/// <summary>BuildParts stores and reads an entry's FillNode with it: RegionEntry.Region, its only node.</summary>
 internal static partial class SingletonHolder0937
 {
-    public static dynamic GetNode(params object[] args) => throw HiddenMember.Of("SingletonHolder0937.GetNode");
+    public static Aura2.EntityFiller.SupportHelper.FillNode GetNode(Aura2.EntityFiller.SupportHelper.RegionEntry entry) => entry.Region;
 }
 
+/// <summary>BuildParts keys a node by its cell: FillNode.Key, its only Cell2.</summary>
 internal static partial class SingletonHolder0947
 {
-    public static dynamic GetCell(params object[] args) => throw HiddenMember.Of("SingletonHolder0947.GetCell");
+    public static Aura2.EntityFiller.SupportHelper.Cell2 GetCell(Aura2.EntityFiller.SupportHelper.FillNode node) => node.Key;
 }
 
 internal static partial class SingletonHolder0957
@@ -647,9 +658,10 @@ internal static partial class SingletonHolder1027
     public static dynamic GetUnion(params object[] args) => throw HiddenMember.Of("SingletonHolder1027.GetUnion");
 }
 
+/// <summary>CollectFlaggedIds looks a route's contact slice up by it in an int-keyed map and collects it as a flagged id: KeyedRegionGroup.Index, its only int.</summary>
 internal static partial class SingletonHolder1037
 {
-    public static dynamic GetId(params object[] args) => throw HiddenMember.Of("SingletonHolder1037.GetId");
+    public static int GetId(Aura2.EntityFiller.SupportHelper.KeyedRegionGroup group) => group.Index;
 }
 
 internal static partial class SingletonHolder1307
