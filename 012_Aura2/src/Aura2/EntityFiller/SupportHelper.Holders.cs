@@ -359,9 +359,10 @@ internal static partial class SingletonHolder0198
     public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> GetContactArea(Aura2.EntityFiller.SupportHelper.ContactSliceInfo slice) => slice.SliceAreas;
 }
 
+/// <summary>Its callers keep the result as a new DualAreaLayers and fill it: a new, empty DualAreaLayers.</summary>
 internal static partial class SingletonHolder0208
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0208.Create");
+    public static Aura2.EntityFiller.SupportHelper.DualAreaLayers Create() => new Aura2.EntityFiller.SupportHelper.DualAreaLayers();
 }
 
 internal static partial class SingletonHolder0218
@@ -487,9 +488,10 @@ internal static partial class SingletonHolder0697
     public static int GetLayer(ref Aura2.EntityFiller.SupportHelper.Anchor anchor) => anchor.Layer;
 }
 
+/// <summary>Its callers keep the result as a new RegionEntry and fill it: a new, empty RegionEntry.</summary>
 internal static partial class SingletonHolder0707
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0707.Create");
+    public static Aura2.EntityFiller.SupportHelper.RegionEntry Create() => new Aura2.EntityFiller.SupportHelper.RegionEntry();
 }
 
 internal static partial class SingletonHolder0717
@@ -507,9 +509,10 @@ internal static partial class SingletonHolder0737
     public static dynamic GetLowerNode(params object[] args) => throw HiddenMember.Of("SingletonHolder0737.GetLowerNode");
 }
 
+/// <summary>Its callers keep the result as a new KeyedRegionGroup and fill it: a new, empty KeyedRegionGroup.</summary>
 internal static partial class SingletonHolder0747
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0747.Create");
+    public static Aura2.EntityFiller.SupportHelper.KeyedRegionGroup Create() => new Aura2.EntityFiller.SupportHelper.KeyedRegionGroup();
 }
 
 internal static partial class SingletonHolder0757
@@ -574,9 +577,10 @@ internal static partial class SingletonHolder0867
     public static dynamic GetHoles(params object[] args) => throw HiddenMember.Of("SingletonHolder0867.GetHoles");
 }
 
+/// <summary>Its callers keep the result as a new FillNode and fill it: a new, empty FillNode.</summary>
 internal static partial class SingletonHolder0877
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0877.Create");
+    public static Aura2.EntityFiller.SupportHelper.FillNode Create() => new Aura2.EntityFiller.SupportHelper.FillNode();
 }
 
 internal static partial class SingletonHolder0887
@@ -633,9 +637,10 @@ internal static partial class SingletonHolder0977
     public static dynamic IsEmpty(params object[] args) => throw HiddenMember.Of("SingletonHolder0977.IsEmpty");
 }
 
+/// <summary>Its callers keep the result as a new PairedAreaLayers and fill it: a new, empty PairedAreaLayers.</summary>
 internal static partial class SingletonHolder0987
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0987.Create");
+    public static Aura2.EntityFiller.SupportHelper.PairedAreaLayers Create() => new Aura2.EntityFiller.SupportHelper.PairedAreaLayers();
 }
 
 internal static partial class SingletonHolder0997
