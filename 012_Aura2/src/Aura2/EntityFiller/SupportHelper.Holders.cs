@@ -1,11 +1,12 @@
 // Labelled stand-ins for the scrambled helper classes the SupportHelper pieces call (see
 // HiddenMember in src/HiddenValues.cs): their names show nothing of what they compute, so each
 // call throws NotSupportedException naming the member. Each returns dynamic so one stand-in shape
-// serves every call site.
+// serves every call site. The few whose callers show what they compute do that, typed.
 
+/// <summary>AllPolygons "merges ... into one new collection" starting from it: a new empty Polygons.</summary>
 internal static partial class Holder0542
 {
-    public static dynamic bzrg(params object[] args) => throw HiddenMember.Of("Holder0542.bzrg");
+    public static Aura2.Aura.Engine.Util.GeometryBasics.Polygons bzrg() => new Aura2.Aura.Engine.Util.GeometryBasics.Polygons();
 }
 
 
@@ -190,9 +191,10 @@ internal static partial class InstanceHolder4922
     public static dynamic DetectAsync(params object[] args) => throw HiddenMember.Of("InstanceHolder4922.DetectAsync");
 }
 
+/// <summary>Its caller stops "if detection fails": the result's Success flag (its only flag).</summary>
 internal static partial class InstanceHolder4932
 {
-    public static dynamic IsSuccessful(params object[] args) => throw HiddenMember.Of("InstanceHolder4932.IsSuccessful");
+    public static bool IsSuccessful(Aura2.EntityFiller.SupportHelper.OverhangDetectionResult result) => result.Success;
 }
 
 internal static partial class InstanceHolder517
@@ -308,10 +310,11 @@ internal static partial class SingletonHolder0108
     public static dynamic BuildFillIndex(params object[] args) => throw HiddenMember.Of("SingletonHolder0108.BuildFillIndex");
 }
 
+/// <summary>Its callers loop over the Cell2 cells of a contact slice: ContactSliceInfo.SupportKeyList, its only list of cells.</summary>
 internal static partial class SingletonHolder0118
 {
-    public static dynamic GetCells(params object[] args) => throw HiddenMember.Of("SingletonHolder0118.GetCells");
-    public static dynamic cuxi(params object[] args) => throw HiddenMember.Of("SingletonHolder0118.cuxi");
+    public static System.Collections.Generic.List<Aura2.EntityFiller.SupportHelper.Cell2> GetCells(Aura2.EntityFiller.SupportHelper.ContactSliceInfo slice) => slice.SupportKeyList;
+    public static System.Collections.Generic.List<Aura2.EntityFiller.SupportHelper.Cell2> cuxi(Aura2.EntityFiller.SupportHelper.ContactSliceInfo slice) => slice.SupportKeyList;
 }
 
 internal static partial class SingletonHolder0128
@@ -350,14 +353,16 @@ internal static partial class SingletonHolder0188
     public static dynamic GetLayerIndex(params object[] args) => throw HiddenMember.Of("SingletonHolder0188.GetLayerIndex");
 }
 
+/// <summary>Its callers merge the result into a layer's contact areas and test it for overlap: ContactSliceInfo.SliceAreas, its only set of areas.</summary>
 internal static partial class SingletonHolder0198
 {
-    public static dynamic GetContactArea(params object[] args) => throw HiddenMember.Of("SingletonHolder0198.GetContactArea");
+    public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> GetContactArea(Aura2.EntityFiller.SupportHelper.ContactSliceInfo slice) => slice.SliceAreas;
 }
 
+/// <summary>Its callers keep the result as a new DualAreaLayers and fill it: a new, empty DualAreaLayers.</summary>
 internal static partial class SingletonHolder0208
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0208.Create");
+    public static Aura2.EntityFiller.SupportHelper.DualAreaLayers Create() => new Aura2.EntityFiller.SupportHelper.DualAreaLayers();
 }
 
 internal static partial class SingletonHolder0218
@@ -418,9 +423,10 @@ internal static partial class SingletonHolder0357
     public static dynamic cuze(params object[] args) => throw HiddenMember.Of("SingletonHolder0357.cuze");
 }
 
+/// <summary>BuildRoute indexes the result by layer and then by cell to reach a Candidate: FillIndex.Layers, its only per-layer Candidate map.</summary>
 internal static partial class SingletonHolder0377
 {
-    public static dynamic GetCandidateLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder0377.GetCandidateLayers");
+    public static System.Collections.Generic.List<System.Collections.Generic.Dictionary<Aura2.EntityFiller.SupportHelper.Cell2, Aura2.EntityFiller.SupportHelper.Candidate>> GetCandidateLayers(Aura2.EntityFiller.SupportHelper.FillIndex index) => index.Layers;
 }
 
 internal static partial class SingletonHolder0397
@@ -438,9 +444,10 @@ internal static partial class SingletonHolder0417
     public static dynamic Overlaps(params object[] args) => throw HiddenMember.Of("SingletonHolder0417.Overlaps");
 }
 
+/// <summary>BuildRoute looks up, per layer, the cell linked from a cell: FillIndex.Mappings, its only per-layer cell-to-cell map.</summary>
 internal static partial class SingletonHolder0587
 {
-    public static dynamic GetLinkLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder0587.GetLinkLayers");
+    public static System.Collections.Generic.List<System.Collections.Generic.Dictionary<Aura2.EntityFiller.SupportHelper.Cell2, Aura2.EntityFiller.SupportHelper.Cell2>> GetLinkLayers(Aura2.EntityFiller.SupportHelper.FillIndex index) => index.Mappings;
 }
 
 internal static partial class SingletonHolder0637
@@ -448,14 +455,16 @@ internal static partial class SingletonHolder0637
     public static dynamic Compare(params object[] args) => throw HiddenMember.Of("SingletonHolder0637.Compare");
 }
 
+/// <summary>BuildRoute "walks back through the Previous anchors" with it until there is none: Candidate.Key3, its only Anchor?.</summary>
 internal static partial class SingletonHolder0647
 {
-    public static dynamic GetPrevious(params object[] args) => throw HiddenMember.Of("SingletonHolder0647.GetPrevious");
+    public static Aura2.EntityFiller.SupportHelper.Anchor? GetPrevious(Aura2.EntityFiller.SupportHelper.Candidate candidate) => candidate.Key3;
 }
 
+/// <summary>BuildRoute keys a layer's candidates by it: the anchor's cell, Anchor.Shape (its only Cell2).</summary>
 internal static partial class SingletonHolder0657
 {
-    public static dynamic GetCell(params object[] args) => throw HiddenMember.Of("SingletonHolder0657.GetCell");
+    public static Aura2.EntityFiller.SupportHelper.Cell2 GetCell(ref Aura2.EntityFiller.SupportHelper.Anchor anchor) => anchor.Shape;
 }
 
 internal static partial class SingletonHolder0667
@@ -473,14 +482,16 @@ internal static partial class SingletonHolder0687
     public static dynamic IsBetter(params object[] args) => throw HiddenMember.Of("SingletonHolder0687.IsBetter");
 }
 
+/// <summary>BuildRoute reads an anchor's layer (and tags the lower node one layer down): Anchor.Layer.</summary>
 internal static partial class SingletonHolder0697
 {
-    public static dynamic GetLayer(params object[] args) => throw HiddenMember.Of("SingletonHolder0697.GetLayer");
+    public static int GetLayer(ref Aura2.EntityFiller.SupportHelper.Anchor anchor) => anchor.Layer;
 }
 
+/// <summary>Its callers keep the result as a new RegionEntry and fill it: a new, empty RegionEntry.</summary>
 internal static partial class SingletonHolder0707
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0707.Create");
+    public static Aura2.EntityFiller.SupportHelper.RegionEntry Create() => new Aura2.EntityFiller.SupportHelper.RegionEntry();
 }
 
 internal static partial class SingletonHolder0717
@@ -498,9 +509,10 @@ internal static partial class SingletonHolder0737
     public static dynamic GetLowerNode(params object[] args) => throw HiddenMember.Of("SingletonHolder0737.GetLowerNode");
 }
 
+/// <summary>Its callers keep the result as a new KeyedRegionGroup and fill it: a new, empty KeyedRegionGroup.</summary>
 internal static partial class SingletonHolder0747
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0747.Create");
+    public static Aura2.EntityFiller.SupportHelper.KeyedRegionGroup Create() => new Aura2.EntityFiller.SupportHelper.KeyedRegionGroup();
 }
 
 internal static partial class SingletonHolder0757
@@ -518,14 +530,16 @@ internal static partial class SingletonHolder0777
     public static dynamic SetEntries(params object[] args) => throw HiddenMember.Of("SingletonHolder0777.SetEntries");
 }
 
+/// <summary>BuildRegion caches each cell's node in it and reads it back: FillRegion.KeyedAreaMap, its only cell-to-node map.</summary>
 internal static partial class SingletonHolder0787
 {
-    public static dynamic GetNodes(params object[] args) => throw HiddenMember.Of("SingletonHolder0787.GetNodes");
+    public static System.Collections.Generic.Dictionary<Aura2.EntityFiller.SupportHelper.Cell2, Aura2.EntityFiller.SupportHelper.FillNode> GetNodes(Aura2.EntityFiller.SupportHelper.FillRegion region) => region.KeyedAreaMap;
 }
 
+/// <summary>BuildRegion remembers in it the "cells that failed before" and rejects them: FillRegion.ExcludedKeys (the other cell set is SupportKeys).</summary>
 internal static partial class SingletonHolder0797
 {
-    public static dynamic GetRejected(params object[] args) => throw HiddenMember.Of("SingletonHolder0797.GetRejected");
+    public static System.Collections.Generic.HashSet<Aura2.EntityFiller.SupportHelper.Cell2> GetRejected(Aura2.EntityFiller.SupportHelper.FillRegion region) => region.ExcludedKeys;
 }
 
 internal static partial class SingletonHolder0807
@@ -563,9 +577,10 @@ internal static partial class SingletonHolder0867
     public static dynamic GetHoles(params object[] args) => throw HiddenMember.Of("SingletonHolder0867.GetHoles");
 }
 
+/// <summary>Its callers keep the result as a new FillNode and fill it: a new, empty FillNode.</summary>
 internal static partial class SingletonHolder0877
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0877.Create");
+    public static Aura2.EntityFiller.SupportHelper.FillNode Create() => new Aura2.EntityFiller.SupportHelper.FillNode();
 }
 
 internal static partial class SingletonHolder0887
@@ -583,24 +598,28 @@ internal static partial class SingletonHolder0907
     public static dynamic SetHoles(params object[] args) => throw HiddenMember.Of("SingletonHolder0907.SetHoles");
 }
 
+/// <summary>BuildParts and CollectFlaggedIds loop over a route's RegionEntry list with it: KeyedRegionGroup.Regions, its only entry list.</summary>
 internal static partial class SingletonHolder0917
 {
-    public static dynamic GetEntries(params object[] args) => throw HiddenMember.Of("SingletonHolder0917.GetEntries");
+    public static System.Collections.Generic.List<Aura2.EntityFiller.SupportHelper.RegionEntry> GetEntries(Aura2.EntityFiller.SupportHelper.KeyedRegionGroup group) => group.Regions;
 }
 
+/// <summary>BuildParts indexes the per-layer node maps with an entry's layer: RegionEntry.Index, the layer the node "came from".</summary>
 internal static partial class SingletonHolder0927
 {
-    public static dynamic GetLayer(params object[] args) => throw HiddenMember.Of("SingletonHolder0927.GetLayer");
+    public static int GetLayer(Aura2.EntityFiller.SupportHelper.RegionEntry entry) => entry.Index;
 }
 
+/// <summary>BuildParts stores and reads an entry's FillNode with it: RegionEntry.Region, its only node.</summary>
 internal static partial class SingletonHolder0937
 {
-    public static dynamic GetNode(params object[] args) => throw HiddenMember.Of("SingletonHolder0937.GetNode");
+    public static Aura2.EntityFiller.SupportHelper.FillNode GetNode(Aura2.EntityFiller.SupportHelper.RegionEntry entry) => entry.Region;
 }
 
+/// <summary>BuildParts keys a node by its cell: FillNode.Key, its only Cell2.</summary>
 internal static partial class SingletonHolder0947
 {
-    public static dynamic GetCell(params object[] args) => throw HiddenMember.Of("SingletonHolder0947.GetCell");
+    public static Aura2.EntityFiller.SupportHelper.Cell2 GetCell(Aura2.EntityFiller.SupportHelper.FillNode node) => node.Key;
 }
 
 internal static partial class SingletonHolder0957
@@ -618,9 +637,10 @@ internal static partial class SingletonHolder0977
     public static dynamic IsEmpty(params object[] args) => throw HiddenMember.Of("SingletonHolder0977.IsEmpty");
 }
 
+/// <summary>Its callers keep the result as a new PairedAreaLayers and fill it: a new, empty PairedAreaLayers.</summary>
 internal static partial class SingletonHolder0987
 {
-    public static dynamic Create(params object[] args) => throw HiddenMember.Of("SingletonHolder0987.Create");
+    public static Aura2.EntityFiller.SupportHelper.PairedAreaLayers Create() => new Aura2.EntityFiller.SupportHelper.PairedAreaLayers();
 }
 
 internal static partial class SingletonHolder0997
@@ -643,9 +663,10 @@ internal static partial class SingletonHolder1027
     public static dynamic GetUnion(params object[] args) => throw HiddenMember.Of("SingletonHolder1027.GetUnion");
 }
 
+/// <summary>CollectFlaggedIds looks a route's contact slice up by it in an int-keyed map and collects it as a flagged id: KeyedRegionGroup.Index, its only int.</summary>
 internal static partial class SingletonHolder1037
 {
-    public static dynamic GetId(params object[] args) => throw HiddenMember.Of("SingletonHolder1037.GetId");
+    public static int GetId(Aura2.EntityFiller.SupportHelper.KeyedRegionGroup group) => group.Index;
 }
 
 internal static partial class SingletonHolder1307
@@ -658,9 +679,10 @@ internal static partial class SingletonHolder1337
     public static dynamic cvgs(params object[] args) => throw HiddenMember.Of("SingletonHolder1337.cvgs");
 }
 
+/// <summary>SegmentGraph.SegmentLength returns it and the fibre and support callers keep it in long lengths: the segment's length in whole microns.</summary>
 internal static partial class SingletonHolder1345
 {
-    public static dynamic bygd(params object[] args) => throw HiddenMember.Of("SingletonHolder1345.bygd");
+    public static long bygd(Aura2.Aura.Engine.Util.GeometryBasics.Segment segment) => segment.GetLength();
 }
 
 internal static partial class SingletonHolder1347
@@ -770,12 +792,18 @@ internal static partial class SingletonHolder1927
     public static dynamic GetFlag(params object[] args) => throw HiddenMember.Of("SingletonHolder1927.GetFlag");
 }
 
+/// <summary>
+/// Union: its caller skips it "for small results, where there is nothing to merge"; Merge: "a
+/// single region is not passed through Merge". Both take one set of islands: their union
+/// (WallClipperD.UnionLegacy). FinalizeLayers and Invoke show nothing more and throw.
+/// </summary>
 internal static partial class SingletonHolder1957
 {
     public static dynamic FinalizeLayers(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.FinalizeLayers");
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Invoke");
-    public static dynamic Merge(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Merge");
-    public static dynamic Union(params object[] args) => throw HiddenMember.Of("SingletonHolder1957.Union");
+    public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> Merge(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> islands) => Union(islands);
+    public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> Union(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> islands) =>
+        Aura2.Aura.Engine.Util.GeometryBasics.WallClipperD.UnionLegacy(islands);
 }
 
 internal static partial class SingletonHolder1987
@@ -809,10 +837,15 @@ internal static partial class SingletonHolder2077
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2077.Invoke");
 }
 
+/// <summary>
+/// The rest of SingletonHolder2087 (SupportHelper.46.Members.cs: MmToScaled, ToScaled ...). Invoke:
+/// SnapToGrid keeps it as the "scaledValue" of a value and of its 0.1 mm step; cvmm: a spacing read
+/// from the tree config, as 39-Aura2.EntityFiller.cs does with ToScaled. Both are MmToScaled.
+/// </summary>
 internal static partial class SingletonHolder2087
 {
-    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.Invoke");
-    public static dynamic cvmm(params object[] args) => throw HiddenMember.Of("SingletonHolder2087.cvmm");
+    public static long Invoke(double valueMM) => MmToScaled(valueMM);
+    public static long cvmm(double valueMM) => MmToScaled(valueMM);
 }
 
 internal static partial class SingletonHolder2137
@@ -820,11 +853,12 @@ internal static partial class SingletonHolder2137
     public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2137.Invoke");
 }
 
+/// <summary>Its callers test a path set for 0 paths and keep "how many obstacle paths were generated": the number of paths.</summary>
 internal static partial class SingletonHolder2167
 {
-    public static dynamic Count(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.Count");
-    public static dynamic GetCount(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.GetCount");
-    public static dynamic cvnc(params object[] args) => throw HiddenMember.Of("SingletonHolder2167.cvnc");
+    public static int Count(Aura2.EntityFiller.TreeGeometry.PathsD paths) => paths.Count;
+    public static int GetCount(Aura2.EntityFiller.TreeGeometry.PathsD paths) => paths.Count;
+    public static int cvnc(Aura2.EntityFiller.TreeGeometry.PathsD paths) => paths.Count;
 }
 
 internal static partial class SingletonHolder2177
@@ -849,12 +883,14 @@ internal static partial class SingletonHolder2257
     public static dynamic IsEnabled(params object[] args) => throw HiddenMember.Of("SingletonHolder2257.IsEnabled");
 }
 
+/// <summary>Every caller hands it a set of islands (List&lt;List&lt;List&lt;ScaledPoint&gt;&gt;&gt;, or new[] { island }) and keeps a tree PathsD: TreeGeometryConversion.FromIslands.</summary>
 internal static partial class SingletonHolder2277
 {
-    public static dynamic FromNestedList(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.FromNestedList");
-    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.Invoke");
-    public static dynamic ToPathsD(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.ToPathsD");
-    public static dynamic cvny(params object[] args) => throw HiddenMember.Of("SingletonHolder2277.cvny");
+    public static Aura2.EntityFiller.TreeGeometry.PathsD FromNestedList(System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Aura2.Geometry.ScaledPoint>>> islands) =>
+        Aura2.EntityFiller.TreeGeometry.TreeGeometryConversion.FromIslands(islands);
+    public static Aura2.EntityFiller.TreeGeometry.PathsD Invoke(System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Aura2.Geometry.ScaledPoint>>> islands) => FromNestedList(islands);
+    public static Aura2.EntityFiller.TreeGeometry.PathsD ToPathsD(System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Aura2.Geometry.ScaledPoint>>> islands) => FromNestedList(islands);
+    public static Aura2.EntityFiller.TreeGeometry.PathsD cvny(System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Aura2.Geometry.ScaledPoint>>> islands) => FromNestedList(islands);
 }
 
 internal static partial class SingletonHolder2317
@@ -958,9 +994,10 @@ internal static partial class SingletonHolder3567
     public static dynamic cvxw(params object[] args) => throw HiddenMember.Of("SingletonHolder3567.cvxw");
 }
 
+/// <summary>Its caller stops if detection "finds nothing" and takes the highest overhang layer from it: the result's OverhangRegions.</summary>
 internal static partial class SingletonHolder3727
 {
-    public static dynamic GetOverhangs(params object[] args) => throw HiddenMember.Of("SingletonHolder3727.GetOverhangs");
+    public static System.Collections.Generic.List<Aura2.EntityFiller.OverhangRegion> GetOverhangs(Aura2.EntityFiller.SupportHelper.OverhangDetectionResult result) => result.OverhangRegions;
 }
 
 internal static partial class SingletonHolder3847
@@ -979,9 +1016,10 @@ internal static partial class SingletonHolder3897
     public static dynamic cwak(params object[] args) => throw HiddenMember.Of("SingletonHolder3897.cwak");
 }
 
+/// <summary>SmoothNodes "reads from one copy and writes to another": a copy of the path.</summary>
 internal static partial class SingletonHolder3937
 {
-    public static dynamic CopyPath(params object[] args) => throw HiddenMember.Of("SingletonHolder3937.CopyPath");
+    public static Aura2.EntityFiller.TreeGeometry.PathD CopyPath(Aura2.EntityFiller.TreeGeometry.PathD path) => new Aura2.EntityFiller.TreeGeometry.PathD(path);
 }
 
 internal static partial class SingletonHolder3977
@@ -1004,9 +1042,10 @@ internal static partial class SingletonHolder4197
     public static dynamic cwcs(params object[] args) => throw HiddenMember.Of("SingletonHolder4197.cwcs");
 }
 
+/// <summary>IsValidPolygon takes its absolute value as a polygon's area in square scaled units (a 2 by 2 square gives 4).</summary>
 internal static partial class SingletonHolder4235
 {
-    public static dynamic Area(params object[] args) => throw HiddenMember.Of("SingletonHolder4235.Area");
+    public static double Area(System.Collections.Generic.List<Aura2.Geometry.ScaledPoint> polygon) => Aura2.Aura.Engine.Util.GeometryBasics.WallClipperD.Area(polygon);
 }
 
 internal static partial class SingletonHolder4265
@@ -1091,14 +1130,18 @@ internal static partial class SingletonHolder4427
     public static dynamic GetValue(params object[] args) => throw HiddenMember.Of("SingletonHolder4427.GetValue");
 }
 
+/// <summary>Its callers keep the result as the node's position (a probe node copies it as its position): SupportNode.Position.</summary>
 internal static partial class SingletonHolder5466
 {
-    public static dynamic GetPosition(params object[] args) => throw HiddenMember.Of("SingletonHolder5466.GetPosition");
-    public static dynamic Invoke(params object[] args) => throw HiddenMember.Of("SingletonHolder5466.Invoke");
+    public static Aura2.EntityFiller.SupportHelper.Point2D GetPosition(Aura2.EntityFiller.SupportHelper.SupportNode node) => node.Position;
+    public static Aura2.EntityFiller.SupportHelper.Point2D Invoke(Aura2.EntityFiller.SupportHelper.SupportNode node) => node.Position;
 }
 
 internal static partial class SingletonHolder5622
 {
     public static dynamic CollectNodes(params object[] args) => throw HiddenMember.Of("SingletonHolder5622.CollectNodes");
-    public static dynamic Copy(params object[] args) => throw HiddenMember.Of("SingletonHolder5622.Copy");
+
+    /// <summary>Its callers store the result as a layer's own islands: a copy that shares no list with its source (PolygonHelper.Clone, as MicroLayerBase's SingletonHolder5622.Copy).</summary>
+    public static System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> Copy(System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<Aura2.Geometry.ScaledPoint>>> islands) =>
+        Aura2.Aura.Engine.Util.GeometryBasics.PolygonHelper.Clone(islands);
 }
