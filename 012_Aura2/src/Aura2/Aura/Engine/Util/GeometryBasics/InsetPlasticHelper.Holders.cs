@@ -158,11 +158,13 @@ internal static class Holder1972
 internal static partial class Holder1952
 {
     /// <summary>
-    /// The subject islands minus the clip islands (the callers take the result as what is left
-    /// uncovered). The distance and the two flags are passed as 0, true, true and have no effect.
+    /// The subject islands minus the clip islands (the inset callers take the result as what is left
+    /// uncovered, passing 0, true, true); what another distance or flag does nothing shows.
     /// </summary>
     public static List<List<List<ScaledPoint>>> ApplyBooleanArea(List<List<List<ScaledPoint>>> subject, List<List<List<ScaledPoint>>> clip, int distance, bool first, bool second) =>
-        InsetGeometry.Boolean(ClipType.Difference, InsetGeometry.ToPaths(subject), InsetGeometry.ToPaths(clip));
+        distance == 0 && first && second
+            ? InsetGeometry.Boolean(ClipType.Difference, InsetGeometry.ToPaths(subject), InsetGeometry.ToPaths(clip))
+            : throw HiddenMember.Of("Holder1952.ApplyBooleanArea");
 }
 
 internal static class Holder1532
