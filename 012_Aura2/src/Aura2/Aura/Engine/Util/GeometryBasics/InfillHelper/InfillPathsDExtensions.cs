@@ -56,7 +56,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 
     internal static class ValueConversion
     {
-        public static double UmToMm(double valueUM) => valueUM / 1000.0;
+        public static double UmToMm(double valueUM) => Aura2.Aura.Util.Extensions.UnitConversion.UMToMM(valueUM);
     }
 
     public partial class InfillHelperPlastic
