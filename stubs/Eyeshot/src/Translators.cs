@@ -136,8 +136,8 @@ public class ReadSTL : FileReader
 }
 
 /// <summary>
-/// Reads the vertices and faces of a Wavefront OBJ file into one mesh; polygons are split into
-/// triangles around their first corner.
+/// Reads the vertices and faces of a Wavefront OBJ file, one mesh per object or group (`o`, `g`)
+/// holding the vertices its faces use; polygons are split into triangles around their first corner.
 /// </summary>
 public class ReadOBJ : FileReader
 {
@@ -148,7 +148,7 @@ public class ReadOBJ : FileReader
     public override void DoWork()
     {
         var vertices = new List<Point3D>();
-        var triangles = new List<int>();
+        var groups = new List<List<int>> { new() };
         var lines = File.ReadAllLines(FileName);
         for (int i = 0; i < lines.Length; i++)
         {
@@ -156,6 +156,10 @@ public class ReadOBJ : FileReader
             if (words.Length >= 4 && words[0] == "v")
             {
                 vertices.Add(new Point3D(ParseNumber(words[1]), ParseNumber(words[2]), ParseNumber(words[3])));
+            }
+            else if (words.Length >= 1 && (words[0] == "o" || words[0] == "g") && groups[^1].Count > 0)
+            {
+                groups.Add([]);
             }
             else if (words.Length >= 4 && words[0] == "f")
             {
@@ -168,19 +172,24 @@ public class ReadOBJ : FileReader
                 }).ToArray();
                 for (int c = 1; c + 1 < corners.Length; c++)
                 {
-                    triangles.AddRange([corners[0], corners[c], corners[c + 1]]);
+                    groups[^1].AddRange([corners[0], corners[c], corners[c + 1]]);
                 }
             }
 
             ReportProgress((int)(100L * i / lines.Length));
         }
 
-        if (triangles.Any(index => index < 0 || index >= vertices.Count))
+        if (groups.SelectMany(triangles => triangles).Any(index => index < 0 || index >= vertices.Count))
         {
             throw new InvalidDataException($"A face of {FileName} names a vertex that does not exist.");
         }
 
-        Entities = triangles.Count > 0 ? [new Mesh(vertices.ToArray(), triangles.ToArray())] : [];
+        Entities = groups.Where(triangles => triangles.Count > 0).Select(triangles =>
+        {
+            var used = triangles.Distinct().ToList();
+            var local = used.Select((vertex, index) => (vertex, index)).ToDictionary(pair => pair.vertex, pair => pair.index);
+            return (Entity)new Mesh(used.Select(vertex => vertices[vertex]).ToArray(), triangles.Select(vertex => local[vertex]).ToArray());
+        }).ToArray();
         ReportProgress(100);
     }
 }

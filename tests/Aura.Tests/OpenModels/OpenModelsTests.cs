@@ -31,7 +31,7 @@ public class OpenModelsTests(HostFixture host)
     [Fact]
     public async Task Stl_ascii_and_binary_and_obj_come_back_as_geometry_with_their_triangles()
     {
-        // A tetrahedron (4 facets) in ASCII, two facets in binary, a quad and a triangle in OBJ.
+        // A tetrahedron (4 facets) in ASCII, two facets in binary, three objects in OBJ: a quad, a triangle, a triangle.
         var ascii = new StringBuilder("solid tetra\n");
         foreach (var facet in new[] { "0 0 0|1 0 0|0 1 0", "0 0 0|0 0 1|1 0 0", "0 0 0|0 1 0|0 0 1", "1 0 0|0 0 1|0 1 0" })
         {
@@ -55,14 +55,11 @@ public class OpenModelsTests(HostFixture host)
 
         var result = await OpenModels(WriteFile("tetra.stl", Encoding.ASCII.GetBytes(ascii.ToString())),
             WriteFile("two.stl", binary.ToArray()),
-            WriteFile("quad.obj", Encoding.ASCII.GetBytes("v 0 0 0\nv 1 0 0\nv 1 1 0\nv 0 1 0\nf 1/1 2/1 3/1 4/1\nf -4 -2 -1\n")));
+            WriteFile("three.obj", Encoding.ASCII.GetBytes("v 0 0 0\nv 1 0 0\nv 1 1 0\nv 0 1 0\no quad\nf 1/1 2/1 3/1 4/1\no tri\ng side\nf -4 -2 -1\ng other\nf 1 2 4\n")));
 
         Assert.True(result.GetProperty("success").GetBoolean());
         var data = result.GetProperty("data");
-        Assert.Equal(3, data.GetArrayLength());
-        Assert.Equal(4, TriangleCount(data[0]));
-        Assert.Equal(2, TriangleCount(data[1]));
-        Assert.Equal(3, TriangleCount(data[2]));
+        Assert.Equal([4, 2, 2, 1, 1], data.EnumerateArray().Select(TriangleCount));
     }
 
     [Fact]

@@ -121,6 +121,30 @@ public class SettingsJobTests(HostFixture host) : SettingsApi(host)
         Assert.Equal("Renamed", (await Read($"{controller}/read-all-{all}", id)).GetProperty("name").GetString());
     }
 
+    [Fact]
+    public async Task A_fan_index_of_an_extruder_c_is_updated_and_committed()
+    {
+        var id = Guid.Parse("00000000-0000-0000-0000-000000000003");
+        await EnsureDefaults();
+        await Post("ExtruderC/update-extruder-c-fan-index", new { Id = Id(id), Value = 2 });
+        await Post("ExtruderC/commit-extruder-c-fan-index", new { Id = Id(id) });
+        Assert.Equal(2, (await Read("ExtruderC/read-all-extruders-c", id)).GetProperty("fanIndex").GetInt32());
+    }
+
+    [Fact]
+    public async Task A_printer_with_a_slot_is_exported_and_imported_back_and_as_AP()
+    {
+        var printer = Guid.Parse("00000000-0000-0000-0000-000000000001");
+        await EnsureDefaults();
+        var slots = (await ReadAll("Slot/read-all-slots")).Where(a => a.GetProperty("printerId").GetGuid() == printer).ToArray();
+        var export = await Post("Printer/export-printer", new { ExportPath = _folder, Printer = await Read("Printer/read-all-printers", printer),
+            Slots = slots, ExtruderPs = Array.Empty<object>(), ExtruderCs = Array.Empty<object>(), SettingSets = Array.Empty<object>(), SlotExtruderMaterials = Array.Empty<object>() });
+        var file = export.GetProperty("response").GetProperty("filePath").GetString();
+        var imported = await Post("Printer/import-printer", new { CompanyId = _company, UserId = _user, FilePath = file, Overwrite = false });
+        Assert.Equal(slots.Length, imported.GetProperty("response").GetProperty("slots").GetArrayLength());
+        await Post("Printer/import-printer-ap", new { CompanyId = Guid.NewGuid(), UserId = _user, FilePath = file });
+    }
+
     [Theory]
     [InlineData("speedy")]
     [InlineData("reinforced")]

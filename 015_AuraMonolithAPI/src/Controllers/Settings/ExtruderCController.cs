@@ -161,6 +161,11 @@ public class ExtruderCController : ControllerBase {
         return Ok(response);
     }
 
+    public async Task<IActionResult> CommitExtruderCFanIndex(RequestCommitSettings request) {
+        var response = await _mediator!.Send(new RequestsCommitExtruderC.RequestCommitExtruderCFanIndex(request.Id));
+        return Ok(response);
+    }
+
     public async Task<IActionResult> CommitExtruderCCutCode(RequestCommitSettings request) {
         var response = await _mediator!.Send(new RequestsCommitExtruderC.RequestCommitExtruderCCutCode(request.Id));
         return Ok(response);

@@ -19,10 +19,10 @@ public class RequestReadMaterialConsumptionPrinterStatByPrinterId
     /// <summary>
     /// Конструктор запроса на чтение информации о принтера
     /// </summary>
-    public RequestReadMaterialConsumptionPrinterStatByPrinterId(Guid companyId)
+    public RequestReadMaterialConsumptionPrinterStatByPrinterId(Guid printerId)
     {
         // The single constructor argument becomes PrinterId, the only way to set it. It has no
         // setter, so it stays fixed after construction.
-        PrinterId = companyId;
+        PrinterId = printerId;
     }
 }

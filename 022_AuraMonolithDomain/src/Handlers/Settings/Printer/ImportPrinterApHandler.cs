@@ -265,7 +265,6 @@ namespace Aura.Monolith.Domain.Handlers.Settings.Printer
             var printer = _printerPropertiesMapper.Map(printerDto);
 
             var slots = new List<Slot>();
-            var slotKey = 1;
             foreach (var slot in data.Slots)
             {
                 var mappedSlot = _slotMapper.Map(slot with
@@ -275,12 +274,6 @@ namespace Aura.Monolith.Domain.Handlers.Settings.Printer
                     ProjectId = null,
                     PrinterId = printerId
                 });
-                // Only slots without a positive key are numbered, counting up from 1 in file
-                // order. For example, keys 0, 5, 0 become 1, 5, 2.
-                if (mappedSlot.Key <= 0)
-                {
-                    mappedSlot.Key = slotKey++;
-                }
                 slots.Add(mappedSlot);
             }
 

@@ -184,7 +184,6 @@ public class ImportPrinterHandler : IRequestHandler<RequestImportPrinter, BaseRe
         var mapped = _printerPropertiesMapper.Map(printerDto);
 
         var slots = new List<Slot>();
-        var nextSlotKey = 1;
         foreach (var dto in data.Slots)
         {
             var newId = remapIds ? slotIdMap[dto.Id] : dto.Id;
@@ -195,10 +194,6 @@ public class ImportPrinterHandler : IRequestHandler<RequestImportPrinter, BaseRe
                 ProjectId = null,
                 PrinterId = printerId
             });
-            if (slot.Key <= 0)
-            {
-                slot.Key = nextSlotKey++;
-            }
             slots.Add(slot);
         }
 
