@@ -181,7 +181,7 @@ namespace Aura.Monolith.Domain.Services
             foreach (var settingsSet in settingsSets.Where(a => a.PrinterId != null))
                 selectedAuraPrinterIds.Add(settingsSet.PrinterId!.Value);
 
-            var allAuraPrinters = await sourceDb.Printers.ToListAsync();
+            var allAuraPrinters = await sourceDb.Printers.Include(a => a.ExtruderPs).Include(a => a.ExtruderCs).Include(a => a.Slots).ToListAsync();
             var importedAuraPrinters = allAuraPrinters;
             if (selectedAuraPrinterIds.Any())
                 importedAuraPrinters = allAuraPrinters.Where(a => selectedAuraPrinterIds.Contains(a.Id)).ToList();
@@ -202,7 +202,10 @@ namespace Aura.Monolith.Domain.Services
                     userId,
                     projectId,
                     importedPrinter,
-                    existingApprovedPrinterProperties);
+                    existingApprovedPrinterProperties,
+                    auraSlotExtruderMaterials,
+                    settingsSets.Where(a => a.Id != importedSettingsSet.Id).Prepend(importedSettingsSet),
+                    plasticIdMap.Concat(compositeIdMap));
                 printerIdMap[importedPrinter.Id] = printer.Id;
                 importedPrinters.Add(printer);
             }
@@ -410,6 +413,10 @@ namespace Aura.Monolith.Domain.Services
             project.SlotExtruderMaterials = project.Slots.SelectMany(a => a.SlotExtruderMaterials).Select(MapImportedSlotExtruderMaterialForProjectData).ToList();
             project.SettingSets = project.Printers.SelectMany(a => a.SettingSets).Select(p =>
             {
+                // Each set names the project's copy of its profile and the group made for its
+                // printer's type.
+                p.ProfileId = p.ProfileId != null && profileIdMap.TryGetValue(p.ProfileId.Value, out var profileId) ? profileId : p.ProfileId;
+                p.ProfileGroupId = instantiatedProfileGroupIdByPrinterType[project.Printers.First(a => a.Id == p.PrinterId).Type];
                 return p;
             }).ToList();
             // Ids with no mapping are passed through unchanged.

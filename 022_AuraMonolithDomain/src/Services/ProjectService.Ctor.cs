@@ -108,16 +108,35 @@ namespace Aura.Monolith.Domain.Services
         }
 
         /// <summary>
-        /// The same for a printer, with its extruders, slots and settings sets.
+        /// The same for a printer, with its extruders, slots (holding the file's slot materials of
+        /// each) and settings sets, each under a new id too; the ids these rows name one another by
+        /// follow, and so do the plastic and composite ids (materialIds: file id to project copy id).
         /// </summary>
         private static Task<PrinterProperties> MapImportedPrinterAsTemp(Guid companyId, Guid userId, Guid projectId, Models.Entities.Printer importedPrinter,
-            IReadOnlyDictionary<Guid, PrinterProperties> existingApprovedPrinterProperties)
+            IReadOnlyDictionary<Guid, PrinterProperties> existingApprovedPrinterProperties, IEnumerable<SlotExtruderMaterial> importedSems,
+            IEnumerable<SettingsSet> importedSettingsSets, IEnumerable<KeyValuePair<Guid, Guid>> materialIds)
         {
             var printer = PrinterProperties.FromAuraModel(new ScopedId(Guid.NewGuid(), companyId, userId, projectId), importedPrinter, false);
             if (existingApprovedPrinterProperties.TryGetValue(importedPrinter.Id, out var template))
                 printer.OriginalApTemplateId = template.Id;
             printer.SourceType = PrinterProperties.PrinterPropertiesSourceType.TempProjectCache;
             printer.SourceProjectId = projectId;
+
+            var ids = new Dictionary<Guid, Guid>(materialIds);
+            ScopedId NewId(Guid id) => new(ids[id] = Guid.NewGuid(), companyId, userId, projectId);
+            Guid? Mapped(Guid? id) => id != null && ids.TryGetValue(id.Value, out var mapped) ? mapped : id;
+            printer.ExtruderPs = importedPrinter.ExtruderPs.Select(a => ExtruderP.FromAuraModel(NewId(a.Id), a, printer.Key, printer.Id)).ToList();
+            printer.ExtruderCs = importedPrinter.ExtruderCs.Select(a => ExtruderC.FromAuraModel(NewId(a.Id), a, printer.Key, printer.Id)).ToList();
+            printer.Slots = importedPrinter.Slots.Select(a =>
+            {
+                var slot = Slot.FromAuraModel(NewId(a.Id), a, printer.Key, printer.Id);
+                slot.SlotExtruderMaterials = importedSems.Where(s => s.SlotId == a.Id).Select(s => SlotExtruderMaterialEntity.Create(NewId(s.Id),
+                    Mapped(s.PlasticId), Mapped(s.CompositeId), Mapped(s.ExtruderCId), Mapped(s.ExtruderPId), slot.Id, printer.Id, slot.Key)).ToList();
+                return slot;
+            }).ToList();
+            printer.SettingSets = importedSettingsSets.Where(a => a.PrinterId == importedPrinter.Id).Select(a => SettingSet.Create(NewId(a.Id), printer.Id,
+                printer.Key, a.ProfileId, a.ProfileGroupId, Mapped(a.Inset0SemId), Mapped(a.InsetXpSemId), Mapped(a.InfillPSemId), Mapped(a.InfillPCellularSemId),
+                Mapped(a.SupportSemId), Mapped(a.SupportInterfaceSemId), Mapped(a.BrimSemId), Mapped(a.SkirtSemId), Mapped(a.InsetXfSemId), Mapped(a.InfillFSemId))).ToList();
             return Task.FromResult(printer);
         }
 

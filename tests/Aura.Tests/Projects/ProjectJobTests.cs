@@ -72,18 +72,19 @@ public class ProjectJobTests(HostFixture host)
         return json.GetProperty("response").GetProperty("path").GetString()!;
     }
 
-    /// <summary>Gives a new project the uploaded cube as its one part, then saves it.</summary>
-    internal static async Task<(Guid Id, string PartPath)> SaveWithCube(HttpClient client, Guid company, Guid user, Guid part)
+    /// <summary>Gives a new project the uploaded cube as each of its parts, then saves it.</summary>
+    internal static async Task<(Guid Id, string PartPath)> SaveWithCube(HttpClient client, Guid company, Guid user, params Guid[] parts)
     {
         var id = (await CreateProject(client, company, user)).GetProperty("projectId").GetGuid();
-        var path = await UploadCube(client, company, user, id, part, CubeModel());
+        var paths = new List<string>();
+        foreach (var part in parts) paths.Add(await UploadCube(client, company, user, id, part, CubeModel()));
         await Post(client, "update-project-parts", new
         {
-            ProjectId = id, Parts = new[] { new { Id = part, Name = "Cube", Type = "STL", Model = path, LayupRules = Array.Empty<object>(),
-                MaskParts = Array.Empty<object>(), MarkerDatas = Array.Empty<object>(), IsEnabled = true, IsLayupsEnabled = false, IsMasksEnabled = false } }
+            ProjectId = id, Parts = parts.Select((part, i) => new { Id = part, Name = "Cube", Type = "STL", Model = paths[i], LayupRules = Array.Empty<object>(),
+                MaskParts = Array.Empty<object>(), MarkerDatas = Array.Empty<object>(), IsEnabled = true, IsLayupsEnabled = false, IsMasksEnabled = false })
         });
         await Post(client, "save-project", new { ProjectId = id, ProjectName = "Cube", UserId = user, CompanyId = company });
-        return (id, path);
+        return (id, paths[0]);
     }
 
     private Task<JsonElement> CreateProject() => CreateProject(_client, _company, _user);
@@ -153,9 +154,23 @@ public class ProjectJobTests(HostFixture host)
     }
 
     [Fact]
-    public async Task A_project_exported_to_auprojx_imports_as_a_new_project_with_its_part()
+    public async Task A_project_exported_to_auprojx_imports_as_a_new_project_with_its_parts_printer_and_materials()
     {
-        var id = await SaveWithCube();
+        // Two parts; beside the slot's material a second one on the C extruder, which the settings
+        // set's fibre fields name.
+        var second = Guid.NewGuid();
+        var (id, _) = await SaveWithCube(_client, _company, _user, _part, second);
+        var original = (await Post("open-project", new { Id = id, UserId = _user, CompanyId = _company })).GetProperty("response");
+        var data = JsonNode.Parse(original.GetProperty("projectData").GetRawText())!;
+        var fibre = data["slotExtruderMaterials"]![0]!.DeepClone();
+        fibre["id"] = Guid.NewGuid();
+        fibre["extruderCId"] = original.GetProperty("projectSettings").GetProperty("extruderCs")[0].GetProperty("id").GetGuid();
+        fibre["extruderPId"] = fibre["plasticId"] = null;
+        data["slotExtruderMaterials"]!.AsArray().Add(fibre);
+        data["settingsSet"]!["insetXFSemId"] = fibre["id"]!.DeepClone();
+        data["settingsSet"]!["infillFSemId"] = fibre["id"]!.DeepClone();
+        await Post("update-project-sems", new { ProjectId = id, CompanyId = _company, UserId = _user, SlotExtruderMaterials = data["slotExtruderMaterials"] });
+        await Post("update-project-settings-set", new { ProjectId = id, CompanyId = _company, UserId = _user, SettingsSet = data["settingsSet"] });
         var file = Path.Combine(host.DataFolder, id + ".auprojx");
         await Post("export-project", new { UserId = _user, CompanyId = _company, Id = id, ProjctUrl = file });
 
@@ -179,8 +194,39 @@ public class ProjectJobTests(HostFixture host)
         var imported = (await Check("import-project", await _client.PostAsync("api/Project/import-project", form))).GetProperty("response");
         Assert.NotEqual(id, imported.GetProperty("projectId").GetGuid());
         Assert.Equal("Cube", imported.GetProperty("projectName").GetString());
-        Assert.Equal(_part, Assert.Single(imported.GetProperty("projectData").GetProperty("parts").EnumerateArray()).GetProperty("id").GetGuid());
-        Assert.Equal("Template", Assert.Single(imported.GetProperty("projectSettings").GetProperty("profileGroups").EnumerateArray()).GetProperty("name").GetString());
+        Assert.Equal(new[] { _part, second }.Order(), imported.GetProperty("projectData").GetProperty("parts").EnumerateArray().Select(a => a.GetProperty("id").GetGuid()).Order());
+        var settings = imported.GetProperty("projectSettings");
+        var template = Assert.Single(settings.GetProperty("profileGroups").EnumerateArray());
+        Assert.Equal("Template", template.GetProperty("name").GetString());
+
+        // The printer's extruders and slot come back with their values, on the imported printer.
+        JsonElement One(string list) => Assert.Single(settings.GetProperty(list).EnumerateArray());
+        Guid Id(JsonElement row, string key = "id") => row.GetProperty(key).GetGuid();
+        static string Values(JsonElement row) => string.Join(",", row.EnumerateObject().Where(a => !a.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase)
+            && !a.Name.EndsWith("key", StringComparison.OrdinalIgnoreCase)).Select(a => a.ToString()));
+        var printer = Id(One("printers"));
+        foreach (var list in new[] { "extruderPs", "extruderCs", "slots" })
+        {
+            Assert.Equal(Values(original.GetProperty("projectSettings").GetProperty(list)[0]), Values(One(list)));
+            Assert.Equal(printer, Id(One(list), "printerId"));
+        }
+
+        // Both slot materials, in the slot, on the project's extruders and plastic; the settings set
+        // (the project's and the printer's) names them in the places the exported one did.
+        var sems = settings.GetProperty("slotExtruderMaterials").EnumerateArray().ToArray();
+        Assert.Equal(2, sems.Length);
+        Assert.All(sems, a => Assert.Equal(Id(One("slots")), Id(a, "slotId")));
+        var plastic = sems.Single(a => a.GetProperty("extruderPId").ValueKind != JsonValueKind.Null);
+        var composite = sems.Single(a => a.GetProperty("extruderCId").ValueKind != JsonValueKind.Null);
+        Assert.Equal((Id(One("extruderPs")), Id(One("plastics")), Id(One("extruderCs"))), (Id(plastic, "extruderPId"), Id(plastic, "plasticId"), Id(composite, "extruderCId")));
+        Assert.Equal(sems.Select(a => Id(a)).Order(), imported.GetProperty("projectData").GetProperty("slotExtruderMaterials").EnumerateArray().Select(a => Id(a)).Order());
+        var set = imported.GetProperty("projectData").GetProperty("settingsSet");
+        Assert.Equal((printer, Id(template)), (Id(set, "printerId"), Id(set, "profileGroupId")));
+        foreach (var field in set.EnumerateObject().Where(a => a.Name.EndsWith("SemId")))
+        {
+            Assert.Equal(Id(field.Name is "insetXFSemId" or "infillFSemId" ? composite : plastic), field.Value.GetGuid());
+            Assert.Equal(field.Value.GetGuid(), Id(One("settingSets"), field.Name));
+        }
     }
 
     [Fact]
