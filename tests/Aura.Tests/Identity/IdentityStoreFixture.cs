@@ -3,14 +3,17 @@ using Aura.Identity.Domain.Entities;
 using Aura.Identity.Infrastructure.Data;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Storage;
 using Npgsql;
 
 namespace Aura.Tests.Identity;
 
 /// <summary>
 /// The cloud fixture plus the identity store: a fresh PostgreSQL database (server from
-/// ConnectionStrings__IdentityDBConnect, else the local one) with its schema and one user whose
-/// reset code and login session have expired, and a signing key for the local sign-in.
+/// ConnectionStrings__IdentityDBConnect, else the local one) made from the shipped Identity.sql, with
+/// one user whose reset code and login session have expired, a signing key for the local sign-in,
+/// and the bus on the local RabbitMQ (run under flock /tmp/aura-bus.lock).
 /// </summary>
 public class IdentityStoreFixture : CloudFixture, IAsyncLifetime
 {
@@ -28,7 +31,8 @@ public class IdentityStoreFixture : CloudFixture, IAsyncLifetime
             Database = "aura_identity_" + Guid.NewGuid().ToString("N"),
         }.ConnectionString;
         using var db = Store();
-        db.Database.EnsureCreated();
+        db.GetService<IRelationalDatabaseCreator>().Create();
+        db.Database.ExecuteSqlRaw(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Identity.sql")));
         var company = new Company(Guid.NewGuid(), "expired", "", default, "", "", DateTime.UtcNow);
         db.Companies.Add(company);
         db.Users.Add(new User
@@ -52,6 +56,7 @@ public class IdentityStoreFixture : CloudFixture, IAsyncLifetime
     {
         base.ConfigureWebHost(builder);
         builder.UseSetting("ConnectionStrings:IdentityDBConnect", ConnectionString);
+        builder.UseSetting("MessageBusSettings:Host", "127.0.0.1");
         builder.UseSetting("AuthenticationSettings:KeySource", "ABSOLUTE_PATH");
         builder.UseSetting("AuthenticationSettings:PrivateKeyPath", _keyPath);
         builder.UseSetting("AuthenticationSettings:ExpirationSecondsToken", "3600");

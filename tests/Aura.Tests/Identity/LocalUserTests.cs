@@ -33,32 +33,43 @@ public class LocalUserTests(IdentityStoreFixture host)
         return reply.GetProperty("response").GetProperty("id").GetGuid();
     }
 
+    private string?[] LocalTokens()
+    {
+        using var scope = host.Services.CreateScope();
+        return scope.ServiceProvider.GetRequiredService<PrintingDbContext>().MonolithUsers.Select(a => a.Token).ToArray();
+    }
+
     [Fact]
-    public async Task Sign_up_log_in_and_log_out_open_and_end_a_login_session()
+    public async Task Sign_up_reaches_User_db_and_log_out_ends_the_signed_in_users_session()
     {
         var userId = await SignUp("gil@example.com");
-        // The local user mirrors the identity user, as the bus sync makes it.
-        using (var scope = host.Services.CreateScope())
+        // The user and its company reach User.db through the bus (UserCreated, CompanyCreated).
+        async Task<MonolithUser> Mirrored()
         {
-            var local = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
-            local.MonolithUsers.RemoveRange(local.MonolithUsers);
-            local.MonolithUsers.Add(new MonolithUser(userId, local.MonolithCompanies.First().Id, "gil@example.com"));
-            await local.SaveChangesAsync();
+            while (true)
+            {
+                using var scope = host.Services.CreateScope();
+                var user = await scope.ServiceProvider.GetRequiredService<PrintingDbContext>().MonolithUsers
+                    .Include(a => a.MonolithCompany).SingleOrDefaultAsync(a => a.Id == userId);
+                if (user != null) return user;
+                await Task.Delay(100);
+            }
         }
+        Assert.Equal("gil@example.com", (await Mirrored().WaitAsync(TimeSpan.FromSeconds(10))).MonolithCompany.Name);
 
         var login = await Post("login", new { email = "gil@example.com", password = "Pass-1word" });
         Assert.True(login.GetProperty("success").GetBoolean(), login.ToString());
         var token = login.GetProperty("response");
         Assert.Equal(3, token.GetProperty("token").GetString()!.Split('.').Length);
-        Assert.Equal(token.GetProperty("token").GetString(), host.LocalUser().Token);
+        Assert.Contains(token.GetProperty("token").GetString(), LocalTokens());
         var sessionId = token.GetProperty("loginSessionId").GetGuid();
         await using (var store = host.Store())
             Assert.True(await store.LoginSessions.AnyAsync(a => a.Id == sessionId && a.UserId == userId));
 
         Assert.True((await Post("logout", new { })).GetProperty("success").GetBoolean());
-        Assert.Null(host.LocalUser().Token);
+        Assert.All(LocalTokens(), Assert.Null);
         await using (var store = host.Store())
-            Assert.False(await store.LoginSessions.AnyAsync(a => a.Id == sessionId));
+            Assert.False(await store.LoginSessions.AnyAsync(a => a.UserId == userId));
 
         // The third-party route signs in the same way.
         var third = await Post("google-third-login", new { email = "gil@example.com", password = "Pass-1word" });

@@ -4,10 +4,10 @@ using System.Text.Json;
 namespace Aura.Tests.Identity;
 
 /// <summary>
-/// api/user/update-role-level on the local user.
+/// api/user/update-role-level on the local user, as the host runs with the identity store.
 /// </summary>
-[Collection("cloud")]
-public class RoleLevelTests(CloudFixture host)
+[Collection("identity-store")]
+public class RoleLevelTests(IdentityStoreFixture host)
 {
     [Fact]
     public async Task Role_level_of_a_local_user_is_updated_and_an_unknown_user_refused()

@@ -32,9 +32,11 @@ public class PrintingDbContext : DbContext
     builder.HasKey(a => a.Id);
 
     // Ids are stored as lowercase text, e.g. "3C79..." is written as "3c79..."; reading back uses
-    // Guid.Parse, so a row whose text is not a valid Guid throws on load.
+    // Guid.Parse, so a row whose text is not a valid Guid throws on load. Ids come from the identity
+    // store, never generated here: an update of the local user's empty Guid stays an update.
     builder.Property(a => a.Id)
-           .HasConversion(guid => guid.ToString().ToLower(), text => Guid.Parse(text));
+           .HasConversion(guid => guid.ToString().ToLower(), text => Guid.Parse(text))
+           .ValueGeneratedNever();
 
     // Every legacy user must reference a legacy company; that company's Id uses the same text
     // conversion.

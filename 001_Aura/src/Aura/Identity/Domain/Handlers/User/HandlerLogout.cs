@@ -5,7 +5,9 @@ using Aura.Identity.Domain.Repositories;
 using Aura.Identity.Domain.Services.Entities;
 using Aura.Monolith.API.Contract.Requests.User;
 using Aura.Util;
+using Aura.Util.Auth;
 using MediatR;
+using Microsoft.IdentityModel.JsonWebTokens;
 
 namespace Aura.Identity.Domain.Handlers.User;
 
@@ -25,9 +27,12 @@ public class HandlerLogout(IUserServiceM userService, ILoginSessionRepository lo
         }
         var localUser = result.Payload;
 
-        if (localUser.RefreshToken != null)
+        // The session is the signed-in user's, whom the token names (the local user holding it may be another).
+        var tokens = new JsonWebTokenHandler();
+        if (localUser.RefreshToken != null && tokens.CanReadToken(localUser.Token)
+            && tokens.ReadJsonWebToken(localUser.Token).TryGetPayloadValue<string>(TokenFields.User, out var userId))
         {
-            var session = await loginSessionRepository.ReadByRefreshTokenAsync(localUser.Id, localUser.RefreshToken,
+            var session = await loginSessionRepository.ReadByRefreshTokenAsync(Guid.Parse(userId), localUser.RefreshToken,
                 cancellationService.CancellationToken);
             if (session.IsOk())
             {
