@@ -19,6 +19,7 @@ public class StartupProjectCacheCleanerService : IHostedService
     private readonly IServiceScopeFactory _serviceScopeFactory;
     private readonly IServiceForScoped _serviceForScoped;
     private Task? _worker;
+    private CancellationTokenSource? _stopping;
 
     public StartupProjectCacheCleanerService(IServiceScopeFactory serviceScopeFactory, IServiceForScoped serviceForScoped)
     {
@@ -29,7 +30,9 @@ public class StartupProjectCacheCleanerService : IHostedService
 
     public Task StartAsync(CancellationToken cancellationToken)
     {
-        _worker = Task.Run(() => RunAsync(cancellationToken), cancellationToken);
+        // Cancelled by the stop as well as by an aborted start, so the retries end with the host.
+        _stopping = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+        _worker = Task.Run(() => RunAsync(_stopping.Token), cancellationToken);
         return Task.CompletedTask;
     }
 
@@ -38,6 +41,7 @@ public class StartupProjectCacheCleanerService : IHostedService
         if (_worker == null)
             return;
 
+        _stopping!.Cancel();
         await Task.WhenAny(_worker, Task.Delay(Timeout.Infinite, cancellationToken));
     }
 

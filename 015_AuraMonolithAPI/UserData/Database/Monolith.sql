@@ -645,3 +645,12 @@ CREATE INDEX "IX_UserStats_UserId" ON "UserStats" ("UserId");
 CREATE INDEX "IX_UserUnknownStats_CompanyId" ON "UserUnknownStats" ("CompanyId");
 INSERT INTO "PrinterModels" ("Id", "ExtruderDiameterM", "Name") VALUES ('3DD2CF48-5CAD-43B6-8F18-271AC2590300', 0.00175, 'Composer A4');
 INSERT INTO "PrinterModels" ("Id", "ExtruderDiameterM", "Name") VALUES ('7F1F71A5-7188-407E-B495-C4D133681D85', 0.00175, 'Composer A3');
+-- The local company and user the host signs every request in as (AddAuthenticationDummy: the empty Guid), with the
+-- stat rows the company and user created messages leave (CompanyStatServiceM, UserUnknownStatServiceM,
+-- TotalPrintTimeByWeekDayCompanyStatServiceM, UserStatServiceM).
+INSERT INTO "MonolithCompanies" ("Id", "Name") VALUES ('00000000-0000-0000-0000-000000000000', 'local');
+INSERT INTO "MonolithUsers" ("Id", "CompanyId", "Email", "FirstName", "SecondName", "RoleLevel") VALUES ('00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', 'local@example.com', 'Local', 'User', 1);
+INSERT INTO "CompanyStats" ("Id", "CompanyId", "JobCountWeek", "JobCountMonth", "JobCountYear", "JobCountWhole", "SourceCount", "PrintTimeWeekS", "PrintTimeMonthS", "PrintTimeYearS", "PrintTimeWholeS", "PlasticConsumedGr", "CompositeConsumedM", "WorkloadAvg", "UsersCount", "PrintersCount") VALUES ('F1C2FD40-024A-4335-A62F-189437C13365', '00000000-0000-0000-0000-000000000000', 0, 0, 0, 0, 0, 0, 0, 0, 0, 0.0, 0.0, 0.0, 1, 0);
+INSERT INTO "UserUnknownStats" ("Id", "CompanyId", "JobCountWeek", "JobCountMonth", "JobCountYear", "JobCountWhole", "PrintTimeWeekS", "PrintTimeMonthS", "PrintTimeYearS", "PrintTimeWholeS", "PlasticConsumedGr", "CompositeConsumedM") VALUES ('90714505-A3F7-46DD-ACCD-DFACF67069B4', '00000000-0000-0000-0000-000000000000', 0, 0, 0, 0, 0, 0, 0, 0, 0.0, 0.0);
+INSERT INTO "TotalPrintTimeByWeekDayCompanyStats" ("Id", "CompanyId", "MondayTimeS", "TuesdayTimeS", "WednesdayTimeS", "ThursdayTimeS", "FridayTimeS", "SaturdayTimeS", "SundayTimeS") VALUES ('C7462450-790D-41C2-A45D-FF7BA5732890', '00000000-0000-0000-0000-000000000000', 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO "UserStats" ("Id", "UserId", "CompanyId", "JobCountWeek", "JobCountMonth", "JobCountYear", "JobCountWhole", "SourceCount", "PrintTimeWeekS", "PrintTimeMonthS", "PrintTimeYearS", "PrintTimeWholeS", "PlasticConsumedGr", "CompositeConsumedM") VALUES ('FA28F8A8-F7E5-4464-A473-E1176071066F', '00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', 0, 0, 0, 0, 0, 0, 0, 0, 0, 0.0, 0.0);

@@ -99,6 +99,9 @@ public class ProjectController : ControllerBase
     [HttpPost("migrate-project-index")]
     public async Task<IActionResult> MigrateProjectIndex(MigrateProjectIndexRequest request) => Ok(await _mediator.Send(request));
 
+    [HttpPost("create-company-user")]
+    public async Task<IActionResult> CreateCompanyUser(CreateCompanyUserRequest request) => Ok(await _mediator.Send(request));
+
     [HttpPost("get-db-version")]
     public async Task<IActionResult> GetDbVersion() => Ok(await _mediator.Send(new GetDbVersionRequest()));
 

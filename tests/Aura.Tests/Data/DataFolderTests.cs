@@ -55,12 +55,8 @@ public class DataFolderTests : IDisposable
         AssertServes(identity);
         Assert.Equal(2, printing.PrinterModels.Count());
 
-        // A local user signs in before any cloud token exists.
-        var company = new Aura.Identity.Domain.Entities.MonolithCompany(Guid.NewGuid(), "local");
-        identity.MonolithCompanies.Add(company);
-        identity.MonolithUsers.Add(new Aura.Identity.Domain.Entities.MonolithUser(Guid.NewGuid(), company.Id, "local@example.com"));
-        identity.SaveChanges();
-        Assert.Null(identity.MonolithUsers.AsNoTracking().Single().Token);
+        // The local user the host signs every request in as ships before any cloud token exists.
+        Assert.Null(identity.MonolithUsers.AsNoTracking().Single(a => a.Id == Guid.Empty).Token);
     }
 
     [Fact]

@@ -11,8 +11,8 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Aura.Tests.Identity;
 
 /// <summary>
-/// The host plus the cloud account stand-in on a loopback port, with one local user in User.db
-/// (the user the cloud handlers store their tokens on).
+/// The host plus the cloud account stand-in on a loopback port; the cloud handlers store their tokens
+/// on the shipped local user.
 /// </summary>
 public class CloudFixture : HostFixture, IAsyncLifetime
 {
@@ -28,22 +28,6 @@ public class CloudFixture : HostFixture, IAsyncLifetime
             .Get<IServerAddressesFeature>()!.Addresses.First();
         Environment.SetEnvironmentVariable("CONNECT_SERVICE_URL", CloudUrl);
         await PointAtCloud(CloudUrl);
-
-        using var scope = Services.CreateScope();
-        var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
-        Directory.CreateDirectory(Path.Combine(DataFolder, "Database"));
-        // Until the shipped data folder brings User.db, the two tables the identity part reads.
-        await db.Database.ExecuteSqlRawAsync(
-            "CREATE TABLE IF NOT EXISTS MonolithCompanies (Id TEXT PRIMARY KEY, Name TEXT);" +
-            "CREATE TABLE IF NOT EXISTS MonolithUsers (Id TEXT PRIMARY KEY, CompanyId TEXT NOT NULL, Email TEXT NOT NULL," +
-            " FirstName TEXT, SecondName TEXT, Token TEXT, RefreshToken TEXT, CloudUserId TEXT, RoleLevel INTEGER NOT NULL DEFAULT 0);");
-        if (!await db.MonolithUsers.AnyAsync())
-        {
-            var company = new MonolithCompany(Guid.NewGuid(), "local");
-            db.MonolithCompanies.Add(company);
-            db.MonolithUsers.Add(new MonolithUser(Guid.NewGuid(), company.Id, "local@example.com") { FirstName = "Local", SecondName = "User" });
-            await db.SaveChangesAsync();
-        }
     }
 
     public Task PointAtCloud(string url) =>

@@ -3,36 +3,15 @@ using System.Text.Json;
 using Aura.Monolith.Infrastructure.Services;
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.SignalR.Client;
-using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 
 namespace Aura.Tests.Monolith;
 
 /// <summary>
-/// The host on a User.db made from the shipped Monolith.db, holding the user the dummy sign-in
-/// names (the empty Guid), whom a notification belongs to.
+/// Global notifications on the host, for the shipped local user the dummy sign-in names (the empty Guid).
 /// </summary>
-public class NotificationFixture : HostFixture
-{
-    public NotificationFixture()
-    {
-        var database = Path.Combine(DataFolder, "Database");
-        // Until the start-up copy of AddSeparatedUserDataDatabases (006) is in the host.
-        File.Copy(Path.Combine(database, "Monolith.db"), Path.Combine(database, "User.db"), true);
-        using var connection = new SqliteConnection($"Data Source={Path.Combine(database, "User.db")};Pooling=False");
-        connection.Open();
-        using var command = connection.CreateCommand();
-        command.CommandText =
-            "INSERT INTO MonolithCompanies (Id, Name) VALUES ($id, 'local');" +
-            "INSERT INTO MonolithUsers (Id, CompanyId, Email, FirstName, SecondName, Token, CloudUserId, RefreshToken, RoleLevel)" +
-            " VALUES ($id, $id, 'admin@example.com', 'Local', 'Admin', '', '', '', 0);";
-        command.Parameters.AddWithValue("$id", Guid.Empty.ToString());
-        command.ExecuteNonQuery();
-    }
-}
-
-public class GlobalNotificationTests(NotificationFixture host) : IClassFixture<NotificationFixture>
+public class GlobalNotificationTests(HostFixture host) : IClassFixture<HostFixture>
 {
     private async Task<JsonElement> Create(HttpClient client, string message, DateTime start, DateTime end)
     {

@@ -3,8 +3,11 @@ using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Aura.Printing.Infrastructure.Data;
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Aura.Tests.Printing;
 
@@ -45,32 +48,48 @@ public class PrintingTests(PrintingFixture host)
         Assert.Equal(printerId, (string?)setting!["machineId"]);
     }
 
-    [Fact]
-    public async Task A_job_runs_on_the_connector_and_lands_in_the_archive_and_the_stats()
+    private async Task<string> Upload(string name)
     {
-        var printerId = await CreatePrinter("Runner");
         // G-code as the slicer writes it: gzipped, with the print time and the material per extruder.
         var gcode = new MemoryStream();
         using (var zip = new GZipStream(gcode, CompressionLevel.Fastest, true))
             zip.Write(Encoding.UTF8.GetBytes(";PRINTINFO:{\"time\":120,\"extruders\":{\"0\":{\"p\":{\"cons\":2.5,\"name\":\"PLA\"}}}}\nG1 X10\n"));
         var upload = await _client.PostAsync("api/source/create",
-            new MultipartFormDataContent { { new ByteArrayContent(gcode.ToArray()), "contentCode", "part.gcode" } });
-        var sourceId = (string)JsonNode.Parse(await upload.Content.ReadAsStringAsync())!["response"]!["id"]!;
+            new MultipartFormDataContent { { new ByteArrayContent(gcode.ToArray()), "contentCode", name } });
+        return (string)JsonNode.Parse(await upload.Content.ReadAsStringAsync())!["response"]!["id"]!;
+    }
 
-        await Post("api/job/create", new { JobSourceId = sourceId, PrinterId = printerId });
+    [Fact]
+    public async Task Jobs_run_on_the_connector_and_land_in_the_archive_and_the_stats()
+    {
+        var printerId = await CreatePrinter("Runner");
+        var (twice, once) = (await Upload("twice.gcode"), await Upload("once.gcode"));
+        foreach (var sourceId in new[] { twice, once, twice })
+            await Post("api/job/create", new { JobSourceId = sourceId, PrinterId = printerId });
 
-        // The queue hands the job to the waiting printer within a heartbeat (10 s); the run takes about 1 s.
+        // The queue hands each job to the waiting printer within a heartbeat (10 s); a run takes about 1 s.
         // Archiving ends with the job leaving the printer's queue.
-        for (var i = 0; i < 80 && (await Post("api/job/read-by-id-printer",
+        for (var i = 0; i < 200 && (await Post("api/job/read-by-id-printer",
                  new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } }))!["printJobs"]!.AsArray().Count > 0; i++)
             await Task.Delay(500);
         var archives = (await Post("api/job-archieve/read-by-printer-id",
             new { PrinterId = printerId, Outer = new { Page = 0, PageSize = 10 } }))!["jobArchieves"]!.AsArray();
-        Assert.Equal(0, (int?)Assert.Single(archives)!["endStatus"]); // SUCCESS
-        Assert.Equal(sourceId, (string?)archives[0]!["sourceId"]);
+        Assert.Equal(3, archives.Count);
+        Assert.All(archives, a => Assert.Equal(0, (int?)a!["endStatus"])); // SUCCESS
+        var counts = (await Post("api/source/read-all"))!["jobSources"]!.AsArray().ToDictionary(a => (string)a!["id"]!, a => (int?)a!["printCount"]);
+        Assert.Equal((2, 1), (counts[twice], counts[once]));
+
         var stat = await Post("api/stat/read-printer-stat-by-printer-id", new { PrinterId = printerId });
-        Assert.Equal(1, (int?)stat!["jobCountWhole"]);
-        Assert.True((double?)stat["plasticConsumedGr"] > 0);
+        Assert.True((int?)stat!["jobCountWhole"] == 3 && (double?)stat["plasticConsumedGr"] > 0, stat.ToJsonString());
+        // The company and user stats of the local company and user (the empty ids the API refuses as a filter).
+        using var scope = host.Services.CreateScope();
+        var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
+        var company = await db.CompanyStats.SingleAsync(a => a.CompanyId == Guid.Empty);
+        var user = await db.UserStats.SingleAsync(a => a.UserId == Guid.Empty);
+        Assert.Equal((3, 3), (company.JobCountWhole, user.JobCountWhole));
+        Assert.True(company.PlasticConsumedGr > 0 && user.PlasticConsumedGr > 0);
+        var material = await db.MaterialConsumptionCompanyStats.SingleAsync(a => a.CompanyId == Guid.Empty);
+        Assert.True(material.ConsumedWhole > 0);
     }
 
     [Fact]

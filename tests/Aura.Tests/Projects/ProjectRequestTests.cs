@@ -71,6 +71,13 @@ public class ProjectRequestTests(HostFixture host)
     }
 
     [Fact]
+    public async Task The_first_company_and_user_is_the_shipped_local_one()
+    {
+        var ids = (await Post("create-company-user", new { Email = "new@example.com", FirstName = "N", SecondName = "U", CompanyName = "c", CompanyId = "", UserId = "" })).GetProperty("response");
+        Assert.Equal((Guid.Empty, Guid.Empty), (ids.GetProperty("userId").GetGuid(), ids.GetProperty("companyId").GetGuid()));
+    }
+
+    [Fact]
     public async Task The_db_version_is_a_number()
     {
         Assert.True(int.TryParse((await Post("get-db-version", new { })).GetProperty("response").GetString(), out _));

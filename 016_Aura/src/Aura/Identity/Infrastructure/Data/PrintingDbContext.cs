@@ -33,8 +33,11 @@ public class PrintingDbContext : DbContext
 
     // Ids are stored as lowercase text, e.g. "3C79..." is written as "3c79..."; reading back uses
     // Guid.Parse, so a row whose text is not a valid Guid throws on load.
+    // The ids come from the identity service (the local user's is the empty Guid), never from here,
+    // so updating a user writes its row rather than adding one under a new id.
     builder.Property(a => a.Id)
-           .HasConversion(guid => guid.ToString().ToLower(), text => Guid.Parse(text));
+           .HasConversion(guid => guid.ToString().ToLower(), text => Guid.Parse(text))
+           .ValueGeneratedNever();
 
     // Every legacy user must reference a legacy company; that company's Id uses the same text
     // conversion.
