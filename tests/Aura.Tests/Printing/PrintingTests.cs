@@ -81,6 +81,7 @@ public class PrintingTests(PrintingFixture host)
 
         var stat = await Post("api/stat/read-printer-stat-by-printer-id", new { PrinterId = printerId });
         Assert.True((int?)stat!["jobCountWhole"] == 3 && (double?)stat["plasticConsumedGr"] > 0, stat.ToJsonString());
+        Assert.NotEmpty((await Post("api/stat/read-material-consumption-printer-stat-by-printer-id", new { PrinterId = printerId }))!["stats"]!.AsArray());
         // The company and user stats of the local company and user (the empty ids the API refuses as a filter).
         using var scope = host.Services.CreateScope();
         var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();

@@ -336,11 +336,13 @@ namespace Aura.Printing.Infrastructure.Data
             // User ids are stored as lowercase text, not as a native Guid column. Every foreign
             // key to MonolithUsers must use the same text form, or joins will not match.
             // Guid.Parse accepts either case on read, but rows written by other tools in upper
-            // case would not equal the keys EF writes.
+            // case would not equal the keys EF writes. Ids come from the identity store, never
+            // generated here: an update of the local user's empty Guid stays an update.
             builder.Property(a => a.Id)
             .HasConversion(
                 guid => guid.ToString().ToLower(),
-                text => Guid.Parse(text));
+                text => Guid.Parse(text))
+            .ValueGeneratedNever();
 
             // Users and companies have navigations on both sides, so company.Users can be loaded
             // from this relationship.
