@@ -28,4 +28,5 @@ dotnet stubs/Printer/bin/Debug/net10.0/Printer.StandIn.dll 1900 7125 &
 dotnet 015_AuraMonolithAPI/bin/Debug/net10.0/Aura.Monolith.API.dll --urls http://127.0.0.1:5080 --contentRoot "$PWD/015_AuraMonolithAPI" &
 host=$!
 trap 'kill -TERM $host' TERM INT
+# A signal ends the first wait; the second waits for the host to stop.
 wait $host || wait $host
