@@ -18,8 +18,8 @@ public static class IServiceCollectionExtensions
         var passwordFile = configuration.GetConnectionString($"{serviceName}DBPasswordFile");
         if (!string.IsNullOrEmpty(passwordFile) && File.Exists(passwordFile))
         {
-            // The file is read as is, so a trailing newline becomes part of the password.
-            var password = File.ReadAllText(passwordFile);
+            // Trailing line breaks in the file are not part of the password.
+            var password = File.ReadAllText(passwordFile).TrimEnd('\r', '\n');
             // Assumes the base connection string has no trailing semicolon; a null connection
             // becomes just the password part.
             connection += $";Password={password}";
