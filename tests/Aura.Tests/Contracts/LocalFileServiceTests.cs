@@ -76,11 +76,12 @@ public class LocalFileServiceTests : IDisposable
     }
 
     [Fact]
-    public async Task Deleting_a_folder_removes_it_but_an_empty_path_keeps_the_storage_root()
+    public async Task Deleting_a_folder_removes_it_but_an_empty_path_or_the_root_itself_keeps_the_storage_root()
     {
         await _files.WriteToAsync("d/x.txt", new byte[] { 1 }, CancellationToken.None);
 
         await _files.DeleteDirectoryAsync("");
+        await _files.DeleteDirectoryAsync(".");
         Assert.True(File.Exists(Path.Combine(_userData, "files", "d", "x.txt")));
 
         await _files.DeleteDirectoryAsync("d");

@@ -164,12 +164,17 @@ public class LocalFileService : FileService
 	}
 
 	/// <summary>
-	/// Deletes the folder and everything in it; an empty path returns so the storage root itself is
-	/// never removed.
+	/// Deletes the folder and everything in it; an empty path or one that resolves to the storage
+	/// root returns so the storage root itself is never removed.
 	/// </summary>
 	public override Task DeleteDirectoryAsync(string dirPath) 
 	{
 		if (string.IsNullOrEmpty(dirPath))
+		{
+			return Task.CompletedTask;
+		}
+
+		if (Path.GetRelativePath(Path.GetFullPath(string.IsNullOrEmpty(_localFileStoragePath) ? "." : _localFileStoragePath), Path.GetFullPath(GetDestinationName(dirPath))) == ".")
 		{
 			return Task.CompletedTask;
 		}
