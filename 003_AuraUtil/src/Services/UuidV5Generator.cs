@@ -36,8 +36,8 @@ public class UuidV5Generator
         var truncatedHash = new byte[16];
         Array.Copy(hashBytes, 0, truncatedHash, 0, 16);
         
-        // заполняем 7й байт
-        truncatedHash[6] = (byte)((truncatedHash[6] & 0x0F) | (5 << 4));
+        // заполняем 8й байт (старший байт little-endian поля Guid)
+        truncatedHash[7] = (byte)((truncatedHash[7] & 0x0F) | (5 << 4));
 
         // заполняем 9й байт
         truncatedHash[8] = (byte)((truncatedHash[8] & 0x3F) | 0x80);
