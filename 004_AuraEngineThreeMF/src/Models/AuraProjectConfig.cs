@@ -113,11 +113,12 @@ public class AuraProjectConfig
     {
         try
         {
-            // A JSON object without a "signature" key still gets the default signature from the
-            // property initializer and passes this check; only an explicit different value fails
-            // it.
+            // The "signature" key must be present in the JSON itself, since the property
+            // initializer would otherwise supply the default signature.
             var config = JsonSerializer.Deserialize<AuraProjectConfig>(json, ConfigJsonOptions);
-            return config?.Signature == AuraConfigSignature;
+            using var document = JsonDocument.Parse(json);
+            return config?.Signature == AuraConfigSignature
+                && document.RootElement.TryGetProperty("signature", out _);
         }
         catch
         {
