@@ -41,7 +41,7 @@ public static class PartHelper
     public static Mesh CreateMesh(IDeformableMesh rawMesh)
     {
         List<Triangle> triangles = new();
-        for (int i = 0; i < rawMesh.TriangleCount; i++)
+        for (int i = 0; i < rawMesh.MaxTriangleID; i++)
         {
             // Skips removed triangle slots, since index ids in a deformable mesh can have gaps.
             if (!rawMesh.IsTriangle(i))
