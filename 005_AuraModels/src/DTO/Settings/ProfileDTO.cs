@@ -11,16 +11,14 @@ namespace Aura.Models.DTO.Settings
     {
         /// <summary>
         /// Copies one stored profile into this record. Each assignment runs in order inside a
-        /// single try block. If any read from the model throws, copying stops at that line. Every
-        /// property after it keeps its initializer default, and the record is still returned with
-        /// no signal to the caller beyond the console message. A null model fails on the first read
-        /// of model.Id, so every property keeps its default.
+        /// single try block. If any read from the model throws, copying stops at that line. The
+        /// exception is written to the console and then passed on to the caller, so no partly
+        /// copied record is returned. A null model fails on the first read of model.Id.
         /// </summary>
         public ProfileDTO(AuraModels.Profile model)
         {
-            // The catch below swallows every exception type, so callers can't tell a fully copied
-            // profile from a partly copied one. Any check for a failed copy has to look at the
-            // values themselves.
+            // The catch below writes every exception type to the console and rethrows it, so
+            // callers never receive a partly copied profile.
             try
             {
                 // These null checks run after the property initializers and before any value is
@@ -318,7 +316,7 @@ namespace Aura.Models.DTO.Settings
                 // This is the last copy. Reaching it means no earlier line threw.
                 SolidInfillFreeformInterfaceExtruderTemperature = model.SolidInfillFreeformInterfaceExtruderTemperature;
             }
-            catch (Exception ex) { Console.WriteLine(ex.ToString()); }
+            catch (Exception ex) { Console.WriteLine(ex.ToString()); throw; }
         }
         /// <summary>
         /// Id and the Profile6xx identifiers have no Overwrite counterpart, so they cannot be
