@@ -331,10 +331,10 @@ namespace Aura.Models.Entities.Total
 
             // This feed uses the regular inner-wall width for first layers printed without solid
             // bottom layers.
-            InsetXPExtrusionFilamentNoSolidPerMMFL = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * InsetXPExtrusionMultP, InsetXPEWUM);
+            InsetXPExtrusionFilamentNoSolidPerMMFL = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * FLExtrusionMultP, InsetXPEWUM);
             // This feed uses the first-layer width InsetXPEWUMFL, paired with GetInsetXPlasticEWUM
             // on layer 0.
-            InsetXPExtrusionFilamentPerMMFL = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * InsetXPExtrusionMultP, InsetXPEWUMFL);
+            InsetXPExtrusionFilamentPerMMFL = ExtrusionCalculator.GetExtrusionPlasticPerMMPlasticExtruder(FLThicknessUM, material.FilamentDiameter.ToUM(), material.ExtrusionMultiplier * FLExtrusionMultP, InsetXPEWUMFL);
         }
 
 
