@@ -997,16 +997,15 @@ public class ProfileTotalBase
         WipeTowerLoopsCount = profile.WipeTowerLoopsCountOver ?? profile.WipeTowerLoopsCount;
         WipeTowerBrimLoopsCount = profile.WipeTowerBrimLoopsCountOver ?? profile.WipeTowerBrimLoopsCount;
 
-        // These two ratios are resolved only here. Sets built by copying from another set skip
-        // them and keep the type default of 0.
+        // These two ratios are resolved from the Profile here. Sets built by copying from another
+        // set take them from the source set.
         InfillExtendIntoPerimeterRatioPlasticSolid = profile.InfillExtendIntoPerimeterRatioPlasticSolidOver ?? profile.InfillExtendIntoPerimeterRatioPlasticSolid;
         InfillExtendIntoPerimeterRatioPlasticCellular = profile.InfillExtendIntoPerimeterRatioPlasticCellularOver ?? profile.InfillExtendIntoPerimeterRatioPlasticCellular;
     }
 
     /// <summary>
     /// Copies an already merged set field by field, with no further override lookup. The
-    /// InfillExtendIntoPerimeterRatioPlastic values are not among the fields copied, so a set built
-    /// from another set keeps its own defaults for them.
+    /// InfillExtendIntoPerimeterRatioPlastic values are copied as well.
     /// </summary>
     private void SetProfileTotal(ProfileTotalBase profile)
     {
@@ -1337,5 +1336,8 @@ public class ProfileTotalBase
         WipeTowerLength = profile.WipeTowerLength;
         WipeTowerLoopsCount = profile.WipeTowerLoopsCount;
         WipeTowerBrimLoopsCount = profile.WipeTowerBrimLoopsCount;
+
+        InfillExtendIntoPerimeterRatioPlasticSolid = profile.InfillExtendIntoPerimeterRatioPlasticSolid;
+        InfillExtendIntoPerimeterRatioPlasticCellular = profile.InfillExtendIntoPerimeterRatioPlasticCellular;
     }
 }
