@@ -834,7 +834,7 @@ namespace Aura.Models.Limits
 
         // --- Insets ---
         /// <summary>Print order index for the innermost inset/perimeter.</summary>
-        public ValueInfoLimit<int> Inset0PrintOrder { get; set; } = new ValueInfoLimit<int>(ProfileEdition.Universal, 1, 1, 0);
+        public ValueInfoLimit<int> Inset0PrintOrder { get; set; } = new ValueInfoLimit<int>(ProfileEdition.Universal, 1, 0, 1);
 
         /// <summary>Plastic flow multiplier for the innermost inset. Range [0.1, 2].</summary>
         public ValueInfoLimit<double> Inset0ExtrusionMultP { get; set; } = new ValueInfoLimit<double>(ProfileEdition.Universal, 1, 0.1, 2);

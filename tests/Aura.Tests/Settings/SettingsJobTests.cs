@@ -157,8 +157,12 @@ public class SettingsJobTests(HostFixture host) : SettingsApi(host)
         profile["name"] = "Mine";
         // The reinforced templates leave out this string that the DTO requires.
         profile["infillFSolidAngleListOver"] ??= "";
+        // A print order of 0 lies within its limits and is kept (the fortified profile has none).
+        if (profile["inset0PrintOrder"] != null) profile["inset0PrintOrder"] = 0;
         await Post($"Profile/update-{kind}-profile", new { Profile = profile });
-        Assert.Equal("Mine", Assert.Single(await ReadAll($"Profile/read-all-{kind}-profiles")).GetProperty("name").GetString());
+        var updated = Assert.Single(await ReadAll($"Profile/read-all-{kind}-profiles"));
+        Assert.Equal("Mine", updated.GetProperty("name").GetString());
+        if (profile["inset0PrintOrder"] != null) Assert.Equal(0, updated.GetProperty("inset0PrintOrder").GetInt32());
     }
 
     [Fact]
