@@ -146,10 +146,10 @@ public class JsonPrinterPropertiesRepository : IPrinterPropertiesRepository
     }
     public async Task DeleteAsync(PrinterProperties printer)
     {
-        // Reading deep here only checks existence; the loaded children are not used below.
+        // Reading deep here only checks existence and approval; the loaded children are not used below.
         var existing = await ReadByIdAsync(new ScopedId(printer.Id, printer.CompanyId, printer.UserId, printer.ProjectId), true);
 
-        if (existing is null)
+        if (existing is null || existing.IsBelmetoApproved)
         {
             return;
         }
@@ -182,8 +182,7 @@ public class JsonPrinterPropertiesRepository : IPrinterPropertiesRepository
         _settingSetStore.WriteAll(allSS);
 
         var allPrinters = _printerStore.ReadAll();
-        // Approved printers keep their row but lose all children above, leaving an approved row
-        // with no slots, extruders or setting sets.
+        // Approved printers return early above, so they keep their row and all their children.
         allPrinters.RemoveAll(a => JsonScopeMatch.IsMatch(a, scope) && !a.IsBelmetoApproved);
         _printerStore.WriteAll(allPrinters);
     }
