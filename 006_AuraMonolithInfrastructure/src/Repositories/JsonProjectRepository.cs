@@ -118,6 +118,7 @@ public class JsonProjectRepository : IProjectRepository
 
         await _projectFileStore.RemoveIndexItemAsync(existing.UserId, existing.Id, cancellationToken);
         await _projectFileStore.DeleteSnapshotAsync(existing.UserId, existing.Id, cancellationToken);
+        _projectStore.RemoveWhere(r => r.Id == existing.Id, true);
         RemoveByProjectId(_plasticStore, project.Id, true);
         RemoveByProjectId(_compositeStore, project.Id, true);
         RemoveByProjectId(_extruderPStore, project.Id, true);
@@ -144,9 +145,8 @@ public class JsonProjectRepository : IProjectRepository
             return Task.FromResult(new RequestResult<bool>(DbRequestStatus.OK, true));
         }
 
-        // Deletes the whole legacy Projects table file, not just the rows listed in ids. Every
-        // legacy project row goes, even ones for projects not passed in.
-        _projectStore.DeleteFile();
+        // Deletes only the legacy Projects rows listed in ids; the file goes once it is empty.
+        _projectStore.RemoveWhere(r => ids.Contains(r.Id), true);
         RemoveByProjectIds(_plasticStore, ids, true);
         RemoveByProjectIds(_compositeStore, ids, true);
         RemoveByProjectIds(_extruderPStore, ids, true);
@@ -277,6 +277,8 @@ public class JsonProjectRepository : IProjectRepository
             return new RequestResult<bool>(DbRequestStatus.NoRecordFound, false);
         }
 
+        var lastSlicingDateTime =
+            (await ReadEntityByProjectOrLegacyRowAsync(projectId, cancellationToken, false))?.LastSlicingDateTime;
         var lastUpdate = DateTime.UtcNow.ToLocalTime();
         // Rebuilds the snapshot with only the last-update time changed; every other field is
         // copied across. CreationDateTime is dereferenced with the null-forgiving operator, so a
@@ -311,8 +313,10 @@ public class JsonProjectRepository : IProjectRepository
             updatedSnapshot.ProjectId, cancellationToken);
         // The index item is written with isTemp false, so touching a temp project's state also
         // lists it as non-temp.
+        var indexItem = ProjectIndexItem.FromProject(updatedSnapshot, false, thumbnailPath, projectJsonPath, project3mfPath);
+        indexItem.LastSlicingDateTime = lastSlicingDateTime;
         await _projectFileStore.UpsertIndexItemAsync(updatedSnapshot.UserId,
-            ProjectIndexItem.FromProject(updatedSnapshot, false, thumbnailPath, projectJsonPath, project3mfPath),
+            indexItem,
             cancellationToken);
 
         return new RequestResult<bool>(DbRequestStatus.OK, true);
