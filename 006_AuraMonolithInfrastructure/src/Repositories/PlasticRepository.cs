@@ -126,7 +126,7 @@ public class PlasticRepository : IPlasticRepository
     /// <param name="plastics">The plastics to add.</param>
     public async Task AddAsync(IEnumerable<Plastic> plastics)
     {
-        _monolithDbContext.Plastics.AddRangeAsync(plastics);
+        await _monolithDbContext.Plastics.AddRangeAsync(plastics);
         await _monolithDbContext.SaveChangesAsync();
     }
 
