@@ -74,7 +74,7 @@ public class PrinterPropertiesRepository : IPrinterPropertiesRepository
 
     public async Task AddAsync(IEnumerable<PrinterProperties> printers)
     {
-        _monolithDbContext.PrinterProperties.AddRangeAsync(printers);
+        await _monolithDbContext.PrinterProperties.AddRangeAsync(printers);
 
         await _monolithDbContext.SaveChangesAsync();
     }
