@@ -30,6 +30,10 @@ public class JsonProfileRepository : IProfileRepository
     public async Task<Profile> DuplicateAsync(ScopedId originId, ScopedId targetId)
     {
         var originProfile = await ReadByIdAsync(originId, isDeep: true);
+        if (originProfile == null)
+        {
+            throw new KeyNotFoundException("No profile matches the origin id.");
+        }
         var duplicated = originProfile.DeepCopy(targetId, copyProfileMaterials: false,
             isAP: originId.Id == targetId.Id && originId.CompanyId == targetId.CompanyId ? null : false, applyDefaultsIfMissing: true);
         // The copy keeps the original name only when it gets a new Id.

@@ -32,9 +32,13 @@ namespace Aura.Monolith.Infrastructure.Repositories
 			ScopedId originId, ScopedId targetId)
 		{
 			// The lookup passes isDeep as true, but the profile comes back from the same query
-			// whatever that flag is. A missing origin returns null and is not checked before
-			// DeepCopy.
+			// whatever that flag is. A missing origin returns null and is reported as not found
+			// before DeepCopy.
 			var origin = await this.ReadByIdAsync(originId, true);
+			if (origin == null)
+			{
+				throw new KeyNotFoundException("No profile matches the origin id.");
+			}
 
 			var newProfile = origin.DeepCopy(
 				targetId,
