@@ -249,7 +249,6 @@ public class MonolithWarmUpper : IHostedService
 				}
 				// Unlike companies, a failed read returns without touching the flag, so a value
 				// set by an earlier pass stays.
-				_usersLoaded = true;
 				if (response.New != null && response.New.Any())
 				{
 					await instance3.CreateAsync(response.New.Select((BusResponseUser a) => new CreateUserData(a.Id, a.CompanyId, a.Email, a.FirstName, a.SecondName, 1)));
@@ -268,8 +267,12 @@ public class MonolithWarmUpper : IHostedService
 								// Each deleted group is paired with a user of the same company
 								// that is not being deleted. For example, if the company has users
 								// A, B and C and B is deleted, A is chosen.
-								Guid guid = requestResult3.Payload.Except(item.Select((MonolithUser a) => a.Id)).First();
-								DeleteUserServiceData deleteUserServiceData = new DeleteUserServiceData(item.Key, guid);
+								Guid? guid = requestResult3.Payload.Except(item.Select((MonolithUser a) => a.Id)).Cast<Guid?>().FirstOrDefault();
+								if (guid == null)
+								{
+									continue;
+								}
+								DeleteUserServiceData deleteUserServiceData = new DeleteUserServiceData(item.Key, guid.Value);
 								list2.Add(deleteUserServiceData);
 							}
 						}
@@ -280,6 +283,7 @@ public class MonolithWarmUpper : IHostedService
 				}
 				await RemoveProjectCacheForFirstUserAsync(serviceScope.ServiceProvider);
 				await StartUserStats();
+				_usersLoaded = true;
 			}
 		}
 		finally
