@@ -69,16 +69,25 @@ public class ProjectFileStore : IProjectFileStore
     /// </summary>
     public async Task UpsertIndexItemAsync(Guid userId, ProjectIndexItem item, CancellationToken cancellationToken)
     {
-        var index = await ReadIndexAsync(userId, cancellationToken);
+        var indexLock = SnapshotLocks.GetOrAdd(await GetIndexPathAsync(userId, cancellationToken), _ => new SemaphoreSlim(1, 1));
+        await indexLock.WaitAsync(cancellationToken);
+        try
+        {
+            var index = await ReadIndexAsync(userId, cancellationToken);
 
-        var map = index.Projects
-            .Where(a => a.ProjectId != item.ProjectId)
-            .ToList();
+            var map = index.Projects
+                .Where(a => a.ProjectId != item.ProjectId)
+                .ToList();
 
-        map.Add(item);
-        map.Sort((a, b) => Nullable.Compare(b.LastUpdateDateTime ?? b.CreationDateTime, a.LastUpdateDateTime ?? a.CreationDateTime));
+            map.Add(item);
+            map.Sort((a, b) => Nullable.Compare(b.LastUpdateDateTime ?? b.CreationDateTime, a.LastUpdateDateTime ?? a.CreationDateTime));
 
-        await SaveIndexAsync(userId, new ProjectIndex { Projects = map }, cancellationToken);
+            await SaveIndexAsync(userId, new ProjectIndex { Projects = map }, cancellationToken);
+        }
+        finally
+        {
+            indexLock.Release();
+        }
     }
 
     /// <summary>
@@ -86,13 +95,22 @@ public class ProjectFileStore : IProjectFileStore
     /// </summary>
     public async Task RemoveIndexItemAsync(Guid userId, Guid projectId, CancellationToken cancellationToken)
     {
-        var index = await ReadIndexAsync(userId, cancellationToken);
+        var indexLock = SnapshotLocks.GetOrAdd(await GetIndexPathAsync(userId, cancellationToken), _ => new SemaphoreSlim(1, 1));
+        await indexLock.WaitAsync(cancellationToken);
+        try
+        {
+            var index = await ReadIndexAsync(userId, cancellationToken);
 
-        var projects = index.Projects
-            .Where(a => a.ProjectId != projectId)
-            .ToList();
+            var projects = index.Projects
+                .Where(a => a.ProjectId != projectId)
+                .ToList();
 
-        await SaveIndexAsync(userId, new ProjectIndex { Projects = projects }, cancellationToken);
+            await SaveIndexAsync(userId, new ProjectIndex { Projects = projects }, cancellationToken);
+        }
+        finally
+        {
+            indexLock.Release();
+        }
     }
 
     /// <summary>
