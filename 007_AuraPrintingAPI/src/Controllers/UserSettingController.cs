@@ -1,10 +1,12 @@
 using Aura.Monolith.API.Contract.Requests.User;
 using MediatR;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 
 namespace Aura.Printing.API.Controllers;
 
 [ApiController]
+[Authorize]
 [Route("api/user-setting")]
 public class UserSettingController : ControllerBase
 {
