@@ -44,7 +44,7 @@ public class GeometryData
                 UvNumComponents = uvNumComponents,
             },
             Indices = indices,
-            Color = fastMesh.Color.IsNamedColor ? ArgbBytesToHex(fastMesh.Color) : fastMesh.Color.Name,
+            Color = ArgbBytesToHex(fastMesh.Color),
             Scale = scale
         };
     }
