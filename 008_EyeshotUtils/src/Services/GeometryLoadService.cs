@@ -62,6 +62,7 @@ public class GeometryLoadService : IGeometryLoadService
         {
         for (int i = 0; i < filePaths.Length; i++)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             switch (Path.GetExtension(filePaths[i]).ToLower())
             {
                 case ".stl":
@@ -375,12 +376,16 @@ public class GeometryLoadService : IGeometryLoadService
     /// <returns>Scale factor for the specified unit</returns>
     private static double GetScaleFactor(string sourceUnit)
     {
-        if (new Dictionary<string, double>
+        if (new Dictionary<string, double>(StringComparer.OrdinalIgnoreCase)
             {
                 { "millimeter", 1 },
                 { "centimetre", 10 },
                 { "meter", 1000 },
                 { "inch", 25.4 },
+                { "millimeters", 1 },
+                { "centimeters", 10 },
+                { "meters", 1000 },
+                { "inches", 25.4 },
             }.TryGetValue(sourceUnit, out double value))
         {
             return value;
@@ -404,8 +409,8 @@ public class GeometryLoadService : IGeometryLoadService
                 if (parts.Length >= 4)
                 {
                     var id = parts[0].Trim('#', ' ');
-                    var baseUnitRef = parts[2].Trim('#', ' ');
-                    var conversionFactorRef = parts[3].Trim('#', ' ', '\'');
+                    var baseUnitRef = parts[3].Trim('#', ' ');
+                    var conversionFactorRef = parts[2].Trim('#', ' ', '\'');
 
                     Console.WriteLine($"Found CONVERSION_BASED_UNIT: ID={id}, BaseUnitRef={baseUnitRef}, ConversionFactorRef={conversionFactorRef}");
                     return GetScaleFactor(conversionFactorRef.ToLower());
