@@ -525,7 +525,7 @@ public partial class JobRepository : IJobRepository
         
         // Прочитать задание
         var res = await ReadAsync(job.Id, cancellationToken, false);
-        if (!res.IsOk())
+        if (!res.IsOk() || res.Payload == null)
             return new RequestResult<Job>(DbRequestStatus.NotFound, null);
 
         var delJob = _monolithDbContext.Jobs.Remove(job);
@@ -545,7 +545,7 @@ public partial class JobRepository : IJobRepository
         
         // Прочитать задания
         var res = await ReadByIdsAsync(jobs.Select(a => a.Id), cancellationToken, false);
-        if (!res.IsOk())
+        if (!res.IsOk() || res.Payload!.Count() != jobs.Select(a => a.Id).Distinct().Count())
             return new RequestResult<IEnumerable<Job>>(DbRequestStatus.NotFound, null);
 
         _monolithDbContext.Jobs.RemoveRange(jobs);
