@@ -85,15 +85,16 @@ public class MaterialConsumptionCompanyStatRepository : IMaterialConsumptionComp
     )
     {
         _cancellationToken.ThrowIfCancellationRequested();
-        // Names and types are matched separately. A row matches if its name is in the list and its
-        // type is in the list, even when that pair was never passed in. For example, ("A", X) and
-        // ("B", Y) also match rows ("A", Y) and ("B", X). The sequence is enumerated twice, and an
+        // Names and types are matched separately in the database query, and the rows are then
+        // narrowed in memory to the exact pairs passed in. The sequence is enumerated once, and an
         // empty input matches nothing.
-        var names = namesAndTypes.Select(a => a.MaterialName).ToList();
-        var types = namesAndTypes.Select(a => a.MateralType).ToList();
-        return await _monolithDbContext.MaterialConsumptionCompanyStats
+        var pairs = namesAndTypes.ToHashSet();
+        var names = pairs.Select(a => a.MaterialName).ToList();
+        var types = pairs.Select(a => a.MateralType).ToList();
+        var rows = await _monolithDbContext.MaterialConsumptionCompanyStats
                         .Where(a => names.Contains(a.MaterialName) && types.Contains(a.MaterialType))
                         .ToListAsync();
+        return rows.Where(a => pairs.Contains((a.MaterialName, a.MaterialType))).ToList();
     }
 
     public async Task UpdateAsync(MaterialConsumptionCompanyStat stat)
