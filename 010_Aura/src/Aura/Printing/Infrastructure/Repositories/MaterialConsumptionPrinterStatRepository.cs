@@ -95,15 +95,16 @@ public class MaterialConsumptionPrinterStatRepository : IMaterialConsumptionPrin
     )
     {
         _cancellationToken.ThrowIfCancellationRequested();
-        // Names and types are matched separately. A row matches if its name is in the list and its
-        // type is in the list, even when that pair was never passed in. For example, ("A", X) and
-        // ("B", Y) also match rows ("A", Y) and ("B", X). The sequence is enumerated twice, and an
+        // Names and types are first matched separately in the database, then the rows are narrowed
+        // in memory to the exact pairs passed in. The sequence is enumerated more than once, and an
         // empty input matches nothing.
         var names = namesAndTypes.Select(a => a.MaterialName).ToList();
         var types = namesAndTypes.Select(a => a.MateralType).ToList();
-        return await _monolithDbContext.MaterialConsumptionPrinterStats
+        var pairs = namesAndTypes.ToList();
+        var candidates = await _monolithDbContext.MaterialConsumptionPrinterStats
                         .Where(a => names.Contains(a.MaterialName) && types.Contains(a.MaterialType))
                         .ToListAsync();
+        return candidates.Where(a => pairs.Contains((a.MaterialName, a.MaterialType))).ToList();
     }
 
     public async Task UpdateAsync(MaterialConsumptionPrinterStat stat)
