@@ -136,7 +136,7 @@ public class UserStatArchieveRepository : IUserStatArchieveRepository
         var result = from companyId in companyIds
             join service in _monolithDbContext.UserStatArchives on companyId equals service.CompanyId
                 into usa
-            from s in usa.DefaultIfEmpty()
+            from s in usa.DefaultIfEmpty().Take(1)
             select (usa, companyId);
 
         // The query is returned without being run, so it executes only when the caller enumerates
