@@ -104,12 +104,16 @@ public class PrintQueueService : IHostedService, IDisposable
 
             if (answer.IsOk() && answer.Payload is not null)
             {
+                List<Task> jobTasks = new();
                 foreach (Job job in answer.Payload)
                 {
-                    // The returned task is not awaited, so jobs are started one after another
-                    // without waiting, and a failure in one does not stop the loop.
-                    printingBusServiceOutput.InvokeJobAsync(job, job.Source);
+                    // The returned task is collected rather than awaited here, so jobs are started
+                    // one after another without waiting, and a failure in one does not stop the loop.
+                    jobTasks.Add(printingBusServiceOutput.InvokeJobAsync(job, job.Source));
                 }
+
+                // The scope stays alive until every started job has finished.
+                Task.WhenAll(jobTasks).Wait();
             }
         }
     }
