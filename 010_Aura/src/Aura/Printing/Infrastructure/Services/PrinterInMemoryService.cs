@@ -90,13 +90,13 @@ public class PrinterInMemoryService : IPrinterInMemoryService, IHostedService
         List<Guid> ids = [.. jobPrinterDatas.Select(a => a.Id)];
         using var scope = _serviceScopeFactory.CreateScope();
         IJobRepository jobRepository = _serviceForScoped.GetInstance<IJobRepository>(scope.ServiceProvider);
-        // The ordering above is only used to build the id list, and the result is taken in the
-        // order the repository returns it, so the sort mode may not appear in the output.
+        // The ordering above builds the id list, and the result is put back into that id order,
+        // so the sort mode appears in the output.
         RequestResult<IEnumerable<Job>> jobsResult = await jobRepository.ReadByIdsAsync(ids, _cancellationService.CancellationToken);
 
         // The user filter runs after loading the jobs of all printers, so the list holds only that
         // user's running jobs.
-        return jobsResult.Payload!.Where(a => a.UserId == userId);
+        return jobsResult.Payload!.Where(a => a.UserId == userId).OrderBy(a => ids.IndexOf(a.Id));
     }
 
     /// <summary>
