@@ -292,8 +292,6 @@ namespace Aura.Printing.Infrastructure.Hub;
             await HubContext.Clients
                 .Group(HubData.GetPrinterJobsGroupName(job.CompanyId, job.PrinterId))
                 .ReceiveDeleteJob(response);
-
-            await DeleteAllContextsFromGroup(HubData.GetPrinterJobsGroupName(job.CompanyId, job.PrinterId));
         }
 
         public async Task OnUpdateJob(Job job)
