@@ -162,11 +162,12 @@ namespace Aura.Printing.Infrastructure.Repositories
             if (!result.IsOk() || result.Payload == null)
                 return new(DbRequestStatus.NoEntry);
 
-            // RemoveRange and the returned payload each enumerate the query, so the returned
-            // sequence is read again after the deletion has been saved.
-            _monolithDbContext.MonolithUsers.RemoveRange(result.Payload);
+            // The query is run once into a list, so the returned sequence holds the users that
+            // were removed.
+            var users = await result.Payload.AsQueryable().ToListAsync(cancellationToken);
+            _monolithDbContext.MonolithUsers.RemoveRange(users);
             await _monolithDbContext.SaveChangesAsync(cancellationToken);
-            return new(DbRequestStatus.Ok, result.Payload);
+            return new(DbRequestStatus.Ok, users);
         }
 
         public async Task<RequestResult<MonolithUser?>> UpdateAsync(
@@ -175,7 +176,7 @@ namespace Aura.Printing.Infrastructure.Repositories
             if (cancellationToken.IsCancellationRequested)
                 return new(DbRequestStatus.Cancelled);
             
-            // Save errors are caught and written to the console instead of being thrown.
+            // Save errors are written to the console and then rethrown.
             try
             {
                 var entry = _monolithDbContext.MonolithUsers.Update(user);
@@ -187,11 +188,8 @@ namespace Aura.Printing.Infrastructure.Repositories
             catch(Exception e)
             {
                 Console.WriteLine(e);
-                // A failed update still reports Ok, with a null entity as the only signal that it
-                // failed.
-                return new(
-                    DbRequestStatus.Ok, 
-                    null);
+                // A failed update is passed on to the caller.
+                throw;
             }
         }
 
