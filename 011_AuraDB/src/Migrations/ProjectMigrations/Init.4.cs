@@ -27,7 +27,7 @@ namespace Aura.DB.Migrations.ProjectMigrations
                 columns: table => new
                 {
                     Id = table.Column<Guid>(type: "TEXT", nullable: false)
-                        .Annotation("Sqlite:Autoincrement", true),
+                        .Annotation("Sqlite:Autoincrement", false),
                     X = table.Column<decimal>(type: "TEXT", nullable: false),
                     Y = table.Column<decimal>(type: "TEXT", nullable: false),
                     Z = table.Column<decimal>(type: "TEXT", nullable: false),
