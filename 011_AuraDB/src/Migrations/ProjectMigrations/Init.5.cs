@@ -10,8 +10,6 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
 namespace Aura.DB.Migrations.ProjectMigrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(DbContext.ProjectDbContext))]
-    [Migration("20220329112831_Init")]
     public partial class Init : Migration
     {
         private static void MaskRulesConstraints<TColumns>(CreateTableBuilder<TColumns> table)
