@@ -996,16 +996,16 @@ namespace Aura.DB.Migrations.ProjectMigrations
                     // The CLR type declared in the snapshot is what EF compares against the entity
                     // on the next migration. The column type stored in SQLite is the TEXT named
                     // here.
-                    b.Property<double?>("GCodeBeforeExtruderChange")
+                    b.Property<string>("GCodeBeforeExtruderChange")
                         .HasColumnType("TEXT");
 
-                    b.Property<double?>("GCodeBeforeExtruderChangeOver")
+                    b.Property<string>("GCodeBeforeExtruderChangeOver")
                         .HasColumnType("TEXT");
 
-                    b.Property<double?>("GCodeAfterExtruderChange")
+                    b.Property<string>("GCodeAfterExtruderChange")
                         .HasColumnType("TEXT");
 
-                    b.Property<double?>("GCodeAfterExtruderChangeOver")
+                    b.Property<string>("GCodeAfterExtruderChangeOver")
                         .HasColumnType("TEXT");
 
                     b.HasKey("Id");
