@@ -28,7 +28,7 @@ namespace Aura.DB.OldMigrations
             if (currentVersion == currentSqliteVersion)
                 return true;
             else
-            if (currentSqliteVersion > currentVersion)
+            if (currentSqliteVersion > currentVersion || currentSqliteVersion < 0)
                 return false;
             else
             if (currentVersion > currentSqliteVersion)
@@ -71,7 +71,7 @@ namespace Aura.DB.OldMigrations
             if (versionProgram == currentSqliteVersion)
                 return true;
             else
-            if (currentSqliteVersion > versionProgram)
+            if (currentSqliteVersion > versionProgram || currentSqliteVersion < 0)
                 return false;
             else
             if (versionProgram > currentSqliteVersion)
@@ -243,7 +243,7 @@ namespace Aura.DB.OldMigrations
             if (versionProgram == currentSqliteVersion)
                 return true;
             else
-            if (currentSqliteVersion > versionProgram)
+            if (currentSqliteVersion > versionProgram || currentSqliteVersion < 0)
                 return false;
             else
             if (versionProgram > currentSqliteVersion)
