@@ -64,7 +64,7 @@ public static partial class Extensions
         // Treats a value as whole when it lies within 1e-5 above its floor; 2.000004 prints "2".
         if (Math.Abs(Math.Floor(value) - value) < 1e-5)
         {
-            builder.Append(((int)value).ToString("F0", CultureInfo.InvariantCulture));
+            builder.Append(((int)Math.Floor(value)).ToString("F0", CultureInfo.InvariantCulture));
             return;
         }
 
@@ -131,7 +131,7 @@ public static partial class Extensions
 
 /// <summary>
 /// Enumeration iterates a snapshot array, so the list can be modified while it is being enumerated.
-/// Items is a separate copy rebuilt on each Add or Set.
+/// Items is a separate copy rebuilt on each Add, Remove or Set.
 /// </summary>
 public class SafeList<T> : IEnumerable<T>
 {
@@ -176,7 +176,12 @@ public class SafeList<T> : IEnumerable<T>
         _allItems.AddRange(safeList._allItems);
         Items = new List<T>(_allItems);
     }
-    public bool Remove(T item) => _allItems.Remove(item);
+    public bool Remove(T item)
+    {
+        var removed = _allItems.Remove(item);
+        Items = new List<T>(_allItems);
+        return removed;
+    }
 
     public void Set(List<T> items)
     {
@@ -197,7 +202,7 @@ public class SafeList<T> : IEnumerable<T>
     public IEnumerable<TResult> Select<TResult>(Func<T, int, TResult> selector)
         => _allItems.Select(selector);
 
-    public SafeList<T> Clone() => new(_allItems);
+    public SafeList<T> Clone() => new(new List<T>(_allItems));
 
     System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     /// <summary>
