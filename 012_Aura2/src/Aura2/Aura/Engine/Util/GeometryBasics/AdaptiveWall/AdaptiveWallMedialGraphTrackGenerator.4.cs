@@ -44,7 +44,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall
                 AdaptiveWallVariableWidthPoint endWidthPoint = endPoint.widthPoint;
                 ScaledPoint location = graph.nodes[edge.startNodeId].location.Lerp(graph.nodes[edge.endNodeId].location, zone.startRatio);
                 IndexedWidthPoint startPoint = AdaptiveWallMedialGraphTrackGenerator.CreateFallbackPoint(state, edge, zone.startRatio, key, new AdaptiveWallVariableWidthPoint(location, Math.Min(endWidthPoint.totalHalfWidth, options.minimumSingleWallWidth)));
-                AdaptiveWallMedialGraphTrackGenerator.AddTrackSpan(spans, startPoint, endPoint, edge, zone.startRatio, zone.endRatio, key, options, true, false);
+                AdaptiveWallMedialGraphTrackGenerator.AddTrackSpan(spans, startPoint, endPoint, edge, zone.startRatio, zone.endRatio, key, options, false, true);
             }
         }
 
