@@ -223,9 +223,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall
 
 				for (int wallSlotIndex = 0; wallSlotIndex < options.WallCount; wallSlotIndex++)
 				{
-					// The end of the sector is the half-edge after the incoming one, while the
+					// The end of the sector is the half-edge after the outgoing one, while the
 					// start is the sector's outgoing half-edge.
-					int nextHalfEdgeIndex = graph.HalfEdges[sector.IncomingHalfEdgeIndex].NextHalfEdgeIndex;
+					int nextHalfEdgeIndex = graph.HalfEdges[sector.OutgoingHalfEdgeIndex].NextHalfEdgeIndex;
 					if (!TryFindUniqueSample(samplesByKey, node.NodeIndex, sector.OutgoingHalfEdgeIndex, wallSlotIndex, out MedialPoint startSample))
 					{
 						continue;
