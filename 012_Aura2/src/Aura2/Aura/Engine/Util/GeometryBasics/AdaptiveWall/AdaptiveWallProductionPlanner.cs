@@ -35,9 +35,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall {
             long transitionFilterDeviation = Math.Max(1, (long)Math.Round(request.ExtrusionWidthMicrons * WallTransitionFilterDeviationToNozzleRatio, MidpointRounding.AwayFromZero));
             AdaptiveWallPlannerOptions options = new AdaptiveWallPlannerOptions();
             options.SetNozzleDiameterMicrons(request.NozzleDiameterMicrons);
-            options.SetLineWidthMicrons(request.NozzleDiameterMicrons);
+            options.SetLineWidthMicrons(request.LineWidthMicrons);
             options.SetLayerHeightMicrons(request.LayerHeightMicrons);
-            options.SetExtrusionWidthMicrons(request.LineWidthMicrons);
+            options.SetExtrusionWidthMicrons(request.ExtrusionWidthMicrons);
             options.SetDefaultTransitionLength(averageTransitionLength);
             options.SetWallTransitionFilterDeviation(transitionFilterDeviation);
             // The filter distance is twice the extrusion width, so 400 gives 800.
@@ -52,7 +52,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall {
             options.SetMinEvenWallLineWidth(Math.Max(1, (long)Math.Round(request.ExtrusionWidthMicrons * MinimumTrackWidthToNozzleRatio, MidpointRounding.AwayFromZero)));
             // The floor of 13 holds even when the nozzle ratio division yields less.
             options.SetThinWallMinSize(Math.Max(13L, request.NozzleDiameterMicrons / Settings.NOZZLE_SIZE_TO_MIN_LINE_WIDTH_RATIO));
-            options.SetOuterWallInset(Math.Max(1L, request.NozzleDiameterMicrons));
+            options.SetOuterWallInset(Math.Max(1L, (long)Math.Round(request.NozzleDiameterMicrons * OuterWallInsetToNozzleRatio, MidpointRounding.AwayFromZero)));
             return options;
         }
 
