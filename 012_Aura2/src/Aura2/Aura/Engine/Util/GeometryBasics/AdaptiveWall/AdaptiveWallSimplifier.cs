@@ -297,9 +297,9 @@ public static partial class AdaptiveWallSimplifier
                 {
                     if (simplifiedChain.Count != 0)
                         simplifiedChain.RemoveAt(simplifiedChain.Count - 1);
-                    // Accumulated area restarts from the candidate's edge, because the chain now
-                    // runs from the newly retained point.
-                    accumulatedArea = candidateArea;
+                    // Accumulated area restarts from the corner's edge to the candidate plus the
+                    // candidate's edge, because the chain now runs from the newly retained point.
+                    accumulatedArea = CartesianCrossProduct(mapped.Point, candidate.Point) + candidateArea;
                     latest = mapped;
                     simplifiedChain.Add(mapped);
                     continue;
