@@ -49,7 +49,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall
                     var structuralCenter = transition.NormalizedPosition;
                     // On a descending edge the track numbers swap, so the zone always runs from
                     // the lower-Z side to the higher-Z side.
-                    var ascending = edge.EndZ > edge.StartZ;
+                    var ascending = edge.EndZ >= edge.StartZ;
                     var startTrack = ascending
                         ? transition.LowerTrackCount
                         : transition.LowerTrackCount + 1;
