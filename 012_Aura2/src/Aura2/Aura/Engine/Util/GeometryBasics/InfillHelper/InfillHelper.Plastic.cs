@@ -242,8 +242,8 @@ public partial class InfillHelperPlastic
             }
         }
 
-        // Line 0 is skipped.
-        for (var lineIndex = 1; lineIndex < gridData.Lines.Count; lineIndex++)
+        // Every line, including line 0, is examined.
+        for (var lineIndex = 0; lineIndex < gridData.Lines.Count; lineIndex++)
         {
             var line = gridData.Lines[lineIndex];
             for (var k = 0; k + 1 < line.Count; k++)
