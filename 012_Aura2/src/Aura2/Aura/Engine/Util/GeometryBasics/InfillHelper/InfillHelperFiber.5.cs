@@ -88,7 +88,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             foreach (var secondSplicingIs in listNext)
             {
                 _ct.ThrowIfCancellationRequested();
-                var tuple = GetSecondSplicingIslandRetInfill(island, partBoundingBox, tetragridFiberInfillData,
+                var tuple = GetSecondSplicingIslandRetInfill(secondSplicingIs, partBoundingBox, tetragridFiberInfillData,
                     deviation, 0, -offset, space, plasticCenterlineSurface);
                 var polygonFiberFirts = tuple.Item1;
                 var slashSegmentsFirts = tuple.Item2;
@@ -112,7 +112,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             foreach (var thirdSplicingIs in clipperedPCSurface)
             {
                 _ct.ThrowIfCancellationRequested();
-                var tuple = GetThirdSplicingIslandRetInfill(island, partBoundingBox,tetragridFiberInfillData,
+                var tuple = GetThirdSplicingIslandRetInfill(thirdSplicingIs, partBoundingBox,tetragridFiberInfillData,
                     overhangLayerOffset, 0, deviation, space, plasticCenterlineSurface);
                 var polygonFiberFirts = tuple.Item1;
                 var slashSegmentsFirts = tuple.Item2;
@@ -136,7 +136,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             foreach (var fourthSplicingIs in listNext)
             {
                 _ct.ThrowIfCancellationRequested();
-                var tuple = GetFourthSplicingIslandRetInfill(island, partBoundingBox,tetragridFiberInfillData,
+                var tuple = GetFourthSplicingIslandRetInfill(fourthSplicingIs, partBoundingBox,tetragridFiberInfillData,
                     overhangLayerOffset, 0, deviation + 2 / Math.Sin(angle) + 2, space,
                     plasticCenterlineSurface);
                 var polygonFiberFirts = tuple.Item1;
