@@ -90,7 +90,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			arbf.ThrowIfCancellationRequested();
 
 			// A start node has no entry segment yet, so any connection may serve as its exit;
-			// after entry, only connections at P0 are followed.
+			// after entry, only connections at the end opposite the entry are followed.
 			bool isStartNode = head.Enter.Item2 == null;
 
 			currentPath ??= new List<PathNode>();
@@ -98,7 +98,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			bool parity = head.Node.Edges.Count % 2 == 0;
 			var headConnections = isStartNode
 				? head.Node.Connections.ToList()
-				: head.Node.Connections.Where(c => c.SamePoint(head.Node.P0)).ToList();
+				: head.Node.Connections.Where(c => c.Source.Equals((GetOppositeEndFlag(parity, head.Enter.Item1), GetOppositeEndSegment(head.Node, head.Enter.Item2)))).ToList();
 
 			List<List<PathNode>> allPaths = new List<List<PathNode>>();
 			// Check if we're at the end of our path
