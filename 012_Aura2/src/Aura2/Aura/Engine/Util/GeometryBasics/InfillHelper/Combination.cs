@@ -162,8 +162,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         internal sealed class ListCombinationEqualityComparer : IEqualityComparer<List<Combination>>
         {
             /// <summary>
-            /// Each item in a is matched to any equal item in b, and a match may be reused. For
-            /// equal sizes this means a's items all appear in b, not a multiset match.
+            /// Each item in a is matched to its own equal item in b, so equal sizes mean a
+            /// multiset match.
             /// </summary>
             public bool Equals(List<Combination>? a, List<Combination>? b)
             {
@@ -171,13 +171,15 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                 {
                     return false;
                 }
+                var remaining = new List<Combination>(b);
                 var valuesCorrect = 0;
                 foreach (var x in a)
                 {
-                    foreach (var y in b)
+                    for (var i = 0; i < remaining.Count; i++)
                     {
-                        if (x.Equals(y))
+                        if (x.Equals(remaining[i]))
                         {
+                            remaining.RemoveAt(i);
                             valuesCorrect++;
                             break;
                         }

@@ -150,8 +150,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             return (segmentList[0], segmentList[1]);
         }
         /// <summary>
-        /// Equality means the same count and every element of x found in y, so duplicates are not
-        /// matched one to one.
+        /// Equality means the same count and every element of x matched to its own element of y,
+        /// so duplicates are matched one to one.
         /// </summary>
         internal sealed class CombinationListComparer : IEqualityComparer<List<Combination>>
         {
@@ -165,15 +165,18 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                 this.cancellationToken.ThrowIfCancellationRequested();
                 if (x.Count != y.Count)
                     return false;
+                List<Combination> remaining = new List<Combination>(y);
                 int count = 0;
                 foreach (Combination combination1 in x)
                 {
                     this.cancellationToken.ThrowIfCancellationRequested();
-                    foreach (Combination combination2 in y)
+                    for (int i = 0; i < remaining.Count; i++)
                     {
+                        Combination combination2 = remaining[i];
                         this.cancellationToken.ThrowIfCancellationRequested();
                         if (combination1.Equals(combination2))
                         {
+                            remaining.RemoveAt(i);
                             ++count;
                             break;
                         }
