@@ -126,10 +126,11 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 
             int boundaryOrder = solidFiberFiberData.FiberLayerData.BoundaryOrder;
 
-            var segmentSets = _infillHelperUtil.SplitIntoSegmentSetsBySupport(solidInfillWithSubtraction, solidFiberFiberData.FiberLayerData.FiberThinnessRatio);
             List<Segment> borderSegments = solidInfillWithSubtraction.Where(item => item.Order == boundaryOrder).ToList();
-            // Only borderSegments is trimmed here, and it is not read again on this branch.
+            // Only borderSegments is trimmed here, and the segment sets are built from the inner
+            // segments plus the trimmed border segments.
             _infillHelperUtil.RemoveOverhangingSegmentSets(ref borderSegments, islandsSimplified);
+            var segmentSets = _infillHelperUtil.SplitIntoSegmentSetsBySupport(solidInfillWithSubtraction.Where(item => item.Order != boundaryOrder).Concat(borderSegments).ToList(), solidFiberFiberData.FiberLayerData.FiberThinnessRatio);
 
             if (!segmentSets.Any())
                 return (null, new());
