@@ -69,7 +69,7 @@ public partial class InfillHelperPlastic
         var lineSpacingMM = ValueConversion.UmToMm(extrusionWidthUM) / neededInfillLinePerimeterMM;
 
         var (minPoint, maxPoint) = rotatedAreas.GetBounds();
-        var gridSpacingMM = Math.PI / 2 * lineSpacingMM;
+        var gridSpacingMM = 2 * Math.PI * lineSpacingMM;
         // Snapping the start down to a multiple of the grid spacing keeps the pattern in the same
         // place for every region of the part, whatever that region's own bounds are.
         var startX = Math.Floor(minPoint.X / gridSpacingMM) * gridSpacingMM;
@@ -182,8 +182,8 @@ public partial class InfillHelperPlastic
     private static List<(double, double)> findProfile(double max, double step, double a, double c, bool whati, bool hmmi, double maxEr)
     {
         var first = 0.0D;
-        // A profile covers at most a quarter period. walkZProfile tiles it out to the full length.
-        max = Math.Min(Math.PI / 2, max);
+        // A profile covers at most one full period. walkZProfile tiles it out to the full length.
+        max = Math.Min(2 * Math.PI, max);
         var initStep = Math.PI / 2;
 
         var profiles = new List<(double, double)>();
@@ -230,7 +230,7 @@ public partial class InfillHelperPlastic
 
     private static PathsD createIllusionGyroidLine(double h, double step, double widthUM, double sizeX, double sizeY, double z)
     {
-        var stepD = 1.0D / step;
+        var stepD = ValueConversion.UmToMm(widthUM) / step;
         var maxError = Math.Min(ValueConversion.UmToMm(widthUM) / 2D, 0.1) / stepD;
 
         // The phase depends on layerIndex times layer height, so the wave shape shifts from layer
