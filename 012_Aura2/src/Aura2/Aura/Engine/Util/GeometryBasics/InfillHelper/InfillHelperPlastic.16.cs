@@ -27,7 +27,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             int closingSurfaceCount = n;
 
             PathsD closingSurfacePs = new PathsD(closingSurface.Select(poly =>
-                new PathD(poly.Select(pt => new PointD(pt.x, pt.y, pt.z)))
+                new PathD(poly.Select(pt => new PointD(pt.x, pt.y, -1)))
             ));
 
             PathsD solutionIn = Clipper.BooleanOp(ClipType.Intersection, new PathsD { path },
