@@ -59,7 +59,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper{ public partial cla
           return new List<List<Segment>>();
         // The same islands serve as both centreline and endpoint surfaces, so lines are bounded by
         // the area they fill.
-        List<List<Segment>> nativeFamilySegments = GetPreBoundedMonotonicLineInfill(areaIslands, areaIslands, partBoundingBox, extrusionWidthUM, lineSpacingUM, infillAngleDegree, infillExtensionUM);
+        List<List<Segment>> nativeFamilySegments = GetPreBoundedMonotonicLineInfill(areaIslands, areaIslands, partBoundingBox, extrusionWidthUM, lineSpacingUM, infillAngleDegree, true);
         // Every returned segment is forced to monotonic and prime, overriding the per-segment
         // flags set by the planner.
         foreach (Segment segment in nativeFamilySegments.SelectMany<List<Segment>, Segment>(o => o))
