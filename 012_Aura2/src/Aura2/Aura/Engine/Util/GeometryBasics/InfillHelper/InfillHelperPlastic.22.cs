@@ -37,6 +37,8 @@ public partial class InfillHelperPlastic
             for (var i = 0; i < densityRotationAnglePairs.Count; ++i)
             {
                 var angleConverted = (densityRotationAnglePairs[i] + 360) * sysmath.PI / 180.0f;
+                var cosValue = sysmath.Cos(angleConverted);
+                var sinValue = sysmath.Sin(angleConverted);
                 for (var j = -linesCount; j <= linesCount; ++j)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
@@ -45,9 +47,9 @@ public partial class InfillHelperPlastic
                     var offset = j * lineSpacingLength + (spaceConstraintEndPoints ? lineSpacingLength / 2 : 0);
                     var borderLine = new PathD(0, PathKind.Line)
                     {
-                        new(offset, -enlongateLength, 0), new(offset, enlongateLength, 0)
+                        new(offset * cosValue + enlongateLength * sinValue, offset * sinValue - enlongateLength * cosValue, 0), new(offset * cosValue - enlongateLength * sinValue, offset * sinValue + enlongateLength * cosValue, 0)
                     };
-                    sparseTimeLinePattern.Add(borderLine.RotateX(angleConverted));
+                    sparseTimeLinePattern.Add(borderLine);
                 }
             }
         }
@@ -259,7 +261,7 @@ public partial class InfillHelperPlastic
                 {
                     var element = new ModelPathSegmentD(ToPathPoint(sparseValueDetectorRecorderTuples[i - 1]), ToPathPoint(sparseValueDetectorRecorderTuples[i]));
                     element.IsInfill = true;
-                    element.IsSupport = true;
+                    element.IsSupport = false;
                     collection.Add(element);
                 }
                 segmentsIterator.Add(collection);
