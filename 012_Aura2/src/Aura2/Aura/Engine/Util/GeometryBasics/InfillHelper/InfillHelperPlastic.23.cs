@@ -300,8 +300,8 @@ public partial class InfillHelperPlastic
                                  endPoint
                              )
                                  {
-                                    IsTravel = true,
-                                    IsSmallHole = true
+                                    IsTravel = false,
+                                    IsSmallHole = false
                                  }
                         ]
                     );
