@@ -175,8 +175,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                     {
                         bestLength = length;
                         // On improvement, the new candidate is kept as best and the displaced best
-                        // becomes the candidate. The loops reinforced below are therefore the
-                        // previous best, not the new one.
+                        // becomes the candidate. The loops reinforced below are always the
+                        // current best.
                         List<ContourLoop> previousBest = bestLoops;
                         bestLoops = candidate;
                         // Reaching the target length ends the search at once.
@@ -184,7 +184,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                         candidate = previousBest;
                         improved = true;
                     }
-                    loops = candidate;
+                    loops = bestLoops;
                 }
                 // Each adjacent pair of loops updates the weight of the edge between them.
                 for (int index = 0; index + 1 < loops.Count; index++)
