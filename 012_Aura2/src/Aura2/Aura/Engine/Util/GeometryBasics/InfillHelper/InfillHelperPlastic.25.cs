@@ -30,6 +30,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                 bool r = q.Count == 0;
                 if (r)
                     q = i.ToList();
+                if (q.Count == 0)
+                    break;
                 (ChainNode, bool) s = SelectNeighbor(l, o, q, d);
                 foreach (ChainNode x in l.Neighbors)
                 {
@@ -77,6 +79,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                 // Only when no neighbour became a candidate does the walk jump to any remaining
                 // chain in the pool.
                 List<ChainNode> @is = s.Count > 0 ? s : i;
+                if (@is.Count == 0)
+                    break;
                 List<(ChainNode, bool, InfillEdge, double)> t = new List<(ChainNode, bool, InfillEdge, double)>();
                 foreach (ChainNode @as in @is)
                 {
