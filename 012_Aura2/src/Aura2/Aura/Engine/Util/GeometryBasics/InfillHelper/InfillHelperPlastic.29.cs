@@ -63,7 +63,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 
                 foreach (var tPath in tPaths)
                 {
-                    if (ClipperExtensions.IsPathInside(tPath, sPath))
+                    if (ClipperExtensions.IsPathInside(tPath, sPath) &&
+                        !sPaths.Any(other => !ReferenceEquals(other, sPath) && ClipperExtensions.IsPathInside(other, sPath) && ClipperExtensions.IsPathInside(tPath, other)))
                     {
                         cutter.Add(tPath);
                     }

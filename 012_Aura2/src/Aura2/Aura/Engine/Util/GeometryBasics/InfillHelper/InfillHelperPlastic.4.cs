@@ -298,7 +298,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                 clip.Add(outer);
                 foreach (var hole in holes)
                 {
-                    if (PathContainmentChecker.IsInside(hole, outer))
+                    if (PathContainmentChecker.IsInside(hole, outer) && !outers.Any(other => !ReferenceEquals(other, outer) && PathContainmentChecker.IsInside(other, outer) && PathContainmentChecker.IsInside(hole, other)))
                     {
                         clip.Add(hole);
                     }
