@@ -40,9 +40,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             PathsD islands = union;
             PathsD outLines = subject;
             
-            // The spacing divisor is the percent factor divided by six, but never below six, so
-            // any percent up to six times the factor's full value gives the same spacing.
-            double infillMultiplier = Math.Max(infillPercent.ConvertPercentIntoFactor() / 6.0, 6);
+            // The spacing divisor is the percent factor divided by six, but never above six.
+            double infillMultiplier = Math.Min(infillPercent.ConvertPercentIntoFactor() / 6.0, 6);
             // Spacing between parallel lines of one direction, in mm, derived from the extrusion
             // width and the divisor above.
             double lineOffset = (double)extrusionWidthUM.ConvertUMToMMPlastic() / infillMultiplier;
@@ -53,13 +52,14 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             double dimX = ((partBoundingBox.Max.X - partBoundingBox.Min.X).ConvertUMToMMPlastic());
             double dimY = ((partBoundingBox.Max.Y - partBoundingBox.Min.Y).ConvertUMToMMPlastic());
             double diagonalLength = Math.Sqrt(dimX * dimX + dimY * dimY);
-            // Half the bounding-box diagonal plus the extension and two spacings, so each rotated
-            // line reaches past the part in every direction. For a 30 x 40 mm box, no extension
-            // and 1 mm spacing this is 25 + 0 + 2 = 27 mm.
-            double totalLength = (diagonalLength / 2) + (Math.Abs(infillExtensionUM)).ConvertUMToMMPlastic() + 2 * lineOffset;
+            // The full bounding-box diagonal plus the extension and two spacings, so each rotated
+            // line reaches past the part in every direction, as the outlines sit at the lower-left
+            // corner, not around the origin. For a 30 x 40 mm box, no extension and 1 mm spacing
+            // this is 50 + 0 + 2 = 52 mm.
+            double totalLength = diagonalLength + (Math.Abs(infillExtensionUM)).ConvertUMToMMPlastic() + 2 * lineOffset;
             // Number of lines on each side of the origin; two more are added so the outermost
-            // lines still cross the part after rotation. With the numbers above, ceil(27 / 1) + 2
-            // = 29 lines each side.
+            // lines still cross the part after rotation. With the numbers above, ceil(52 / 1) + 2
+            // = 54 lines each side.
             long maxExtentLength = (long)Math.Ceiling(totalLength / lineOffset) + 2;
 
             PathsD lines = PathsUtil.NewPathsC(PathKind.Subject);
