@@ -33,17 +33,16 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             var InfillLines = new List<List<Segment>>();
             // An empty or null surface list, a missing bounding box or any non-positive width,
             // percent or height returns an empty list instead of throwing. Percent above 100 is
-            // not caught here, so ResolveLineSpacing throws for it.
+            // not caught here, so ResolveSpacingFromHeight throws for it.
             if (!(centerlineSurfaces?.TrueAny() ?? false) || partBoundingBox == null ||
                 extrusionWidthUM <= 0 || infillPercent <= 0 || infillLayerHeightUM <= 0)
             {
                 return InfillLines;
             }
 
-            // The layer height is passed where ResolveLineSpacing expects an extrusion spacing, so
-            // the line width becomes the height rounded up to a multiple of the extrusion width.
-            // ResolveSpacingFromHeight is the path that converts the height first.
-            var (infillLineWidthUM, lineSpacingUM) = ResolveLineSpacing(extrusionWidthUM, infillPercent, infillLayerHeightUM);
+            // ResolveSpacingFromHeight converts the layer height to an extrusion spacing before
+            // the line width and spacing are derived.
+            var (infillLineWidthUM, lineSpacingUM) = ResolveSpacingFromHeight(extrusionWidthUM, infillPercent, infillLayerHeightUM);
             var maxLengthWithinOffsetUM = checked((long)Math.Round(ConstantProvider.NumericConstants(119) * infillLineWidthUM,
                 MidpointRounding.AwayFromZero));
 
