@@ -442,19 +442,19 @@ public partial class InfillHelperPlastic
         {
             value = a;
             key = b;
-            // The hash combines the exact value and the key, seeded and multiplied by the provider
-            // constants. The result is cached, since the struct is readonly.
+            // The hash combines only the key, seeded and multiplied by the provider constants, as
+            // values within the tolerance compare equal. The result is cached, since the struct is
+            // readonly.
             int hash = ConstantProvider.GetConstant(46);
-            hash = hash * ConstantProvider.GetConstant(150) + value.GetHashCode();
+            hash = hash * ConstantProvider.GetConstant(150);
             hash = hash * ConstantProvider.GetConstant(150) + key.GetHashCode();
             hashCode = hash;
         }
 
         public bool Equals(InfillHelperPlastic.ApproxKey other)
         {
-            // Values closer than the tolerance count as equal. The hash, however, is built from
-            // the exact double, so two keys that are equal here can still hash differently. A
-            // hashed lookup therefore only matches when the values are bit-identical.
+            // Values closer than the tolerance count as equal. The hash is built from the key
+            // alone, so two keys that are equal here always hash the same.
             if (Math.Abs(value - other.value) < ConstantProvider.NumericConstants(48))
             {
                 return key == other.key;
