@@ -231,7 +231,7 @@ public partial class InfillHelperPlastic
     private static void TrimWallPoints(AdaptiveWallTrack track, ScaledPoint referencePoint)
     {
         int closestIndex = 0;
-        double minDistance = 0.001;
+        double minDistance = double.MaxValue;
         int pointIndex = 0;
         while (pointIndex < track.Points.Count)
         {
