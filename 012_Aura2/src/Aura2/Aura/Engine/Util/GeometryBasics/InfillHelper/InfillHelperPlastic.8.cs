@@ -252,7 +252,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         /// </summary>
         /// <param name="dimension_um">The total dimension available for spacing, in micrometers (μm).</param>
         /// <param name="desiredSpacing_um">The ideal spacing requested between lines, in micrometers (μm).</param>
-        /// <returns>The desired spacing when no whole step fits, the fitted spacing, or half the desired spacing when the fitted spacing exceeds half of it.</returns>
+        /// <returns>The desired spacing when no whole step fits, the fitted spacing, or 1.2 times the desired spacing when the fitted spacing exceeds that.</returns>
         /// <exception cref="ArgumentException">Thrown if the dimension is negative or the spacing is not positive.</exception>
         private static double FitSpacingToLength(double dimension_um, double desiredSpacing_um)
         {
@@ -284,11 +284,11 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             double adjustedSpacing_um = (dimension_um - epsilon_um) / steps;
 
             // --------------------------------------------------------------------
-            // 3. Clamp: above half the desired spacing, half the desired spacing is used.
+            // 3. Clamp: above 1.2 times the desired spacing, that limit is used.
             // --------------------------------------------------------------------
-            if (adjustedSpacing_um / desiredSpacing_um > 0.5)
+            if (adjustedSpacing_um / desiredSpacing_um > 1.2)
             {
-                return desiredSpacing_um * 0.5; // keep at most 50 % spacing
+                return desiredSpacing_um * 1.2; // keep at most 20 % extra spacing
             }
 
             return adjustedSpacing_um;
@@ -343,7 +343,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         public static long AdjustSolidSpacing(long widthUM, long distanceUM)
         {
             // An ArgumentException from FitSpacingToLength propagates when the width is negative
-            // or the distance is not positive. Example: width 1001 and distance 250 give 125.
+            // or the distance is not positive. Example: width 1001 and distance 250 give 250.
             double adjusted = FitSpacingToLength(widthUM, distanceUM);
             return (long)Math.Round(adjusted);
         }
