@@ -44,9 +44,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
             var xMax = PathsHelper.Mm(partBoundingBox.Max.X - partBoundingBox.Min.X);
             var yMax = PathsHelper.Mm(partBoundingBox.Max.Y - partBoundingBox.Min.Y);
             var d = PathsHelper.Mm(Math.Abs(infillExtensionUM));
-            // Half the box diagonal, plus the extension and two line offsets, bounds how far the
+            // The full box diagonal, plus the extension and two line offsets, bounds how far the
             // rotated area can reach. The pattern must cover at least this far on each side.
-            var diagonal = Math.Sqrt((xMax * xMax)+(yMax * yMax))/2 + d + lineOffset * 2;
+            var diagonal = Math.Sqrt((xMax * xMax)+(yMax * yMax)) + d + lineOffset * 2;
             var gridStep = lineOffset * ConstantProvider.NumericConstants(25);
             // The start is floored to a whole multiple of gridStep. This keeps the pattern
             // anchored to the same grid for every part size. With a diagonal of 10 and a step of
@@ -78,9 +78,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
                 PathsHelper.Add(clipPaths, solidSegment);
                 foreach (var verticalSegment in verticalSegments)
                 {
-                    // Only inner outlines lying inside this outline are added. Under EvenOdd they
-                    // become holes in the clip region.
-                    if (PathsHelper.IsInside(verticalSegment, solidSegment))
+                    // Only inner outlines lying inside this outline, and not inside another outline
+                    // nested in it, are added. Under EvenOdd they become holes in the clip region.
+                    if (PathsHelper.IsInside(verticalSegment, solidSegment) &&
+                        !solidSegments.Any(other => !ReferenceEquals(other, solidSegment) && PathsHelper.IsInside(other, solidSegment) && PathsHelper.IsInside(verticalSegment, other)))
                         PathsHelper.Add(clipPaths, verticalSegment);
                 }
 
