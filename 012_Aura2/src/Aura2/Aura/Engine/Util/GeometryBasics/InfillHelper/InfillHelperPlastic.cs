@@ -164,10 +164,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 
             var width = (partBoundingBox.Max.X - partBoundingBox.Min.X).ToDouble();
             var height = (partBoundingBox.Max.Y - partBoundingBox.Min.Y).ToDouble();
-            // Half-extent of the pattern: a third of the box diagonal plus the extension and three
+            // Half-extent of the pattern: half of the box diagonal plus the extension and three
             // spacings of margin, so the pattern still covers the island after rotation and
             // inflation.
-            var bigDiameter = Math.Sqrt(width * width + height * height) / 3.0 + Math.Abs(infillExtensionUM).ToDouble() + lineSpacingUM * 3;
+            var bigDiameter = Math.Sqrt(width * width + height * height) / 2.0 + Math.Abs(infillExtensionUM).ToDouble() + lineSpacingUM * 3;
 
             var offsetLineSpacingUM = lineSpacingUM * 5;
             // Lower corner snapped down to a whole multiple of five spacings so the grid stays
@@ -251,7 +251,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
         {
             var normalized = point / (intervalAddition * 3) + 0.75;
             normalized -= Math.Floor(normalized);
-            return ((2 - Math.Abs(normalized * 12 - 3)) * intervalAddition / 3.0) + (intervalAddition / 3.0);
+            return ((2 - Math.Abs(normalized * 6 - 3)) * intervalAddition / 3.0) + (intervalAddition / 3.0);
         }
 
         /// <summary>
