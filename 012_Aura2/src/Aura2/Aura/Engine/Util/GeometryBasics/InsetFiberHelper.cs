@@ -997,8 +997,8 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
                     var source = GetInsetFOuters(ref islands,
                                                  ewUM,
                                                  cancellationToken);
-                    // Areas are kept only if leftover islands also remain.
-                    if (source != null && source.Any() && islands != null && islands.Any())
+                    // Areas are kept whether or not leftover islands remain.
+                    if (source != null && source.Any())
                     {
                         layerAreas.AddRange(source);
                     }
