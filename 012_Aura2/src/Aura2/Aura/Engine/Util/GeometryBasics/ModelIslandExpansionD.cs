@@ -45,6 +45,7 @@ public static class ModelIslandExpansionD
             var islandPaths = Holder3502.caoa(island);
             if (islandPaths.Count == 0)
                 continue;
+            int islandStart = outputPaths.Count;
 
             // The first path of an island is taken as its outer boundary and every later path as
             // one of its holes.
@@ -101,10 +102,18 @@ public static class ModelIslandExpansionD
                 if (holesExpansionMM == 0.0)
                     outputPaths.AddRange(holePaths);
             }
+
+            // Each island is resolved on its own with even-odd filling, which yields consistently
+            // oriented outers and holes for the merge across islands.
+            var islandOutput = new Clipper2Lib.PathsD();
+            for (int i = islandStart; i < outputPaths.Count; i++)
+                islandOutput.Add(outputPaths[i]);
+            outputPaths.RemoveRange(islandStart, outputPaths.Count - islandStart);
+            outputPaths.AddRange(MergeEvenOdd(islandOutput));
         }
 
-        // All islands are merged in one even-odd pass, so overlapping expanded islands cancel
-        // where an odd number of them cover a point.
+        // All islands are merged in one non-zero pass, so overlapping expanded islands combine
+        // into solid area.
         var clipper = Holder3792.caqg(ConstantProvider.GetConstant(13));
         Holder3802.caqi(clipper, outputPaths);
         var solution = new Clipper2Lib.PathsD();
@@ -112,10 +121,24 @@ public static class ModelIslandExpansionD
         if (!Holder3812.caqk(
             clipper,
             (Clipper2Lib.ClipType)ConstantProvider.GetConstant(5),
-            Clipper2Lib.FillRule.EvenOdd,
+            Clipper2Lib.FillRule.NonZero,
             solution))
             throw new InvalidOperationException("Island expansion failed.");
 
         return Holder3822.caqm(Holder3522.caoe(solution));
+    }
+
+    private static Clipper2Lib.PathsD MergeEvenOdd(Clipper2Lib.PathsD paths)
+    {
+        var clipper = Holder3792.caqg(ConstantProvider.GetConstant(13));
+        Holder3802.caqi(clipper, paths);
+        var solution = new Clipper2Lib.PathsD();
+        if (!Holder3812.caqk(
+            clipper,
+            (Clipper2Lib.ClipType)ConstantProvider.GetConstant(5),
+            Clipper2Lib.FillRule.EvenOdd,
+            solution))
+            throw new InvalidOperationException("Island expansion failed.");
+        return solution;
     }
 }
