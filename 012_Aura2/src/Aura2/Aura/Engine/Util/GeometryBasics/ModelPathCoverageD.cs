@@ -156,9 +156,9 @@ public static class ModelPathCoverageD
 
         void EmitRun()
         {
-            // A run needs at least two segments, three points, before it becomes a polygon; a lone
-            // segment adds no coverage.
-            if (current.Count < 3 || weightSum <= 0)
+            // A run needs at least one segment, two points, before it becomes a polygon; a lone
+            // segment gets square end caps.
+            if (current.Count < 2 || weightSum <= 0)
                 return;
 
             // The stored width is half the bead width, because InflatePaths offsets each side by
