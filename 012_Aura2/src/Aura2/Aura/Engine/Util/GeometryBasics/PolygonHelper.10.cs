@@ -80,7 +80,7 @@ public static partial class PolygonHelper {
                                     : islandLayers;
 
         return new AdaptiveGapFillResult {
-            GeneratedSegments = generatedSegments, GapCandidates = growExtraPolygons.ToPolygonSets(), ForWallCandidates = forWallCandidates.DeepCopy(),
+            GeneratedSegments = generatedSegments, GapCandidates = gaps.ToPolygonSets(), ForWallCandidates = forWallCandidates.DeepCopy(),
             ProcessedWals = processedWals, ShrinkedPolygons = uncoveredPolygons
         };
     }
@@ -132,7 +132,7 @@ public static partial class PolygonHelper {
         }
 
         // Only the combined bands are used; the separate min and max bands are discarded.
-        var gapLayers = ComputeOffsetBands(gapCandidates, state.Options.MinWidthMM, state.Options.MaxWidthMM,
+        var gapLayers = ComputeOffsetBands(gapCandidates, GeometryHelper.MM(state.Options.MinWidthMM), GeometryHelper.MM(state.Options.MaxWidthMM),
                                            ConstantProvider.NumericConstants(81), orderByReferencePointChain).Item3;
 
         var polylines = new List<PolylineWithWidth>();
@@ -246,6 +246,6 @@ public static partial class PolygonHelper {
             return result;
         }
 
-        return result.ApplyBooleanArea(otherLayers, ClipType.ctIntersection, true, true);
+        return result.ApplyBooleanArea(otherLayers, ClipType.ctUnion, true, true);
     }
 }
