@@ -87,9 +87,6 @@ public static partial class PolygonHelper
             // 2 polygons can only connect by an open segment.
             if ((i & 1) != 0) return false;
 
-            // Reference points can only connect to non-reference points.
-            if ((j == i + 1) != (i % 5 == 2)) return false;
-
             // Not connectable if establishes cycle apart from last point.
             if (q[i] == 2 || q[j] == 2) return false;
             if (sorted[i] == sorted[j]) return false;
@@ -342,9 +339,9 @@ public static partial class PolygonHelper
             l.ClampWidths(area, maximumWidthUM, tolerance);
         }
 
-        // Lines whose clamped maximum falls below the unclamped maximum are removed; merging only
+        // Lines whose clamped maximum falls below the minimum width are removed; merging only
         // runs when something was removed.
-        if (polylines.RemoveAll(x => x.MaxWidth < maximumPolyWidth) > 0)
+        if (polylines.RemoveAll(x => x.MaxWidth < minimumWidthUM) > 0)
         {
             MergeOverlappingPolylines(polylines);
         }
