@@ -252,7 +252,7 @@ public static partial class PolygonHelper
 
         /// <summary>
         /// The length is the sum of the second tuple items, which AddStartSegment fills with the
-        /// mean width, not a geometric length.
+        /// segment length in millimetres.
         /// </summary>
         public double GetLength() => _innerList.Sum(it => it.Item2);
 
@@ -287,14 +287,14 @@ public static partial class PolygonHelper
         public void AddStartSegment(ScaledPoint start, ScaledPoint end, double width1, double width2)
         {
             _maxWidth = Math.Max(Math.Max(width1, width2), _maxWidth);
-            // The stored weight is the mean of the two end widths; widths 400 and 600 give 500,
+            // The weight is the mean of the two end widths; widths 400 and 600 give 500,
             // and with a normalized length of 400 the correction is 1.25.
             var weight = 0.5 * (width1 + width2);
             Segment segment = new(start, end);
             // A normalized length of zero makes this a division by zero, giving infinity or NaN
             // rather than an exception.
             segment.ExtrusionWidthCorrection = weight / _normalizedLength;
-            _innerList.Add((segment, weight));
+            _innerList.Add((segment, segment.Length() / 1000d));
             _widthList.Add((width1, width2));
         }
 
