@@ -130,7 +130,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             // Null and empty are treated alike only when both sides lack contours. Then an empty
             // list is returned, not null.
             if ((one == null || !one.Any()) && (other == null || !other.Any())) return new List<List<List<ScaledPoint>>>();
-            if (one != null && !one.Any())
+            if (one == null || !one.Any())
             {
                 if (other != null && other.Any())
                 {
