@@ -395,6 +395,7 @@ public static partial class PolygonHelper
             if (!polygon.Last().IsWithoutLenPoint(polygon.First()))
             {
                 var segment = CreateSegment(polygon.Last(), polygon.First());
+                segment.ExtrusionWidthCorrection = ewCorrection;
                 result.Add(segment);
             }
         }
