@@ -36,7 +36,7 @@ public static partial class PolygonHelper
             builder.EndInitialization();
             // After the rebuild the diagram must hold data; an empty result here is raised as an
             // error rather than reported as invalid.
-            if (!builder.IsEmpty())
+            if (builder.IsEmpty())
             {
                 throw new InvalidOperationException("По моему если мы все верно сделали то никогда не должно быть false. Это мой 1 баг репорт на бусте");
             }
