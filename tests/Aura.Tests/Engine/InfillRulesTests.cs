@@ -84,4 +84,13 @@ public class InfillRulesTests
         Assert.Equal((0, false), ModelReferencePointChain.OrderSegments(starts, ends, new[] { true }, null).Single());
         Assert.Empty(ModelReferencePointChain.OrderSegments(Array.Empty<Clipper2Lib.Point64>(), Array.Empty<Clipper2Lib.Point64>(), Array.Empty<bool>(), null));
     }
+
+    [Fact]
+    public void Top_and_bottom_waves_grow_in_steps_that_add_up_to_the_expansion()
+    {
+        var parameters = TopBottomSurfaceWaveExpansion.BuildParameters(400);
+
+        Assert.Equal(3, parameters.NumberOfOtherSteps);
+        Assert.Equal(400, parameters.TinyExpansion + parameters.InitialStep + parameters.NumberOfOtherSteps * parameters.OtherStep, 6);
+    }
 }

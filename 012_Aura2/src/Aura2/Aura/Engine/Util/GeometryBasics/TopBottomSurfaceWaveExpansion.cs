@@ -49,7 +49,7 @@ public static class TopBottomSurfaceWaveExpansion
         int numberOfOtherSteps = Math.Max
         (
             1,
-            (int)Math.Floor((fullExpansion - initialStep) / ((ArcToleranceUM - 100) * initialStep))
+            (int)Math.Floor((fullExpansion - initialStep) / expansionStep)
         );
 
         double otherStep = 0;
@@ -64,12 +64,14 @@ public static class TopBottomSurfaceWaveExpansion
             otherStep = (fullExpansion - initialStep) / numberOfOtherSteps;
         }
 
-        if (0.1 * otherStep < initialStep || numberOfOtherSteps == 1)
+        if (otherStep < initialStep || numberOfOtherSteps == 1)
         {
             // Switch to a two-step approach instead.
             initialStep = 0.1 * fullExpansion;
 
-            otherStep = ArcToleranceUM * fullExpansion;
+            otherStep = fullExpansion - initialStep;
+
+            numberOfOtherSteps = 1;
         }
 
         double totalExpansionTime = initialStep + numberOfOtherSteps * otherStep;
