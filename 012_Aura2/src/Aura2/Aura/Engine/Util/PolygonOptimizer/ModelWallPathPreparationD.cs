@@ -26,6 +26,13 @@ public sealed partial class ModelWallPathPreparationD {
                 // A new run always starts from level 0 with no distance limit, using the
                 // corner-preferring start for closed loops.
                 PathHit pathHit = GetClosestPaths(list1[0], p1, true, 0.0);
+                if (pathHit.Path == null) {
+                    if (list1[0].Count == 0) {
+                        list1.RemoveAt(0);
+                        continue;
+                    }
+                    pathHit = new PathHit(list1[0][0], 0, list1[0][0][0].Start, false);
+                }
                 List<ModelPathSegmentD> allSegments = ReverseAndConvertPath(pathHit);
                 pathsSequence.Add(allSegments);
                 list1[0].Remove(pathHit.Path);
