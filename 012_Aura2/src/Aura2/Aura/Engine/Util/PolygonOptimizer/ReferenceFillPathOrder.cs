@@ -46,7 +46,7 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
             foreach ((int index, bool shouldReverse) in orderedIndexesAndReverseFlags)
             {
                 var firstSegment = presorted[index];
-                ordered.Add(!shouldReverse || firstSegment[0].Start != firstSegment.Last().End
+                ordered.Add(!shouldReverse || firstSegment[0].Start == firstSegment.Last().End
                     ? firstSegment.Select(l => l.Clone()).ToList()
                     : firstSegment.AsEnumerable().Reverse().Select(l => l.Reversed()).ToList());
             }
@@ -89,7 +89,7 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
             foreach ((int index, bool shouldReverse) in orderedIndexesAndReverseFlags)
             {
                 var firstSegment = presorted[index];
-                ordered.Add(!shouldReverse || firstSegment[0].Start != firstSegment.Last().End
+                ordered.Add(!shouldReverse || firstSegment[0].Start == firstSegment.Last().End
                     ? firstSegment.Select(l => (Segment)l.Clone()).ToList()
                     : firstSegment.AsEnumerable().Reverse().Select(l => l.Reversed()).ToList());
             }
