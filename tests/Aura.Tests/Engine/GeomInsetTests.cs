@@ -117,4 +117,16 @@ public class GeomInsetTests
         Assert.Same(tree.Nodes[0][0], child.Parent);
         Assert.Equal(2, child.Depth);
     }
+
+    [Fact]
+    public void A_fibre_tree_of_the_root_alone_gives_the_root_a_path()
+    {
+        var root = new InsetFArea();
+        root.Polygon = Square(0, 0, 1000).PolygonConvertToPath(true, 0);
+
+        var (paths, leaves) = new FiberContourTree(root).GetBestPaths(100, 0);
+
+        Assert.Single(Assert.Single(paths).Nodes);
+        Assert.Empty(leaves);
+    }
 }

@@ -60,9 +60,9 @@ public class FiberContourTree
 
         List<PolygonPath> prunedPaths = new List<PolygonPath>();
         var leaves = new List<ITreeNode>();
-        // Assumes depths run 1..Count with no gaps, so the deepest key is Count; Count - 1 skips
-        // that deepest level and indexing throws if a depth is missing.
-        var maxDepth = DepthNodes.Count - 1;
+        // Assumes depths run 1..Count with no gaps, so the deepest key is Count; indexing throws
+        // if a depth is missing.
+        var maxDepth = DepthNodes.Count;
         // Walks deepest first so every child already carries its path in TextData before its
         // parent tries to join onto it.
         for (var i = maxDepth; i >= 1; i--)
@@ -93,7 +93,7 @@ public class FiberContourTree
                 }
                 //there is an connection possible on any child
                 var maxObsPathChild = node.Children
-                    .Where(a => a.Data.Area > 0).OrderByDescending(a => a.TextData!.Weight).FirstOrDefault();
+                    .Where(a => a.Data.Area > 0 && a.TextData != null).OrderByDescending(a => a.TextData!.Weight).FirstOrDefault();
 
                 if (maxObsPathChild == null)
                 {
@@ -118,7 +118,7 @@ public class FiberContourTree
     private (List<PolygonPath>, List<ITreeNode>) GetBestPathsV1(int lengthOfCut, int lengthOfCutExtended)
     {
         List<PolygonPath> prunedPaths = new List<PolygonPath>();
-        var maxDepth = DepthNodes.Count - 1;
+        var maxDepth = DepthNodes.Count;
         for (var i = maxDepth; i >= 1; i--)
         {
             foreach (var node in DepthNodes[i])
