@@ -80,7 +80,7 @@ public struct Vector3
     /// </summary>
     public static double CalculateAngle(Vector3 first, Vector3 second)
     {
-        return Math.Acos(Dot(first, second) / (first.Length * second.Length));
+        return Math.Acos(Math.Clamp(Dot(first, second) / (first.Length * second.Length), -1.0, 1.0));
     }
     public double Length
     {
