@@ -1120,6 +1120,9 @@ public class ProfileTotalBase
         WipeTowerLength = profile.WipeTowerLength;
         WipeTowerLoopsCount = profile.WipeTowerLoopsCount;
         WipeTowerBrimLoopsCount = profile.WipeTowerBrimLoopsCount;
+
+        EnableArcFitting = profile.EnableArcFitting;
+        IsSpiralVase = profile.IsSpiralVase;
     }
     
     #endregion
