@@ -69,16 +69,14 @@ namespace Aura.Models.Entities.Total
             var slotBrim = TrySingle(slots, a => a.Id == semBrim.SlotId);
             var semSkirt = TrySingle(sems, a => a.Id == settingsSet.SkirtSemId);
             var slotSkirt = TrySingle(slots, a => a.Id == semSkirt.SlotId);
-            var semInsetXF = TrySingle(sems, a => a.Id == settingsSet.InsetXfSemId);
-            // TrySingle returns only a matching element, so this branch depends on that element
-            // itself being null. When it is, no slot lookup runs and the role stays null.
+            // The composite roles are optional: with no matching record the role stays null and no
+            // slot lookup runs.
+            var semInsetXF = sems.SingleOrDefault(a => a.Id == settingsSet.InsetXfSemId);
             var slotCompositeInsetXF = semInsetXF is null
                 ? null
                 : TrySingle(slots, a => a.Id == semInsetXF.SlotId);
-            // This lookup is not guarded, so InfillFSemId must match exactly one record or the
-            // build throws here.
-            var semInfillF = TrySingle(sems, a => a.Id == settingsSet.InfillFSemId);
-            var slotCompositeInfillF = semInsetXF is null
+            var semInfillF = sems.SingleOrDefault(a => a.Id == settingsSet.InfillFSemId);
+            var slotCompositeInfillF = semInfillF is null
                 ? null
                 : TrySingle(slots, a => a.Id == semInfillF.SlotId);
 

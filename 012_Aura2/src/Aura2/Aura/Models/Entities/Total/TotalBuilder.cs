@@ -68,12 +68,12 @@ namespace Aura2.Aura.Models.Entities.Total
 
             Slot Z3 = TrySingle(slots, s => s.Key == "Z3");
 
-            // This uses TrySingle, so Z0P has to be in sems as well. The null check below
-            // therefore only matters if TrySingle changes to return null on a failed match.
-            SlotExtruderMaterial? Z0P_SEM = TrySingle(sems, sem => sem.Key == "Z0P");
+            // Z0P and Z1P are optional in sems. When absent, SingleOrDefault yields null and the
+            // null check below skips the slot lookup.
+            SlotExtruderMaterial? Z0P_SEM = sems.SingleOrDefault(sem => sem.Key == "Z0P");
             Slot? Z0P = Z0P_SEM != null ? TrySingle(slots, s => s.Key == "Z0P") : null;
 
-            SlotExtruderMaterial? Z1P_SEM = TrySingle(sems, sem => sem.Key == "Z1P");
+            SlotExtruderMaterial? Z1P_SEM = sems.SingleOrDefault(sem => sem.Key == "Z1P");
             Slot? Z1P = Z1P_SEM != null ? TrySingle(slots, s => s.Key == "Z1P") : null;
 
             // The S0P slot is paired with the extruder and plastic keyed "Z0P", not "S0P". The
