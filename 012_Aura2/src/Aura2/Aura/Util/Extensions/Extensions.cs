@@ -98,11 +98,11 @@ public static class Extensions // hash=9300c4c82b314e245f39229e08d089ce
     public static void AddDigit(this StringBuilder builder, double value, int precision)
     {
         // Only values at or just above a whole number are printed as integers. For example, 3.0004
-        // prints "3" because the cast truncates. 2.9999 fails this test because the floor is 2, so
+        // prints "3" because the value is floored. 2.9999 fails this test because the floor is 2, so
         // it goes to the formatted path and prints "3.0000" at precision 4.
         if (Math.Abs(Math.Floor(value) - value) < 0.001)
         {
-            builder.Append(((int) value).ToString("0", CultureInfo.InvariantCulture));
+            builder.Append(((int) Math.Floor(value)).ToString("0", CultureInfo.InvariantCulture));
             return;
         }
 
