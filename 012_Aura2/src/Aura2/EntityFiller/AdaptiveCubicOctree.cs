@@ -253,7 +253,7 @@ public sealed partial class AdaptiveCubicOctree {
                      InfillHelper.InfillClipType.Intersection,
                      InfillHelper.InfillFillRule.NonZero,
                      8,
-                     InfillHelper.InfillOpenPathMode.Closed)) {
+                     InfillHelper.InfillOpenPathMode.Open)) {
             // Clipping can return degenerate fragments with fewer than two points; these cannot
             // form a segment.
             if (p.Count < 2) continue;
