@@ -617,7 +617,8 @@ namespace Aura2.EntityFiller
                 treeSupportLayerHeightUM,
                 hybridNormalSupportAreas,
                 null,
-                supportPathLayerIndex);
+                supportPathLayerIndex,
+                needExtraTreeSupportWall);
 
         public static List<ISupportIsland> GetSupportIslands(
                     SettingsDB.Models.SessionSet sessionSet,
