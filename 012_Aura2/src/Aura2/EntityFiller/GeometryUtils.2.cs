@@ -158,16 +158,16 @@ namespace Aura2.EntityFiller
 
 			public static double CalculateAreaWithHoles(List<ScaledPoint> shape, List<List<ScaledPoint>> holes)
 			{
-				double num = PolygonClipper.Area(shape);
+				double num = Math.Abs(PolygonClipper.Area(shape));
 				if (holes != null)
 				{
 					foreach (List<ScaledPoint> hole in holes)
 					{
 						double num2 = PolygonClipper.Area(hole);
-						// Hole areas are subtracted with their sign, so the result depends on
-						// holes winding opposite to the shape. Only the final total is made
+						// Hole areas are subtracted by magnitude, so the result does not depend
+						// on hole winding. Only the final total is made
 						// positive.
-						num -= num2;
+						num -= Math.Abs(num2);
 					}
 				}
 				return Math.Abs(num);
@@ -340,10 +340,11 @@ namespace Aura2.EntityFiller
 					return 0.0;
 				}
 				double num = PolygonClipper.Area(island[0]);
+				double num3 = (num < 0.0) ? -1.0 : 1.0;
 				for (int i = 1; i < island.Count; i++)
 				{
 					double num2 = PolygonClipper.Area(island[i]);
-					num -= num2;
+					num -= num3 * Math.Abs(num2);
 				}
 				return num;
 			}
