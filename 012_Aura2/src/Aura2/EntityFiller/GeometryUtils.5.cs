@@ -115,7 +115,7 @@ namespace Aura2.EntityFiller
 
                 var tree = new PolygonTree();
                 clipper.Execute(
-                    GeometryClipType.Difference,
+                    GeometryClipType.Intersection,
                     tree,
                     GeometryFillRule.NonZero,
                     GeometryFillRule.NonZero);
@@ -236,7 +236,9 @@ namespace Aura2.EntityFiller
                 }
 
                 // Один конец внутри, другой снаружи
-                var intersection = GetNearestIntersection(p1, p2, outerContour, holes);
+                var intersection = p1Inside
+                    ? GetNearestIntersection(p1, p2, outerContour, holes)
+                    : GetNearestIntersection(p2, p1, outerContour, holes);
                 if (intersection != null)
                 {
                     if (p1Inside)
