@@ -92,7 +92,8 @@ public static partial class SupportHelper
             ApplySafetyOffset doSafetyOffset,
             GeometryFillRule fillType = GeometryFillRule.NonZero)
         {
-            return PolyTreeToExPolygons(ClipPolytree(clipType, subject, clip, fillType));
+            return PolyTreeToExPolygons(ClipPolytree(clipType, subject,
+                doSafetyOffset == ApplySafetyOffset.Yes ? SafetyOffset(clip) : clip, fillType));
         }
 
         public static List<List<ScaledPoint>> SafetyOffset(IEnumerable<List<ScaledPoint>> paths)
