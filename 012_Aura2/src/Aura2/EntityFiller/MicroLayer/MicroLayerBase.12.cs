@@ -32,10 +32,9 @@ namespace Aura2.EntityFiller.MicroLayer
                 ct.ThrowIfCancellationRequested();
                 ModelClassicWallFamilyPlan wallFamily = classicWallPlan[familyIndex];
                 IEnumerable<List<List<ModelPathSegmentD>>> classicWallPaths = wallFamily.ClassicWallPaths.Concat(wallFamily.ReverseClassicWallPaths);
-                // The wall width comes from the gap-fill request at the same index as the family,
-                // so the gap-fill requests are taken to line up one-to-one with the planned
-                // families.
-                SurfaceGeometryD infillEligibleArea = SlicingEngine.BuildInfillEligibleAreaFromClassicPaths(classicWallPaths.SelectMany((List<List<ModelPathSegmentD>> path) => path), ClassicWallFamilyMath.GetWallWidthMicrons(gapRequests[familyIndex]), true);
+                // The wall width comes from the family request at the same index as the family,
+                // so the requests are taken to line up one-to-one with the planned families.
+                SurfaceGeometryD infillEligibleArea = SlicingEngine.BuildInfillEligibleAreaFromClassicPaths(classicWallPaths.SelectMany((List<List<ModelPathSegmentD>> path) => path), ClassicWallFamilyMath.GetWallWidthMicrons(classicWallFamilyRequests[familyIndex]), true);
                 classicWallInfillEligibleAreas.Add(infillEligibleArea);
                 // The first family is handled differently only when config is true; every later
                 // family, or every family when config is false, takes the other branch.
