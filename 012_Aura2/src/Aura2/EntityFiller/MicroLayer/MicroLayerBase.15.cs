@@ -62,7 +62,7 @@ namespace Aura2.EntityFiller.MicroLayer
             if (isTop)
             {
                 SolidSkinSurfaces = SurfaceConverter.Union(TopSkinInfillArea, area);
-                TopMostSurfaces = SurfaceConverter.Union(TopIntermediateSkinInfillArea, clipped);
+                TopMostSurfaces = SurfaceConverter.Union(TopMostSkinInfillArea, clipped);
 
                 return;
             }
