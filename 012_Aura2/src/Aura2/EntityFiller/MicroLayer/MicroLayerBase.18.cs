@@ -85,11 +85,11 @@ namespace Aura2.EntityFiller.MicroLayer
         {
             // An empty area leaves the support unchanged.
             if (!area.TrueAny()) return;
-            // When support already exists, the new area is cut out of it rather than added. Only
+            // When support already exists, the new area is merged into it. Only
             // an empty support is seeded from the area.
             if (this.FiberSupport.TrueAny())
             {
-                this.FiberSupport = Clipper.DifferenceOfPolygons(this.FiberSupport, area);
+                this.FiberSupport = Clipper.UnionPolylinesNoFix(this.FiberSupport.Concat(area).ToList());
                 return;
             }
 
