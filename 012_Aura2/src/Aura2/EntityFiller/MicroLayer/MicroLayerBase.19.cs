@@ -74,10 +74,6 @@ namespace Aura2.EntityFiller.MicroLayer
             // area left after removing support and, when enclosed, the outer boundary.
             this.BelowFiberOccupied = Clipping.IntersectArea(nextFiberOccupied, occupied);
 
-            // Replaces the intersection computed just above; the stored result is built only from
-            // FillByFiber, and is empty when FillByFiber has no areas.
-            this.BelowFiberOccupied = this.FillByFiber.TrueAny() ? ScaledAreaFilling.DiluteAreaList(this.FillByFiber, ConstantProvider.GetConstant(11), false, ConstantProvider.GetConstant(194), ConstantProvider.GetConstant(195)) : [];
-
             if (this.BelowFiberSolidOccupied.TrueAny() && this.FillByFiber.TrueAny())
             {
                 // Only computed when both inputs exist; otherwise TextureSplitCandidate keeps its
