@@ -72,9 +72,9 @@ namespace Aura2.EntityFiller.MicroLayer
             if (!Aura2.Aura.Engine.Util.SafeListExtension.TrueAny(a) || b <= ConstantProvider.GetConstant(3)) return new List<List<List<ScaledPoint>>>();
             if (MacroLayerCheck.IsMacroLayer(LayerRegionSource.GetRegion(this)))
             {
-                // On macro layers a non-null role is rejected with an exception, so callers must
-                // pass d as null there.
-                if (d.HasValue)
+                // On macro layers a null role is rejected with an exception, so callers must
+                // pass a role in d there.
+                if (!d.HasValue)
                 {
                     throw new System.InvalidOperationException("BuildIntersectedPathsFromSurfaceOfset: BuildIntersectedPathFromZone paketi role-tabanlı olduğu için SURFACE_FLOW_SOLIDFILLER_ALLOWED_TYPES icine role parametersi gerekli; "
                         + "eski flat FillZoneType[] signatureı kaldırıldı.");
