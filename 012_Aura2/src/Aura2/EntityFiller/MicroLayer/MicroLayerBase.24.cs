@@ -201,7 +201,7 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
             {
                 var result1 = ParallelLinesInfillFiller(this, region, boundingBox, minLengthToKeep, fillerAngle, 0,
                     sessionSet, sessionSet.PrintSettings, config.DashLengthWide, StringTable.GetFormatString(64684),
-                    EntityType.BottomIntermediateSolidInfill, true, region, surface?.Origin);
+                    EntityType.BottomIntermediateSolidInfill, true, fillArea, surface?.Origin);
 
                 entity = result1.Item1;
             }
