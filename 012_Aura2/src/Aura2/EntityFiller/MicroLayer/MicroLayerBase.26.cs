@@ -188,9 +188,14 @@ public abstract partial class MicroLayerBase : IInfillAngles, ILayerEntity, IExt
                     return;
                 }
 
-                // Density is clamped before it becomes the divisor of the spacing ratio, which
-                // keeps the ratio bounded when the setting is out of range.
+                // Density is clamped before it becomes the divisor of the spacing ratio, and a
+                // density that clamps to zero adds no entry, which keeps the ratio bounded when the
+                // setting is out of range.
                 var density = Math.Clamp(Holder0703.GetDensity(profile), ConstantProvider.GetConstant(0), ConstantProvider.GetConstant(2));
+                if (density <= 0)
+                {
+                    return;
+                }
                 destination.Add(FillEntryFactory.Create(
                     sessionSet: sessionSet,
                     polygons: thinWallOutline,
