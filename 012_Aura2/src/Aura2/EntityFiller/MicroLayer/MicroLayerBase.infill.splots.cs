@@ -121,10 +121,9 @@ public abstract partial class MicroLayerBase
         // geometry it falls back to the ownership outline, then to the shape.
         var ownershipGeometry = plateGeometry ?? (modelOwnership ?? shape).ConvertOuterLayersToSurfaceGeometry();
         var coveredArea = rowSegments.ConvertSegmentsToSurfaceGeometry(extrusionSpacing, StringTable.GetFormatString(61449));
-        // The row coverage is merged into the ownership area and the ownership is then subtracted.
-        // Cleaning and normalizing before the difference keeps sliver artifacts from the union out
-        // of the gap area.
-        var gapArea = ownershipGeometry.CombineWith(coveredArea).CleanPolygons().Normalize().Difference(ownershipGeometry);
+        // The row coverage is subtracted from the ownership area, leaving the parts the rows did
+        // not reach as the gap area.
+        var gapArea = ownershipGeometry.Difference(coveredArea);
 
         // When the rows leave no gap, this returns without running the gap filler or storing
         // anything.
