@@ -178,7 +178,7 @@ namespace Aura2.EntityFiller.MicroLayer
                 if (IsBetterResult(candidate, best)) best = candidate;
 
                 /* existing fibers already cover the range */
-                if (HasMatchingFibers(layers, FiberCollectionProvider.GetFibers(context), SliceIndexReader.Read(context) + ConstantProvider.GetConstant(253), ThresholdReader.Read(context))) return;
+                if (HasMatchingFibers(layers, FiberCollectionProvider.GetFibers(context), SliceIndexReader.Read(context) + ConstantProvider.GetConstant(253), ThresholdReader.Read(context))) break;
             }
 
             context.BestResult = best;
