@@ -114,10 +114,10 @@ namespace Aura2.EntityFiller
 
             if (sessionSet.GetSettings().LayerThickness > 0)
             {
-                // The reduction factor is cast to long before scaling, so any fraction of the
-                // setting is dropped before the multiply and the rounding.
+                // The reduction factor is scaled first and then rounded, so any fraction of the
+                // setting is kept through the multiply.
                 reductionFactor = (long)Math.Round(
-                    (long)sessionSet.GetSettings().GetReductionFactor(microLayerMacro.Key) * ConstantProvider.NumericConstants(16),
+                    sessionSet.GetSettings().GetReductionFactor(microLayerMacro.Key) * ConstantProvider.NumericConstants(16),
                     MidpointRounding.AwayFromZero);
 
                 if (reductionFactor > 0)
