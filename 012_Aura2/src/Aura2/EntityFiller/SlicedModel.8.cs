@@ -314,10 +314,10 @@ public partial class SlicedModel : ISlicedModel
         int layerIteration, SolidSkinConfig? settings, SolidSkinConfig? settings1, SolidSkinConfig? settings2, SolidSkinConfig? settings3, SolidSkinConfig? settings4,
         SolidSkinConfig? settings5, SolidSkinConfig? settings6, GenerationService generationData)
     {
-        // Only layers flagged Raft get a fill. Every other layer marks every GenerationStage value
-        // through GenerateInfillDependencies and returns without infilling, so any stage gating
-        // below never applies to them.
-        if (!layer.MacroType.HasFlag(LayerEntity.Raft))
+        // Layers flagged Raft get no fill. They mark every GenerationStage value through
+        // GenerateInfillDependencies and return without infilling, so any stage gating below
+        // never applies to them.
+        if (layer.MacroType.HasFlag(LayerEntity.Raft))
         {
             var values = Enum.GetValues<GenerationStage>();
             foreach (var value in values)
