@@ -92,11 +92,12 @@ public partial class SlicedModel : ISlicedModel
                 throw new InvalidOperationException("FillEntityGeometry: Layer Not Found");
 
             var frame  = entry.Item3;
-            // Only Top, Bottom and Left go into the shell union; Right is left out of this shell.
-            var shells = new SurfaceGeometryD[3];
+            // Top, Bottom, Left and Right all go into the shell union.
+            var shells = new SurfaceGeometryD[4];
             shells[0] = frame.Top;
             shells[1] = frame.Bottom;
             shells[2] = frame.Left;
+            shells[3] = frame.Right;
             var shell = SurfaceGeometryD.Union(shells);
 
             l.FillEntity(frame.Interior, entry.Item2, shell, frame);
