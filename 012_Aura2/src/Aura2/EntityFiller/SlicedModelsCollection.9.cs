@@ -90,9 +90,9 @@ namespace Aura2.EntityFiller
 				bdve.Owner = Owner;
 				bdve.CancelToken = Cancellation;
 				StaticSlot055.ddfq(bdve.Generator, StringTable.GetFormatString(56782));
-				// With zero or one group the run completes here. It reports only the first status
+				// With zero groups the run completes here. It reports only the first status
 				// message and slices nothing.
-				if (SupportGroups.Count <= 1)
+				if (SupportGroups.Count < 1)
 				{
 					return false;
 				}
