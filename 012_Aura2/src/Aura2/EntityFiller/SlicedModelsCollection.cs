@@ -73,7 +73,7 @@ namespace Aura2.EntityFiller
             // and appended, so printing ends on one more layer.
             if (lastLayer.Layer.z <= sessionSet.Misc.EndModel.zum)
             {
-                printLayers.Add(new ModelPrintLayer(lastLayer.Layer.Clone(), lastLayer.PsLayerIndex + 1));
+                printLayers.Add(new ModelPrintLayer(lastLayer.Layer.Clone(), lastLayer.PsLayerIndex));
                 printLayers[printLayers.Count - 1].PsLayerIndex++;
             }
 
@@ -242,7 +242,7 @@ namespace Aura2.EntityFiller
                 else
                 {
                     var previousZ = i != 0 ? printLayerZUms[i - 1] : 0;
-                    var midValueZ = previousZ + printLayerZUms[i];
+                    var midValueZ = (previousZ + printLayerZUms[i]) / 2;
                     source = orderedSource.FirstOrDefault(x => x.Z >= midValueZ);
 
                     // When no source lies at or above the searched height, the topmost source
@@ -332,7 +332,10 @@ namespace Aura2.EntityFiller
             if (AuraCoreUtils.IsFeatureEnabled(supportOptimizationData.EditionFeaturesDependency?.OptimalityFix.GroupedOptimalityPrintingScope) &&
                 printingScope.IsAnyOf(LibSlicingSessionConsts.PrintingScopes.Values.group_test, LibSlicingSessionConsts.PrintingScopes.Values.group_final))
             {
-                return ExtendLayerMapWithSupport(zHeightInUm, supportOptimizationData.ModelsLayerContoursPerHeight);
+                foreach (var entry in ExtendLayerMapWithSupport(zHeightInUm, supportOptimizationData.ModelsLayerContoursPerHeight))
+                {
+                    zHeightInUm[entry.Key] = entry.Value;
+                }
             }
 
             return supportOptimizationData.ModelsLayerContoursPerHeight;
