@@ -192,10 +192,9 @@ public static partial class SupportHelper
         if (bottomAngle != 0)
         {
             // The angle is nudged up by 1e-4 and clamped to [1e-4, 59°] so Tan never reaches zero;
-            // the clamped radians are then turned into degrees before Math.Tan, which takes
+            // the clamped radians are then passed to Math.Tan, which takes
             // radians.
-            var correctAngle = Math.Clamp(bottomAngle + 1.0E-4, 1.0E-4, Math.PI * 59.0 / 180.0) *
-                               180.0 / Math.PI;
+            var correctAngle = Math.Clamp(bottomAngle + 1.0E-4, 1.0E-4, Math.PI * 59.0 / 180.0);
 
             // checked makes an overflowing gap throw instead of wrapping, which a very small
             // tangent could cause.
