@@ -81,7 +81,7 @@ namespace Aura2.EntityFiller
                 {
                     seeds.AddRange(FilterResolvable(currentLayer, generated, settings, snapshot, ct).Select(x => (x, false)));
                 }
-                else if (!isUseTempUnit)
+                else if (isUseTempUnit)
                 {
                     var previousCells = layers[layerIndex - 1].Cells;
                     // Cells that first appear in this layer are seeded with IsUseTempUnit true,
