@@ -113,10 +113,10 @@ public static partial class SupportHelper
 
     private static (int StartLayerIndex, int EndLayerIndexExclusive) FindLayerRange(IReadOnlyList<SupportLayerData> orderedLayers, int layerIndex, TreeSupportConfig treeSupportConfig, CancellationToken cancellationToken)
     {
-        // boundaryTopZ adds a layer index to a height converted to layer Z units, so it mixes an
-        // index with a Z value; negative configured heights are clamped to 0, and the checked cast
+        // boundaryTopZ adds a height converted to layer Z units to the top Z of the given layer;
+        // negative configured heights are clamped to 0, and the checked cast
         // throws on overflow instead of wrapping.
-        long boundaryTopZ = layerIndex + checked((long)TreeSupportNumericTuning.ToLayerZUnits(System.Math.Max(0.0, TreeSupportConfigProjection.GetBoundaryMaxHeightNm(treeSupportConfig))));
+        long boundaryTopZ = (long)orderedLayers[layerIndex].LayerTopZ + checked((long)TreeSupportNumericTuning.ToLayerZUnits(System.Math.Max(0.0, TreeSupportConfigProjection.GetBoundaryMaxHeightNm(treeSupportConfig))));
 
         int startLayerIndex = orderedLayers.Count;
         for (int index = 0; index < orderedLayers.Count; index++)
@@ -229,9 +229,9 @@ public static partial class SupportHelper
         PathsD overlapPaths = new PathsD(PathKind.Closed, 0);
 
         // Looks back from the current processing layer through at most boundaryLayerCount earlier
-        // layers, inclusive, stopping at processing index 0. Offset 0 intersects the layer with
-        // itself.
-        for (int offset = 0; offset <= boundaryLayerCount && offset <= currentProcessingPosition; offset++)
+        // layers, inclusive, stopping at processing index 0. The current layer itself is not
+        // intersected.
+        for (int offset = 1; offset <= boundaryLayerCount && offset <= currentProcessingPosition; offset++)
         {
             cancellationToken.ThrowIfCancellationRequested();
             PathsD targetPaths = TreeGeometryAdapter.ToPaths(processingLayersWithContours[currentProcessingPosition - offset].Contours);
