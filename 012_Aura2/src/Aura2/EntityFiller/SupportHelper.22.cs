@@ -222,6 +222,7 @@ namespace Aura2.EntityFiller
             // If the lower layer holds no points, this stays at double.MaxValue, so any margin
             // comparison treats the point as far from support.
             double minDist = double.MaxValue;
+            if (lowerLayer.OverhangSimplified == null) return minDist;
             foreach (var polygons in lowerLayer.OverhangSimplified)
             {
                 foreach (var contour in polygons)
