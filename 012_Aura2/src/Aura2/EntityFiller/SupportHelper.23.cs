@@ -135,10 +135,10 @@ namespace Aura2.EntityFiller
                 if (layerModeRect.Width - transRect.Width > tolerance && layerModeRect.Depth - transRect.Depth > tolerance)
                     return true;
             }
-            // Past the shortcut, any non-empty result after growing the layer area counts as
-            // covered, whatever its position relative to the overhang.
+            // Past the shortcut, the region counts as covered when the grown layer area
+            // overlaps the overhang.
             var expandLayerArea = DoOffsetSimple(layerModelArea, OUTWARD_OFFSET_MULTIPLIER * config.OverhangLength, TreeJoinType.Square, 0.252);
-            return expandLayerArea.Count > 0;
+            return DoClipDiff(expandLayerArea, overhangAreas, TreeClipOperation.Intersection).Count > 0;
         }
 
         /// <summary>
@@ -174,10 +174,9 @@ namespace Aura2.EntityFiller
                         else
                         {
                             double transDis = MaxDistanceToBoundary(overhang.Points, delModel, newModel);
-                            // Any distance above -EPSILON_POS, including zero when the region lies
-                            // wholly inside delModel, marks the region as unreachable; only
-                            // clearly negative values keep it.
-                            if (transDis > -EPSILON_POS)
+                            // Any distance above EPSILON_POS marks the region as unreachable;
+                            // zero, when the region lies wholly inside delModel, keeps it.
+                            if (transDis > EPSILON_POS)
                             {
                                 overhangValid = false;
                             }
