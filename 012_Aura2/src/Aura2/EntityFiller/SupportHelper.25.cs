@@ -110,7 +110,7 @@ namespace Aura2.EntityFiller
         /// <summary>
         /// Inflates <paramref name="shape"/> by <paramref name="offsetUM"/>, cuts away the areas of
         /// <paramref name="forbiddenIslands"/> and returns the remaining contours.
-        /// If nothing is left, or the carved perimeter stays below sixteen times the original one,
+        /// If nothing is left, or the carved perimeter stays below one sixteenth of the original one,
         /// the original <paramref name="shape"/> is returned.
         /// </summary>
         public static List<List<ScaledPoint>> SafeOffsetInc1(
@@ -161,9 +161,9 @@ namespace Aura2.EntityFiller
             double perimeterNew = common.Perimeter() * 100;
 
             // Both perimeters carry the same factor of 100, so the test compares raw perimeters.
-            // The carved result is kept only when its perimeter is at least sixteen times the
+            // The carved result is kept only when its perimeter is at least one sixteenth of the
             // uncarved one. Otherwise the original shape is returned.
-            if (perimeterNew < perimeterOld * 16f)
+            if (perimeterNew * 16f < perimeterOld)
                 return shape;
 
             return new List<List<ScaledPoint>>(common.GetClipperResult());
