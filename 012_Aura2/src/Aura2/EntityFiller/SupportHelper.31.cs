@@ -346,7 +346,7 @@ namespace Aura2.EntityFiller
                     mergeTarget = node.Parent != null ? node : neighbor;
                 }
 
-                (double mergedRadius, double mergedCollisionRadius) = GetMergedRadii(node, mergeTarget, layerData, nextLayerIdx, config);
+                (double mergedRadius, double mergedCollisionRadius) = GetMergedRadii(node, neighbor, layerData, nextLayerIdx, config);
                 long moveStep = ToScaled(config.MoveStep);
                 // This caps how far the midpoint may be pushed out of the avoidance area. With
                 // XYDistance 0.8 and MoveStep 0.2, the cap is the scaled 1.0 plus one unit.
