@@ -74,7 +74,7 @@ namespace Aura2.EntityFiller
         }
         // The direction is taken from the neighbours on either side of the node, not from the node
         // itself, which keeps it symmetric around that node.
-        PointD tangent = PointScaling.Scale(PointSubtraction.Subtract(PathPointReader.GetPoint(source, index + ConstantProvider.GetConstant(0)), PathPointReader.GetPoint(source, index - ConstantProvider.GetConstant(0))), ConstantProvider.NumericConstants(3));
+        PointD tangent = PointScaling.Scale(PointSubtraction.Subtract(PathPointReader.GetPoint(smoothed, index + ConstantProvider.GetConstant(0)), PathPointReader.GetPoint(smoothed, index - ConstantProvider.GetConstant(0))), ConstantProvider.NumericConstants(3));
         PathSegmentAdder.Add(directions, PointAdjustment.Adjust(tangent));
       }
       CollisionInfo result = CollisionInfoFactory.Create();
