@@ -179,7 +179,7 @@ namespace Aura2.EntityFiller
                 .GroupBy(layer => layer.ZScaled)
                 .OrderBy(group => group.Key)
                 .Select(group => group.First())
-                .Select(representative => representative.SelectedLayerInfo.FirstOrDefault(item => item.RegionSets.Count != 0))
+                .Select(representative => representative.SelectedLayerInfo?.FirstOrDefault(item => item.RegionSets.Count != 0) ?? default)
                 .ToArray();
 
             return precalculated;
