@@ -126,7 +126,7 @@ namespace Aura2.EntityFiller
             // Null entries are dropped and the rest are sorted by elevation. Empty layers stay in
             // orderedEntries, so they still get their areas reset. Only non-empty layers count as
             // steps when searching for neighbouring layers.
-            var orderedEntries = layerData.Where(x => x.data != null && x.areas != null).OrderBy(x => x.data.ElevationMicrons).ToList();
+            var orderedEntries = layerData.Where(x => x.data != null && x.areas != null).OrderBy(x => x.data.GetMaxSupportElevationMicrons()).ToList();
             var sortedEntries = orderedEntries.Where(x => x.areas.InnerModelArea.TrueAny() || x.areas.ExteriorWallArea.TrueAny()).ToList();
             // ToDictionary throws on a duplicate SupportLayerData, so each layer object may appear
             // at most once among the non-empty entries.
