@@ -633,14 +633,13 @@ public static partial class SupportHelper
 		}
 
 		/// <summary>
-		/// Perpendicular distance from this point to infinite line
+		/// Distance from this point to line segment
 		/// </summary>
 		public double DistanceToSegmentMM(Point2D lineStart, Point2D lineEnd)
 		{
-			// This measures to the infinite line through the two points, not to the clamped
-			// segment, despite the method name. A point beyond an endpoint reports only its
-			// perpendicular offset.
-			Point2D closest = ClosestPointOnLine(lineStart, lineEnd);
+			// This measures to the clamped segment, so a point beyond an endpoint reports its
+			// distance to that endpoint.
+			Point2D closest = ClosestPointOnSegment(lineStart, lineEnd);
 			return DistanceToMM(closest);
 		}
 
