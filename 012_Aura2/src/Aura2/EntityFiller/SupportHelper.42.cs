@@ -49,10 +49,10 @@ namespace Aura2.EntityFiller
             public long HeightUM => Max.Y - Min.Y;
 
             /// <summary>Ширина bbox в миллиметрах</summary>
-            public double WidthMM => Math.Round(WidthUM / Coordinates.LengthFactor);
+            public double WidthMM => (double)WidthUM / Coordinates.LengthFactor;
 
             /// <summary>Высота bbox в миллиметрах</summary>
-            public double HeightMM => Math.Round(HeightUM / Coordinates.LengthFactor);
+            public double HeightMM => (double)HeightUM / Coordinates.LengthFactor;
 
             /// <summary>Центр bbox в PT2D</summary>
             public Point2D Center => new Point2D((Min.X + Max.X) / 2, (Min.Y + Max.Y) / 2);
