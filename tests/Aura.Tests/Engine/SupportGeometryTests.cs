@@ -38,4 +38,14 @@ public class SupportGeometryTests
         Assert.False(SupportHelper.GeometryUtils.IsValidPolygon(Square(1L)));
         Assert.False(SupportHelper.GeometryUtils.IsValidPolygon(Square(10L).Append(new ScaledPoint(0L, 0L)).ToList()));
     }
+
+    [Fact]
+    public void Three_separate_islands_all_survive_the_safe_union()
+    {
+        List<ScaledPoint> Square(long x) => new() { new(x, 0L), new(x + 1000L, 0L), new(x + 1000L, 1000L), new(x, 1000L) };
+
+        var merged = SupportHelper.GeometryUtils.UnionPolygonsSafe(new List<List<ScaledPoint>> { Square(0L), Square(2000L), Square(4000L) });
+
+        Assert.Equal(new[] { 0L, 2000L, 4000L }, merged.Select(c => c.Min(p => p.X)).OrderBy(x => x));
+    }
 }

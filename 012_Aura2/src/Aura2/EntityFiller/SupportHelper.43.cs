@@ -30,11 +30,11 @@ namespace Aura2.EntityFiller
                 List<List<ScaledPoint>> current = new List<List<ScaledPoint>> { valid[0] };
                 for (int i = 1; i < valid.Count; i++)
                 {
-                    // Only the first contour of the running result is merged with the next island,
-                    // so any other contours a union produces are dropped at the next step. If a
+                    // Every contour of the running result is merged with the next island, so no
+                    // contour a union produces is dropped at the next step. If a
                     // union comes back empty, the previous result is kept and that island is left
                     // out.
-                    List<List<ScaledPoint>> merged = PolygonClipper2.Union(new List<List<ScaledPoint>> { current.Count > 0 ? current[0] : valid[0], valid[i] });
+                    List<List<ScaledPoint>> merged = PolygonClipper2.Union(new List<List<ScaledPoint>>(current) { valid[i] });
                     if (merged.Count > 0)
                         current = merged;
                 }
