@@ -20,12 +20,12 @@ namespace Aura2.EntityFiller
                 long scaledTolerance = SingletonHolder2087.MmToScaled(toleranceMM); // Convert mm to scaled units
                 var simplified = new List<ScaledPoint>();
 
-                // Each vertex is tested against its original neighbours, not against the points
-                // already kept. Removing one vertex never changes the test for the next, so a run
-                // of nearly collinear points can all be dropped together.
+                // Each vertex is tested against the last point already kept and its original next
+                // neighbour. Removing one vertex changes the test for the next, so a run of nearly
+                // collinear points cannot all be dropped together.
                 for (int i = 0; i < polygon.Count; i++)
                 {
-                    var prev = polygon[(i - 1 + polygon.Count) % polygon.Count];
+                    var prev = simplified.Count > 0 ? simplified[simplified.Count - 1] : polygon[(i - 1 + polygon.Count) % polygon.Count];
                     var current = polygon[i];
                     var next = polygon[(i + 1) % polygon.Count];
 
