@@ -161,13 +161,12 @@ namespace Aura2.EntityFiller
                     return new Point2D(sumX / contour.Count, sumY / contour.Count);
                 }
 
-                area /= 2;
-                // The area was halved just above, so dividing by 6 * area gives the standard
+                // area holds the doubled signed area, so dividing by 3 * area gives the standard
                 // polygon-centroid formula. For the square (0,0),(2,0),(2,2),(0,2): the cross sum
-                // is 8, area becomes 4, the cx sum is 24, and cx = 24 / 24 = 1. Integer division
+                // is 8, area stays 8, the cx sum is 24, and cx = 24 / 24 = 1. Integer division
                 // truncates the result toward zero.
-                cx /= (6 * area);
-                cy /= (6 * area);
+                cx /= (3 * area);
+                cy /= (3 * area);
 
                 return new Point2D(cx, cy);
             }
@@ -216,11 +215,10 @@ namespace Aura2.EntityFiller
                     return new Point2D(sumX / polygon.Count, sumY / polygon.Count);
                 }
 
-                area /= 2;
-                // Same formula as the Point2D overload. Dividing by 6 * area after halving gives
+                // Same formula as the Point2D overload. Dividing by 3 * the doubled area gives
                 // the centroid, truncated by integer division.
-                cx /= (6 * area);
-                cy /= (6 * area);
+                cx /= (3 * area);
+                cy /= (3 * area);
 
                 return new Point2D(cx, cy);
             }
