@@ -219,8 +219,10 @@ namespace Aura2.EntityFiller
                     var dy = next.Y - current.Y;
                     var segmentLength = Math.Sqrt(dx * dx + dy * dy);
 
-                    // A zero-length segment is not skipped here; if the target is reached exactly
-                    // on one, ratio becomes 0/0 and the coordinates come out as NaN.
+                    // Skip degenerate segments so the ratio below never divides by zero.
+                    if (segmentLength < 1e-9)
+                        continue;
+
                     if (totalDistance + segmentLength >= intDistance)
                     {
                         // Interpolate on this segment
@@ -383,8 +385,15 @@ namespace Aura2.EntityFiller
                 
                 var minDistance = double.MaxValue;
                 
-                // Only vertices of polygon1 are measured against polygon2, so the result is an
-                // upper bound when the closest approach lies between two vertices of polygon1.
+                // Vertices of each polygon are measured against the contour of the other, so an
+                // approach between two vertices of either polygon is still found.
+                foreach (var point in polygon2)
+                {
+                    var currentPoint = new Point2D(point);
+                    var otherClosest = polygon1.FindClosestPointOnContour(currentPoint);
+                    minDistance = Math.Min(minDistance, currentPoint.Dist(otherClosest));
+                }
+                
                 foreach (var point in polygon1)
                 {
                     var currentPoint = new Point2D(point);
