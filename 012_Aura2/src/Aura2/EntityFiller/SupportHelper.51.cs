@@ -59,9 +59,9 @@ namespace Aura2.EntityFiller
                 foreach (var contour in PolygonTreeUtils.FlattenPolygonTree(tree))
                 {
                     // Open subject paths come back from the intersection as pieces of the segment.
-                    // A piece with fewer than three points is skipped here, so a crossing that
-                    // yields only a two-point piece is not reported.
-                    if (contour == null || contour.Count < 3)
+                    // A piece with fewer than two points is skipped here, since it cannot have
+                    // any length.
+                    if (contour == null || contour.Count < 2)
                         continue;
 
                     // Есть ли в контуре хотя бы две различные точки
