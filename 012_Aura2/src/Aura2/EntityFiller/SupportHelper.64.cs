@@ -116,9 +116,15 @@ public static partial class SupportHelper {
         return GetCachedCollision(layerIndex, radiusMM);
       }
 
-      // Recursion walks down one layer per call until layer 0 or a cached entry, so the first
-      // request for a high layer at a new radius builds every layer beneath it and recurses that
-      // deep.
+      // The first request for a high layer at a new radius builds every layer beneath it; the
+      // uncached ones are built bottom-up here so each build recurses only one layer deep.
+      var start = layerIndex - 1;
+      while (start > 0 && !lazyPathCache.ContainsKey((radiusMM, start - 1))) {
+        start--;
+      }
+      for (var i = start; i < layerIndex - 1; i++) {
+        GetCachedAvoidance(i, radiusMM);
+      }
       var previous = GetCachedAvoidance(layerIndex - 1, radiusMM);
       // An empty layer below adds nothing, so the result is just this layer's collision.
       if (previous.Count == 0) {
