@@ -37,8 +37,6 @@ namespace Aura2.EntityFiller
                         num += this.ribs.Count<List<List<ScaledPoint>>>((Func<List<List<ScaledPoint>>, bool>)(a => a != null && a.Any<List<ScaledPoint>>()));
                     if (this.pathSets != null)
                         num += this.pathSets.Count<List<List<ScaledPoint>>>((Func<List<List<ScaledPoint>>, bool>)(a => a != null && a.Any<List<ScaledPoint>>()));
-                    if (this.floors != null)
-                        num += this.floors.Count<List<List<ScaledPoint>>>((Func<List<List<ScaledPoint>>, bool>)(a => a != null && a.Any<List<ScaledPoint>>()));
                     return num;
                 }
             }
