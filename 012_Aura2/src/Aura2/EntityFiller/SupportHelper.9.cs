@@ -195,7 +195,7 @@ public static partial class SupportHelper
             double linear = 2 * (ea * dx + ew * dy);
             double discriminant = linear * linear - 4 * ex * (HypotenuseCalc.LengthSquared(ea, ew) - v);
             double id = (-linear + Math.Sqrt(discriminant)) / (2 * ex);
-            var index = q == PathPhase.Break ? c : b;
+            var index = p == PathPhase.Break ? c : b;
             PathCursorWriter.SetPoint(l, index, PointOffsetCalculator.Offset(PointCursorReader.GetPoint(l, index), dx, dy, id));
             return false;
         }
