@@ -100,6 +100,7 @@ namespace Aura2.EntityFiller
             {
                 // The first threshold of growth is not stepped. Only the part above it is split
                 // into steps.
+                source = PathIntersector3.Intersect(PathInflater5.Inflate(source, threshold, JoinType.Miter, EndType.Polygon, ConstantProvider.NumericConstants(17), ConstantProvider.NumericConstants(7)), target, FillRule.NonZero);
                 double remaining = scaledFactor - threshold;
                 // The step count is the remainder divided by the per-step allowance, rounded up,
                 // and it never falls below a fixed minimum. For example, a remainder of 900 with
