@@ -44,10 +44,11 @@ namespace Aura2.LayersStruct
             // source; the points are copied as they stand.
             cloned.Geometry = new List<ScaledPoint>(Geometry); // Create a new list with the same items
 
-            // EndFlow is not copied here, so a clone keeps its default end flow.
+            // EndFlow is copied as well, so a clone keeps the source's end flow.
             cloned.StartGap = StartGap;
             cloned.EndGap = EndGap;
             cloned.StartFlow = StartFlow;
+            cloned.EndFlow = EndFlow;
 
             cloned._noExtrusion = this._noExtrusion;
             cloned._customizeFlag = this._customizeFlag;
