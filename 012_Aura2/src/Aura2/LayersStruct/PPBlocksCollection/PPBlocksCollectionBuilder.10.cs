@@ -95,7 +95,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         {
             long diff = b - a;
             
-            return b + (long)Math.Round(perc * diff);
+            return a + (long)Math.Round(perc * diff);
         }
 
         [ExcludeFromCodeCoverage]
