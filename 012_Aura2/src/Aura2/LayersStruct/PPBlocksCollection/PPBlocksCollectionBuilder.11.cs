@@ -19,13 +19,13 @@ namespace Aura2.LayersStruct.PPBlocksCollection
             double extrusionWidth, double pressureAdvanceFactor, double offsetX = 0d, double offsetY = 0d)
         {
             var to = default(ScaledPoint);
+            var from = points[pathData.IndexStartFit];
 
             var lengthPathSegment = default(double);
             var plastic = default(double);
 
             for (var iPoint = pathData.IndexStartFit + 1; iPoint <= pathData.IndexEndFit; iPoint++)
             {
-                var from = points[iPoint - 1];
                 to = points[iPoint];
 
                 // параметры расчетов 
@@ -44,6 +44,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
                 // добавление команды движения 
                 VariableWidthEmitter.AddMove(this, slotC, to, plastic, pressureAdvanceFactor, 0d,
                     extrusionWidthCorrection, offsetX, offsetY, extrusionWidth);
+                from = to;
             }
         }
 
