@@ -132,6 +132,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
 					offset = cutOffset;
 					hopEnabled = ZHopSetting.IsEnabled(SingletonHolder2975.GetSettings(sessionSet));
 					recovering = true;
+					travelled = 0;
 				}
 				index += 1;
 			}
