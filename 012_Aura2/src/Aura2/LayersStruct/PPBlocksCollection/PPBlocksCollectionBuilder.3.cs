@@ -61,11 +61,12 @@ namespace Aura2.LayersStruct.PPBlocksCollection
         }
 
         /// <summary>
-        /// Always emits the fan block and neither reads nor updates the cached percent, so the next
-        /// cached call can skip a change that is needed.
+        /// Always emits the fan block without reading the cached percent, and records the new
+        /// percent in the cache so later cached calls compare against it.
         /// </summary>
         public void SetFanBasedOnIndex(int fanIndex, int powerPercentage)
         {
+            fanPercentByExtruder[fanIndex] = powerPercentage;
 
             FanOn air_clear_SteeringFan_on = blockFactory.SlotFanOn(fanIndex, powerPercentage);
             AddBlock(air_clear_SteeringFan_on);
