@@ -57,7 +57,7 @@ namespace Aura2.LayersStruct.PPBlocksCollection
                     (travelSpeedXY_i != null) ? travelSpeedXY_i.GetValueOrDefault() : this.sessionSet.GetSessionDetails().JobSpeedXY.Total;
 
                 int zHopHeight = 0;
-                if (!doZHop)
+                if (doZHop)
                 {
                     ISEMPPPlastic ispp_P = slot as ISEMPPPlastic;
 
