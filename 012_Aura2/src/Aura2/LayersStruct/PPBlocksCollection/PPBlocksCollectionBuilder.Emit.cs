@@ -66,9 +66,9 @@ namespace Aura2.LayersStruct.PPBlocksCollection
                 // Perimeter and OverhangPerimeter roles.
                 bool suppressSeamTravel = !useSlopedSeam && (role == PolygonRoleType.Perimeter || role == PolygonRoleType.OverhangPerimeter);
 
-                // Only paths with the default role on layers above zero take
+                // Only paths with the default role on layer zero take
                 // FirstLayerWPPNonOuterSpeed. Every other path keeps the given speed.
-                int appliedSpeed = (_layerIndex > 0 && role == default(PolygonRoleType)) ? sessionSet.Settings.FirstLayerWPPNonOuterSpeed : speed;
+                int appliedSpeed = (_layerIndex == 0 && role == default(PolygonRoleType)) ? sessionSet.Settings.FirstLayerWPPNonOuterSpeed : speed;
                 AddPathBlocks(slot, paths[i], filamentPerMM, appliedSpeed, ref position,
                     0.0, nominalLineHeightMM, role, suppressSeamTravel);
             }
