@@ -49,7 +49,7 @@ public class FiberInfillCellular : FiberInfill
         var elephandFootCompensationUM = SessionSet.SlicingSettings.ElephandFootCompensation_um;
         // Only an exact match with this Z selects the second-layer values. A layer whose Z differs
         // by one micrometre gets the regular FiberLines values.
-        var secondLayerZUM = (layerHeightUM - 1) * firstLayerHeightUM + secondLayerHeightUM +
+        var secondLayerZUM = firstLayerHeightUM + secondLayerHeightUM +
                              elephandFootCompensationUM;
 
         // Unlike the solid infill, the cellular bottom layer takes its plastic flow from the void
