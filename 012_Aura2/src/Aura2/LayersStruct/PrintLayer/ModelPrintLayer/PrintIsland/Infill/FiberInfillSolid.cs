@@ -49,7 +49,7 @@ public class FiberInfillSolid : FiberInfill
         var elephandFootCompensationUM = SessionSet.SlicingSettings.ElephandFootCompensation_um;
         // Only an exact match with this Z selects the second-layer values. Any other nonzero Z
         // gets the FiberLines values.
-        var secondLayerZUM = (layerHeightUM - 1) * firstLayerHeightUM + secondLayerHeightUM +
+        var secondLayerZUM = firstLayerHeightUM + secondLayerHeightUM +
                              elephandFootCompensationUM;
 
         // The solid bottom layer takes FirstLayer flow, where the cellular infill uses the void
