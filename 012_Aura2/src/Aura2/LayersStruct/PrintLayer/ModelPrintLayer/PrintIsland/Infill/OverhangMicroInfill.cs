@@ -106,11 +106,11 @@ public class OverhangMicroInfill : IOverhangMicroInfill, IGenerateBlocks
       0
     );
 
-    // Applies the negated shift after printing, so the slot ends at the temperature it had before
+    // Applies a zero shift after printing, so the slot ends at the temperature it had before
     // this block.
     if (this.SessionSet.GetMachineSettings().OverhangTemperatureShift != 0)
     {
-      this.PostGenerateBlocksToCollectionForFirstAction(ref collectionBuilder, -this.SessionSet.GetMachineSettings().OverhangTemperatureShift);
+      this.PostGenerateBlocksToCollectionForFirstAction(ref collectionBuilder, 0);
     }
   }
 
