@@ -82,7 +82,7 @@ public class OverhangSolidInfill : IOverhangSolidInfill, IGenerateBlocks
 
     if (this.SessionSet.GetMachineSettings().OverhangTemperatureShift != 0)
     {
-      // The temperature change is bracketed around the paths: shift before, negated shift after.
+      // The temperature change is bracketed around the paths: shift before, base temperature after.
       this.PostGenerateBlocksToCollectionForFirstAction(ref collectionBuilder, this.SessionSet.GetMachineSettings().OverhangTemperatureShift);
     }
 
@@ -98,7 +98,7 @@ public class OverhangSolidInfill : IOverhangSolidInfill, IGenerateBlocks
 
     if (this.SessionSet.GetMachineSettings().OverhangTemperatureShift != 0)
     {
-      this.PostGenerateBlocksToCollectionForFirstAction(ref collectionBuilder, -this.SessionSet.GetMachineSettings().OverhangTemperatureShift);
+      this.PostGenerateBlocksToCollectionForFirstAction(ref collectionBuilder, 0);
     }
   }
 
@@ -109,7 +109,7 @@ public class OverhangSolidInfill : IOverhangSolidInfill, IGenerateBlocks
   private void PostGenerateBlocksToCollectionForFirstAction(ref IPPBlocksCollectionBuilder subCollectionBuilder, int temperatureShift)
   {
     subCollectionBuilder.MoveToPark(this.SlotP, PlasticPropsReader.GetProps(this.SlotP).ParkZ.Total + SessionMapper.GetModel(this.SessionSet).ZOffset.Total, PlasticPropsReader.GetProps(this.SlotP).ParkY.Total);
-    // Based on the slot temperature, so +shift then -shift lands back on that value.
+    // Based on the slot temperature, so a zero shift lands back on that value.
     subCollectionBuilder.SetTemperature(this.SlotP, this.SlotP.Temperature + temperatureShift);
     subCollectionBuilder.WaitForTemperature();
     subCollectionBuilder.MoveFromPark(this.SlotP, PlasticPropsReader.GetProps(this.SlotP).ParkX.Total, PlasticPropsReader.GetProps(this.SlotP).ParkZ.Total + SessionMapper.GetModel(this.SessionSet).ZOffset.Total);
