@@ -632,17 +632,7 @@ public partial class Inset0Plastic : IInset0Plastic, IGenerateBlocks, IModelEnti
 
         if (markers.Any() && (needSeamStartOffset || needSeamDistribution))
         {
-            for (var i = 0; i < _preparedPolygons.Count; i += 1)
-            {
-                var outer = _preparedPolygons[i];
-                if (IsClosedLoop(outer))
-                {
-                    _polygonOptimizerWrapper.TrimPolygon(ref outer, lineWidth, profile.SeamTrimOffset);
-                }
-
-                LoopReverser.ReverseLoop(outer, AbsoluteZUM);
-                _preparedPolygons[i] = outer;
-            }
+            return AdditionalOptimize(collectionBuilder, feedRate, lineWidth, maxSnapDistance, markers, targetZ);
         }
 
         return CalculateTime(collectionBuilder, feedRate, lineWidth);
@@ -854,7 +844,7 @@ public partial class Inset0Plastic : IInset0Plastic, IGenerateBlocks, IModelEnti
 
         if (!applied)
         {
-            return CalculateTime(collectionBuilder, feedRate, lineWidth);
+            return CalculateTimeWithSeamOffset(collectionBuilder, feedRate, lineWidth);
         }
 
         return BlocksFactory.BuildResult(collectionBuilder, _preparedPolygons, feedRate);
