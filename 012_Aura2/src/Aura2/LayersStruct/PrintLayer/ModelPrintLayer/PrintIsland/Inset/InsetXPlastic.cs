@@ -406,14 +406,14 @@ public sealed class InsetXPlastic : IInsetXPlastic, IGenerateBlocks, IModelEntit
 
                     // Z is cleared before projecting because loop segments are compared in XY
                     // against the marker.
-                    exactPoint.Z = 0;
-                    var hit = PrepareNearestLineIndex(polygon, exactPoint);
+                    seamPoint.Z = 0;
+                    var hit = PrepareNearestLineIndex(polygon, seamPoint);
 
                     if (hit == null)
                         continue;
 
-                    var dx = hit.Point.X - exactPoint.X;
-                    var dy = hit.Point.Y - exactPoint.Y;
+                    var dx = hit.Point.X - seamPoint.X;
+                    var dy = hit.Point.Y - seamPoint.Y;
 
                     // The marker must lie within maxSnapDistance of at least one closed loop. Only
                     // then are all loops within that distance rotated toward the interpolated seam
@@ -432,6 +432,7 @@ public sealed class InsetXPlastic : IInsetXPlastic, IGenerateBlocks, IModelEntit
         else
         {
             TrimAndReversePolygons(snapDistance);
+            return collectionBuilder.BuildResult(_preparedPolygons, diameter);
         }
 
         return FinishPolygons(collectionBuilder, diameter, snapDistance);
