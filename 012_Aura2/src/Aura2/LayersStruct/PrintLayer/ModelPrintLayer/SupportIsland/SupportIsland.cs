@@ -70,15 +70,15 @@ public abstract class SupportIsland : ISupportIsland, IGenerateBlocks
         if (!_preparedPolygons.TrueAny())
             return;
 
-        // The scaled speed is written back to the field, so each call multiplies it again; e.g. 40
-        // with coefficient 0.5 becomes 20, and a second call gives 10.
-        _speed = (int)(_speed * timeCoefficient);
+        // The scaled speed is kept local, so the stored speed stays as configured; e.g. 40
+        // with coefficient 0.5 gives 20 on every call.
+        var scaledSpeed = (int)(_speed * timeCoefficient);
         
         collectionBuilder.AddSlotArea(
             SlotP,
             _preparedPolygons,
             _filamentPerMM,
-            _speed,
+            scaledSpeed,
             token,
             0,
             GetFanSpeed() > 0 ? GetFanSpeed() / 256d : 0d);
