@@ -354,7 +354,7 @@ public class ArcSegment : Circle
         if (Math.Abs((num6 - approximateLength) / approximateLength) >= pathTolerancePercent)
         {
             // If the first sweep misses the length tolerance, the complementary sweep is tried.
-            // When that one fits, its length is used and the direction is flipped.
+            // When that one fits, its sweep and length are used and the direction is flipped.
             double num5 = Math.Abs(maxRadians - (double)ConstantProvider.NumericConstants(5));
             double num7 = SingletonHolder4684.bxpr(circle) * num5;
             if (Math.Abs((num7 - approximateLength) / approximateLength) >= pathTolerancePercent)
@@ -362,6 +362,7 @@ public class ArcSegment : Circle
                 return ConstantProvider.GetConstant(3) != 0;
             }
             num6 = num7;
+            maxRadians = num5;
             direc = (ArcDirection)(byte)((byte)direc == ConstantProvider.GetConstant(0) ? ConstantProvider.GetConstant(5) : ConstantProvider.GetConstant(0));
         }
         // A sweep in the second direction is stored as a scaled (signed) value, matching how

@@ -322,6 +322,7 @@ public static class ModelArcFitterD
             if (Math.Abs((arcAngleInverse - lengthDistance) / lengthDistance) < 0.02)
             {
                 arcAngle = arcAngleInverse;
+                angleDeltaTolerance = Math.Abs(angleDeltaTolerance - 2 * Math.PI);
                 arcDirection = arcDirection == ArcDirection.ANTICLOCKWISE ? ArcDirection.CLOCKWISE : ArcDirection.ANTICLOCKWISE;
             }
             else
@@ -571,8 +572,8 @@ public static class ModelArcFitterD
         bool isLargeAngle = isAnticlockwise ? arc.StartAngle > arc.EndAngle : arc.StartAngle < arc.EndAngle;
         bool wrapped = false;
 
-        // Only the next-to-last point and the end angle are visited.
-        for (int i = points.Count - 2; i < points.Count; ++i)
+        // Every point after the start is visited, the last one by the end angle.
+        for (int i = 1; i < points.Count; ++i)
         {
             double currentAngle = i < points.Count - 1 ? CalculateCircleAngle(points[i], arc.Center) : arc.EndAngle;
 
