@@ -74,9 +74,8 @@ namespace Aura2.PostProcessors
         }
         protected override string GetBlockCode(Delay block)
         {
-            // The milliseconds are multiplied by the micrometers-per-millimeter constant and
-            // appended after the semicolon.
-            return string.Format(CultureInfo.InvariantCulture, "M106 S0;{0}", block.GetMiliseconds() * Constants.GeometryConstants.MICROMETERS_IN_1_MILLIMETERS);
+            // The milliseconds are written as the dwell time of the pause.
+            return string.Format(CultureInfo.InvariantCulture, "G4 P{0}", block.GetMiliseconds());
         }
         protected override string GetBlockCode(CurrentEntityType block)
         {
@@ -218,14 +217,14 @@ namespace Aura2.PostProcessors
         protected override string GetBlockCode(ExtruderHeatupFast block)
         {
             var slot = GetCurrentSlotData(block.GetSlot());
-            // The temperature is the first argument and fills the brackets, and the slot number is
+            // The slot number is the first argument and fills the brackets, and the temperature is
             // the second and follows the equals sign.
-            return string.Format(CultureInfo.InvariantCulture, "PRINTER_PARAM NOZZLE_TEMP[{0}]={1}", block.GetTemperature(), slot.slotNumber);
+            return string.Format(CultureInfo.InvariantCulture, "PRINTER_PARAM NOZZLE_TEMP[{0}]={1}", slot.slotNumber, block.GetTemperature());
         }
         protected override string GetBlockCode(ExtruderHeatupSlow block)
         {
             var slot = GetCurrentSlotData(block.GetSlot());
-            return string.Format(CultureInfo.InvariantCulture, "PRINTER_PARAM NOZZLE_TEMP[{0}]={1}", block.GetTemperature(), slot.slotNumber);
+            return string.Format(CultureInfo.InvariantCulture, "PRINTER_PARAM NOZZLE_TEMP[{0}]={1}", slot.slotNumber, block.GetTemperature());
         }
         protected override string GetBlockCode(FanOn block)
         {
@@ -266,10 +265,7 @@ namespace Aura2.PostProcessors
 
             jerkCode.Append("SET_VELOCITY_LIMIT ");
             jerkCode.Append("SQUARE_CORNER_VELOCITY=");
-            // Both entries write the XY jerk under the same key, with the micrometer number of
-            // digits.
-            StrBuilderExt.AppendStr(jerkCode, block.GetJerkXY(), Constants.GeometryConstants.MICROMETER_STR_COUNT);
-            jerkCode.Append("SQUARE_CORNER_VELOCITY=");
+            // The XY jerk is written under this key, with the micrometer number of digits.
             StrBuilderExt.AppendStr(jerkCode, block.GetJerkXY(), Constants.GeometryConstants.MICROMETER_STR_COUNT);
             jerkCode.Append("\\n");
 
