@@ -11,7 +11,7 @@ public class MarlinWriterTests
     private static (string Code, SlotData Slot) Write(params PPBlock[] blocks)
     {
         var slot = new SlotData(0, SlotSlicingType.Plastic, 0, 0, 0);
-        var state = new PrinterState(new List<SlotData> { slot }, new List<FanData>());
+        var state = new PrinterState(new List<SlotData> { slot }, new List<FanData> { new FanData(0) });
         var (code, _, _) = new PostProcessorMarlin().GetCode(blocks.ToList(), state, 0);
         return (code, slot);
     }
@@ -35,5 +35,23 @@ public class MarlinWriterTests
 
         Assert.Contains("G0 F2400.000 E-1.500 \nG92 E0", code);
         Assert.Equal(2, code.Split("G92").Length);
+    }
+
+    [Fact]
+    public void A_fan_on_block_turns_the_fan_on_at_the_scaled_speed()
+    {
+        var (code, _) = Write(new FanOn(0, 50));
+
+        Assert.Contains("M106 P0 S127 ", code);
+        Assert.DoesNotContain("M107", code);
+    }
+
+    [Fact]
+    public void Synchronizing_motions_waits_for_moves_and_keeps_absolute_positioning()
+    {
+        var (code, _) = Write(new SynchronizeMotions());
+
+        Assert.Contains("M400", code);
+        Assert.DoesNotContain("G91", code);
     }
 }

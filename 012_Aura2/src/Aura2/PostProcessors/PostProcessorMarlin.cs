@@ -58,7 +58,7 @@ M116 H{1}      ; Wait for all heater temperature
 M141 S{0} 
 M116 H{1}
 M106 S{2}  ; Turn on circulation fan
-", block.Temperature, block.ThresholdOffsetTemperature, block.ExhaustFanSpeedPercent);
+", block.Temperature, block.ThresholdOffsetTemperature, (int)(block.ExhaustFanSpeedPercent * 255 / 100));
         }
 
         protected override string GetBlockCode(ChangeExtruder block)
@@ -356,13 +356,13 @@ M104 S{0} T{1} ;3
             // integer type. For example 50 gives 127.
             fanData.SetFanSpeed(block.LaserIntensityPercentage * 255 / 100);
             
-            // The fan speed is only stored here; the line written uses the fan's channel and
+            // The fan speed is stored here and written with the fan's channel and
             // location.
             return string.Format(System.Globalization.CultureInfo.InvariantCulture,
                 @"
-M107 P{0} L{1} ;5
+M106 P{0} S{2} L{1} ;5
 ",
-fanData.FanChannel, fanData.FanChannelLocation);
+fanData.FanChannel, fanData.FanChannelLocation, block.LaserIntensityPercentage * 255 / 100);
         }
 
         protected override string GetBlockCode(Home block)
@@ -948,7 +948,7 @@ G28 ;9
 
         protected override string GetBlockCode(SynchronizeMotions block)
         {
-            return "G91 ;16";
+            return "M400 ;16";
         }
 
         protected override string GetBlockCode(Travel block)
