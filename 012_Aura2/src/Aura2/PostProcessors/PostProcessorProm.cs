@@ -104,7 +104,7 @@ namespace Aura2.PostProcessors
 				return "";
 			else throw new Exception($"Unknown block.EntityType");
 		}
-		protected override string GetBlockCode(Delay block)=>string.Format(CultureInfo.InvariantCulture, $"g4 P{block.Period:0.###}\n");
+		protected override string GetBlockCode(Delay block)=>string.Format(CultureInfo.InvariantCulture, "g4 P{0:0.###}\n", block.Period);
 		protected override string GetBlockCode(Extrude block)
 		{
 			// Extrude writes E values to five decimals, and F is the speed times the constant-42
@@ -119,7 +119,7 @@ namespace Aura2.PostProcessors
 			slot.AddSecondary(block.E2);
 			var E=new StringBuilder();
 			E.Append(feeder);
-			E.Append($"{StringTable.GetFormatString(6149)}{block.Speed*ConstantProvider.GetConstant(42)}");
+			E.Append(FormattableString.Invariant($"{StringTable.GetFormatString(6149)}{block.Speed*ConstantProvider.GetConstant(42)}"));
 			if (Math.Abs(block.E1) > ConstantProvider.NumericConstants(10))
 			{
 				E.Append($"{StringTable.GetFormatString(6145)}{ExtruderCoordinate(slot, FeederType.Bowden)}{StringTable.GetFormatString(6151)}");
