@@ -468,8 +468,7 @@ namespace Aura2.PostProcessors
                 }
             }
 
-            if (DefaultCnf.AreEqual(GetCurrentPosition(), block.PrintPoint))
-                SetCurrentPosition(new ScaledPoint(xPos, yPos, zPos));
+            SetCurrentPosition(new ScaledPoint(xPos, yPos, zPos));
 
             if (needSetFeedRate)
             {
