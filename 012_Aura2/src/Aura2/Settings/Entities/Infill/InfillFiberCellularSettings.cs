@@ -90,7 +90,7 @@ public class InfillFiberCellularSettings : IInfillFiberSettingsBase
         MinSegmentLength = session.ExtruderPF.ExtruderFiber.MinFiberLenght;
         // Assigned last because its setter calls CalculateFilament, which needs _heightUm,
         // _widthUm and _sessionMemento.
-        EWUM = (int)(session.Session.EWMultiple * session.Extruder.Calibration.X);
+        EWUM = (int)(session.Session.EWMultiple * session.Extruder.Calibration.X * 1000);
     }
 
     private void CalculateFilament()

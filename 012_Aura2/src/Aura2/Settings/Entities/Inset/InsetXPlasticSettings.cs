@@ -106,7 +106,7 @@ public sealed class InsetXPlasticSettings : IInsetXPlasticSettings
         _heightLayerMm = session.Session.LayerHeight * 0.001;
         // Must run after the fields above are set, because the EWUM setter reads them. The product
         // is truncated to an int.
-        EWUM = (int)(session.Session.ExtruderDiameter * session.Session.EWMultiple);
+        EWUM = (int)(session.Session.ExtruderDiameter * session.Session.EWMultiple * 1000);
         SpeedFL = session.Inset.SpeedFL;
         Speed = session.Inset.Speed;
         OuterPlasticWhenFiberCount = session.FibersInfill.OuterPlasticWhenFiberCount;
