@@ -95,9 +95,9 @@ namespace Aura2.Settings.Entities.Inset
 
             // FirstOrDefault yields null when no entry matches, which leads to the early return
             // below.
-            var extruderMaterial = session.ExtruderPFMaterials.FirstOrDefault(em => em.Id == session.MaterialFiberId);
+            var extruderMaterial = session.ExtruderPFMaterials.FirstOrDefault(em => em.Id == session.MaterialFilamentId);
             _material = extruderMaterial?.Material;
-            var extruderMaterialF = session.ExtruderPFMaterials.FirstOrDefault(em => em.Id == session.MaterialFilamentId);
+            var extruderMaterialF = session.ExtruderPFMaterials.FirstOrDefault(em => em.Id == session.MaterialFiberId);
             _materialF = extruderMaterialF?.Material;
 
             _extrusionUnlock = (int)session.ExtrusionUnlockA;
