@@ -109,34 +109,24 @@ public static class ModelIslandExpansionD
             for (int i = islandStart; i < outputPaths.Count; i++)
                 islandOutput.Add(outputPaths[i]);
             outputPaths.RemoveRange(islandStart, outputPaths.Count - islandStart);
-            outputPaths.AddRange(MergeEvenOdd(islandOutput));
+            outputPaths.AddRange(Merge(islandOutput, Clipper2Lib.FillRule.EvenOdd));
         }
 
         // All islands are merged in one non-zero pass, so overlapping expanded islands combine
         // into solid area.
+        return Holder3822.caqm(Holder3522.caoe(Merge(outputPaths, Clipper2Lib.FillRule.NonZero)));
+    }
+
+    private static Clipper2Lib.PathsD Merge(Clipper2Lib.PathsD paths, Clipper2Lib.FillRule fillRule)
+    {
         var clipper = Holder3792.caqg(ConstantProvider.GetConstant(13));
-        Holder3802.caqi(clipper, outputPaths);
+        Holder3802.caqi(clipper, paths);
         var solution = new Clipper2Lib.PathsD();
         // A failed merge throws instead of returning partial geometry.
         if (!Holder3812.caqk(
             clipper,
             (Clipper2Lib.ClipType)ConstantProvider.GetConstant(5),
-            Clipper2Lib.FillRule.NonZero,
-            solution))
-            throw new InvalidOperationException("Island expansion failed.");
-
-        return Holder3822.caqm(Holder3522.caoe(solution));
-    }
-
-    private static Clipper2Lib.PathsD MergeEvenOdd(Clipper2Lib.PathsD paths)
-    {
-        var clipper = Holder3792.caqg(ConstantProvider.GetConstant(13));
-        Holder3802.caqi(clipper, paths);
-        var solution = new Clipper2Lib.PathsD();
-        if (!Holder3812.caqk(
-            clipper,
-            (Clipper2Lib.ClipType)ConstantProvider.GetConstant(5),
-            Clipper2Lib.FillRule.EvenOdd,
+            fillRule,
             solution))
             throw new InvalidOperationException("Island expansion failed.");
         return solution;
