@@ -32,7 +32,7 @@ namespace Aura2.Settings.LayupData
 		}
 
 		[JsonIgnore]
-		public int StartHeightUM => (int)(StartHeightMM * 1000);
+		public int StartHeightUM => (int)Math.Round(StartHeightMM * 1000, 5);
 		
 		public override bool Equals(object obj)
 		{
@@ -88,7 +88,7 @@ namespace Aura2.Settings.LayupData
 		}
 
 		[JsonIgnore]
-		public int EndHeightUM => (int)(EndHeightMM * 1000);
+		public int EndHeightUM => (int)Math.Round(EndHeightMM * 1000, 5);
 
 		[JsonProperty]
 		public ILayupRule LayupRule
