@@ -37,7 +37,7 @@ namespace Aura2.Settings.Memento
         public bool? IsBelmetoApproved { get => _isBelmetoApproved; set => _isBelmetoApproved = value; }
         private readonly bool _trueIsBelmetoApproved;
         [JsonIgnore]
-        public bool TrueIsBelmetoApproved => _trueIsBelmetoApproved;
+        public bool TrueIsBelmetoApproved => _isBelmetoApproved ?? _trueIsBelmetoApproved;
 
 
         /// <summary>
