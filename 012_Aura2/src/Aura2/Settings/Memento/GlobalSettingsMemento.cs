@@ -750,8 +750,7 @@ namespace Aura2.Settings.Memento
         [ExcludeFromCodeCoverage]
         public GlobalSettingsMemento(IGlobalSettingsMemento memento)
         {
-            // The four fiber first-layer settings are not copied here, so they keep their CLR
-            // defaults in the copy.
+            // The four fiber first-layer settings are copied along with the rest.
             AllowGenerateFiber = memento.AllowGenerateFiber;
             EnableArcFitting = memento.EnableArcFitting;
             IsSpiralVase = memento.IsSpiralVase;
@@ -764,6 +763,10 @@ namespace Aura2.Settings.Memento
             FLThickness = memento.FLThickness;
             FLSpeed = memento.FLSpeed;
             FLExtrusionMultiplierP = memento.FLExtrusionMultiplierP;
+            FiberFLEWCoeffToNormal = memento.FiberFLEWCoeffToNormal;
+            FiberFLThickness = memento.FiberFLThickness;
+            FiberFLSpeedCoeff = memento.FiberFLSpeedCoeff;
+            FiberFLExtrusionMultiplierP = memento.FiberFLExtrusionMultiplierP;
             TrimGapRatio = memento.TrimGapRatio;
             DoZHop = memento.DoZHop;
             DoAvoidCrossingPerimeters = memento.DoAvoidCrossingPerimeters;
@@ -859,7 +862,7 @@ namespace Aura2.Settings.Memento
         [ExcludeFromCodeCoverage]
         public void SetDefault()
         {
-            // The fiber first-layer settings are not reset here.
+            // The fiber first-layer settings are reset here as well.
             AllowGenerateFiber = RC.Default_AllowGenerateFiber;
             EnableArcFitting = RC.Default_EnableArcFitting;
             IsSpiralVase = RC.Default_IsSpiralVase;
@@ -872,6 +875,10 @@ namespace Aura2.Settings.Memento
             FLThickness = RC.Default_FLThickness;
             FLSpeed = RC.Default_FLSpeed;
             FLExtrusionMultiplierP = RC.Default_ExtrusionMultiplierP;
+            FiberFLEWCoeffToNormal = RC.Default_FiberFirstLayerEWCoeff;
+            FiberFLThickness = RC.Default_FiberFLThickness;
+            FiberFLSpeedCoeff = RC.Default_FiberFLSpeedCoeff;
+            FiberFLExtrusionMultiplierP = RC.Default_FiberFLExtrusionMultiplierP;
             TrimGapRatio = RC.Default_TrimGapRatio;
             DoZHop = RC.Default_DoZHop;
             DoAvoidCrossingPerimeters = RC.Default_DoAvoidCrossingPerimeters;
@@ -906,6 +913,10 @@ namespace Aura2.Settings.Memento
                 TrueFLThickness.Equals(other.TrueFLThickness) &&
                 FLSpeed == other.FLSpeed &&
                 TrueFLExtrusionMultiplierP.Equals(other.TrueFLExtrusionMultiplierP) &&
+                TrueFiberFLEWCoeffToNormal.Equals(other.TrueFiberFLEWCoeffToNormal) &&
+                TrueFiberFLThickness.Equals(other.TrueFiberFLThickness) &&
+                TrueFiberFLSpeedCoeff.Equals(other.TrueFiberFLSpeedCoeff) &&
+                TrueFiberFLExtrusionMultiplierP.Equals(other.TrueFiberFLExtrusionMultiplierP) &&
                 TrueTrimGapRatio.Equals(other.TrueTrimGapRatio) &&
                 DoZHop == other.DoZHop &&
                 DoAvoidCrossingPerimeters == other.DoAvoidCrossingPerimeters &&

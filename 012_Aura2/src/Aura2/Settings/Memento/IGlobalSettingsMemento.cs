@@ -16,6 +16,10 @@ public interface IGlobalSettingsMemento
     double? FLExtrusionMultiplierP { get; }
     int? FLSpeed { get; }
     double? FLThickness { get; }
+    double? FiberFLEWCoeffToNormal { get; }
+    double? FiberFLExtrusionMultiplierP { get; }
+    double? FiberFLSpeedCoeff { get; }
+    double? FiberFLThickness { get; }
     int? InfillRatioToMacro { get; }
     int? Inset0RatioToMacro { get; }
     int? InsetXPRatioToMacro { get; }
