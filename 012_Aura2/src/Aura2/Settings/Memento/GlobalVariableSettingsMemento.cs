@@ -201,7 +201,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
 
     /// <summary>
     /// Unlike the other options this property is a non-nullable int, so JSON cannot carry null for
-    /// it. It is also not set by any constructor or by SetDefault, and it starts at 0.
+    /// it. It is set by SetDefault and the copy constructor, and it starts at 0.
     /// </summary>
     [JsonProperty]
     public int WipeTowerPrintSpeed
@@ -236,9 +236,8 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
             trueValue = (int)MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.MinValue;
         }
 
-        // A change of less than 10 from the current speed is ignored. For example, with a current
-        // speed of 50, setting 55 keeps 50, while setting 60 is stored.
-        return Math.Abs(WipeTowerPrintSpeed - trueValue) < 10;
+        // Any speed different from the current one is stored.
+        return WipeTowerPrintSpeed == trueValue;
     }
 
     [JsonIgnore]
@@ -265,9 +264,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     }
 
     /// <summary>
-    /// Positions and sizes use the same tolerance: a resolved value within 10 of the stored one is
-    /// dropped. On a new instance the stored value is 0, so a first assignment of 7.5 leaves the
-    /// value at 0 and raises no notification.
+    /// Positions and sizes use exact equality, so any different in-range value is stored.
     /// </summary>
     private bool TryWipeTowerPosX(double? value, out double trueValue)
     {
@@ -279,7 +276,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
             trueValue = (double)MachineSettingsFactory.MachineSettings.WipeTowerPosX.DefaultValue;
         }
 
-        return Math.Abs(TrueWipeTowerPosX - trueValue) < 10;
+        return TrueWipeTowerPosX == trueValue;
     }
 
     [JsonIgnore]
@@ -315,7 +312,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
             trueValue = (double)MachineSettingsFactory.MachineSettings.WipeTowerPosY.DefaultValue;
         }
 
-        return Math.Abs(TrueWipeTowerPosY - trueValue) < 10;
+        return TrueWipeTowerPosY == trueValue;
     }
 
     [JsonIgnore]
@@ -351,7 +348,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
             trueValue = (double)MachineSettingsFactory.MachineSettings.WipeTowerWidth.DefaultValue;
         }
 
-        return Math.Abs(TrueWipeTowerWidth - trueValue) < 10;
+        return TrueWipeTowerWidth == trueValue;
     }
 
     [JsonIgnore]
@@ -387,7 +384,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
             trueValue = (double)MachineSettingsFactory.MachineSettings.WipeTowerLength.DefaultValue;
         }
 
-        return Math.Abs(TrueWipeTowerLength - trueValue) < 10;
+        return TrueWipeTowerLength == trueValue;
     }
 
     [JsonIgnore]
@@ -483,7 +480,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
 
     /// <summary>
     /// Assigns the defaults through the public setters, so only options that actually change raise
-    /// PropertyChanged. Position and size defaults within 10 of the current value are not applied.
+    /// PropertyChanged.
     /// </summary>
     public void SetDefault()
     {
@@ -493,6 +490,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
         GenerateSkirt = (bool)MachineSettingsFactory.MachineSettings.GenerateSkirt.DefaultValue;
         GenerateWipeTower = (bool)MachineSettingsFactory.MachineSettings.GenerateWipeTower.DefaultValue;
         GenerateBrim = (bool)MachineSettingsFactory.MachineSettings.GenerateBrim.DefaultValue;
+        WipeTowerPrintSpeed = (int)MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.DefaultValue;
         WipeTowerPosX = (double)MachineSettingsFactory.MachineSettings.WipeTowerPosX.DefaultValue;
         WipeTowerPosY = (double)MachineSettingsFactory.MachineSettings.WipeTowerPosY.DefaultValue;
         WipeTowerLength = (double)MachineSettingsFactory.MachineSettings.WipeTowerLength.DefaultValue;
@@ -511,8 +509,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     }
 
     /// <summary>
-    /// Copies through the setters, so the source values are range-checked again and the tolerance
-    /// rules apply. WipeTowerPrintSpeed is not copied.
+    /// Copies through the setters, so the source values are range-checked again.
     /// </summary>
     [ExcludeFromCodeCoverage]
     public GlobalVariableSettingsMemento(IGlobalVariableSettingsMemento memento)
@@ -523,6 +520,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
         GenerateSkirt = memento.GenerateSkirt;
         GenerateWipeTower = memento.GenerateWipeTower;
         GenerateBrim = memento.GenerateBrim;
+        WipeTowerPrintSpeed = memento.WipeTowerPrintSpeed;
         WipeTowerPosX = memento.WipeTowerPosX;
         WipeTowerPosY = memento.WipeTowerPosY;
         WipeTowerLength = memento.WipeTowerLength;
@@ -624,8 +622,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
             return false;
         }
 
-        // WipeTowerPrintSpeed takes part in equality even though the copy constructor does not
-        // copy it.
+        // WipeTowerPrintSpeed takes part in equality.
         var wipeTowerPrintSpeed = WipeTowerPrintSpeed;
         var otherWipeTowerPrintSpeed = other.WipeTowerPrintSpeed;
 

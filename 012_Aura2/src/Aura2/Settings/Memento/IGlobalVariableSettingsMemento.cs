@@ -14,4 +14,5 @@ public interface IGlobalVariableSettingsMemento
     double? WipeTowerPosX { get; }
     double? WipeTowerPosY { get; }
     double? WipeTowerWidth { get; }
+    int WipeTowerPrintSpeed { get; }
 }
