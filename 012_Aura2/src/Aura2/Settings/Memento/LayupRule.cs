@@ -151,7 +151,7 @@ namespace Aura2.Settings.Memento
 			if (output < this.OuterPlasticWhenFiberCount_Min() || output > this.OuterPlasticWhenFiberCount_Max())
 				output = this.OuterPlasticWhenFiberCount_Default();
 
-			return Math.Abs(this.TrueOuterPlasticWhenFiberCount - output) < 10;
+			return this.TrueOuterPlasticWhenFiberCount == output;
 		}
 
 		[JsonIgnore]
@@ -177,7 +177,7 @@ namespace Aura2.Settings.Memento
 			if (output < this.InnerPlasticWhenFiberCount_Min() || output > this.InnerPlasticWhenFiberCount_Max())
 				output = this.InnerPlasticWhenFiberCount_Default();
 
-			return Math.Abs(this.TrueInnerPlasticWhenFiberCount - output) < 10;
+			return this.TrueInnerPlasticWhenFiberCount == output;
 		}
 
 		[JsonIgnore]
@@ -381,7 +381,7 @@ namespace Aura2.Settings.Memento
 			if (output < this.RombicGridDensity_Min() || output > this.RombicGridDensity_Max())
 				output = this.RombicGridDensity_Default();
 
-			return Math.Abs(this.TrueRombicGridDensity - output) < 10;
+			return this.TrueRombicGridDensity == output;
 		}
 
 		[JsonIgnore]
@@ -655,7 +655,6 @@ namespace Aura2.Settings.Memento
 			       && this.InsetFInnerCount == other.InsetFInnerCount
 			       && this.InfillCPercent == other.InfillCPercent
 			       && this.FiberInfillType == other.FiberInfillType
-			       && this.AngleList.SequenceEqual(other.AngleList)
 				   && this.RombicGridFirstRibAngle == other.RombicGridFirstRibAngle
 			       && this.RombicGridSecondRibAngle == other.RombicGridSecondRibAngle
 			       && this.RombicGridDensity == other.RombicGridDensity
