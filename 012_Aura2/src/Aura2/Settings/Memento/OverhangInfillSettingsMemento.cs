@@ -36,6 +36,7 @@ namespace Aura2.Settings.Memento
         [JsonProperty]
         public bool? NeedOverrideFanSpeed
         {
+            get => TrueNeedOverrideFanSpeed;
             set
             {
                 if (TrueNeedOverrideFanSpeed == value) return;
