@@ -243,8 +243,8 @@ namespace Aura2.Settings.Session
                 return null;
             }
 
-            // Regions are sorted by ascending HeightString.
-            List<IRegionData> orderedRegions = regionDatas.OrderBy(o => o.HeightString).ToList();
+            // Regions are sorted by descending HeightString.
+            List<IRegionData> orderedRegions = regionDatas.OrderByDescending(o => o.HeightString).ToList();
                                  
             orderedRegions = orderedRegions.Take(orderedRegions.Count - ConstantProvider.GetConstant(0)).ToList();
 
