@@ -114,7 +114,7 @@ namespace Aura2.Settings.Session
             if (dummydefault != null) return dummydefault;
 
             // Get the PP Dummy Plastic index.
-            var dummyuser = plasticStore.Defaults.FirstOrDefault(a => a.MaterialName != null && a.MaterialName.Contains("PLDummyPrePP"));
+            var dummyuser = plasticStore.Users.FirstOrDefault(a => a.MaterialName != null && a.MaterialName.Contains("PLDummyPostPP"));
             if (dummyuser != null) return dummyuser;
 
             // User Plastic default to defaults.
