@@ -38,10 +38,8 @@ namespace Aura2.SettingsDB.DataBase
 				using var command = connection.CreateCommand();
 				command.CommandText = $"PRAGMA table_info(\"{tableName?.Replace("\"", "\"\"")}\")";
 				using SQLiteDataReader reader = command.ExecuteReader();
-				reader.Read();
-				// The first row holds the first column's name, so this is true only when a table's
-				// first column carries the same name as the table itself.
-				if (reader["name"].Equals(tableName))
+				// PRAGMA table_info returns one row per column, so any row means the table exists.
+				if (reader.Read())
 					exist = true;
 				reader.Close();
 				connection.Close();
