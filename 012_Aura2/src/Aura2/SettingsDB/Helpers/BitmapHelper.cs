@@ -19,9 +19,13 @@ namespace Aura2.SettingsDB.Helpers
             var imageBytes = System.Convert.FromBase64String(base64String);
 
             var bitmapStream = new MemoryStream(imageBytes, 0, imageBytes.Length);
-            // The stream is closed right after the Bitmap is built from it, so later work on this
-            // Bitmap runs without its source stream.
-            var bitmap = new Bitmap(bitmapStream);
+            // The stream is closed once a copy of the decoded image has been made, so the returned
+            // Bitmap does not depend on its source stream.
+            Bitmap bitmap;
+            using (var decoded = new Bitmap(bitmapStream))
+            {
+                bitmap = new Bitmap(decoded);
+            }
             bitmapStream.Close();
             return bitmap;
         }
