@@ -92,8 +92,8 @@ namespace Aura2.SettingsDB.Helpers
             }
 
 
-            // Each branch unboxes to the exact target type; a boxed value of another type throws
-            // InvalidCastException instead of being converted.
+            // Each branch except the plain double ones unboxes to the exact target type; a boxed
+            // value of another type throws InvalidCastException instead of being converted.
             if (property.PropertyType == typeof(ValueSimple<string>))
             {
                 var value = new ValueSimple<string>((string)valueObject, nullableValue);
@@ -102,7 +102,7 @@ namespace Aura2.SettingsDB.Helpers
             }
             else if (property.PropertyType == typeof(ValueSimple<double>))
             {
-                var value = new ValueSimple<double>((double)valueObject, nullableValue);
+                var value = new ValueSimple<double>(Convert.ToDouble(valueObject), nullableValue);
 
                 property.SetValue(entity, value);
             }
@@ -214,7 +214,7 @@ namespace Aura2.SettingsDB.Helpers
             }
             else if (property.PropertyType == typeof(double))
             {
-                property.SetValue(entity, (double)valueObject);
+                property.SetValue(entity, Convert.ToDouble(valueObject));
             }
             else if (property.PropertyType == typeof(DateTime))
             {
