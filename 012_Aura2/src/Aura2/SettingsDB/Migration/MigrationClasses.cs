@@ -228,11 +228,13 @@ namespace Aura2.SettingsDB.Migration
 
                 command.CommandText = "ALTER TABLE ProfileSetting ADD COLUMN [preview_slice_layer] INT(10) NOT NULL DEFAULT '0'";
                 command.ExecuteNonQuery();
-                // This update names the CanGenerateSupports column, so the column must exist in
-                // ProfileSetting when the step runs. If the column is missing, the statement
-                // throws and the whole step rolls back, leaving version at 7.
-                command.CommandText = "UPDATE ProfileSetting SET  CanGenerateSupports=1";
-                command.ExecuteNonQuery();
+                // This update names the CanGenerateSupports column, so it runs only when the same
+                // check that adds the column to ProfileSetting passes.
+                if (ConnectionStringChecker.Contains("CanGenerateSupports", command.Connection.ConnectionString))
+                {
+                    command.CommandText = "UPDATE ProfileSetting SET  CanGenerateSupports=1";
+                    command.ExecuteNonQuery();
+                }
 
                 transact.Commit();
 
