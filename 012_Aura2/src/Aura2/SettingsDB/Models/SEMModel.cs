@@ -227,7 +227,7 @@ public class SEMModel : ISEMModel
     {
         public bool Equals(ISEMModel? x, ISEMModel? y)
         {
-            return x!.Slot.SlotNumber.Total == y!.Slot.SlotNumber.Total;
+            return x!.Slot?.SlotNumber.Total == y!.Slot?.SlotNumber.Total;
         }
         public int GetHashCode(ISEMModel? obj)
         {
@@ -243,6 +243,7 @@ public class SEMModel : ISEMModel
     {
         // Detaches the handler added in the constructor, so the slot's type value no longer keeps
         // this model alive or calls into it.
-        Slot.Type.PropertyChanged -= OnSlotTypeChanged;
+        if (Slot != null)
+            Slot.Type.PropertyChanged -= OnSlotTypeChanged;
     }
 }
