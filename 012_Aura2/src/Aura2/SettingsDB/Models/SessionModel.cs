@@ -239,21 +239,21 @@ public class SessionModel : ISessionModel
 
             _isTemp |= semModel.IsTemp;
 
-            // Because the flag is OR-ed before this check, the loop returns false at the first
-            // non-temporary slot; it only reaches the end when every filled slot is temporary.
-            if (!_isTemp)
-                return false;
+            // The flag is OR-ed, so the loop stops at the first temporary slot; one such slot
+            // makes the whole session temporary.
+            if (_isTemp)
+                break;
         }
 
-        // A missing printer or profile, or one that is not temporary, clears the flag, so a
-        // session is temporary only when both are set and both have IsTemp true.
+        // A missing printer or profile, or one that is temporary, sets the flag, so a session is
+        // non-temporary only when both are set and neither has IsTemp true.
         if (Printer is not { IsTemp: false } || (Profile is not { IsTemp: false }))
-            _isTemp = false;
+            _isTemp = true;
 
-        // On the false-to-true transition the current non-temporary values are pushed to storage.
-        // SetNotIsTempValues calls back into this method, which now sees a previous value of true
+        // On the true-to-false transition the current non-temporary values are pushed to storage.
+        // SetNotIsTempValues calls back into this method, which now sees a previous value of false
         // and does not recurse again.
-        if (!previousValue && _isTemp)
+        if (previousValue && !_isTemp)
             SetNotIsTempValues();
 
         return _isTemp;
@@ -610,9 +610,9 @@ public class SessionModel : ISessionModel
         List<ISEMModel> currentSessionSems)
     {
         this.sessionSettings = sessionSettings;
-        // The handler is attached to an empty collection, so items passed in here do not go
-        // through it and get no OnSEMUpdated subscription from this constructor.
-        CurrentSessionSEMs = new ObservableCollection<ISEMModel>();
+        // The items passed in are copied before the handler is attached, so they do not go
+        // through it; they are subscribed to OnSEMUpdated in the loop below.
+        CurrentSessionSEMs = new ObservableCollection<ISEMModel>(currentSessionSems);
         CurrentSessionSEMs.CollectionChanged += CurrentSessionSEMsCollectionChanged;
         this.printer = printer;
 
@@ -620,6 +620,7 @@ public class SessionModel : ISessionModel
         // plastic nor composite are left out of both.
         currentSessionSems.ForEach(x =>
         {
+            x.PropertyChanged += OnSEMUpdated;
             if (!x.IsTemp)
             {
                 if (x.SemModel is PlasticSettings)
