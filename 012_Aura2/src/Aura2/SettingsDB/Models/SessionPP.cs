@@ -88,38 +88,38 @@ namespace Aura2.SettingsDB.Models
             }
 
             // Each role slot is looked up in the list built above. Single requires exactly one
-            // entry whose EM is this same role material. A role that is unused keeps a null slot.
+            // entry whose EM equals the role material by ISEMModel.Comparer. A role that is unused keeps a null slot.
             if (session.PSEMSkirt != null)
-                SkirtSlot = CurrentSessionPSEMs.Single(x => x.EM == session.PSEMSkirt);
+                SkirtSlot = CurrentSessionPSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.PSEMSkirt));
 
             if (session.PSEMBrim != null)
-                BrimSlot = CurrentSessionPSEMs.Single(x => x.EM == session.PSEMBrim);
+                BrimSlot = CurrentSessionPSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.PSEMBrim));
 
             if (session.PSEMSupport != null)
-                SupportSlot = CurrentSessionPSEMs.Single(x => x.EM == session.PSEMSupport);
+                SupportSlot = CurrentSessionPSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.PSEMSupport));
 
             if (session.PSEMInterfaceSupport != null)
-                InterfaceSupportSlot = CurrentSessionPSEMs.Single(x => x.EM == session.PSEMInterfaceSupport);
+                InterfaceSupportSlot = CurrentSessionPSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.PSEMInterfaceSupport));
 
             if (session.PSEMInfillSolid != null)
-                InfillSolidSlot = CurrentSessionPSEMs.Single(x => x.EM == session.PSEMInfillSolid);
+                InfillSolidSlot = CurrentSessionPSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.PSEMInfillSolid));
 
             if (session.PSEMInfillPlasticCellular != null)
-                InfillPlasticCellularSlot = CurrentSessionPSEMs.Single(x => x.EM == session.PSEMInfillPlasticCellular);
+                InfillPlasticCellularSlot = CurrentSessionPSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.PSEMInfillPlasticCellular));
 
             if (session.PSEMInset0 != null)
-                Inset0Slot = CurrentSessionPSEMs.Single(x => x.EM == session.PSEMInset0);
+                Inset0Slot = CurrentSessionPSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.PSEMInset0));
 
             if (session.PSEMInsetPlastic != null)
-                InsetPlasticSlot = CurrentSessionPSEMs.Single(x => x.EM == session.PSEMInsetPlastic);
+                InsetPlasticSlot = CurrentSessionPSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.PSEMInsetPlastic));
 
 
             // Fibre roles are looked up only among the composite entries.
             if (session.CSEMInsetFiber != null)
-                InsetFiberSlot = CurrentSessionCSEMs.Single(x => x.EM == session.CSEMInsetFiber);
+                InsetFiberSlot = CurrentSessionCSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.CSEMInsetFiber));
 
             if (session.CSEMInfillFiber != null)
-                InfillFiberSlot = CurrentSessionCSEMs.Single(x => x.EM == session.CSEMInfillFiber);
+                InfillFiberSlot = CurrentSessionCSEMs.Single(x => ISEMModel.Comparer.Equals(x.EM, session.CSEMInfillFiber));
 
             // When no print mode is given, CurrentSliceType keeps the enum's default value.
             if (currentSliceType != null)
