@@ -419,12 +419,8 @@ namespace Aura2.SettingsDB.Settings
                 throw new Exception();
             }
 
-            // A null PropertyChangedEventArgs is raised only when the instance was not marked
-            // overridden at load.
-            if (!IsOverriden)
-            {
-                PropertyChanged?.Invoke(this, null);
-            }
+            // An empty property name tells listeners that all properties may have changed.
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(""));
         }
 
         public virtual void FillFromAndSetToBaseAndOverride(IBaseSettings? settings)
