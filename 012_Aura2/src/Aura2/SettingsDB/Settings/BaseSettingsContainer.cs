@@ -169,8 +169,8 @@ public abstract class BaseSettingsContainer : IBaseSettings, INotifyPropertyChan
             propertyInfo.SetValue(this, value);
         }
 
-        // A null event argument tells listeners that every property may have changed.
-        PropertyChanged?.Invoke(this, null);
+        // An empty property name tells listeners that every property may have changed.
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
     }
 
     public override bool Equals(object obj)
