@@ -598,7 +598,7 @@ namespace Aura2.SettingsDB.Settings
         /// Default attribute. Properties without a Default attribute, or with a null default, stay
         /// null.
         /// </summary>
-        public LayupRule(LayupRule partLayupRule, Guid parentGuid) : base(parentGuid, false)
+        public LayupRule(LayupRule partLayupRule, Guid parentGuid) : this(partLayupRule, parentGuid, false)
         {
             //set any default values that are null
             var propList = this.GetType().GetProperties().Where(a => a.GetCustomAttributes(typeof(DataNameAttribute), false).Any()).ToList();
@@ -679,11 +679,11 @@ namespace Aura2.SettingsDB.Settings
             {
                 res &= false;
             }
-            else if (Math.Abs(StartHeightMM - other.StartHeightMM) >= ValueRange.SETT_ROUND_DIGITS)
+            else if (Math.Abs(StartHeightMM - other.StartHeightMM) >= 0.5 * Math.Pow(10, -ValueRange.SETT_ROUND_DIGITS))
             {
                 res &= false;
             }
-            else if (Math.Abs(EndHeightMM - other.EndHeightMM) >= ValueRange.SETT_ROUND_DIGITS)
+            else if (Math.Abs(EndHeightMM - other.EndHeightMM) >= 0.5 * Math.Pow(10, -ValueRange.SETT_ROUND_DIGITS))
             {
                 res &= false;
             }
