@@ -44,9 +44,9 @@ public class MaterialPrintData
                 var mmLength = spoolWeightOrLength * 1000;
                 // Fibre mass ignores the diameter; consumption 200000 at density 1.5 gives 3.0.
                 _mass = Math.Round(consumption / 100000 * density, 1);
-                // Length is already divided by 1000 while mmLength is multiplied by 1000, so the
-                // two scales differ by 10^6.
-                _cost = Length / mmLength * costPerSpool;
+                // The raw consumption and mmLength are in the same units, so their ratio is the
+                // share of the spool used.
+                _cost = consumption / mmLength * costPerSpool;
             }
         }
     }
