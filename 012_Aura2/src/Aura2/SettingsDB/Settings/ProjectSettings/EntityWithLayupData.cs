@@ -23,8 +23,8 @@ public class EntityWithLayupData : BaseSettings
     /// The rule lists carry no DataName, so they are not read from the row and start empty when
     /// built from a DataRow.
     /// </summary>
-    private List<LayupRule> _layupRules;
-    private List<MaskRule> _maskRules;
+    private List<LayupRule> _layupRules = new List<LayupRule>();
+    private List<MaskRule> _maskRules = new List<MaskRule>();
     private string _modelName;
     private string _modelType;
     private string _model;
@@ -90,7 +90,7 @@ public class EntityWithLayupData : BaseSettings
     }
     public EntityWithLayupData(DataRow row) : base(row)
     {
-        // Lists are created before any flag is set, because the flag setters read their Count.
+        // Lists are also created by the field initializers, before the base constructor sets any flag, because the flag setters read their Count.
         LayupRules = new List<LayupRule>();
         MaskRules = new List<MaskRule>();
     }
