@@ -100,9 +100,9 @@ namespace Aura2.SettingsDB.Settings.ProjectSettings
                 object defaultValue = prop.PropertyType.IsValueType ? Activator.CreateInstance(prop.PropertyType) : null;
                 // A missing column leaves value types at their default (false, zero enum) and
                 // reference types null, so older tables without a newer column still load.
-                object value = row.Table.Columns.Contains(name) ? row[name] : defaultValue;
-                // SetValue reaches private setters here; a DBNull cell or a column of a different
-                // type than the property throws at this point.
+                object value = row.Table.Columns.Contains(name) && row[name] != DBNull.Value ? row[name] : defaultValue;
+                // SetValue reaches private setters here; a column of a different type than the
+                // property throws at this point.
                 prop.SetValue(this, value);
             }
         }
