@@ -187,6 +187,7 @@ namespace Aura2.SettingsDB.StoreManager
             }
             var defaultValues = new ValueTuple<double, double>(settings.OriginXWT.Total, settings.OriginYWT.Total);
             var extruder = Get.MachineSettings.RAAS[2]?.GetExtruder();
+            if (extruder == null) return (new(0, 0), new(0, 0));
             var nozzle = Convert.ToInt32(((ExtruderPSettings)extruder).NozzleDiameter.Total);
             var dpmm = Math.Round(ExtrusionWidthCalculator.Calculate(settings.WTLayerValues.Total, nozzle) / 1000.0, 3);
             double dpd = settings.WipeBorderLines.Total * dpmm;
