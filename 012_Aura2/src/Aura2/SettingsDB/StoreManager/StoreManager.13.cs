@@ -52,9 +52,9 @@ namespace Aura2.SettingsDB.StoreManager
                 var existsSlot = _container.GetSettingStore<SlotSettings>().ReadByParent(importedPrinter.Id).ToList();
                 UpdateToNew(newSlot, existsSlot);
 
-                // Single, unlike the other lookups, throws when an imported printer has no
+                // Like the other lookups, this yields an empty list when an imported printer has no
                 // slot-material settings in the export.
-                IList<SlotExtruderMaterialSetting> newSlotExtruderMat = allPrinterSlotExtruderMat.Single(x => x.Printer.Id == importedPrinter.Id).Settings.ToList();
+                IList<SlotExtruderMaterialSetting> newSlotExtruderMat = allPrinterSlotExtruderMat.SingleOrDefault(x => x.Printer.Id == importedPrinter.Id)?.Settings.ToList() ?? new List<SlotExtruderMaterialSetting>();
 
                 var importedSlotExtruderMat = _container.GetSettingStore<SlotExtruderMaterialSetting>().ReadAll();
                 var printerSlotExtruderMat = importedSlotExtruderMat.Join(existsSlot, x => x.SlotId, y => y.Id, (x, y) => new { SlotExtruderMaterialSetting = x, Slot = y }).Where(x => x.Slot.ParentId == importedPrinter.Id).Select(x => x.SlotExtruderMaterialSetting).ToList();
