@@ -162,7 +162,7 @@ namespace Aura2.SettingsDB.StoreManager
                     return;
 
             if (previous != null && afterwards != null)
-                if (previous.Total == false)
+                if (previous.Total == false && selectExistingAndSet != null)
                 {
                     RemoveOrphanedPMSettings(selectExistingAndSet);
                     removals.ForEach(RemoveItemSettings);
