@@ -73,7 +73,7 @@ namespace Aura2.SettingsDB.ValueGeneric
 				// Setting Total equal to the base clears the override instead of storing a copy,
 				// so HasOverride stays false for unchanged values. Total is raised again after the
 				// setter already raised it.
-				OverrideValue = ((!BaseValue.Equals(value)) ? ((object)value) : null);
+				OverrideValue = ((!object.Equals(BaseValue, value)) ? ((object)value) : null);
 				OnPropertyChanged("Total");
 			}
 		}
@@ -158,7 +158,7 @@ namespace Aura2.SettingsDB.ValueGeneric
 				return false;
 			}
 			Value<T> value = (Value<T>)obj;
-			if (!BaseValue.Equals(value.BaseValue))
+			if (!object.Equals(BaseValue, value.BaseValue))
 			{
 				return false;
 			}
