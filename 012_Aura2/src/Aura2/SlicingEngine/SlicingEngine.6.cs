@@ -158,8 +158,10 @@ public partial class SlicingEngine : ISlicingEngine, IGenerationResultBuilder
             PrintTime = printTime.TotalTime
         };
 
+        using var bodyWriter = new StringWriter();
+
         var (_, slotData) = await postProcessor.PostprocessBlocksAsync(EnumerateBlocks(cancellationToken),
-            printerState, printTime.TotalTime, gcodeWriter, cancellationToken, true, null);
+            printerState, printTime.TotalTime, bodyWriter, cancellationToken, true, null);
 
         var slotPrintData = CreateSlotPrintData(slotData, sessionSet.PrintSettings.Material,
             sessionSet.PrintSettings.Composite);
@@ -178,9 +180,10 @@ public partial class SlicingEngine : ISlicingEngine, IGenerationResultBuilder
 
         log("G-code header is ready");
 
-        // The header is written after the post-processed body has gone to the same writer, so it
-        // lands after the body in the output.
+        // The post-processed body was buffered, so the header is written first and the body
+        // follows it in the output.
         await gcodeWriter.WriteAsync(header.AsMemory(), cancellationToken);
+        await gcodeWriter.WriteAsync(bodyWriter.ToString().AsMemory(), cancellationToken);
         await gcodeWriter.FlushAsync(cancellationToken);
 
         generationService.FinishOperation("Generation");
