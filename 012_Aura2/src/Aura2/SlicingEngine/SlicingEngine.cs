@@ -273,6 +273,7 @@ public partial class SlicingEngine : ISlicingEngine, IGenerationResultBuilder
     {
         var slicedModels = new SlicedModelsCollection();
         List<MicroLayerContours> microLayerContours = null;
+        var allMicroLayerContours = new List<MicroLayerContours>();
 
         foreach (ITriangleModel triangleModel in models)
         {
@@ -287,9 +288,10 @@ public partial class SlicingEngine : ISlicingEngine, IGenerationResultBuilder
             var getMicrolayers = await SlicingTraceHelper.RecordSequenceAsync("Device: Layering - corrections and preparation for microlayer generation",
                 async () => await LayerHelper.GetMicroLayersAsync(inBetweenLayers, Math.Min(OverlapConst.MinimalExtrusionWidthPerNozzleSize, OverlapConst.MinimalBaseExtrusionWidthPerNozzleSize), sessionSet.FlowSettings.OuterShellCoilNozzleDiameter, new ParallelSettings()));
             inBetweenLayers = getMicrolayers.layers;
-            // This is reassigned for every model, so the collection returned is the last model's
-            // contours. It is also what later reaches hashing and GFactory.
+            // This holds the current model's contours. Every model's contours are gathered into the
+            // returned collection, which later reaches hashing and GFactory.
             microLayerContours = getMicrolayers.microLayerContours;
+            allMicroLayerContours.AddRange(microLayerContours);
             // Each distinct layer id must own exactly one contour set. The grouping below relies
             // on this mapping.
             if (microLayerContours.Count != inBetweenLayers.DistinctBy(l => l.Id).Count())
@@ -415,7 +417,7 @@ public partial class SlicingEngine : ISlicingEngine, IGenerationResultBuilder
 
         return (
             slicedModels,
-            microLayerContours
+            allMicroLayerContours
         );
     }
 
