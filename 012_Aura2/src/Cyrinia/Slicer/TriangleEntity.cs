@@ -237,6 +237,9 @@ namespace Aura2.Slicer
                         foreach (var (nextIdx, nextIsStart) in connected)
                         {
                             if (visited[nextIdx]) continue;
+                            var nextPoint = nextIsStart ? lines[nextIdx].Item1 : lines[nextIdx].Item2;
+                            if (ScaleToLong(nextPoint.X) != ScaleToLong(otherPoint.X) ||
+                                ScaleToLong(nextPoint.Y) != ScaleToLong(otherPoint.Y)) continue;
 
                             currentIdx = nextIdx;
                             currentIsStart = nextIsStart;
