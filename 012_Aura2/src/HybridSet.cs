@@ -39,11 +39,10 @@ internal struct HybridSet<T> : ICollection<T>, IEnumerable<T>, IEnumerable
 		{
 			this.value = value;
 			// The value goes into the caller's existing HashSet, so Dispose must take it out to
-			// restore the set.
+			// restore the set when it was not already there.
 			if (hashSetWithOptionalItem.listAggregated != null)
 			{
-				hashSetWithOptionalItem.listAggregated.Add(value);
-				hashSet = hashSetWithOptionalItem.listAggregated;
+				hashSet = hashSetWithOptionalItem.listAggregated.Add(value) ? hashSetWithOptionalItem.listAggregated : null;
 				return;
 			}
 			if (isReadonly)
