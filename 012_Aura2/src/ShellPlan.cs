@@ -56,7 +56,7 @@ internal sealed class ShellPlan
       {
         // The top layer has nothing above it, so its own shape is used as is.
         SurfaceGeometryD topInfill = i + 1 == this.items.Length ? item.Shape :
-            SurfacePartitionD.Union(item.Shape, this.items[i + 1].Shape);
+            SurfaceGeometryD.Difference(item.Shape, this.items[i + 1].Shape, FillRule.EvenOdd);
         if (i + 1 < this.items.Length)
         {
           // Shrinking then growing by half the thickness drops features narrower than the
@@ -80,8 +80,8 @@ internal sealed class ShellPlan
         SurfaceGeometryD shellAndInfilled = SurfaceGeometryD.Difference(item.Shape
             , SurfaceGeometryD.Union(topInfill, bottomInfill, sideInfill), FillRule.EvenOdd);
         IReadOnlyList<SurfaceGeometryD> tops;
-        // Only the top layer takes its tops from Neighbors; other layers use their merged union
-        // with the layer above.
+        // Only the top layer takes its tops from Neighbors; other layers use their part not
+        // covered by the layer above.
         if (i + 1 != this.items.Length)
           tops = [topInfill];
         else
