@@ -59,7 +59,9 @@ public class StabilityChecker
             Ixx += Ixx_local;
             Iyy += Iyy_local;
 
-            totalArea += Math.Abs(area);
+            totalArea += area;
+            if (area == 0)
+                continue;
             localX /= (6.0 * area);
             localY /= (6.0 * area);
             sumX += localX * area;
@@ -89,7 +91,7 @@ public class StabilityChecker
         var mitigatedOverhang = height * 0.3;
         // Only the weaker axis, the smaller of Ixx and Iyy, sets the result.
         ComputeSecondMoment(overhang, out var Ixx, out var Iyy);
-        double stress = (Math.Min(Ixx, Iyy) * Math.Pow(40, 3)) / mitigatedOverhang;
+        double stress = (Math.Min(Math.Abs(Ixx), Math.Abs(Iyy)) * Math.Pow(40, 3)) / mitigatedOverhang;
         return stress > 4d;
     }
 }
