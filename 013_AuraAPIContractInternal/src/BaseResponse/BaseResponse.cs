@@ -82,6 +82,12 @@ public class CompressedResponse : BaseResponse
     {
         _data = data;
     }
+
+    [JsonConstructor]
+    private CompressedResponse(bool success, string? data, string? errorMessage, string? errorCode, string? traceId)
+        : this(success, data != null ? Convert.FromBase64String(data) : null, errorMessage, errorCode, traceId)
+    {
+    }
 }
 
 /// <summary>
