@@ -1,5 +1,6 @@
 using Aura.API.Contract.Internal.BaseResponse;
 using Aura.Monolith.Domain.Services;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 
@@ -29,6 +30,7 @@ namespace Aura.Monolith.API.Controllers
         /// <summary>
         /// API to update the ServiceUrl in the cloud settings.
         /// </summary>
+        [Authorize]
         [HttpPost("update-service-url")]
         public IActionResult UpdateServiceUrl([FromBody] ServiceUrlRequest request)
         {
