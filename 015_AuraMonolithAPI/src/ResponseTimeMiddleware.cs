@@ -64,7 +64,15 @@ public class ResponseTimeMiddleware
             
             context.Response.Body = responseBody;
             
-            await _next(context);
+            try
+            {
+                await _next(context);
+            }
+            catch
+            {
+                context.Response.Body = originalBodyStream;
+                throw;
+            }
             
             // Log response details
             var responseInfo = await FormatResponse(context.Response);
