@@ -174,17 +174,18 @@ public class MonolithUserRepository: IMonolithUserRepository
         }
        
         // The payload is a deferred query, never null, so Missing is returned only for a cancelled
-        // read. RemoveRange runs the query; the returned payload is still the query, and
-        // enumerating it after the save runs it again.
+        // read. The query is run once into a list, which RemoveRange uses and which is returned
+        // as the payload.
         var res = await ReadByIdsAsync(ids, cancellationToken, false);
         if (!res.IsOk() || res.Payload is null)
         {
             return new RequestResult<IEnumerable<MonolithUser>>(DbRequestStatus.Missing);
         }
 
-        _monolithDbContext.MonolithUsers.RemoveRange(res.Payload);
+        var users = res.Payload.ToList();
+        _monolithDbContext.MonolithUsers.RemoveRange(users);
         await _monolithDbContext.SaveChangesAsync(cancellationToken);
-        return new RequestResult<IEnumerable<MonolithUser>>(DbRequestStatus.Success, res.Payload);
+        return new RequestResult<IEnumerable<MonolithUser>>(DbRequestStatus.Success, users);
     }
 
     public async Task<RequestResult<MonolithUser>> UpdateAsync(MonolithUser user, CancellationToken cancellationToken)
@@ -204,9 +205,8 @@ public class MonolithUserRepository: IMonolithUserRepository
         catch (Exception e)
         {
             Console.WriteLine(e);
-            // A failed save also returns Success, with no payload, so callers can tell failure
-            // apart only by the missing entity.
-            return new RequestResult<MonolithUser>(DbRequestStatus.Success);
+            // A failed save is logged and reported as an error.
+            return new RequestResult<MonolithUser>(DbRequestStatus.Error);
         }
     }
 }
