@@ -53,6 +53,8 @@ public class IdentityEntiretyService : IHostedService, IDisposable
             }
 
             _inProcess = true;
+            try
+            {
 
             using var scope = _serviceScopeFactory.CreateScope();
 
@@ -78,7 +80,11 @@ public class IdentityEntiretyService : IHostedService, IDisposable
                     }
                 }
             }
-            _inProcess = false;
+            }
+            finally
+            {
+                _inProcess = false;
+            }
         }
 
     }
