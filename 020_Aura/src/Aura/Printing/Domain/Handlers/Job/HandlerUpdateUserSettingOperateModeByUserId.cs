@@ -18,15 +18,27 @@ public class HandlerUpdateUserSettingOperateModeByUserId(IUserSettingRepository 
     public async Task<BaseResponse> Handle(RequestUpdateUserSettingOperateModeByUserId request, CancellationToken cancellationToken)
     {
         var res = await _usersettingRepository.ReadByUserIdAsync(request.UserId);
-        if (!res.IsOk() || res.Payload == null)
+        if (res.Status != DbRequestStatus.OK)
+        {
+            return new BaseResponse(false);
+        }
+        if (res.Payload == null)
         {
             var data = new UserSettingData(request.UserId, request.CompanyId, request.OperateMode, defaultIsGuide, null);
-            await _usersettingRepository.CreateAsync(data);
+            var createRes = await _usersettingRepository.CreateAsync(data);
+            if (!createRes.IsOk())
+            {
+                return new BaseResponse(false);
+            }
         }
         else
         {
             res.Payload.OperateMode  = request.OperateMode;
-            await _usersettingRepository.UpdateAsync(res.Payload);
+            var updateRes = await _usersettingRepository.UpdateAsync(res.Payload);
+            if (!updateRes.IsOk())
+            {
+                return new BaseResponse(false);
+            }
         }
         return new BaseResponse(true);
     }
