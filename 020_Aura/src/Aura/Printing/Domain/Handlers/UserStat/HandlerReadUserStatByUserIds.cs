@@ -24,7 +24,9 @@ namespace Aura.Printing.Domain.Handlers.UserStat
         public async Task<BaseResponse<ResponseUserStats>> Handle(RequestReadUserStatByUserIds request, CancellationToken cancellationToken)
         {
             var res = await _userStatRepository.ReadByUserIdsAsync(request.Ids);
-            // Always reports success and never checks the repository result, and Select is lazy,
+            if (res?.Payload == null)
+                return new BaseResponse<ResponseUserStats>(false, null);
+            // Reports failure when the repository result has no payload, and Select is lazy,
             // so the mapping runs only when the response is enumerated.
             return new BaseResponse<ResponseUserStats>(true, new ResponseUserStats(res.Payload.Select(a => _userStatMapper.Map(a))));
         }
