@@ -169,9 +169,8 @@ public class CompanyStatServiceM : ICompanyStatServiceM {
 			stat.CompositeConsumedM = userStatsCompany.Sum(a => a.CompositeConsumedM) + archievesStats.Sum(a => a.CompositeConsumedM) + (unknownStat?.CompositeConsumedM ?? 0);
 			stat.UsersCount = userStatsCompany.Count + archievesStats.Count;
 			stat.PrintersCount = printerStats.Count;
-			// Average throws on an empty printer list, so each company here needs at least one
-			// printer stat; for example, 0.5 and 0.8 give 0.65.
-			stat.WorkloadAvg = Math.Round(printerStats.Average(a => a.WorkloadAvg), 2);
+			// An empty printer list gives the starting workload; for example, 0.5 and 0.8 give 0.65.
+			stat.WorkloadAvg = printerStats.Count > 0 ? Math.Round(printerStats.Average(a => a.WorkloadAvg), 2) : WOKLOAD_AVG_NO;
 		}
 
 		// All recalculated stats are saved in one batch and clients are notified only after it
@@ -247,9 +246,9 @@ public class CompanyStatServiceM : ICompanyStatServiceM {
 			return res;
         }
 
-		// Runs only after the company stat is deleted; the id passed is the stat id that was read,
-		// and its result is not checked.
-		await _userUnknownStatService.DeleteAsync(id);
+		// Runs only after the company stat is deleted; the id passed is the company id of the stat
+		// that was read, and its result is not checked.
+		await _userUnknownStatService.DeleteAsync(companyStat.Payload.CompanyId);
 
         // Sends the stat as read before deletion, since the delete result may not hold its full
         // data.

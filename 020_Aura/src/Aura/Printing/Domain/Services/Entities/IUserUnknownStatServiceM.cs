@@ -26,5 +26,5 @@ public interface IUserUnknownStatServiceM
     Task<RequestResult> UpdateToDataAsync(IEnumerable<UpdateToDataUserUnknownStat> datas);
     Task<RequestResult<UserUnknownStat>> UpdateAsync(UserUnknownStat stat);
     Task<RequestResult> UpdateAsync(IEnumerable<UserUnknownStat> stats);
-    Task<RequestResult<UserUnknownStat>> DeleteAsync(Guid id);
+    Task<RequestResult<UserUnknownStat>> DeleteAsync(Guid companyId);
 }

@@ -135,11 +135,12 @@ public class UserUnknownStatServiceM : IUserUnknownStatServiceM
         return await _userUnknownStatRepository.UpdateAsync(stats);
     }
     /// <summary>
-    /// The record is read first so a missing id returns the read result instead of calling delete.
+    /// The company's record is read first so a missing one returns the read result instead of
+    /// calling delete.
     /// </summary>
-    public async Task<RequestResult<UserUnknownStat>> DeleteAsync(Guid id)
+    public async Task<RequestResult<UserUnknownStat>> DeleteAsync(Guid companyId)
     {
-        var readUserStatResult = await _userUnknownStatRepository.ReadAsync(id);
+        var readUserStatResult = await _userUnknownStatRepository.ReadByCompanyIdAsync(companyId);
         if (!readUserStatResult.IsOk() || readUserStatResult.Payload == null)
             return readUserStatResult;
 
