@@ -705,20 +705,16 @@ public class JobServiceM : IJobServiceM
                     default, IS_DEEP, _cancellationToken);
                 if (jobsFaster.IsOk() && jobsFaster.Payload != null && jobsFaster.Payload.Any())
                 {
-                    List<Task> tasks = new List<Task>();
                     foreach (var jobToArchieve in jobsFaster.Payload)
                     {
-                        // Consumption is worked out from the reported job's source, not from the
-                        // source of the job being archived.
-                        var consumptions = await CalcConsumptions(printerId, exactJob.Payload.Source);
+                        // Consumption is worked out from the source of the job being archived.
+                        var consumptions = await CalcConsumptions(printerId, jobToArchieve.Source);
                         var archieve = new PushToArchieveData(jobToArchieve, UNKNOWN_ACTUAL_END_TIME,
                             EndStatus.ValidatorChange, consumptions);
-                        // The archive calls run at the same time, and each one ends with
+                        // The archive calls run one after another, and each one ends with
                         // reordering the queue.
-                        tasks.Add(PushToArchieveAsync(archieve));
+                        await PushToArchieveAsync(archieve);
                     }
-
-                    await Task.WhenAll(tasks);
                 }
             }
 
