@@ -41,11 +41,11 @@ public class MaterialConsumptionCompanyStatServiceM : IMaterialConsumptionCompan
         // Pairs are not deduplicated here; the Single lookup below throws if the same name and
         // type appear twice in the input.
         var uniqueConsumptions = consumptions.Select(c => (c.Name, c.Type));
-        var statsToUpdate = await _materialConsumptionCompanyStatRepository.ReadByNameAndMaterialTypeAsync(
-            uniqueConsumptions);
+        var statsToUpdate = (await _materialConsumptionCompanyStatRepository.ReadByNameAndMaterialTypeAsync(
+            uniqueConsumptions)).Where(s => s.CompanyId == companyId).ToList();
 
-        // Matches are by name and type only, not by company, so a stat from another company with
-        // the same material counts as existing and gets the increment instead.
+        // Matches are by name and type among this company's stats only; stats of other companies
+        // with the same material are left alone.
         var statsToCreate = consumptions.Where(a => statsToUpdate.FirstOrDefault(b =>
                 b.MaterialName == a.Name &&
                 b.MaterialType == a.Type) ==
@@ -89,9 +89,9 @@ public class MaterialConsumptionCompanyStatServiceM : IMaterialConsumptionCompan
 
         foreach (var data in datas) 
         {
-            // Throws unless exactly one stat of the read companies matches the archive name and
-            // type.
-            var id = stats.Single(a => a.MaterialName == data.MaterialName && a.MaterialType == data.MaterialType);
+            // Throws unless exactly one stat of the archive entry's company matches the archive
+            // name and type.
+            var id = stats.Single(a => a.CompanyId == data.CompanyId && a.MaterialName == data.MaterialName && a.MaterialType == data.MaterialType);
             id.ConsumedWeek = data.ConsumedWeek;
             id.ConsumedMonth = data.ConsumedMonth;
             id.ConsumedYear = data.ConsumedYear;
