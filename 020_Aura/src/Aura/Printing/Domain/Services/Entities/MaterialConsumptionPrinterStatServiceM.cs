@@ -40,11 +40,10 @@ public class MaterialConsumptionPrinterStatServiceM : IMaterialConsumptionPrinte
         // Same pair handling as the company service: duplicate name and type pairs in the input
         // make the Single lookup below throw.
         var uniqueConsumptions = consumptions.Select(c => (c.Name, c.Type));
-        var statsToUpdate = await _materialConsumptionPrinterStatRepository.ReadByNameAndMaterialTypeAsync(
-            uniqueConsumptions);
+        var statsToUpdate = (await _materialConsumptionPrinterStatRepository.ReadByNameAndMaterialTypeAsync(
+            uniqueConsumptions)).Where(a => a.PrinterId == printerId).ToList();
 
-        // Existing stats are matched by name and type only, ignoring printer and company, so one
-        // printer's usage can land on another printer's stat with the same material.
+        // Existing stats are matched by name and type among this printer's stats.
         var statsToCreate = consumptions.Where(a => statsToUpdate.FirstOrDefault(b =>
                 b.MaterialName == a.Name &&
                 b.MaterialType == a.Type) ==
@@ -87,9 +86,8 @@ public class MaterialConsumptionPrinterStatServiceM : IMaterialConsumptionPrinte
 
         foreach (var data in datas)
         {
-            // Lookup ignores printer id, so two archived printers with the same material make
-            // Single throw.
-            var id = stats.Single(a => a.MaterialName == data.MaterialName && a.MaterialType == data.MaterialType);
+            // Lookup matches printer id, name and type.
+            var id = stats.Single(a => a.PrinterId == data.PrinterId && a.MaterialName == data.MaterialName && a.MaterialType == data.MaterialType);
             id.ConsumedWeek = data.ConsumedWeek;
             id.ConsumedMonth = data.ConsumedMonth;
             id.ConsumedYear = data.ConsumedYear;
