@@ -235,8 +235,7 @@ namespace Aura.Printing.Domain.Services.Entities
         }
 
         /// <summary>
-        /// Unlike the single-printer overload, this publishes to the bus even when the repository
-        /// result is not OK, and never notifies the hub.
+        /// Unlike the single-printer overload, this never notifies the hub.
         /// </summary>
         public virtual async Task<RequestResult<IEnumerable<Printer>>> UpdateAsync(IEnumerable<Printer> printers)
         {
@@ -244,6 +243,11 @@ namespace Aura.Printing.Domain.Services.Entities
             // enumerating the source twice.
             var lstPrinters = printers.ToList();
             var res = await _printerRepository.UpdateAsync(lstPrinters, CancellationToken);
+
+            if (!res.IsOk())
+            {
+                return res;
+            }
 
             foreach (var printer in lstPrinters)
             {
