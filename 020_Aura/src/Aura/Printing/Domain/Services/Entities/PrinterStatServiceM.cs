@@ -119,7 +119,7 @@ public class PrinterStatServiceM : IPrinterStatServiceM
             // so each printer id may appear only once per call.
             var id = datasList.Single(a => a.printerId.Equals(printerStat.PrinterId)).companyId;
 
-            _hubService.OnPrinterStatUpdate(printerStat, id);
+            _hubService.OnPrinterStatCreate(printerStat, id);
         }
         return res;
     }
@@ -206,9 +206,14 @@ public class PrinterStatServiceM : IPrinterStatServiceM
             stat.WorkloadAvg = Math.Round(stat.PrintTimeWholeS * 100 / workloadTime, 2);
         }
 
-        // The result of the bulk update is ignored; the caller receives the read result either
-        // way.
-        await UpdateAsync(inRepoStats.Payload);
+        // A failed bulk update is returned to the caller; otherwise the caller receives the read
+        // result.
+        var updateRes = await UpdateAsync(inRepoStats.Payload);
+
+        if (!updateRes.IsOk())
+        {
+            return updateRes;
+        }
 
         return inRepoStats;
     }
