@@ -222,9 +222,13 @@ public class UserStatServiceM: IUserStatServiceM
             stat.SourceCount = sourceCount ?? 0;
         }
 
-        // The batch result is not returned; the caller gets the read result with the updated
-        // stats.
-        await UpdateAsync(inRepoStats.Payload);
+        // A failed batch result is returned; otherwise the caller gets the read result with the
+        // updated stats.
+        var resUpdate = await UpdateAsync(inRepoStats.Payload);
+        if (!resUpdate.IsOk())
+        {
+            return resUpdate;
+        }
         
         return inRepoStats;
     }
