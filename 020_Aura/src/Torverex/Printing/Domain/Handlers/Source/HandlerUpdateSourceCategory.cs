@@ -39,37 +39,39 @@ public class HandlerUpdateSourceCategory : IRequestHandler<RequestUpdateSourceSo
         {
             return new BaseResponse<ResponseSource>(false, null);
         }
-        // A source without a group has no old count to reduce.
-        if (readlSourceRes.Payload.GroupId != null)
-        {
-            var readOldSourceMaterialGroupRes = await _sourceGroupRepository.ReadByIdAsync((Guid)readlSourceRes.Payload.GroupId, cancellationToken);
-            if (!readOldSourceMaterialGroupRes.IsOk() || readOldSourceMaterialGroupRes.Payload == null)
-            {
-                return new BaseResponse<ResponseSource>(false, null);
-            }
-            var readlOldSourceGroup = readOldSourceMaterialGroupRes.Payload;
-            // Decremented before the move itself; if a later step fails this change is not undone,
-            // so counts can drift.
-            readlOldSourceGroup.FileCount--;
-            await _sourceGroupService.UpdategAsync(readlOldSourceGroup);
-        }
-        // The result of the move is kept and returned through GR below, even if the new group
+        var oldGroupId = readlSourceRes.Payload.GroupId;
+        // The result of the move is kept and returned through GR below, even if a group
         // lookup after it fails.
         var updateRes = await _sourceService.UpdateGroupAsync(request.Id, request.GroupId);
         var res = updateRes;
+        if (!updateRes.IsOk())
+        {
+            return new BaseResponse<ResponseSource>(false, null);
+        }
+        // A source without a group has no old count to reduce.
+        if (oldGroupId != null)
+        {
+            var readOldSourceMaterialGroupRes = await _sourceGroupRepository.ReadByIdAsync((Guid)oldGroupId, cancellationToken);
+            if (readOldSourceMaterialGroupRes.IsOk() && readOldSourceMaterialGroupRes.Payload != null)
+            {
+                var readlOldSourceGroup = readOldSourceMaterialGroupRes.Payload;
+                // Decremented only after the move itself has succeeded.
+                readlOldSourceGroup.FileCount--;
+                await _sourceGroupService.UpdategAsync(readlOldSourceGroup);
+            }
+        }
         // A null target leaves the source ungrouped; no count is incremented.
         if (request.GroupId != null)
         {
             var readNewSourceMaterialGroupRes = await _sourceGroupRepository.ReadByIdAsync((Guid)request.GroupId, cancellationToken);
-            if (!readNewSourceMaterialGroupRes.IsOk() || readNewSourceMaterialGroupRes.Payload == null)
+            if (readNewSourceMaterialGroupRes.IsOk() && readNewSourceMaterialGroupRes.Payload != null)
             {
-                return new BaseResponse<ResponseSource>(false, null);
+                var readlNewSourceGroup = readNewSourceMaterialGroupRes.Payload!;
+                // Moving within the same group decrements then increments, leaving the count
+                // unchanged, e.g. 5 to 4 to 5.
+                readlNewSourceGroup.FileCount++;
+                await _sourceGroupService.UpdategAsync(readlNewSourceGroup);
             }
-            var readlNewSourceGroup = readNewSourceMaterialGroupRes.Payload!;
-            // Moving within the same group decrements then increments, leaving the count
-            // unchanged, e.g. 5 to 4 to 5.
-            readlNewSourceGroup.FileCount++;
-            await _sourceGroupService.UpdategAsync(readlNewSourceGroup);
         }
         return DBRequestWorker.GR(res, () =>
         {
