@@ -396,6 +396,7 @@ namespace Aura.Monolith.Domain.Entities {
       _companyId = companyId;
       _userId = userId;
       _projectId = projectId;
+      AllowGenerateFiber = allowGenerateFiber;
     }
 
     /// <summary>
