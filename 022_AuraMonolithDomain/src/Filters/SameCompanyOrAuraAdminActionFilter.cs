@@ -57,7 +57,7 @@ namespace Aura.Monolith.Domain.Filters
 				{
 					(System.Guid? entityCompanyId, System.Guid? entityUserId) = await GetEntityCompanyAndUserAsync(new System.Guid(requestValue.ToString()!));
 
-					if (entityCompanyId is not null && entityCompanyId == new System.Guid(companyClaim.Value))
+					if (entityCompanyId is not null && (principal.IsInRole("AuraAdmin") || entityCompanyId == new System.Guid(companyClaim.Value)))
 					{
 						if (principal.IsInRole("CompanyAdmin") || principal.IsInRole("AuraAdmin"))
 						{
