@@ -64,14 +64,22 @@ public class CreateCompanyUserHandler
             // can be used for its defaults and for the user.
             var companyId = Guid.Parse(Guid.NewGuid().ToString());
             var createCompanyData = new CreateCompanyData(companyId, request.companyName);
-            await _companyService.CreateAsync(createCompanyData);
+            var createCompanyResult = await _companyService.CreateAsync(createCompanyData);
+            if (createCompanyResult.IsOk() != true)
+            {
+                return new BaseResponse<CreateMonolithUserResponse>(false, null, errorMessage: "Company creation failed.");
+            }
             // Company defaults are set up after the company is created and before any user exists,
             // so user defaults can build on them.
             await _defaultSettingService.EnsureCompanyDefaultsAsync(companyId);
 
             var userId = Guid.Parse(Guid.NewGuid().ToString());
             var createUserdata = new CreateUserData(userId, companyId, request.email, request.firstName, request.secondName, 1);
-            await _userService.CreateAsync(createUserdata);
+            var createUserResult = await _userService.CreateAsync(createUserdata);
+            if (createUserResult.IsOk() != true)
+            {
+                return new BaseResponse<CreateMonolithUserResponse>(false, null, errorMessage: "User creation failed.");
+            }
             // If any step throws, the steps that ran before it are not undone, so a company may
             // remain without a user.
             await _defaultSettingService.EnsureUserDefaultsAsync(companyId, userId);

@@ -37,7 +37,7 @@ public class CompanyServiceM : ICompanyServiceM
         _totalPrintTimeByWeekDayCompanyStatService = totalPrintTimeByWeekDayCompanyStatService;
     }
 
-    public async Task CreateAsync(CreateCompanyData data)
+    public async Task<RequestResult<MonolithCompany>> CreateAsync(CreateCompanyData data)
     {
         var entity = new MonolithCompany(data.Id, data.Name);
         var result = await _monolithCompanyRepository.CreateAsync(entity, CancellationToken);
@@ -45,6 +45,7 @@ public class CompanyServiceM : ICompanyServiceM
         {
             var payload = result.Payload;
         }
+        return result;
     }
 
     /// <summary>

@@ -1,4 +1,6 @@
 using Aura.Monolith.Domain.Entities;
+using Aura.Printing.Domain.Entities;
+using Aura.Util;
 
 namespace Aura.Monolith.Domain.Services.Entities;
 
@@ -10,7 +12,7 @@ public interface ICompanyServiceM
     /// <summary>
     /// Each operation has a single and a batch form.
     /// </summary>
-    Task CreateAsync(CreateCompanyData data);
+    Task<RequestResult<MonolithCompany>> CreateAsync(CreateCompanyData data);
     Task CreateAsync(IEnumerable<CreateCompanyData> datas);
     Task UpdateAsync(UpdateCompanyData data);
     Task DeleteAsync(Guid companyId);

@@ -16,7 +16,7 @@ public interface IUserServiceM
     /// The result wraps the user, so callers must check it before use.
     /// </summary>
     Task<RequestResult<MonolithUser>> ReadFirstUserAsync();
-    Task CreateAsync(CreateUserData data);
+    Task<RequestResult<MonolithUser>> CreateAsync(CreateUserData data);
     Task CreateAsync(IEnumerable<CreateUserData> datas);
     Task UpdateAsync(UpdateUserData data);
     Task UpdateTokenAsync(UpdateUserTokenData data);

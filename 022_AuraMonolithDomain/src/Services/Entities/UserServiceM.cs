@@ -86,7 +86,7 @@ public class UserServiceM : IUserServiceM
     /// Creates the user row only; unlike the batch overload, no user statistics record is created
     /// here.
     /// </summary>
-    public async Task CreateAsync(CreateUserData data)
+    public async Task<RequestResult<MonolithUser>> CreateAsync(CreateUserData data)
     {
         var userEntity = new MonolithUser(data.Id, data.CompanyId, data.Email)
         {
@@ -99,6 +99,7 @@ public class UserServiceM : IUserServiceM
         {
             var _ = result.Payload;
         }
+        return result;
     }
 
     /// <summary>
