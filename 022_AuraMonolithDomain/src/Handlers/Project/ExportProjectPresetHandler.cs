@@ -845,7 +845,8 @@ public class ExportProjectPresetHandler : IRequestHandler<ExportProjectPresetReq
             var name = RequireString(row, "Name", "plastic extruder", sourceId);
 
             var target = SingleMatch(
-                templateExtruders.Where(a => a.PrinterId == targetPrinterId),
+                templateExtruders.Where(a => a.PrinterId == targetPrinterId &&
+                                             string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase)),
                 "plastic extruder",
                 sourceId,
                 $"PrinterId={targetPrinterId}, Name={name}");
@@ -870,7 +871,8 @@ public class ExportProjectPresetHandler : IRequestHandler<ExportProjectPresetReq
             var name = RequireString(row, "Name", "composite extruder", sourceId);
 
             var target = SingleMatch(
-                templateExtruders.Where(a => a.PrinterId == targetPrinterId),
+                templateExtruders.Where(a => a.PrinterId == targetPrinterId &&
+                                             string.Equals(a.Name, name, StringComparison.OrdinalIgnoreCase)),
                 "composite extruder",
                 sourceId,
                 $"PrinterId={targetPrinterId}, Name={name}");
