@@ -171,9 +171,9 @@ public class HandlerDownloadProject : IRequestHandler<
 
             if (!response.Success || response.Response == null)
             {
-                // The service's own Success flag is passed through here even though Response is
-                // null. This keeps the service's message, or falls back to a fixed one.
-                return new BaseResponse<OpenProjectResponse>(response.Success, null, response.ErrorMessage ?? "Project JSON not found.");
+                // A missing project is reported as a failure whatever the service's Success flag
+                // says. This keeps the service's message, or falls back to a fixed one.
+                return new BaseResponse<OpenProjectResponse>(false, null, response.ErrorMessage ?? "Project JSON not found.");
             }
             var openProjectResponse = response.Response;
             var unionMd5 = openProjectResponse.UnionMD5;
