@@ -104,8 +104,11 @@ public class HandlerSyncAllProjects : IRequestHandler<RequestSyncAllProjects, Ba
             // Download projects from cloud if type is 2
             if (request.Type == 2)
             {
-                // Payload may be null when the local read fails; a null id list makes the download
-                // treat every cloud project as new instead of aborting.
+                // Download mode stops quietly on a failed local read, so existing local projects
+                // are never mistaken for new ones.
+                if(!localProjectsResult.IsOk())
+                    return response;
+
                 var localProjectIds = localProjectsResult.Payload?.Select(p => p.Id).ToList();
                 await DownloadCloudProjectsAsync(token, options, localProjectIds, cancellationToken);
             }
