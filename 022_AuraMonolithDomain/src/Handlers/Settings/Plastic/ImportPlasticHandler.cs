@@ -66,7 +66,7 @@ public class ImportPlasticHandler : IRequestHandler<RequestImportPlastic, BaseRe
             var targetId = dto.Id;
             var existing = await _plasticRepository.ReadByIdAsync(new Aura.API.Contract.ScopedId(dto.Id, request.CompanyId, request.UserId));
 
-            if (existing is not null && !request.Overwrite)
+            if (existing is not null && (!request.Overwrite || existing.IsBelmetoApproved))
             {
                 targetId = Guid.NewGuid();
             }
