@@ -91,7 +91,7 @@ public class ImportPrinterHandler : IRequestHandler<RequestImportPrinter, BaseRe
                     null
             ), true);
 
-            var shouldRemap = existingPrinter != null && !request.Overwrite;
+            var shouldRemap = existingPrinter != null && (!request.Overwrite || existingPrinter.IsBelmetoApproved);
             var targetPrinterId = shouldRemap ? Guid.NewGuid() : originalPrinterId;
 
             if (existingPrinter != null && !existingPrinter.IsBelmetoApproved && request.Overwrite)
