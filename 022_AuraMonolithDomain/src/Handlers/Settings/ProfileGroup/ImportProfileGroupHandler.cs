@@ -139,18 +139,17 @@ public class ImportProfileGroupHandler : IRequestHandler<RequestImportProfileGro
                 request.CompanyId,
                 request.UserId));
             // The group ID from the file is reused unless a same-ID group already exists and
-            // Overwrite is false; then a fresh ID is generated and remapEntityIds switches every
-            // child ID to new values as well.
+            // Overwrite is false or that group is approved; then a fresh ID is generated and
+            // remapEntityIds switches every child ID to new values as well.
             var targetGroupId = data.ProfileGroup.Id;
             bool remapEntityIds = false;
 
-            // Three outcomes: no existing group keeps the file IDs; existing without Overwrite
-            // creates a copy with new IDs; existing with Overwrite deletes and recreates under the
-            // same ID. An existing approved group with Overwrite matches neither branch, so
-            // nothing is deleted and CreateAsync then runs with an ID already in use.
-            if (existing != null && !request.Overwrite)
+            // Three outcomes: no existing group keeps the file IDs; existing without Overwrite, or
+            // an existing approved group, creates a copy with new IDs; existing unapproved with
+            // Overwrite deletes and recreates under the same ID.
+            if (existing != null && (!request.Overwrite || existing.IsBelmetoApproved))
             {
-                // Same ID exists, but overwrite=false: create new ID
+                // Same ID exists, but overwrite=false or group is approved: create new ID
                 targetGroupId = Guid.NewGuid();
                 remapEntityIds = true;
             }
