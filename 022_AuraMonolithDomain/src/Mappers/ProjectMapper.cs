@@ -620,6 +620,11 @@ public class ProjectMapper : IProjectMapper
 
         // Map project data (no 1:1 etc.)
 
+        if (request.ProjectData == null)
+        {
+            return project;
+        }
+
         var projectDataEntity = _projectDataMapper.MapToEntity(request.ProjectData);
         var parts = projectDataEntity.Parts != null ? projectDataEntity.Parts.ToList() : new List<Part>();
         var layupRules = projectDataEntity.LayupRules != null ? projectDataEntity.LayupRules.ToList() : new List<LayupRule>();
@@ -629,7 +634,7 @@ public class ProjectMapper : IProjectMapper
         var slotExtruderMaterials =
             request.ProjectData.SlotExtruderMaterials != null ? projectDataEntity.SlotExtruderMaterials.ToList() : new List<SlotExtruderMaterial>();
         // Parts, layup rules and mask parts fall back to empty lists when absent, so the project
-        // data is always set, even from a response that had none of them.
+        // data is always set when the response carries any, even if it had none of them.
         project.SetProjectDataFromAuraModels(parts, layupRules, maskParts, slotExtruderMaterials, projectDataEntity.SettingsSet);
 
         return project;
