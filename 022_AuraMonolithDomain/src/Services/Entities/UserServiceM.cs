@@ -143,7 +143,8 @@ public class UserServiceM : IUserServiceM
     }
 
     /// <summary>
-    /// The entity is built without RoleLevel, so the role takes its default value on this entity.
+    /// The entity is built without RoleLevel in the data, so the role is kept from the stored user
+    /// when it can be read.
     /// </summary>
     public async Task UpdateTokenAsync(UpdateUserTokenData data)
     {
@@ -152,6 +153,12 @@ public class UserServiceM : IUserServiceM
             FirstName = data.FirstName, SecondName = data.SecondName, Token = data.Token,
             RefreshToken = data.RefreshToken
         };
+
+        var storedResult = await _monolithUserRepository.ReadByIdAsync(data.UserId, CancellationToken, false);
+        if (storedResult.IsOk() && storedResult.Payload != null)
+        {
+            userEntity.RoleLevel = storedResult.Payload.RoleLevel;
+        }
 
         await _monolithUserRepository.UpdateAsync(userEntity, CancellationToken);
     }
@@ -222,9 +229,8 @@ public class UserServiceM : IUserServiceM
             if (jobsArchievesResult.IsOk() && jobsArchievesResult.Payload != null &&
                 jobsArchievesResult.Payload.Any())
             {
-                // The archive records are passed with default as the second argument, not
-                // data.NewUserId.
-                var jobsArchievesData = new UpdateJobArchievesUser(jobsArchievesResult.Payload, default);
+                // The archive records are passed with data.NewUserId as the new owner.
+                var jobsArchievesData = new UpdateJobArchievesUser(jobsArchievesResult.Payload, data.NewUserId);
                 await _jobArchieveService.UpdateJobsOwnerAsync(jobsArchievesData);
             }
         }
