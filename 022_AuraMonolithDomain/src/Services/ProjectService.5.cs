@@ -57,9 +57,9 @@ public partial class ProjectService : IProjectService
                 project.SettingSets = copiedPrinterProperties.SettingSets;
                 
                 // Only the first setting set feeds the project settings. If the printer has none,
-                // settingSet is null and reading ProfileGroupId below throws.
+                // the empty settings set is kept and no profile group is copied.
                 var settingSet = copiedPrinterProperties.SettingSets.FirstOrDefault();
-                settingsSet = SettingSet.Map(settingSet);
+                settingsSet = settingSet is null ? settingsSet : SettingSet.Map(settingSet);
                 
                     // Each slot can hold several slot extruder materials. They are flattened here
                     // so plastics and composites can be looked up for each one.
@@ -70,15 +70,15 @@ public partial class ProjectService : IProjectService
                     var plastics = new List<Plastic>();
                     var composites = new List<Composite>();
 
-                    // A material referenced by several slots is read and copied once per
-                    // reference, so the plastic and composite lists can hold duplicates. A missing
+                    // A material referenced by several slots is copied only once into the
+                    // plastic and composite lists. A missing
                     // plastic or composite is skipped without failing the request.
                     foreach (var pm in pms)
                     {
                         if (pm.PlasticId != null)
                         {
                             var plastic = await _plasticRepository.ReadByIdAsync(new ScopedId(pm.PlasticId.Value, project.CompanyId, userId));
-                            if (plastic != null)
+                            if (plastic != null && plastics.All(p => p.Id != plastic.Id))
                             {  
                                 var copiedPlastic = plastic.DeepCopy(new ScopedId(plastic.Id, project.CompanyId, userId,
                                     project.Id));
@@ -90,7 +90,7 @@ public partial class ProjectService : IProjectService
                         if (pm.CompositeId != null)
                         {
                             var composite = await _compositeRepository.ReadByIdAsync(new ScopedId(pm.CompositeId.Value, project.CompanyId,userId));
-                            if (composite != null)
+                            if (composite != null && composites.All(c => c.Id != composite.Id))
                             {
                                 var copiedComposite = composite.DeepCopy(new ScopedId(composite.Id, project.CompanyId, userId, project.Id));
                                 MarkTempProjectCache(copiedComposite, project.Id);
@@ -116,9 +116,9 @@ public partial class ProjectService : IProjectService
 
                     // A setting set without a profile group ends the copy here, and the project
                     // gets no profile groups, typed profiles or profile materials.
-                    if (settingSet.ProfileGroupId is not null)
+                    if (settingSet?.ProfileGroupId is not null)
                {
-                   var profileGroup = await _profileGroupRepository.ReadByIdAsync(new ScopedId(settingSet.ProfileGroupId.Value, project.CompanyId, userId));
+                   var profileGroup = await _profileGroupRepository.ReadByIdAsync(new ScopedId(settingSet.ProfileGroupId!.Value, project.CompanyId, userId));
 
                     if (profileGroup == null)
                     {
