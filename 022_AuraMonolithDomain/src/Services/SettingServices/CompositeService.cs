@@ -118,7 +118,7 @@ public class CompositeService
         // composite id, and clients are notified last.
         await _compositeRepository.DeleteAsync(composite);
         // Keyed by the same ScopedId that was passed in, not by the loaded entity.
-        _profileMaterialService.DeletePMsByCompositeIdAsync(id);
+        await _profileMaterialService.DeletePMsByCompositeIdAsync(id);
         _hubService.OnDeleteCompositeAsync(id);
     }
 
