@@ -138,7 +138,7 @@ namespace Aura.Monolith.Domain.Services.SettingServices
 
             await _plasticRepository.DeleteAsync(plastic);
             // Removes the profile-material entries that reference the deleted material's id.
-            _profileMaterialService.DeletePMsByPlasticIdAsync(id);
+            await _profileMaterialService.DeletePMsByPlasticIdAsync(id);
             _hubService.OnDeletePlasticAsync(id);
         }
         /// <summary>
