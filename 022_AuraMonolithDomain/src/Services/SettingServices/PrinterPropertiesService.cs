@@ -103,7 +103,7 @@ public class PrinterPropertiesService
 	}
 	/// <summary>
 	/// Commits every pending edit on the profile and on all of its slots, ExtruderPs and ExtruderCs
-	/// in one save. This is the only read here that passes true to ReadByIdAsync; the child
+	/// in one save. This read, like the one in ResetHardAsync, passes true to ReadByIdAsync; the child
 	/// collections are walked right after, so the flag must keep them usable.
 	/// </summary>
 	public virtual async Task ApplyHardAsync(ScopedId id)
@@ -154,11 +154,11 @@ public class PrinterPropertiesService
 	}
 	/// <summary>
 	/// Discards every pending edit on the profile and its children and keeps the stored values. It
-	/// mirrors ApplyHardAsync step for step but reads with false.
+	/// mirrors ApplyHardAsync step for step, including the read with true.
 	/// </summary>
 	public virtual async Task ResetHardAsync(ScopedId id)
 	{
-		var printerProperties = await _printerPropertiesRepository.ReadByIdAsync(id, false);
+		var printerProperties = await _printerPropertiesRepository.ReadByIdAsync(id, true);
 		if (printerProperties is null)
 		{
 			throw new Exception($"Can't read {nameof(printerProperties)}");
