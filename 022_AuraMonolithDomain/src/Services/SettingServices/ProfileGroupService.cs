@@ -62,8 +62,8 @@ public class ProfileGroupService
         bool isBelmetoApproved)
     {
         var newId = Guid.NewGuid();
-        // The new group always gets a fresh id, so originId below equals targetId and AddAsync
-        // copies the group onto itself.
+        // The new group always gets a fresh id, so originId below equals targetId and there is no
+        // stored group to copy from; the group is created empty.
         targetId = targetId with { Id = newId };
         var originId = new ScopedId(
             targetId.Id,
@@ -73,7 +73,15 @@ public class ProfileGroupService
         );
 
         // isBelmetoApproved is not passed on; a group created here is never approved.
-        return await AddAsync(targetId, originId, name, printerType, false);
+        return await _profileGroupRepository.CreateAsync(
+            targetId,
+            name,
+            printerType,
+            false,
+            ProfileGroupSourceType.Belmeto,
+            default(Guid?),
+            default(Guid?)
+        );
     }
 
     /// <summary>
