@@ -1,5 +1,6 @@
 using Aura.API.Contract.Internal.BaseResponse;
 using Aura.Identity.Domain.Services;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 
 namespace Aura.Identity.API.Controllers;
@@ -16,6 +17,7 @@ public class CloudSettingsController(IIdentityCloudSettingsConfigurationService 
     }
 
 
+    [Authorize]
     [HttpPost("update-service-url")]
     public IActionResult UpdateServiceUrl([FromBody] ServiceUrlRequest request)
     {
