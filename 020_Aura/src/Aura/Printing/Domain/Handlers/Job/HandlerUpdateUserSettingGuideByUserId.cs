@@ -18,15 +18,27 @@ public class HandlerUpdateUserSettingGuideByUserId(IUserSettingRepository userse
     public async Task<BaseResponse> Handle(RequestUpdateUserSettingGuideByUserId request, CancellationToken cancellationToken)
     {
         var res = await _usersettingRepository.ReadByUserIdAsync(request.UserId);
-        if (!res.IsOk() || res.Payload == null)
+        if (res.Status != DbRequestStatus.OK)
+        {
+            return new BaseResponse(false);
+        }
+        if (res.Payload == null)
         {
             var data = new UserSettingData(request.UserId, request.CompanyId, defaultOperateMode, request.IsGuide, null);
-            await _usersettingRepository.CreateAsync(data);
+            var createRes = await _usersettingRepository.CreateAsync(data);
+            if (!createRes.IsOk())
+            {
+                return new BaseResponse(false);
+            }
         }
         else
         {
             res.Payload.IsGuide = request.IsGuide;
-            await _usersettingRepository.UpdateAsync(res.Payload);
+            var updateRes = await _usersettingRepository.UpdateAsync(res.Payload);
+            if (!updateRes.IsOk())
+            {
+                return new BaseResponse(false);
+            }
         }
 
         return new BaseResponse(true);

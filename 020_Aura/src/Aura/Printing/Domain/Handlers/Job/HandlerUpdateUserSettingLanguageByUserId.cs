@@ -18,8 +18,8 @@ public class HandlerUpdateUserSettingLanguageByUserId(IUserSettingRepository use
         if (res.IsOk() && res.Payload != null)
         {
             res.Payload.DefaultLanguage = request.DefaultLanguage;
-            await _usersettingRepository.UpdateAsync(res.Payload);
-            return new BaseResponse(true);
+            var updateRes = await _usersettingRepository.UpdateAsync(res.Payload);
+            return new BaseResponse(updateRes.IsOk());
         }
         else
         {

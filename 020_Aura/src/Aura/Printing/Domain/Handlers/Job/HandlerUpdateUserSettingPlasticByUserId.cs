@@ -18,8 +18,8 @@ public class HandlerUpdateUserSettingPlasticByUserId(IUserSettingRepository user
         if (res.IsOk() && res.Payload != null)
         {
             res.Payload.PlasticId = request.PlasticId;
-            await _usersettingRepository.UpdateAsync(res.Payload);
-            return new BaseResponse(true);
+            var updateRes = await _usersettingRepository.UpdateAsync(res.Payload);
+            return new BaseResponse(updateRes.IsOk());
         }
         else
         {

@@ -18,8 +18,8 @@ public class HandlerUpdateUserSettingRedoByUserId(IUserSettingRepository userset
         if (res.IsOk() && res.Payload != null)
         {
             res.Payload.RedoFastKey = request.RedoFastKey;
-            await _usersettingRepository.UpdateAsync(res.Payload);
-            return new BaseResponse(true);
+            var updateRes = await _usersettingRepository.UpdateAsync(res.Payload);
+            return new BaseResponse(updateRes.IsOk());
         }
         else
         {

@@ -18,8 +18,8 @@ public class HandlerUpdateUserSettingUndoByUserId(IUserSettingRepository userset
         if (res.IsOk() && res.Payload != null)
         {
             res.Payload.UndoFastKey = request.UndoFastKey;
-            await _usersettingRepository.UpdateAsync(res.Payload);
-            return new BaseResponse(true);
+            var updateRes = await _usersettingRepository.UpdateAsync(res.Payload);
+            return new BaseResponse(updateRes.IsOk());
         }
         else
         {

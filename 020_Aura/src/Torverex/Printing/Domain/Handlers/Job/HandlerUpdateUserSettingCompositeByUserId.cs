@@ -36,12 +36,10 @@ namespace Aura.Printing.Domain.Handlers.Job
             {
                 res.Payload.CompositeId = request.CompositeId;
 
-                await _usersettingRepository.UpdateAsync(
+                var updateRes = await _usersettingRepository.UpdateAsync(
                     res.Payload);
 
-                // Returns true whatever the update call reports, because its result is not
-                // checked.
-                return new BaseResponse(true);
+                return new BaseResponse(updateRes.IsOk());
             }
 
             return new BaseResponse(false);
