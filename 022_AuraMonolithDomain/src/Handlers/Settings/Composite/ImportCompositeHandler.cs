@@ -66,7 +66,7 @@ public class ImportCompositeHandler : IRequestHandler<RequestImportComposite, Ba
             var targetId = dto.Id;
             var existing = await _compositeRepository.ReadByIdAsync(new Aura.API.Contract.ScopedId(dto.Id, request.CompanyId, request.UserId));
 
-            if (existing is not null && !request.Overwrite)
+            if (existing is not null && (!request.Overwrite || existing.IsBelmetoApproved))
             {
                 targetId = Guid.NewGuid();
             }
