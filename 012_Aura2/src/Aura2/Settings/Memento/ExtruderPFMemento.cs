@@ -573,16 +573,12 @@ public class ExtruderPFMemento : IExtruderPFMemento, INotifyPropertyChanged, IEx
     [JsonIgnore]
     public bool? IsBelmetoApproved { get; set; }
 
-    /// <summary>
-    /// Never assigned in the shown code, so TrueIsBelmetoApproved always reads false; it is
-    /// separate from the settable IsBelmetoApproved above.
-    /// </summary>
     private readonly bool isBelmetoApproved;
 
     [JsonIgnore]
     public bool TrueIsBelmetoApproved
     {
-        get => this.isBelmetoApproved;
+        get => this.IsBelmetoApproved ?? this.isBelmetoApproved;
     }
 
     public bool EqualsWithoutNameVersionApproved(ISettingsMemento other)
