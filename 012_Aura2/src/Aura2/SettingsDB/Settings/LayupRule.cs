@@ -49,11 +49,10 @@ namespace Aura2.SettingsDB.Settings
         }
 
         /// <summary>
-        /// Converts to whole micrometres by a cast, which truncates toward zero rather than
-        /// rounding. The rounding in the setter keeps the mm value short, but a product that lands
-        /// just below an integer still loses one micrometre. For example, 0.2 mm gives 200.
+        /// Converts to whole micrometres, rounding away the floating-point noise of the product,
+        /// so 1.005 mm gives 1005, not 1004. For example, 0.2 mm gives 200.
         /// </summary>
-        public int StartHeightUM => (int)(StartHeightMM * 1000.0);
+        public int StartHeightUM => (int)Math.Round(StartHeightMM * 1000.0, 5);
         
         /// <summary>
         ///     Height range in mm where this rule is valid.
@@ -73,10 +72,10 @@ namespace Aura2.SettingsDB.Settings
         }
             
         /// <summary>
-        /// Uses the same truncating conversion as StartHeightUM, so both bounds of the range are
-        /// converted the same way.
+        /// Uses the same conversion as StartHeightUM, so both bounds of the range are converted the
+        /// same way.
         /// </summary>
-        public int EndHeightUM => (int)(EndHeightMM * 1000.0);
+        public int EndHeightUM => (int)Math.Round(EndHeightMM * 1000.0, 5);
 
         /// <summary>
         ///     Prirority for which rule will be chosen. Rules with higher priority are naturally more important.
