@@ -127,4 +127,80 @@ public class SessionSettingsTests
         copy.ExpandThinWalls = null;
         Assert.False(copy.TrueExpandThinWalls);
     }
+
+    [Fact]
+    public void Session_set_finds_a_role_whose_model_is_a_separate_object_for_the_same_slot()
+    {
+        var brim = Sem(0, new ExtruderPSettings(), new PlasticSettings());
+        var skirt = Sem(0, new ExtruderPSettings(), new PlasticSettings());
+        var model = new SessionModel(new PrinterSettings(), new ProfileSettings(),
+            brim, null, null, null, null, null, brim, skirt, null, null);
+
+        var set = SessionSetFactory.GetSessionSet(model, Edition.OPEN, PrintModes.FORTIFIED);
+
+        Assert.Single(set.CurrentSessionPSEMs);
+        Assert.Same(set.BrimSlot, set.SkirtSlot);
+    }
+
+    [Fact]
+    public void Session_keeps_its_items_and_stores_slot_ids_only_once_no_slot_is_temporary()
+    {
+        var kept = new SEMModel(new SlotExtruderMaterialSetting(Guid.NewGuid(), false), new Slot(0), new ExtruderPSettings(), new PlasticSettings());
+        var temp = new SEMModel(new SlotExtruderMaterialSetting(Guid.NewGuid(), true), new Slot(1), new ExtruderPSettings(), new PlasticSettings());
+        var stored = new SessionSettings(false);
+        stored.SetInsetPlasticId(temp.GUID);
+
+        var model = new SessionModel(stored, new PrinterSettings(), new ProfileSettings(), [kept, temp]);
+
+        Assert.Equal([kept, temp], model.CurrentSessionSEMs);
+        Assert.Null(stored.InfillSolidId);
+        model.InsetPlasticSlot = kept;
+        Assert.Equal((kept.GUID, kept.GUID), (stored.InfillSolidId, stored.InsetPlasticId));
+    }
+
+    [Fact]
+    public void Migration_7_8_commits_when_no_table_has_the_supports_column()
+    {
+        var path = Path.Combine(Path.GetTempPath(), $"settings-{Guid.NewGuid():N}.db");
+        using var connection = new SQLiteConnection($"Data Source={path};Pooling=False");
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = "CREATE TABLE ProfileSetting (Name VARCHAR); CREATE TABLE SlicedJobs (Name VARCHAR);";
+        command.ExecuteNonQuery();
+
+        var version = 7;
+        Assert.True(Migration7_8.Up(ref version, command));
+        Assert.Equal(8, version);
+    }
+
+    [Fact]
+    public void Wipe_tower_memento_stores_a_small_change_and_copies_the_print_speed()
+    {
+        var memento = new GlobalVariableSettingsMemento();
+        memento.SetDefault();
+        memento.WipeTowerWidth = 15;
+
+        Assert.Equal((15d, 70), (memento.TrueWipeTowerWidth, memento.TrueWipeTowerPrintSpeed));
+        Assert.Equal(memento, new GlobalVariableSettingsMemento(memento));
+    }
+
+    [Fact]
+    public void Layup_rule_memento_stores_small_count_changes_and_compares_rules_without_an_angle_list()
+    {
+        var rule = new Aura2.Settings.Memento.LayupRule(LayupsNull.Instance);
+        rule.OuterPlasticWhenFiberCount = 3;
+        rule.RombicGridDensity = 35;
+
+        Assert.Equal((3, 1, 35), (rule.TrueOuterPlasticWhenFiberCount, rule.TrueInnerPlasticWhenFiberCount, rule.TrueRombicGridDensity));
+        Assert.Equal(new Aura2.Settings.Memento.LayupRule(), new Aura2.Settings.Memento.LayupRule());
+    }
+
+    [Fact]
+    public void Overhang_memento_keeps_the_fan_speed_override_through_json()
+    {
+        var memento = new OverhangInfillSettingsMemento { NeedOverrideFanSpeed = true };
+        var copy = JsonConvert.DeserializeObject<OverhangInfillSettingsMemento>(JsonConvert.SerializeObject(memento))!;
+
+        Assert.True(copy.TrueNeedOverrideFanSpeed);
+    }
 }

@@ -4,6 +4,7 @@ using Aura2.SettingsDB.DataBase;
 using Aura2.SettingsDB.Factory;
 using Aura2.SettingsDB.Settings;
 using Aura2.SettingsDB.Stores;
+using Aura2.SettingsDB.Settings.ProjectSettings;
 
 namespace Aura.Tests.Engine;
 
@@ -43,5 +44,15 @@ public class SettingsStoreTests
 
         Assert.Equal(["add", "write", "update", $"delete {kept.Guid}"], db.Calls);
         Assert.Equal([temp], store.Settings);
+    }
+
+    [Fact]
+    public void Project_info_loads_a_row_whose_description_is_null()
+    {
+        var table = new DataTable();
+        table.Columns.Add("ProjectName", typeof(string));
+        table.Columns.Add("Description", typeof(string));
+        var info = new ProjectInfo(table.Rows.Add("Bracket", DBNull.Value));
+        Assert.Equal(("Bracket", (string?)null), (info.ProjectName, info.Description));
     }
 }

@@ -1,5 +1,6 @@
 using Aura2.SettingsDB.ValueGeneric;
 using Newtonsoft.Json;
+using Aura2.SettingsDB.Helpers;
 
 namespace Aura.Tests.Engine;
 
@@ -33,5 +34,27 @@ public class SettingsValueTests
         var json = JsonConvert.SerializeObject(new ValueMaxMin<double>(0.2, null, 1d, 0d, 0.5));
         Assert.Equal("0.2", json);
         Assert.Equal(0.2, JsonConvert.DeserializeObject<ValueMaxMin<double>>(json)!.Total);
+    }
+
+    [Fact]
+    public void Total_set_on_a_value_with_no_base_becomes_its_override()
+    {
+        var value = new ValueSimple<string>(null) { Total = "0,90" };
+        Assert.Equal(("0,90", true), (value.Total, value.HasOverride));
+    }
+
+    private sealed class Stored
+    {
+        public ValueSimple<double> Speed { get; set; }
+        public double Ratio { get; set; }
+    }
+
+    [Fact]
+    public void Whole_number_read_for_a_double_setting_is_widened_not_refused()
+    {
+        var stored = new Stored();
+        PropertyParserHelper.SetValue(typeof(Stored).GetProperty(nameof(Stored.Speed))!, stored, 5L, DBNull.Value);
+        PropertyParserHelper.SetValue(typeof(Stored).GetProperty(nameof(Stored.Ratio))!, stored, 2L, DBNull.Value);
+        Assert.Equal((5.0, 2.0), (stored.Speed.Total, stored.Ratio));
     }
 }

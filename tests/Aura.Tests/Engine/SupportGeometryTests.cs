@@ -48,4 +48,31 @@ public class SupportGeometryTests
 
         Assert.Equal(new[] { 0L, 2000L, 4000L }, merged.Select(c => c.Min(p => p.X)).OrderBy(x => x));
     }
+
+    [Fact]
+    public void A_clockwise_overhang_has_its_centroid_inside_it_and_is_as_stable_as_counter_clockwise()
+    {
+        var counterClockwise = new List<ScaledPoint> { new(0L, 0L), new(1000L, 0L), new(1000L, 1000L), new(0L, 1000L) };
+        var clockwise = Enumerable.Reverse(counterClockwise).ToList();
+
+        var properties = StabilityChecker.ComputeSecondMoment(new List<List<ScaledPoint>> { clockwise }, out _, out _);
+
+        Assert.Equal((500L, 500L), (properties.Centroid.X, properties.Centroid.Y));
+        Assert.True(StabilityChecker.IsStable(1, new List<List<ScaledPoint>> { counterClockwise }));
+        Assert.True(StabilityChecker.IsStable(1, new List<List<ScaledPoint>> { clockwise }));
+    }
+
+    [Fact]
+    public void A_zero_area_polygon_leaves_the_centroid_of_the_others_unchanged()
+    {
+        var polygons = new List<List<ScaledPoint>>
+        {
+            new() { new(0L, 0L), new(1000L, 0L), new(1000L, 1000L), new(0L, 1000L) },
+            new() { new(0L, 2000L), new(1000L, 2000L), new(2000L, 2000L) },
+        };
+
+        var properties = StabilityChecker.ComputeSecondMoment(polygons, out _, out _);
+
+        Assert.Equal((500L, 500L), (properties.Centroid.X, properties.Centroid.Y));
+    }
 }

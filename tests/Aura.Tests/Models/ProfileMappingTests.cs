@@ -103,4 +103,15 @@ public class ProfileMappingTests
         Assert.Throws<ArgumentOutOfRangeException>(() => mapper.Map(DistinctProfile("speedy")));
         Assert.Throws<ArgumentException>(() => mapper.Map(DistinctProfile(" ")));
     }
+
+    [Fact]
+    public void A_monolith_profile_built_from_a_model_keeps_allow_generate_fiber()
+    {
+        var profile = Profile.Create();
+        (profile.IsUniversal, profile.AllowGenerateFiber) = (false, true);
+
+        var entity = Aura.Monolith.Domain.Entities.Profile.FromAuraModel(new Aura.API.Contract.ScopedId(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid()), profile);
+
+        Assert.True(entity.AllowGenerateFiber);
+    }
 }

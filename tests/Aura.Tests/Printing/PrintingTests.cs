@@ -3,6 +3,10 @@ using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Aura.API.Contract;
+using Aura.Monolith.Domain.Services.Entities;
+using Aura.Printing.Domain.Services;
+using Aura.Printing.Domain.Services.Entities;
 using Aura.Printing.Infrastructure.Data;
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.SignalR.Client;
@@ -112,5 +116,50 @@ public class PrintingTests(PrintingFixture host)
 
         var pushed = await created.Task.WaitAsync(TimeSpan.FromSeconds(10));
         Assert.Equal("Pushed", pushed.GetProperty("name").GetString());
+    }
+
+    [Fact]
+    public async Task Material_use_of_a_printer_lands_on_its_own_stat_only()
+    {
+        var (first, second) = (Guid.Parse(await CreatePrinter("Left")), Guid.Parse(await CreatePrinter("Right")));
+        using var scope = host.Services.CreateScope();
+        var service = scope.ServiceProvider.GetRequiredService<IMaterialConsumptionPrinterStatServiceM>();
+        var used = new[] { new CalculatedMaterialConsumption("PLA Left Right", 2, MaterialType.PLASTIC) };
+        await service.UpdateAddConsumptionsDataAsync(used, Guid.Empty, first);
+        await service.UpdateAddConsumptionsDataAsync(used, Guid.Empty, second);
+
+        var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
+        var stats = await db.MaterialConsumptionPrinterStats.AsNoTracking().Where(a => a.MaterialName == "PLA Left Right").ToListAsync();
+        Assert.Equal(new[] { (first, 2.0), (second, 2.0) }.OrderBy(a => a.Item1), stats.Select(a => (a.PrinterId, a.ConsumedWhole)).OrderBy(a => a.Item1));
+    }
+
+    [Fact]
+    public async Task Material_use_of_a_company_lands_on_its_own_stat_only()
+    {
+        var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
+        using var scope = host.Services.CreateScope();
+        await scope.ServiceProvider.GetRequiredService<ICompanyServiceM>().CreateAsync([new CreateCompanyData(first, "First"), new CreateCompanyData(second, "Second")]);
+        var service = scope.ServiceProvider.GetRequiredService<IMaterialConsumptionCompanyStatServiceM>();
+        var used = new[] { new CalculatedMaterialConsumption("PLA First Second", 2, MaterialType.PLASTIC) };
+        await service.UpdateAddConsumptionsDataAsync(used, first);
+        await service.UpdateAddConsumptionsDataAsync(used, second);
+
+        var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
+        var stats = await db.MaterialConsumptionCompanyStats.AsNoTracking().Where(a => a.CompanyId == first || a.CompanyId == second).ToListAsync();
+        Assert.Equal(new[] { (first, 2.0), (second, 2.0) }.OrderBy(a => a.Item1), stats.Select(a => (a.CompanyId, a.ConsumedWhole)).OrderBy(a => a.Item1));
+    }
+
+    [Fact]
+    public async Task Deleting_a_company_stat_deletes_its_unknown_user_stat()
+    {
+        var company = Guid.NewGuid();
+        using var scope = host.Services.CreateScope();
+        await scope.ServiceProvider.GetRequiredService<ICompanyServiceM>().CreateAsync([new CreateCompanyData(company, "Gone")]);
+        var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
+        var stat = await db.CompanyStats.AsNoTracking().SingleAsync(a => a.CompanyId == company);
+
+        await scope.ServiceProvider.GetRequiredService<ICompanyStatServiceM>().DeleteAsync(stat.Id);
+
+        Assert.False(await db.UserUnknownStats.AnyAsync(a => a.CompanyId == company));
     }
 }

@@ -269,4 +269,27 @@ public class SettingsRuleTests(HostFixture host) : SettingsApi(host)
         await Post("Plastic/update-plastic-max-volumetric-speed", new { Id = Id(Plastic), Value = 1e9 }, success: false);
         Assert.Equal(JsonValueKind.Null, (await Read("Plastic/read-all-plastics", Plastic)).GetProperty("maxVolumetricSpeedOver").ValueKind);
     }
+
+    [Fact]
+    public async Task An_approved_plastic_imported_with_overwrite_comes_in_as_a_copy()
+    {
+        await EnsureDefaults();
+        var export = await Post("Plastic/export-plastic", new { ExportPath = _folder, Plastic = await Read("Plastic/read-all-plastics", Plastic) });
+        var imported = await Post("Plastic/import-plastic", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString(), Overwrite = true });
+        Assert.NotEqual(Plastic, imported.GetProperty("response").GetProperty("plastic").GetProperty("id").GetGuid());
+        Assert.True((await Read("Plastic/read-all-plastics", Plastic)).GetProperty("isBelmetoApproved").GetBoolean());
+    }
+
+    [Fact]
+    public async Task A_project_is_created_on_a_printer_without_setting_sets()
+    {
+        var printer = Guid.Parse("00000000-0000-0000-0000-000000000001");
+        await EnsureDefaults();
+        var export = await Post("Printer/export-printer", new { ExportPath = _folder, Printer = await Read("Printer/read-all-printers", printer), Slots = Array.Empty<object>(),
+            ExtruderPs = Array.Empty<object>(), ExtruderCs = Array.Empty<object>(), SettingSets = Array.Empty<object>(), SlotExtruderMaterials = Array.Empty<object>() });
+        var imported = await Post("Printer/import-printer", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString(), Overwrite = false });
+        var bare = imported.GetProperty("response").GetProperty("printer").GetProperty("id").GetGuid();
+        var project = await Post("../Project/create-project", new { ProjectName = "Bare", PrinterId = Id(bare), UserId = _user, CompanyId = _company });
+        Assert.Equal(bare, project.GetProperty("response").GetProperty("projectSettings").GetProperty("printers")[0].GetProperty("id").GetGuid());
+    }
 }
