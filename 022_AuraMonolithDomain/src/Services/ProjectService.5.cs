@@ -118,7 +118,7 @@ public partial class ProjectService : IProjectService
                     // gets no profile groups, typed profiles or profile materials.
                     if (settingSet?.ProfileGroupId is not null)
                {
-                   var profileGroup = await _profileGroupRepository.ReadByIdAsync(new ScopedId(settingSet.ProfileGroupId!.Value, project.CompanyId, userId));
+                   var profileGroup = await _profileGroupRepository.ReadByIdAsync(new ScopedId(settingSet.ProfileGroupId.Value, project.CompanyId, userId));
 
                     if (profileGroup == null)
                     {

@@ -62,15 +62,9 @@ public class ProfileGroupService
         bool isBelmetoApproved)
     {
         var newId = Guid.NewGuid();
-        // The new group always gets a fresh id, so originId below equals targetId and there is no
-        // stored group to copy from; the group is created empty.
+        // The new group always gets a fresh id, so there is no stored group to copy from; the group
+        // is created empty.
         targetId = targetId with { Id = newId };
-        var originId = new ScopedId(
-            targetId.Id,
-            targetId.CompanyId,
-            targetId.UserId,
-            targetId.ProjectId
-        );
 
         // isBelmetoApproved is not passed on; a group created here is never approved.
         return await _profileGroupRepository.CreateAsync(

@@ -21,7 +21,8 @@ public class EntityWithLayupData : BaseSettings
 {
     /// <summary>
     /// The rule lists carry no DataName, so they are not read from the row and start empty when
-    /// built from a DataRow.
+    /// built from a DataRow. They are created before any constructor runs, because the flag setters
+    /// read their Count.
     /// </summary>
     private List<LayupRule> _layupRules = new List<LayupRule>();
     private List<MaskRule> _maskRules = new List<MaskRule>();
@@ -90,9 +91,6 @@ public class EntityWithLayupData : BaseSettings
     }
     public EntityWithLayupData(DataRow row) : base(row)
     {
-        // Lists are also created by the field initializers, before the base constructor sets any flag, because the flag setters read their Count.
-        LayupRules = new List<LayupRule>();
-        MaskRules = new List<MaskRule>();
     }
 
     /// <summary>
@@ -101,8 +99,6 @@ public class EntityWithLayupData : BaseSettings
     /// </summary>
     public EntityWithLayupData(bool isEnabled, bool enabledMaskData, bool enabledLayupData) : base(true)
     {
-        LayupRules = new List<LayupRule>();
-        MaskRules = new List<MaskRule>();
         IsEnabled = isEnabled;
         EnableLayupData = enabledLayupData;
         EnableMaskData = enabledMaskData;
