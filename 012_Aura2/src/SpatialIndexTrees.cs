@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-// The parts of the broad-phase indexes in slicing_engine.cs that build their trees and buckets.
+// The parts of the broad-phase indexes in PathEdgeIndex.cs that build their trees and buckets.
 
 internal sealed partial class PathEdgeIndex
 {
