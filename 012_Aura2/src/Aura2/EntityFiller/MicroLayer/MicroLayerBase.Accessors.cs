@@ -286,7 +286,7 @@ namespace Aura2.EntityFiller.MicroLayer
             public static List<List<List<ScaledPoint>>> Get(TopBottomSurfaceWaveExpansion.Result result) => result.RemainingSparse;
         }
 
-        // Equality of the CachedEntry and FillPathBundle records (MicroLayerBase.29): the operators
+        // Equality of the CachedEntry and FillPathBundle records (MicroLayerBase.CachedEntryAndFillPathBundle): the operators
         // and Equals(object) defer to the records' own typed Equals; the type compared is the
         // runtime type (both records are sealed).
         internal static class KeyEquality
@@ -468,7 +468,7 @@ namespace Aura2.EntityFiller.MicroLayer
             public static List<List<List<ScaledPoint>>> DeepCopy(List<List<List<ScaledPoint>>> islands) => islands.Clone();
         }
 
-        // The starting values of the layer's surface state (MicroLayerBase.3): empty, as the
+        // The starting values of the layer's surface state (MicroLayerBase.FieldsAndConstructor): empty, as the
         // surfaces beside them start from Holder2342.Empty().
         internal static class Holder1553
         {
@@ -559,7 +559,7 @@ namespace Aura2.EntityFiller.MicroLayer
             public static SurfaceGeometryD GetGeometry(SurfaceKey key) => key.Geometry;
         }
 
-        // The intermediate skins (MicroLayerBase.28): AssignTop/BottomIntermediateSkin store the
+        // The intermediate skins (MicroLayerBase.IntermediateSkins): AssignTop/BottomIntermediateSkin store the
         // area and its source macro layer index, as MicroLayerRegular's overrides store them in the
         // same properties; the Append...SkinEntry methods add an entry to the matching entry list
         // and merge the area into the stored one.
@@ -663,7 +663,7 @@ namespace Aura2.EntityFiller.MicroLayer
             public static IPrintIsland Resolve(IslandData island) => island.Island;
         }
 
-        // Gap fill (MicroLayerBase.6): the width bounds of the adaptive segment options and the
+        // Gap fill (MicroLayerBase.WallPathsAndLayerHeights): the width bounds of the adaptive segment options and the
         // gap paths of their result.
         internal static class Holder2652
         {

@@ -68,7 +68,7 @@ namespace Aura2.EntityFiller.MicroLayer
                 init { thirdIndex = value; }
             }
 
-            // The callers (MicroLayerBase.2) name the three slots by the heights they hold.
+            // The callers (MicroLayerBase.AreasAndLayerHeights) name the three slots by the heights they hold.
             public int? Inset0UM => firstIndex;
             public int? InsetXPUM => secondIndex;
             public int? StoredInfillPUM => thirdIndex;
