@@ -6,7 +6,7 @@ using Aura2.Geometry;
 namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 {
     /// <summary>
-    /// The path-set operations the gyroid infill (InfillHelperPlastic.12) calls in extension form,
+    /// The path-set operations the gyroid infill (InfillHelperPlastic.GyroidInfill) calls in extension form,
     /// on the same facades the other plastic infill uses (ClipperUtil, RotationUtil, PathUtil,
     /// InfillClipper2D).
     /// </summary>
