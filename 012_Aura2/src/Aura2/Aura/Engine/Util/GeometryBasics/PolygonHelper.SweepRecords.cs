@@ -3,7 +3,7 @@ using Aura2.Geometry;
 
 namespace Aura2.Aura.Engine.Util.GeometryBasics;
 
-// The records that BuildSegmentGroups, GetScaledLength and ResolveTangentRange (PolygonHelper.13)
+// The records that BuildSegmentGroups, GetScaledLength and ResolveTangentRange (PolygonHelper.PolylineWithWidth)
 // pass by reference, with the fields those methods read and write.
 public static partial class PolygonHelper
 {
