@@ -54,7 +54,7 @@ public static partial class SupportHelper
 }
 
 /// <summary>
-/// The fill and finish passes that SupportHelper.75 runs over the support layers; their bodies
+/// The fill and finish passes that SupportHelper.EnumsAndStructs runs over the support layers; their bodies
 /// are not in this repository, so each throws through the labelled hidden-value stand-in.
 /// </summary>
 internal static class SupportLayerFiller

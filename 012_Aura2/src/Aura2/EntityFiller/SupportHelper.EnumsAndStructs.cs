@@ -92,7 +92,7 @@ namespace Aura2.EntityFiller {
         private enum PathPhase {
             Idle, Running, Done,
 
-            // The states the polyline walk in SupportHelper.9 uses.
+            // The states the polyline walk in SupportHelper.LayerAreas uses.
             AtStart, Reverse, Break
         }
 

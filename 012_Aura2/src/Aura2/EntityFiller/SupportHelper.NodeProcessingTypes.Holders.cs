@@ -1,4 +1,4 @@
-// Helpers of SupportHelper.65.cs (NodeChain, CollisionInfo, AvoidanceCache).
+// Helpers of SupportHelper.NodeProcessingTypes.cs (NodeChain, CollisionInfo, AvoidanceCache).
 
 /// <summary>New tree paths of a given kind and capacity.</summary>
 internal static class PathFactory6

@@ -1,7 +1,7 @@
 // Labelled stand-ins for scrambled helpers (see HiddenMember in src/HiddenValues.cs and
 // EntityFiller/HiddenHolders.cs): each call throws NotSupportedException naming the member.
 
-// Helpers of SupportHelper.41.cs (Point2D, ArcCursor). The unit conversions do what the members
+// Helpers of SupportHelper.Point2D.cs (Point2D, ArcCursor). The unit conversions do what the members
 // that call them are named for (UMToMM, the micron target length of Normalized, DotMM/CrossMM);
 // the arc index lookup shows nothing and throws.
 

@@ -4,7 +4,7 @@ using System.Linq;
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Geometry;
 
-// The named helpers of SupportHelper.46.cs (ClipPolytree, FindClosestPointOnPolygon), written for
+// The named helpers of SupportHelper.PolygonCleaning.cs (ClipPolytree, FindClosestPointOnPolygon), written for
 // real.
 
 /// <summary>

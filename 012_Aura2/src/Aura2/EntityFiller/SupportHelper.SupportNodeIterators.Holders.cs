@@ -1,7 +1,7 @@
 // Labelled stand-ins for scrambled helpers (see HiddenMember in src/HiddenValues.cs and
 // EntityFiller/HiddenHolders.cs): each call throws NotSupportedException naming the member.
 
-// Helpers of SupportHelper.63.cs (OverhangGroup). The outline's first value shows what it is; the
+// Helpers of SupportHelper.SupportNodeIterators.cs (OverhangGroup). The outline's first value shows what it is; the
 // rest show nothing and throw.
 
 /// <summary>The first value of a new group's Outline, before any region is added: an empty set of polygons.</summary>

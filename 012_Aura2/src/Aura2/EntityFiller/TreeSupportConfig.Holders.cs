@@ -1,7 +1,7 @@
 // Labelled stand-ins for scrambled helpers (see HiddenMember in src/HiddenValues.cs and
 // EntityFiller/HiddenHolders.cs): each call throws NotSupportedException naming the member.
 
-// Scrambled helpers that TreeSupportConfig.GetDetailedReport and ToString call (src/Cyrinia/EntityFiller/SupportHelper.cs).
+// Scrambled helpers that TreeSupportConfig.GetDetailedReport and ToString call (src/Aura2/EntityFiller/SupportHelper.TreeSupportConfigReport.cs).
 
 internal static class InstanceHolder0032
 {
