@@ -840,7 +840,7 @@ internal static partial class SingletonHolder2077
 /// <summary>
 /// The rest of SingletonHolder2087 (SupportHelper.PolygonCleaning.Members.cs: MmToScaled, ToScaled ...). Invoke:
 /// SnapToGrid keeps it as the "scaledValue" of a value and of its 0.1 mm step; cvmm: a spacing read
-/// from the tree config, as 39-Aura2.EntityFiller.cs does with ToScaled. Both are MmToScaled.
+/// from the tree config, as SupportHelper.TreeGeneration.cs does with ToScaled. Both are MmToScaled.
 /// </summary>
 internal static partial class SingletonHolder2087
 {

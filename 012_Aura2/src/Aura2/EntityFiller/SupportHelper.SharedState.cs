@@ -6,7 +6,7 @@ using PathsD = Aura2.EntityFiller.TreeGeometry.PathsD;
 namespace Aura2.EntityFiller;
 
 // Static state of SupportHelper that the built pieces read, declared here (moved out of
-// SupportHelperGrok.cs and SupportHelper.DelegateCache2.cs, which are not built yet) so that those pieces can
+// SupportHelper.SupportParts.cs and SupportHelper.DelegateCache2.cs, which are not built yet) so that those pieces can
 // come in on their own.
 public static partial class SupportHelper
 {
