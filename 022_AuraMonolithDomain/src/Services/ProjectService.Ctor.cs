@@ -15,7 +15,7 @@ namespace Aura.Monolith.Domain.Services
 {
     /// <summary>
     /// The dependencies the other pieces of ProjectService use, and the open call its handlers make
-    /// (ProjectService.7 holds a constructor over types that exist nowhere and stays out of the build).
+    /// (ProjectService.SaveCopyAndGetProjects holds a constructor over types that exist nowhere and stays out of the build).
     /// </summary>
     public partial class ProjectService : IProjectService
     {

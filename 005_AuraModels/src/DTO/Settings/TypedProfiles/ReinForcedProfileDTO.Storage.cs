@@ -5,8 +5,8 @@ namespace Aura.Models.DTO.Settings.TypedProfiles
 {
     /// <summary>
     /// The storage names that the Equals, copy and default constructors of this record
-    /// (ReinForcedProfileDTO.8 and .9) use, bound in declaration order to the settings of the
-    /// other pieces (ReinforcedProfileDTO.2, ReinForcedProfileDTO.3 to .7) that they store.
+    /// (ReinForcedProfileDTO.Equals and .Constructors) use, bound in declaration order to the settings of the
+    /// other pieces (the ReinForcedProfileDTO.*Settings pieces and .LegacyInfillExtensions) that they store.
     /// </summary>
     public partial record ReinForcedProfileDTO
     {

@@ -6,7 +6,7 @@ namespace Aura.Models.DTO.Settings.TypedProfiles
     /// <summary>
     /// The storage names that the default constructor of this record
     /// (TypedProfiles.Generated.cs) uses, bound in declaration order to the settings of the
-    /// other pieces (SpeedyProfileDTO.2, .3 and .5; .4 declares its own) that they store.
+    /// other pieces (SpeedyProfileDTO.WallBrimAndInfillSettings, .OverhangSkirtAndSkinSettings and .SeamSkinAndBridgeSettings; .SupportBrimAndFeatures declares its own) that they store.
     /// </summary>
     public partial record SpeedyProfileDTO
     {
