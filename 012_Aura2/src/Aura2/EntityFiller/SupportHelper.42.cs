@@ -224,14 +224,14 @@ namespace Aura2.EntityFiller
                     {
                         // Overlap is detected only when the first vertex of one outer contour lies
                         // inside the other expolygon. Each pair is tested in both directions.
-                        if (expolygon1.PointInPolygon(new ScaledPoint((long)expolygon2.Contour[0].X, (long)expolygon2.Contour[0].Y)) ||
-                             expolygon2.PointInPolygon(new ScaledPoint((long)expolygon1.Contour[0].X, (long)expolygon1.Contour[0].Y)))
+                        if (expolygon1.PointInPolygon(new ScaledPoint(expolygon2.Contour[0].X, expolygon2.Contour[0].Y)) ||
+                             expolygon2.PointInPolygon(new ScaledPoint(expolygon1.Contour[0].X, expolygon1.Contour[0].Y)))
                             return true;
                         // The first vertex of each hole of the second expolygon is also tested
                         // against the first expolygon.
                         foreach (var hole1 in expolygon2.Holes)
                         {
-                            if (expolygon1.PointInPolygon(new ScaledPoint((long)hole1[0].X, (long)hole1[0].Y)))
+                            if (expolygon1.PointInPolygon(new ScaledPoint(hole1[0].X, hole1[0].Y)))
                                 return true;
                         }
                     }

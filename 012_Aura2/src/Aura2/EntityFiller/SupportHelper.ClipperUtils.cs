@@ -75,11 +75,11 @@ public static partial class SupportHelper
         {
             for (int i = 0; i < node.Count; i++)
             {
-                var outer = (PolyPath64)node[i];
+                var outer = node[i];
                 var polygon = new ExPolygon(FromPath(outer.Polygon!));
                 for (int j = 0; j < outer.Count; j++)
                 {
-                    var hole = (PolyPath64)outer[j];
+                    var hole = outer[j];
                     polygon.Holes.Add(FromPath(hole.Polygon!));
                     // Islands inside a hole are polygons of their own.
                     AddOuters(hole, result);

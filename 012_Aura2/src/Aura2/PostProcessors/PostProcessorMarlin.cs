@@ -58,7 +58,7 @@ M116 H{1}      ; Wait for all heater temperature
 M141 S{0} 
 M116 H{1}
 M106 S{2}  ; Turn on circulation fan
-", block.Temperature, block.ThresholdOffsetTemperature, (int)(block.ExhaustFanSpeedPercent * 255 / 100));
+", block.Temperature, block.ThresholdOffsetTemperature, block.ExhaustFanSpeedPercent * 255 / 100);
         }
 
         protected override string GetBlockCode(ChangeExtruder block)

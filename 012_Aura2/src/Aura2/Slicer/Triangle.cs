@@ -32,11 +32,11 @@ public class Triangle
     private Triangle(Triangle triangle) : this()
     {
         // Vertices, normal and ids are copied, so a clone shares no mutable state with its source.
-        Normal = triangle.Normal?.Copy() as Point3D;
+        Normal = triangle.Normal?.Copy();
         SourceVertexIds = (int[]?)triangle.SourceVertexIds?.Clone();
         foreach (var vector in triangle.Vertices)
         {
-            Vertices.Add(vector.Copy() as Point3D);
+            Vertices.Add(vector.Copy());
         }
     }
 

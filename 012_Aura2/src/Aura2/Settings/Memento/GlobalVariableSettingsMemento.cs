@@ -75,12 +75,12 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     /// </summary>
     private bool TryInfillSTopLayerCount(int? value, out int trueValue)
     {
-        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
+        trueValue = value ?? MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
 
-        if (trueValue < (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.MinValue
-            || trueValue > (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.MaxValue)
+        if (trueValue < MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.MinValue
+            || trueValue > MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.MaxValue)
         {
-            trueValue = (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
+            trueValue = MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
         }
 
         // A true result means "no change needed", not "valid input".
@@ -91,12 +91,12 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     {
         // The limits and default for the bottom count are read from
         // MachineSettings.InfillSBottomLayerCount.
-        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
+        trueValue = value ?? MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
 
-        if (trueValue < (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.MinValue
-            || trueValue > (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.MaxValue)
+        if (trueValue < MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.MinValue
+            || trueValue > MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.MaxValue)
         {
-            trueValue = (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
+            trueValue = MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
         }
 
         return InfillSBottomLayerCount == trueValue;
@@ -121,7 +121,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
                 return;
             }
 
-            TrueGenerateBrim = value ?? (bool)MachineSettingsFactory.MachineSettings.GenerateBrim.DefaultValue;
+            TrueGenerateBrim = value ?? MachineSettingsFactory.MachineSettings.GenerateBrim.DefaultValue;
 
             OnPropertyChanged();
         }
@@ -144,7 +144,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
                 return;
             }
 
-            TrueGenerateSkirt = value ?? (bool)MachineSettingsFactory.MachineSettings.GenerateSkirt.DefaultValue;
+            TrueGenerateSkirt = value ?? MachineSettingsFactory.MachineSettings.GenerateSkirt.DefaultValue;
 
             OnPropertyChanged();
         }
@@ -167,7 +167,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
                 return;
             }
 
-            TrueGenerateSupport = value ?? (bool)MachineSettingsFactory.MachineSettings.GenerateSupport.DefaultValue;
+            TrueGenerateSupport = value ?? MachineSettingsFactory.MachineSettings.GenerateSupport.DefaultValue;
 
             OnPropertyChanged();
         }
@@ -190,7 +190,7 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
                 return;
             }
 
-            TrueGenerateWipeTower = value ?? (bool)MachineSettingsFactory.MachineSettings.GenerateWipeTower.DefaultValue;
+            TrueGenerateWipeTower = value ?? MachineSettingsFactory.MachineSettings.GenerateWipeTower.DefaultValue;
 
             OnPropertyChanged();
         }
@@ -228,12 +228,12 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     /// </summary>
     private bool TryWipeTowerPrintSpeed(int? value, out int trueValue)
     {
-        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.DefaultValue;
+        trueValue = value ?? MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.DefaultValue;
 
-        if (trueValue < (int)MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.MinValue
-            || trueValue > (int)MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.MaxValue)
+        if (trueValue < MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.MinValue
+            || trueValue > MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.MaxValue)
         {
-            trueValue = (int)MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.MinValue;
+            trueValue = MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.MinValue;
         }
 
         // Any speed different from the current one is stored.
@@ -415,12 +415,12 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     /// </summary>
     private bool TryWTLoopsCount(int? value, out int trueValue)
     {
-        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.WTLoopsCount.DefaultValue;
+        trueValue = value ?? MachineSettingsFactory.MachineSettings.WTLoopsCount.DefaultValue;
 
-        if (trueValue < (int)MachineSettingsFactory.MachineSettings.WTLoopsCount.MinValue
-            || trueValue > (int)MachineSettingsFactory.MachineSettings.WTLoopsCount.MaxValue)
+        if (trueValue < MachineSettingsFactory.MachineSettings.WTLoopsCount.MinValue
+            || trueValue > MachineSettingsFactory.MachineSettings.WTLoopsCount.MaxValue)
         {
-            trueValue = (int)MachineSettingsFactory.MachineSettings.WTLoopsCount.DefaultValue;
+            trueValue = MachineSettingsFactory.MachineSettings.WTLoopsCount.DefaultValue;
         }
 
         return trueValue == WTLoopsCount;
@@ -451,12 +451,12 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
 
     private bool TryWTBrimLoopsCount(int? value, out int trueValue)
     {
-        trueValue = value ?? (int)MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.DefaultValue;
+        trueValue = value ?? MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.DefaultValue;
 
-        if (trueValue < (int)MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.MinValue
-            || trueValue > (int)MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.MaxValue)
+        if (trueValue < MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.MinValue
+            || trueValue > MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.MaxValue)
         {
-            trueValue = (int)MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.DefaultValue;
+            trueValue = MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.DefaultValue;
         }
 
         return trueValue == WTBrimLoopsCount;
@@ -484,19 +484,19 @@ public class GlobalVariableSettingsMemento : IGlobalVariableSettingsMemento, INo
     /// </summary>
     public void SetDefault()
     {
-        InfillSTopLayerCount = (int)MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
-        InfillSBottomLayerCount = (int)MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
-        GenerateSupport = (bool)MachineSettingsFactory.MachineSettings.GenerateSupport.DefaultValue;
-        GenerateSkirt = (bool)MachineSettingsFactory.MachineSettings.GenerateSkirt.DefaultValue;
-        GenerateWipeTower = (bool)MachineSettingsFactory.MachineSettings.GenerateWipeTower.DefaultValue;
-        GenerateBrim = (bool)MachineSettingsFactory.MachineSettings.GenerateBrim.DefaultValue;
-        WipeTowerPrintSpeed = (int)MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.DefaultValue;
+        InfillSTopLayerCount = MachineSettingsFactory.MachineSettings.InfillSTopLayerCount.DefaultValue;
+        InfillSBottomLayerCount = MachineSettingsFactory.MachineSettings.InfillSBottomLayerCount.DefaultValue;
+        GenerateSupport = MachineSettingsFactory.MachineSettings.GenerateSupport.DefaultValue;
+        GenerateSkirt = MachineSettingsFactory.MachineSettings.GenerateSkirt.DefaultValue;
+        GenerateWipeTower = MachineSettingsFactory.MachineSettings.GenerateWipeTower.DefaultValue;
+        GenerateBrim = MachineSettingsFactory.MachineSettings.GenerateBrim.DefaultValue;
+        WipeTowerPrintSpeed = MachineSettingsFactory.MachineSettings.WipeTowerPrintSpeed.DefaultValue;
         WipeTowerPosX = (double)MachineSettingsFactory.MachineSettings.WipeTowerPosX.DefaultValue;
         WipeTowerPosY = (double)MachineSettingsFactory.MachineSettings.WipeTowerPosY.DefaultValue;
         WipeTowerLength = (double)MachineSettingsFactory.MachineSettings.WipeTowerLength.DefaultValue;
         WipeTowerWidth = (double)MachineSettingsFactory.MachineSettings.WipeTowerWidth.DefaultValue;
-        WTBrimLoopsCount = (int)MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.DefaultValue;
-        WTLoopsCount = (int)MachineSettingsFactory.MachineSettings.WTLoopsCount.DefaultValue;
+        WTBrimLoopsCount = MachineSettingsFactory.MachineSettings.WTBrimLoopsCount.DefaultValue;
+        WTLoopsCount = MachineSettingsFactory.MachineSettings.WTLoopsCount.DefaultValue;
     }
 
     /// <summary>

@@ -311,7 +311,7 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer
         public IModelPathEntityD CloneWithZ(long absoluteZUM, int layerIndex)
         {
             var clone = new ModelFillEntityD(SessionSet, _preparation, EntityType, absoluteZUM, layerIndex, PrintSpeed, FilamentPerMM, NominalLineHeightMM, NominalLineWidthMM);
-            clone.Paths.AddRange(Paths.Select(path => path.Select(segment => (ModelPathSegmentD)segment.Clone()).ToList()));
+            clone.Paths.AddRange(Paths.Select(path => path.Select(segment => segment.Clone()).ToList()));
             return clone;
         }
         

@@ -68,7 +68,7 @@ namespace Aura2.SettingsDB.Settings.Profile {
         /// and MaxValue are cast to int. The limits run from 1 to 2000; a zero speed is outside
         /// them.
         /// </summary>
-        [DataName("TopMostSkinSpeed"), Default((int)50), MinValue((int)1), MaxValue((int)2000), DataNameOver("TopMostSkinSpeedOver")]
+        [DataName("TopMostSkinSpeed"), Default(50), MinValue(1), MaxValue(2000), DataNameOver("TopMostSkinSpeedOver")]
         [JsonProperty, Edition(Edition.OPEN)]
         public ValueMaxMin<int> TopMostSkinSpeed { get; protected set; }
 
@@ -125,7 +125,7 @@ namespace Aura2.SettingsDB.Settings.Profile {
         [JsonProperty, Edition(Edition.OPEN)]
         public ValueMaxMin TopIntermediateSkinEWMM { get; protected set; }
 
-        [DataName("TopIntermediateSkinSpeed"), Default((int)50), MinValue((int)1), MaxValue((int)2000), DataNameOver("TopIntermediateSkinSpeedOver")]
+        [DataName("TopIntermediateSkinSpeed"), Default(50), MinValue(1), MaxValue(2000), DataNameOver("TopIntermediateSkinSpeedOver")]
         [JsonProperty, Edition(Edition.OPEN)]
         public ValueMaxMin<int> TopIntermediateSkinSpeed { get; protected set; }
 
@@ -185,7 +185,7 @@ namespace Aura2.SettingsDB.Settings.Profile {
         [JsonProperty, Edition(Edition.OPEN)]
         public ValueMaxMin BottomSkinEWMM { get; protected set; }
 
-        [DataName("BottomSkinSpeed"), Default((int)50), MinValue((int)1), MaxValue((int)2000), DataNameOver("BottomSkinSpeedOver")]
+        [DataName("BottomSkinSpeed"), Default(50), MinValue(1), MaxValue(2000), DataNameOver("BottomSkinSpeedOver")]
         [JsonProperty, Edition(Edition.OPEN)]
         public ValueMaxMin<int> BottomSkinSpeed { get; protected set; }
 

@@ -32,13 +32,13 @@ public static class ClosedGapPathStart
     public static List<Segment> Rotate(List<Segment> path, Aura2.Geometry.ScaledPoint position)
     {
         ModelPathPointD scaledPosition = Rounded(position);
-        return Rotate(path, scaledPosition, 1.0, seg => Rounded(seg.StartPoint), seg => Rounded(seg.EndPoint), seg => seg.IsExtrusion, (seg, first) => seg.IsTravel = first, seg => seg.SourceIdentity, (seg, identity) => seg.SourceIdentity = identity, seg => (Segment)seg.Clone(),
+        return Rotate(path, scaledPosition, 1.0, seg => Rounded(seg.StartPoint), seg => Rounded(seg.EndPoint), seg => seg.IsExtrusion, (seg, first) => seg.IsTravel = first, seg => seg.SourceIdentity, (seg, identity) => seg.SourceIdentity = identity, seg => seg.Clone(),
             (seg, point) => seg.SplitAt(checked(new Aura2.Geometry.ScaledPoint((long)point.X, (long)point.Y, (long)point.Z))),
             (seg, point, atEnd) =>
             {
                 Aura2.Geometry.ScaledPoint pathPoint = atEnd ? seg.EndPoint : seg.StartPoint;
-                Segment before = (Segment)seg.Clone();
-                Segment after = (Segment)seg.Clone();
+                Segment before = seg.Clone();
+                Segment after = seg.Clone();
                 after.EndPoint = pathPoint;
                 before.StartPoint = pathPoint;
                 Aura2.Geometry.ScaledPoint target = checked(new Aura2.Geometry.ScaledPoint((long)point.X, (long)point.Y, (long)point.Z));

@@ -474,7 +474,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
 
             foreach (Segment segment in polygon)
             {
-                ret.Add(segment.Clone() as Segment);
+                ret.Add(segment.Clone());
             }
 
             return ret;

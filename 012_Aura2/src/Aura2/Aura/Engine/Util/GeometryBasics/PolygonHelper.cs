@@ -298,12 +298,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
                 // Shoelace term for edge (previous → current); summing all edges plus the closing
                 // edge below gives twice-free signed area, e.g. square 0..100 gives ±10000. The
                 // sign depends on winding, hence Math.Abs later.
-                long triangleArea = (long)((previousPoint.Y + polygon[index].Y) * (polygon[index].X - previousPoint.X)) / 2;
+                long triangleArea = ((previousPoint.Y + polygon[index].Y) * (polygon[index].X - previousPoint.X)) / 2;
                 area += triangleArea;
                 previousPoint = polygon[index];
             }
 
-            long dist3 = (long)((polygon[polygon.Count - 1].Y + polygon[0].Y) * (polygon[0].X - polygon[polygon.Count - 1].X)) / 2;
+            long dist3 = ((polygon[polygon.Count - 1].Y + polygon[0].Y) * (polygon[0].X - polygon[polygon.Count - 1].X)) / 2;
             area += dist3;
             if (Math.Abs(area) > thresholdArea)
             {

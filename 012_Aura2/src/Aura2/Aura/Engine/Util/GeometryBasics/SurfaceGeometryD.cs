@@ -108,7 +108,7 @@ public sealed class SurfaceGeometryD
             IEnumerable<ScaledPoint> contour =  contourEnumerator.Current;
             // Integer micron coordinates become millimetres, for example 1500 µm becomes 1.5 mm.
             // These values are not checked for finiteness.
-            paths.Add(new PathD(contour.Select<ScaledPoint, PointD>((Func<ScaledPoint, PointD>) (p => new PointD(p.X / 1000.0, p.Y / 1000.0)))));
+            paths.Add(new PathD(contour.Select<ScaledPoint, PointD>(p => new PointD(p.X / 1000.0, p.Y / 1000.0))));
           }
         }
       }
@@ -182,7 +182,7 @@ public sealed class SurfaceGeometryD
                     while (((pathEnumerator.MoveNext() ? 0 : 1) != 0 ? 0 : 1) != 0)
                     {
                         PathD path = pathEnumerator.Current;
-                        List<ScaledPoint> list = path.Select<PointD, ScaledPoint>((Func<PointD, ScaledPoint>)(p => new ScaledPoint((long)Math.Round(p.x * 1000.0, MidpointRounding.AwayFromZero), (long)Math.Round(p.y * 1000.0, MidpointRounding.AwayFromZero), 0))).ToList<ScaledPoint>();
+                        List<ScaledPoint> list = path.Select<PointD, ScaledPoint>(p => new ScaledPoint((long)Math.Round(p.x * 1000.0, MidpointRounding.AwayFromZero), (long)Math.Round(p.y * 1000.0, MidpointRounding.AwayFromZero), 0)).ToList<ScaledPoint>();
                         // Contours with fewer than three points after rounding enclose no area and
                         // are dropped. An island left with no contours is skipped entirely.
                         if (list.Count >= 3)
@@ -389,7 +389,7 @@ public sealed class SurfaceGeometryD
     clipperD.AddSubject(this._paths);
     clipperD.AddClip(other._paths);
     PathsD solution = new PathsD();
-        return !clipperD.Execute(clipType, fillRule, (PathsD) solution) 
+        return !clipperD.Execute(clipType, fillRule, solution) 
             ? throw new InvalidOperationException("Clipper failed to execute boolean operation.") 
             : new SurfaceGeometryD(solution);
     }
@@ -397,7 +397,7 @@ public sealed class SurfaceGeometryD
   private static PathsD CopyPaths(PathsD paths)
   {
     PathsD pathsD = paths;
-    Func<PathD, PathD> selector = (Func<PathD, PathD>) (p => new PathD(p));
+    Func<PathD, PathD> selector = p => new PathD(p);
     return new PathsD(pathsD.Select<PathD, PathD>(selector));
   }
 

@@ -90,7 +90,7 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
             {
                 var firstSegment = presorted[index];
                 ordered.Add(!shouldReverse || firstSegment[0].Start == firstSegment.Last().End
-                    ? firstSegment.Select(l => (Segment)l.Clone()).ToList()
+                    ? firstSegment.Select(l => l.Clone()).ToList()
                     : firstSegment.AsEnumerable().Reverse().Select(l => l.Reversed()).ToList());
             }
 

@@ -135,7 +135,7 @@ public class PolygonPath : IEnumerable<ITreeNode>
             }
 
             cutted += polygon[i].Length;
-            reversedPath.Add(polygon[i].Clone() as Segment);
+            reversedPath.Add(polygon[i].Clone());
         }
 
         // Restore forward order so the tail can be scanned from the front.

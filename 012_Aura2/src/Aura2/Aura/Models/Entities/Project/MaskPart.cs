@@ -174,7 +174,7 @@ namespace Aura2.Aura.Models.Entities.Project
                 priority: priority,
                 name: modelName,
                 type: modelType,
-                maskType: (MaskType)queryLimits.MaskType.DefaultValue,
+                maskType: queryLimits.MaskType.DefaultValue,
                 infillSBottomTopLayerCount: queryLimits.InfillSBottomTopLayerCount.DefaultValue,
                 inset0Count: queryLimits.Inset0Count.DefaultValue,
                 insetXPCount: queryLimits.InsetXPCount.DefaultValue,
@@ -184,7 +184,7 @@ namespace Aura2.Aura.Models.Entities.Project
                 insetXPOuterWithFiberCount: queryLimits.InsetXPOuterWithFiberCount.DefaultValue,
                 insetXPInnerWithFiberCount: queryLimits.InsetXPInnerWithFiberCount.DefaultValue,
                 generateFiberInfill: queryLimits.GenerateFiberInfill.DefaultValue,
-                infillFType: (FiberInfillType)queryLimits.InfillFType.DefaultValue,
+                infillFType: queryLimits.InfillFType.DefaultValue,
                 infillFRhombicFillDensity: queryLimits.InfillFRhombicFillDensity.DefaultValue,
                 infillFRhombicFirstRibAngle: queryLimits.InfillFRhombicFirstRibAngle.DefaultValue,
                 infillFRhombicSecondRibAngle: queryLimits.InfillFRhombicSecondRibAngle.DefaultValue,
@@ -199,7 +199,7 @@ namespace Aura2.Aura.Models.Entities.Project
                 infillFTetragridSideAngle: queryLimits.InfillFTetragridSideAngle.DefaultValue,
                 infillFSolidAngleList: queryLimits.InfillFSolidAngleList.DefaultValue,
                 infillPCellularFillDensity: queryLimits.InfillPCellularFillDensity.DefaultValue,
-                infillPCellularFillType: (InfillType)queryLimits.InfillPCellularFillType.DefaultValue,
+                infillPCellularFillType: queryLimits.InfillPCellularFillType.DefaultValue,
                 infillPCellularFillAngle: queryLimits.InfillPCellularFillAngle.DefaultValue,
                 infillPCellularFillAngleStep: queryLimits.InfillPCellularFillAngleStep.DefaultValue);
 

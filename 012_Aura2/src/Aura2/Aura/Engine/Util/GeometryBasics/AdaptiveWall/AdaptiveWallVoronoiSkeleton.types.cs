@@ -159,7 +159,7 @@ public sealed class AdaptiveWallBoundarySite
         {
             return new AdaptiveWallBoundarySite
             {
-                SourceSiteId = checked((long)cell.Site),
+                SourceSiteId = checked(cell.Site),
                 SourceCategory = cell.SourceCategory,
                 BoundaryContourIndex = contourIndex,
                 BoundarySegmentIndex = segmentIndex,
@@ -171,7 +171,7 @@ public sealed class AdaptiveWallBoundarySite
         {
             return new AdaptiveWallBoundarySite
             {
-                SourceSiteId = checked((long)cell.Site),
+                SourceSiteId = checked(cell.Site),
                 SourceCategory = cell.SourceCategory,
                 BoundaryContourIndex = contourIndex,
                 BoundarySegmentIndex = segmentIndex,

@@ -466,8 +466,8 @@ public class BoostVoronoi : IDisposable
                 if (firstEdge != null && secondEdge != null)
                 {
                     // TryAdd keeps the first point recorded for a shared vertex id.
-                    rounded_vertices.TryAdd((int)secondEdge.Vertex1.Id, _input_segments[segment_index].SourcePoint());
-                    rounded_vertices.TryAdd((int)firstEdge.Vertex0.Id, _input_segments[segment_index].TargetPoint());
+                    rounded_vertices.TryAdd(secondEdge.Vertex1.Id, _input_segments[segment_index].SourcePoint());
+                    rounded_vertices.TryAdd(firstEdge.Vertex0.Id, _input_segments[segment_index].TargetPoint());
                 }
             }
         }

@@ -222,7 +222,7 @@ public partial class InfillHelperPlastic
             profiles.AddRange(toAdd);
             // New midpoints were appended at the end, so the list is re-sorted by position before
             // the next pass pairs up neighbours.
-            profiles.Sort((x, y) => (int)Math.Sign(x.Item1 - y.Item1));
+            profiles.Sort((x, y) => Math.Sign(x.Item1 - y.Item1));
         }
 
         return profiles;
