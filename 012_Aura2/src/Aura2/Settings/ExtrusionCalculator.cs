@@ -65,8 +65,7 @@ namespace Aura2.Settings
             var a = Math.PI * filamentDiameterUM * filamentDiameterUM / 4.0;
             // Deposited bead area over filament area gives millimetres of filament per millimetre
             // of travel: 480 * 200 / 2405282 is about 0.0399 at multiplier 1.
-            var result = ewUM * layerThicknessUM * extrusionMultiplier / a;
-            return result;
+            return ewUM * layerThicknessUM * extrusionMultiplier / a;
         }
 
         /// <summary>

@@ -147,7 +147,6 @@ public sealed class PathD : IList<PointD>
     {
         // The new list is filled with copies of the struct points, so editing the clone leaves
         // this path unchanged; Kind is carried over.
-        var path = new PathD(_points, Kind);
-        return path;
+        return new PathD(_points, Kind);
     }
 }

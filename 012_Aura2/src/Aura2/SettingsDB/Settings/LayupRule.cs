@@ -642,8 +642,7 @@ namespace Aura2.SettingsDB.Settings
         /// </summary>
         public LayupRule Clone()
         {
-            LayupRule clonedSettings = new LayupRule(this, ParentGUID, IsTemp);
-            return clonedSettings;
+            return new LayupRule(this, ParentGUID, IsTemp);
         }
 
         /// <summary>

@@ -92,8 +92,7 @@ public static partial class PolygonHelper
         // long.
         double sqr(double x) => Math.Pow(x, 2);
 
-        var result = sqr(one.X - two.X) + sqr(one.Y - two.Y) + sqr(one.Z - two.Z);
-        return result;
+        return sqr(one.X - two.X) + sqr(one.Y - two.Y) + sqr(one.Z - two.Z);
     }
     [ExcludeFromCodeCoverage]
     public static long LengthSquaredWithoutZ(ScaledPoint one, ScaledPoint two)

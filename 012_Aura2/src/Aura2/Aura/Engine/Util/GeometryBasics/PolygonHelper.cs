@@ -345,8 +345,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             // Each pairwise intersection may yield several disjoint outer contours with holes;
             // splitting regroups them into one island per outer contour.
             var intersectedIslands = result.SelectMany(DelegateCache.DelegateHost.SplitPolygonSet);
-            result = intersectedIslands.ToList();
-            return result;
+            return intersectedIslands.ToList();
         }
 
 
@@ -362,8 +361,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             polygonClipper.Execute(GeometryClipType.Intersection, solutionPolyTree, GeometryFillRule.EvenOdd);
             // Results are cleaned at 2 units with small-area deletion on, so slivers from the clip
             // are discarded.
-            var intersectionResult = PolygonHelper.CleanPolygons(solutionPolyTree.GetAllPolygons(), 2, false);
-            return intersectionResult;
+            return PolygonHelper.CleanPolygons(solutionPolyTree.GetAllPolygons(), 2, false);
         }
 
 
@@ -375,8 +373,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
 
             var solutionPolyTree = new PolygonTree();
             polygonClipper.Execute(GeometryClipType.Intersection, solutionPolyTree, GeometryFillRule.EvenOdd);
-            var intersectionResult = PolygonHelper.CleanPolygons(solutionPolyTree.GetAllPolygons(), 2, false);
-            return intersectionResult;
+            return PolygonHelper.CleanPolygons(solutionPolyTree.GetAllPolygons(), 2, false);
         }
 
         public static List<Segment> Intersect(this List<Segment> segments, List<List<ScaledPoint>> clip)
