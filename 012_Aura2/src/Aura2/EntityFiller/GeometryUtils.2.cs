@@ -19,52 +19,52 @@ namespace Aura2.EntityFiller
 				if (path == null || path.Count == 0) return point;
 				// The first vertex is the starting best match, so any segment projection must be
 				// strictly closer to replace it.
-				Point2D point2D = new Point2D(path[0].X, path[0].Y);
-				double num = DistanceSquared(point, point2D);
+				Point2D nearest = new Point2D(path[0].X, path[0].Y);
+				double nearestDistanceSquared = DistanceSquared(point, nearest);
 				for (int i = 0; i < path.Count; i++)
 				{
-					Point2D point3D = new Point2D(path[i].X, path[i].Y);
-					Point2D q = new Point2D(path[(i + 1) % path.Count].X, path[(i + 1) % path.Count].Y);
-					Point2D point2D2 = ProjectPointOntoSegment(point, point3D, q);
+					Point2D segmentStart = new Point2D(path[i].X, path[i].Y);
+					Point2D segmentEnd = new Point2D(path[(i + 1) % path.Count].X, path[(i + 1) % path.Count].Y);
+					Point2D projection = ProjectPointOntoSegment(point, segmentStart, segmentEnd);
 					// Squared distances are enough for comparison and avoid a square root per
 					// segment.
-					double num2 = DistanceSquared(point, point2D2);
-					if (num2 < num)
+					double distanceSquared = DistanceSquared(point, projection);
+					if (distanceSquared < nearestDistanceSquared)
 					{
-						num = num2;
-						point2D = point2D2;
+						nearestDistanceSquared = distanceSquared;
+						nearest = projection;
 					}
 				}
-				return point2D;
+				return nearest;
 			}
 
 			public static Point2D ProjectPointOntoSegment(Point2D point, Point2D lineStart, Point2D lineEnd)
 			{
-				long num = lineEnd.X - lineStart.X;
-				long num2 = lineEnd.Y - lineStart.Y;
+				long dx = lineEnd.X - lineStart.X;
+				long dy = lineEnd.Y - lineStart.Y;
 				// A zero-length segment has no direction and would divide by zero below, so its
 				// start point is the projection.
-				if (num == 0L && num2 == 0L)
+				if (dx == 0L && dy == 0L)
 				{
 					return lineStart;
 				}
 				// The parameter t is the position along the segment, with 0 at lineStart and 1 at
 				// lineEnd. For segment (0,0)-(10,0) and point (4,5), t = 40/100 = 0.4.
-				double num3 = ((point.X - lineStart.X) * num + (point.Y - lineStart.Y) * num2) / (double)(num * num + num2 * num2);
+				double t = ((point.X - lineStart.X) * dx + (point.Y - lineStart.Y) * dy) / (double)(dx * dx + dy * dy);
 				// Clamping keeps the result on the segment rather than on the infinite line. For
 				// point (15,3) on the same segment, t = 1.5 becomes 1 and the result is (10,0).
-				num3 = Math.Max(0.0, Math.Min(1.0, num3));
+				t = Math.Max(0.0, Math.Min(1.0, t));
 				// The long casts truncate toward zero, so the result can sit up to one unit short
 				// of the exact foot point.
-				return new Point2D(lineStart.X + (long)(num3 * num), lineStart.Y + (long)(num3 * num2));
+				return new Point2D(lineStart.X + (long)(t * dx), lineStart.Y + (long)(t * dy));
 			}
 
 			public static double DistanceSquared(Point2D p1, Point2D p2)
 			{
-				long num = p2.X - p1.X;
-				long num2 = p2.Y - p1.Y;
+				long dx = p2.X - p1.X;
+				long dy = p2.Y - p1.Y;
 				// For (0,0) and (3,4) this gives 25.
-				return num * num + num2 * num2;
+				return dx * dx + dy * dy;
 			}
 
 			public static List<List<ScaledPoint>> DifferenceInternal(List<List<ScaledPoint>> subject, List<List<ScaledPoint>> clip)
@@ -90,7 +90,7 @@ namespace Aura2.EntityFiller
 				{
 					return 0L;
 				}
-				long num = 0L;
+				long shoelaceSum = 0L;
 				try
 				{
 					for (int i = 0; i < polygon.Count; i++)
@@ -99,11 +99,11 @@ namespace Aura2.EntityFiller
 						// sum. For the square (0,0),(10,0),(10,10),(0,10) the sum is 200, giving
 						// an area of 100.
 						int index = (i + 1) % polygon.Count;
-						num += polygon[i].X * polygon[index].Y;
-						num -= polygon[index].X * polygon[i].Y;
+						shoelaceSum += polygon[i].X * polygon[index].Y;
+						shoelaceSum -= polygon[index].X * polygon[i].Y;
 					}
 					// Taking the absolute value makes the result independent of winding direction.
-					return Math.Abs(num) / 2L;
+					return Math.Abs(shoelaceSum) / 2L;
 				}
 				catch (Exception)
 				{
@@ -158,33 +158,33 @@ namespace Aura2.EntityFiller
 
 			public static double CalculateAreaWithHoles(List<ScaledPoint> shape, List<List<ScaledPoint>> holes)
 			{
-				double num = Math.Abs(PolygonClipper.Area(shape));
+				double area = Math.Abs(PolygonClipper.Area(shape));
 				if (holes != null)
 				{
 					foreach (List<ScaledPoint> hole in holes)
 					{
-						double num2 = PolygonClipper.Area(hole);
+						double holeArea = PolygonClipper.Area(hole);
 						// Hole areas are subtracted by magnitude, so the result does not depend
 						// on hole winding. Only the final total is made
 						// positive.
-						num -= Math.Abs(num2);
+						area -= Math.Abs(holeArea);
 					}
 				}
-				return Math.Abs(num);
+				return Math.Abs(area);
 			}
 
 			public static double CalculateAreaWithHoles(List<List<ScaledPoint>> shape, List<List<List<ScaledPoint>>> holes)
 			{
-				double num = CalculateFilledAreaMicrons(shape);
+				double area = CalculateFilledAreaMicrons(shape);
 				if (holes != null)
 				{
 					foreach (List<List<ScaledPoint>> hole in holes)
 					{
-						double num2 = CalculateFilledAreaMicrons(hole);
-						num -= num2;
+						double holeArea = CalculateFilledAreaMicrons(hole);
+						area -= holeArea;
 					}
 				}
-				return num;
+				return area;
 			}
 
 			public static double CalculateAreaWithHoles(List<List<List<ScaledPoint>>> polygons)
@@ -195,27 +195,27 @@ namespace Aura2.EntityFiller
 				}
 				// Entry 0 is the outer region and every later entry is subtracted. The result is
 				// not clamped at zero.
-				double num = CalculateFilledAreaMicrons(polygons[0]);
+				double area = CalculateFilledAreaMicrons(polygons[0]);
 				for (int i = 1; i < polygons.Count; i++)
 				{
-					double num2 = CalculateFilledAreaMicrons(polygons[i]);
-					num -= num2;
+					double holeArea = CalculateFilledAreaMicrons(polygons[i]);
+					area -= holeArea;
 				}
-				return num;
+				return area;
 			}
 
 			public static double CalculateAreaWithHoles(List<ScaledPoint> outerContour, List<List<List<ScaledPoint>>> holes)
 			{
-				double num = PolygonClipper.Area(outerContour);
+				double area = PolygonClipper.Area(outerContour);
 				if (holes != null)
 				{
 					foreach (List<List<ScaledPoint>> hole in holes)
 					{
-						double num2 = CalculateFilledAreaMicrons(hole);
-						num -= num2;
+						double holeArea = CalculateFilledAreaMicrons(hole);
+						area -= holeArea;
 					}
 				}
-				return Math.Abs(num);
+				return Math.Abs(area);
 			}
 
 			public static double CalculateAreaMM(List<List<ScaledPoint>> island)
@@ -224,21 +224,21 @@ namespace Aura2.EntityFiller
 				{
 					return 0.0;
 				}
-				double num = 0.0;
+				double area = 0.0;
 				for (int i = 0; i < island.Count; i++)
 				{
-					List<ScaledPoint> list = island[i];
-					if (list != null && list.Count >= 3)
+					List<ScaledPoint> contour = island[i];
+					if (contour != null && contour.Count >= 3)
 					{
-						double num2 = PolygonClipper.Area(list);
+						double contourArea = PolygonClipper.Area(contour);
 						// Here the first contour always adds and the rest subtract, whatever their
 						// winding. A skipped short contour at index 0 still holds the outer slot,
 						// so no hole is promoted to outer.
-						num = ((i != 0) ? (num - Math.Abs(num2)) : (num + Math.Abs(num2)));
+						area = ((i != 0) ? (area - Math.Abs(contourArea)) : (area + Math.Abs(contourArea)));
 					}
 				}
 				// Floors the result at zero when the holes add up to more than the outer contour.
-				return Math.Max(0.0, num);
+				return Math.Max(0.0, area);
 			}
 
 			public static double CalculateSignedArea(List<ScaledPoint> polygon)
@@ -256,33 +256,33 @@ namespace Aura2.EntityFiller
 				{
 					return 0.0;
 				}
-				double num = 0.0;
+				double area = 0.0;
 				for (int i = 0; i < island.Count; i++)
 				{
-					List<ScaledPoint> list = island[i];
-					if (list == null || list.Count < 3)
+					List<ScaledPoint> contour = island[i];
+					if (contour == null || contour.Count < 3)
 					{
 						continue;
 					}
-					double num2 = PolygonClipper.Area(list);
-					bool flag = PolygonClipper.Orientation(list);
+					double contourArea = PolygonClipper.Area(contour);
+					bool orientation = PolygonClipper.Orientation(contour);
 					if (i == 0)
 					{
-						if (flag)
+						if (orientation)
 						{
-							num += Math.Abs(num2);
+							area += Math.Abs(contourArea);
 						}
 						else
 						{
-							num += Math.Abs(num2);
+							area += Math.Abs(contourArea);
 						}
 					}
 					else
 					{
-						num -= Math.Abs(num2);
+						area -= Math.Abs(contourArea);
 					}
 				}
-				return num;
+				return area;
 			}
 
 			public static double CalculateFilledAreaMicrons(List<List<ScaledPoint>> paths)
@@ -321,16 +321,16 @@ namespace Aura2.EntityFiller
 
 			private static double SumPolygonNodeAreas(PolygonNode node)
 			{
-				double num = 0.0;
+				double area = 0.0;
 				foreach (PolygonNode item in node.Childs)
 				{
-					double num2 = ((item.Contour != null) ? Math.Abs(PolygonClipper.Area(item.Contour)) : 0.0);
+					double nodeArea = ((item.Contour != null) ? Math.Abs(PolygonClipper.Area(item.Contour)) : 0.0);
 					// Holes subtract and outer contours add. The recursion then adds islands
 					// nested inside holes back at the next depth.
-					num += (item.IsHole ? (0.0 - num2) : num2);
-					num += SumPolygonNodeAreas(item);
+					area += (item.IsHole ? (0.0 - nodeArea) : nodeArea);
+					area += SumPolygonNodeAreas(item);
 				}
-				return num;
+				return area;
 			}
 
 			public static double CalculateIslandAreaUM(List<List<ScaledPoint>> island)
@@ -339,14 +339,14 @@ namespace Aura2.EntityFiller
 				{
 					return 0.0;
 				}
-				double num = PolygonClipper.Area(island[0]);
-				double num3 = (num < 0.0) ? -1.0 : 1.0;
+				double area = PolygonClipper.Area(island[0]);
+				double outerSign = (area < 0.0) ? -1.0 : 1.0;
 				for (int i = 1; i < island.Count; i++)
 				{
-					double num2 = PolygonClipper.Area(island[i]);
-					num -= num3 * Math.Abs(num2);
+					double holeArea = PolygonClipper.Area(island[i]);
+					area -= outerSign * Math.Abs(holeArea);
 				}
-				return num;
+				return area;
 			}
 
 			public static double CalculateIslandArea2(List<List<ScaledPoint>> island)
@@ -355,17 +355,17 @@ namespace Aura2.EntityFiller
 				{
 					return 0.0;
 				}
-				double num = 0.0;
+				double area = 0.0;
 				foreach (List<ScaledPoint> item in island)
 				{
 					if (item != null && item.Count >= 3)
 					{
 						// Every contour adds its absolute area, so holes increase this total
 						// rather than reduce it.
-						num += Math.Abs(PolygonClipper.Area(item));
+						area += Math.Abs(PolygonClipper.Area(item));
 					}
 				}
-				return num;
+				return area;
 			}
 
 			public static List<List<ScaledPoint>> FlattenPolygonLists(List<List<List<ScaledPoint>>> islands, string typeName)
@@ -396,32 +396,32 @@ namespace Aura2.EntityFiller
 				{
 					return null;
 				}
-				long num = long.MaxValue;
-				long num2 = long.MaxValue;
-				long num3 = long.MinValue;
-				long num4 = long.MinValue;
+				long minX = long.MaxValue;
+				long minY = long.MaxValue;
+				long maxX = long.MinValue;
+				long maxY = long.MinValue;
 				foreach (List<ScaledPoint> item in island)
 				{
 					if (item == null)
 					{
 						continue;
 					}
-					foreach (ScaledPoint item2 in item)
+					foreach (ScaledPoint point in item)
 					{
-						num = Math.Min(num, item2.X);
-						num2 = Math.Min(num2, item2.Y);
-						num3 = Math.Max(num3, item2.X);
-						num4 = Math.Max(num4, item2.Y);
+						minX = Math.Min(minX, point.X);
+						minY = Math.Min(minY, point.Y);
+						maxX = Math.Max(maxX, point.X);
+						maxY = Math.Max(maxY, point.Y);
 					}
 				}
 				// The minimum can only exceed the maximum when no point was seen at all, for
 				// example when every contour is null or empty. Such an island yields null, just as
 				// an empty one does.
-				if (num > num3 || num2 > num4)
+				if (minX > maxX || minY > maxY)
 				{
 					return null;
 				}
-				return new BoundingBox2D(new Point2D(num, num2), new Point2D(num3, num4));
+				return new BoundingBox2D(new Point2D(minX, minY), new Point2D(maxX, maxY));
 			}
 		}
 	}
