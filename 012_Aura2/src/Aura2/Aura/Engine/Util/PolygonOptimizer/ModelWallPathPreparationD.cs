@@ -9,68 +9,66 @@ public sealed partial class ModelWallPathPreparationD {
     /// caller's segments are never changed.
     /// </summary>
     public List<List<ModelPathSegmentD>> OptimizeWithNesting(IEnumerable<List<List<ModelPathSegmentD>>> levels, ref ModelPathPointD lastPoint, double widthMM) {
-        int num = 0;
-        bool flag = false;
+        int levelIndex = 0;
+        bool justTookPath = false;
         ModelPathPointD p1 = lastPoint;
         List<List<ModelPathSegmentD>> pathsSequence = [];
-        List<List<List<ModelPathSegmentD>>> list1 = levels.Select(_ => _.Select(__ => __.Select(___ => ___.Clone()).ToList()).ToList()).ToList();
-        if (!list1.Any(_ => _.Count > 0))
+        List<List<List<ModelPathSegmentD>>> remainingLevels = levels.Select(_ => _.Select(__ => __.Select(___ => ___.Clone()).ToList()).ToList()).ToList();
+        if (!remainingLevels.Any(_ => _.Count > 0))
             return [];
 
         List<List<ModelPathSegmentD>> modelPathSegmentDListList = [];
         // Each round either appends one more path to the current run or flushes the run and drops
         // empty levels; the loop ends once every level is empty.
-        while (list1.Count > 0) {
+        while (remainingLevels.Count > 0) {
             if (pathsSequence.Count == 0) {
-                num = 0;
+                levelIndex = 0;
                 // A new run always starts from level 0 with no distance limit, using the
                 // corner-preferring start for closed loops.
-                PathHit pathHit = GetClosestPaths(list1[0], p1, true, 0.0);
+                PathHit pathHit = GetClosestPaths(remainingLevels[0], p1, true, 0.0);
                 if (pathHit.Path == null) {
-                    if (list1[0].Count == 0) {
-                        list1.RemoveAt(0);
+                    if (remainingLevels[0].Count == 0) {
+                        remainingLevels.RemoveAt(0);
                         continue;
                     }
-                    pathHit = new PathHit(list1[0][0], 0, list1[0][0][0].Start, false);
+                    pathHit = new PathHit(remainingLevels[0][0], 0, remainingLevels[0][0][0].Start, false);
                 }
                 List<ModelPathSegmentD> allSegments = ReverseAndConvertPath(pathHit);
                 pathsSequence.Add(allSegments);
-                list1[0].Remove(pathHit.Path);
+                remainingLevels[0].Remove(pathHit.Path);
                 p1 = allSegments.Last().End;
-                flag = true;
+                justTookPath = true;
                 continue;
             }
-            if (num < list1.Count) {
-                int index = num;
+            if (levelIndex < remainingLevels.Count) {
+                int index = levelIndex;
                 // Right after a path was taken, the next one must lie within one line width; after
                 // moving on to a deeper level the allowed jump grows to the width scaled by the
                 // tips constant.
-                double num3 = flag ? widthMM : widthMM * PolygonOptimizerConsts.SearchTipsTransitionDistMMTBM;
+                double maxJump = justTookPath ? widthMM : widthMM * PolygonOptimizerConsts.SearchTipsTransitionDistMMTBM;
                 // Distance below which the search stops early and accepts the first close enough
                 // path instead of scanning the rest.
-                double num4 = (flag ? widthMM : widthMM * PolygonOptimizerConsts.SearchOuterHaloTransitionDistMMTBM) / PolygonOptimizerConsts.SearchTransitionDistMMSplit;
-                PathHit closestPath2 = GetClosestPaths(list1[index], p1, false, num4);
-                if (closestPath2.Path != null && p1.GetDistance(closestPath2.Point) <= num3) {
+                double acceptDistance = (justTookPath ? widthMM : widthMM * PolygonOptimizerConsts.SearchOuterHaloTransitionDistMMTBM) / PolygonOptimizerConsts.SearchTransitionDistMMSplit;
+                PathHit closestPath2 = GetClosestPaths(remainingLevels[index], p1, false, acceptDistance);
+                if (closestPath2.Path != null && p1.GetDistance(closestPath2.Point) <= maxJump) {
                     List<ModelPathSegmentD> allSegments = ReverseAndConvertPath(closestPath2);
                     pathsSequence.Add(allSegments);
-                    list1[index].Remove(closestPath2.Path);
+                    remainingLevels[index].Remove(closestPath2.Path);
                     p1 = allSegments.Last().End;
-                    flag = true;
+                    justTookPath = true;
                     continue;
                 }
                 // A failed search right after a take moves on to the next level once; a second
                 // failure in a row ends the run.
-                if (flag) {
-                    flag = false;
-                    num += 1;
+                if (justTookPath) {
+                    justTookPath = false;
+                    levelIndex += 1;
                     continue;
                 }
             }
             modelPathSegmentDListList.AddRange(pathsSequence);
             pathsSequence = [];
-            List<List<List<ModelPathSegmentD>>> modelPathSegmentDListList2 = list1;
-            Predicate<List<List<ModelPathSegmentD>>> match = _ => _.Count == 0;
-            modelPathSegmentDListList2.RemoveAll(match);
+            remainingLevels.RemoveAll(_ => _.Count == 0);
         }
         modelPathSegmentDListList.AddRange(pathsSequence);
         foreach (List<ModelPathSegmentD> modelPathSegmentDList in modelPathSegmentDListList) {
@@ -85,8 +83,7 @@ public sealed partial class ModelWallPathPreparationD {
     }
 
     public ModelPathPointD GetClosestPoint(IReadOnlyList<List<ModelPathSegmentD>> paths, ModelPathPointD point) {
-        PathHit closestPaths = GetClosestPaths(paths, point, true, 0.0);
-        return closestPaths.Point;
+        return GetClosestPaths(paths, point, true, 0.0).Point;
     }
 
     /// <summary>
@@ -94,40 +91,40 @@ public sealed partial class ModelWallPathPreparationD {
     /// callers must check Path.
     /// </summary>
     private static PathHit GetClosestPaths(IReadOnlyList<List<ModelPathSegmentD>> pathList, ModelPathPointD point, bool isLastLayer, double diffMax) {
-        PathHit closestPaths1 = default;
-        double num1 = PolygonOptimizerConsts.LayerJumpClosestPatchDistMMTBM;
+        PathHit closest = default;
+        double bestDistance = PolygonOptimizerConsts.LayerJumpClosestPatchDistMMTBM;
         foreach (List<ModelPathSegmentD> modelPathSegmentDList in pathList) {
             int nearPathIndex;
-            bool flag;
-            ModelPathPointD modelPathPointD1;
+            bool reversed;
+            ModelPathPointD nearPoint;
             if (modelPathSegmentDList.Count == 1) {
                 // A single segment is reversed when its end is at least as near as its start.
-                flag = DistanceSquared(modelPathSegmentDList[0].Start, point) >= DistanceSquared(modelPathSegmentDList[0].End, point);
+                reversed = DistanceSquared(modelPathSegmentDList[0].Start, point) >= DistanceSquared(modelPathSegmentDList[0].End, point);
                 nearPathIndex = 0;
-                modelPathPointD1 = flag ? modelPathSegmentDList[0].End : modelPathSegmentDList[0].Start;
+                nearPoint = reversed ? modelPathSegmentDList[0].End : modelPathSegmentDList[0].Start;
             } else if (modelPathSegmentDList[0].Start == modelPathSegmentDList.Last().End) {
                 nearPathIndex = isLastLayer ? GetLoopPathStartIndexOfLeastDistance(modelPathSegmentDList, point) : Enumerable.Range(0, modelPathSegmentDList.Count).MinBy(_ => modelPathSegmentDList[_].Start.GetDistance(point));
-                flag = false;
-                modelPathPointD1 = modelPathSegmentDList[nearPathIndex].Start;
+                reversed = false;
+                nearPoint = modelPathSegmentDList[nearPathIndex].Start;
             } else {
                 ModelPathPointD start = modelPathSegmentDList[0].Start;
                 ModelPathSegmentD modelPathSegmentD = modelPathSegmentDList.Last();
                 ModelPathPointD end = modelPathSegmentD.End;
-                flag = start.GetDistance(point) > end.GetDistance(point);
-                nearPathIndex = flag ? modelPathSegmentDList.Count - 1 : 0;
-                modelPathPointD1 = flag ? modelPathSegmentDList.Last().End : modelPathSegmentDList[0].Start;
+                reversed = start.GetDistance(point) > end.GetDistance(point);
+                nearPathIndex = reversed ? modelPathSegmentDList.Count - 1 : 0;
+                nearPoint = reversed ? modelPathSegmentDList.Last().End : modelPathSegmentDList[0].Start;
             }
             // Single segments are compared by squared distance while longer paths use plain
             // distance, so both share the same limit and diffMax with different units.
-            double num2 = modelPathSegmentDList.Count == 1 ? DistanceSquared(modelPathPointD1, point) : modelPathPointD1.DistanceTo(point);
-            if (num2 < num1) {
-                num1 = num2;
-                closestPaths1 = new PathHit(modelPathSegmentDList, nearPathIndex, modelPathPointD1, flag);
-                if (num1 <= diffMax)
+            double distance = modelPathSegmentDList.Count == 1 ? DistanceSquared(nearPoint, point) : nearPoint.DistanceTo(point);
+            if (distance < bestDistance) {
+                bestDistance = distance;
+                closest = new PathHit(modelPathSegmentDList, nearPathIndex, nearPoint, reversed);
+                if (bestDistance <= diffMax)
                     break;
             }
         }
-        return closestPaths1;
+        return closest;
     }
 
     /// <summary>
@@ -166,14 +163,14 @@ public sealed partial class ModelWallPathPreparationD {
             KeyValuePair<double, List<int>> first = pathsMapOfAngle.First();
             return first.Value.MinBy(_ => path[_].Start.DistanceTo(point));
         }
-        int num = 0;
+        int startIndex = 0;
         for (int count = 1; count < path.Count; ++count) {
             ModelPathPointD start = path[count].Start;
-            ModelPathPointD start1 = path[num].Start;
+            ModelPathPointD start1 = path[startIndex].Start;
             if (start.x > start1.x || (start.x == start1.x && start.y < start1.y))
-                num = count;
+                startIndex = count;
         }
-        return num;
+        return startIndex;
     }
 
     private static List<ModelPathSegmentD> ReverseAndConvertPath(PathHit result) {
@@ -198,15 +195,15 @@ public sealed partial class ModelWallPathPreparationD {
         if (path.Count <= 1 || ratio <= 0)
             return;
 
-        double num1 = widthMM * ratio;
+        double remainingTrim = widthMM * ratio;
         for (int index = path.Count - 1; index >= 0; --index) {
-            if (path[index].ApproxLength <= num1) {
-                num1 -= path[index].ApproxLength;
+            if (path[index].ApproxLength <= remainingTrim) {
+                remainingTrim -= path[index].ApproxLength;
             } else {
                 // The segment is cloned before its end moves, so a segment shared with other lists
                 // is not changed.
                 ModelPathSegmentD modelPathSegment = path[index].Clone();
-                modelPathSegment.End = modelPathSegment.PointAt((modelPathSegment.ApproxLength - num1) / modelPathSegment.ApproxLength);
+                modelPathSegment.End = modelPathSegment.PointAt((modelPathSegment.ApproxLength - remainingTrim) / modelPathSegment.ApproxLength);
                 path[index] = modelPathSegment;
                 path = path.GetRange(0, index + 1);
                 return;

@@ -32,8 +32,8 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
             var result = new List<int>(lstCount);
             for (int i = 0; i < lstCount; i++)
             {
-                int num = (i - newStartIndex + lstCount) % lstCount;
-                result.Add(num);
+                int targetIndex = (i - newStartIndex + lstCount) % lstCount;
+                result.Add(targetIndex);
             }
             return result;
         }
@@ -46,13 +46,13 @@ namespace Aura2.Aura.Engine.Util.PolygonOptimizer
         {
             if (source == null || !source.Any() || newStartIndex >= source.Count || newStartIndex < 0)
                 return null;
-            List<int> drahanyKoceku = NewOrder(source.Count, newStartIndex);
+            List<int> newOrder = NewOrder(source.Count, newStartIndex);
             T[] array = new T[source.Count];
             for (int i = 0; i < source.Count; i++)
             {
-                int num = drahanyKoceku[i];
+                int targetIndex = newOrder[i];
                 // Writing by target position puts source[newStartIndex] at slot 0.
-                array[num] = source[i];
+                array[targetIndex] = source[i];
             }
             return System.Linq.Enumerable.ToList(array);
         }

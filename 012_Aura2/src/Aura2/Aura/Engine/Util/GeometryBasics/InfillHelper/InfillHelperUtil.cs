@@ -95,14 +95,14 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			{
 				// The rounded value passes through int before widening to long, so distances
 				// beyond int range wrap.
-				long num = (int)(Math.Round((double)item.DistanceToPoint(referencePointUM) / (double)lineSpacingUM) * (double)lineSpacingUM);
-				if (!dictionary.ContainsKey(num))
+				long roundedDistance = (int)(Math.Round((double)item.DistanceToPoint(referencePointUM) / (double)lineSpacingUM) * (double)lineSpacingUM);
+				if (!dictionary.ContainsKey(roundedDistance))
 				{
-					dictionary.Add(num, new List<Segment> { item });
+					dictionary.Add(roundedDistance, new List<Segment> { item });
 				}
 				else
 				{
-					dictionary[num].Add(item);
+					dictionary[roundedDistance].Add(item);
 				}
 			}
 			using IEnumerator<KeyValuePair<long, List<Segment>>> enumerator2 = dictionary.OrderBy((KeyValuePair<long, List<Segment>> kvp) => kvp.Key).GetEnumerator();
@@ -211,9 +211,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			{
 				return (null, -1L, null, -1L);
 			}
-			long num = (long)segmentToProlong.FirstPoint().DistanceToPoint(rayCutPoint.Value);
-			long num2 = (long)segmentToProlong.SecondPoint().DistanceToPoint(rayCutPoint.Value);
-			if (num > ConstantProvider.GetConstant(216) && num2 > ConstantProvider.GetConstant(216))
+			long firstDistance = (long)segmentToProlong.FirstPoint().DistanceToPoint(rayCutPoint.Value);
+			long secondDistance = (long)segmentToProlong.SecondPoint().DistanceToPoint(rayCutPoint.Value);
+			if (firstDistance > ConstantProvider.GetConstant(216) && secondDistance > ConstantProvider.GetConstant(216))
 			{
 				return (null, -1L, null, -1L);
 			}
@@ -223,15 +223,15 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			Segment segment2 = null;
 			// The check is strict, so a distance exactly equal to constant 216 yields neither
 			// result. If both ends are close, as on a very short line, both results come back.
-			if (num < ConstantProvider.GetConstant(216))
+			if (firstDistance < ConstantProvider.GetConstant(216))
 			{
 				segment = Segment.Create(rayCutPoint.Value, new ScaledPoint(segmentToProlong.SecondPoint()));
-				item = num;
+				item = firstDistance;
 			}
-			if (num2 < ConstantProvider.GetConstant(216))
+			if (secondDistance < ConstantProvider.GetConstant(216))
 			{
 				segment2 = Segment.Create(new ScaledPoint(segmentToProlong.FirstPoint()), rayCutPoint.Value);
-				num3 = num2;
+				num3 = secondDistance;
 			}
 			return (segment, item, segment2, num3);
 		}
@@ -599,12 +599,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 		/// </summary>
 		public static int GetReverseIndex(int count, int start, int offset)
 		{
-			int num = start - offset;
-			if (num < 0)
+			int index = start - offset;
+			if (index < 0)
 			{
-				return count + num;
+				return count + index;
 			}
-			return num;
+			return index;
 		}
 
 		/// <summary>
@@ -614,7 +614,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 		/// </summary>
 		public List<List<Segment>> GetConcentricInfillPaths(List<List<ScaledPoint>> areaOutlines, long lineSpacingUM, double infillAngleDegree, long infillExtensionUM, long extrusionWidthUM, int offsetUM = 0)
 		{
-			long num = default(long);
+			long height = default(long);
 			Polygons polygons = default(Polygons);
 			List<List<Segment>> list = new List<List<Segment>>();
 			if (!areaOutlines.Any())
@@ -625,7 +625,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			GeometryJoinType jt = GeometryJoinType.Miter;
 			long item = extrusionWidthUM;
 			long b = item;
-			long num2 = lineSpacingUM;
+			long spacingUM = lineSpacingUM;
 			double minAngleRad = ConstantProvider.NumericConstants(7);
 			ExPolygon exPolygon = list2.CreatePolygon();
 			if (exPolygon == null || exPolygon.IsEmpty())
@@ -637,25 +637,25 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			{
 				return list;
 			}
-			var (num3, num4, num5, num6) = exPolygon2.AreaOutlines().GetBoundingBox();
+			var (minX, minY, maxX, maxY) = exPolygon2.AreaOutlines().GetBoundingBox();
 			// An all-zero bounding box counts as no geometry.
-			if (num3 == 0L && num4 == 0L && num5 == 0L && num6 == 0L)
+			if (minX == 0L && minY == 0L && maxX == 0L && maxY == 0L)
 			{
 				return list;
 			}
-			long num7 = num5 - num3;
-			if (num7 <= 0)
+			long width = maxX - minX;
+			if (width <= 0)
 			{
 				return list;
 			}
-			num = num6 - num4;
-			if (num <= 0)
+			height = maxY - minY;
+			if (height <= 0)
 			{
 				return list;
 			}
 			// The spacing is bounded using the box width, and the height is not used.
-			num2 = num7.GetBoundedLineSpacing(num2);
-			item = num2;
+			spacingUM = width.GetBoundedLineSpacing(spacingUM);
+			item = spacingUM;
 			b = ConstantProvider.GetConstant(2);
 			polygons = exPolygon2.AreaOutlines();
 			if (polygons == null || polygons.IsEmpty())
@@ -669,7 +669,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			// empty.
 			while (!exPolygons.IsEmpty())
 			{
-				exPolygons = exPolygons.GetPolygonTree(-(num2 + b / 2L), b / 2L, jt, minAngleRad);
+				exPolygons = exPolygons.GetPolygonTree(-(spacingUM + b / 2L), b / 2L, jt, minAngleRad);
 				if (exPolygons == null || exPolygons.IsEmpty())
 				{
 					break;
@@ -707,13 +707,13 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			{
 				throw new ArgumentException("distanceUM must be larger than 0", "distanceUM");
 			}
-			long num = (widthUM - 1) / distanceUM;
-			long num2 = ((num != 0) ? ((widthUM - 1) / num) : distanceUM);
-			if ((double)num2 / (double)distanceUM > 1.2)
+			long gapCount = (widthUM - 1) / distanceUM;
+			long spacing = ((gapCount != 0) ? ((widthUM - 1) / gapCount) : distanceUM);
+			if ((double)spacing / (double)distanceUM > 1.2)
 			{
-				num2 = (long)Math.Floor((double)distanceUM * 1.2);
+				spacing = (long)Math.Floor((double)distanceUM * 1.2);
 			}
-			return num2;
+			return spacing;
 		}
 
 		public List<List<Segment>> GetLineInfill(List<List<ScaledPoint>> areaOutlines, BoundingBox partBoundingBox, long extrusionWidthUM, int infillPercent, double infillAngleDegree, long infillExtensionUM, int layerIndex, double infillLayerHeightMM, long absoluteZUM)
@@ -825,19 +825,19 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.InfillHelper
 			{
 				return new List<List<ScaledPoint>>();
 			}
-			long num2 = newAreaOutlines.Min((List<ScaledPoint> t) => t.Min((ScaledPoint a) => a.X));
-			long num3 = newAreaOutlines.Max((List<ScaledPoint> t) => t.Max((ScaledPoint a) => a.X));
+			long firstX = newAreaOutlines.Min((List<ScaledPoint> t) => t.Min((ScaledPoint a) => a.X));
+			long maxX = newAreaOutlines.Max((List<ScaledPoint> t) => t.Max((ScaledPoint a) => a.X));
 			long foundMinY = newAreaOutlines.Min((List<ScaledPoint> t) => t.Min((ScaledPoint a) => a.Y));
 			long foundMaxY = newAreaOutlines.Max((List<ScaledPoint> t) => t.Max((ScaledPoint a) => a.Y));
-			num2 = (num2 / lineSpacingUM - 1) * lineSpacingUM;
-			long num4 = ((num3 / lineSpacingUM + 1) * lineSpacingUM - num2) / lineSpacingUM;
+			firstX = (firstX / lineSpacingUM - 1) * lineSpacingUM;
+			long lineCount = ((maxX / lineSpacingUM + 1) * lineSpacingUM - firstX) / lineSpacingUM;
 			list = new List<List<ScaledPoint>>();
-			for (int num = 0; num < num4; num++)
+			for (int lineIndex = 0; lineIndex < lineCount; lineIndex++)
 			{
-				long num6 = num2 + num * lineSpacingUM;
-				ScaledPoint item = new ScaledPoint(num6 + offsetUM + shiftUM, foundMinY);
-				ScaledPoint item2 = new ScaledPoint(num6 + offsetUM + shiftUM, foundMaxY);
-				list.Add(new List<ScaledPoint> { item, item2 });
+				long x = firstX + lineIndex * lineSpacingUM;
+				ScaledPoint bottom = new ScaledPoint(x + offsetUM + shiftUM, foundMinY);
+				ScaledPoint top = new ScaledPoint(x + offsetUM + shiftUM, foundMaxY);
+				list.Add(new List<ScaledPoint> { bottom, top });
 			}
 			PolygonTree polygonTree = new PolygonTree();
 			PolygonClipper polygonClipper = new PolygonClipper();

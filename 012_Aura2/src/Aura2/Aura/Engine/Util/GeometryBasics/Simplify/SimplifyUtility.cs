@@ -20,24 +20,24 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.Simplify
 				return;
 			}
 
-			var num1 = 0.0;
+			var maxDistance = 0.0;
 			var indexFarthest = -1;
 
 			for ( var i = start + 1; i < end; i++ )
 			{
-				var num2 = CalculateDistance( points[i], points[start], points[end] );
-				if ( num2 <= num1 )
+				var distance = CalculateDistance( points[i], points[start], points[end] );
+				if ( distance <= maxDistance )
 				{
 					continue;
 				}
 
-				num1 = num2;
+				maxDistance = distance;
 				indexFarthest = i;
 			}
 
 			// When every interior point lies within tolerance, all of them are dropped; a zero
 			// distance from a short chord also lands here.
-			if ( num1 <= tolerance )
+			if ( maxDistance <= tolerance )
 			{
 				return;
 			}
@@ -57,19 +57,19 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.Simplify
 		/// <param name="end">точка конца фрагмента</param>
 		private static double CalculateDistance( ScaledPoint point, ScaledPoint start, ScaledPoint end )
 		{
-			double num;
+			double chordLength;
 			// Twice the triangle area; divided by the chord length it gives the perpendicular
 			// distance to the line.
 			var abs = Math.Abs( ( end.Y - start.Y ) * point.X - ( end.X - start.X ) * point.Y + end.X * start.Y - end.Y * start.X );
 
 			// A chord of length 10 or less counts as degenerate and every point scores zero, which
 			// also avoids dividing by zero.
-			if ( ( num = Math.Sqrt( Math.Pow( end.X - start.X, 2.0 ) + Math.Pow( end.Y - start.Y, 2.0 ) ) ) - 10.0 <= 0.0 )
+			if ( ( chordLength = Math.Sqrt( Math.Pow( end.X - start.X, 2.0 ) + Math.Pow( end.Y - start.Y, 2.0 ) ) ) - 10.0 <= 0.0 )
 			{
 				return 0.0;
 			}
 
-			return abs / num;
+			return abs / chordLength;
 		}
 
 		#endregion
