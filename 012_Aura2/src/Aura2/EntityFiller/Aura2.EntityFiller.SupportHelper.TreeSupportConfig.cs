@@ -72,16 +72,16 @@ public static partial class SupportHelper
         {
             get
             {
-                double num1 = BranchAngleDegree * Math.PI / 180.0;
+                double angleRad = BranchAngleDegree * Math.PI / 180.0;
                 // Tan grows without bound as the angle nears 90 degrees and turns negative past
                 // it, so any angle at or above a right angle is treated as unlimited movement
                 // instead.
-                if (num1 < (Math.PI / 2))
+                if (angleRad < (Math.PI / 2))
                 {
-                    double num2 = Math.Tan(num1);
+                    double tan = Math.Tan(angleRad);
                     // Math.Max keeps the multiplier at least 1, so a zero or negative expansion
                     // layer count still allows one layer's worth of movement rather than none.
-                    return num2 * SupportZDistanceMM * Math.Max(1, BottomExpansionLayerCount);
+                    return tan * SupportZDistanceMM * Math.Max(1, BottomExpansionLayerCount);
                 }
 
                 // Callers comparing distances against this value get no limit; squaring it in

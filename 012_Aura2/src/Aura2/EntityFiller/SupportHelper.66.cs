@@ -16,28 +16,28 @@ namespace Aura2.EntityFiller
                 {
                     // The count never drops below 3. With every list empty, PendingCount returns
                     // 3.
-                    int num = 3;
+                    int pending = 3;
                     // The first four groups add only sets holding exactly three polygons. A set of
                     // two or four polygons adds nothing.
                     if (this.contourSets != null)
-                        num += this.contourSets.Count<List<List<ScaledPoint>>>(c => c != null && c.Count == 3);
+                        pending += this.contourSets.Count<List<List<ScaledPoint>>>(c => c != null && c.Count == 3);
                     if (this.infillSets != null)
-                        num += this.infillSets.Count<List<List<ScaledPoint>>>(a => a != null && a.Count == 3);
+                        pending += this.infillSets.Count<List<List<ScaledPoint>>>(a => a != null && a.Count == 3);
                     if (this.infillAreaSets != null)
-                        num += this.infillAreaSets.Count<List<List<ScaledPoint>>>(a => a != null && a.Count == 3);
+                        pending += this.infillAreaSets.Count<List<List<ScaledPoint>>>(a => a != null && a.Count == 3);
                     if (this.floors != null)
-                        num += this.floors.Count<List<List<ScaledPoint>>>(a => a != null && a.Count == 3);
+                        pending += this.floors.Count<List<List<ScaledPoint>>>(a => a != null && a.Count == 3);
                     // From here on, any non-empty set adds one, whatever its size. A null entry is
                     // skipped rather than throwing.
                     if (this.fills != null)
-                        num += this.fills.Count<List<List<ScaledPoint>>>(a => a != null && a.Any<List<ScaledPoint>>());
+                        pending += this.fills.Count<List<List<ScaledPoint>>>(a => a != null && a.Any<List<ScaledPoint>>());
                     if (this.overhangs != null)
-                        num += this.overhangs.Count<List<List<ScaledPoint>>>(a => a != null && a.Any<List<ScaledPoint>>());
+                        pending += this.overhangs.Count<List<List<ScaledPoint>>>(a => a != null && a.Any<List<ScaledPoint>>());
                     if (this.ribs != null)
-                        num += this.ribs.Count<List<List<ScaledPoint>>>(a => a != null && a.Any<List<ScaledPoint>>());
+                        pending += this.ribs.Count<List<List<ScaledPoint>>>(a => a != null && a.Any<List<ScaledPoint>>());
                     if (this.pathSets != null)
-                        num += this.pathSets.Count<List<List<ScaledPoint>>>(a => a != null && a.Any<List<ScaledPoint>>());
-                    return num;
+                        pending += this.pathSets.Count<List<List<ScaledPoint>>>(a => a != null && a.Any<List<ScaledPoint>>());
+                    return pending;
                 }
             }
 

@@ -389,11 +389,11 @@ public static class ModelArcFitterD
         // central points, cut to the grid. This averages out noise on a single point.
         ModelPathPointD key1 = count % 2 == 0 ? points[startIndex] : points[startIndex - 1];
         ModelPathPointD key2 = count % 2 == 0 ? points[startIndex - 1] : points[startIndex + 1];
-        double num3 = (key1.X + key2.X) / 2.0;
-        double num4 = (key1.Y + key2.Y) / 2.0;
+        double midX = (key1.X + key2.X) / 2.0;
+        double midY = (key1.Y + key2.Y) / 2.0;
         ModelPathPointD keyPoint = points[startIndex];
-        ModelPathPointD num2 = MakeGridPoint(num3, num4, keyPoint.Z);
-        if (FitCircleThroughPoints(points[0], num2, points[points.Count - 1], out standardCircle) && CheckCircleFit(standardCircle, points, error, out _))
+        ModelPathPointD midPoint = MakeGridPoint(midX, midY, keyPoint.Z);
+        if (FitCircleThroughPoints(points[0], midPoint, points[points.Count - 1], out standardCircle) && CheckCircleFit(standardCircle, points, error, out _))
         {
             return true;
         }

@@ -37,7 +37,7 @@ public static class SurfaceGenerationDomainD
             input.Ownership
         ], SurfaceGeometryDFactory.Union );
 
-        if (Br.IsNotObvious( input.CompleteMaterial ))
+        if (SurfaceChecks.HasPaths( input.CompleteMaterial ))
         {
             SeamSide = SurfaceGeometryDFactory.Intersection( SeamSide, input.CompleteMaterial );
         }
@@ -70,7 +70,7 @@ public static class SurfaceGenerationDomainD
         double cleanupDistanceMM
     )
     {
-        if (Br.IsObvious( input.Ownership ))
+        if (SurfaceChecks.IsNullOrEmpty( input.Ownership ))
         {
             return [];
         }

@@ -40,10 +40,10 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
     /// <summary>
     /// Whether a surface is plainly empty (null or without paths).
     /// </summary>
-    public static class Br
+    public static class SurfaceChecks
     {
-        public static bool IsObvious(SurfaceGeometryD surface) => surface is null || surface.IsEmpty;
+        public static bool IsNullOrEmpty(SurfaceGeometryD surface) => surface is null || surface.IsEmpty;
 
-        public static bool IsNotObvious(SurfaceGeometryD surface) => !IsObvious(surface);
+        public static bool HasPaths(SurfaceGeometryD surface) => !IsNullOrEmpty(surface);
     }
 }

@@ -22,8 +22,7 @@ public static class ExtrusionCalculator
     public static double GetExtrusionPlasticPerMMPlasticExtruder(int layerThicknessUM, int filamentDiameterUM, double extrusionMultiplier, int ewUM)
     {
         double areaMM2FilamentCS = Math.PI * filamentDiameterUM * filamentDiameterUM / 4;
-        double extrusionInMMPlasitc = ewUM * layerThicknessUM * extrusionMultiplier / areaMM2FilamentCS;
-        return extrusionInMMPlasitc;
+        return ewUM * layerThicknessUM * extrusionMultiplier / areaMM2FilamentCS;
     }
 
     public static double GetExtrusionPlasticPerMMCompositeExtruder(int layerThicknessUM, int fiberDiameterUM, int filamentDiameterUM, double extrusionMultiplier, int ewUM)
