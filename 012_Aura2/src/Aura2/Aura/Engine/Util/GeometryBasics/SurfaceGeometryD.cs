@@ -108,7 +108,7 @@ public sealed class SurfaceGeometryD
             IEnumerable<ScaledPoint> contour =  contourEnumerator.Current;
             // Integer micron coordinates become millimetres, for example 1500 µm becomes 1.5 mm.
             // These values are not checked for finiteness.
-            paths.Add(new PathD(contour.Select<ScaledPoint, PointD>(p => new PointD(p.X / 1000.0, p.Y / 1000.0))));
+            paths.Add(new PathD(contour.Select<ScaledPoint, PointD>(p => new PointD(p.X / MicronsPerMillimetre, p.Y / MicronsPerMillimetre))));
           }
         }
       }
@@ -160,7 +160,7 @@ public sealed class SurfaceGeometryD
                         // ToMicronIslands rounds away from zero instead, so the two outputs can
                         // differ by one micron on negative midpoints.
                         PointD pointD = enumerator2.Current;
-                        micronContour.Add(new ScaledPoint((long)Math.Floor(pointD.x * 1000.0 + 0.5), (long)Math.Floor(pointD.y * 1000.0 + 0.5), 0));
+                        micronContour.Add(new ScaledPoint((long)Math.Floor(pointD.x * MicronsPerMillimetre + 0.5), (long)Math.Floor(pointD.y * MicronsPerMillimetre + 0.5), 0));
                     }
                 }
                 micronContours.Add(micronContour);
@@ -182,7 +182,7 @@ public sealed class SurfaceGeometryD
                     while (((pathEnumerator.MoveNext() ? 0 : 1) != 0 ? 0 : 1) != 0)
                     {
                         PathD path = pathEnumerator.Current;
-                        List<ScaledPoint> list = path.Select<PointD, ScaledPoint>(p => new ScaledPoint((long)Math.Round(p.x * 1000.0, MidpointRounding.AwayFromZero), (long)Math.Round(p.y * 1000.0, MidpointRounding.AwayFromZero), 0)).ToList<ScaledPoint>();
+                        List<ScaledPoint> list = path.Select<PointD, ScaledPoint>(p => new ScaledPoint((long)Math.Round(p.x * MicronsPerMillimetre, MidpointRounding.AwayFromZero), (long)Math.Round(p.y * MicronsPerMillimetre, MidpointRounding.AwayFromZero), 0)).ToList<ScaledPoint>();
                         // Contours with fewer than three points after rounding enclose no area and
                         // are dropped. An island left with no contours is skipped entirely.
                         if (list.Count >= 3)

@@ -79,7 +79,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
                 throw new ArgumentOutOfRangeException(nameof(distanceUM));
             // The distance is in micrometres but Clipper works in millimetres here, so 250 µm
             // becomes 0.25. Polygon end type treats every path as closed.
-            return Clipper.InflatePaths(source, distanceUM / 1000.0, joinType, EndType.Polygon, miterLimit, Precision);
+            return Clipper.InflatePaths(source, distanceUM / ScaledPoint.MicronsPerMillimetre, joinType, EndType.Polygon, miterLimit, Precision);
         }
 
         public static List<List<List<ScaledPoint>>> UnionLegacy(IEnumerable<List<List<ScaledPoint>>> subject, bool useEvenOddFill = false)
@@ -167,7 +167,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
         {
             // Clipper returns square millimetres, so multiplying by 1000² gives square
             // micrometres. The sign follows orientation, and fewer than three points gives 0.
-            return contour != null && contour.Count >= 3 ? Clipper.Area(ToNative(contour)) * 1000.0 * 1000.0 : 0.0;
+            return contour != null && contour.Count >= 3 ? Clipper.Area(ToNative(contour)) * ScaledPoint.MicronsPerMillimetre * ScaledPoint.MicronsPerMillimetre : 0.0;
         }
 
         public static double SignedArea(List<List<ScaledPoint>> island)
@@ -185,7 +185,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             if (polygon == null || polygon.Count < 3)
                 return 0;
             // The point is converted from micrometres to millimetres to match ToNative.
-            PointInPolygonResult result = Clipper.PointInPolygon(new PointD((double)point.X / 1000.0, (double)point.Y / 1000.0), ToNative(polygon), Precision);
+            PointInPolygonResult result = Clipper.PointInPolygon(new PointD((double)point.X / ScaledPoint.MicronsPerMillimetre, (double)point.Y / ScaledPoint.MicronsPerMillimetre), ToNative(polygon), Precision);
             switch (result)
             {
                 case PointInPolygonResult.IsOn:
@@ -220,12 +220,12 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
 
         public static PathD ToNative(List<ScaledPoint> polygon)
         {
-            PathD path64 = new PathD();
+            PathD pathD = new PathD();
             if (polygon == null)
-                return path64;
+                return pathD;
             foreach (ScaledPoint scaledPoint in polygon)
-                path64.Add(new PointD((double)scaledPoint.X / 1000.0, (double)scaledPoint.Y / 1000.0));
-            return path64;
+                pathD.Add(new PointD((double)scaledPoint.X / ScaledPoint.MicronsPerMillimetre, (double)scaledPoint.Y / ScaledPoint.MicronsPerMillimetre));
+            return pathD;
         }
 
         public static List<List<List<ScaledPoint>>> ToLegacyIslands(PolyTreeD hierarchy)
@@ -288,7 +288,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
             // Scales millimetres back to micrometres with half-away-from-zero rounding, so 1.0005
             // mm becomes 1001 and -1.0005 mm becomes -1001. The Z coordinate is always set to 0.
             foreach (PointD pointD in path)
-                scaledPoints.Add(new ScaledPoint((long)Math.Round(pointD.x * 1000.0, MidpointRounding.AwayFromZero), (long)Math.Round(pointD.y * 1000.0, MidpointRounding.AwayFromZero), 0L));
+                scaledPoints.Add(new ScaledPoint((long)Math.Round(pointD.x * ScaledPoint.MicronsPerMillimetre, MidpointRounding.AwayFromZero), (long)Math.Round(pointD.y * ScaledPoint.MicronsPerMillimetre, MidpointRounding.AwayFromZero), 0L));
             return scaledPoints;
         }
     }
