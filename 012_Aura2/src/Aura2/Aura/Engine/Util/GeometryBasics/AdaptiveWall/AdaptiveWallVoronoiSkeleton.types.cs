@@ -159,7 +159,7 @@ public sealed class AdaptiveWallBoundarySite
         {
             return new AdaptiveWallBoundarySite
             {
-                SourceSiteId = checked(cell.Site),
+                SourceSiteId = cell.Site,
                 SourceCategory = cell.SourceCategory,
                 BoundaryContourIndex = contourIndex,
                 BoundarySegmentIndex = segmentIndex,
@@ -171,7 +171,7 @@ public sealed class AdaptiveWallBoundarySite
         {
             return new AdaptiveWallBoundarySite
             {
-                SourceSiteId = checked(cell.Site),
+                SourceSiteId = cell.Site,
                 SourceCategory = cell.SourceCategory,
                 BoundaryContourIndex = contourIndex,
                 BoundarySegmentIndex = segmentIndex,
