@@ -5,7 +5,7 @@ using System.Text.Json;
 namespace Aura.Tests.Identity;
 
 /// <summary>
-/// The cloud account jobs (api/cloud-user/*) through the host and the cloud stand-in.
+/// The cloud account requests (api/cloud-user/*) through the host and the cloud stand-in.
 /// </summary>
 [Collection("cloud")]
 public class CloudUserTests(CloudFixture host)

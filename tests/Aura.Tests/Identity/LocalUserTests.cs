@@ -12,7 +12,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Aura.Tests.Identity;
 
 /// <summary>
-/// The local user jobs (api/user/*) and the identity bus and cleanup, on the identity store.
+/// The local user requests (api/user/*) and the identity bus and cleanup, on the identity store.
 /// </summary>
 [Collection("identity-store")]
 public class LocalUserTests(IdentityStoreFixture host)

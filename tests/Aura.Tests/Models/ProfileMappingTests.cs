@@ -7,7 +7,7 @@ using Aura2.SettingsDB.Enums;
 namespace Aura.Tests.Models;
 
 /// <summary>
-/// The profile mappings the settings jobs rest on: stored profile to DTO and back, and legacy
+/// The profile mappings the settings requests rest on: stored profile to DTO and back, and legacy
 /// profile to typed profile and back. Each field is given its own value, so a dropped or swapped
 /// field shows up as a wrong value.
 /// </summary>

@@ -8,7 +8,7 @@ using Aura.Models.Mappers;
 namespace Aura.Tests.Models;
 
 /// <summary>
-/// Job 3 rests on the typed mappers: a stored typed profile is read as its DTO and an update comes
+/// The typed mappers: a stored typed profile is read as its DTO and an update comes
 /// back as the entity. Every setting of the typed entity that its DTO holds under the same type is
 /// given its own value (inside its limits, which the mapping repairs otherwise), so a setting the
 /// DTO drops, or one that lands in a neighbour, shows up as a wrong value.

@@ -6,7 +6,7 @@ using Aura.Tests.Identity;
 namespace Aura.Tests.Projects;
 
 /// <summary>
-/// Cloud projects (job 12) through the host and the cloud stand-in, as the signed-in local user.
+/// Cloud projects through the host and the cloud stand-in, as the signed-in local user.
 /// </summary>
 [Collection("cloud")]
 public class CloudProjectTests(CloudFixture host)
@@ -32,8 +32,8 @@ public class CloudProjectTests(CloudFixture host)
         await Post("cloud-user/login", new { email = "projects@example.com", password = "p" });
         var user = host.LocalUser();
         Guid company = user.CompanyId, userId = user.Id, part = Guid.NewGuid();
-        var (id, path) = await ProjectJobTests.SaveWithCube(_client, company, userId, part);
-        var cube = ProjectJobTests.CubeModel();
+        var (id, path) = await ProjectApiTests.SaveWithCube(_client, company, userId, part);
+        var cube = ProjectApiTests.CubeModel();
 
         await Post("Project/sync-all-projects", new { UserId = userId, CompanyId = company, Type = 1 });
         var account = host.Cloud.Accounts["projects@example.com"];
@@ -43,7 +43,7 @@ public class CloudProjectTests(CloudFixture host)
         Assert.Contains(id.ToString(), listed.ToString());
 
         // The local part model is emptied; the download writes it back from the cloud.
-        await ProjectJobTests.UploadCube(_client, company, userId, id, part, "");
+        await ProjectApiTests.UploadCube(_client, company, userId, id, part, "");
         var downloaded = (await Post("Project/download-project", new { Id = id, CompanyId = company, UserId = userId, IncludeThreeMF = false })).GetProperty("response");
         Assert.Equal("Cube", downloaded.GetProperty("projectName").GetString());
         Assert.Single(downloaded.GetProperty("projectData").GetProperty("parts").EnumerateArray());

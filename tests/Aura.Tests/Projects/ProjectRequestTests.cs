@@ -14,14 +14,14 @@ public class ProjectRequestTests(HostFixture host)
     private readonly Guid _company = Guid.NewGuid(), _user = Guid.NewGuid();
     private readonly HttpClient _client = host.CreateClient();
 
-    private Task<JsonElement> Post(string route, object body) => ProjectJobTests.Post(_client, route, body);
+    private Task<JsonElement> Post(string route, object body) => ProjectApiTests.Post(_client, route, body);
 
     private async Task<JsonElement> Open(Guid id) =>
         (await Post("open-project", new { Id = id, UserId = _user, CompanyId = _company })).GetProperty("response");
 
     private async Task<(Guid Id, JsonNode Data)> Create()
     {
-        var project = await ProjectJobTests.CreateProject(_client, _company, _user);
+        var project = await ProjectApiTests.CreateProject(_client, _company, _user);
         return (project.GetProperty("projectId").GetGuid(), JsonNode.Parse(project.GetProperty("projectData").GetRawText())!);
     }
 
@@ -58,7 +58,7 @@ public class ProjectRequestTests(HostFixture host)
     public async Task Templates_are_the_shipped_ones_and_one_per_settings_set_of_the_user()
     {
         Assert.NotEmpty((await Post("get-project-templates", new { })).GetProperty("response").EnumerateArray());
-        await ProjectJobTests.EnsureDefaults(_client, _company, _user);
+        await ProjectApiTests.EnsureDefaults(_client, _company, _user);
         var own = Assert.Single((await Post("project-template-entitys", new { UserId = _user, CompanyId = _company })).GetProperty("response").EnumerateArray());
         Assert.Equal("00000000-0000-0000-0000-000000000001", own.GetProperty("settingsSet").GetProperty("printerId").GetString());
     }
@@ -86,7 +86,7 @@ public class ProjectRequestTests(HostFixture host)
     [Fact]
     public async Task Removing_the_cache_deletes_the_unsaved_projects_only()
     {
-        var (saved, _) = await ProjectJobTests.SaveWithCube(_client, _company, _user, Guid.NewGuid());
+        var (saved, _) = await ProjectApiTests.SaveWithCube(_client, _company, _user, Guid.NewGuid());
         var (unsaved, _) = await Create();
         await Post("remove-project-cache", new { UserId = _user, CompanyId = _company });
         Assert.Equal(JsonValueKind.Object, (await Open(saved)).ValueKind);
@@ -96,7 +96,7 @@ public class ProjectRequestTests(HostFixture host)
     [Fact]
     public async Task The_project_index_migration_lists_the_saved_projects()
     {
-        var (id, _) = await ProjectJobTests.SaveWithCube(_client, _company, _user, Guid.NewGuid());
+        var (id, _) = await ProjectApiTests.SaveWithCube(_client, _company, _user, Guid.NewGuid());
         var projects = (await Post("migrate-project-index", new { UserId = _user, CompanyId = _company })).GetProperty("response").GetProperty("projects");
         Assert.Contains(projects.EnumerateArray(), p => p.GetProperty("projectId").GetGuid() == id);
     }
@@ -115,8 +115,8 @@ public class LegacyProfileMigrationTests(HostFixture host)
         // The user's only legacy profile is the approved default, which is not migrated.
         Guid company = Guid.NewGuid(), user = Guid.NewGuid();
         var client = host.CreateClient();
-        await ProjectJobTests.EnsureDefaults(client, company, user);
-        var counts = (await ProjectJobTests.Post(client, "migrate-legacy-profiles", new { UserId = user, CompanyId = company })).GetProperty("response");
+        await ProjectApiTests.EnsureDefaults(client, company, user);
+        var counts = (await ProjectApiTests.Post(client, "migrate-legacy-profiles", new { UserId = user, CompanyId = company })).GetProperty("response");
         Assert.Equal(0, counts.GetProperty("speedyProfiles").GetInt32() + counts.GetProperty("reinForcedProfiles").GetInt32() + counts.GetProperty("fortifiedProfiles").GetInt32());
         var state = JsonDocument.Parse(File.ReadAllText(Path.Combine(host.DataFolder, "UserData", "Default", "Presets", ".legacy-profile-migration-state.json")));
         Assert.True(state.RootElement.GetProperty("Migrated").GetBoolean());

@@ -6,7 +6,7 @@ namespace Aura.Tests.Slicing;
 
 /// <summary>
 /// Out of the build until 018's GenerateHandler and SlicingService (and 017's AddAuraWebServices)
-/// are in: they wait on the engine's SlicingEngine.cs. Job 22 through the host: a slice request
+/// are in: they wait on the engine's SlicingEngine.cs. Slicing through the host: a slice request
 /// goes through validation, settings mapping and mesh decoding into the engine, and ends in the
 /// code's own answer when the engine fails (its settings read a hidden constant): SLICE_FAILED over
 /// SSE, a failed SlicingResponse from generate.

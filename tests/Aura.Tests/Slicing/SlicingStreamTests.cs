@@ -3,11 +3,11 @@ using System.Net.Http.Json;
 namespace Aura.Tests.Slicing;
 
 /// <summary>
-/// Job 22 through the host: a small cube sent to api/slice/generate-stream comes back as a
+/// Slicing through the host: a small cube sent to api/slice/generate-stream comes back as a
 /// server-sent event stream that opens with "start" and ends in the code's own failure event.
 /// </summary>
 [Collection("host")]
-public class SlicingJobTests(HostFixture host)
+public class SlicingStreamTests(HostFixture host)
 {
     internal static object CubeRequest(string projectPath) => new
     {

@@ -6,7 +6,7 @@ namespace Aura.Tests.Settings;
 
 /// <summary>
 /// Calls of the settings API in a company and user of their own, after the defaults of settings.db
-/// are copied in (job 10).
+/// are copied in.
 /// </summary>
 public abstract class SettingsApi
 {
@@ -69,10 +69,10 @@ public abstract class SettingsApi
 }
 
 /// <summary>
-/// The settings jobs through the host's API: each reads, changes one field, commits and reads back.
+/// The settings requests through the host's API: each reads, changes one field, commits and reads back.
 /// </summary>
 [Collection("host")]
-public class SettingsJobTests(HostFixture host) : SettingsApi(host)
+public class SettingsApiTests(HostFixture host) : SettingsApi(host)
 {
     [Fact]
     public async Task Defaults_are_copied_into_a_company_and_its_user()
@@ -223,7 +223,7 @@ public class SettingsJobTests(HostFixture host) : SettingsApi(host)
     }
 }
 
-/// <summary>The rules the settings jobs rest on.</summary>
+/// <summary>The rules the settings requests rest on.</summary>
 [Collection("host")]
 public class SettingsRuleTests(HostFixture host) : SettingsApi(host)
 {

@@ -7,11 +7,11 @@ using System.Text.Json.Nodes;
 namespace Aura.Tests.Projects;
 
 /// <summary>
-/// The project jobs through the host's API, in a company and user of their own whose defaults
+/// The project requests through the host's API, in a company and user of their own whose defaults
 /// (printer, extruders, slot and materials) are copied from settings.db first; the part is a 10 mm cube.
 /// </summary>
 [Collection("host")]
-public class ProjectJobTests(HostFixture host)
+public class ProjectApiTests(HostFixture host)
 {
     private static readonly Guid Printer = Guid.Parse("00000000-0000-0000-0000-000000000001");
     private readonly Guid _company = Guid.NewGuid(), _user = Guid.NewGuid(), _part = Guid.NewGuid();
