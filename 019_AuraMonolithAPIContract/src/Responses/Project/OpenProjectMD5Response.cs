@@ -228,7 +228,7 @@ namespace Aura.Monolith.API.Contract.Responses.Project
                     }).ToList(),
                     MarkerDatas = (part.MarkerDatas ?? new List<PartMarkerDataDTO>()).OrderBy(marker => marker.MarkerType).Select(marker => new PartMarkerDataDTO
                     {
-                        MarkerType = (MarkerDataType)marker.MarkerType,
+                        MarkerType = marker.MarkerType,
                         Positions = (marker.Positions ?? new List<PartMarkerPositionDTO>()).OrderBy(position => position.X).ThenBy(position => position.Y).ThenBy(position => position.Z).ThenBy(position => position.Normal?.X).ThenBy(position => position.Normal?.Y).ThenBy(position => position.Normal?.Z).ToList()
                     }).ToList()
                 })
