@@ -57,13 +57,13 @@ namespace Aura.Monolith.Domain.Entities {
     /// </summary>
     private static void ApplyMissingGapFillDefaults (Profile profile, JsonElement json) {
       var limits = new ProfileLimits ();
-      // GapFillEnabled needs no ValueInfo cast, unlike the numeric limits below. Its limit exposes
+      // GapFillEnabled's limit is a plain ValueInfo, unlike the numeric limits below. Its limit exposes
       // DefaultValue directly.
       if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillEnabled))) profile.GapFillEnabled = limits.GapFillEnabled.DefaultValue;
-      if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillFlowRatio))) profile.GapFillFlowRatio = ((ValueInfo<double>) limits.GapFillFlowRatio).DefaultValue;
-      if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillWidthTransitionTolerance))) profile.GapFillWidthTransitionTolerance = ((ValueInfo<double>) limits.GapFillWidthTransitionTolerance).DefaultValue;
-      if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillMinLength))) profile.GapFillMinLength = ((ValueInfo<double>) limits.GapFillMinLength).DefaultValue;
-      if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillSpeed))) profile.GapFillSpeed = ((ValueInfo<int>) limits.GapFillSpeed).DefaultValue;
+      if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillFlowRatio))) profile.GapFillFlowRatio = limits.GapFillFlowRatio.DefaultValue;
+      if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillWidthTransitionTolerance))) profile.GapFillWidthTransitionTolerance = limits.GapFillWidthTransitionTolerance.DefaultValue;
+      if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillMinLength))) profile.GapFillMinLength = limits.GapFillMinLength.DefaultValue;
+      if (! HasPropertyIgnoreCase (json, nameof (Profile.GapFillSpeed))) profile.GapFillSpeed = limits.GapFillSpeed.DefaultValue;
     }
 
     /// <summary>
@@ -430,8 +430,8 @@ namespace Aura.Monolith.Domain.Entities {
     /// </summary>
     private static void ApplyProfileExtrusionCompensationDefaultsIfMissing(AuraModel.Profile p) {
       var limits = new ProfileLimits();
-      if (p.PlasticExtrusionCompensationRatio == 0) p.PlasticExtrusionCompensationRatio = ((ValueInfo<double>) limits.PlasticExtrusionCompensationRatio).DefaultValue;
-      if (p.FiberExtrusionCompensationRatio == 0) p.FiberExtrusionCompensationRatio = ((ValueInfo<double>) limits.FiberExtrusionCompensationRatio).DefaultValue;
+      if (p.PlasticExtrusionCompensationRatio == 0) p.PlasticExtrusionCompensationRatio = limits.PlasticExtrusionCompensationRatio.DefaultValue;
+      if (p.FiberExtrusionCompensationRatio == 0) p.FiberExtrusionCompensationRatio = limits.FiberExtrusionCompensationRatio.DefaultValue;
       // Over values are filled only when null, and only after the base value has been defaulted. A
       // missing Over thus mirrors the repaired base value rather than 0. An existing Over,
       // including one that differs from the base, is kept.
@@ -447,9 +447,9 @@ namespace Aura.Monolith.Domain.Entities {
     /// </summary>
     private static void ApplyProfilePlasticMicroInfillDefaultsIfMissing(AuraModel.Profile p) {
       var limits = new ProfileLimits ();
-      if (p.InfillPMicroExtrusionMultP == 0) p.InfillPMicroExtrusionMultP = ((ValueInfo<double>) limits.InfillPMicroExtrusionMultP).DefaultValue;
-      if (p.InfillPMicroSpeed == 0) p.InfillPMicroSpeed = ((ValueInfo<int>) limits.InfillPMicroSpeed).DefaultValue;
-      if (p.InfillPMicroFillAngle == 0) p.InfillPMicroFillAngle = ((ValueInfo<double>) limits.InfillPMicroFillAngle).DefaultValue;
+      if (p.InfillPMicroExtrusionMultP == 0) p.InfillPMicroExtrusionMultP = limits.InfillPMicroExtrusionMultP.DefaultValue;
+      if (p.InfillPMicroSpeed == 0) p.InfillPMicroSpeed = limits.InfillPMicroSpeed.DefaultValue;
+      if (p.InfillPMicroFillAngle == 0) p.InfillPMicroFillAngle = limits.InfillPMicroFillAngle.DefaultValue;
       // Must follow the base defaults above, otherwise a null Over would be filled with the 0 the
       // base held before repair.
       EnsurePlasticMicroInfillOversFromBase (p);
@@ -533,21 +533,21 @@ namespace Aura.Monolith.Domain.Entities {
     /// </summary>
     private static void ApplyPlasticSolidSkinDefaultsIfMissing(AuraModel.Profile p) {
       var limits = new ProfileLimits();
-      if (p.TopMostSkinExtrusionMultP == 0) p.TopMostSkinExtrusionMultP = ((ValueInfo<double>) limits.TopMostSkinExtrusionMultP).DefaultValue;
-      if (p.TopMostSkinEWCoeff == 0) p.TopMostSkinEWCoeff = ((ValueInfo<double>) limits.TopMostSkinEWCoeff).DefaultValue;
-      if (p.TopMostSkinSpeed == 0) p.TopMostSkinSpeed = ((ValueInfo<int>) limits.TopMostSkinSpeed).DefaultValue;
+      if (p.TopMostSkinExtrusionMultP == 0) p.TopMostSkinExtrusionMultP = limits.TopMostSkinExtrusionMultP.DefaultValue;
+      if (p.TopMostSkinEWCoeff == 0) p.TopMostSkinEWCoeff = limits.TopMostSkinEWCoeff.DefaultValue;
+      if (p.TopMostSkinSpeed == 0) p.TopMostSkinSpeed = limits.TopMostSkinSpeed.DefaultValue;
       if (p.TopMostSkinInfillAngle == 0) p.TopMostSkinInfillAngle = 45;
-      if (p.TopIntermediateSkinExtrusionMultP == 0) p.TopIntermediateSkinExtrusionMultP = ((ValueInfo<double>) limits.TopIntermediateSkinExtrusionMultP).DefaultValue;
-      if (p.TopIntermediateSkinEWCoeff == 0) p.TopIntermediateSkinEWCoeff = ((ValueInfo<double>) limits.TopIntermediateSkinEWCoeff).DefaultValue;
-      if (p.TopIntermediateSkinSpeed == 0) p.TopIntermediateSkinSpeed = ((ValueInfo<int>) limits.TopIntermediateSkinSpeed).DefaultValue;
+      if (p.TopIntermediateSkinExtrusionMultP == 0) p.TopIntermediateSkinExtrusionMultP = limits.TopIntermediateSkinExtrusionMultP.DefaultValue;
+      if (p.TopIntermediateSkinEWCoeff == 0) p.TopIntermediateSkinEWCoeff = limits.TopIntermediateSkinEWCoeff.DefaultValue;
+      if (p.TopIntermediateSkinSpeed == 0) p.TopIntermediateSkinSpeed = limits.TopIntermediateSkinSpeed.DefaultValue;
       if (p.TopIntermediateSkinInfillAngle == 0) p.TopIntermediateSkinInfillAngle = 45;
-      if (p.BottomSkinExtrusionMultP == 0) p.BottomSkinExtrusionMultP = ((ValueInfo<double>) limits.BottomSkinExtrusionMultP).DefaultValue;
-      if (p.BottomSkinEWCoeff == 0) p.BottomSkinEWCoeff = ((ValueInfo<double>) limits.BottomSkinEWCoeff).DefaultValue;
-      if (p.BottomSkinSpeed == 0) p.BottomSkinSpeed = ((ValueInfo<int>) limits.BottomSkinSpeed).DefaultValue;
+      if (p.BottomSkinExtrusionMultP == 0) p.BottomSkinExtrusionMultP = limits.BottomSkinExtrusionMultP.DefaultValue;
+      if (p.BottomSkinEWCoeff == 0) p.BottomSkinEWCoeff = limits.BottomSkinEWCoeff.DefaultValue;
+      if (p.BottomSkinSpeed == 0) p.BottomSkinSpeed = limits.BottomSkinSpeed.DefaultValue;
       if (p.BottomSkinInfillAngle == 0) p.BottomSkinInfillAngle = 45;
-      if (p.BottomMostSkinExtrusionMultP == 0) p.BottomMostSkinExtrusionMultP = ((ValueInfo<double>) limits.BottomMostSkinExtrusionMultP).DefaultValue;
-      if (p.BottomMostSkinEWCoeff == 0) p.BottomMostSkinEWCoeff = ((ValueInfo<double>) limits.BottomMostSkinEWCoeff).DefaultValue;
-      if (p.BottomMostSkinSpeed == 0) p.BottomMostSkinSpeed = ((ValueInfo<int>) limits.BottomMostSkinSpeed).DefaultValue;
+      if (p.BottomMostSkinExtrusionMultP == 0) p.BottomMostSkinExtrusionMultP = limits.BottomMostSkinExtrusionMultP.DefaultValue;
+      if (p.BottomMostSkinEWCoeff == 0) p.BottomMostSkinEWCoeff = limits.BottomMostSkinEWCoeff.DefaultValue;
+      if (p.BottomMostSkinSpeed == 0) p.BottomMostSkinSpeed = limits.BottomMostSkinSpeed.DefaultValue;
       // A bottom-intermediate multiplier of 0 marks a profile saved before that skin existed. The
       // whole bottom-skin group, including Over values and EWMM, is then copied across. This runs
       // after the bottom-skin defaults, so the copied values are already repaired. Move it above
@@ -570,12 +570,12 @@ namespace Aura.Monolith.Domain.Entities {
       }
       // Fallbacks for the case where the bottom skin itself still had zeros after the copy, for
       // example a zero EWCoeff that has no bottom-skin default above.
-      if (p.BottomIntermediateSkinExtrusionMultP == 0) p.BottomIntermediateSkinExtrusionMultP = ((ValueInfo<double>) limits.BottomIntermediateSkinExtrusionMultP).DefaultValue;
-      if (p.BottomIntermediateSkinEWCoeff == 0) p.BottomIntermediateSkinEWCoeff = ((ValueInfo<double>) limits.BottomIntermediateSkinEWCoeff).DefaultValue;
-      if (p.BottomIntermediateSkinSpeed == 0) p.BottomIntermediateSkinSpeed = ((ValueInfo<int>) limits.BottomIntermediateSkinSpeed).DefaultValue;
-      if (p.BridgeExtrusionMultP == 0) p.BridgeExtrusionMultP = ((ValueInfo<double>) limits.BridgeExtrusionMultP).DefaultValue;
-      if (p.BridgeEWCoeff == 0) p.BridgeEWCoeff = ((ValueInfo<double>) limits.BridgeEWCoeff).DefaultValue;
-      if (p.BridgeSpeed == 0) p.BridgeSpeed = ((ValueInfo<int>) limits.BridgeSpeed).DefaultValue;
+      if (p.BottomIntermediateSkinExtrusionMultP == 0) p.BottomIntermediateSkinExtrusionMultP = limits.BottomIntermediateSkinExtrusionMultP.DefaultValue;
+      if (p.BottomIntermediateSkinEWCoeff == 0) p.BottomIntermediateSkinEWCoeff = limits.BottomIntermediateSkinEWCoeff.DefaultValue;
+      if (p.BottomIntermediateSkinSpeed == 0) p.BottomIntermediateSkinSpeed = limits.BottomIntermediateSkinSpeed.DefaultValue;
+      if (p.BridgeExtrusionMultP == 0) p.BridgeExtrusionMultP = limits.BridgeExtrusionMultP.DefaultValue;
+      if (p.BridgeEWCoeff == 0) p.BridgeEWCoeff = limits.BridgeEWCoeff.DefaultValue;
+      if (p.BridgeSpeed == 0) p.BridgeSpeed = limits.BridgeSpeed.DefaultValue;
       // Fills solid-skin Over values from the base values only after every base default above has
       // been applied.
       p.EnsurePlasticSolidSkinOversFromBase();
