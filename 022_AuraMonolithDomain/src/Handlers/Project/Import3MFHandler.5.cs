@@ -138,14 +138,14 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 // Each SetIfMissing fills one key with its ProfileLimits default only when the key
                 // is absent. Keys that already have a value, including an explicit null, are left
                 // alone.
-                SetIfMissing("CurrentNormalSupportStyle", (int)limits.CurrentNormalSupportStyle.DefaultValue, ref changed, ref profile);
-                SetIfMissing("ClassicSupportMode", (int)limits.ClassicSupportMode.DefaultValue, ref changed, ref profile);
-                SetIfMissing("ClassicSupportBodyInfillType", (int)limits.ClassicSupportBodyInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("CurrentNormalSupportStyle", limits.CurrentNormalSupportStyle.DefaultValue, ref changed, ref profile);
+                SetIfMissing("ClassicSupportMode", limits.ClassicSupportMode.DefaultValue, ref changed, ref profile);
+                SetIfMissing("ClassicSupportBodyInfillType", limits.ClassicSupportBodyInfillType.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportBaseFillAngle", limits.ClassicSupportBaseFillAngle.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportXYDistance", limits.ClassicSupportXYDistance.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportExpansion", limits.ClassicSupportExpansion.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportBasePatternSpacing", limits.ClassicSupportBasePatternSpacing.DefaultValue, ref changed, ref profile);
-                SetIfMissing("ClassicInterfaceSupportInfillType", (int)limits.ClassicInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("ClassicInterfaceSupportInfillType", limits.ClassicInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportTopInterfaceSpacing", limits.ClassicSupportTopInterfaceSpacing.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportBottomInterfaceSpacing", limits.ClassicSupportBottomInterfaceSpacing.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportTopZDistance", limits.ClassicSupportTopZDistance.DefaultValue, ref changed, ref profile);
@@ -158,13 +158,13 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 SetIfMissing("ClassicSupportAutoBrim", limits.ClassicSupportAutoBrim.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportBrimWidth", limits.ClassicSupportBrimWidth.DefaultValue, ref changed, ref profile);
                 SetIfMissing("ClassicSupportWallCount", limits.ClassicSupportWallCount.DefaultValue, ref changed, ref profile);
-                SetIfMissing("TreeSupportMode", (int)limits.TreeSupportMode.DefaultValue, ref changed, ref profile);
+                SetIfMissing("TreeSupportMode", limits.TreeSupportMode.DefaultValue, ref changed, ref profile);
                 SetIfMissing("TreeSupportExpansion", limits.TreeSupportExpansion.DefaultValue, ref changed, ref profile);
-                SetIfMissing("TreeSupportBodyInfillType", (int)limits.TreeSupportBodyInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("TreeSupportBodyInfillType", limits.TreeSupportBodyInfillType.DefaultValue, ref changed, ref profile);
                 // This default is passed without the int cast that the other infill-type defaults
                 // use.
                 SetIfMissing("TreeInterfaceSupportInfillType", (int)limits.TreeInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
-                SetIfMissing("TreeSupportBodyFillDensity", (int)limits.TreeSupportBodyFillDensity.DefaultValue, ref changed, ref profile);
+                SetIfMissing("TreeSupportBodyFillDensity", limits.TreeSupportBodyFillDensity.DefaultValue, ref changed, ref profile);
                 SetIfMissing("TreeSupportBodyFillAngle", limits.TreeSupportBodyFillAngle.DefaultValue, ref changed, ref profile);
                 SetIfMissing("TreeSupportBodyFillAngleStep", limits.TreeSupportBodyFillAngleStep.DefaultValue, ref changed, ref profile);
                 SetIfMissing("TreeSupportInterfaceFillAngle", limits.TreeSupportInterfaceFillAngle.DefaultValue, ref changed, ref profile);
@@ -181,7 +181,7 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 SetIfMissing("TreeSupportBrimWidth", limits.TreeSupportBrimWidth.DefaultValue, ref changed, ref profile);
                 SetIfMissing("TreeSupportWallCount", limits.TreeSupportWallCount.DefaultValue, ref changed, ref profile);
 
-                SetIfMissing("HybridSupportMode", (int)limits.HybridSupportMode.DefaultValue, ref changed, ref profile);
+                SetIfMissing("HybridSupportMode", limits.HybridSupportMode.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridSupportOnBuildPlateOnly", limits.HybridSupportOnBuildPlateOnly.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridSupportThresholdAngleDegree", limits.HybridSupportThresholdAngleDegree.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridSupportCriticalRegionsOnly", limits.HybridSupportCriticalRegionsOnly.DefaultValue, ref changed, ref profile);
@@ -202,21 +202,21 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 SetIfMissing("HybridTreeSupportBranchDiameter", limits.HybridTreeSupportBranchDiameter.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportBranchAngle", limits.HybridTreeSupportBranchAngle.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportBranchDiameterAngle", limits.HybridTreeSupportBranchDiameterAngle.DefaultValue, ref changed, ref profile);
-                SetIfMissing("HybridTreeSupportBodyInfillType", (int)limits.HybridTreeSupportBodyInfillType.DefaultValue, ref changed, ref profile);
-                SetIfMissing("HybridTreeSupportBodyFillDensity", (int)limits.HybridTreeSupportBodyFillDensity.DefaultValue, ref changed, ref profile);
+                SetIfMissing("HybridTreeSupportBodyInfillType", limits.HybridTreeSupportBodyInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("HybridTreeSupportBodyFillDensity", limits.HybridTreeSupportBodyFillDensity.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportBodyFillAngle", limits.HybridTreeSupportBodyFillAngle.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportBodyFillAngleStep", limits.HybridTreeSupportBodyFillAngleStep.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportWallCount", limits.HybridTreeSupportWallCount.DefaultValue, ref changed, ref profile);
-                SetIfMissing("HybridClassicSupportBodyInfillType", (int)limits.HybridClassicSupportBodyInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("HybridClassicSupportBodyInfillType", limits.HybridClassicSupportBodyInfillType.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridClassicSupportBasePatternSpacing", limits.HybridClassicSupportBasePatternSpacing.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridClassicSupportBaseFillAngle", limits.HybridClassicSupportBaseFillAngle.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridClassicSupportWallCount", limits.HybridClassicSupportWallCount.DefaultValue, ref changed, ref profile);
-                SetIfMissing("HybridTreeInterfaceSupportInfillType", (int)limits.HybridTreeInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("HybridTreeInterfaceSupportInfillType", limits.HybridTreeInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportInterfaceFillAngle", limits.HybridTreeSupportInterfaceFillAngle.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportInterfaceFillAngleStep", limits.HybridTreeSupportInterfaceFillAngleStep.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportTopInterfaceSpacing", limits.HybridTreeSupportTopInterfaceSpacing.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportBottomInterfaceSpacing", limits.HybridTreeSupportBottomInterfaceSpacing.DefaultValue, ref changed, ref profile);
-                SetIfMissing("HybridClassicInterfaceSupportInfillType", (int)limits.HybridClassicInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("HybridClassicInterfaceSupportInfillType", limits.HybridClassicInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridClassicSupportTopInterfaceSpacing", limits.HybridClassicSupportTopInterfaceSpacing.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridClassicSupportBottomInterfaceSpacing", limits.HybridClassicSupportBottomInterfaceSpacing.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridTreeSupportAutoBrim", limits.HybridTreeSupportAutoBrim.DefaultValue, ref changed, ref profile);
@@ -224,11 +224,11 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 SetIfMissing("HybridClassicSupportAutoBrim", limits.HybridClassicSupportAutoBrim.DefaultValue, ref changed, ref profile);
                 SetIfMissing("HybridClassicSupportBrimWidth", limits.HybridClassicSupportBrimWidth.DefaultValue, ref changed, ref profile);
 
-                SetIfMissing("OrganicTreeSupportBodyInfillType", (int)limits.OrganicTreeSupportBodyInfillType.DefaultValue, ref changed, ref profile);
-                SetIfMissing("OrganicTreeSupportBodyFillDensity", (int)limits.OrganicTreeSupportBodyFillDensity.DefaultValue, ref changed, ref profile);
+                SetIfMissing("OrganicTreeSupportBodyInfillType", limits.OrganicTreeSupportBodyInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("OrganicTreeSupportBodyFillDensity", limits.OrganicTreeSupportBodyFillDensity.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportBodyFillAngle", limits.OrganicTreeSupportBodyFillAngle.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportBodyFillAngleStep", limits.OrganicTreeSupportBodyFillAngleStep.DefaultValue, ref changed, ref profile);
-                SetIfMissing("OrganicTreeSupportMode", (int)limits.OrganicTreeSupportMode.DefaultValue, ref changed, ref profile);
+                SetIfMissing("OrganicTreeSupportMode", limits.OrganicTreeSupportMode.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportExpansion", limits.OrganicTreeSupportExpansion.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportAutoBrim", limits.OrganicTreeSupportAutoBrim.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportBrimWidth", limits.OrganicTreeSupportBrimWidth.DefaultValue, ref changed, ref profile);
@@ -239,7 +239,7 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 SetIfMissing("OrganicTreeSupportXYDistance", limits.OrganicTreeSupportXYDistance.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportTopZDistance", limits.OrganicTreeSupportTopZDistance.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportBottomZDistance", limits.OrganicTreeSupportBottomZDistance.DefaultValue, ref changed, ref profile);
-                SetIfMissing("OrganicTreeInterfaceSupportInfillType", (int)limits.OrganicTreeInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
+                SetIfMissing("OrganicTreeInterfaceSupportInfillType", limits.OrganicTreeInterfaceSupportInfillType.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportTopInterfaceSpacing", limits.OrganicTreeSupportTopInterfaceSpacing.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportBottomInterfaceSpacing", limits.OrganicTreeSupportBottomInterfaceSpacing.DefaultValue, ref changed, ref profile);
                 SetIfMissing("OrganicTreeSupportTopInterfaceLayerCount", limits.OrganicTreeSupportTopInterfaceLayerCount.DefaultValue, ref changed, ref profile);
@@ -258,7 +258,7 @@ public partial class Import3MFHandler : IRequestHandler<Import3MFRequest, BaseRe
                 {
                     // The key is written in camelCase here, while SetIfMissing wrote
                     // "TreeSupportMode". Case-insensitive parsing makes them the same property.
-                    profile["treeSupportMode"] = (int)limits.TreeSupportMode.DefaultValue;
+                    profile["treeSupportMode"] = limits.TreeSupportMode.DefaultValue;
                     changed = true;
                 }
 

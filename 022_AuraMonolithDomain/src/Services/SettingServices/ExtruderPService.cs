@@ -236,7 +236,7 @@ public class ExtruderPService
         {
             // The override is copied into the base value and then cleared, so the notification
             // reports the new base with a null override.
-            extruderP.Name = (string)extruderP.NameOver;
+            extruderP.Name = extruderP.NameOver;
             extruderP.NameOver = null;
             await _extruderPRepository.UpdateAsync(extruderP);
             _hubService.OnUpdateExtruderPNameAsync(id, extruderP.Name, extruderP.NameOver);
