@@ -210,7 +210,7 @@ namespace Clipper2ZLib
         {
             for (var i = 0; i < from.Count; i++)
             {
-                var child = (Lib.PolyPathD)from[i];
+                var child = from[i];
                 CopyTree(child, to.AddChild(z.FromLib(child.Polygon ?? new Lib.PathD())), z);
             }
         }
