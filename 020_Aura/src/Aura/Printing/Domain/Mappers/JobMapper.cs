@@ -44,7 +44,7 @@ public class JobMapper : IJobMapper
             errorCount = data.Job.ErrorCount;
         }
 
-        var job1 = new ResponseJob(job.Id, job.PrinterId,
+        return new ResponseJob(job.Id, job.PrinterId,
             jobState,
             job.CompanyId,
             job.CreationDateTime,
@@ -59,7 +59,5 @@ public class JobMapper : IJobMapper
             Progress = progress,
             ActualStartTime = job.ActualStartTime,
         };
-
-        return job1;
     }
 }

@@ -175,8 +175,7 @@ public class CompanyStatServiceM : ICompanyStatServiceM {
 
 		// All recalculated stats are saved in one batch and clients are notified only after it
 		// succeeds.
-		var res2 = await UpdateAsync(res.Payload);
-		return res2;
+		return await UpdateAsync(res.Payload);
 	}
 
 	public virtual async Task<RequestResult<CompanyStat>> UpdateUsersCountAsync(Guid companyId, int delta)

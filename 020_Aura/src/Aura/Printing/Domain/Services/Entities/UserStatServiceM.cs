@@ -117,8 +117,7 @@ public class UserStatServiceM: IUserStatServiceM
         // the user stat is saved.
         data.Payload.SourceCount += delta;
         await _companyStatService.UpdateSourcesCountAsync(data.Payload.CompanyId, delta);
-        var res = await UpdateAsync(data.Payload);
-        return res;
+        return await UpdateAsync(data.Payload);
     }
 
     public virtual async Task<RequestResult<UserStat>> UpdateAddJobDataAsync(Guid userId, int? jobDurationS, double? plasticConsumedGr, double? compositeConsumedM)
@@ -147,8 +146,7 @@ public class UserStatServiceM: IUserStatServiceM
 
         // The company stat receives the same nullable values, so it skips the same missing parts.
         await _companyStatService.UpdateAddJobDataAsync(userStat.Payload.CompanyId, jobDurationS, plasticConsumedGr, compositeConsumedM);
-        var res = await UpdateAsync(userStat.Payload);
-        return res;
+        return await UpdateAsync(userStat.Payload);
     }
 
     public virtual async Task<RequestResult<UserStat>> UpdateAddFromAnotherAsync(UserStat from, UserStat to)
@@ -160,8 +158,7 @@ public class UserStatServiceM: IUserStatServiceM
         {
             throw new Exception("Нужно удалить статистику по компании из старой компании и добавить к новой");
         }
-        var res = await UpdateAsync(to);
-        return res;
+        return await UpdateAsync(to);
     }
 
     public virtual async Task<RequestResult<UserStat>> UpdateAsync(UserStat userStat)
