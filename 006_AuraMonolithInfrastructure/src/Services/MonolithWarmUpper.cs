@@ -90,7 +90,7 @@ public class MonolithWarmUpper : IHostedService
 	{
 		// The check passes only when both companies and users have loaded. The printer stage is
 		// started from inside the identity stages, not here.
-		_identityWorker = new StabilityWorker(30000, IdentityWorkerToDo, IdentityWorkerCheck);
+		_identityWorker = new StabilityWorker(HEART_BEAT, IdentityWorkerToDo, IdentityWorkerCheck);
 		_identityWorker.Start();
 	}
 
@@ -217,7 +217,7 @@ public class MonolithWarmUpper : IHostedService
 	{
 		// The printers get their own worker so they can be retried separately once identity data
 		// is in place.
-		_busWorker = new StabilityWorker(30000, BusWorkerToDo, BusWorkerCheck);
+		_busWorker = new StabilityWorker(HEART_BEAT, BusWorkerToDo, BusWorkerCheck);
 		_busWorker.Start();
 	}
 
