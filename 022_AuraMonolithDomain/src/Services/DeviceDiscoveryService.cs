@@ -9,7 +9,7 @@ namespace Aura.Monolith.Domain.Services;
 
 public class DeviceDiscoveryService : IDeviceDiscoveryService
 {
-    private readonly IPEndPoint SsdpEndpoint = new IPEndPoint(IPAddress.Parse("239.255.255.250"), 1900);
+    private readonly IPEndPoint SsdpEndpoint = new IPEndPoint(IPAddress.Parse("239.255.255.250"), SsdpPort);
     // Set from NetworkDiscovery:SsdpEndpoint (e.g. 127.0.0.1:1900): the search then goes to that
     // address alone, from the loopback interface, with no multicast and no broadcast.
     private readonly IPEndPoint? _configuredEndpoint;
