@@ -87,10 +87,9 @@ public class Slot : Aura.Models.Entities.Slot, IScopedEntity
     /// </summary>
     public static Slot FromAuraModel(ScopedId targetId, Aura.Models.Entities.Slot slot, int printerKey, Guid? printerId = null)
     {
-        var (targetId0, targetId1, targetId2, targetId3) = targetId;
-        var res = new Slot(targetId0, targetId1, targetId2, targetId3, printerId ?? slot.PrinterId, printerKey,
+        var (id, companyId, userId, projectId) = targetId;
+        return new Slot(id, companyId, userId, projectId, printerId ?? slot.PrinterId, printerKey,
             slot.Index, slot.IndexOver, slot.Type, slot.TypeOver);
-        return res;
     }
 
     /// <summary>
@@ -98,8 +97,7 @@ public class Slot : Aura.Models.Entities.Slot, IScopedEntity
     /// </summary>
     public static Aura.Models.Entities.Slot ToAuraModel(Guid id, Slot slot)
     {
-        var res = new Aura.Models.Entities.Slot(id, slot.PrinterId, slot.Index, slot.IndexOver, slot.Type, slot.TypeOver);
-        return res;
+        return new Aura.Models.Entities.Slot(id, slot.PrinterId, slot.Index, slot.IndexOver, slot.Type, slot.TypeOver);
     }
 
 }
