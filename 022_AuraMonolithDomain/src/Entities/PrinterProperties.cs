@@ -371,24 +371,20 @@ namespace Aura.Monolith.Domain.Entities
                     {
                         foreach (var sem in slot.SlotExtruderMaterials)
                         {
-                            var semc = sem;
-                            semc.ExtruderCId = printer.ExtruderCs.FirstOrDefault(a => a.PrinterId == sem.PrinterId)?.Id;
-                            var semp = sem;
-                            semp.ExtruderPId = printer.ExtruderPs.FirstOrDefault(a => a.PrinterId == sem.PrinterId)?.Id;
+                            sem.ExtruderCId = printer.ExtruderCs.FirstOrDefault(a => a.PrinterId == sem.PrinterId)?.Id;
+                            sem.ExtruderPId = printer.ExtruderPs.FirstOrDefault(a => a.PrinterId == sem.PrinterId)?.Id;
                             // A material with no composite must not point at a C extruder. This
                             // check runs after the lookup, so it overrides whatever the lookup
                             // found.
                             if (sem.CompositeId == null)
                             {
-                                var semc2 = sem;
-                                semc2.ExtruderCId = null;
+                                sem.ExtruderCId = null;
                             }
                             // In the same way, a material with no plastic must not point at a P
                             // extruder.
                             if (sem.PlasticId == null)
                             {
-                                var semp2 = sem;
-                                semp2.ExtruderPId = null;
+                                sem.ExtruderPId = null;
                             }
                         }
                     }
