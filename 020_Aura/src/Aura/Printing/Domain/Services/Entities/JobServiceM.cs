@@ -226,15 +226,15 @@ public class JobServiceM : IJobServiceM
         if (!jobsUpdated.IsOk() || jobsUpdated.Payload == null)
             return new RequestResult<Job>(DbRequestStatus.OK);
 
-        foreach (var job1 in jobsToChangeOrder)
+        foreach (var movedJob in jobsToChangeOrder)
         {
             // A job that has just reached the head of the queue (order 0) must be invoked again,
             // so its printer's flag is cleared.
-            if (job1.Order == 0)
+            if (movedJob.Order == 0)
             {
-                _printerInMemoryService.UpdateJobInvoked(job1.PrinterId, false);
+                _printerInMemoryService.UpdateJobInvoked(movedJob.PrinterId, false);
             }
-            _hubService.OnUpdateJob(job1);
+            _hubService.OnUpdateJob(movedJob);
         }
         return new RequestResult<Job>(DbRequestStatus.OK, targetJob);
     }

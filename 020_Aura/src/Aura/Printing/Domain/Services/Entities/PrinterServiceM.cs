@@ -323,7 +323,7 @@ namespace Aura.Printing.Domain.Services.Entities
         public virtual async Task<(List<Printer>, List<Guid>)> GetNewOldAsync(Guid[] exists)
         {
             var excepts = await ReadExceptsAsync(exists);
-            var r2 = await ReadExcessAsync(exists);
+            var excess = await ReadExcessAsync(exists);
 
             var newPrinters = new List<Printer>();
             var oldPrinters = new List<Guid>();
@@ -333,9 +333,9 @@ namespace Aura.Printing.Domain.Services.Entities
                 newPrinters = excepts.Payload.ToList();
             }
 
-            if (r2.IsOk() && r2.Payload != null && r2.Payload.Any())
+            if (excess.IsOk() && excess.Payload != null && excess.Payload.Any())
             {
-                oldPrinters = r2.Payload.ToList();
+                oldPrinters = excess.Payload.ToList();
             }
 
             return (newPrinters, oldPrinters);
