@@ -18,7 +18,7 @@ public class MonolithHub : BaseHub<IMonolithHubClient>
         _hubService = hubService;
     }
 
-    [Authorize]
+    [Authorize(Roles = "AuraAdmin")]
     public async Task AddToAuraAdminUserGroup()
     {
         await _hubService.AddToAuraAdminGroup(Context);

@@ -86,7 +86,7 @@ namespace Aura.Identity.Infrastructure.Hub
             await _hubService.DeleteFromUserGroup(Context, userId);
         }
 
-        [Authorize]
+        [Authorize(Roles = "AuraAdmin")]
         public async Task AddToAuraAdminUserGroup()
         {
             await _hubService.AddToAuraAdminGroup(Context);
