@@ -30,6 +30,7 @@ public class StatController : ControllerBase
     }
 
     [HttpPost("read-user-stat-by-user-ids")]
+    [Domain.Filters.SameCompanyUsers(nameof(RequestReadUserStatByUserIds.Ids))]
     public async Task<IActionResult> ReadUserStatByIds(RequestReadUserStatByUserIds request)
     {
         BaseResponse<Aura.Monolith.API.Contract.Responses.ResponseUserStats> response = await _mediator.Send(request);
