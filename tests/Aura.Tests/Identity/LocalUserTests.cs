@@ -3,6 +3,7 @@ using System.Text.Json;
 using Aura.API.Contract.Internal.Identity;
 using Aura.Identity.Domain.Entities;
 using Aura.Identity.Infrastructure.Data;
+using Aura.Identity.Infrastructure.Services;
 using MassTransit;
 using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.SignalR.Client;
@@ -74,6 +75,15 @@ public class LocalUserTests(IdentityStoreFixture host)
         // The third-party route signs in the same way.
         var third = await Post("google-third-login", new { email = "gil@example.com", password = "Pass-1word" });
         Assert.True(third.GetProperty("success").GetBoolean());
+    }
+
+    [Fact]
+    public void The_sign_up_mail_names_the_login_and_not_the_password()
+    {
+        var emailer = (IdentityEmailer)host.Services.GetRequiredService<IIdentityEmailer>();
+        var html = emailer.ReadTemplate(new UserSignUpData("kim@example.com", "Pass-1word", "Kim Lee", "Kim's"));
+        Assert.Contains("kim@example.com", html);
+        Assert.DoesNotContain("Pass-1word", html);
     }
 
     [Fact]

@@ -77,7 +77,6 @@ public class IdentityEmailer : IIdentityEmailer
             .Replace("{0}", WebUtility.HtmlEncode(data.Fullname))
             .Replace("{1}", WebUtility.HtmlEncode(data.CompanyName))
             .Replace("{2}", WebUtility.HtmlEncode(data.Email))
-            .Replace("{3}", WebUtility.HtmlEncode(data.Password))
             .Replace("{Aura_Connect_Address}", _settings.AuraConnectAddress)
             ;
     }
