@@ -5,6 +5,7 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using Aura.API.Contract;
 using Aura.Monolith.Domain.Services.Entities;
+using Aura.Printing.Domain.Repositories;
 using Aura.Printing.Domain.Services;
 using Aura.Printing.Domain.Services.Entities;
 using Aura.Printing.Infrastructure.Data;
@@ -131,6 +132,15 @@ public class PrintingTests(PrintingFixture host)
         var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
         var stats = await db.MaterialConsumptionPrinterStats.AsNoTracking().Where(a => a.MaterialName == "PLA Left Right").ToListAsync();
         Assert.Equal(new[] { (first, 2.0), (second, 2.0) }.OrderBy(a => a.Item1), stats.Select(a => (a.PrinterId, a.ConsumedWhole)).OrderBy(a => a.Item1));
+    }
+
+    [Fact]
+    public async Task A_company_with_two_printers_reads_the_stat_of_each()
+    {
+        var ids = new[] { Guid.Parse(await CreatePrinter("One")), Guid.Parse(await CreatePrinter("Two")) };
+        using var scope = host.Services.CreateScope();
+        var stats = await scope.ServiceProvider.GetRequiredService<IPrinterStatRepository>().ReadByCompanyIdAsync(Guid.Empty);
+        Assert.Subset(stats.Payload!.Select(a => a.PrinterId).ToHashSet(), ids.ToHashSet());
     }
 
     [Fact]

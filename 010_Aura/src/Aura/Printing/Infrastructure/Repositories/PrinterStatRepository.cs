@@ -101,16 +101,14 @@ public class PrinterStatRepository : IPrinterStatRepository
         return new RequestResult<IEnumerable<PrinterStat>>(DbRequestStatus.Ok, objs);
     }
 
-    public async Task<RequestResult<PrinterStat>> ReadByCompanyIdAsync(Guid companyId)
+    public async Task<RequestResult<IEnumerable<PrinterStat>>> ReadByCompanyIdAsync(Guid companyId)
     {
         if (_cancellationToken.IsCancellationRequested)
-            return new RequestResult<PrinterStat>(DbRequestStatus.Cancelled);
+            return new RequestResult<IEnumerable<PrinterStat>>(DbRequestStatus.Cancelled);
 
-        // SingleOrDefaultAsync throws if more than one stat has this company id, so this read
-        // holds only while a company owns at most one stat record; ReadByCompanyIdsAsync returns
-        // groups for that reason.
-        var obj = await _monolithDbContext.PrinterStats.SingleOrDefaultAsync(a => a.CompanyId == companyId, _cancellationToken);
-        return new RequestResult<PrinterStat>(DbRequestStatus.Ok, obj);
+        // One stat per printer, so a company's read holds a stat for each of its printers.
+        var objs = await _monolithDbContext.PrinterStats.Where(a => a.CompanyId == companyId).ToListAsync(_cancellationToken);
+        return new RequestResult<IEnumerable<PrinterStat>>(DbRequestStatus.Ok, objs);
     }
 
     public async Task<RequestResult<IEnumerable<(IEnumerable<PrinterStat>, Guid)>>> ReadByCompanyIdsAsync(IEnumerable<Guid> companyIds)

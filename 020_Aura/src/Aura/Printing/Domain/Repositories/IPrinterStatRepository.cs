@@ -21,7 +21,7 @@ public interface IPrinterStatRepository
 
     Task<RequestResult<IEnumerable<PrinterStat>>> ReadByPrinterIdsAsync(IEnumerable<Guid> printerIds);
     Task<RequestResult<IEnumerable<PrinterStat>>> ReadByIdsAsync(IEnumerable<Guid> ids);
-    Task<RequestResult<PrinterStat>> ReadByCompanyIdAsync(Guid companyId);
+    Task<RequestResult<IEnumerable<PrinterStat>>> ReadByCompanyIdAsync(Guid companyId);
 
     /// <summary>
     /// Each tuple pairs a company id with the statistics grouped under it.
