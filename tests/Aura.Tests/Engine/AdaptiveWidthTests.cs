@@ -31,4 +31,14 @@ public class AdaptiveWidthTests
 
         Assert.Empty(AdaptiveWidthSegmentHelper.Generate(strip, Options));
     }
+
+    [Fact]
+    public void A_slice_through_a_notch_tip_fills_both_sides_of_the_notch()
+    {
+        var notched = new List<List<ScaledPoint>> { new() { new(0, 0, 0), new(10000, 0, 0), new(10000, 700, 0), new(5500, 800, 0), new(10000, 900, 0), new(10000, 1600, 0), new(0, 1600, 0), new(0, 800, 0) } };
+
+        var segments = AdaptiveWidthSegmentHelper.Generate(notched, Options);
+
+        Assert.Contains(segments, s => s.Start.X == 5500 && s.Start.Y == 1200);
+    }
 }

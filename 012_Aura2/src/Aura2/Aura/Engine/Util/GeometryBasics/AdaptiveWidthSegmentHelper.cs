@@ -311,10 +311,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics {
             }
 
             yValues.Sort();
-            // Crossings within 0.5 of each other count as one, so a slice passing exactly through
-            // a vertex shared by two edges yields one value rather than two, which keeps the
-            // in/out pairing below aligned.
-            yValues = Deduplicate(yValues, 0.5);
+            // Equal crossings are kept: the half-open test above already counts a vertex the slice
+            // passes through once, and a vertex whose two edges lie on the same side of the slice
+            // gives two crossings, which keeps the in/out pairing below aligned.
 
             List<CrossingInterval> ranges = new List<CrossingInterval>();
             // Sorted crossings are paired as entry/exit, first with second, third with fourth, so
