@@ -95,6 +95,8 @@ public class BoostVoronoi : IDisposable
         }
 
         _output_edges.Clear();
+        _output_cells.Clear();
+        _output_vertices.Clear();
         _native_voronoi.Construct();
         _vertex_count = _native_voronoi.VertexCount;
         _edge_count = _native_voronoi.EdgeCount;
@@ -106,8 +108,6 @@ public class BoostVoronoi : IDisposable
         _output_cells.Capacity = (int)_cell_count;
         _output_edges.Capacity = (int)_edge_count;
         _output_vertices.Capacity = (int)_vertex_count;
-        _output_cells.Clear();
-        _output_vertices.Clear();
         for (long i = 0; i < _edge_count; i++)
         {
             var edge = GetEdge(i);
