@@ -50,4 +50,16 @@ public class PolygonRulesTests
 
         Assert.Equal((printerId, 2, SlotType.Plastic), (slot.PrinterId, slot.Index, slot.Type));
     }
+
+    [Fact]
+    public void Merging_overlapping_lines_keeps_the_midline_of_two_facing_lines()
+    {
+        var strip = new List<ScaledPoint> { P(0, 0), P(4000, 0), P(4000, 300), P(0, 300) };
+
+        var islands = strip.MergeOverlappingLines(400, 200, 10);
+
+        var midline = Assert.Single(islands, island => island.All(s => s.Start.Y == 150 && s.End.Y == 150));
+        Assert.Equal(4000, midline.Sum(s => s.Length));
+        Assert.All(midline, s => Assert.Equal(32, s.ExtrusionWidthCorrection));
+    }
 }

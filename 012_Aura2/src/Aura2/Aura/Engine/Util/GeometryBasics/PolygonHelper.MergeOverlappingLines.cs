@@ -236,10 +236,9 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics
                 }
             }
 
-            // Every segment recorded in the dictionary is removed, including the merged
-            // replacement itself, because it was added under OverlapFlag.First. The lookup relies
-            // on Segment's equality and hash.
-            clearedPolygon.RemoveAll(s => SegmentClasses.ContainsKey(s));
+            // Only the partners recorded under OverlapFlag.Second are removed. The merged
+            // replacements, recorded under OverlapFlag.First, stay with their width correction.
+            clearedPolygon.RemoveAll(s => SegmentClasses.TryGetValue(s, out OverlapFlag flag) && flag == OverlapFlag.Second);
 
             List<List<Segment>> ret = new List<List<Segment>>();
             List<Segment> island = new List<Segment>();
