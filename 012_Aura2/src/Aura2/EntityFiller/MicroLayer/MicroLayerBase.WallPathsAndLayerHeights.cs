@@ -72,9 +72,9 @@ public abstract partial class MicroLayerBase
             GapRegionStore.Store(this, gapRegions);
         }
 
-        // Without gap regions the plan is left unchanged and only the closed families are
-        // returned.
-        if(!gapRegions.TrueAny())
+        // Without a plan or without gap regions there is nothing to update, and only the closed
+        // families are returned.
+        if(plan == null || !gapRegions.TrueAny())
         {
             return SingletonHolder5622.CloneFamilies(closedFamilies);
         }
