@@ -178,10 +178,10 @@ namespace Aura2.LayersStruct.PrintLayer.ModelPrintLayer.PrintIsland.Inset
 
       var versionIdx = SingletonHolder2268.ComputeFeed(SingletonHolder2975.GetSettings(_sessionSet));
       
-      _insetXFPrepared.ForEach((a) => GeneratorAreaOccupied1(a));
-      _insetXFPrepared.ForEach((a) => GeneratorAreaOccupied(a));
       // The optimizer receives a copy of the polygon list and may advance lastPointRef.
       _insetXFPrepared = _polygonOptimizerWrapper.PrepareScalePolygonFibers(Polygons.ToList(), ref lastPointRef); 
+      _insetXFPrepared.ForEach((a) => GeneratorAreaOccupied1(a));
+      _insetXFPrepared.ForEach((a) => GeneratorAreaOccupied(a));
       return BlocksFactory.BuildResult(collectionBuilder, _insetXFPrepared.Select(l => l.POutlines).ToList(), versionIdx);
     }
 
