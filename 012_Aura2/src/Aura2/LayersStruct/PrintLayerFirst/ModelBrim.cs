@@ -64,17 +64,17 @@ namespace Aura2.LayersStruct.PrintLayerFirst
             {
                 var list = sortedBrimLoops[i];
 
-                // The loop is reversed according to absoluteZUM and then stored back, before
-                // trimming replaces list through the ref.
+                // The loop is reversed according to absoluteZUM, then trimmed, and stored back
+                // after trimming, which may replace list through the ref.
                 LoopReverser.ReverseLoop(list, absoluteZUM);
-                sortedBrimLoops[i] = list;
                 SingletonHolder1315.TrimPolygon(SingletonHolder5349.GetBuilder(collectionBuilder), ref list,
                     DistanceProvider.GetDistance(SingletonHolder2975.GetSettings(sessionSet)),
                     SingletonHolder0478.GetOffset(SingletonHolder2975.GetSettings(sessionSet)));
+                sortedBrimLoops[i] = list;
             }
 
-            // The time is estimated on the reversed loops using the same diameter setting that
-            // GenerateBlocksToCollection uses for speed.
+            // The time is estimated on the reversed, trimmed loops using the same diameter setting
+            // that GenerateBlocksToCollection uses for speed.
             return collectionBuilder.GetTime(sortedBrimLoops,
                 Holder3073.GetDiameter(SingletonHolder2975.GetSettings(sessionSet)));
         }
