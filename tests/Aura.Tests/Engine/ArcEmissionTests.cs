@@ -25,4 +25,16 @@ public class ArcEmissionTests
         Assert.Equal([(points[0], 30.0, 1.5 * segments[0].Length), (points[3], 12.5, segments[3].Length)],
             emitted.Select(e => (e.StartPoint, e.Speed, e.CorrectedLengthMM)));
     }
+
+    [Fact]
+    public void An_arc_quarter_turn_counterclockwise_from_its_start_is_long_clockwise_and_short_counterclockwise()
+    {
+        ModelPathPointD start = new(10, 0, 0), end = new(0, 10, 0), centre = new(0, 0, 0);
+
+        var cw = new ModelArcMoveD(start, end, centre, ArcMoveType.G2_Clockwise, 30, 1.0, 0);
+        var ccw = new ModelArcMoveD(start, end, centre, ArcMoveType.G3_CounterClockwise, 30, 1.0, 0);
+
+        Assert.Equal(15 * Math.PI, cw.GetBlockLength(), 9);
+        Assert.Equal(5 * Math.PI, ccw.GetBlockLength(), 9);
+    }
 }

@@ -236,12 +236,12 @@ namespace Aura2.PostProcessors.Blocks
                 // to v2 in (-π, π], positive counterclockwise.
                 var angle = Math.Atan2(v1x * v2y - v1y * v2x, v1x * v2x + v1y * v2y);
                 // The signed angle is mapped into (0, 2π) for the chosen direction. Example: angle
-                // +π/2 gives π/2 for Cw and 3π/2 otherwise; angle -π/2 gives 3π/2 for Cw and π/2
+                // +π/2 gives 3π/2 for Cw and π/2 otherwise; angle -π/2 gives π/2 for Cw and 3π/2
                 // otherwise.
                 if (MoveType == ArcMoveType.G2_Clockwise)
-                    deltaAngle = angle < 0 ? 2 * Math.PI + angle : angle;
-                else
                     deltaAngle = angle < 0 ? -angle : 2 * Math.PI - angle;
+                else
+                    deltaAngle = angle < 0 ? 2 * Math.PI + angle : angle;
             }
 
             // Example: radius 10, deltaAngle π/2 and a Z rise of 3 give an arc of about 15.708 and
