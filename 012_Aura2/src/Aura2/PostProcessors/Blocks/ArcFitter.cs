@@ -59,12 +59,12 @@ public static partial class ArcFitter
                 }
                 else
                 {
-                    // A window that never fitted gives up only its first step as a line, and it
+                    // A window that never fitted gives up all but its last step as a line, and it
                     // merges into a line run just before it.
                     if (result.Count == 0 || result[^1].PathType != EMovePathType.Linear_move)
-                        result.Add(new PathFittingData(start, start + 1, EMovePathType.Linear_move, new ArcSegment()));
+                        result.Add(new PathFittingData(start, end - 1, EMovePathType.Linear_move, new ArcSegment()));
                     else if (result[^1].PathType == EMovePathType.Linear_move)
-                        result[^1].EndPointIndex = start + 1;
+                        result[^1].EndPointIndex = end - 1;
                 }
                 // The next window restarts from the last two points so runs stay joined.
                 start = end - 1;
