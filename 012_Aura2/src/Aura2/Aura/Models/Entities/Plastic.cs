@@ -188,7 +188,7 @@ namespace Aura2.Aura.Models.Entities
             int temperatureOnFLs, int? temperatureOnFLsOver, int temperatureWait, int? temperatureWaitOver, bool enablePreheat, bool? enablePreheatOver, int temperaturePreheat, int? temperaturePreheatOver, 
             int bedTemperature, int? bedTemperatureOver, int chamberTemperature, int? chamberTemperatureOver, int bedTemperatureOnFLs, int? bedTemperatureOnFLsOver, double firstLayersHeight, double? firstLayersHeightOver,
             int retractionSpeed, int? retractionSpeedOver, double retractionLengthOnTravel, double? retractionLengthOnTravelOver, double retractionLengthOnToolChange, double? retractionLengthOnToolChangeOver, double retractMinimumTravelNoCrossing,
-            double? retractMinimumTravelNoCrossingOver, double retractMinimumTravelOnCrossing, double? retractMinimumTravelOnCrossingOver, double coastAtEndLength, double? coastAtEndLengthOver, double wipeNozzleLength, double? wipeNozzleLengthOver,
+            double? retractMinimumTravelNoCrossingOver, double retractMinimumTravelOnCrossing, double? retractMinimumTravelOnCrossingOver, double coastAtEndLength, double? coastAtEndLengthOver, double? retractBeforeWipePercent, double? retractBeforeWipePercentOver, double wipeNozzleLength, double? wipeNozzleLengthOver,
             int extrusionSpeedP, int? extrusionSpeedPOver, double extraLengthP, double? extraLengthPOver, double extraLengthPOnToolChange, double? extraLengthPOnToolChangeOver, double zhopP, double? zhopPOver, bool enablePrintCooling, bool? enablePrintCoolingOver,
             double firstLayersFanHeight, double? firstLayersFanHeightOver, int firstLayersFanSpeed, int? firstLayersFanSpeedOver, int regularFanSpeed, int? regularFanSpeedOver, int maximumFanSpeed, int? maximumFanSpeedOver,
             bool enableSlowDownAtShortPrintTimeLayer, bool? enableSlowDownAtShortPrintTimeLayerOver, int layerTimeForMaxCooling, int? layerTimeForMaxCoolingOver, double minPrintSpeedForSlowDownAtShortPrintTimeLayer, double? minPrintSpeedForSlowDownAtShortPrintTimeLayerOver,
@@ -263,6 +263,9 @@ namespace Aura2.Aura.Models.Entities
 
             CoastAtEndLength = coastAtEndLength;
             CoastAtEndLengthOver = coastAtEndLengthOver;
+
+            RetractBeforeWipePercent = retractBeforeWipePercent;
+            RetractBeforeWipePercentOver = retractBeforeWipePercentOver;
 
             WipeNozzleLength = wipeNozzleLength;
             WipeNozzleLengthOver = wipeNozzleLengthOver;
