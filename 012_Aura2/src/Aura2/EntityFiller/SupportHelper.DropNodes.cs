@@ -24,8 +24,8 @@ namespace Aura2.EntityFiller
                var config = new TreeSupportConfig
                 {
                     
-                    AngleMin = sessionSet.SuppInitialLayerDiameter,
-                    AngleMax = sessionSet.SuppInitialLayerDiameter,
+                    AngleMin = sessionSet.SuppAngleMin,
+                    AngleMax = sessionSet.SuppAngleMax,
                     SupportStyle = sessionSet.SuppType,
                     AngleMinEnabled = sessionSet.SuppAutomaticAngle,
                     UseVertMaxDist = sessionSet.SupportVertMaxDist,
