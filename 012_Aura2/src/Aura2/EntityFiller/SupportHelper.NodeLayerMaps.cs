@@ -28,16 +28,16 @@ namespace Aura2.EntityFiller
                 // node; otherwise a child would keep pointing at a node that no longer sits in the
                 // tree.
                 node.Child.Parent = parent;
+            }
 
-                // 同时更新所有以当前节点为父节点的子节点
-                foreach(var child in node.Children)
+            // 同时更新所有以当前节点为父节点的子节点
+            foreach(var child in node.Children)
+            {
+                // Only children that still point at this node are re-parented; a child already
+                // attached elsewhere keeps its parent.
+                if(child != null && child.Parent == node)
                 {
-                    // Only children that still point at this node are re-parented; a child already
-                    // attached elsewhere keeps its parent.
-                    if(child != null && child.Parent == node)
-                    {
-                        child.Parent = parent;
-                    }
+                    child.Parent = parent;
                 }
             }
 
@@ -56,8 +56,8 @@ namespace Aura2.EntityFiller
                     parent.Children.RemoveAt(index);
                 }
 
-                // If the node had no Child but did have Children, those children keep Parent
-                // pointing at the removed node even though the parent's list now holds them.
+                // The node's Children were re-parented above, so the list they join matches
+                // their Parent link.
                 if(node.Children.Count > 0)
                 {
                     parent.Children.AddRange(node.Children);
