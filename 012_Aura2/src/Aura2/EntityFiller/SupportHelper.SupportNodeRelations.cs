@@ -110,16 +110,9 @@ namespace Aura2.EntityFiller
                     this.Radius = parent.Radius + coefficient * (diameterAngleScaleCoefficient ?? DiameterAngleScaleCoefficient);
                 }
 
-                // From here on, the parent and every node already in its Children list point down
-                // to this node through ChildNodeToolZ.
+                // From here on, the parent points down to this node through ChildNodeToolZ; the
+                // nodes in the parent's Children list keep pointing down to the parent.
                 parent.ChildNodeToolZ = this;
-
-                // Inherit parent's children relationship
-                foreach (var child in parent.Children)
-                {
-                    child.ChildNodeToolZ = this;
-                    Children.Add(child);
-                }
 
                 // Bottom and tip distances are copied as they are, not offset by height like
                 // DistanceToTopMM.
