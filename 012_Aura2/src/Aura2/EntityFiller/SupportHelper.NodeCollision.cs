@@ -69,10 +69,9 @@ namespace Aura2.EntityFiller
 					{
 						continue;
 					}
-					// The linked node goes to the front of the child list and its own children are
-					// appended after it, before it is marked through NodeFlagSetter.
+					// The linked node goes to the front of the child list, bringing its own children
+					// under it, before it is marked through NodeFlagSetter.
 					ChildrenAccessor2.Invoke(node).Insert(0, other);
-					ChildrenAccessor2.Invoke(node).AddRange(ChildrenAccessor2.Invoke(other));
 					NodeFlagSetter.Invoke(other, false);
 					linked++;
 				}
