@@ -185,12 +185,12 @@ namespace Aura2.EntityFiller {
             for (int i = 0; i < convertedLayers.Count; i++) {
                 SupportLayerData supportLayer = convertedLayers[i];
 
-                // The records are sorted by AffectedLayer and previousAffectedLayer starts at 0. A
-                // zero or negative difference therefore means a duplicate layer, or a first layer
-                // at index 0, and either one throws. For example, layers 3, 5, 9 give relative
-                // values 3, 2, 4.
+                // The records are sorted by AffectedLayer and previousAffectedLayer starts at 0. After
+                // the first record a zero or negative difference therefore means a duplicate layer,
+                // which throws; a first layer at index 0 gets 0. For example, layers 3, 5, 9 give
+                // relative values 3, 2, 4.
                 int relativeAffectedLayer = checked(supportLayer.AffectedLayer - previousAffectedLayer);
-                if (relativeAffectedLayer <= 0)
+                if (i > 0 && relativeAffectedLayer <= 0)
                     throw new InvalidOperationException($"Found gap in support layer to layer association: {supportLayer.AffectedLayer} to {previousAffectedLayer}");
 
                 int affectedLayer = supportLayer.AffectedLayer;
