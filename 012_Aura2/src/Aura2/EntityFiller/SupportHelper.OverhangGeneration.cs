@@ -256,17 +256,10 @@ namespace Aura2.EntityFiller
                     ClipperUtility.PointsDToExPolygons(new List<List<List<ScaledPoint>>> { regionPaths }),
                     previousContour,
                     TreeClipOperation.Difference);
-                double regionArea = CalculateOverhangArea(region);
 
                 // Regions lying wholly on the grown previous layer clip to nothing and are
-                // skipped.
+                // skipped; whatever geometry clipping leaves is kept.
                 if (clipped.Count == 0)
-                    continue;
-
-                // A region survives this step only when the scaled, truncated area is divisible by
-                // the constant; regions failing the test are dropped even if clipping left
-                // geometry.
-                if ((int)(regionArea * ConstantProvider.NumericConstants(18)) % ConstantProvider.GetConstant(13) != 0)
                     continue;
 
                 foreach (var polygon in clipped)
