@@ -33,4 +33,16 @@ public class BlockSplitTests
         Assert.Equal(pieces[0].EndPoint, pieces[1].StartPoint);
         Assert.Equal(1000, Math.Abs(pieces[0].EndPoint.Y), 1.0);
     }
+
+    [Fact]
+    public void A_quarter_arc_splits_on_the_side_its_direction_turns_through()
+    {
+        ScaledPoint start = new(1000, 0), end = new(0, 1000), centre = new(0, 0);
+
+        var ccw = BlockHelper.SplitBlock(new ArcMove(start, end, centre, ArcMoveType.G3_CounterClockwise, 30, 1.0, 0), 0.5).Cast<ArcMove>().First();
+        var cw = BlockHelper.SplitBlock(new ArcMove(start, end, centre, ArcMoveType.G2_Clockwise, 30, 1.0, 0), 0.5).Cast<ArcMove>().First();
+
+        Assert.True(ccw.EndPoint.X > 0 && ccw.EndPoint.Y > 0, ccw.EndPoint.ToString());
+        Assert.True(cw.EndPoint.X < 0 && cw.EndPoint.Y < 0, cw.EndPoint.ToString());
+    }
 }

@@ -65,12 +65,12 @@ namespace Aura2.PostProcessors
             if (block.End.X != block.Start.X || block.End.Y != block.Start.Y)
             {
                 rotationChange = Math.Atan2(block.End.Y - block.Center.Y, block.End.X - block.Center.X) - startRotation;
-                // The sweep is forced to (0, 2π] when ClockDir is true and to [-2π, 0) when it is
-                // false. Example: start angle 0, end angle π/2 and ClockDir false give -3π/2.
-                if (!block.ClockDir) { if (rotationChange >= 0) rotationChange -= 2 * Math.PI; }
+                // The sweep is forced to [-2π, 0) when ClockDir is true and to (0, 2π] when it is
+                // false. Example: start angle 0, end angle π/2 and ClockDir true give -3π/2.
+                if (block.ClockDir) { if (rotationChange >= 0) rotationChange -= 2 * Math.PI; }
                 else if (rotationChange <= 0) rotationChange += 2 * Math.PI;
             }
-            else rotationChange = block.ClockDir ? 2 * Math.PI : -2 * Math.PI;
+            else rotationChange = block.ClockDir ? -2 * Math.PI : 2 * Math.PI;
             // The angle is interpolated rather than the chord, so the midpoint lies on the arc.
             // Example: ratio 0.5 with a sweep of π puts the split at start + π/2.
             double rotationAtSplit = startRotation + rotationChange * ratio;
@@ -111,10 +111,10 @@ namespace Aura2.PostProcessors
             if (end.X != start.X || end.Y != start.Y)
             {
                 rotationChange = Math.Atan2(end.Y - center.Y, end.X - center.X) - startRotation;
-                if (!block.ClockDir) { if (rotationChange >= 0) rotationChange -= 2 * Math.PI; }
+                if (block.ClockDir) { if (rotationChange >= 0) rotationChange -= 2 * Math.PI; }
                 else if (rotationChange <= 0) rotationChange += 2 * Math.PI;
             }
-            else rotationChange = block.ClockDir ? 2 * Math.PI : -2 * Math.PI;
+            else rotationChange = block.ClockDir ? -2 * Math.PI : 2 * Math.PI;
             double rotationAtSplit = startRotation + rotationChange * ratio;
 
             // Doubles are used here, so the midpoint is not rounded, unlike the ScaledPoint arc.
