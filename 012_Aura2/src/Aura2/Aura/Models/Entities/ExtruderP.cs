@@ -303,11 +303,7 @@ public class ExtruderP :ISetting
 		this.id = id;
 	}
 
-	/// <summary>
-	/// RetractBeforeWipePercent and its override are not parameters here, so they keep 27.0 and
-	/// null.
-	/// </summary>
-	public ExtruderP(Guid id, Guid printerId, string name, string nameOver, double offsetX, double? offsetXOver, double offsetY, double? offsetYOver, double offsetZ, double? offsetZOver, double nozzleDiameter, double? nozzleDiameterOver, double heatupSpeed, double? heatupSpeedOver, bool hasFan, bool? hasFanOver, int fanIndex, int? fanIndexOver)
+	public ExtruderP(Guid id, Guid printerId, string name, string nameOver, double offsetX, double? offsetXOver, double offsetY, double? offsetYOver, double offsetZ, double? offsetZOver, double retractBeforeWipePercent, double? retractBeforeWipePercentOver, double nozzleDiameter, double? nozzleDiameterOver, double heatupSpeed, double? heatupSpeedOver, bool hasFan, bool? hasFanOver, int fanIndex, int? fanIndexOver)
 	{
 		this.id = id;
 		PrinterId = printerId;
@@ -319,6 +315,8 @@ public class ExtruderP :ISetting
 		OffsetYOver = offsetYOver;
 		OffsetZ = offsetZ;
 		OffsetZOver = offsetZOver;
+		RetractBeforeWipePercent = retractBeforeWipePercent;
+		RetractBeforeWipePercentOver = retractBeforeWipePercentOver;
 		NozzleDiameter = nozzleDiameter;
 		NozzleDiameterOver = nozzleDiameterOver;
 		HeatupSpeed = heatupSpeed;
