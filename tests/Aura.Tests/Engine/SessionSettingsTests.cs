@@ -159,6 +159,15 @@ public class SessionSettingsTests
     }
 
     [Fact]
+    public void Slot_model_is_good_only_when_its_material_fits_its_extruder()
+    {
+        Assert.True(Sem(0, new ExtruderPSettings(), new PlasticSettings()).IsGood());
+        Assert.True(Sem(1, new ExtruderCSettings(), new CompositeSettings()).IsGood());
+        Assert.False(Sem(2, new ExtruderPSettings(), new CompositeSettings()).IsGood());
+        Assert.False(Sem(3, new ExtruderCSettings(), new PlasticSettings()).IsGood());
+    }
+
+    [Fact]
     public void Migration_7_8_commits_when_no_table_has_the_supports_column()
     {
         var path = Path.Combine(Path.GetTempPath(), $"settings-{Guid.NewGuid():N}.db");

@@ -184,10 +184,10 @@ public class SEMModel : ISEMModel
     /// <returns></returns>
     public virtual bool IsGood()
     {
-        return Slot != null && (SemSettings.IsTempSemSettings || (Extruder != null && (Extruder is not PlasticSettings || Slot!.Total != SlotType.None)
-            && (Extruder is not CompositeSettings || Slot!.Total != SlotType.None)
-            && ((Extruder is not PlasticSettings || Extruder is not CompositeSettings) && (Material is not ExtruderCSettings || Extruder is not ExtruderPSettings))
-            && (Extruder is not CompositeSettings || Extruder is not ExtruderPSettings)));
+        return Slot != null && (SemSettings.IsTempSemSettings || (Extruder != null && (Extruder is not ExtruderPSettings || Slot!.Total != SlotType.None)
+            && (Extruder is not ExtruderCSettings || Slot!.Total != SlotType.None)
+            && ((Material is not PlasticSettings || Extruder is not ExtruderCSettings) && (Material is not CompositeSettings || Extruder is not ExtruderPSettings))
+            && (Material is not CompositeSettings || Extruder is not ExtruderPSettings)));
 
     }
     public virtual bool IsTempModel()
