@@ -91,7 +91,7 @@ namespace Aura2.Settings.Entities.Inset
             _calculator = calculator;
 
             // SingleOrDefault throws if two extruders share the id, and yields null if none match.
-            _extruderMemento = ((IEnumerable<IExtruderPMemento>)session.Printer.Extruders).SingleOrDefault(e => e.Id == session.MaterialPlasticId);
+            _extruderMemento = ((IEnumerable<IExtruderPMemento>)session.Printer.Extruders).SingleOrDefault(e => e.Id == extruder.DeviceId);
             var extruderMaterialP = session.ExtruderPMaterials.FirstOrDefault(em => em.Id == session.MaterialPlasticId);
             _material = extruderMaterialP?.Material;
             
