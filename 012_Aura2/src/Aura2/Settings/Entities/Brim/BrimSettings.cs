@@ -166,7 +166,7 @@ public sealed partial class BrimSettings : IBrimSettings
 
     private void OnChanged_EWCoeff()
     {
-        EWUM = extrusionCalculator.CalculateLayerHeightUMFromLineSpacing(EWCoeff, (int)Math.Round(extruderMemento.NozzleDiameterUM));
+        EWUM = extrusionCalculator.GetEWPlasticUM(EWCoeff, (int)Math.Round(extruderMemento.NozzleDiameterUM));
     }
 
     /// <summary>

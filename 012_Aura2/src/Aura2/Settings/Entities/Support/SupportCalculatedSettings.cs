@@ -223,8 +223,8 @@ public class SupportCalculatedSettings : ISupportCalculatedSettings
             nozzleDiameterUM = sessionMemento.SupportMemento.NozzleDiameterUM;
             // The mementos must be set before this point, because each width setter reads the
             // material mementos straight away.
-            EWUMRegular = extrusionCalculator.CalculateLayerHeightUMFromLineSpacing(sessionMemento.SupportExtrusion.EWCoeff, (int)Math.Round(supportExtruderMemento.NozzleDiameterUM));
-            EWUMInterface = extrusionCalculator.CalculateLayerHeightUMFromLineSpacing(sessionMemento.SupportExtrusion.InterfaceEWCoeff, (int)Math.Round(interfaceExtruderMemento.NozzleDiameterUM));
+            EWUMRegular = extrusionCalculator.GetEWPlasticUM(sessionMemento.SupportExtrusion.EWCoeff, (int)Math.Round(supportExtruderMemento.NozzleDiameterUM));
+            EWUMInterface = extrusionCalculator.GetEWPlasticUM(sessionMemento.SupportExtrusion.InterfaceEWCoeff, (int)Math.Round(interfaceExtruderMemento.NozzleDiameterUM));
             // This must follow EWUMRegular, since the first-layer width is derived from the
             // regular width.
             EWUMFL = extrusionCalculator.CalculateFirstLayerEWUM(nozzleDiameterUM, EWUMRegular);
