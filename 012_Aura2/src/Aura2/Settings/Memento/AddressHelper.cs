@@ -50,7 +50,11 @@ public static class AddressHelper
         lock (AddressHelper.syncRoot)
         {
             AddressHelper.slots.addressView.address = address;
-            return (T?)AddressHelper.slots.objectView.reference;
+            T? instance = (T?)AddressHelper.slots.objectView.reference;
+            // The slot is cleared before the lock is left, so an address that no longer points at
+            // an object does not stay in the static slot for the collector to trace.
+            AddressHelper.slots.objectView.reference = null;
+            return instance;
         }
     }
 }
