@@ -174,6 +174,27 @@ public class SessionSettingsTests
     }
 
     [Fact]
+    public void Migration_9_10_rebuilds_the_tool_changes_and_commits()
+    {
+        var path = Path.Combine(Path.GetTempPath(), $"settings-{Guid.NewGuid():N}.db");
+        using var connection = new SQLiteConnection($"Data Source={path};Pooling=False");
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = "CREATE TABLE PresetProcessorSettings (ToolChangeType TEXT); CREATE TABLE TOOLCHANGE (ID TEXT, Name TEXT, " +
+                              "AdditionalComment TEXT, UseStockToolChange INTEGER, ToolChangeType INTEGER, MaterialCodes TEXT, " +
+                              "ServiceSettings TEXT, SettingsJson TEXT); INSERT INTO TOOLCHANGE VALUES ('T', 'Tool', NULL, 1, 0, NULL, NULL, '{}');";
+        command.ExecuteNonQuery();
+
+        var version = 9;
+        Assert.True(Migration9_10.Up(ref version, command));
+        Assert.Equal(10, version);
+
+        command.Transaction = null;
+        command.CommandText = "SELECT Name || SlicingDecemation || PrewipeSeamsOnInfill FROM TOOLCHANGE";
+        Assert.Equal("Tool50", command.ExecuteScalar());
+    }
+
+    [Fact]
     public void Wipe_tower_memento_stores_a_small_change_and_copies_the_print_speed()
     {
         var memento = new GlobalVariableSettingsMemento();
