@@ -144,14 +144,13 @@ namespace Aura.DB.OldMigrations
 						MaskRule.InfillPCellularFillAngleStep, MaskRule.InfillPCellularFillAngleStepOver,
 						MaskRule.GUID, MaskDataLayerIndex.ParentGUID
 					FROM MaskDataLayerIndex
-					LEFT JOIN MaskData ON MaskData.ParentGUID = MaskDataLayerIndex.GUID
-					LEFT JOIN MaskRule ON MaskRule.ParentGUID = MaskData.GUID ";
+					JOIN MaskData ON MaskData.ParentGUID = MaskDataLayerIndex.GUID
+					JOIN MaskRule ON MaskRule.ParentGUID = MaskData.GUID ";
 					// This produces one row per combination of layer index, mask data and mask
 					// rule. A layer index with two MaskData rows, each holding one rule, yields
-					// two rows. The LEFT JOINs keep a layer index that has no data or rule, but
-					// then NOT NULL columns such as MaskType receive NULL. The INSERT throws and
-					// the whole step rolls back. Rule GUIDs are copied unchanged as the new
-					// primary key, and ParentGUID is lifted from the layer-index row.
+					// two rows. A layer index that has no data or rule has nothing to copy and
+					// yields none. Rule GUIDs are copied unchanged as the new primary key, and
+					// ParentGUID is lifted from the layer-index row.
 					command.ExecuteNonQuery();
 
 					//! Сжигание старых таблица
@@ -273,12 +272,11 @@ namespace Aura.DB.OldMigrations
 						LayupRule.InfillPCellularFillAngleStep, LayupRule.InfillPCellularFillAngleStepOver,
 						LayupRule.GUID, LayupDataLayerIndex.ParentGUID
 					FROM LayupDataLayerIndex
-					LEFT JOIN RegionData ON RegionData.ParentGUID = LayupDataLayerIndex.GUID
-					LEFT JOIN LayupRule ON LayupRule.ParentGUID = RegionData.GUID ";
+					JOIN RegionData ON RegionData.ParentGUID = LayupDataLayerIndex.GUID
+					JOIN LayupRule ON LayupRule.ParentGUID = RegionData.GUID ";
 					// As with masks, this produces one row per combination of layer index, region
-					// and rule. A layer index without a region or rule leaves NOT NULL columns
-					// NULL, which fails the step. The rule's own GUID stays the key, and
-					// ParentGUID comes from LayupDataLayerIndex.
+					// and rule, and a layer index without a region or rule yields none. The rule's
+					// own GUID stays the key, and ParentGUID comes from LayupDataLayerIndex.
 					command.ExecuteNonQuery();
 
 					//! Сжигание старых таблица

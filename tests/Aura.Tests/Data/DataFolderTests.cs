@@ -197,6 +197,36 @@ public class DataFolderTests : IDisposable
         Assert.Equal(29, Version(connection));
     }
 
+    [Fact]
+    public void Upgrade_to_6_keeps_each_rule_and_passes_over_a_layer_index_without_one()
+    {
+        var path = Path.Combine(_folder, "project.db");
+        string[] shared = ["Inset0Count", "InsetXPCount", "GenerateFiberPerimeters", "InsetFOuterCount", "InsetFInnerCount",
+            "InsetXPOuterWithFiberCount", "InsetXPInnerWithFiberCount", "GenerateFiberInfill", "InfillFType", "InfillFRhombicFillDensity",
+            "InfillFRhombicFirstRibAngle", "InfillFRhombicSecondRibAngle", "InfillFAnisogridFillDensity", "InfillFAnisogridFillAngle",
+            "InfillFAnisogridRibsAngle", "InfillFIsogridFillDensity", "InfillFIsogridFillAngle", "InfillFSolidAngleList",
+            "InfillPCellularFillDensity", "InfillPCellularFillType", "InfillPCellularFillAngle", "InfillPCellularFillAngleStep"];
+        string Rule(IEnumerable<string> names) => "GUID, ParentGUID, " + string.Join(", ", names.Select(n => $"{n} DEFAULT 0, {n}Over"));
+        Execute(path, "CREATE TABLE EntityWithLayupData (GUID); CREATE TABLE MaskDataLayerIndex (GUID, ParentGUID, LayerIndex); " +
+                      "CREATE TABLE MaskData (GUID, ParentGUID, Priority, ModelName, ModelType, Model); " +
+                      $"CREATE TABLE MaskRule ({Rule(["MaskType", "InfillSBottomTopLayerCount", .. shared])}); " +
+                      "CREATE TABLE LayupDataLayerIndex (GUID, ParentGUID, LayerIndex); " +
+                      $"CREATE TABLE RegionData (GUID, ParentGUID, StartHeightMM, EndHeightMM, Priority); CREATE TABLE LayupRule ({Rule(shared)}); " +
+                      "INSERT INTO MaskDataLayerIndex VALUES ('L1', 'E', 3), ('L2', 'E', 4); INSERT INTO MaskData (GUID, ParentGUID) VALUES ('D1', 'L1'); " +
+                      "INSERT INTO MaskRule (GUID, ParentGUID) VALUES ('R1', 'D1'); INSERT INTO LayupDataLayerIndex VALUES ('L3', 'E', 5);");
+
+        using var connection = new SqliteConnection("Data Source=" + path + ";Pooling=False");
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = "PRAGMA foreign_keys = false;";
+        command.ExecuteNonQuery();
+        var version = 5;
+        Assert.True(Migration5_6.Up(ref version, command));
+        using var check = connection.CreateCommand();
+        check.CommandText = "SELECT group_concat(GUID || ParentGUID || LayerIndex) FROM MaskRule";
+        Assert.Equal("R1E3", check.ExecuteScalar());
+    }
+
     public void Dispose()
     {
         SqliteConnection.ClearAllPools();
