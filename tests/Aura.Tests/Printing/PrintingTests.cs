@@ -65,6 +65,17 @@ public class PrintingTests(PrintingFixture host)
     }
 
     [Fact]
+    public async Task A_refused_upload_leaves_its_group_file_count_as_it_was()
+    {
+        var groupId = (string)(await Post("api/source-group/create", new { Name = "Refused" }))!["id"]!;
+        var upload = await _client.PostAsync("api/source/create", new MultipartFormDataContent
+            { { new ByteArrayContent([]), "contentCode", "empty.gcode" }, { new StringContent(groupId), "GroupId" } });
+        Assert.False((bool?)JsonNode.Parse(await upload.Content.ReadAsStringAsync())!["success"]);
+
+        Assert.Equal(0, (int?)(await Post("api/source-group/read-by-id", new { Id = groupId }))!["fileCount"]);
+    }
+
+    [Fact]
     public async Task Jobs_run_on_the_connector_and_land_in_the_archive_and_the_stats()
     {
         var printerId = await CreatePrinter("Runner");

@@ -82,9 +82,9 @@ namespace Aura.Printing.Domain.Handlers.Source
                 );
             var res = await _sourceService.CreateAsync(inp);
 
-            // The group count is raised even if the create failed, because res is not checked
-            // before this step; a missing group leaves the count unchanged.
-            if (request.Outer.GroupId != null)
+            // The group count is raised only once the source is stored; a missing group leaves the
+            // count unchanged.
+            if (res.IsOk() && request.Outer.GroupId != null)
             {
                 var group = await _sourceGroupRepository.ReadByIdAsync(request.Outer.GroupId.Value, cancellationToken);
                 if (group.IsOk() && group.Payload != null)
