@@ -145,6 +145,22 @@ public class SettingsApiTests(HostFixture host) : SettingsApi(host)
         await Post("Printer/import-printer-ap", new { CompanyId = Guid.NewGuid(), UserId = _user, FilePath = file });
     }
 
+    [Fact]
+    public async Task An_AP_printer_import_refused_for_two_extruders_leaves_the_printer_as_it_was()
+    {
+        var printer = Guid.Parse("00000000-0000-0000-0000-000000000001");
+        await EnsureDefaults();
+        var extruder = await Read("ExtruderP/read-all-extruders-p", Guid.Parse("00000000-0000-0000-0000-000000000002"));
+        var second = JsonNode.Parse(extruder.GetRawText())!;
+        second["id"] = Guid.NewGuid();
+        var changed = JsonNode.Parse((await Read("Printer/read-all-printers", printer)).GetRawText())!;
+        changed["travelSpeedXY"] = 123;
+        var export = await Post("Printer/export-printer", new { ExportPath = _folder, Printer = changed, Slots = Array.Empty<object>(),
+            ExtruderPs = new object[] { extruder, second }, ExtruderCs = Array.Empty<object>(), SettingSets = Array.Empty<object>(), SlotExtruderMaterials = Array.Empty<object>() });
+        await Post("Printer/import-printer-ap", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString() }, success: false);
+        Assert.Equal(0, (await Read("Printer/read-all-printers", printer)).GetProperty("travelSpeedXY").GetDouble());
+    }
+
     [Theory]
     [InlineData("speedy")]
     [InlineData("reinforced")]

@@ -105,8 +105,18 @@ namespace Aura.Monolith.Domain.Handlers.Settings.Printer
                 replacement.OriginalApTemplateId = target.OriginalApTemplateId;
                 replacement.Type = target.Type;
 
-                // The printer row is applied before the extruders are checked. An extruder error
-                // returned below comes after this call.
+                // The extruder counts are checked before anything is written, so an import refused
+                // for them leaves the stored printer and its extruders as they were.
+                if ((data.ExtruderPs?.Count ?? 0) > 1 || (target.ExtruderPs?.Count() ?? 0) > 1)
+                {
+                    return new BaseResponse<ImportPrinterResponse>(false, null, "ExtruderP data abnormal: expected at most one source and one target record", null, null);
+                }
+
+                if ((data.ExtruderCs?.Count ?? 0) > 1 || (target.ExtruderCs?.Count() ?? 0) > 1)
+                {
+                    return new BaseResponse<ImportPrinterResponse>(false, null, "ExtruderC data abnormal: expected at most one source and one target record", null, null);
+                }
+
                 await _printerPropertiesRepository.ApplyChangesAsync(target, replacement);
 
                 var extruderPResult = await OverwriteExtruderPsAsync(data, target);
