@@ -50,12 +50,29 @@ public abstract class SettingsApi
     protected async Task<Guid> CopyOfTypedGroup()
     {
         Guid group = Guid.NewGuid(), copy = Guid.NewGuid();
+        await TypedGroup(group);
+        await Post("ProfileGroup/copy-profile-group", new { OriginId = Id(group), TargetId = Id(copy), CompanyId = _company, UserId = _user });
+        return copy;
+    }
+
+    /// <summary>A group of this user holding a speedy profile.</summary>
+    protected async Task TypedGroup(Guid group)
+    {
         await ImportGroup("Typed", group);
         var profile = JsonNode.Parse((await ReadAll("Profile/read-all-speedy-profiles"))[0].GetRawText())!;
         (profile["id"], profile["companyId"], profile["userId"], profile["profileGroupId"]) = (Guid.NewGuid(), _company, _user, group);
         await Post("Profile/update-speedy-profile", new { Profile = profile });
-        await Post("ProfileGroup/copy-profile-group", new { OriginId = Id(group), TargetId = Id(copy), CompanyId = _company, UserId = _user });
-        return copy;
+    }
+
+    /// <summary>A typed group exported as AP and imported as AP in another company, which it returns the file of.</summary>
+    protected async Task<string> TypedApGroup(Guid group)
+    {
+        await TypedGroup(group);
+        var export = await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(group), ExportPath = Path.Combine(_folder, "ap") });
+        var file = export.GetProperty("response").GetProperty("filePath").GetString()!;
+        _company = Guid.NewGuid();
+        await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = file });
+        return file;
     }
 
     /// <summary>A profile group of this user, exported to a file and imported from it.</summary>
@@ -219,6 +236,29 @@ public class SettingsApiTests(HostFixture host) : SettingsApi(host)
         _company = Guid.NewGuid();
         await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString() });
         Assert.True((await Read("ProfileGroup/read-all-profile-groups", id)).GetProperty("isBelmetoApproved").GetBoolean());
+    }
+
+    [Fact]
+    public async Task An_AP_group_imported_again_with_another_speedy_profile_keeps_one()
+    {
+        var group = Guid.NewGuid();
+        var file = await TypedApGroup(group);
+        // The group exported again once its speedy profile was made anew: another Id, the same print mode.
+        var data = JsonNode.Parse(File.ReadAllText(file))!;
+        data["SpeedyProfiles"]![0]!["Id"] = Guid.NewGuid();
+        File.WriteAllText(file, data.ToJsonString());
+        await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = file });
+        Assert.Single(await ReadAll("Profile/read-all-speedy-profiles"), p => p.GetProperty("profileGroupId").GetGuid() == group);
+    }
+
+    [Fact]
+    public async Task An_AP_group_overwritten_by_a_group_keeps_one_speedy_profile()
+    {
+        Guid group = Guid.NewGuid(), source = Guid.NewGuid();
+        await TypedApGroup(group);
+        await TypedGroup(source);
+        await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(source), TargetApProfileGroupId = Id(group), ExportPath = Path.Combine(_folder, "ap") });
+        Assert.Single(await ReadAll("Profile/read-all-speedy-profiles"), p => p.GetProperty("profileGroupId").GetGuid() == group);
     }
 
     [Fact]
