@@ -50,12 +50,29 @@ public abstract class SettingsApi
     protected async Task<Guid> CopyOfTypedGroup()
     {
         Guid group = Guid.NewGuid(), copy = Guid.NewGuid();
+        await TypedGroup(group);
+        await Post("ProfileGroup/copy-profile-group", new { OriginId = Id(group), TargetId = Id(copy), CompanyId = _company, UserId = _user });
+        return copy;
+    }
+
+    /// <summary>A group of this user holding a speedy profile.</summary>
+    protected async Task TypedGroup(Guid group)
+    {
         await ImportGroup("Typed", group);
         var profile = JsonNode.Parse((await ReadAll("Profile/read-all-speedy-profiles"))[0].GetRawText())!;
         (profile["id"], profile["companyId"], profile["userId"], profile["profileGroupId"]) = (Guid.NewGuid(), _company, _user, group);
         await Post("Profile/update-speedy-profile", new { Profile = profile });
-        await Post("ProfileGroup/copy-profile-group", new { OriginId = Id(group), TargetId = Id(copy), CompanyId = _company, UserId = _user });
-        return copy;
+    }
+
+    /// <summary>A typed group exported as AP and imported as AP in another company, which it returns the file of.</summary>
+    protected async Task<string> TypedApGroup(Guid group)
+    {
+        await TypedGroup(group);
+        var export = await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(group), ExportPath = Path.Combine(_folder, "ap") });
+        var file = export.GetProperty("response").GetProperty("filePath").GetString()!;
+        _company = Guid.NewGuid();
+        await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = file });
+        return file;
     }
 
     /// <summary>A profile group of this user, exported to a file and imported from it.</summary>
@@ -145,6 +162,22 @@ public class SettingsApiTests(HostFixture host) : SettingsApi(host)
         await Post("Printer/import-printer-ap", new { CompanyId = Guid.NewGuid(), UserId = _user, FilePath = file });
     }
 
+    [Fact]
+    public async Task An_AP_printer_import_refused_for_two_extruders_leaves_the_printer_as_it_was()
+    {
+        var printer = Guid.Parse("00000000-0000-0000-0000-000000000001");
+        await EnsureDefaults();
+        var extruder = await Read("ExtruderP/read-all-extruders-p", Guid.Parse("00000000-0000-0000-0000-000000000002"));
+        var second = JsonNode.Parse(extruder.GetRawText())!;
+        second["id"] = Guid.NewGuid();
+        var changed = JsonNode.Parse((await Read("Printer/read-all-printers", printer)).GetRawText())!;
+        changed["travelSpeedXY"] = 123;
+        var export = await Post("Printer/export-printer", new { ExportPath = _folder, Printer = changed, Slots = Array.Empty<object>(),
+            ExtruderPs = new object[] { extruder, second }, ExtruderCs = Array.Empty<object>(), SettingSets = Array.Empty<object>(), SlotExtruderMaterials = Array.Empty<object>() });
+        await Post("Printer/import-printer-ap", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString() }, success: false);
+        Assert.Equal(0, (await Read("Printer/read-all-printers", printer)).GetProperty("travelSpeedXY").GetDouble());
+    }
+
     [Theory]
     [InlineData("speedy")]
     [InlineData("reinforced")]
@@ -203,6 +236,29 @@ public class SettingsApiTests(HostFixture host) : SettingsApi(host)
         _company = Guid.NewGuid();
         await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString() });
         Assert.True((await Read("ProfileGroup/read-all-profile-groups", id)).GetProperty("isBelmetoApproved").GetBoolean());
+    }
+
+    [Fact]
+    public async Task An_AP_group_imported_again_with_another_speedy_profile_keeps_one()
+    {
+        var group = Guid.NewGuid();
+        var file = await TypedApGroup(group);
+        // The group exported again once its speedy profile was made anew: another Id, the same print mode.
+        var data = JsonNode.Parse(File.ReadAllText(file))!;
+        data["SpeedyProfiles"]![0]!["Id"] = Guid.NewGuid();
+        File.WriteAllText(file, data.ToJsonString());
+        await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = file });
+        Assert.Single(await ReadAll("Profile/read-all-speedy-profiles"), p => p.GetProperty("profileGroupId").GetGuid() == group);
+    }
+
+    [Fact]
+    public async Task An_AP_group_overwritten_by_a_group_keeps_one_speedy_profile()
+    {
+        Guid group = Guid.NewGuid(), source = Guid.NewGuid();
+        await TypedApGroup(group);
+        await TypedGroup(source);
+        await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(source), TargetApProfileGroupId = Id(group), ExportPath = Path.Combine(_folder, "ap") });
+        Assert.Single(await ReadAll("Profile/read-all-speedy-profiles"), p => p.GetProperty("profileGroupId").GetGuid() == group);
     }
 
     [Fact]
