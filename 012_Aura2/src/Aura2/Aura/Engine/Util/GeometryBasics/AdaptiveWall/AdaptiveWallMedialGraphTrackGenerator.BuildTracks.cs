@@ -159,7 +159,7 @@ namespace Aura2.Aura.Engine.Util.GeometryBasics.AdaptiveWall
             item.endHalfWidth = endPoint.totalHalfWidth;
             item.travelTimeOverride = edge.getSideOffset(key.NodeId);
             // With no side node, which is the Center key, the local index is -1.
-            item.curveSegmentLocalIndex = key.NodeId ?? -1;
+            item.curveSegmentLocalIndex = AdaptiveWallMedialGraphTrackGenerator.GetSideIndex(edge, key.NodeId);
             item.isLoopClosure = isLoopClosure;
             item.blendedCurveTravel = isBlended;
             spans.Add(item);
