@@ -236,7 +236,7 @@ public abstract partial class MicroLayerBase
                 // Only the row segments are kept. Gap-fill sections from the second item are
                 // dropped for top-most skins, although BuildInfillSegments may still archive them.
                 solidSegments = this.BuildInfillSegments(
-                    regionArea,
+                    innerFilteredPrintableValues,
                     ownershipValues,
                     lineWidth,
                     layerHeight,
@@ -247,7 +247,7 @@ public abstract partial class MicroLayerBase
                     StringTable.GetFormatString(61542),
                     EntityType.TopSolidInfill,
                     true,
-                    regionArea,
+                    innerFilteredPrintableValues,
                     region?.Geometry
                 ).Item1;
             }
