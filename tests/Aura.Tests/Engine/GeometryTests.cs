@@ -1,6 +1,9 @@
 using Aura2.Aura.Engine.Util.GeometryBasics;
 using Aura2.Aura.Engine.Util.PolygonOptimizer;
+using Aura2.Aura.Engine.Util.Services;
+using Aura2.Aura.Models.Entities;
 using Aura2.Geometry;
+using g3;
 
 namespace Aura.Tests.Engine;
 
@@ -51,5 +54,19 @@ public class GeometryTests
         Assert.Equal(P(500, 0), rotated[0].Start);
         Assert.Equal(P(500, 0), rotated[^1].End);
         Assert.Equal(4000, rotated.Sum(s => s.Length));
+    }
+
+    [Fact]
+    public void Mirroring_on_two_axes_keeps_the_triangle_winding()
+    {
+        var mesh = new DMesh3();
+        mesh.AppendVertex(0, 0, 0);
+        mesh.AppendVertex(10, 0, 0);
+        mesh.AppendVertex(0, 10, 0);
+        mesh.AppendTriangle(0, 1, 2);
+
+        MeshService.TransformMeshes(new[] { mesh }, new ModelTransformation { Mirror = new Mirror { X = true, Y = true } });
+
+        Assert.Equal(new[] { 0, 1, 2 }, mesh.GetTriangle(0).array);
     }
 }

@@ -199,26 +199,32 @@ namespace Aura2.Aura.Engine.Util.Services
                             if (origMesh.HasVertexNormals)
                             {
                                 Vector3f normal = origMesh.GetVertexNormal(vid);
-                                normal.z = -normal.z;
+                                normal.x = mirror.X ? -normal.x : normal.x;
+                                normal.y = mirror.Y ? -normal.y : normal.y;
+                                normal.z = mirror.Z ? -normal.z : normal.z;
                                 origMesh.SetVertexNormal(vid, normal);
                             }
                         }
                     }
 
-                    // Mirroring flips handedness, so triangle winding is reversed to keep faces
-                    // pointing outward. Only DMesh3 and StlSimpleMesh are supported; any other
-                    // mesh type throws here, after the vertices have already been moved.
-                    if (origMesh is DMesh3)
+                    // Mirroring on one or three axes flips handedness, so triangle winding is
+                    // reversed to keep faces pointing outward; none or two axes keep it. Only
+                    // DMesh3 and StlSimpleMesh are supported; any other mesh type throws here,
+                    // after the vertices have already been moved.
+                    if (mirror.X ^ mirror.Y ^ mirror.Z)
                     {
-                        (origMesh as DMesh3).ReverseOrientation(false);
-                    }
-                    else if (origMesh is StlSimpleMesh f)
-                    {
-                        f.ReverseOrientation();
-                    }
-                    else
-                    {
-                        throw new Exception("Unhandled mesh type, reverse orientation");
+                        if (origMesh is DMesh3)
+                        {
+                            (origMesh as DMesh3).ReverseOrientation(false);
+                        }
+                        else if (origMesh is StlSimpleMesh f)
+                        {
+                            f.ReverseOrientation();
+                        }
+                        else
+                        {
+                            throw new Exception("Unhandled mesh type, reverse orientation");
+                        }
                     }
                 }
 
