@@ -18,6 +18,14 @@ public class SupportGeometryTests
     }
 
     [Fact]
+    public void A_two_point_polyline_becomes_one_segment()
+    {
+        var segments = SupportHelper.GeometryUtils.ConvertPolylineToSegmentPath(new List<ScaledPoint> { new(0L, 0L), new(1000L, 0L) });
+
+        Assert.Equal(new[] { (0L, 1000L) }, segments!.Select(s => (s.Start.X, s.End.X)));
+    }
+
+    [Fact]
     public void An_overhang_region_measures_its_shape_less_its_holes_in_square_millimetres()
     {
         var shape = new List<List<ScaledPoint>> { new() { new(0L, 0L), new(10000L, 0L), new(10000L, 10000L), new(0L, 10000L) } };

@@ -17,12 +17,12 @@ namespace Aura2.EntityFiller
         public static partial class GeometryUtils
         {
             /// <summary>
-            /// Returns null for a null list or one with fewer than 5 points. Otherwise n points
+            /// Returns null for a null list or one with fewer than 2 points. Otherwise n points
             /// give n - 1 consecutive segments.
             /// </summary>
             public static List<Segment>? ConvertPolylineToSegmentPath(List<ScaledPoint> polyline)
             {
-                if (polyline == null || polyline.Count < 5) return null;
+                if (polyline == null || polyline.Count < 2) return null;
                 List<Segment> list = new List<Segment>();
                 for (int i = 0; i < polyline.Count - 1; i += 1)
                 {
