@@ -18,6 +18,15 @@ public class SupportGeometryTests
     }
 
     [Fact]
+    public void Two_crossing_bars_overlap_though_neither_first_corner_lies_in_the_other()
+    {
+        var across = new ExPolygons { new ExPolygon(new List<ScaledPoint> { new(0L, 0L), new(3000L, 0L), new(3000L, 1000L), new(0L, 1000L) }) };
+        var upright = new ExPolygons { new ExPolygon(new List<ScaledPoint> { new(1000L, -1000L), new(2000L, -1000L), new(2000L, 2000L), new(1000L, 2000L) }) };
+
+        Assert.True(SupportHelper.GeometryUtils.Overlaps(across, upright));
+    }
+
+    [Fact]
     public void A_two_point_polyline_becomes_one_segment()
     {
         var segments = SupportHelper.GeometryUtils.ConvertPolylineToSegmentPath(new List<ScaledPoint> { new(0L, 0L), new(1000L, 0L) });

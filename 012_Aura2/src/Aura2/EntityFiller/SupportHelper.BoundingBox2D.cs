@@ -222,7 +222,7 @@ namespace Aura2.EntityFiller
                 {
                     foreach (var expolygon2 in expolygons2)
                     {
-                        // Overlap is detected only when the first vertex of one outer contour lies
+                        // Overlap is detected when the first vertex of one outer contour lies
                         // inside the other expolygon. Each pair is tested in both directions.
                         if (expolygon1.PointInPolygon(new ScaledPoint(expolygon2.Contour[0].X, expolygon2.Contour[0].Y)) ||
                              expolygon2.PointInPolygon(new ScaledPoint(expolygon1.Contour[0].X, expolygon1.Contour[0].Y)))
@@ -234,6 +234,10 @@ namespace Aura2.EntityFiller
                             if (expolygon1.PointInPolygon(new ScaledPoint(hole1[0].X, hole1[0].Y)))
                                 return true;
                         }
+                        // Crossing outlines with neither first vertex inside the other still share
+                        // an area.
+                        if (Clipper2Lib.Clipper.Intersect(expolygon1.ToIsland().Paths(), expolygon2.ToIsland().Paths(), Clipper2Lib.FillRule.EvenOdd).Count > 0)
+                            return true;
                     }
                 }
 
