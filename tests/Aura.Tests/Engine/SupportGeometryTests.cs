@@ -27,6 +27,15 @@ public class SupportGeometryTests
     }
 
     [Fact]
+    public void A_contour_far_from_every_layer_contour_does_not_overlap_the_layer()
+    {
+        var contour = new List<List<ScaledPoint>> { new() { new(0L, 0L), new(1000L, 0L), new(1000L, 1000L), new(0L, 1000L) } };
+        var layer = new List<List<List<ScaledPoint>>> { new() { new() { new(50000L, 0L), new(51000L, 0L), new(51000L, 1000L), new(50000L, 1000L) } } };
+
+        Assert.False(SupportHelper.GeometryUtils.HasOverlapWithLayer(contour, layer, 1.0));
+    }
+
+    [Fact]
     public void A_two_point_polyline_becomes_one_segment()
     {
         var segments = SupportHelper.GeometryUtils.ConvertPolylineToSegmentPath(new List<ScaledPoint> { new(0L, 0L), new(1000L, 0L) });

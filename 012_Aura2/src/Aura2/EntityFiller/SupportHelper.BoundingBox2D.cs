@@ -198,7 +198,7 @@ namespace Aura2.EntityFiller
                 if (contourBbox == null)
                     return false;
 
-                return layerContours.Any(layerContour => true);
+                return layerContours.Any(layerContour => layerContour.GetBoundingBox()?.Overlaps(contourBbox.ExpandedMM(expandMM)) == true);
             }
 
             /// <summary>
