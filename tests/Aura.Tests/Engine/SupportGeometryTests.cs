@@ -18,6 +18,32 @@ public class SupportGeometryTests
     }
 
     [Fact]
+    public void Two_crossing_bars_overlap_though_neither_first_corner_lies_in_the_other()
+    {
+        var across = new ExPolygons { new ExPolygon(new List<ScaledPoint> { new(0L, 0L), new(3000L, 0L), new(3000L, 1000L), new(0L, 1000L) }) };
+        var upright = new ExPolygons { new ExPolygon(new List<ScaledPoint> { new(1000L, -1000L), new(2000L, -1000L), new(2000L, 2000L), new(1000L, 2000L) }) };
+
+        Assert.True(SupportHelper.GeometryUtils.Overlaps(across, upright));
+    }
+
+    [Fact]
+    public void A_contour_far_from_every_layer_contour_does_not_overlap_the_layer()
+    {
+        var contour = new List<List<ScaledPoint>> { new() { new(0L, 0L), new(1000L, 0L), new(1000L, 1000L), new(0L, 1000L) } };
+        var layer = new List<List<List<ScaledPoint>>> { new() { new() { new(50000L, 0L), new(51000L, 0L), new(51000L, 1000L), new(50000L, 1000L) } } };
+
+        Assert.False(SupportHelper.GeometryUtils.HasOverlapWithLayer(contour, layer, 1.0));
+    }
+
+    [Fact]
+    public void A_two_point_polyline_becomes_one_segment()
+    {
+        var segments = SupportHelper.GeometryUtils.ConvertPolylineToSegmentPath(new List<ScaledPoint> { new(0L, 0L), new(1000L, 0L) });
+
+        Assert.Equal(new[] { (0L, 1000L) }, segments!.Select(s => (s.Start.X, s.End.X)));
+    }
+
+    [Fact]
     public void An_overhang_region_measures_its_shape_less_its_holes_in_square_millimetres()
     {
         var shape = new List<List<ScaledPoint>> { new() { new(0L, 0L), new(10000L, 0L), new(10000L, 10000L), new(0L, 10000L) } };
