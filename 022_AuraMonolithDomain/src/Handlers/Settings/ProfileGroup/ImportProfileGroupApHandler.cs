@@ -232,7 +232,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
         /// that profile's Id, name and override name, so the store overwrites it rather than adding
         /// a second one.
         /// </summary>
-        private static void KeepStoredTypedProfiles<TProfile>(List<TProfile> profiles, IEnumerable<TProfile> stored, Domain.Entities.ProfileGroup profileGroup)
+        internal static void KeepStoredTypedProfiles<TProfile>(List<TProfile> profiles, IEnumerable<TProfile> stored, Domain.Entities.ProfileGroup profileGroup)
             where TProfile : ProfileBaseEntity
         {
             var storedByPrintMode = stored

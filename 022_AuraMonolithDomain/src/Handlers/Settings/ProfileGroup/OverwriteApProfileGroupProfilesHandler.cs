@@ -3,7 +3,6 @@ using System.Text.Json;
 using System.Text.Encodings.Web;
 using Aura.API.Contract.Internal.BaseResponse;
 using Aura.Models.DTO.Settings.TypedProfiles;
-using Aura.Models.Entities.TypedProfiles;
 using Aura.Models.DTO.Settings;
 using Aura.Models.Mappers;
 using Aura.Monolith.Domain.Entities;
@@ -207,9 +206,9 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
                     MapForTarget(profile, profileGroup, targetByPrintMode, isBelmetoApproved)))
                 .ToList();
 
-            KeepStoredTypedProfiles(speedyProfiles, await _typedProfileRepository.ReadSpeedyByProfileGroupIdAsync(profileGroup.Id), profileGroup);
-            KeepStoredTypedProfiles(reinForcedProfiles, await _typedProfileRepository.ReadReinForcedByProfileGroupIdAsync(profileGroup.Id), profileGroup);
-            KeepStoredTypedProfiles(fortifiedProfiles, await _typedProfileRepository.ReadFortifiedByProfileGroupIdAsync(profileGroup.Id), profileGroup);
+            ImportProfileGroupApHandler.KeepStoredTypedProfiles(speedyProfiles, await _typedProfileRepository.ReadSpeedyByProfileGroupIdAsync(profileGroup.Id), profileGroup);
+            ImportProfileGroupApHandler.KeepStoredTypedProfiles(reinForcedProfiles, await _typedProfileRepository.ReadReinForcedByProfileGroupIdAsync(profileGroup.Id), profileGroup);
+            ImportProfileGroupApHandler.KeepStoredTypedProfiles(fortifiedProfiles, await _typedProfileRepository.ReadFortifiedByProfileGroupIdAsync(profileGroup.Id), profileGroup);
 
             if (speedyProfiles.Count > 0)
             {
@@ -224,27 +223,6 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
             if (fortifiedProfiles.Count > 0)
             {
                 await _typedProfileRepository.AddFortifiedAsync(fortifiedProfiles);
-            }
-        }
-
-        /// <summary>
-        /// A profile whose print mode the group already holds a typed profile of this kind for takes
-        /// that profile's Id, name and override name, so the store overwrites it rather than adding
-        /// a second one.
-        /// </summary>
-        private static void KeepStoredTypedProfiles<TProfile>(List<TProfile> profiles, IEnumerable<TProfile> stored, Entities.ProfileGroup profileGroup)
-            where TProfile : ProfileBaseEntity
-        {
-            var storedByPrintMode = stored
-                .Where(p => p.CompanyId == profileGroup.CompanyId && p.UserId == profileGroup.UserId && p.ProjectId == profileGroup.ProjectId)
-                .GroupBy(p => p.PrintMode ?? string.Empty, StringComparer.Ordinal)
-                .ToDictionary(group => group.Key, group => group.First(), StringComparer.Ordinal);
-            foreach (var profile in profiles)
-            {
-                if (storedByPrintMode.TryGetValue(profile.PrintMode ?? string.Empty, out var storedProfile))
-                {
-                    (profile.Id, profile.Name, profile.NameOver) = (storedProfile.Id, storedProfile.Name, storedProfile.NameOver ?? profile.NameOver);
-                }
             }
         }
 
