@@ -28,10 +28,21 @@ public static class ConnectionStringChecker
         using var connection = new SQLiteConnection(connectionString);
         connection.Open();
         using var command = connection.CreateCommand();
-        command.CommandText = "SELECT COUNT(*) FROM sqlite_master m JOIN pragma_table_info(m.name) p " +
-                              "WHERE m.type = 'table' AND p.name = @name";
-        command.Parameters.AddWithValue("@name", columnName);
-        return Convert.ToInt64(command.ExecuteScalar()) > 0;
+        return Contains(columnName, command);
+    }
+
+    /// <summary>
+    /// The same question asked on the command's connection and transaction, so that it sees what
+    /// the transaction has changed.
+    /// </summary>
+    public static bool Contains(string columnName, SQLiteCommand command)
+    {
+        using var check = command.Connection.CreateCommand();
+        check.Transaction = command.Transaction;
+        check.CommandText = "SELECT COUNT(*) FROM sqlite_master m JOIN pragma_table_info(m.name) p " +
+                            "WHERE m.type = 'table' AND p.name = @name";
+        check.Parameters.AddWithValue("@name", columnName);
+        return Convert.ToInt64(check.ExecuteScalar()) > 0;
     }
 
     /// <summary>

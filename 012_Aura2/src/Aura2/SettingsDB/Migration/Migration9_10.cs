@@ -75,7 +75,7 @@ public class Migration9_10
 
             // These guards skip the ALTER when the column is already present, e.g. after the
             // rebuild above; they read through this transaction, so they see that rebuild.
-            if (!Contains("SlicingDecemation", command))
+            if (!ConnectionStringChecker.Contains("SlicingDecemation", command))
             {
                 command.CommandText = @"
                     ALTER TABLE Toolchange ADD COLUMN SlicingDecemation INTEGER NOT NULL DEFAULT 5;
@@ -83,7 +83,7 @@ public class Migration9_10
                 command.ExecuteNonQuery();
             }
 
-            if (!Contains("PrewipeSeamsOnInfill", command))
+            if (!ConnectionStringChecker.Contains("PrewipeSeamsOnInfill", command))
             {
                 command.CommandText = @"
                     ALTER TABLE Toolchange ADD COLUMN PrewipeSeamsOnInfill INTEGER NOT NULL DEFAULT 0;
@@ -184,16 +184,5 @@ public class Migration9_10
         }
 
         return true;
-    }
-
-    // ConnectionStringChecker.Contains run on the migrating connection and its transaction.
-    private static bool Contains(string columnName, SQLiteCommand command)
-    {
-        using var check = command.Connection.CreateCommand();
-        check.Transaction = command.Transaction;
-        check.CommandText = "SELECT COUNT(*) FROM sqlite_master m JOIN pragma_table_info(m.name) p " +
-                            "WHERE m.type = 'table' AND p.name = @name";
-        check.Parameters.AddWithValue("@name", columnName);
-        return Convert.ToInt64(check.ExecuteScalar()) > 0;
     }
 }
