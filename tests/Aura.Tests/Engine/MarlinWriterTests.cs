@@ -8,9 +8,11 @@ namespace Aura.Tests.Engine;
 
 public class MarlinWriterTests
 {
-    private static (string Code, SlotData Slot) Write(params PPBlock[] blocks)
+    private static (string Code, SlotData Slot) Write(params PPBlock[] blocks) => WriteOn(SlotSlicingType.Plastic, blocks);
+
+    private static (string Code, SlotData Slot) WriteOn(SlotSlicingType slicing, params PPBlock[] blocks)
     {
-        var slot = new SlotData(0, SlotSlicingType.Plastic, 0, 0, 0);
+        var slot = new SlotData(0, slicing, 0, 0, 0);
         var state = new PrinterState(new List<SlotData> { slot }, new List<FanData> { new FanData(0) });
         var (code, _, _) = new PostProcessorMarlin().GetCode(blocks.ToList(), state, 0);
         return (code, slot);
@@ -26,6 +28,17 @@ public class MarlinWriterTests
         Assert.Contains("G1 X10.000 Y5.000 Z0.200 E0.500 F1800.000 ", code);
         Assert.Contains("G1 X20.000 E0.750 ", code);
         Assert.Equal(0.75, slot.Consumption.TotalAmountPlastic, 6);
+    }
+
+    [Fact]
+    public void An_arc_on_a_two_feeder_slot_writes_both_feeder_lengths()
+    {
+        var (code, _) = WriteOn(SlotSlicingType.Composite,
+            new ArcMove(new ScaledPoint(0, 0, 0), new ScaledPoint(10000, 10000, 0), new ScaledPoint(0, 10000, 0), ArcMoveType.G2_Clockwise, 30, 0.5, 0.2),
+            new Move(new ScaledPoint(10000, 10000, 0), new ScaledPoint(20000, 10000, 0), 30, 0.25, 0));
+
+        Assert.Contains("G2 X10.000 Y10.000 R0.000 T10.000 E0.500 b0.200 ", code);
+        Assert.Contains("G1 X20.000 Y10.000 E0.750 ", code);
     }
 
     [Fact]

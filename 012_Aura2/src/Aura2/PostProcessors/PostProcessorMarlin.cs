@@ -684,8 +684,8 @@ G28 ;9
             sb.AppendRounded(deltaR_Y, digits);
             sb.Append(" ");
 
-            // Arcs write extrusion only for single slicing; a dual slot's lengths are still added
-            // to the totals above but no E or b word is written.
+            // Arcs write extrusion as linear moves do: the first feeder always for single slicing,
+            // and each feeder above EXTRUDE_DETECTION_MIN_MM for dual slicing.
             if (slot.SlotSlicing != SlotSlicingType.DUAL)
             {
                 if (slot.SlotSlicing == SlotSlicingType.SINGLE)
@@ -698,6 +698,36 @@ G28 ;9
                     else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
                     {
                         sb.AppendRounded(block.FirstSlotExtrusionMM, e_digits);
+                    }
+                    sb.Append(" ");
+                }
+            }
+            else
+            {
+                if (block.FirstSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
+                {
+                    sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_FIRST));
+                    if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
+                    {
+                        sb.AppendRounded(slot.ExtrudedLength.First, e_digits);
+                    }
+                    else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
+                    {
+                        sb.AppendRounded(block.FirstSlotExtrusionMM, e_digits);
+                    }
+                    sb.Append(" ");
+                }
+
+                if (block.SecondSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
+                {
+                    sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_SECOND));
+                    if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
+                    {
+                        sb.AppendRounded(slot.ExtrudedLength.Second, e_digits);
+                    }
+                    else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
+                    {
+                        sb.AppendRounded(block.SecondSlotExtrusionMM, e_digits);
                     }
                     sb.Append(" ");
                 }
@@ -789,6 +819,36 @@ G28 ;9
                     else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
                     {
                         sb.AppendRounded(block.FirstSlotExtrusionMM, e_digits);
+                    }
+                    sb.Append(" ");
+                }
+            }
+            else
+            {
+                if (block.FirstSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
+                {
+                    sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_FIRST));
+                    if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
+                    {
+                        sb.AppendRounded(slot.ExtrudedLength.First, e_digits);
+                    }
+                    else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
+                    {
+                        sb.AppendRounded(block.FirstSlotExtrusionMM, e_digits);
+                    }
+                    sb.Append(" ");
+                }
+
+                if (block.SecondSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
+                {
+                    sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_SECOND));
+                    if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
+                    {
+                        sb.AppendRounded(slot.ExtrudedLength.Second, e_digits);
+                    }
+                    else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
+                    {
+                        sb.AppendRounded(block.SecondSlotExtrusionMM, e_digits);
                     }
                     sb.Append(" ");
                 }
