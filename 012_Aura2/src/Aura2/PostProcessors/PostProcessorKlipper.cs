@@ -519,8 +519,8 @@ namespace Aura2.PostProcessors
                 newCode.Append(" ");
             }
 
-            // Arcs add only a FEEDER word, and only for liquid slots; feeder slots get no extruder
-            // word, although their distances were still advanced above.
+            // Arcs write the extruder words as linear moves do: a FEEDER word for liquid slots, and
+            // FEEDER and NOZZLE words above 8e-8 for feeder slots.
             if (slot.slotType == SlotSlicingType.NormalLiquid)
             {
                 newCode.Append(ExtruderCoordinate(slot, FeederType.FEEDER));
@@ -533,6 +533,35 @@ namespace Aura2.PostProcessors
                     StrBuilderExt.AppendStr(newCode, slot.distances.distExtruder, count);
                 }
                 newCode.Append(" ");
+            }
+            else if (slot.slotType == SlotSlicingType.Feeder)
+            {
+                if (block.GetTransitionExtruder() > 8e-8)
+                {
+                    newCode.Append(ExtruderCoordinate(slot, FeederType.FEEDER));
+                    if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
+                    {
+                        StrBuilderExt.AppendStr(newCode, block.GetTransitionExtruder(), count);
+                    }
+                    else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
+                    {
+                        StrBuilderExt.AppendStr(newCode, slot.distances.distExtruder, count);
+                    }
+                    newCode.Append(" ");
+                }
+                if (block.GetPrintingExtruder() > 8e-8)
+                {
+                    newCode.Append(ExtruderCoordinate(slot, FeederType.NOZZLE));
+                    if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
+                    {
+                        StrBuilderExt.AppendStr(newCode, block.GetPrintingExtruder(), count);
+                    }
+                    else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
+                    {
+                        StrBuilderExt.AppendStr(newCode, slot.distances.distForFeeder, count);
+                    }
+                    newCode.Append(" ");
+                }
             }
             // The position is replaced only when it differs from the unconverted end point.
             if (GetCurrentExtruderPosition() != block.GetEndPoint())
@@ -607,6 +636,35 @@ namespace Aura2.PostProcessors
                     StrBuilderExt.AppendStr(newCode, slot.distances.distExtruder, count);
                 }
                 newCode.Append(" ");
+            }
+            else if (slot.slotType == SlotSlicingType.Feeder)
+            {
+                if (block.GetTransitionExtruder() > 8e-8)
+                {
+                    newCode.Append(ExtruderCoordinate(slot, FeederType.FEEDER));
+                    if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
+                    {
+                        StrBuilderExt.AppendStr(newCode, block.GetTransitionExtruder(), count);
+                    }
+                    else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
+                    {
+                        StrBuilderExt.AppendStr(newCode, slot.distances.distExtruder, count);
+                    }
+                    newCode.Append(" ");
+                }
+                if (block.GetPrintingExtruder() > 8e-8)
+                {
+                    newCode.Append(ExtruderCoordinate(slot, FeederType.NOZZLE));
+                    if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
+                    {
+                        StrBuilderExt.AppendStr(newCode, block.GetPrintingExtruder(), count);
+                    }
+                    else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
+                    {
+                        StrBuilderExt.AppendStr(newCode, slot.distances.distForFeeder, count);
+                    }
+                    newCode.Append(" ");
+                }
             }
             SetCurrentExtruderPosition(new ScaledPoint(xCode.Item2, yCode.Item2, zCode.Item2));
             if (velocityChanged)
