@@ -37,4 +37,15 @@ public class ArcEmissionTests
         Assert.Equal(15 * Math.PI, cw.GetBlockLength(), 9);
         Assert.Equal(5 * Math.PI, ccw.GetBlockLength(), 9);
     }
+
+    [Fact]
+    public void Fitting_at_zero_tolerance_into_a_reused_list_gives_one_line_over_the_new_points()
+    {
+        List<ModelPathPointD> points = [new(0, 0, 0), new(1, 0, 0), new(2, 1, 0)];
+        List<ModelPathFittingDataD> result = [new(0, 9, EMovePathType.Linear_move, null)];
+
+        ModelArcFitterD.DoArcFittingAndSimplify(ref points, result, 0);
+
+        Assert.Equal([(0, points.Count - 1, EMovePathType.Linear_move)], result.Select(r => (r.FirstIndex, r.LastIndex, r.PathType)));
+    }
 }

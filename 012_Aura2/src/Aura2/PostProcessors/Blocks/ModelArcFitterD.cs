@@ -131,6 +131,7 @@ public static class ModelArcFitterD
         }
         else
         {
+            result.Clear();
             result.Add(new ModelPathFittingDataD(0, points.Count - 1, EMovePathType.Linear_move, null));
         }
 
