@@ -42,6 +42,14 @@ public class MarlinWriterTests
     }
 
     [Fact]
+    public void A_move_of_a_new_width_is_preceded_by_a_width_and_a_height_marker()
+    {
+        var (code, _) = Write(new Move(new ScaledPoint(0, 0, 0), new ScaledPoint(10000, 0, 0), 30, 0.5, 0, 1.0, 1.0, 0.45, 0.2));
+
+        Assert.StartsWith(";WIDTH:0.45\n;HEIGHT:0.2\nG1 X10.000 ", code);
+    }
+
+    [Fact]
     public void A_retract_writes_a_negative_length_and_a_short_one_nothing()
     {
         var (code, _) = Write(new SetExtruderMode(CoordinateMode.RELATIVE), new Retract(0, 1.5, 40), new Retract(0, 0.0001, 40));

@@ -219,7 +219,7 @@ public abstract class PostProcessor
                 // again.
                 if (width is not null && !(width == currentWidth && height == currentHeight))
                 {
-	                string widthTag = $"Layer {width}";
+	                string widthTag = $";WIDTH:{width}";
 	                await writeAsync(widthTag + "\n").ConfigureAwait(continueOnCapturedContext: false);
 	                
 	                if (captureUpdatedBlocks)
@@ -234,7 +234,7 @@ public abstract class PostProcessor
 	                
 	                if (height is not null)
 	                {
-		                string heightTag = $"Layer {height}";
+		                string heightTag = $";HEIGHT:{height}";
 		                await writeAsync(heightTag + "\n").ConfigureAwait(continueOnCapturedContext: false);
 		                
 		                if (captureUpdatedBlocks)
