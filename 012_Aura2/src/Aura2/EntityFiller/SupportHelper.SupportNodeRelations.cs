@@ -294,9 +294,9 @@ namespace Aura2.EntityFiller
             /// <returns>Node count</returns>
             public int GetDescendantCount()
             {
-                // Recursive count over Children; like GetAllDescendants, it needs an acyclic
-                // graph.
-                return this.Children.Count + this.Children.Sum(c => c.GetDescendantCount());
+                // Each distinct node reached through Children counts once, also when it is
+                // reached by more than one path; like GetAllDescendants, it needs an acyclic graph.
+                return this.GetAllDescendants().Distinct(ReferenceEqualityComparer.Instance).Count();
             }
 
             /// <summary>
