@@ -69,7 +69,7 @@ public class BridgeSolidInfill : IBridgeSolidInfill, IGenerateBlocks
         PrintSpeed = printSpeed;
         FilamentPerMM = filamentPerMM;
         _segmentPaths = new List<List<Segment>>();
-        SlotP = _sessionSet.GetActivePrinter();
+        SlotP = _sessionSet.InfillSolidSlot;
     }
 
     public void GenerateBlocksToCollection(ref IPPBlocksCollectionBuilder collectionBuilder, double timeCoefficient = 1,
