@@ -170,10 +170,8 @@ public partial class StoreManager
                 break;
             case SlotSettings slotSettings:
                 var slotSettingsItems = Store.GetSettingStore<SlotSettings>().ReadByParent(slotSettings.GetGroup(), slotSettings.GetIdSource()).ToList();
-                // When no slots remain under this printer, the slot-material links and device-info
-                // cleanup below are skipped.
-                if (slotSettingsItems.Count == 0) return;
-
+                // The list is empty when the removed slot was the printer's last one; the slot
+                // cleanup, its slot-material links and device-info entries are removed all the same.
                 Instance.TryRemoveSlotSettings(slotSettings, slotSettingsItems);
 
                 var slotExtruderMaterialSettingsItems = Store.GetSettingStore<SlotExtruderMaterialSetting>().ReadAll();
