@@ -84,11 +84,15 @@ namespace Aura2.EntityFiller
                     continue;
                 }
 
-                var hatching = infillHelper.TrimmingBridgingPolygon(contour, ewum, angle, infillExtendIntoPerimeter, (int)ewum, 0, 0);
+                // A grid is two line passes, the second turned by 90 degrees to cross the first.
+                foreach (var passAngle in new[] { angle, angle + 90 })
+                {
+                    var hatching = infillHelper.TrimmingBridgingPolygon(contour, ewum, passAngle, infillExtendIntoPerimeter, (int)ewum, 0, 0);
 
-                if (hatching == null || hatching.Count == 0) continue;
+                    if (hatching == null || hatching.Count == 0) continue;
 
-                hatching.ForEach(segment => originInfill.Add([segment]));
+                    hatching.ForEach(segment => originInfill.Add([segment]));
+                }
             }
 
             return originInfill;
