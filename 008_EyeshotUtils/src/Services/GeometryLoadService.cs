@@ -135,8 +135,8 @@ public class GeometryLoadService : IGeometryLoadService
             List<Block> blocks = [.. readStepObject.Blocks];
             entities = GetLeafEntities(entities, blocks);
 
-            // Get blocks leaf which are linked to entities showing on the scene by BlockReference
-            entities.AddRange(GetLeafBlocks([.. readStepObject.Blocks]));
+            // Get blocks leaf which no entity showing on the scene nor other block links by BlockReference
+            entities.AddRange(GetLeafBlocks([.. readStepObject.Blocks], [.. readStepObject.Entities]));
 
             foreach (var entity in entities)
             {
@@ -251,15 +251,17 @@ public class GeometryLoadService : IGeometryLoadService
     /// Used to identify reusable geometry containers in hierarchical structures.
     /// </summary>
     /// <param name="blocks">List of all blocks in the file</param>
+    /// <param name="sceneEntities">Top-level entities; a block they reference is already flattened from them</param>
     /// <returns>List of entities from leaf blocks (blocks containing actual geometry)</returns>
-    private static List<Entity> GetLeafBlocks(List<Block> blocks)
+    private static List<Entity> GetLeafBlocks(List<Block> blocks, List<Entity> sceneEntities)
     {
         List<Entity> entities = new List<Entity>();
         List<Block> leafBlocks = new List<Block>();
 
         for (int i = 0; i < blocks.Count; i++)
         {
-            bool isLeaf = true; // assume current block is a leaf unless proven otherwise
+            // a block placed by a top-level entity is flattened from there; any other is a leaf unless proven otherwise
+            bool isLeaf = !sceneEntities.Any(entity => entity is BlockReference br && br.BlockName == blocks[i].Name);
 
             for (int j = 0; j < blocks.Count; j++)
             {
