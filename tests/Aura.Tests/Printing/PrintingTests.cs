@@ -146,6 +146,22 @@ public class PrintingTests(PrintingFixture host)
     }
 
     [Fact]
+    public async Task Material_totals_from_an_archive_of_one_printer_leave_the_other_printers_stats()
+    {
+        var (first, second) = (Guid.Parse(await CreatePrinter("Archived")), Guid.Parse(await CreatePrinter("Unarchived")));
+        using var scope = host.Services.CreateScope();
+        var service = scope.ServiceProvider.GetRequiredService<IMaterialConsumptionPrinterStatServiceM>();
+        await service.UpdateAddConsumptionsDataAsync([new CalculatedMaterialConsumption("PETG Archived", 2, MaterialType.PLASTIC)], Guid.Empty, first);
+        await service.UpdateAddConsumptionsDataAsync([new CalculatedMaterialConsumption("PETG Unarchived", 2, MaterialType.PLASTIC)], Guid.Empty, second);
+
+        await service.UpdateToData([new MaterialConsumptionArchiveStatData(Guid.Empty, first, "PETG Archived", MaterialType.PLASTIC, 1, 3, 4, 5)]);
+
+        var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
+        var stats = await db.MaterialConsumptionPrinterStats.AsNoTracking().Where(a => a.PrinterId == first || a.PrinterId == second).ToListAsync();
+        Assert.Equal(new[] { (first, 5.0), (second, 2.0) }.OrderBy(a => a.Item1), stats.Select(a => (a.PrinterId, a.ConsumedWhole)).OrderBy(a => a.Item1));
+    }
+
+    [Fact]
     public async Task A_company_with_two_printers_reads_the_stat_of_each()
     {
         var ids = new[] { Guid.Parse(await CreatePrinter("One")), Guid.Parse(await CreatePrinter("Two")) };

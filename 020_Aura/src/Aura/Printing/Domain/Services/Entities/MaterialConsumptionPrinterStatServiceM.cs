@@ -75,8 +75,8 @@ public class MaterialConsumptionPrinterStatServiceM : IMaterialConsumptionPrinte
         await Create(statsToCreate);
     }
     /// <summary>
-    /// Overwrites printer totals from the archive and deletes stored stats whose name and type are
-    /// absent from it.
+    /// Overwrites printer totals from the archive and deletes the archived printers' stored stats whose
+    /// name and type are absent from it for that printer.
     /// </summary>
     public async Task UpdateToData(IEnumerable<MaterialConsumptionArchiveStatData> datas)
     {
@@ -96,9 +96,9 @@ public class MaterialConsumptionPrinterStatServiceM : IMaterialConsumptionPrinte
 
         await UpdateAsync(stats);
 
-        // Runs over every stored printer stat, not just those of the archived printers; an empty
-        // archive removes them all.
-        var statsToDelete = dbStats.Where(a => datas.FirstOrDefault(b => b.MaterialName == a.MaterialName && b.MaterialType == a.MaterialType) == null);
+        // Only stats of the archived printers are removed, those the archive has no entry for on the
+        // same printer; an empty archive removes none.
+        var statsToDelete = dbStats.Where(a => ids.Contains(a.PrinterId) && datas.FirstOrDefault(b => b.PrinterId == a.PrinterId && b.MaterialName == a.MaterialName && b.MaterialType == a.MaterialType) == null);
         await DeleteAsync(statsToDelete);
     }
 
