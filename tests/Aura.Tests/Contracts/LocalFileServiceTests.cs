@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using Aura.Util.Services;
 using Aura.Util.Services.Files;
@@ -86,5 +88,31 @@ public class LocalFileServiceTests : IDisposable
 
         await _files.DeleteDirectoryAsync("d");
         Assert.False(Directory.Exists(Path.Combine(_userData, "files", "d")));
+    }
+
+    [Fact]
+    public async Task A_blob_download_that_fails_throws_instead_of_leaving_the_stream_empty()
+    {
+        // Blob storage on this machine that holds no blob: every request gets 404.
+        var storage = new TcpListener(IPAddress.Loopback, 0);
+        storage.Start();
+        _ = Task.Run(async () =>
+        {
+            while (true)
+            {
+                using var client = await storage.AcceptTcpClientAsync();
+                var stream = client.GetStream();
+                await stream.ReadAsync(new byte[65536]);
+                await stream.WriteAsync("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\n\r\n"u8.ToArray());
+            }
+        });
+        var azure = new AzureFileService(Options.Create(new AzureFileServiceSettings
+        {
+            AzureStorageConnectionString = $"BlobEndpoint=http://127.0.0.1:{((IPEndPoint)storage.LocalEndpoint).Port}/;SharedAccessSignature=sv=2020-08-04&sig=x",
+            AzureContainerName = "files"
+        }), new BaseFileService());
+
+        await Assert.ThrowsAsync<Azure.RequestFailedException>(() => azure.ReadToStreamAsync(new MemoryStream(), "p/part.STL", CancellationToken.None));
+        storage.Stop();
     }
 }

@@ -150,7 +150,8 @@ public class AzureFileService : FileService
 	}
 
 	/// <summary>
-	/// Failures are logged and swallowed, so the destination may be left empty or partly written.
+	/// Failures are logged and rethrown, so the caller never takes an empty or partly written
+	/// destination for the blob's content.
 	/// </summary>
 	public override async Task ReadToStreamAsync(Stream destination, string path, CancellationToken cancellationToken)
 	{
@@ -163,6 +164,7 @@ public class AzureFileService : FileService
 		catch (Exception e)
 		{
 			Console.WriteLine($"ReadToStreamAsync exception: {e}");
+			throw;
 		}
 	}
 
