@@ -262,6 +262,20 @@ public class SettingsApiTests(HostFixture host) : SettingsApi(host)
     }
 
     [Fact]
+    public async Task An_AP_group_without_the_mode_overwritten_by_a_group_gets_a_speedy_profile_of_its_own()
+    {
+        Guid group = Guid.NewGuid(), source = Guid.NewGuid();
+        await ImportGroup("Group", group);
+        var export = await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(group), ExportPath = Path.Combine(_folder, "ap") });
+        _company = Guid.NewGuid();
+        await Post("ProfileGroup/import-profile-group-ap", new { CompanyId = _company, UserId = _user, FilePath = export.GetProperty("response").GetProperty("filePath").GetString() });
+        await TypedGroup(source);
+        await Post("ProfileGroup/overwrite-ap-profile-group-profiles", new { SourceProfileGroupId = Id(source), TargetApProfileGroupId = Id(group), ExportPath = Path.Combine(_folder, "ap") });
+        // The source's speedy profile and the AP group's new one, each with an Id of its own.
+        Assert.Equal(2, (await ReadAll("Profile/read-all-speedy-profiles")).Select(p => p.GetProperty("id").GetGuid()).Distinct().Count());
+    }
+
+    [Fact]
     public async Task A_slot_index_is_committed_and_a_profile_material_created_and_deleted()
     {
         var slot = Guid.Parse("00000000-0000-0000-0000-000000000004");

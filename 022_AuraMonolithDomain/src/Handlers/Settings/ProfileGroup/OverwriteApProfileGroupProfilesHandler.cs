@@ -236,7 +236,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
 
             return profile with
             {
-                Id = targetProfile?.Id ?? profile.Id,
+                Id = targetProfile?.Id ?? Guid.NewGuid(),
                 CompanyId = profileGroup.CompanyId,
                 UserId = profileGroup.UserId,
                 ProjectId = profileGroup.ProjectId,
@@ -258,7 +258,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
 
             return profile with
             {
-                Id = targetProfile?.Id ?? profile.Id,
+                Id = targetProfile?.Id ?? Guid.NewGuid(),
                 CompanyId = profileGroup.CompanyId,
                 UserId = profileGroup.UserId,
                 ProjectId = profileGroup.ProjectId,
@@ -280,7 +280,7 @@ namespace Aura.Monolith.Domain.Handlers.Settings.ProfileGroup
 
             return profile with
             {
-                Id = targetProfile?.Id ?? profile.Id,
+                Id = targetProfile?.Id ?? Guid.NewGuid(),
                 CompanyId = profileGroup.CompanyId,
                 UserId = profileGroup.UserId,
                 ProjectId = profileGroup.ProjectId,
