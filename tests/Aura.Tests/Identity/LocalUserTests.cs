@@ -78,6 +78,22 @@ public class LocalUserTests(IdentityStoreFixture host)
     }
 
     [Fact]
+    public async Task A_signed_up_user_reaches_User_db_with_its_statistics()
+    {
+        var userId = await SignUp("lee@example.com");
+        async Task Stat()
+        {
+            while (true)
+            {
+                using var scope = host.Services.CreateScope();
+                if (await scope.ServiceProvider.GetRequiredService<Aura.Printing.Infrastructure.Data.PrintingDbContext>().UserStats.AnyAsync(a => a.UserId == userId)) return;
+                await Task.Delay(100);
+            }
+        }
+        await Stat().WaitAsync(TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
     public void The_sign_up_mail_names_the_login_and_not_the_password()
     {
         var emailer = (IdentityEmailer)host.Services.GetRequiredService<IIdentityEmailer>();

@@ -83,8 +83,8 @@ public class UserServiceM : IUserServiceM
     }
 
     /// <summary>
-    /// Creates the user row only; unlike the batch overload, no user statistics record is created
-    /// here.
+    /// Creates the user row and, once it is stored, its user statistics record, as the batch
+    /// overload does.
     /// </summary>
     public async Task<RequestResult<MonolithUser>> CreateAsync(CreateUserData data)
     {
@@ -97,7 +97,7 @@ public class UserServiceM : IUserServiceM
 
         if (result.IsOk())
         {
-            var _ = result.Payload;
+            await _userStatService.CreateAsync(data.Id, data.CompanyId);
         }
         return result;
     }
