@@ -3,6 +3,9 @@ using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Aura.API.Contract;
+using Aura.Monolith.Domain.Repositories;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Aura.Tests.Projects;
 
@@ -286,6 +289,43 @@ public class ProjectApiTests(HostFixture host)
             Assert.NotEqual(source, row.GetProperty("Id").GetGuid());
             Assert.True(row.GetProperty("IsBelmetoApproved").GetBoolean());
         }
+    }
+
+    [Fact]
+    public async Task Presets_written_over_their_AP_templates_take_the_setting_set_of_the_project_profile()
+    {
+        // The project's printer, group and plastic name their AP templates; the AP printer has a
+        // second setting set, for another profile.
+        await EnsureDefaults(_client, _company, _user);
+        Guid copy = Guid.NewGuid(), group = Guid.NewGuid(), apGroup = Guid.NewGuid(), plastic = Guid.NewGuid(), apPlastic = Guid.Parse("00000000-0000-0000-0000-000000000005"), setId;
+        object Scoped(Guid id, Guid? project = null) => new { Id = id, CompanyId = _company, UserId = _user, ProjectId = project };
+        async Task<JsonElement> Settings(string route, object body) => await Check(route, await _client.PostAsJsonAsync("api/settings/" + route, body));
+        await Settings("Printer/create-printer", new { OriginId = Scoped(Printer), TargetId = Scoped(copy), CompanyId = _company, UserId = _user, OriginalApTemplateId = Printer });
+        var project = await CreateProject(_client, _company, _user, copy);
+        var id = project.GetProperty("projectId").GetGuid();
+        await Settings("Plastic/create-plastic", new { OriginId = Scoped(apPlastic), TargetId = Scoped(plastic, id), CompanyId = _company, UserId = _user, OriginalApTemplateId = apPlastic });
+        using (var scope = host.Services.CreateScope())
+        {
+            var groups = scope.ServiceProvider.GetRequiredService<IProfileGroupRepository>();
+            await groups.CreateAsync(new ScopedId(apGroup, _company, _user), "AP", 0, true);
+            await groups.CreateAsync(new ScopedId(group, _company, _user, id), "Mine", 0, false, originalApTemplateId: apGroup);
+            var sets = scope.ServiceProvider.GetRequiredService<ISettingSetRepository>();
+            var set = (await sets.ReadByCompanyAndUserIdAsync(_company, _user)).Single(a => a.PrinterId == Printer && a.ProjectId == null);
+            var other = set.DeepCopy(new ScopedId(Guid.NewGuid(), _company, _user));
+            (setId, other.ProfileId) = (set.Id, Guid.NewGuid());
+            await sets.CreateAsync(other);
+        }
+        var data = JsonNode.Parse(project.GetProperty("projectData").GetRawText())!;
+        data["settingsSet"]!["profileGroupId"] = group;
+        data["slotExtruderMaterials"]![0]!["plasticId"] = plastic;
+        await Post("update-project-settings-set", new { ProjectId = id, CompanyId = _company, UserId = _user, SettingsSet = data["settingsSet"] });
+        await Post("update-project-sems", new { ProjectId = id, CompanyId = _company, UserId = _user, SlotExtruderMaterials = data["slotExtruderMaterials"], ProfileGroupId = group });
+
+        var zip = (await Post("export-project-preset", new { UserId = _user, CompanyId = _company, ProjectId = id, ExportPath = Path.Combine(host.DataFolder, id + ".zip"), Mode = 0 }))
+            .GetProperty("response").GetProperty("zipPath").GetString()!;
+        using var archive = ZipFile.OpenRead(zip);
+        var row = Assert.Single(JsonDocument.Parse(archive.GetEntry("SettingsSets.json")!.Open()).RootElement.EnumerateArray());
+        Assert.Equal(setId, row.GetProperty("Id").GetGuid());
     }
 
     [Fact]

@@ -902,7 +902,8 @@ public class ExportProjectPresetHandler : IRequestHandler<ExportProjectPresetReq
             var target = SingleMatch(
                 templateSettingSets.Where(a =>
                     a.PrinterId == targetPrinterId &&
-                    a.ProfileGroupId == targetProfileGroupId),
+                    a.ProfileGroupId == targetProfileGroupId &&
+                    a.ProfileId == targetProfileId),
                 "setting set",
                 sourceId,
                 $"PrinterId={targetPrinterId}, ProfileGroupId={targetProfileGroupId}, ProfileId={targetProfileId}");
