@@ -402,10 +402,14 @@ namespace Aura.Monolith.Domain.Entities {
     /// <summary>
     /// Builds a new entity under targetId through FromAuraModel. With applyDefaultsIfMissing true,
     /// the defaulting runs on this instance before copying, so the source profile is modified as
-    /// well as the copy. A non-null isAP replaces the copied approval flag.
+    /// well as the copy. A non-null isAP replaces the copied approval flag. With
+    /// copyProfileMaterials true, the copy gets a list of this profile's materials.
     /// </summary>
-    public Profile DeepCopy (ScopedId targetId, bool copyProfileMaterials = false, bool? isAP = null, bool applyDefaultsIfMissing = true) =>
-      FromAuraModel(targetId, this, isAP, applyDefaultsIfMissing);
+    public Profile DeepCopy (ScopedId targetId, bool copyProfileMaterials = false, bool? isAP = null, bool applyDefaultsIfMissing = true) {
+      var copy = FromAuraModel(targetId, this, isAP, applyDefaultsIfMissing);
+      if (copyProfileMaterials) copy.ProfileMaterials = ProfileMaterials?.ToList();
+      return copy;
+    }
 
     /// <summary>
     /// New profile from the shared model's factory values, with all defaults and clamps applied
