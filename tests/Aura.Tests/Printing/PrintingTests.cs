@@ -162,6 +162,22 @@ public class PrintingTests(PrintingFixture host)
     }
 
     [Fact]
+    public async Task Material_totals_from_an_archive_of_one_company_leave_the_other_companies_stats()
+    {
+        var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
+        using var scope = host.Services.CreateScope();
+        var service = scope.ServiceProvider.GetRequiredService<IMaterialConsumptionCompanyStatServiceM>();
+        await service.UpdateAddConsumptionsDataAsync([new CalculatedMaterialConsumption("PLA", 2, MaterialType.PLASTIC)], first);
+        await service.UpdateAddConsumptionsDataAsync([new CalculatedMaterialConsumption("PETG", 2, MaterialType.PLASTIC)], second);
+
+        await service.UpdateToData([new MaterialConsumptionArchiveStatData(first, Guid.Empty, "PLA", MaterialType.PLASTIC, 1, 3, 4, 5)]);
+
+        var db = scope.ServiceProvider.GetRequiredService<PrintingDbContext>();
+        var stats = await db.MaterialConsumptionCompanyStats.AsNoTracking().Where(a => a.CompanyId == first || a.CompanyId == second).ToListAsync();
+        Assert.Equal(new[] { (first, 5.0), (second, 2.0) }.OrderBy(a => a.Item1), stats.Select(a => (a.CompanyId, a.ConsumedWhole)).OrderBy(a => a.Item1));
+    }
+
+    [Fact]
     public async Task A_company_with_two_printers_reads_the_stat_of_each()
     {
         var ids = new[] { Guid.Parse(await CreatePrinter("One")), Guid.Parse(await CreatePrinter("Two")) };

@@ -78,8 +78,8 @@ public class MaterialConsumptionCompanyStatServiceM : IMaterialConsumptionCompan
     }
 
     /// <summary>
-    /// Replaces totals with archived figures, then removes every stored stat that has no matching
-    /// archive entry.
+    /// Replaces totals with archived figures, then removes the archived companies' stored stats that
+    /// have no archive entry for that company.
     /// </summary>
     public async Task UpdateToData(IEnumerable<MaterialConsumptionArchiveStatData> datas)
     {
@@ -100,9 +100,9 @@ public class MaterialConsumptionCompanyStatServiceM : IMaterialConsumptionCompan
 
         await UpdateAsync(stats);
 
-        // Compares against all stats in the store, not only those of the archived companies, and
-        // only by name and type, so an empty archive deletes every stat.
-        var statsToDelete = dbStats.Where(a => datas.FirstOrDefault(b => b.MaterialName == a.MaterialName && b.MaterialType == a.MaterialType) == null);
+        // Only stats of the archived companies are removed, those the archive has no entry for in the
+        // same company; an empty archive removes none.
+        var statsToDelete = dbStats.Where(a => ids.Contains(a.CompanyId) && datas.FirstOrDefault(b => b.CompanyId == a.CompanyId && b.MaterialName == a.MaterialName && b.MaterialType == a.MaterialType) == null);
         await DeleteAsync(statsToDelete);
     }
 
