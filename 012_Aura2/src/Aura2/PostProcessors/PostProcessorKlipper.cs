@@ -536,32 +536,7 @@ namespace Aura2.PostProcessors
             }
             else if (slot.slotType == SlotSlicingType.Feeder)
             {
-                if (block.GetTransitionExtruder() > 8e-8)
-                {
-                    newCode.Append(ExtruderCoordinate(slot, FeederType.FEEDER));
-                    if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
-                    {
-                        StrBuilderExt.AppendStr(newCode, block.GetTransitionExtruder(), count);
-                    }
-                    else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
-                    {
-                        StrBuilderExt.AppendStr(newCode, slot.distances.distExtruder, count);
-                    }
-                    newCode.Append(" ");
-                }
-                if (block.GetPrintingExtruder() > 8e-8)
-                {
-                    newCode.Append(ExtruderCoordinate(slot, FeederType.NOZZLE));
-                    if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
-                    {
-                        StrBuilderExt.AppendStr(newCode, block.GetPrintingExtruder(), count);
-                    }
-                    else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
-                    {
-                        StrBuilderExt.AppendStr(newCode, slot.distances.distForFeeder, count);
-                    }
-                    newCode.Append(" ");
-                }
+                AppendFeederExtrusion(newCode, slot, block.GetTransitionExtruder(), block.GetPrintingExtruder(), count);
             }
             // The position is replaced only when it differs from the unconverted end point.
             if (GetCurrentExtruderPosition() != block.GetEndPoint())
@@ -639,32 +614,7 @@ namespace Aura2.PostProcessors
             }
             else if (slot.slotType == SlotSlicingType.Feeder)
             {
-                if (block.GetTransitionExtruder() > 8e-8)
-                {
-                    newCode.Append(ExtruderCoordinate(slot, FeederType.FEEDER));
-                    if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
-                    {
-                        StrBuilderExt.AppendStr(newCode, block.GetTransitionExtruder(), count);
-                    }
-                    else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
-                    {
-                        StrBuilderExt.AppendStr(newCode, slot.distances.distExtruder, count);
-                    }
-                    newCode.Append(" ");
-                }
-                if (block.GetPrintingExtruder() > 8e-8)
-                {
-                    newCode.Append(ExtruderCoordinate(slot, FeederType.NOZZLE));
-                    if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
-                    {
-                        StrBuilderExt.AppendStr(newCode, block.GetPrintingExtruder(), count);
-                    }
-                    else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
-                    {
-                        StrBuilderExt.AppendStr(newCode, slot.distances.distForFeeder, count);
-                    }
-                    newCode.Append(" ");
-                }
+                AppendFeederExtrusion(newCode, slot, block.GetTransitionExtruder(), block.GetPrintingExtruder(), count);
             }
             SetCurrentExtruderPosition(new ScaledPoint(xCode.Item2, yCode.Item2, zCode.Item2));
             if (velocityChanged)
@@ -675,6 +625,40 @@ namespace Aura2.PostProcessors
             }
             return newCode.ToString();
         }
+        /// <summary>
+        /// The FEEDER and NOZZLE words of an arc in a feeder slot, as linear moves write them: each
+        /// only above 8e-8.
+        /// </summary>
+        private void AppendFeederExtrusion(StringBuilder newCode, SlotData slot, double transitionExtruder, double printingExtruder, int count)
+        {
+            if (transitionExtruder > 8e-8)
+            {
+                newCode.Append(ExtruderCoordinate(slot, FeederType.FEEDER));
+                if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
+                {
+                    StrBuilderExt.AppendStr(newCode, transitionExtruder, count);
+                }
+                else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
+                {
+                    StrBuilderExt.AppendStr(newCode, slot.distances.distExtruder, count);
+                }
+                newCode.Append(" ");
+            }
+            if (printingExtruder > 8e-8)
+            {
+                newCode.Append(ExtruderCoordinate(slot, FeederType.NOZZLE));
+                if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Relative)
+                {
+                    StrBuilderExt.AppendStr(newCode, printingExtruder, count);
+                }
+                else if (GetCurrentExtrusionMode() == GCode.FdmExtrusionMode.Absolute)
+                {
+                    StrBuilderExt.AppendStr(newCode, slot.distances.distForFeeder, count);
+                }
+                newCode.Append(" ");
+            }
+        }
+
         protected override string GetBlockCode(Parking block)
         {
             var newCode = new StringBuilder();

@@ -704,33 +704,7 @@ G28 ;9
             }
             else
             {
-                if (block.FirstSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
-                {
-                    sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_FIRST));
-                    if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
-                    {
-                        sb.AppendRounded(slot.ExtrudedLength.First, e_digits);
-                    }
-                    else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
-                    {
-                        sb.AppendRounded(block.FirstSlotExtrusionMM, e_digits);
-                    }
-                    sb.Append(" ");
-                }
-
-                if (block.SecondSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
-                {
-                    sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_SECOND));
-                    if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
-                    {
-                        sb.AppendRounded(slot.ExtrudedLength.Second, e_digits);
-                    }
-                    else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
-                    {
-                        sb.AppendRounded(block.SecondSlotExtrusionMM, e_digits);
-                    }
-                    sb.Append(" ");
-                }
+                AppendDualExtrusion(sb, slot, block.FirstSlotExtrusionMM, block.SecondSlotExtrusionMM, e_digits);
             }
 
             // This compares the stored printer-space position with the raw intermediate point, so
@@ -825,33 +799,7 @@ G28 ;9
             }
             else
             {
-                if (block.FirstSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
-                {
-                    sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_FIRST));
-                    if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
-                    {
-                        sb.AppendRounded(slot.ExtrudedLength.First, e_digits);
-                    }
-                    else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
-                    {
-                        sb.AppendRounded(block.FirstSlotExtrusionMM, e_digits);
-                    }
-                    sb.Append(" ");
-                }
-
-                if (block.SecondSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
-                {
-                    sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_SECOND));
-                    if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
-                    {
-                        sb.AppendRounded(slot.ExtrudedLength.Second, e_digits);
-                    }
-                    else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
-                    {
-                        sb.AppendRounded(block.SecondSlotExtrusionMM, e_digits);
-                    }
-                    sb.Append(" ");
-                }
+                AppendDualExtrusion(sb, slot, block.FirstSlotExtrusionMM, block.SecondSlotExtrusionMM, e_digits);
             }
 
             CurrentSequence.SetCurrentPosition(new ScaledPoint(intDeltaX, intDeltaY, intDeltaZ));
@@ -864,6 +812,41 @@ G28 ;9
             }
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// The two feeders' words of an arc on a dual-slicing slot, as linear moves write them: each
+        /// only when its extrusion exceeds EXTRUDE_DETECTION_MIN_MM.
+        /// </summary>
+        private void AppendDualExtrusion(StringBuilder sb, SlotData slot, double firstSlotExtrusionMM, double secondSlotExtrusionMM, int e_digits)
+        {
+            if (firstSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
+            {
+                sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_FIRST));
+                if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
+                {
+                    sb.AppendRounded(slot.ExtrudedLength.First, e_digits);
+                }
+                else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
+                {
+                    sb.AppendRounded(firstSlotExtrusionMM, e_digits);
+                }
+                sb.Append(" ");
+            }
+
+            if (secondSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
+            {
+                sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_SECOND));
+                if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
+                {
+                    sb.AppendRounded(slot.ExtrudedLength.Second, e_digits);
+                }
+                else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
+                {
+                    sb.AppendRounded(secondSlotExtrusionMM, e_digits);
+                }
+                sb.Append(" ");
+            }
         }
 
         protected override string GetBlockCode(Parking block)
