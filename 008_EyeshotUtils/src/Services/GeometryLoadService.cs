@@ -135,7 +135,7 @@ public class GeometryLoadService : IGeometryLoadService
             List<Block> blocks = [.. readStepObject.Blocks];
             entities = GetLeafEntities(entities, blocks);
 
-            // Get blocks leaf which no entity showing on the scene nor other block links by BlockReference
+            // Get leaf blocks which neither an entity showing on the scene nor another block links by BlockReference
             entities.AddRange(GetLeafBlocks([.. readStepObject.Blocks], [.. readStepObject.Entities]));
 
             foreach (var entity in entities)
