@@ -820,33 +820,24 @@ G28 ;9
         /// </summary>
         private void AppendDualExtrusion(StringBuilder sb, SlotData slot, double firstSlotExtrusionMM, double secondSlotExtrusionMM, int e_digits)
         {
-            if (firstSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
-            {
-                sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_FIRST));
-                if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
-                {
-                    sb.AppendRounded(slot.ExtrudedLength.First, e_digits);
-                }
-                else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
-                {
-                    sb.AppendRounded(firstSlotExtrusionMM, e_digits);
-                }
-                sb.Append(" ");
-            }
+            AppendFeederExtrusion(sb, slot, FeederType.FEEDER_TYPE_FIRST, firstSlotExtrusionMM, slot.ExtrudedLength.First, e_digits);
+            AppendFeederExtrusion(sb, slot, FeederType.FEEDER_TYPE_SECOND, secondSlotExtrusionMM, slot.ExtrudedLength.Second, e_digits);
+        }
 
-            if (secondSlotExtrusionMM > Constants.EXTRUDE_DETECTION_MIN_MM)
+        private void AppendFeederExtrusion(StringBuilder sb, SlotData slot, FeederType feeder, double extrusionMM, double extrudedLength, int e_digits)
+        {
+            if (extrusionMM <= Constants.EXTRUDE_DETECTION_MIN_MM)
+                return;
+            sb.Append(ExtruderCoordinate(slot, feeder));
+            if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
             {
-                sb.Append(ExtruderCoordinate(slot, FeederType.FEEDER_TYPE_SECOND));
-                if (CurrentSequence.ExtruderMode == ExtruderMode.ABSOLUTE)
-                {
-                    sb.AppendRounded(slot.ExtrudedLength.Second, e_digits);
-                }
-                else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
-                {
-                    sb.AppendRounded(secondSlotExtrusionMM, e_digits);
-                }
-                sb.Append(" ");
+                sb.AppendRounded(extrudedLength, e_digits);
             }
+            else if (CurrentSequence.ExtruderMode == ExtruderMode.RELATIVE)
+            {
+                sb.AppendRounded(extrusionMM, e_digits);
+            }
+            sb.Append(" ");
         }
 
         protected override string GetBlockCode(Parking block)
